@@ -1,0 +1,20 @@
+namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
+{
+	/// <summary>
+	/// Application modes, one per main tab or feature.
+	/// </summary>
+	public enum ApplicationMode
+	{
+		None,
+		Live,
+		Recorded,
+		Alarm,
+		InvestigationManagement,
+		POS,
+		Designation,
+		Tracking,
+		FaceFinder,
+        ExportedMedia,
+        Browser
+	}
+}

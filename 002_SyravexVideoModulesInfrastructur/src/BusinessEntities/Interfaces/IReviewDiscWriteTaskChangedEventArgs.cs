@@ -1,0 +1,7 @@
+namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces
+{
+    public interface IReviewDiscWriteTaskChangedEventArgs : IReviewTaskChangedEventArgs
+    {
+        DiscWriteStatus DiscWriteStatus { get; set; }
+    }
+}

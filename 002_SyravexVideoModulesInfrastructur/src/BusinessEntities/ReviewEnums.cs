@@ -1,0 +1,283 @@
+namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
+{
+    using System;
+
+    public enum ImageFlipState
+    {
+        NoFlip,
+        HorizontalFlip,
+        VerticalFlip,
+        HorizontalAndVerticalFlip,
+    }
+
+    public enum LoginError
+    {
+        InvalidSite,
+        InvalidUserNamePassword,
+        TimeOut,
+        GeneralError,
+        SiteCannotBeReached,
+        AccessDenied,
+        TooManyRemoteUsers,
+        IncompatibleServerVersion,
+        PasswordChangeRequired,
+        SiteAlreadyExists,
+        MaxSiteConnectionsReached,
+        IncompatibleVersion,
+    }
+
+    public enum LoginStatus
+    {
+        Anonymous,
+        LoggedIn,
+        Cancelled,
+        LoggedOut,
+    }
+
+    /// <summary>
+    /// The record state values are single bits, so they can be combined with bitwise OR.
+    /// </summary>
+    [Flags]
+    public enum RecordState
+    {
+        Detached = 0x01,
+        Unchanged = 0x02,
+        Added = 0x04,
+        Deleted = 0x08,
+        Modified = 0x10,
+    }
+
+    public enum RecordingStatus
+    {
+        Recording,
+        NotRecording,
+    }
+
+    public enum ReviewBandwithModes
+    {
+        Limited,
+        Unlimited,
+    }
+
+    /// <summary>
+    /// States reported while writing a disc.
+    /// </summary>
+    public enum ReviewCDBurnState
+    {
+        Busy,
+        IncorrectCD,
+        CDFound,
+        AddProgressing,
+        BlockProgressing,
+        TrackProgressing,
+        BurnCompleted,
+        BurnCanceled,
+        CancelFailed,
+        BurnCompleting,
+        Exception,
+        NotEnoughFreeSpace,
+    }
+
+    public enum ReviewConnectionModes
+    {
+        Unknown,
+        Local,
+        Remote,
+    }
+
+    /// <summary>
+    /// States of an export; FinishedAllItems follows the completion of every item in a batch.
+    /// </summary>
+    public enum ReviewExportState
+    {
+        Starting,
+        Processing,
+        Finished,
+        Canceled,
+        Failed,
+        FinishedAllItems,
+        GenerateHtml,
+    }
+
+    public enum ReviewExportTaskState
+    {
+        Querying,
+        Merging,
+        ReadyToTransfer,
+        Transfering,
+        DeletingGeneratedFile,
+    }
+
+    public enum ReviewImageFormat
+    {
+        JpegLow,
+        JpegMedium,
+        JpegHigh,
+        JpegMaximum,
+        Png24,
+    }
+
+    /// <summary>
+    /// Permission bits; None (0) grants nothing, and values combine, e.g. Modify|Delete = 0x06.
+    /// </summary>
+    [Flags]
+    public enum ReviewPermissions
+    {
+        None = 0,
+        Allow = 0x01,
+        Modify = 0x02,
+        Delete = 0x04,
+        Create = 0x08,
+    }
+
+    public enum ReviewPlaybackStates
+    {
+        Stopped,
+        Play,
+        Pause,
+    }
+
+    /// <summary>
+    /// The PTZ capability enums below are bit masks; test a capability with a bitwise AND.
+    /// </summary>
+    [Flags]
+    public enum ReviewPtzAuxiliaryCapabilities
+    {
+        None = 0,
+        Auxiliaries = 0x01,
+        GetNbOfSupportedAuxiliaries = 0x02,
+    }
+
+    [Flags]
+    public enum ReviewPtzCommandsCapabilities
+    {
+        None = 0,
+        PanWithSpeed = 0x01,
+        PanWithoutSpeed = 0x02,
+        AutoPan = 0x04,
+        TiltWithSpeed = 0x08,
+        TiltWithoutSpeed = 0x10,
+        ZoomWithSpeed = 0x20,
+        ZoomWithoutSpeed = 0x40,
+        FocusWithSpeed = 0x80,
+        FocusWithoutSpeed = 0x100,
+        SetFocusMode = 0x200,
+        IrisWithSpeed = 0x400,
+        IrisWithoutSpeed = 0x800,
+        SetIrisMode = 0x1000,
+    }
+
+    [Flags]
+    public enum ReviewPtzExtendedCommandsCapabilities
+    {
+        None = 0,
+        FlipCamera180Degrees = 0x01,
+        SetCameraToHomePosition = 0x02,
+        GetCameraPosition = 0x04,
+        SetCameraPosition = 0x08,
+        RebootPtzCamera = 0x10,
+        Passthrough = 0x20,
+    }
+
+    [Flags]
+    public enum ReviewPtzMenuCapabilities
+    {
+        None = 0,
+        Show = 0x01,
+        Hide = 0x02,
+        MoveLeft = 0x04,
+        MoveRight = 0x08,
+        MoveUp = 0x10,
+        MoveDown = 0x20,
+        Enter = 0x40,
+        Previous = 0x80,
+        Next = 0x100,
+    }
+
+    public enum ReviewPtzModes
+    {
+        Off,
+        ON,
+        Auto,
+    }
+
+    [Flags]
+    public enum ReviewPtzPatternsCapabilities
+    {
+        None = 0,
+        Patterns = 0x01,
+        GetNbOfSupportedPatterns = 0x02,
+    }
+
+    [Flags]
+    public enum ReviewPtzPresetsCapabilities
+    {
+        None = 0,
+        Presets = 0x01,
+        GetNbOfSupportedPresets = 0x02,
+    }
+
+    /// <summary>
+    /// Site lifecycle states, in order: NotInitialized, Initialized, LoggedIn.
+    /// </summary>
+    public enum ReviewSiteStatus
+    {
+        NotInitialized,
+        Initialized,
+        LoggedIn,
+    }
+
+    /// <summary>
+    /// The reason for the most recent change of site status.
+    /// </summary>
+    public enum ReviewSiteStatusReason
+    {
+        Unknown,
+        Expired,
+        ClosedByAdministrator,
+        ClosedByHigherPrioritySession,
+        NormalLogout,
+        NormalLogin,
+        NormalInitialization,
+        AutoLogOff,
+        NoPermissions,
+    }
+
+    public enum ReviewSortingDirections
+    {
+        Ascendant,
+        Descendant,
+    }
+
+    /// <summary>
+    /// FailedRetry is a failure state kept apart from Failed.
+    /// </summary>
+    public enum ReviewTaskStatus
+    {
+        Idle,
+        Working,
+        Completed,
+        Cancelled,
+        Failed,
+        PartiallyCompleted,
+        FailedRetry,
+    }
+
+    /// <summary>
+    /// Whether times are shown in the workstation's zone or the site's zone; NA means neither.
+    /// </summary>
+    public enum ReviewTimeZoneMode
+    {
+        NA,
+        Workstation,
+        Site,
+    }
+
+    public enum ReviewUsbDeviceConnectionModes
+    {
+        NotConnected,
+        Connected,
+        ConnectedToAnotherConsumer,
+        Disconnected,
+    }
+}

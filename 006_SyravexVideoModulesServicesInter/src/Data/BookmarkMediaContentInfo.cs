@@ -1,0 +1,18 @@
+namespace Syravex.Video.Modules.Services.Interface.Data
+{
+    using System.Runtime.Serialization;
+
+    using NextivaWS;
+
+    [DataContract(Namespace = "http://schemas.syravex.com/ReviewTypes/")]
+    public class BookmarkMediaContentInfo : RecordedMediaContentInfo
+    {
+        /// <summary>
+        /// The bookmark that this recorded content was opened from.
+        /// </summary>
+        [DataMember]
+        public BookmarkBasicInfo Bookmark { get; set; }
+    }
+
+   
+}

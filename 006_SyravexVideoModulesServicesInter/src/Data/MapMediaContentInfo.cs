@@ -1,0 +1,16 @@
+namespace Syravex.Video.Modules.Services.Interface.Data
+{
+    using System.Runtime.Serialization;
+
+    using NextivaWS;
+
+    /// <summary>
+    /// Content that refers to a map.
+    /// </summary>
+    [DataContract(Namespace = "http://schemas.syravex.com/ReviewTypes/")]
+    public class MapMediaContentInfo : ContentInfo
+    {
+        [DataMember]
+        public MapBasicInfo Map { get; set; }
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Runtime.Serialization;
+namespace Syravex.Video.Modules.Services.Interface.Data
+{
+    /// <summary>
+    /// Defines the options an export can use
+    /// </summary>
+    [DataContract(Namespace = "http://schemas.syravex.com/ReviewTypes/")]
+    [Flags]
+    public enum ReviewExportOptionsInfo
+    {
+        /// <summary>
+        /// ExportCodec is 0, so it sets no bit and cannot be detected inside a combined value.
+        /// </summary>
+        [EnumMember]
+        ExportCodec = 0,
+
+        [EnumMember]
+        AutoRun = 1,
+
+        [EnumMember]
+        IncludeSiteName = 2,
+
+        /// <summary>
+        /// The value 3 has the same bits as AutoRun | IncludeSiteName (1 | 2).
+        /// </summary>
+        [EnumMember]
+        StandardAvi = 3,
+    }
+}

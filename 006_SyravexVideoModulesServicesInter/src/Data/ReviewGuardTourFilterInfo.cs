@@ -1,0 +1,20 @@
+namespace Syravex.Video.Modules.Services.Interface.Data
+{
+    using System.Collections.Generic;
+    using System.Runtime.Serialization;
+
+    using NextivaWS;
+
+    [DataContract(Namespace = "http://schemas.syravex.com/ReviewTypes/")]
+    public class ReviewGuardTourFilterInfo
+    {
+        /// <summary>
+        /// Maps each tour name to how that name is matched.
+        /// </summary>
+        [DataMember]
+        public IDictionary<string, FilterStringSearchTypeInfo> GuardTourNames { get; set; }
+
+        [DataMember]
+        public List<string> GuardTourResourceIDs { get; set; }
+    }
+}

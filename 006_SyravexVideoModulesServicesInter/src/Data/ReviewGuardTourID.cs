@@ -1,0 +1,17 @@
+namespace Syravex.Video.Modules.Services.Interface.Data
+{
+    using System.Runtime.Serialization;
+
+    using NextivaWS;
+
+    /// <summary>
+    /// Guard tour ID; the basic and full tour info can be sent in its place.
+    /// </summary>
+    [DataContract(Namespace = "http://schemas.syravex.com/ReviewTypes/")]
+    [KnownType(typeof(ReviewGuardTourBasicInfo))]
+    [KnownType(typeof(ReviewGuardTourInfo))]
+
+    public class ReviewGuardTourID : BasicObjectID
+    {
+    }
+}

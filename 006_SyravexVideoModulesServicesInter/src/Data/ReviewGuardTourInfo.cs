@@ -1,0 +1,19 @@
+namespace Syravex.Video.Modules.Services.Interface.Data
+{
+    using System.Runtime.Serialization;
+
+    using NextivaWS;
+
+    [DataContract(Namespace = "http://schemas.syravex.com/ReviewTypes/")]
+    public class ReviewGuardTourInfo : ReviewGuardTourBasicInfo
+    {
+        /// <summary>
+        /// Dwell time between the tour's workspaces.
+        /// </summary>
+        [DataMember]
+        public int DwellTime { get; set; }
+
+        [DataMember]
+        public WorkspaceID[] Workspaces { get; set; }
+    }
+}

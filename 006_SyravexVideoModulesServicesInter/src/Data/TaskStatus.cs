@@ -1,0 +1,41 @@
+using System.Runtime.Serialization;
+
+namespace Syravex.Video.Modules.Services.Interface.Data
+{
+    /// <summary>
+    /// Status of task
+    /// </summary>
+    [DataContract(Namespace = "http://schemas.syravex.com/ReviewTypes/")]
+    public enum TaskStatus 
+    { 
+        /// <summary>
+        /// Task is idle (not running)
+        /// </summary>
+        [EnumMember]
+        Idle, 
+
+        /// <summary>
+        /// Task is working (running)
+        /// </summary>
+        [EnumMember]
+        Working, 
+
+        /// <summary>
+        /// Task finished successfully
+        /// </summary>
+        [EnumMember]
+        Completed, 
+
+        /// <summary>
+        /// Task was canceled
+        /// </summary>
+        [EnumMember]
+        Canceled, 
+
+        /// <summary>
+        /// Task failed during it's execution
+        /// </summary>
+        [EnumMember]
+        Failed 
+    };
+}

@@ -1,0 +1,15 @@
+using System.ServiceModel;
+using NextivaWS;
+
+namespace Syravex.Video.Modules.Services.Interface.Services
+{
+    [ServiceContract(Namespace = "http://schemas.syravex.com/ReviewApplication/")]
+    public interface IIntelliStreamServiceContract
+    {
+        /// <summary>
+        /// The camera is switched onto the given monitor.
+        /// </summary>
+        [OperationContract(IsInitiating = false, IsTerminating = false)]
+        void SwitchCameraOnMonitor(CameraID camera, MonitorID monitor);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Syravex.Video.Modules.WorkSpace.Controls.WorkSpaceControl
+{
+    internal class WorkspaceControl
+    {
+        public WorkspaceControl()
+        {
+        }
+    }
+}

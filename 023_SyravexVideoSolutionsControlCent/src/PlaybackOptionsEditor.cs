@@ -1,0 +1,132 @@
+using System;
+using Syravex.VideoSolutions.ControlCenter.UI.Framework.Common;
+using Syravex.VideoSolutions.ControlCenter.UI.Controls;
+using Syncfusion.Windows.Forms.Tools;
+
+namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
+{
+    /// <summary>
+    /// Editor hosting PlaybackOptionsEditorPage inside controlCenterPanel1.
+    /// </summary>
+    public class PlaybackOptionsEditor : ControlCenterEditor
+    {
+        private PlaybackOptionsEditorPage m_editorPage = null;        
+
+        private System.ComponentModel.IContainer components;
+        private Syravex.VideoSolutions.ControlCenter.UI.Controls.ControlCenterPanel controlCenterPanel1;
+    
+        #region Constructor
+        
+        public PlaybackOptionsEditor()
+        {
+            InitializeComponent();
+
+            // Created after InitializeComponent, because the panel it is added to only exists
+            // after that call.
+            m_editorPage = new PlaybackOptionsEditorPage();
+            m_editorPage.Dock = System.Windows.Forms.DockStyle.Fill;
+            controlCenterPanel1.Controls.Add(m_editorPage);
+
+            // Shows Cancel; the command is routed to CancelData.
+            CmdCancelVisible = true;
+            FinalizeInitialization(true);
+        }
+		#endregion
+
+
+        #region Initialization
+
+        protected override void InitializeLabels()
+        {
+            // Same PlaybackOptions string as the explorer tree node text.
+            gradientLabel1.PanelTitle = ControlCenter.Workspaces.AssemblyStrings.UserInterface.PlaybackOptions; 
+        }
+
+        /// <summary>
+        /// Relays page changes to editor.EditorChanged. m_editorPage must be assigned first.
+        /// </summary>
+        public override void RegisterToChangedEvents()
+        {
+            ControlCenterEditor editor = GetEditor();
+            GradientTabControl tabControl = GetTabControl();
+
+            m_editorPage.PageValueChangedEvent += new ControlCenterEditorPage.PageValueChangedEventHandler(editor.EditorChanged);
+        }        
+
+		#endregion
+
+        #region Data
+
+        /// <summary>
+        /// Nothing to restore at this level; state is kept by the page.
+        /// </summary>
+        public override void CancelData(object sender, EventArgs e)
+        {
+        
+        }
+
+        public override void SaveData(object sender, System.ComponentModel.CancelEventArgs e)
+        {          
+        }
+
+        #endregion
+
+        #region Dispose
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        protected override void Dispose( bool disposing )
+        {
+            if( disposing )
+            {
+                // Null, because InitializeComponent here never creates components.
+                if (components != null) 
+                {
+                    components.Dispose();
+                }
+            }
+            base.Dispose( disposing );
+        }
+        #endregion
+
+        #region Component Designer generated code
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(PlaybackOptionsEditor));
+            this.controlCenterPanel1 = new Syravex.VideoSolutions.ControlCenter.UI.Controls.ControlCenterPanel();
+            this.SuspendLayout();
+            // 
+            // gradientLabel1
+            // 
+            resources.ApplyResources(this.gradientLabel1, "gradientLabel1");
+            // 
+            // panelTop
+            // 
+            resources.ApplyResources(this.panelTop, "panelTop");
+            // 
+            // controlCenterPanel1
+            // 
+            resources.ApplyResources(this.controlCenterPanel1, "controlCenterPanel1");
+            this.controlCenterPanel1.HelpID = null;
+            this.controlCenterPanel1.Name = "controlCenterPanel1";
+            // 
+            // PlaybackOptionsEditor
+            // 
+            resources.ApplyResources(this, "$this");
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this.controlCenterPanel1);
+            this.Name = "PlaybackOptionsEditor";
+            this.Controls.SetChildIndex(this.controlCenterPanel1, 0);
+            this.Controls.SetChildIndex(this.panelTop, 0);
+            this.Controls.SetChildIndex(this.gradientLabel1, 0);
+            this.ResumeLayout(false);
+
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,110 @@
+using System;
+using System.ComponentModel;
+
+
+using Syravex.Video.Data.DataAccessInterfaces.Unit.VMD;
+
+using Syravex.VideoSolutions.Business.Client;
+using Syravex.VideoSolutions.Business.Extended.Client;
+using Syravex.VideoSolutions.Business.Services.Common;
+using Syravex.VideoSolutions.Diagnostics.Logging;
+using Syravex.VideoSolutions.VirtualMatrix.Services.Common;
+using Syravex.VideoSolutions.ControlCenter.Shared;
+
+using Syravex.VideoSolutions.ControlCenter.Core.Tasks;
+using Syravex.VideoSolutions.ControlCenter.UI.Framework.Common.Tasks;
+
+namespace Syravex.VideoSolutions.ControlCenter.Core
+{
+	/// <summary>
+	/// Summary description for MonitorController.
+	/// </summary>
+	public class MonitorController
+	{
+		public class StateChangedEventArgs : EventArgs
+		{
+			public ControllerStates state;
+
+			/// <summary>
+			/// Creates an instance of the <see cref="StateChangedEventArgs"/>.
+			/// </summary>
+			/// <param name="state">The state of the controller after the change.</param>
+			public StateChangedEventArgs(ControllerStates state)
+			{
+				this.state = state;
+			}
+		}
+
+		public delegate void StateChangedEventHandler(object sender, StateChangedEventArgs e);
+		
+		public event StateChangedEventHandler StateChanged;
+
+		public enum ControllerStates
+		{
+			Monitors = 0
+		}
+
+		private object m_lock = new object();
+		private static  MonitorController m_controller = new MonitorController();
+		
+		/// <summary>
+		/// Returns a reference to the one static instance.
+		/// </summary>
+		public static MonitorController Instance
+		{
+			get { return m_controller; }
+		}
+
+		private MonitorController()
+		{
+		}
+
+		public DataObject [] Monitors
+		{
+			get { return m_monitors; }
+			set { 
+				// Listeners are notified inside the lock, so a handler that sets Monitors again
+				// from another thread can deadlock.
+				lock (m_lock) 
+				{
+					m_monitors = value;
+					FireStateChangedEvent(ControllerStates.Monitors);
+				}
+			}
+		}
+
+		public void FetchMonitors()
+		{
+			FetchMonitorsTask.DoTask();
+		}
+
+		/// <summary>
+		/// Raises the <see cref="StateChanged"/> event.
+		/// </summary>
+		private void FireStateChangedEvent(ControllerStates state)
+		{
+			StateChangedEventHandler tmpDelegate = StateChanged;
+
+			// Safe thread firing of event.
+			if (tmpDelegate != null)
+			{
+				StateChangedEventArgs eventArgs = new StateChangedEventArgs(state);
+
+				// The marshalling thread is chosen from the last handler's target only.
+				ISynchronizeInvoke target = tmpDelegate.Target as ISynchronizeInvoke;
+				try
+				{
+					// Handler exceptions are silently dropped; the following handlers are skipped.
+					if (target != null && target.InvokeRequired == true)
+						target.Invoke(tmpDelegate, new object[] {this, eventArgs});
+					else
+						tmpDelegate(this, eventArgs);
+				}
+				catch (Exception)
+				{}
+			}
+		}
+
+		private DataObject [] m_monitors;
+	}
+}

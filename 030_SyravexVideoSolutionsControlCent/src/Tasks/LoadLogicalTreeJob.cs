@@ -1,0 +1,53 @@
+namespace Syravex.VideoSolutions.ControlCenter.Core.Tasks
+{
+    using System;
+
+    using Syravex.VideoSolutions.ControlCenter.Shared;
+    using Syravex.VideoSolutions.Diagnostics.Logging;
+    using Syravex.VideoSolutions.Services.Common.PerformanceCounters;
+
+    public class LoadLogicalTreeJob : Job
+    {
+        #region Ctor
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        /// <param name="owner">controllerName</param>
+        public LoadLogicalTreeJob(string owner) : base("LoadLogicalTreeJob", owner)
+        {
+
+        }
+
+        #endregion Ctor
+
+        #region Implements Job
+
+        /// <summary>
+        /// Executes the instance of the job
+        /// </summary>
+        /// <exception cref="Exception">Unhandled exceptions</exception>
+        protected override void DoExecute()
+        {
+            // Loads this state before the logical tree is built, then starts the fetches for
+            // cameras, monitors, equipment, devices and recorders.
+            DualRecordingManager.Instance.Initialize();
+            ServicesManager.GetInstance().LoadBusinessLogicServiceStatusListFromServerCache(true);
+            DeviceManager.Instance.LoadScreensData();
+            DeviceManager.Instance.InitalizeLogicalTree(DeviceManager.LOGICAL);
+
+            CameraController.Instance.FetchCameras();
+            MonitorController.Instance.FetchMonitors();
+            EquipmentController.Instance.FetchEquipments();
+            Syravex.VideoSolutions.ControlCenter.DataAccesslayer.DeviceDiscoveryManager.Instance.LoadAllNewDevicesAsync();
+            Syravex.VideoSolutions.ControlCenter.DataAccesslayer.RecorderController.Instance.StartFetchRecordersTask();
+            Syravex.VideoSolutions.ControlCenter.DataAccesslayer.RecorderController.Instance.StartFetchUnAssignedRecordersTask();
+            ServicesManager.GetInstance().StartDeviceConnectionStateTimer();
+
+            // Tree properties are requested last, once the fetches before it have been started.
+            DeviceManager.Instance.GetTreePropertiesAsync();
+        }
+
+        #endregion Implements Job
+    }
+}

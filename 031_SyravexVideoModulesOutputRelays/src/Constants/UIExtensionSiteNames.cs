@@ -1,0 +1,9 @@
+namespace Syravex.Video.Modules.OutputRelays.Constants
+{
+    /// <summary>
+    /// Kept so this module has its own derived constants type.
+    /// </summary>
+    public class UIExtensionSiteNames : Syravex.Video.Modules.Infrastructure.Interface.Constants.UIExtensionSiteNames
+    {
+    }
+}

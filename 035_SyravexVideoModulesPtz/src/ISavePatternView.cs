@@ -1,0 +1,11 @@
+namespace Syravex.Video.Modules.Ptz
+{
+    public interface ISavePatternView
+    {
+        string PatternName
+        {
+            get;
+            set;
+        }        
+    }
+}

@@ -1,0 +1,6 @@
+namespace Syravex.VideoSolutions.Helpers.XmlSerialization {
+    /// <summary>
+    /// Signature for handlers raised when a deserialized object is never referenced.
+    /// </summary>
+    public delegate void UnreferencedObjectEventHandler(object sender, UnreferencedObjectEventArgs e);
+}

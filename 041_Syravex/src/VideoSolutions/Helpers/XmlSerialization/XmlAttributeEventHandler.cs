@@ -1,0 +1,6 @@
+namespace Syravex.VideoSolutions.Helpers.XmlSerialization {
+    /// <summary>
+    /// Signature for handlers raised when an unknown XML attribute is read.
+    /// </summary>
+    public delegate void XmlAttributeEventHandler(object sender, XmlAttributeEventArgs e);
+}

@@ -1,0 +1,6 @@
+namespace Syravex.VideoSolutions.Helpers.XmlSerialization {
+    /// <summary>
+    /// Signature for handlers raised when an unknown XML element is read.
+    /// </summary>
+    public delegate void XmlElementEventHandler(object sender, XmlElementEventArgs e);
+}

@@ -1,0 +1,6 @@
+namespace Syravex.VideoSolutions.Helpers.XmlSerialization {
+    /// <summary>
+    /// Signature for handlers raised when an unknown XML node is read.
+    /// </summary>
+    public delegate void XmlNodeEventHandler(object sender, XmlNodeEventArgs e);
+}

@@ -1,0 +1,8 @@
+namespace Syravex.MelroVex.Business.Common
+{
+    /// <summary>
+    /// Signature for handlers raised when activity is detected; the details arrive in
+    /// ActivityDetectedEventArgs.
+    /// </summary>
+    public delegate void ActivityDetectedEventHandler(object sender, ActivityDetectedEventArgs e);
+}

@@ -1,0 +1,7 @@
+namespace Syravex.MelroVex.Business.Common
+{
+    /// <summary>
+    /// Shares AlarmEventArgs with AlarmUpdatedEventHandler, so the same handler can serve both.
+    /// </summary>
+    public delegate void AlarmAddedEventHandler(object sender, AlarmEventArgs e);
+}

@@ -1,0 +1,7 @@
+namespace Syravex.MelroVex.Business.Common
+{
+    /// <summary>
+    /// Signature for handlers run when an asynchronous call completes.
+    /// </summary>
+    public delegate void AsyncCallCompletedEventHandler(object sender, AsyncCallCompletedEventArgs e);
+}

@@ -1,0 +1,7 @@
+namespace Syravex.MelroVex.Business.Common
+{
+    /// <summary>
+    /// Signature for handlers that react to camera changes through CameraChangedEventArgs.
+    /// </summary>
+    public delegate void CameraChangedEventHandler(object sender, CameraChangedEventArgs e);
+}

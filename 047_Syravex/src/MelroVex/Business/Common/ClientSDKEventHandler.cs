@@ -1,0 +1,7 @@
+namespace Syravex.MelroVex.Business.Common
+{
+    /// <summary>
+    /// Signature for handlers that receive ClientSDKEventArgs from the client SDK.
+    /// </summary>
+    public delegate void ClientSDKEventHandler(object sender, ClientSDKEventArgs e);
+}

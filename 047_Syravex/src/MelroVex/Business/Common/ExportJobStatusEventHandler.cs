@@ -1,0 +1,7 @@
+namespace Syravex.MelroVex.Business.Common
+{
+    /// <summary>
+    /// Signature for handlers that receive export job status through ExportJobStatusEventArgs.
+    /// </summary>
+    public delegate void ExportJobStatusEventHandler(object sender, ExportJobStatusEventArgs e);
+}

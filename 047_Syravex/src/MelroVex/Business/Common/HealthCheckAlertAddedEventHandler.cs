@@ -1,0 +1,7 @@
+namespace Syravex.MelroVex.Business.Common
+{
+    /// <summary>
+    /// Signature for handlers told that a health-check alert was added.
+    /// </summary>
+    public delegate void HealthCheckAlertAddedEventHandler(object sender, HealthCheckAlertEventArgs e);
+}

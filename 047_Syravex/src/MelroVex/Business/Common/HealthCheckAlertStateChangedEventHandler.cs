@@ -1,0 +1,7 @@
+namespace Syravex.MelroVex.Business.Common
+{
+    /// <summary>
+    /// Takes the plural HealthCheckAlertsStateChangedEventArgs as its arguments.
+    /// </summary>
+    public delegate void HealthCheckAlertStateChangedEventHandler(object sender, HealthCheckAlertsStateChangedEventArgs e);
+}

@@ -1,0 +1,155 @@
+using System;
+using Syravex.VideoSolutions.Enterprise.Services.Common;
+using Syravex.VideoSolutions.General;
+using Syravex.VideoSolutions.Helpers;
+using Syravex.VideoSolutions.Diagnostics;
+using Syravex.VideoSolutions.Diagnostics.ExceptionHandling;
+using Syravex.VideoSolutions.Collections;
+using Syravex.Vms.ServiceSDK.Common;
+using Syravex.Vms.Translators.Common;
+using Syravex.VideoSolutions.Diagnostics.Logging;
+using Syravex.Video.Data.DataAccess;
+using Syravex.Video.Data.DataAccessInterfaces;
+
+namespace Syravex.VideoSolutions.Enterprise.Services
+{   
+
+    /// <summary>
+    /// Plug-in groomer that purges bookmarks through the database grooming layer and keeps running
+    /// totals of items, calls and elapsed ticks for diagnostics.
+    /// </summary>
+    public class BookmarkGroomer : IGroomer, IPlugIn
+    {
+        #region NextivaPlugInAttribute
+        public NextivaPlugInAttribute PlugInAtt
+        {
+            get
+            {
+                return this.BookmarkGroomerAtt;
+            }
+        }
+        #endregion
+
+        #region NextivaPlugInAttribute
+        // Constants
+        private NextivaPlugInAttribute BookmarkGroomerAtt = new NextivaPlugInAttribute();
+        private const string NAME = "Bookmark Groomer";
+        private const string IDENTIFICATION = "452DF397-2D85-453f-ABC4-3BAC4CD4A893";
+        #endregion
+
+        #region Members
+        private static readonly string TYPE = GroomingConstants.GroomerType;
+        private static IExtendedLog m_logger = GlobalLogManager.GetLogger(typeof(BookmarkGroomer));
+
+        private long m_totalItemsGroomed;// total number of bookmarks that were groomed
+        private long m_totalGroomingCalls;// total number of calls for gooming bookmarks
+        /// <summary>
+        /// Raw tick total; it is converted to milliseconds only when diagnostics are read.
+        /// </summary>
+        private long m_totalGroomingTime;// This contains the total grooming time in DateTime.Ticks
+        #endregion
+
+        public BookmarkGroomer()
+        {
+            this.BookmarkGroomerAtt.Id = BookmarkGroomer.IDENTIFICATION;
+            this.BookmarkGroomerAtt.Type = BookmarkGroomer.TYPE;
+            this.BookmarkGroomerAtt.Name = BookmarkGroomer.NAME;
+        }
+
+        #region IGroomer members
+        /// <summary>
+        /// Gets or sets the configuration data.
+        /// All needed configuration data will come here.
+        /// </summary>
+        public PropertyBag Configuration
+        {
+            get
+            {
+                // No settings are exposed, so an empty bag is returned and the setter ignores
+                // whatever it is given.
+                PropertyBag retVal = new PropertyBag(this);
+                return retVal;
+            }
+            set
+            {
+            }
+        }
+
+
+        /// <summary>
+        /// Executes the actual grooming task.
+        /// </summary>
+        public GroomingWorkResults DoWork()
+        {                       
+            long startTics = DebugCounter.NowTicks;
+            // The token is fetched outside the try block, so a failure here propagates to the
+            // caller instead of being reported as ErrorOccurred.
+            var authenticationToken = Helpers.Security.GetAuthenticationToken();
+            GroomingWorkResults retVal;
+            try
+            {
+                IDatabaseGrooming groomer = new DatabaseGrooming(authenticationToken);
+                int bookmarksGroomed = groomer.GroomBookmarks();
+
+                // A zero or negative count both mean nothing was groomed.
+                if (bookmarksGroomed <= 0)
+                {
+                    retVal = GroomingWorkResults.NothingWasGroomed;
+                }
+                else
+                {
+                    retVal = GroomingWorkResults.SomethingWasGroomed;
+                }
+                
+                // Totals are updated only on success, so a failed call adds neither time nor a
+                // call to the average.
+                long endTics = DebugCounter.NowTicks;
+                m_totalGroomingTime += (endTics - startTics);
+                m_totalItemsGroomed += bookmarksGroomed;
+                // The call counter is the divisor for the average, so it must be bumped together
+                // with the time total.
+                ++m_totalGroomingCalls;
+                
+                m_logger.SystemLogger.Info(string.Format("Diagnostics of Groomer {0} : groomed {1} items, m_totalGroomingTime {2}, m_totalItemsGroomed {3}, m_totalGroomingCalls {4}", 
+                    this.PlugInAtt.Name,
+                    bookmarksGroomed.ToString(),
+                    m_totalGroomingTime.ToString(),
+                    m_totalItemsGroomed.ToString(),
+                    m_totalGroomingCalls.ToString()
+                    ));
+            }
+            catch (Exception e)
+            {
+                retVal = GroomingWorkResults.ErrorOccurred;
+                ExceptionManager.PublishNow(e);
+            }
+
+            return retVal;
+        }
+
+        /// <summary>
+        /// Gets the diagnostics information.
+        /// </summary>                
+        public PropertyBag GetDiagnostics()
+        {
+            PropertyBag bag = new PropertyBag(this);
+                              
+            bag.SetDiagnosticValue("Total number of items groomed", m_totalItemsGroomed, "The total number of items groomed");
+            bag.SetDiagnosticValue("Total time spent grooming (ms)", DebugCounter.ConvertTicksToMilliseconds(m_totalGroomingTime), "The total time spent grooming in (ms)");
+            bag.SetDiagnosticValue("Total calls to groomer", m_totalGroomingCalls, "Number of total calls to groomer");
+
+            // Guards the average against division by zero before the first successful call; with 3
+            // calls totalling 30000 ticks the average is 10000 ticks.
+            if (m_totalGroomingCalls > 0)
+            {
+                bag.SetDiagnosticValue("Average time per call to groomer (ms)",
+                                        DebugCounter.ConvertTicksToMilliseconds(m_totalGroomingTime / m_totalGroomingCalls),
+                                        "The Average time per call to groomer (ms)");
+            }
+
+            return bag;
+        }
+
+        #endregion
+    }
+}

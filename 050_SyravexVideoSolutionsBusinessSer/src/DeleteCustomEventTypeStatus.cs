@@ -1,0 +1,18 @@
+using System;
+using Syravex.Video.Data.DataAccessInterfaces;
+
+namespace Syravex.VideoSolutions.Business.Services.Common
+{
+    /// <summary>
+    /// Marked serializable so the status can be serialized; Deleted is zero, the default.
+    /// </summary>
+    [Serializable]
+    public enum DeleteCustomEventTypeStatus
+    {
+        Deleted,
+        ScenariosStillReferenced,
+        ResponsesStillReferenced
+    }
+
+
+}

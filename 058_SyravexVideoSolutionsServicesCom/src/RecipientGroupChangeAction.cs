@@ -1,0 +1,14 @@
+namespace Syravex.VideoSolutions.Services.Common
+{
+	/// <summary>
+	/// Add is zero, so an unset action defaults to Add.
+	/// </summary>
+	public enum RecipientGroupChangeAction
+	{
+		Add,
+
+		Update,
+
+		Delete,
+	}
+}
