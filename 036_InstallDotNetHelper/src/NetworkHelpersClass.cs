@@ -56,8 +56,13 @@ namespace InstallDotNetHelper
             {
                 foreach (UnicastIPAddressInformation uni in uniCast)
                 {
-                    if (uni.SuffixOrigin == SuffixOrigin.Manual ||
-                        uni.SuffixOrigin == SuffixOrigin.OriginDhcp)
+                    SuffixOrigin origin;
+                    try { origin = uni.SuffixOrigin; }
+                    // Mono does not report the origin on Linux: an address set on the adapter
+                    // counts as configured there, a link-local one as the adapter's own.
+                    catch (NotImplementedException) { origin = uni.Address.IsIPv6LinkLocal ? SuffixOrigin.LinkLayerAddress : SuffixOrigin.Manual; }
+                    if (origin == SuffixOrigin.Manual ||
+                        origin == SuffixOrigin.OriginDhcp)
                     {
                         ipLine= ipLine+uni.Address + ";";
                     }
