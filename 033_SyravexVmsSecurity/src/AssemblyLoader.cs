@@ -157,10 +157,10 @@ namespace Syravex.Vms.Security
             {
                 if (s_rootDirectory == null)
                 {
-                    GeneralLogger.LogException("Root directory not initialized, could not load assembly " + assemblyName, e);
+                    GeneralLogger.Log(LogFileName, "Root directory not initialized, could not load assembly " + assemblyName + ": " + e);
                     throw new Exception("Root directory not initialized, could not load assembly " + assemblyName, e);
                 }
-                GeneralLogger.LogException("Could not load assembly " + assemblyName + " from " + s_rootDirectory.FullName, e);
+                GeneralLogger.Log(LogFileName, "Could not load assembly " + assemblyName + " from " + s_rootDirectory.FullName + ": " + e);
                 throw new Exception("Could not load assembly " + assemblyName + " from " + s_rootDirectory.FullName, e);
             }
 

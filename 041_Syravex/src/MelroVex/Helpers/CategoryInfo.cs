@@ -10,14 +10,6 @@ using System.Security.AccessControl;
 using System.ServiceProcess;
 using Syravex.Logging;
 using Syravex.MelroVex;
-using Syravex.MelroVex.Data.DataAccess;
-using Syravex.MelroVex.ConfigurationSections;
-using Syravex.MelroVex.Diagnostics;
-using Syravex.MelroVex.Logging;
-using Syravex.MelroVex.Management;
-using Syravex.MelroVex.Snapshots;
-using Syravex.MelroVex.Data;
-using Syravex.MelroVex.Recording;
 
 namespace Syravex.MelroVex.Helpers
 {

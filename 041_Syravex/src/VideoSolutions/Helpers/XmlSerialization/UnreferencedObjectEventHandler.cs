@@ -1,4 +1,6 @@
 namespace Syravex.VideoSolutions.Helpers.XmlSerialization {
+    using System.Xml.Serialization;
+
     /// <summary>
     /// Signature for handlers raised when a deserialized object is never referenced.
     /// </summary>

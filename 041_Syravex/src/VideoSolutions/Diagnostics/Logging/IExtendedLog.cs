@@ -1,0 +1,26 @@
+using Syravex.Logging;
+using Syravex.Logging.spi;
+
+namespace Syravex.VideoSolutions.Diagnostics.Logging
+{
+    /// <summary>
+    /// The log a class gets from <see cref="GlobalLogManager"/>: an <see cref="ILog"/> that also
+    /// gives the system log it writes to.
+    /// </summary>
+    public interface IExtendedLog : ILog
+    {
+        /// <summary>The system log of the same name.</summary>
+        ILog SystemLogger { get; }
+    }
+
+    /// <summary>
+    /// The <see cref="IExtendedLog"/> handed out by <see cref="GlobalLogManager"/>.
+    /// </summary>
+    internal sealed class ExtendedLog : LogImpl, IExtendedLog
+    {
+        internal ExtendedLog(ILogger logger) : base(logger) { }
+
+        /// <summary>Writes through the same logger.</summary>
+        public ILog SystemLogger { get { return this; } }
+    }
+}
