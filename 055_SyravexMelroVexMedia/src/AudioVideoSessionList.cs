@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Text;
 using System.IO;
 using System.Xml.Serialization;
-using Syravex.MelroVex.Business.Common;
-using Syravex.MelroVex.Media.Common;
+using Syravex.VideoSolutions.Business.Common;
+using Syravex.VideoSolutions.Media.Common;
 
 namespace Syravex.MelroVex.Media
 {

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Syravex.MelroVex.Business.Common;
-using Syravex.MelroVex.Media.Common;
+using Syravex.VideoSolutions.Business.Common;
+using Syravex.VideoSolutions.Media.Common;
 
 namespace Syravex.MelroVex.Media
 {

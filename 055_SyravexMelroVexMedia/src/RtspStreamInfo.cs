@@ -4,7 +4,7 @@ namespace Syravex.MelroVex.Media
     /// <summary>
     /// Describes a single live stream at a fixed RTSP address; it has no recorded clips.
     /// </summary>
-    public class RtspStreamInfo : Syravex.MelroVex.Media.Common.IMediaStreamInfo
+    public class RtspStreamInfo : Syravex.VideoSolutions.Media.Common.IMediaStreamInfo
     {
         private string RtspUrl { get; set; }
 

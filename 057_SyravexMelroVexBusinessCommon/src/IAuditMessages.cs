@@ -1,4 +1,5 @@
 using Syravex.MelroVex.Resources;
+using Syravex.VideoSolutions.Resources;
 
 namespace Syravex.MelroVex.Business.Common
 {

@@ -1,4 +1,4 @@
-namespace Syravex.MelroVex.Business.Common
+namespace Syravex.VideoSolutions.Business.Common
 {
     /// <summary>
     /// Signature for handlers raised when activity is detected; the details arrive in

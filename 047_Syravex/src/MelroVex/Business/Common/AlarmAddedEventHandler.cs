@@ -1,4 +1,4 @@
-namespace Syravex.MelroVex.Business.Common
+namespace Syravex.VideoSolutions.Business.Common
 {
     /// <summary>
     /// Shares AlarmEventArgs with AlarmUpdatedEventHandler, so the same handler can serve both.

@@ -1,4 +1,4 @@
-namespace Syravex.MelroVex.Business.Common
+namespace Syravex.VideoSolutions.Business.Common
 {
     /// <summary>
     /// Deletion uses its own AlarmDeletedEventArgs rather than AlarmEventArgs.

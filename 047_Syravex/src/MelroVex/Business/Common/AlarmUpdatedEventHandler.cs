@@ -1,4 +1,4 @@
-namespace Syravex.MelroVex.Business.Common
+namespace Syravex.VideoSolutions.Business.Common
 {
     /// <summary>
     /// Uses the same AlarmEventArgs type that AlarmAddedEventHandler uses.

@@ -1,9 +1,7 @@
 using System;
-using Syravex.MelroVex.Server.Common;
 using System.Reflection;
-using Syravex.MelroVex.Business.Common.Tools;
 
-namespace Syravex.MelroVex.Business.Common
+namespace Syravex.VideoSolutions.Business.Common
 {
     /// <summary>
     /// Unlike the others, takes no sender: the EventInfo names the event and args holds its raw

@@ -1,6 +1,4 @@
-using Syravex.MelroVex.Business.Common.Licensing;
-
-namespace Syravex.MelroVex.Business.Common
+namespace Syravex.VideoSolutions.Business.Common
 {
     /// <summary>
     /// Signature for handlers told of connection state changes through

@@ -1,6 +1,4 @@
-using Syravex.MelroVex.Server.Common;
-
-namespace Syravex.MelroVex.Business.Common
+namespace Syravex.VideoSolutions.Business.Common
 {
     /// <summary>
     /// Signature for data change handlers; the arguments parameter is named oArgs, not e.

@@ -1,4 +1,4 @@
-namespace Syravex.MelroVex.Business.Common
+namespace Syravex.VideoSolutions.Business.Common
 {
     /// <summary>
     /// Signature for handlers that receive export job status through ExportJobStatusEventArgs.

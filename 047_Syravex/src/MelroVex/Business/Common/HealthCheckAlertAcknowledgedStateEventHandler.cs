@@ -1,4 +1,4 @@
-namespace Syravex.MelroVex.Business.Common
+namespace Syravex.VideoSolutions.Business.Common
 {
     /// <summary>
     /// The arguments type is plural, HealthCheckAlertsAcknowledgedEventArgs, unlike the delegate

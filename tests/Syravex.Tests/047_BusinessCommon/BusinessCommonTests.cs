@@ -1,0 +1,41 @@
+using System;
+using System.Reflection;
+using Syravex.VideoSolutions.Business.Common;
+using Xunit;
+
+namespace Syravex.Tests.BusinessCommon
+{
+    public class BusinessCommonTests
+    {
+        [Fact]
+        public void ComErrorCatalogueGivesTheSameCodeAsTheStaticField()
+        {
+            IClientSDKErrors errors = new ClientSDKErrors();
+            foreach (PropertyInfo property in typeof(IClientSDKErrors).GetProperties())
+            {
+                FieldInfo field = typeof(ClientSDKErrors).GetField(property.Name, BindingFlags.Public | BindingFlags.Static);
+                Assert.NotNull(field);
+                Assert.Equal((int)field.GetValue(null), (int)property.GetValue(errors));
+            }
+            Assert.Equal(-2081946780, errors.AccessDenied);
+        }
+
+        [Fact]
+        public void SdkEventReachesHandlerWrappedWithItsData()
+        {
+            ClientSDKEventArgs received = null;
+            ClientSDKEventHandler handler = (sender, e) => received = e;
+            var inner = new ConnectionStateChangedEventArgs("cam-7", CameraConnectionStates.Disconnected);
+
+            handler(this, new ClientSDKEventArgs("site-1", "ICameraManager", "ConnectionStateChanged", "site-1", inner));
+
+            IClientSDKEventArgs com = received;
+            Assert.Equal(typeof(string), com.SenderTypeValue);
+            Assert.Equal("ConnectionStateChanged", com.EventType);
+            var args = (ConnectionStateChangedEventArgs)com.Arguments;
+            Assert.Equal("cam-7", args.CameraResourceID);
+            Assert.Equal(CameraConnectionStates.Disconnected, args.ConnectionState);
+            Assert.Null(new ClientSDKEventArgs().SenderTypeValue);
+        }
+    }
+}
