@@ -19,11 +19,14 @@ public interface IVMSMediaSource
     SMediaSourceMetaData MetaData { [MethodImpl(MethodImplOptions.InternalCall)] get; }
 
     /// <summary>
-    /// Indexed by stream; valid indices run from zero to Streams minus one.
+    /// Indexed by stream; valid indices run from zero to Streams minus one. Written as the
+    /// accessor method of the indexed StreamFormat property, the form its callers use.
     /// </summary>
     [DispId(1610678273)]
-    [IndexerName("StreamFormat")]
-    IVMSMediaFormat this[[In] uint StreamIndex] { [MethodImpl(MethodImplOptions.InternalCall)][return: MarshalAs(UnmanagedType.Interface)] get; }
+    [MethodImpl(MethodImplOptions.InternalCall)]
+    [SpecialName]
+    [return: MarshalAs(UnmanagedType.Interface)]
+    IVMSMediaFormat get_StreamFormat([In] uint StreamIndex);
 
     [DispId(1610678274)]
     uint Streams { [MethodImpl(MethodImplOptions.InternalCall)] get; }
@@ -45,7 +48,7 @@ public interface IVMSMediaSource
     bool Pausable { [MethodImpl(MethodImplOptions.InternalCall)] get; }
 
     /// <summary>
-    /// Declared as a method because the indexed getter cannot be a second C# indexer.
+    /// Declared as a method, like get_StreamFormat, because C# has no named indexed property.
     /// </summary>
     [MethodImpl(MethodImplOptions.InternalCall)]
     [SpecialName]

@@ -40,7 +40,7 @@ public interface IVMSPropertySet
     /// slot.
     /// </summary>
     [MethodImpl(MethodImplOptions.InternalCall)]
-    void GetPropertyByIndex([In] uint dwBufferPropertyIndex, [In][Out] ref Guid pguidBufferProperty, [MarshalAs(UnmanagedType.BStr)] out string bstrBufferPropertyName, [MarshalAs(UnmanagedType.Struct)] out object pvarProperty);
+    void GetPropertyByIndex([In] uint dwBufferPropertyIndex, out Guid pguidBufferProperty, [MarshalAs(UnmanagedType.BStr)] out string bstrBufferPropertyName, [MarshalAs(UnmanagedType.Struct)] out object pvarProperty);
     
     /// <summary>
     /// Copies this set's entries into the given set.

@@ -58,7 +58,35 @@ namespace Syravex.MediaCoreLib
         SyravexVideoRenderingMessages = 0x12,
         VideoPostProcessorFilterMessages = 0x19,
         VideoWindow = 11,
-        VulcanStreamConsumerMessages = 14
+        VulcanStreamConsumerMessages = 14,
+
+        // The names the media player's log bridge uses, each equal to the category above.
+        Utilities = UtilitiesMessages,
+        MediaSourceFilter = MediaSourceFilterMessages,
+        AudioEnhancementFilter = AudioEnhancmenetFilterMessages,
+        TimeShifterFilter = TimeShifterFilterMessages,
+        MediaGrabberFilter = MediaGrabberFilterMessages,
+        NetworkingLib = NetworkingLibMessages,
+        RTPMediaReceiver = RTPMediaReceiverLibMessages,
+        VulcanStreamConsumer = VulcanStreamConsumerMessages,
+        Automation = AutomationMessages,
+        NextivaStreamConsumer = NextivaStreamConsumerMessages,
+        SourceFilter = NextivaSourceFilterMessages,
+        VideoRendering = SyravexVideoRenderingMessages,
+        MediaDecoders = NextivaMediaDecodersMessages,
+        MediaEncoders = NextivaMediaEncodersMessages,
+        ResizerFilter = ResizerFilterMessages,
+        MediaReader = MediaReaderMessages,
+        ToursMediaSource = ToursMediaSourceMessages,
+        GroupMediaSource = GroupMediaSourceMessages,
+        VideoPostProcessorFilter = VideoPostProcessorFilterMessages,
+        FileMediaSource = FileMediaSourceMessages,
+        NextivaVideoControl = NextivaVideoControlMessages,
+        NextivaRTSPStreamConsumer = NextivaRTSPStreamConsumerMessages,
+        NextivaRTSPLib = NextivaRTSPLibMessages,
+        NextivaRTSPProtocol = NextivaRTSPProtocolMessages,
+        SyravexActiveXPlayer = SyravexActiveXPlayerMessages,
+        DiagnosticMessage = DiagnosticsMessages
     }
 
     /// <summary>
@@ -72,7 +100,14 @@ namespace Syravex.MediaCoreLib
         CAT_ERR = -1073741820,
         CAT_INFO = -2147483646,
         CAT_VRB = 0x40000001,
-        CAT_WARN = -1073741821
+        CAT_WARN = -1073741821,
+
+        // The names the media player's log bridge uses, each equal to the severity above.
+        Error = CAT_ERR,
+        Warning = CAT_WARN,
+        Info = CAT_INFO,
+        Verbose = CAT_VRB,
+        Trace = CAT_DEBUG
     }
 
     [ComImport, SuppressUnmanagedCodeSecurity, ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("DBC6D5D3-0714-4904-B02A-3B0C56F88B3E")]
@@ -198,7 +233,16 @@ namespace Syravex.MediaCoreLib
         Starting = 4,
         Started = 5,
         Stopped = 1,
-        Stopping = 0
+        Stopping = 0,
+
+        // The names the media player's controls use, each equal to the state above.
+        vmsControlState_Stopped = Stopped,
+        VMSControlState_Stopped = Stopped,
+        vmsControlState_TransitionToStop = Stopping,
+        vmsControlState_Paused = Paused,
+        vmsControlState_TransitionToPause = Pausing,
+        vmsControlState_Played = Started,
+        vmsControlState_TransitionToPlay = Starting
     }
 
     [ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("7E8758D9-DC45-4DA8-8DCB-C96BC4CB4518"), ClassInterface(ClassInterfaceType.None), SuppressUnmanagedCodeSecurity]
@@ -242,6 +286,7 @@ namespace Syravex.MediaCoreLib
         public virtual extern void set_AllocatorRequirements([In] ref VMSBufferAllocatorRequirements req);
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern VMSBufferAllocatorRequirements get_AllocatorRequirements();
+        public virtual extern Guid Codec { [MethodImpl(MethodImplOptions.InternalCall)] get; }
     }
 
     [ComImport, ClassInterface(ClassInterfaceType.None), SuppressUnmanagedCodeSecurity, Guid("BFFEEA93-3C32-11DB-B54E-0010C6BA3846"), TypeLibType(TypeLibTypeFlags.FCanCreate)]
@@ -272,6 +317,7 @@ namespace Syravex.MediaCoreLib
         public virtual extern void set_AllocatorRequirements([In] ref VMSBufferAllocatorRequirements req);
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern VMSBufferAllocatorRequirements get_AllocatorRequirements();
+        public virtual extern Guid Codec { [MethodImpl(MethodImplOptions.InternalCall)] get; }
     }
 
     /// <summary>
@@ -290,6 +336,8 @@ namespace Syravex.MediaCoreLib
         public virtual extern void ProcessShutdown();
         [MethodImpl(MethodImplOptions.InternalCall), DispId(1)]
         public virtual extern void ProcessStartup();
+        public virtual extern event IVMSModuleEventsCallback_OnProcessStartupEventHandler OnProcessStartup;
+        public virtual extern event IVMSModuleEventsCallback_OnProcessShutdownEventHandler OnProcessShutdown;
     }
 
     /// <summary>

@@ -276,7 +276,11 @@ namespace Syravex.MediaCoreLib
 	public enum DecodingModes : int
 	{
 		DecodingModes_AllSamples = 1,
-		DecodingModes_KeyFrameOnly = 2
+		DecodingModes_KeyFrameOnly = 2,
+		/// <summary>
+		/// The media player's name for KeyFrameOnly: decode I-frames only.
+		/// </summary>
+		VVSKF_I_FRAMES = DecodingModes_KeyFrameOnly
 	}
 
 	public enum DeinterlacingModes : int
@@ -605,5 +609,13 @@ namespace Syravex.MediaCoreLib
 		IVMSMediaFormat Clone();
 		[MethodImplAttribute(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
 		int CompareMediaTypeAndReqs([In] ref VMSBufferAllocatorRequirements pReq, [In, ComAliasName("Syravex.MediaCoreLib.VMS_MEDIA_TYPE")] ref VMS_MEDIA_TYPE pmt);
+		/// <summary>
+		/// The codec GUID of the format (its media subtype). Last slot, after the members above.
+		/// </summary>
+		Guid Codec
+		{
+			[MethodImplAttribute(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+			get;
+		}
 	}
 }
