@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using Syravex.VideoSolutions.Business.Common;
+using Syravex.VideoSolutions.Business.Common.Exceptions;
 using Xunit;
 
 namespace Syravex.Tests.BusinessCommon
@@ -36,6 +37,29 @@ namespace Syravex.Tests.BusinessCommon
             Assert.Equal("cam-7", args.CameraResourceID);
             Assert.Equal(CameraConnectionStates.Disconnected, args.ConnectionState);
             Assert.Null(new ClientSDKEventArgs().SenderTypeValue);
+        }
+
+        [Fact]
+        public void DataObjectCollectionKeepsOrderAndHoldsEachObjectOnce()
+        {
+            object a = new object(), b = new object();
+            var collection = new DataObjectCollection(new[] { a, null, b, a });
+
+            Assert.Equal(2, collection.Count);
+            Assert.Equal(new[] { a, b }, collection.Values);
+            Assert.True(collection.Remove(a));
+            Assert.False(collection.Contains(a));
+            Assert.Same(b, collection[0]);
+        }
+
+        [Fact]
+        public void SdkExceptionCarriesItsCatalogueCodeAndObjectName()
+        {
+            ClientSDKException error = new ObjectDoesNotExistException(null, "Lobby");
+
+            Assert.Equal(ClientSDKErrors.ObjectDoesNotExist, error.HResult);
+            Assert.Contains("Lobby", error.Message);
+            Assert.Equal(ClientSDKErrors.AccessDenied, ((IClientSDKException)new AccessDeniedException()).HResult);
         }
     }
 }

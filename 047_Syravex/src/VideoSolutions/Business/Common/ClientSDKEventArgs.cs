@@ -103,7 +103,7 @@ namespace Syravex.VideoSolutions.Business.Common
     /// compile-time dependancies.
     /// </summary>
     [AttributeUsage(AttributeTargets.Event, AllowMultiple=true)]
-    internal class ClientSDKEventAttribute : Attribute
+    public class ClientSDKEventAttribute : Attribute
     {
         // has this event been dynamically added?
         private bool m_isDynamic = false;

@@ -17,14 +17,24 @@ namespace Syravex.VideoSolutions.Business.Common
     /// </summary>
     public class CameraChangedEventArgs : EventArgs
     {
+        private readonly ICamera m_camera;
         private readonly IList<string> m_changedProperties;
 
         /// <summary>
-        /// Carries the names of the camera properties that changed.
+        /// Carries the camera as it now is and the names of its properties that changed.
         /// </summary>
-        public CameraChangedEventArgs(IList<string> changedProperties)
+        public CameraChangedEventArgs(ICamera camera, IList<string> changedProperties)
         {
+            m_camera = camera;
             m_changedProperties = changedProperties;
+        }
+
+        /// <summary>
+        /// The camera, with its new values.
+        /// </summary>
+        public ICamera Camera
+        {
+            get { return m_camera; }
         }
 
         /// <summary>
@@ -69,6 +79,19 @@ namespace Syravex.VideoSolutions.Business.Common
     /// <summary>Raised when an export job's status changes.</summary>
     public class ExportJobStatusEventArgs : EventArgs
     {
+        private readonly IExportJobStatus m_exportJobStatus;
+
+        /// <summary>Carries the job's new status.</summary>
+        public ExportJobStatusEventArgs(IExportJobStatus exportJobStatus)
+        {
+            m_exportJobStatus = exportJobStatus;
+        }
+
+        /// <summary>The job's new status.</summary>
+        public IExportJobStatus ExportJobStatus
+        {
+            get { return m_exportJobStatus; }
+        }
     }
 
     /// <summary>Raised when an export job is deleted.</summary>
