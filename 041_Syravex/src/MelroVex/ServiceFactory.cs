@@ -4,16 +4,16 @@ using System.Collections.Generic;
 using System.Diagnostics;
 
 using Syravex.Logging;
-using Syravex.MelroVex.Diagnostics;
-using Syravex.MelroVex.Diagnostics.ExceptionHandling;
-using Syravex.MelroVex.Diagnostics.Logging;
-using Syravex.MelroVex.Helpers;
-using Syravex.MelroVex.Helpers.Networking;
-using Syravex.MelroVex.General;
-using Syravex.MelroVex.General.Exceptions;
-using Syravex.MelroVex.Remoting;
+using Syravex.VideoSolutions.Diagnostics;
+using Syravex.VideoSolutions.Diagnostics.ExceptionHandling;
+using Syravex.VideoSolutions.Diagnostics.Logging;
+using Syravex.VideoSolutions.Helpers;
+using Syravex.VideoSolutions.Helpers.Networking;
+using Syravex.VideoSolutions.General;
+using Syravex.VideoSolutions.General.Exceptions;
+using Syravex.VideoSolutions.Remoting;
 
-namespace Syravex.MelroVex
+namespace Syravex.VideoSolutions
 {
     /// <summary> A factory class (singleton) to retrieve services.
     /// It encapsulates / hides the logic that determines how a service

@@ -1,7 +1,7 @@
 using System;
 using System.Reflection;
 
-namespace Syravex.MelroVex
+namespace Syravex.VideoSolutions
 {
     /// <summary>
     /// ServiceManager is a singleton for accessing the Service Manager.

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.Serialization;
-using Syravex.MelroVex.Collections;
+using Syravex.VideoSolutions.Collections;
 
-namespace Syravex.MelroVex
+namespace Syravex.VideoSolutions
 {
     /// <summary>
     /// Site and version travel with the state; custom serialization below keeps them beside the

@@ -67,5 +67,18 @@ namespace Syravex.Tests.General
             string nl = Environment.NewLine;
             Assert.Equal("-Alpha:" + nl + "-  Inner = 5" + nl + "-Zed = null" + nl, output.ToString());
         }
+
+        [Fact]
+        public void SetDiagnosticValue_StoresTheValue_AndDumpShowsItsDescription()
+        {
+            PropertyBag bag = new PropertyBag();
+            bag.SetDiagnosticValue("Total calls", 3, "Number of calls");
+
+            StringBuilder output = new StringBuilder();
+            ((PropertyBag)bag.Clone()).Dump(output, "");
+
+            Assert.Equal(3, bag["Total calls"]);
+            Assert.Equal("Total calls = 3  (Number of calls)" + Environment.NewLine, output.ToString());
+        }
     }
 }

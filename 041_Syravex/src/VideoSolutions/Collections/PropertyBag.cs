@@ -18,6 +18,8 @@ namespace Syravex.VideoSolutions.Collections
         [NonSerialized]
         private Hashtable m_dirtyProperties = new Hashtable();
 
+        private Hashtable m_descriptions;
+
         /// <summary>The bag an editor is working on, if any.</summary>
         public static PropertyBag EditorBag { get; set; }
 
@@ -73,6 +75,17 @@ namespace Syravex.VideoSolutions.Collections
             base.Remove(key);
         }
 
+        /// <summary>
+        /// Sets a diagnostic value (a count, a time, a state) under <paramref name="name"/>, with the
+        /// text that explains it; <see cref="Dump"/> shows the text beside the value.
+        /// </summary>
+        public void SetDiagnosticValue(string name, object value, string description)
+        {
+            this[name] = value;
+            if (m_descriptions == null) m_descriptions = new Hashtable();
+            m_descriptions[name] = description;
+        }
+
         /// <summary>The entry of <paramref name="key"/>, or null when the name is missing.</summary>
         public PropertyEntry GetPropertyEntry(string key)
         {
@@ -92,6 +105,7 @@ namespace Syravex.VideoSolutions.Collections
                 stream.Position = 0;
                 PropertyBag clone = (PropertyBag)formatter.Deserialize(stream);
                 clone.m_dirtyProperties = new Hashtable(Dirty);
+                clone.m_descriptions = m_descriptions == null ? null : new Hashtable(m_descriptions);
                 return clone;
             }
         }
@@ -145,7 +159,10 @@ namespace Syravex.VideoSolutions.Collections
                 else
                 {
                     object value = byName[name];
-                    output.Append(indent).Append(name).Append(" = ").AppendLine(value == null ? "null" : value.ToString());
+                    output.Append(indent).Append(name).Append(" = ").Append(value == null ? "null" : value.ToString());
+                    string description = m_descriptions == null ? null : m_descriptions[name] as string;
+                    if (!string.IsNullOrEmpty(description)) output.Append("  (").Append(description).Append(")");
+                    output.AppendLine();
                 }
             }
         }

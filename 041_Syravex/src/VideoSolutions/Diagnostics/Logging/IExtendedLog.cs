@@ -10,17 +10,24 @@ namespace Syravex.VideoSolutions.Diagnostics.Logging
     public interface IExtendedLog : ILog
     {
         /// <summary>The system log of the same name.</summary>
-        ILog SystemLogger { get; }
+        ISystemLog SystemLogger { get; }
+    }
+
+    /// <summary>
+    /// The log that system-level messages (service start, listening endpoints, timings) go to.
+    /// </summary>
+    public interface ISystemLog : ILog
+    {
     }
 
     /// <summary>
     /// The <see cref="IExtendedLog"/> handed out by <see cref="GlobalLogManager"/>.
     /// </summary>
-    internal sealed class ExtendedLog : LogImpl, IExtendedLog
+    internal sealed class ExtendedLog : LogImpl, IExtendedLog, ISystemLog
     {
         internal ExtendedLog(ILogger logger) : base(logger) { }
 
         /// <summary>Writes through the same logger.</summary>
-        public ILog SystemLogger { get { return this; } }
+        public ISystemLog SystemLogger { get { return this; } }
     }
 }

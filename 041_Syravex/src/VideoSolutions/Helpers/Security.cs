@@ -1,0 +1,35 @@
+using System;
+using Syravex.VideoSolutions.General;
+using Syravex.VideoSolutions.Security;
+
+namespace Syravex.VideoSolutions.Helpers
+{
+    /// <summary>
+    /// The identity a service acts under when it works for itself (grooming, internal look-ups).
+    /// </summary>
+    public static class Security
+    {
+        /// <summary>The database server kind the product runs on.</summary>
+        public const string DatabaseServerType = "SQL Server";
+
+        /// <summary>
+        /// The token of the running service: the account it runs as, this host and this program,
+        /// with the services' own security id and the database set at installation (none when
+        /// that setting is missing).
+        /// </summary>
+        public static ISecurityToken GetAuthenticationToken()
+        {
+            string connection;
+            try
+            {
+                connection = EnvironmentInfo.GetDBConnect();
+            }
+            catch (InvalidOperationException)
+            {
+                connection = null;
+            }
+            return new Token(Environment.UserName, EnvironmentInfo.CurrentHostName, EnvironmentInfo.CurrentProcessName,
+                Token.SystemSid, connection, DatabaseServerType);
+        }
+    }
+}
