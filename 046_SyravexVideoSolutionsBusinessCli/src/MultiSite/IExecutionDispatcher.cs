@@ -18,7 +18,7 @@ namespace Syravex.VideoSolutions.Business.Client.MultiSite
 {
     /// <summary>
     /// Runs one manager method against several sites and aggregates the per-site results.
-    /// OnOperationCompleted reports progress and OnResultAvailable the final results. Result
+    /// OnResultAvailable reports each site's result and OnOperationCompleted the end of the call. Result
     /// indexes follow the order of Managers, so GetResult(0) belongs to the first manager.
     /// OperationTimeout is in milliseconds per site. WaitForCompletion takes -1 to wait with no
     /// limit and returns false on timeout. GetResult returns null while a result is not yet
@@ -31,12 +31,12 @@ namespace Syravex.VideoSolutions.Business.Client.MultiSite
     public interface IExecutionDispatcher : IDisposable
     {
         /// <summary>
-        /// Event used to return the progress of the execution of a manager method.
+        /// Event raised once every site's call of a manager method has finished.
         /// </summary>
         [ClientSDKEventAttribute("IExecutionDispatcher", "ICameraEventsManager.OnOperationCompleted", true)]
         event OperationCompletedEventHandler OnOperationCompleted;
         /// <summary>
-        /// Event used to return the final aggregated results of executing a manager method.
+        /// Event raised as each site's result of a manager method becomes available.
         /// </summary>
         [ClientSDKEventAttribute("IExecutionDispatcher", "ICameraEventsManager.OnResultAvailable", true)]
         event ResultAvailableEventHandler OnResultAvailable;

@@ -28,6 +28,22 @@ namespace Syravex.VideoSolutions.Business.Client.MultiSite
         /// <summary>
         /// Skip any sites where the current manager reference is not logged in.
         /// </summary>
-        SkipNotLoggedIn = 0x0002
+        SkipNotLoggedIn = 0x0002,
+        /// <summary>
+        /// Same as <see cref="Default"/>.
+        /// </summary>
+        Normal = Default,
+        /// <summary>
+        /// Call every site at once, each on its own thread.
+        /// </summary>
+        MultiThreading = 0x0004,
+        /// <summary>
+        /// Same as <see cref="MultiThreading"/>.
+        /// </summary>
+        Parallel = MultiThreading,
+        /// <summary>
+        /// Call the sites one after the other, on one thread.
+        /// </summary>
+        SingleConnection = 0x0008
     }
 }

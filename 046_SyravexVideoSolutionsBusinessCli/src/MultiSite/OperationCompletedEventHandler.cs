@@ -4,7 +4,7 @@ using Syravex.VideoSolutions.Business.Client;
 namespace Syravex.VideoSolutions.Business.Client.MultiSite
 {
     /// <summary>
-    /// Raised once per site as each dispatched call finishes, to report progress.
+    /// Raised once every site's dispatched call has finished.
     /// </summary>
     public delegate void OperationCompletedEventHandler(object sender, OperationCompletedEventArgs e);
 }

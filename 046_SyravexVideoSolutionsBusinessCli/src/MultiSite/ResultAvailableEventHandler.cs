@@ -1,7 +1,7 @@
 namespace Syravex.VideoSolutions.Business.Client.MultiSite
 {
     /// <summary>
-    /// Raised when the aggregated results of all sites are ready.
+    /// Raised as each site's result of a dispatched call becomes available.
     /// </summary>
     public delegate void ResultAvailableEventHandler(object sender, ResultAvailableEventArgs e);
 }

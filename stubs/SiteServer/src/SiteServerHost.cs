@@ -1,0 +1,46 @@
+// Stand-in for the site's server: hosts its services on the given net.tcp address.
+using System;
+using System.ServiceModel;
+using Syravex.VideoSolutions.Business.Client.WCF.Interfaces.Managers;
+
+namespace Syravex.Stubs.SiteServer
+{
+    /// <summary>
+    /// Hosts the stand-in site's services under one base address (e.g. net.tcp://127.0.0.1:8741/).
+    /// </summary>
+    public sealed class SiteServerHost : IDisposable
+    {
+        private readonly ServiceHost m_Host;
+
+        /// <summary>
+        /// Starts serving <paramref name="_data"/> at <paramref name="_endpoint"/>.
+        /// </summary>
+        public SiteServerHost(string _endpoint, SiteData _data)
+        {
+            Sessions.Data = _data;
+            Uri baseAddress = new Uri(_endpoint.EndsWith("/") ? _endpoint : _endpoint + "/");
+            NetTcpBinding binding = new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = int.MaxValue };
+            m_Host = new ServiceHost(typeof(SiteService));
+            m_Host.AddServiceEndpoint(typeof(ILoginManagerService), binding, new Uri(baseAddress, "LoginManager"));
+            m_Host.AddServiceEndpoint(typeof(ICameraManagerService), binding, new Uri(baseAddress, "CameraManager"));
+            m_Host.AddServiceEndpoint(typeof(ICameraGroupManagerService), binding, new Uri(baseAddress, "CameraGroupManager"));
+            m_Host.Open();
+        }
+
+        /// <summary>
+        /// Stops serving.
+        /// </summary>
+        public void Dispose()
+        {
+            try
+            {
+                m_Host.Close();
+            }
+            catch (Exception)
+            {
+                m_Host.Abort();
+            }
+            Sessions.Open.Clear();
+        }
+    }
+}
