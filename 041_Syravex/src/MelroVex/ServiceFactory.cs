@@ -150,7 +150,7 @@ namespace Syravex.VideoSolutions
             if (referenceType == null)
                 throw new ArgumentNullException("referenceType");
             
-            Type type = Reflection.GetType(referenceType);
+            Type type = Helpers.Reflection.GetType(referenceType);
 
             return GetService(type, serviceId, lccElements);
         }
@@ -625,7 +625,7 @@ namespace Syravex.VideoSolutions
             if (profileManager == null)
             {
                // try to determine the instance of the profile manager
-               Type type = Reflection.GetType(ConfigurationSettings.ProfileManagerType);
+               Type type = Helpers.Reflection.GetType(ConfigurationSettings.ProfileManagerType);
                System.Reflection.MethodInfo mi = type.GetMethod("GetInstance",
                   System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public);
                profileManager = (IProfileManager)mi.Invoke(null, null);

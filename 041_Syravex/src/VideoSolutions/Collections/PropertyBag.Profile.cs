@@ -1,0 +1,39 @@
+using System;
+using System.Collections;
+using Syravex.VideoSolutions.Property;
+
+namespace Syravex.VideoSolutions.Collections
+{
+    public partial class PropertyBag
+    {
+        private Profile m_profile;
+        private Hashtable m_propertyDefs;
+
+        /// <summary>The profile of the service the bag belongs to, if any.</summary>
+        public Profile Profile
+        {
+            get { return m_profile; }
+            set { m_profile = value; }
+        }
+
+        /// <summary>Associates a definition with the property of its name.</summary>
+        public void SetPropertyDef(PropertyDef propertyDef)
+        {
+            if (propertyDef == null) throw new ArgumentNullException("propertyDef");
+            if (m_propertyDefs == null) m_propertyDefs = new Hashtable();
+            m_propertyDefs[propertyDef.Name] = propertyDef;
+        }
+
+        /// <summary>The definition associated with that property, or null.</summary>
+        public PropertyDef GetPropertyDef(string name)
+        {
+            return m_propertyDefs == null || name == null ? null : (PropertyDef)m_propertyDefs[name];
+        }
+
+        /// <summary>Drops every associated definition.</summary>
+        protected void ClearAssociatePropertyDef()
+        {
+            m_propertyDefs = null;
+        }
+    }
+}
