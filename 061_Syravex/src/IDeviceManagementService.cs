@@ -1,4 +1,5 @@
 #pragma warning disable 1591
+namespace Syravex.MelroVex.WebServiceHelper;
 [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
 [System.ServiceModel.ServiceContractAttribute(Namespace="http://schemas.syravex.com/2010/04/12/NextivaWS/DeviceManagement", ConfigurationName="IDeviceManagementService")]
 public interface IDeviceManagementService {

@@ -1,5 +1,6 @@
 using System;
 using System.ServiceModel;
+namespace Syravex.MelroVex.WebServiceHelper;
 
 
 [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

@@ -3,6 +3,7 @@ using System.CodeDom.Compiler;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Threading.Tasks;
+namespace Syravex.MelroVex.WebServiceHelper;
 
 [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
 [ServiceContract(ConfigurationName="ISystemEventService", SessionMode=SessionMode.Required, Namespace="http://schemas.syravex.com/2010/04/12/NextivaWS/SystemEventing", CallbackContract=typeof(ISystemEventServiceCallback))]

@@ -1,4 +1,4 @@
-namespace Syravex.VideoSolutions.WebServiceHelper.vNext.Nextiva {
+namespace Syravex.MelroVex.WebServiceHelper {
     using System;
     using System.Threading.Tasks;
     using System.ServiceModel;
