@@ -2,7 +2,7 @@ namespace Syravex.Video.Modules.Services.Interface.Data
 {
     using System.Runtime.Serialization;
     using System.Collections.Generic;
-    using NextivaWS;
+    using schemas.syravex.com._2010._04._12.NextivaWS;
 
     [DataContract(Namespace = "http://schemas.syravex.com/ReviewTypes/")]
     public class BookmarkFilterInfo : FilterInfo

@@ -3,7 +3,7 @@ namespace Syravex.Video.Modules.Services.Interface.Data
     using System.Runtime.Serialization;
     using System.Threading.Tasks;
 
-    using NextivaWS;
+    using schemas.syravex.com._2010._04._12.NextivaWS;
 
     /// <summary>
     /// Task that displays a bookmark.

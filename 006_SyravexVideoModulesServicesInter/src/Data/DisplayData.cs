@@ -1,7 +1,7 @@
 using System.Runtime.Serialization;
 using System.ServiceModel;
 using System.Threading.Tasks;
-using NextivaWS;
+using schemas.syravex.com._2010._04._12.NextivaWS;
 
 namespace Syravex.Video.Modules.Services.Interface.Data
 {

@@ -1,7 +1,7 @@
 namespace Syravex.Video.Modules.Services.Interface.Data
 {
 
-    using NextivaWS;
+    using schemas.syravex.com._2010._04._12.NextivaWS;
 
     using System.Runtime.Serialization;
 

@@ -3,7 +3,7 @@ namespace Syravex.Video.Modules.Services.Interface.Data
     using System;
     using System.Runtime.Serialization;
 
-    using NextivaWS;
+    using schemas.syravex.com._2010._04._12.NextivaWS;
 
     /// <summary>
     ///     Holds recorded video of a camera for a time range

@@ -4,7 +4,7 @@ namespace Syravex.Video.Modules.Services.Interface.Data
 {
     using System.Runtime.Serialization;
 
-    using NextivaWS;
+    using schemas.syravex.com._2010._04._12.NextivaWS;
 
     /// <summary>
     /// Base for tasks that put content in a tile; only adds the constructor used by the derived

@@ -2,7 +2,7 @@ namespace Syravex.Video.Modules.Services.Interface.Data
 {
     using System.Runtime.Serialization;
 
-    using NextivaWS;
+    using schemas.syravex.com._2010._04._12.NextivaWS;
 
     /// <summary>
     /// Content that refers to a map.

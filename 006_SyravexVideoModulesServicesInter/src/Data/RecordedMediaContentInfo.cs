@@ -3,7 +3,7 @@ namespace Syravex.Video.Modules.Services.Interface.Data
     using System;
     using System.Runtime.Serialization;
 
-    using NextivaWS;
+    using schemas.syravex.com._2010._04._12.NextivaWS;
 
     /// <summary>
     /// Recorded media for a camera over a time range; bookmark content derives from it.

@@ -1,7 +1,7 @@
 using System;
 
 using System.ServiceModel;
-using NextivaWS;
+using schemas.syravex.com._2010._04._12.NextivaWS;
 
 namespace Syravex.Video.Modules.Services.Interface.Services
 {

@@ -1,5 +1,5 @@
 using System.ServiceModel;
-using NextivaWS;
+using schemas.syravex.com._2010._04._12.NextivaWS;
 using Syravex.Video.Modules.Services.Interface.Data;
 
 namespace Syravex.Video.Modules.Services.Interface.Services
