@@ -7,7 +7,6 @@ using Syravex.Diagnostics;
 using Syravex.MediaCoreLib;
 using Syravex.MediaPlayer.Exceptions;
 using Syravex.MediaPlayer.Utils;
-using Syravex.MediaCore.Utils;
 
 namespace Syravex.MediaPlayer
 {

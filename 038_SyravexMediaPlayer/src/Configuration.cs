@@ -1,9 +1,6 @@
 using System;
-using Syravex.Configuration;
 using Syravex.MediaPlayer.MediaFramework.Services.Interfaces;
 using Syravex.VideoSolutions.General;
-using Syravex.VideoSolutions.General.GPUProcessor;
-using Syravex.MediaCore.ILCore;
 
 namespace Syravex.MediaPlayer
 {

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 
 using Syravex.Logging;
-using Syravex.Tracer;
 using Syravex.DirectShow;
 
 using Syravex.VideoSolutions.General;

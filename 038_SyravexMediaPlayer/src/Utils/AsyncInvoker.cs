@@ -10,12 +10,6 @@ using Syravex.Diagnostics;
 
 namespace Syravex.MediaPlayer.Utils
 {
-    public interface IAsyncInvokerCallback
-    {
-        void ProcessQueue(ref System.Collections.ArrayList commands);
-        void PreProcessQueue(ref System.Collections.ArrayList commands);
-    }
-
     public class AsyncInvoker : IDisposable
     {
         /// <summary>

@@ -5,7 +5,6 @@ using System.IO;
 using Syravex.MediaCoreLib;
 using Syravex.MediaPlayer.MediaFramework;
 using Syravex.MediaPlayer.MediaFramework.Services.Interfaces;
-using Syravex.VideoSolutions.Business.Common.Contracts;
 
 namespace Syravex.MediaPlayer.Utils
 {

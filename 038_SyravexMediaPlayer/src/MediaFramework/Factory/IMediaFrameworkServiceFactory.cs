@@ -1,4 +1,3 @@
-using Syravex.MediaPlayer.MediaFramework.HardwareDecoding.MediaFoundation.Strategy.Decoding;
 
 namespace Syravex.MediaPlayer.MediaFramework.Factory
 {

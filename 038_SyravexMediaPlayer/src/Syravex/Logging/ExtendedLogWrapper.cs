@@ -1,9 +1,6 @@
 using System;
 using System.Diagnostics;
-using Syravex.Collections;
 using Logging = Syravex.Logging;
-using Syravex.MediaCore.ILCore;
-using Syravex.MediaCore.Utils;
 using Syravex.VideoSolutions.Diagnostics.Logging;
 using Syravex.Logging.spi;
 

@@ -1,5 +1,4 @@
 using System;
-using Syravex.MediaPlayer.MediaFramework.HardwareDecoding.MediaFoundation.Strategy.Decoders;
 using Syravex.MediaCore.FiltersLib;
 using Syravex.MediaCoreLib;
 

@@ -1,5 +1,4 @@
 using System.Collections;
-using Syravex.MediaPlayer.Factory;
 
 namespace Syravex.MediaPlayer.MediaFramework.Services.Interfaces
 {

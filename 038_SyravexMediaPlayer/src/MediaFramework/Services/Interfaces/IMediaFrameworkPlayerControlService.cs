@@ -1,7 +1,5 @@
-using Syravex.MediaPlayer.MediaFramework.ThreadAffinity;
 using Syravex.VideoSolutions.Diagnostics;
 using Syravex.MediaCore.FiltersLib;
-using Syravex.MediaPlayer.Factory;
 
 namespace Syravex.MediaPlayer.MediaFramework.Services.Interfaces
 {

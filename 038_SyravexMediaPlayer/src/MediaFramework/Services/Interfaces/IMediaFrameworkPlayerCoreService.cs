@@ -3,7 +3,6 @@ using System.Collections;
 using System.Threading;
 using System.Collections.Generic;
 using Syravex.VideoSolutions.Diagnostics;
-using Syravex.MediaPlayer.MediaFramework.HardwareDecoding.MediaFoundation.Strategy.Decoders;
 using Syravex.MediaCoreLib;
 
 namespace Syravex.MediaPlayer.MediaFramework.Services.Interfaces

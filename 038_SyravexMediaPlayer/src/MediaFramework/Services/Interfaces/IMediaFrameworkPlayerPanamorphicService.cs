@@ -1,6 +1,5 @@
 using Syravex.VideoSolutions.Business.Common;
 using Syravex.MediaCoreLib;
-using Syravex.MediaPlayer.MediaFramework.HardwareDecoding.MediaFoundation.Strategy.Decoders;
 
 namespace Syravex.MediaPlayer.MediaFramework.Services.Interfaces
 {
