@@ -399,7 +399,13 @@ namespace HID_USB_Keyboard
 
         private void UpdateRowCount(int i)
         {
-            for (int c = 0; c < i; c++)
+            // Resizes the list to the device's button count, keeping the rows (and mappings) it
+            // already has.
+            while (m_keyboardConfiguratorDataHandler.KeyMappings.Count > i)
+            {
+                m_keyboardConfiguratorDataHandler.KeyMappings.RemoveAt(m_keyboardConfiguratorDataHandler.KeyMappings.Count - 1);
+            }
+            for (int c = m_keyboardConfiguratorDataHandler.KeyMappings.Count; c < i; c++)
             {
                 m_keyboardConfiguratorDataHandler.KeyMappings.Add(new KeyTypeMapping { MappingKey = c, MappingType = KeyTypes.None });
             }

@@ -65,7 +65,7 @@ namespace SolteLin.Burner
             // The native values are cast to short, so anything outside -32,768 to 32,767 is
             // truncated.
             _firstTrack = (short)NativeAPI.DiscInfo_firstTrack(nativeDiscInfo);
-            _lastTrack = (short)NativeAPI.DiscInfo_firstTrack(nativeDiscInfo);
+            _lastTrack = (short)NativeAPI.DiscInfo_lastTrack(nativeDiscInfo);
             _erasable = NativeAPI.DiscInfo_isErasable(nativeDiscInfo);
             _sessions = (short)NativeAPI.DiscInfo_sessions(nativeDiscInfo);
             _sessionState = NativeAPI.DiscInfo_sessionState(nativeDiscInfo);

@@ -1,6 +1,7 @@
 using System;
 using Syravex.VideoSolutions.General;
 using Syravex.VideoSolutions.Security;
+using Syravex.Video.Internal;
 
 namespace Syravex.VideoSolutions.Helpers
 {

@@ -1,6 +1,7 @@
 using System;
+using Syravex.VideoSolutions;
 
-namespace Syravex.VideoSolutions.Security
+namespace Syravex.Video.Internal
 {
     /// <summary>
     /// The token a signed-in identity gets: who it is (user, host, application), its security id
