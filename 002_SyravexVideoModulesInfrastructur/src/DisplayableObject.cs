@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 
+using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 

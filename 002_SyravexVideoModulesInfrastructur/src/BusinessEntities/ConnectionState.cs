@@ -5,7 +5,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
     /// </summary>
     public enum ConnectionState
     {
-        Online,
-        Offline
+        Connected,
+        Disconnected
     }
 }

@@ -1,5 +1,5 @@
 using System;
-using NextivaWS;
+using schemas.syravex.com._2010._04._12.NextivaWS;
 
 namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
 {

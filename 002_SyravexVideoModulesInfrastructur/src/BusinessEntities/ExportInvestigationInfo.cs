@@ -55,6 +55,8 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         #endregion
 
         #region public properties
+        public string ExportTitle { get; set; }
+
         public bool ServerSideExport
         {
             get { return m_ServerSideExport; }

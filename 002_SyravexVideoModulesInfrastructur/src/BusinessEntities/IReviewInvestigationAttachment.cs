@@ -30,6 +30,16 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         string FileName { get; }
     }
 
+    /// <summary>
+    /// A file attached to an investigation; FilePath is set when the file is saved locally.
+    /// </summary>
+    public interface IReviewInvestigationFileAttachment : IReviewInvestigationAttachment, IReviewAttachment, IReviewObject, IExtensibleObject, INotifyPropertyChanged, IDisplayable
+    {
+        string FilePath { get; set; }
+        string FileName { get; set; }
+        IReviewFile File { get; set; }
+    }
+
     public interface IReviewInvestigationImageAttachment : IReviewInvestigationAttachment, IReviewAttachment, IReviewObject, IExtensibleObject, INotifyPropertyChanged, IDisplayable
     {
         IReviewImage Image { get; set; }

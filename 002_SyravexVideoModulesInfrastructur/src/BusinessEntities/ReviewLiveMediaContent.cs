@@ -6,7 +6,7 @@ using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces
 using Syravex.Video.Modules.Services.Interface;
 using DS = Syravex.Video.Modules.Services.Interface.Data;
 using Syravex.Video.Modules.Services.Interface.Data;
-using NextivaWS;
+using schemas.syravex.com._2010._04._12.NextivaWS;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.Translators;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.ContentObjects;
@@ -23,6 +23,26 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
 
         public ReviewLiveMediaContent(IReviewCamera camera, string[] images, string[] overlayImages) : base(camera, ContentType.Live, images, overlayImages) 
         {
+        }
+
+        public ReviewLiveMediaContent(IReviewCamera camera) : this(camera, null, null)
+        {
+        }
+
+        /// <summary>
+        /// Content known only by ids (restored from a saved layout); ContentItem stays unset.
+        /// </summary>
+        public ReviewLiveMediaContent(string contentItemID, string siteID) : base(contentItemID, siteID, ContentType.Live)
+        {
+        }
+
+        /// <summary>
+        /// As above, for a camera's digital preset: the resource id is the preset's.
+        /// </summary>
+        public ReviewLiveMediaContent(string contentItemID, string siteID, string digitalPresetID) : this(contentItemID, siteID)
+        {
+            DigitalPresetID = digitalPresetID;
+            m_ResourceId = GetResourceID();
         }
 
         /// <summary>

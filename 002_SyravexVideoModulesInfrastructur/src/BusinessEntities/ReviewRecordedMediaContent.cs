@@ -7,9 +7,8 @@ using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Services.Interface.Data;
 using System.Runtime.Serialization;
-using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Enums;
 
-using NextivaWS;
+using schemas.syravex.com._2010._04._12.NextivaWS;
 
 namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
 {
@@ -33,6 +32,29 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         /// </summary>
         public ReviewRecordedMediaContent(IReviewCamera camera, DateTime startTime, DateTime endTime, DateTime seekTime, string[] images, string[] overlayImages, bool continuousPlayback)
             : base(camera, ContentType.Recorded, images, overlayImages)
+        {
+            m_StartTime = startTime;
+            m_EndTime = endTime;
+            m_SeekTime = seekTime;
+            this.ContinuousPlayback = continuousPlayback;
+        }
+
+        public ReviewRecordedMediaContent(IReviewCamera camera, DateTime startTime, DateTime endTime, DateTime seekTime, bool continuousPlayback)
+            : this(camera, startTime, endTime, seekTime, null, null, continuousPlayback)
+        {
+        }
+
+        public ReviewRecordedMediaContent(IReviewCamera camera, DateTime startTime, DateTime endTime, DateTime seekTime, ReviewTimeZoneMode timeZoneMode, bool continuousPlayback)
+            : this(camera, startTime, endTime, seekTime, continuousPlayback)
+        {
+            m_TimeZoneMode = timeZoneMode;
+        }
+
+        /// <summary>
+        /// Content known only by ids (restored from a saved layout); ContentItem stays unset.
+        /// </summary>
+        public ReviewRecordedMediaContent(string contentItemID, string siteID, DateTime startTime, DateTime endTime, DateTime seekTime, bool continuousPlayback)
+            : base(contentItemID, siteID, ContentType.Recorded)
         {
             m_StartTime = startTime;
             m_EndTime = endTime;

@@ -1,11 +1,8 @@
 using System;
-using Syravex.VideoSolutions.Business.Common.SiteManager;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.VideoSolutions.Business.Client;
 using Syravex.VideoSolutions.Business.Common;
-using Syravex.VideoSolutions.Business.Client.Actions;
 using Syravex.Video.Modules.Services.Interface;
-using Syravex.Video.Modules.Services.Interface.NGServices;
 
 namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
 {

@@ -4,7 +4,6 @@ using Syravex.VideoSolutions.Business.Common;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.UIEntities;
-using Syravex.VideoSolutions.Business.Common.SiteManager;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 
 namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities

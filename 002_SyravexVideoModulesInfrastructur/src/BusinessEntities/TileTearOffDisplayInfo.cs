@@ -1,7 +1,5 @@
 using System.Drawing;
 using Syravex.VideoSolutions.Business.Common;
-using Syravex.VideoSolutions.Business.Common.BusinessEntities;
-using Syravex.VideoSolutions.Business.Client.MediaPlayer;
 using Syravex.VideoSolutions.Business.Client;
 using Syravex.Video.Modules.Infrastructure.Interface.Extensions;
 

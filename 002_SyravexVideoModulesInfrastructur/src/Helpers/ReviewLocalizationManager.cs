@@ -14,7 +14,6 @@ using Syravex.Video.Modules.Infrastructure.Interface;
 using Microsoft.Practices.CompositeUI;
 using Syravex.VideoSolutions.Business.Client;
 using Syravex.VideoSolutions.Business.Common;
-using Syravex.VideoSolutions.Business.Client.Actions;
 
 namespace Syravex.Video.Modules.Infrastructure.Interface.Helpers
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Syravex.Video.Modules.Services.Interface.Data.Search;
 
 namespace Syravex.Video.Modules.Infrastructure.Interface.MultiSite
 {

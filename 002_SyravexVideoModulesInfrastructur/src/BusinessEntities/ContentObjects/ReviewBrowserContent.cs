@@ -1,8 +1,7 @@
 using System;
-using NextivaWS;
+using schemas.syravex.com._2010._04._12.NextivaWS;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces.ContentObjects;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
-using Syravex.Video.Modules.Infrastructure.Interface.Helpers.MediaPlayer;
 using Syravex.Video.Modules.Services.Interface.Data;
 
 namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.ContentObjects

@@ -1,11 +1,10 @@
 using System;
 using System.Text;
-using NextivaWS;
+using schemas.syravex.com._2010._04._12.NextivaWS;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using System.Runtime.Serialization;
 using System.Drawing;
 using Syravex.Video.Modules.Services.Interface.Data;
-using Syravex.Video.Modules.Infrastructure.Interface.Helpers.MediaPlayer;
 
 namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.ContentObjects
 {

@@ -4,7 +4,7 @@ using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces
 using Syravex.Video.Modules.Services.Interface;
 using DS = Syravex.Video.Modules.Services.Interface.Data;
 using Syravex.Video.Modules.Services.Interface.Data;
-using NextivaWS;
+using schemas.syravex.com._2010._04._12.NextivaWS;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.Translators;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces.ContentObjects;

@@ -4,7 +4,6 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interf
     using System.Windows.Forms;
     using Syravex.VideoSolutions.Business.Client;
     using Syravex.VideoSolutions.Business.Common;
-    using Syravex.VideoSolutions.Business.Common.Events;
 
     /// <summary>
     /// A video player for live, recorded, file and tour content, with its events.

@@ -1,4 +1,3 @@
-using Syravex.Video.Modules.Services.Interface.Data.JobProcessing;
 namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using Syravex.Video.Modules.Services.Interface.Data;
-using Syravex.Video.Modules.Services.Interface.Data.Search;
 
 namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces
 {

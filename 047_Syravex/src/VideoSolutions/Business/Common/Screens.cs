@@ -111,6 +111,14 @@ namespace Syravex.VideoSolutions.Business.Common
     }
 
     /// <summary>
+    /// One step of a tour (a camera shown for a while).
+    /// </summary>
+    [ComVisible(true)]
+    public interface ITourItem
+    {
+    }
+
+    /// <summary>
     /// Runs tours on monitors.
     /// </summary>
     [ComVisible(true)]

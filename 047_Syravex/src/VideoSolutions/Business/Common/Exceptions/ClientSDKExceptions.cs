@@ -26,6 +26,15 @@ namespace Syravex.VideoSolutions.Business.Common.Exceptions
             : base(info, context)
         {
         }
+
+        /// <summary>
+        /// <paramref name="innerException"/> itself when it is already a client SDK error,
+        /// otherwise a general error caused by it.
+        /// </summary>
+        public static ClientSDKException Wrap(Exception innerException)
+        {
+            return innerException as ClientSDKException ?? new GeneralErrorException(innerException);
+        }
     }
 
     /// <summary>
