@@ -156,6 +156,14 @@ namespace Syravex.VideoSolutions.Business.Client.Managers
             m_Data = _data;
         }
 
+        /// <summary>
+        /// The camera as the site sent it; its name is changed in place until saved.
+        /// </summary>
+        internal CameraDC Data
+        {
+            get { return m_Data; }
+        }
+
         public string Name
         {
             get { return m_Data.Name; }

@@ -1,5 +1,5 @@
-// Stand-in for the site's server: the login, camera and camera group services the client SDK
-// calls, over the in-memory SiteData.
+// Stand-in for the site's server: the login, camera, camera group and privilege services the client SDK
+// calls, over the in-memory SiteData (monitors, tours and PTZ in the other SiteService files).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -34,7 +34,8 @@ namespace Syravex.Stubs.SiteServer
     /// session before any other call.
     /// </summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession)]
-    internal class SiteService : ILoginManagerService, ICameraManagerService, ICameraGroupManagerService
+    internal partial class SiteService : ILoginManagerService, ICameraManagerService, ICameraGroupManagerService,
+        IMonitorManagerService, ITourManagerService, IIntelliStreamManagerService, IPtzManagerService, IPrivilegeManagerService
     {
         private Guid m_Session;
         private bool m_Resumed;
@@ -60,6 +61,7 @@ namespace Syravex.Stubs.SiteServer
         public SessionResumeStatus ResumeSession(Guid _sessionID)
         {
             m_Resumed = Sessions.Open.ContainsKey(_sessionID);
+            m_Session = _sessionID;
             return m_Resumed ? SessionResumeStatus.Resumed : SessionResumeStatus.Failed;
         }
 
@@ -86,6 +88,74 @@ namespace Syravex.Stubs.SiteServer
             return Data.GroupCameras.TryGetValue(_groupID, out ids)
                 ? Data.Cameras.Where(c => ids.Contains(c.CameraID)).ToList()
                 : new List<CameraDC>();
+        }
+
+        public void SaveCamera(CameraDC _camera)
+        {
+            lock (Data)
+            {
+                CameraDC camera = Data.Cameras.FirstOrDefault(c => c.CameraID == _camera.CameraID);
+                if (camera == null)
+                {
+                    throw Sessions.Fault(ClientSDKErrors.ObjectDoesNotExist, "The camera does not exist.");
+                }
+                camera.Name = _camera.Name;
+            }
+        }
+
+        /// <summary>
+        /// The stand-in has no recorder to take a frame from: the still image is a blank frame
+        /// with the camera's name and the time asked for, encoded as asked.
+        /// </summary>
+        public byte[] GetStillImage(int _cameraID, DateTime? _time, ImageFormat _format)
+        {
+            CameraDC camera = Data.Cameras.FirstOrDefault(c => c.CameraID == _cameraID);
+            if (camera == null)
+            {
+                throw Sessions.Fault(ClientSDKErrors.ImageNotFound, "The camera has no image.");
+            }
+            using (System.Drawing.Bitmap frame = new System.Drawing.Bitmap(320, 240))
+            using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(frame))
+            using (System.IO.MemoryStream stream = new System.IO.MemoryStream())
+            {
+                graphics.Clear(System.Drawing.Color.Black);
+                graphics.DrawString(camera.Name + " " + (_time ?? DateTime.Now).ToString("s"), System.Drawing.SystemFonts.DefaultFont, System.Drawing.Brushes.White, 4, 4);
+                frame.Save(stream, _format == ImageFormat.Bmp ? System.Drawing.Imaging.ImageFormat.Bmp : System.Drawing.Imaging.ImageFormat.Jpeg);
+                return stream.ToArray();
+            }
+        }
+
+        public object GetPrivilegeParameterValue(string _parameterID)
+        {
+            return ParameterValue(User, _parameterID);
+        }
+
+        /// <summary>
+        /// The user's value of the privilege parameter: a number when it reads as one; null when
+        /// the user has none.
+        /// </summary>
+        private object ParameterValue(string _login, string _parameterID)
+        {
+            string value;
+            if (!Data.Parameters[_login].TryGetValue(_parameterID.ToLowerInvariant(), out value))
+            {
+                return null;
+            }
+            int number;
+            return int.TryParse(value, out number) ? (object)number : value;
+        }
+
+        /// <summary>
+        /// The login of the session's user.
+        /// </summary>
+        private string User
+        {
+            get
+            {
+                string user;
+                Sessions.Open.TryGetValue(m_Session, out user);
+                return user;
+            }
         }
 
         public List<CameraGroupDC> GetRootCameraGroups()

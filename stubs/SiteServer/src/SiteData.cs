@@ -1,4 +1,5 @@
-// Stand-in for the site's server: the in-memory site data it serves, read from its data file.
+// Stand-in for the site's server: the in-memory site data it serves, read from its data file,
+// and the state its monitors and PTZ cameras are left in by the client's commands.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -9,15 +10,22 @@ using Syravex.VideoSolutions.Business.Client.WCF.DataObjectDCs;
 namespace Syravex.Stubs.SiteServer
 {
     /// <summary>
-    /// The site, its users, cameras and camera groups, as read from the data file.
+    /// The site, its users and their privilege parameters, cameras, camera groups, monitors and tours, as read from the data
+    /// file, and the state of its PTZ cameras and monitors.
     /// </summary>
     public class SiteData
     {
         internal string Name;
         internal readonly Dictionary<string, KeyValuePair<string, string>> Users = new Dictionary<string, KeyValuePair<string, string>>();
+        internal readonly Dictionary<string, Dictionary<string, string>> Parameters = new Dictionary<string, Dictionary<string, string>>();
         internal readonly List<CameraDC> Cameras = new List<CameraDC>();
         internal readonly List<CameraGroupDC> Groups = new List<CameraGroupDC>();
         internal readonly Dictionary<int, int[]> GroupCameras = new Dictionary<int, int[]>();
+        internal readonly Dictionary<int, PtzState> Ptz = new Dictionary<int, PtzState>();
+        internal readonly List<MonitorDC> Monitors = new List<MonitorDC>();
+        internal readonly Dictionary<int, MonitorState> MonitorStates = new Dictionary<int, MonitorState>();
+        internal readonly Dictionary<int, int[]> Tours = new Dictionary<int, int[]>();
+        internal readonly Dictionary<Guid, PlaybackState> Playbacks = new Dictionary<Guid, PlaybackState>();
 
         /// <summary>
         /// Reads the data file at <paramref name="_path"/>.
@@ -29,6 +37,8 @@ namespace Syravex.Stubs.SiteServer
             foreach (XElement user in site.Elements("User"))
             {
                 data.Users[(string)user.Attribute("Login")] = new KeyValuePair<string, string>((string)user.Attribute("Password"), (string)user.Attribute("ResourceID"));
+                data.Parameters[(string)user.Attribute("Login")] = user.Elements("Parameter").ToDictionary(
+                    e => ((string)e.Attribute("ID")).ToLowerInvariant(), e => (string)e.Attribute("Value"));
             }
             foreach (XElement camera in site.Elements("Camera"))
             {
@@ -42,19 +52,112 @@ namespace Syravex.Stubs.SiteServer
                     IsConnected = (bool)camera.Attribute("IsConnected"),
                     IsRecording = (bool)camera.Attribute("IsRecording"),
                 });
+                XElement ptz = camera.Element("Ptz");
+                if (ptz != null)
+                {
+                    data.Ptz[(int)camera.Attribute("ID")] = PtzState.Load(ptz);
+                }
             }
             List<XElement> groups = site.Elements("Group").ToList();
             foreach (XElement group in groups)
             {
                 int id = (int)group.Attribute("ID");
-                int[] cameras = ((string)group.Attribute("Cameras") ?? string.Empty)
-                    .Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
-                    .Select(c => int.Parse(c, CultureInfo.InvariantCulture)).ToArray();
+                int[] cameras = Ids(group);
                 int children = groups.Count(g => (int?)g.Attribute("Parent") == id) + cameras.Length;
                 data.Groups.Add(new CameraGroupDC(id, (int?)group.Attribute("Parent"), (string)group.Attribute("Name"), children));
                 data.GroupCameras[id] = cameras;
             }
+            foreach (XElement monitor in site.Elements("Monitor"))
+            {
+                MonitorDC dc = new MonitorDC
+                {
+                    MonitorID = (int)monitor.Attribute("ID"),
+                    Name = (string)monitor.Attribute("Name"),
+                    IntelliStreamNumber = (int)monitor.Attribute("IntelliStreamNumber"),
+                    SupportsMultisite = (bool)monitor.Attribute("SupportsMultisite"),
+                };
+                data.Monitors.Add(dc);
+                data.MonitorStates[dc.MonitorID] = new MonitorState();
+            }
+            foreach (XElement tour in site.Elements("Tour"))
+            {
+                data.Tours[(int)tour.Attribute("ID")] = Ids(tour);
+            }
             return data;
         }
+
+        private static int[] Ids(XElement _element)
+        {
+            return ((string)_element.Attribute("Cameras") ?? string.Empty)
+                .Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(c => int.Parse(c, CultureInfo.InvariantCulture)).ToArray();
+        }
+    }
+
+    /// <summary>
+    /// A PTZ camera: what it supports, what it stores, where it points and who holds its lock.
+    /// </summary>
+    internal class PtzState
+    {
+        public int PresetCount, PatternCount, AuxiliaryCount, Commands, Extended, Menus, PatternFeatures, PresetFeatures;
+        public string AuxiliaryFeatures;
+        public PtzPositionDC Position = new PtzPositionDC();
+        public readonly SortedDictionary<int, KeyValuePair<string, PtzPositionDC>> Presets = new SortedDictionary<int, KeyValuePair<string, PtzPositionDC>>();
+        public readonly SortedDictionary<int, string> Patterns = new SortedDictionary<int, string>();
+        public readonly Dictionary<string, int> Speeds = new Dictionary<string, int>();
+        public readonly HashSet<int> AuxiliariesOn = new HashSet<int>();
+        public bool AutoPan, MenuShown;
+        public int FocusMode;
+        public string LastMenuKey;
+        public int? RunningPattern, RecordingPattern;
+        public string LockedBy;
+
+        public static PtzState Load(XElement _ptz)
+        {
+            PtzState state = new PtzState
+            {
+                PresetCount = (int)_ptz.Attribute("Presets"),
+                PatternCount = (int)_ptz.Attribute("Patterns"),
+                AuxiliaryCount = (int)_ptz.Attribute("Auxiliaries"),
+                Commands = (int)_ptz.Attribute("Commands"),
+                Extended = (int)_ptz.Attribute("Extended"),
+                Menus = (int)_ptz.Attribute("Menus"),
+                PatternFeatures = (int)_ptz.Attribute("PatternFeatures"),
+                PresetFeatures = (int)_ptz.Attribute("PresetFeatures"),
+                AuxiliaryFeatures = (string)_ptz.Attribute("AuxiliaryFeatures"),
+            };
+            foreach (XElement preset in _ptz.Elements("Preset"))
+            {
+                state.Presets[(int)preset.Attribute("Number")] = new KeyValuePair<string, PtzPositionDC>((string)preset.Attribute("Name"),
+                    new PtzPositionDC { Pan = (double)preset.Attribute("Pan"), Tilt = (double)preset.Attribute("Tilt"), Zoom = (double)preset.Attribute("Zoom") });
+            }
+            foreach (XElement pattern in _ptz.Elements("Pattern"))
+            {
+                state.Patterns[(int)pattern.Attribute("Number")] = (string)pattern.Attribute("Name");
+            }
+            return state;
+        }
+    }
+
+    /// <summary>
+    /// What a monitor shows: a camera (live or played back), a tour, or nothing.
+    /// </summary>
+    internal class MonitorState
+    {
+        public int? CameraID;
+        public int? TourID;
+        public int TourIndex;
+        public Guid? Playback;
+    }
+
+    /// <summary>
+    /// A recorded playback running on a monitor.
+    /// </summary>
+    internal class PlaybackState
+    {
+        public int CameraID, MonitorID;
+        public DateTime Start, End, Position;
+        public double Rate = 1;
+        public string State = "Play";
     }
 }

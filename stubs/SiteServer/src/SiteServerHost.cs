@@ -24,6 +24,11 @@ namespace Syravex.Stubs.SiteServer
             m_Host.AddServiceEndpoint(typeof(ILoginManagerService), binding, new Uri(baseAddress, "LoginManager"));
             m_Host.AddServiceEndpoint(typeof(ICameraManagerService), binding, new Uri(baseAddress, "CameraManager"));
             m_Host.AddServiceEndpoint(typeof(ICameraGroupManagerService), binding, new Uri(baseAddress, "CameraGroupManager"));
+            m_Host.AddServiceEndpoint(typeof(IMonitorManagerService), binding, new Uri(baseAddress, "MonitorManager"));
+            m_Host.AddServiceEndpoint(typeof(ITourManagerService), binding, new Uri(baseAddress, "TourManager"));
+            m_Host.AddServiceEndpoint(typeof(IIntelliStreamManagerService), binding, new Uri(baseAddress, "IntelliStreamManager"));
+            m_Host.AddServiceEndpoint(typeof(IPtzManagerService), binding, new Uri(baseAddress, "PtzManager"));
+            m_Host.AddServiceEndpoint(typeof(IPrivilegeManagerService), binding, new Uri(baseAddress, "PrivilegeManager"));
             m_Host.Open();
         }
 

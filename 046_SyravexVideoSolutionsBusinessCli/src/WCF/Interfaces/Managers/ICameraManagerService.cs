@@ -22,6 +22,21 @@ namespace Syravex.VideoSolutions.Business.Client.WCF.Interfaces.Managers
 		[OperationContract(IsInitiating = false)]
 		[FaultContract(typeof(WCF.DataContractImplementations.ClientSDKExceptionNutshell))]
 		List<WCF.DataObjectDCs.CameraDC> GetCamerasOfGroup(int _groupID);
+
+		/// <summary>
+		/// Saves the camera's changed properties (its name).
+		/// </summary>
+		[OperationContract(IsInitiating = false)]
+		[FaultContract(typeof(WCF.DataContractImplementations.ClientSDKExceptionNutshell))]
+		void SaveCamera(WCF.DataObjectDCs.CameraDC _camera);
+
+		/// <summary>
+		/// The camera's still image at <paramref name="_time"/> (null: the latest one), encoded in
+		/// <paramref name="_format"/>.
+		/// </summary>
+		[OperationContract(IsInitiating = false)]
+		[FaultContract(typeof(WCF.DataContractImplementations.ClientSDKExceptionNutshell))]
+		byte[] GetStillImage(int _cameraID, System.DateTime? _time, Business.Common.ImageFormat _format);
 	}
 
 	/// <summary>
