@@ -94,4 +94,38 @@ namespace Syravex.MediaPlayer
     {
         MediaInternal = 1,
     }
+
+    /// <summary>Trace points of the DirectShow media framework services.</summary>
+    public enum EventLogEvents : ushort
+    {
+        MediaFrameworkDirectShowAudioServiceGetAudioEqalizerParams = 1,
+        MediaFrameworkDirectShowAudioServiceGetBalance = 2,
+        MediaFrameworkDirectShowAudioServiceGetBreakCount = 3,
+        MediaFrameworkDirectShowAudioServiceGetPitchCompensation = 4,
+        MediaFrameworkDirectShowAudioServiceGetVolume = 5,
+        MediaFrameworkDirectShowAudioServiceSetAudioEqalizerParams = 6,
+        MediaFrameworkDirectShowAudioServiceSetBalance = 7,
+        MediaFrameworkDirectShowAudioServiceSetPitchCompensation = 8,
+        MediaFrameworkDirectShowAudioServiceSetVolume = 9,
+        MediaFrameworkDirectShowAudioServiceUnload = 10,
+        MediaFrameworkDirectShowService = 11,
+    }
+
+    /// <summary>Trace points shared by several services.</summary>
+    public enum ExtendedLogIdentities : ushort
+    {
+        /// <summary>A command of no importance (a diagnostics read).</summary>
+        AnyUnimportantCommand = 1,
+    }
+
+    /// <summary>Sources of the trace points that report a change made by the user.</summary>
+    public static class ExtendedEventCode
+    {
+        /// <summary>Changes made to a device (the audio output).</summary>
+        public enum Device : ushort
+        {
+            /// <summary>The volume was changed.</summary>
+            VolumeChanged = 1,
+        }
+    }
 }

@@ -64,7 +64,18 @@ namespace Syravex.MediaPlayer.Automation
         /// </summary>
         public static bool Enabled
         {
-            get { return IsAutomationEnabled(); }
+            get
+            {
+                try
+                {
+                    return IsAutomationEnabled();
+                }
+                catch (DllNotFoundException)
+                {
+                    // The native media core is a Windows library; without it automation is off.
+                    return false;
+                }
+            }
             set { if (value) { EnableAutomation(); } }
         }
 

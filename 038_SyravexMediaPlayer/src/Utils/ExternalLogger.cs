@@ -49,7 +49,15 @@ namespace Syravex.MediaPlayer.Utils
             InitCategoriesNames();
             // Init is not idempotent: a second call throws on the duplicate Add keys in
             // InitCategoriesNames.
-            SetLogCallback(Marshal.GetFunctionPointerForDelegate(logPrint), Marshal.GetFunctionPointerForDelegate(isPrintable));
+            try
+            {
+                SetLogCallback(Marshal.GetFunctionPointerForDelegate(logPrint), Marshal.GetFunctionPointerForDelegate(isPrintable));
+            }
+            catch (DllNotFoundException)
+            {
+                // The native media core is a Windows library; without it there is nothing to bridge.
+                return;
+            }
             var repo = GlobalLogManager.GetLoggerRepository();
             repo.ConfigurationChangeEvent += repository_ConfigurationChangeEvent;
         }

@@ -64,10 +64,19 @@ namespace Syravex.DirectShow
         int get_DevSyncOffset(out int piDev);
     }
 
+    /// <summary>The statistics an audio renderer reports through <see cref="IAMAudioRendererStats"/>.</summary>
+    public enum AMAudioRendererStatsParam
+    {
+        /// <summary>How often the audio broke (ran dry).</summary>
+        AM_AUDREND_STAT_PARAM_BREAK_COUNT = 1,
+        /// <summary>How full the renderer's buffer is, in percent.</summary>
+        AM_AUDREND_STAT_PARAM_BUFFERFULLNESS = 3,
+    }
+
     /// <summary>Statistics of an audio renderer.</summary>
     public interface IAMAudioRendererStats
     {
-        int GetStatParam(int dwParam, out int pdwParam1, out int pdwParam2);
+        int GetStatParam(AMAudioRendererStatsParam dwParam, out int pdwParam1, out int pdwParam2);
     }
 
     /// <summary>COM reference helpers.</summary>

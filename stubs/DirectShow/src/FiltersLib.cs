@@ -68,6 +68,57 @@ namespace Syravex.MediaCore.FiltersLib
     public interface IVMSMediaSourceFilter
     {
         IVMSMediaSource MediaSource { get; }
+
+        /// <summary>Media time buffered for a stream, 100 ns units.</summary>
+        long get_BufferFullness(uint streamIndex);
+
+        /// <summary>How full the source's buffer is, in percent.</summary>
+        double BufferFullnessPercent { get; }
+
+        /// <summary>Statistics of what the source received, or null when it keeps none.</summary>
+        object GetInputStatistics();
+    }
+
+    /// <summary>The time-shifter filter of a recorded-media graph: striding and transcoding.</summary>
+    public interface IVMSTimeShifterFilter
+    {
+        /// <summary>Rate from which only some frames are read (negative: key frames only backwards).</summary>
+        double StridingThreshold { get; set; }
+
+        /// <summary>Passes the stream through as recorded, or transcodes it to the named quality.</summary>
+        void SetBypassTranscoding(bool bypassTranscoding, string quality);
+
+        /// <summary>Whether the stream really is passed through.</summary>
+        bool ActuallyBypassingTranscoding { get; }
+
+        /// <summary>How late the frames are, 100 ns units.</summary>
+        long Lateness { get; }
+
+        /// <summary>Average count of dropped frames.</summary>
+        long AvgFrameDropped { get; }
+
+        /// <summary>Bitrate of the input, bits per second.</summary>
+        uint InputBitrate { get; }
+    }
+
+    /// <summary>Settings of the media-gateway encoder.</summary>
+    public interface IVVSMediaEncoder
+    {
+        int Bitrate { get; set; }
+        double FrameRate { get; set; }
+        int KeyframeDistance { get; set; }
+        int MinimumCompression { get; set; }
+        int MaximumCompression { get; set; }
+        VMSRateControlMethods RateControlMethod { get; set; }
+        VMSEncoderSettingsPresets EncoderSettingsPreset { get; set; }
+    }
+
+    /// <summary>Statistics of the media-gateway encoder.</summary>
+    public interface IVVSMediaEncoderStats
+    {
+        double CurrentInputFrameRate { get; }
+        double CurrentOutputFrameRate { get; }
+        uint CurrentOutputBitRate { get; }
     }
 
     /// <summary>Volume, balance, pitch compensation and equalizer of the audio path.</summary>
@@ -86,7 +137,10 @@ namespace Syravex.MediaCore.FiltersLib
         void UpdateUserPlayState(UserPlayState state);
     }
 
-    /// <summary>The source filter stand-in: holds the native source it was made with.</summary>
+    /// <summary>
+    /// The source filter stand-in: holds the native source it was made with. It queues no samples,
+    /// so no media time waits in it and nothing is left to fill (always 100 percent).
+    /// </summary>
     public class VMSMediaSourceFilterClass : IVMSMediaSourceFilter, IBaseFilter
     {
         public VMSMediaSourceFilterClass(IVMSMediaSource mediaSource)
@@ -95,6 +149,22 @@ namespace Syravex.MediaCore.FiltersLib
         }
 
         public IVMSMediaSource MediaSource { get; }
+
+        public long get_BufferFullness(uint streamIndex)
+        {
+            return 0;
+        }
+
+        public double BufferFullnessPercent
+        {
+            get { return 100; }
+        }
+
+        /// <summary>The stand-in reads no input, so it keeps no statistics.</summary>
+        public object GetInputStatistics()
+        {
+            return null;
+        }
     }
 
     /// <summary>The audio renderer stand-in: keeps its volume and balance.</summary>

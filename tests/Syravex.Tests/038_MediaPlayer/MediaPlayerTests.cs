@@ -1,0 +1,138 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using Syravex.MediaCoreLib;
+using Syravex.MediaPlayer;
+using Syravex.MediaPlayer.Exceptions;
+using Xunit;
+
+namespace Syravex.Tests.MediaPlayer
+{
+    /// <summary>
+    /// The player's jobs: a source opened and moved through play, pause and stop by the control's
+    /// state machine; a live source refusing pause; a tour moving to its next item.
+    /// </summary>
+    public class MediaPlayerTests
+    {
+        /// <summary>A native source of one stream: recorded (one minute, seekable) or live.</summary>
+        private sealed class NativeSource : IVMSMediaSourceCreationData, IVMSMediaSourceInitiator, IVMSMediaSource
+        {
+            private readonly bool m_live;
+
+            public NativeSource(bool live)
+            {
+                m_live = live;
+            }
+
+            public IVMSPropertySet PropertiesSet { get { return null; } }
+            public IVMSMediaSource Init(IVMSMediaSourceCreationData pCreationData) { return this; }
+            public VmsMediaFrameworkType MediaFrameworkType { get; set; }
+            public string MediaFrameworkTypeDecisionReason { get; set; }
+            public string ApplicationMode { get; set; }
+
+            public SMediaSourceMetaData MetaData
+            {
+                get
+                {
+                    long start = new DateTime(2020, 1, 1, 0, 0, 0, DateTimeKind.Utc).ToFileTimeUtc();
+                    return new SMediaSourceMetaData { tStartTime = start, tEndTime = start + TimeSpan.FromMinutes(1).Ticks };
+                }
+            }
+
+            public IVMSMediaFormat get_StreamFormat(uint StreamIndex) { return null; }
+            public uint Streams { get { return 1; } }
+            public long Duration { get { return TimeSpan.FromMinutes(1).Ticks; } }
+            public bool IsLive { get { return m_live; } }
+            public bool Seekable { get { return !m_live; } }
+            public bool Pausable { get { return !m_live; } }
+            public IVMSPropertySet get_StreamPropertySet(uint StreamIndex) { return null; }
+        }
+
+        private static IMediaSource OpenSource(bool live)
+        {
+            IMediaSource source = MediaSourceFactory.CreateMediaSource(new MediaSourceCreationData(new NativeSource(live), 1), null, 1);
+            source.Load(ExecutionMode.Sync);
+            return source;
+        }
+
+        [Fact]
+        public void RecordedSourcePlaysPausesAndStopsThroughTheControl()
+        {
+            IMediaSource source = OpenSource(false);
+            Assert.Equal(MediaStatus.Loaded, source.Status);
+            SyncMediaControl control = new SyncMediaControl(1);
+            try
+            {
+                source.Control = control;
+                Assert.Contains(source, control.MediaSources.ToArray());
+
+                control.Play();
+                Assert.Equal(VMPControlState.Started, control.State);
+                control.Pause();
+                Assert.Equal(VMPControlState.Paused, control.State);
+                control.Stop();
+                Assert.Equal(VMPControlState.Stopped, control.State);
+            }
+            finally
+            {
+                source.Control = null;
+                source.Unload(ExecutionMode.Sync);
+                control.Dispose();
+            }
+        }
+
+        [Fact]
+        public void LiveSourceCannotBePausedAndKeepsPlaying()
+        {
+            IMediaSource source = OpenSource(true);
+            SyncMediaControl control = new SyncMediaControl(1);
+            try
+            {
+                source.Control = control;
+                control.Play();
+                Assert.Throws<CannotPauseLiveStreams>(() => control.Pause());
+                Assert.Equal(VMPControlState.Started, control.State);
+            }
+            finally
+            {
+                source.Control = null;
+                source.Unload(ExecutionMode.Sync);
+                control.Dispose();
+            }
+        }
+
+        [Fact]
+        public void TourMovesToItsNextItemAfterTheDwellTime()
+        {
+            CreateMediaSourceDelgate create = (data, user) => MediaSourceFactory.CreateMediaSource(data[0], null, 1);
+            TourMediaSourceItem[] items =
+            {
+                new TourMediaSourceItem(new[] { new MediaSourceCreationData(new NativeSource(false), 1) }, create, "first", TimeSpan.FromMilliseconds(200)),
+                new TourMediaSourceItem(new[] { new MediaSourceCreationData(new NativeSource(false), 1) }, create, "second", TimeSpan.FromMinutes(1)),
+            };
+            IMediaSource tour = TourMediaSourceFactory.CreateTourMediaSource(items, null, ExecutionMode.Sync, 1);
+            try
+            {
+                tour.Load(ExecutionMode.Sync);
+                IMediaSource first = ((ITourMediaSource)tour).MediaSource;
+                Assert.NotNull(first);
+
+                Stopwatch waited = Stopwatch.StartNew();
+                IMediaSource shown = first;
+                while ((shown == first || shown == null) && waited.Elapsed < TimeSpan.FromSeconds(5))
+                {
+                    Thread.Sleep(20);
+                    shown = ((ITourMediaSource)tour).MediaSource;
+                }
+                Assert.NotNull(shown);
+                Assert.NotSame(first, shown);
+                Assert.Equal(MediaStatus.None, first.Status);
+                Assert.Equal(MediaStatus.Loaded, shown.Status);
+            }
+            finally
+            {
+                tour.Unload(ExecutionMode.Sync);
+            }
+        }
+    }
+}
