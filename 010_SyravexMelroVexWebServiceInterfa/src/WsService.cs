@@ -6,10 +6,10 @@ using System.ServiceModel.Dispatcher;
 using System.ServiceModel.Configuration;
 using System.ServiceModel.Description;
 
-using Syravex.MelroVex;
+using Syravex.VideoSolutions;
 using Syravex.Logging;
-using Syravex.MelroVex.Diagnostics.Logging;
-using Syravex.MelroVex.Diagnostics.ExceptionHandling;
+using Syravex.VideoSolutions.Diagnostics.Logging;
+using Syravex.VideoSolutions.Diagnostics.ExceptionHandling;
 
 namespace Syravex.MelroVex.WebServiceInterface
 {

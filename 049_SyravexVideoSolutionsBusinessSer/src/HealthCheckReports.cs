@@ -72,10 +72,10 @@ namespace Syravex.VideoSolutions.Business.Services
                     if (!m_reportRunningJobs.ContainsKey(job.Id))
                     {
                         // Defaults used when reportsInfoTable lacks a key: -1 for the user, null
-                        // host name and ReportType None.
+                        // host name and ReportType Undefined.
                         int userEntityId = -1;
                         string hostName = null;
-                        HealthCheckReportType rptType = HealthCheckReportType.None;
+                        HealthCheckReportType rptType = HealthCheckReportType.Undefined;
                         if (reportsInfoTable != null)
                         {
                             if (reportsInfoTable.ContainsKey("ReportType"))
@@ -242,7 +242,7 @@ namespace Syravex.VideoSolutions.Business.Services
                     HealthCheckReportType rptType = (HealthCheckReportType)reportsInfo["ReportType"];
 
                     m_logger.SystemLogger.Info("ProcessJobReportHandler report type: " + rptType.ToString() + " for JobID: " + jobId);
-                    if (rptType == HealthCheckReportType.VmResources)
+                    if (rptType == HealthCheckReportType.VmResourcesVisibility)
                     {
                         StartGetSiteVmResourcesThreads(jobId, userEntityId);
                     }
@@ -647,14 +647,14 @@ namespace Syravex.VideoSolutions.Business.Services
                         }
                         catch (Exception ex)
                         {
-                            error = ProcessWebServiceException(ex, HealthCheckWebServiceCommand.Login);
+                            error = ProcessWebServiceException(ex, HealthCheckWebServiceCommand.DoLogin);
                         }
                     }
                     if (string.IsNullOrEmpty(sessionID))
                     {
                         // An empty session ID overrides any error set by the login catch, so every
                         // login failure reports FailedToLogIn.
-                        error = HealthCheckReportError.FailedToLogIn;
+                        error = HealthCheckReportError.CannotLogin;
                     }
                     else
                     {
@@ -680,7 +680,7 @@ namespace Syravex.VideoSolutions.Business.Services
                                     else
                                     {
                                         m_logger.SystemLogger.Warn("ExecuteWebServiceCommand ... unknown command: " + webServiceCommand.ToString());
-                                        error = HealthCheckReportError.InvalidWebServiceCommand;
+                                        error = HealthCheckReportError.UnknownCommand;
                                     }
                                 }
                                 catch (Exception ex)
@@ -704,7 +704,7 @@ namespace Syravex.VideoSolutions.Business.Services
             }
             catch (WebServiceException wsEx)
             {
-                error = HealthCheckReportError.FailedToCallServiceWcf;
+                error = HealthCheckReportError.WebServiceError;
                 m_logger.SystemLogger.Error("Failed to ExecuteWebServiceCommand.", wsEx);
             }
 
@@ -918,19 +918,19 @@ namespace Syravex.VideoSolutions.Business.Services
                 // likely that the service did not respond on time! ... treat as service (which was not found) instead of operation exceptions.
                 var timeoutEx = (TimeoutException)ex;
                 m_logger.SystemLogger.Error(command.ToString() + ": The service operation timed out. " + timeoutEx.Message);
-                error = HealthCheckReportError.TimedOutWebService;
+                error = HealthCheckReportError.Timeout;
             }
             else if (ex is CommunicationException)
             {
                 // likely that this is a service fault exception ... or NextivaWS service faulted (ab)normally ... treat as service (which was not found).
                 m_logger.SystemLogger.Error(command.ToString() + ": Communication Exception. " + ex.Message);
-                error = HealthCheckReportError.CommunicationExceptionWebService;
+                error = HealthCheckReportError.CommunicationError;
             }
             else
             {
                 // spell out the unknown errors ...
                 m_logger.SystemLogger.Error(command.ToString() + ": Unknown error. " + ex.Message);
-                error = HealthCheckReportError.UnknownWebServiceError;
+                error = HealthCheckReportError.Unknown;
             }
             return error;
         }

@@ -1,5 +1,3 @@
-using Syravex.VideoSolutions.Recorder.Common;
-
 namespace Syravex.VideoSolutions.Business.Services.Common
 {
 	/// <summary>

@@ -1,10 +1,6 @@
 using System.Collections.Generic;
 using Syravex.Video.Data;
 using Syravex.VideoSolutions.Collections;
-using Syravex.VideoSolutions.General.ValueValidator;
-using Syravex.VideoSolutions.Services.Common.Advice.OSD;
-using Syravex.VideoSolutions.Services.Common.Ccl.Syravex.VideoSolutions.Business.OSD;
-using Syravex.VideoSolutions.Recorder.Common;
 
 
 namespace Syravex.VideoSolutions.Business.Services.Common

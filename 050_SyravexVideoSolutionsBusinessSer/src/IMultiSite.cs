@@ -1,5 +1,4 @@
 using System;
-using Syravex.Vms.ServiceSDK.Common;
 
 
 namespace Syravex.VideoSolutions.Business.Services.Common

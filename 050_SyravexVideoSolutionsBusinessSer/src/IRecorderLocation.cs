@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Syravex.Vms.ServiceSDK.Common;
 
 
 namespace Syravex.VideoSolutions.Business.Services.Common

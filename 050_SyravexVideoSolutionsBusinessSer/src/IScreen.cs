@@ -2,7 +2,6 @@ using System.Resources;
 
 using Syravex.Video.Data;
 using Syravex.VideoSolutions.Collections;
-using Syravex.VideoSolutions.General.ValueValidator;
 
 namespace Syravex.VideoSolutions.Business.Services.Common
 {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Troubleshooting.ComponentLookup;
+using Syravex.VideoSolutions.Business.Services.Common.Troubleshooting.ComponentLookup;
 using Syravex.VideoSolutions.Collections;
 using System;
 

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using Syravex.VideoSolutions.Collections;
-using Syravex.VideoSolutions.Services.Common.Ccl.Syravex.VideoSolutions.Business.Services.Common.VirtualMatrix;
-using Syravex.VideoSolutions.Services.Common.Advice.Endpoints;
-using Syravex.VideoSolutions.Services.Common.Advice.VirtualMatrix;
 
 
 namespace Syravex.VideoSolutions.Business.Services.Common

@@ -592,7 +592,7 @@ namespace Syravex.VideoSolutions.Services.Common
 	#endregion
 
 	#region IRecorderAdapter
-    public interface IRecorderAdapter
+    public interface IRecorderAdapter : Syravex.VideoSolutions.IService
     {
         /// <summary>
         /// The clips are returned through an untyped out object, and the bool reports success. The

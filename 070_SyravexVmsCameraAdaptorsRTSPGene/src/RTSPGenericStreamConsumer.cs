@@ -1,6 +1,5 @@
 using System;
 using Syravex.Vms.CameraAdaptors.StreamConsumer.Common;
-using Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkDevice;
 using Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming;
 using Syravex.Vms.ServiceSDK.Common;
 

@@ -1,4 +1,4 @@
-using NextivaWS;
+using schemas.syravex.com._2010._04._12.NextivaWS;
 using System;
 using System.Collections.Generic;
 using System.Text;

@@ -118,7 +118,7 @@ namespace Syravex.Vms.CommonBusinessLayer
                 _result.MaxCount = _searchFilter.MaximumCount;
 
                 Dictionary<NextivaWS.RecorderSearchProperties, Syravex.Video.Data.DataAccess.DataTransferObjects.DTOProperty<Syravex.Video.Data.DataAccess.RecorderDTO>> rv = new Dictionary<NextivaWS.RecorderSearchProperties, Video.Data.DataAccess.DataTransferObjects.DTOProperty<Video.Data.DataAccess.RecorderDTO>>();
-                rv.Add(NextivaWS.RecorderSearchProperties.ID, Video.Data.DataAccess.DataTransferObjects.DTOSchema<Video.Data.DataAccess.RecorderDTO>.Properties["ID"]);
+                rv.Add(NextivaWS.RecorderSearchProperties.RecorderID, Video.Data.DataAccess.DataTransferObjects.DTOSchema<Video.Data.DataAccess.RecorderDTO>.Properties["ID"]);
                 rv.Add(NextivaWS.RecorderSearchProperties.Name, Video.Data.DataAccess.DataTransferObjects.DTOSchema<Video.Data.DataAccess.RecorderDTO>.Properties["RecorderName"]);
                 rv.Add(NextivaWS.RecorderSearchProperties.Description, Video.Data.DataAccess.DataTransferObjects.DTOSchema<Video.Data.DataAccess.RecorderDTO>.Properties["RecorderDescription"]);
                 rv.Add(NextivaWS.RecorderSearchProperties.IPAddress, Video.Data.DataAccess.DataTransferObjects.DTOSchema<Video.Data.DataAccess.RecorderDTO>.Properties["IPAddress"]);
@@ -136,7 +136,7 @@ namespace Syravex.Vms.CommonBusinessLayer
                                 try
                                 {
                                     int _cameraIDInt = Convert.ToInt32(_cameraID.ResourceID);
-                                    _result.AddClause(rv[NextivaWS.RecorderSearchProperties.ID], Video.Data.DataAccess.SqlOperators.Equal, _cameraIDInt);
+                                    _result.AddClause(rv[NextivaWS.RecorderSearchProperties.RecorderID], Video.Data.DataAccess.SqlOperators.Equal, _cameraIDInt);
                                 }
                                 catch { }
                             }

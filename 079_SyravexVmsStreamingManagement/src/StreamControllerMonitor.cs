@@ -7,7 +7,6 @@ using Syravex.Vms.Streaming.Common;
 using Syravex.Vms.Streaming.Management.Common;
 using Syravex.VideoSolutions.Diagnostics.Logging;
 using Syravex.VideoSolutions.Helpers;
-using Syravex.Vms.Services.Common;
 using Syravex.Vms.Streaming.Management.ObjectModel;
 
 namespace Syravex.Vms.Streaming.Management

@@ -24,6 +24,14 @@ namespace Syravex.Video.Data.DataAccess.DataTransferObjects
         {
             get { return m_whereBuilder; }
         }
+        /// <summary>
+        /// Opens a block whose clauses must all hold (And); dispose the result to end it.
+        /// </summary>
+        public IDisposable BeginBlock()
+        {
+            return BeginBlock(SqlLinkOperators.And);
+        }
+
 
         /// <summary>
         /// Opens a block of clauses joined with <paramref name="linkOperator"/>; dispose the result to end it.

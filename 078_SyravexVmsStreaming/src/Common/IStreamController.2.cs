@@ -1,29 +1,9 @@
 #region Using directives
 
 using System;
-using Syravex.VideoSolutions.MediaCommon;
-using Syravex.VideoSolutions.MediaProcessing.Encoders.Cameras;
-using Syravex.VideoSolutions.MediaProcessing.Encoders.Cameras.Profile;
-using Syravex.VideoSolutions.MediaProcessing.Encoders.Common;
-using Syravex.VideoSolutions.MediaProcessing.Decoders;
-using Syravex.VideoSolutions.MediaProcessing.Encoders;
-using Syravex.VideoSolutions.MediaProcessing.Encoders.TwoWay;
-using Syravex.VideoSolutions.Server;
-using Syravex.VideoSolutions.Media.Archive.Exceptions;
 using Syravex.VideoSolutions.Services.Common;
-using Syravex.VideoSolutions.ConfigModel.Common;
-using Syravex.VideoSolutions.Utilities.Logging;
-using Syravex.VideoSolutions.Utilities.Networks;
-using Syravex.VideoSolutions.Media.Archive;
-using Syravex.Vms.Streaming.Common.Services.Core;
-using Syravex.Vms.Streaming.Common.Services.Core.StreamUser;
 using Syravex.Vms.DeviceManagement.Common;
-using Syravex.Vms.VideoSources.Common.Providers;
-using Syravex.Vms.Management.Common.Services.Common.ErrorReporting;
 using Syravex.Vms.Streaming.Management.Common;
-using Syravex.VideoSolutions.MediaProcessing.Encoders.BspEncoder;
-using Syravex.Vms.VideoSources.Common;
-using Syravex.VideoSolutions.M2KArchive;
 
 #endregion
 

@@ -1,8 +1,6 @@
 #region Using directives
 
 using System.Net;
-using Syravex.VideoSolutions.ConfigModel.VideoSource;
-using Syravex.VideoSolutions.MediaProcessing.Encoders.Common;
 
 #endregion
 

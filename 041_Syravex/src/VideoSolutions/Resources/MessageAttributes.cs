@@ -54,6 +54,12 @@ namespace Syravex.VideoSolutions.Resources
             return string.Format(m_message, args);
         }
 
+        /// <summary>The text as written, where a message without placeholders is passed as a string.</summary>
+        public static implicit operator string(MessageString message)
+        {
+            return message == null ? null : message.m_message;
+        }
+
         /// <summary>The text as written.</summary>
         public override string ToString()
         {

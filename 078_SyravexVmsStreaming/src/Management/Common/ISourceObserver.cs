@@ -1,10 +1,6 @@
 #region Using directives
 
 using System;
-using Syravex.VideoSolutions.ConfigModel.Common;
-using Syravex.VideoSolutions.ConfigModel.VideoSource;
-using Syravex.VideoSolutions.MediaProcessing.Encoders;
-using Syravex.VideoSolutions.Server;
 using Syravex.Vms.DeviceManagement.Common;
 using Syravex.Vms.Streaming.Common;
 

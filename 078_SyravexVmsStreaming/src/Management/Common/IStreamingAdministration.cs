@@ -3,25 +3,12 @@
 using System;
 using System.Collections.Generic;
 using System.Net;
-using Syravex.VideoSolutions.Server;
-using Syravex.Vms.VideoSources.Common;
-using Syravex.VideoSolutions.Media.LiveVideo;
-using Syravex.Vms.Streaming.Common.Misc;
-using Syravex.VideoSolutions.Media.Video;
 using Syravex.VideoSolutions.Services.Common;
 
-using Syravex.VideoSolutions.ConfigModel.Common;
-using Syravex.VideoSolutions.Utilities.Logging;
-using Syravex.VideoSolutions.Utilities.Logging.Utility;
-using Syravex.Vms.Management.Common.Services.Common.ErrorReporting;
 using System.ServiceModel;
 using Syravex.Vms.Streaming.Common;
-using Syravex.Vms.Streaming.Common.Services.Core.StreamUser;
 using Syravex.Vms.Streaming.Management.Common;
 using Syravex.VideoSolutions.Media.Common;
-using Syravex.VideoSolutions.Media.Archive;
-using Syravex.VideoSolutions.Media;
-using Syravex.VideoSolutions.Media.Archive.RandomAccess;
 
 #endregion
 

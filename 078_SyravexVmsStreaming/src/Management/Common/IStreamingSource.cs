@@ -1,9 +1,5 @@
 #region Using directives
 
-using Syravex.VideoSolutions.ConfigModel.Common;
-using Syravex.Vms.VideoSources.Common;
-using Syravex.VideoSolutions.MediaProcessing.Encoders.Cameras;
-using Syravex.VideoSolutions.MediaProcessing.Encoders;
 using Syravex.Vms.Streaming.Common;
 
 #endregion

@@ -216,6 +216,30 @@ namespace schemas.syravex.com._2010._04._12.NextivaWS {
     /// </summary>
     [DataContractAttribute(Name="CameraBasicSearchFilter", Namespace="http://schemas.syravex.com/2010/04/12/NextivaWS/")]
     public class CameraBasicSearchFilter {
+        
+        /// <summary>
+        /// The most cameras to return; 0 or less for all.
+        /// </summary>
+        [DataMemberAttribute()]
+        public int MaximumCount { get; set; }
+        
+        /// <summary>
+        /// The cameras to return (any of them); null or empty for any camera.
+        /// </summary>
+        [DataMemberAttribute()]
+        public System.Collections.Generic.List<CameraID> CameraIDs { get; set; }
+        
+        /// <summary>
+        /// The names to match (any of them); null or empty for any name.
+        /// </summary>
+        [DataMemberAttribute()]
+        public System.Collections.Generic.List<StringSearch> Names { get; set; }
+        
+        /// <summary>
+        /// The sort keys, the first one primary.
+        /// </summary>
+        [DataMemberAttribute()]
+        public System.Collections.Generic.List<SortProperty<CameraBasicSearchProperties>> SortingInfo { get; set; }
     }
     
     /// <summary>
@@ -710,7 +734,82 @@ namespace schemas.syravex.com._2010._04._12.NextivaWS {
     /// The recorder info data contract.
     /// </summary>
     [DataContractAttribute(Name="RecorderInfo", Namespace="http://schemas.syravex.com/2010/04/12/NextivaWS/")]
-    public class RecorderInfo {
+    public class RecorderInfo : RecorderID {
+        
+        /// <summary>
+        /// The recorder's name.
+        /// </summary>
+        [DataMemberAttribute()]
+        public string Name { get; set; }
+        
+        /// <summary>
+        /// The recorder's description.
+        /// </summary>
+        [DataMemberAttribute()]
+        public string Description { get; set; }
+        
+        /// <summary>
+        /// The recorder's IP address.
+        /// </summary>
+        [DataMemberAttribute()]
+        public string IPAddress { get; set; }
+        
+        /// <summary>
+        /// True when the recorder answered the query of its disks.
+        /// </summary>
+        [DataMemberAttribute()]
+        public bool IsReachable { get; set; }
+        
+        /// <summary>
+        /// The recorder's storage disks (empty when it could not be reached).
+        /// </summary>
+        [DataMemberAttribute()]
+        public System.Collections.Generic.List<HardDiskInfo> HardDisks { get; set; }
+    }
+    
+    /// <summary>
+    /// The recorder ID data contract.
+    /// </summary>
+    [DataContractAttribute(Name="RecorderID", Namespace="http://schemas.syravex.com/2010/04/12/NextivaWS/")]
+    [KnownTypeAttribute(typeof(RecorderInfo))]
+    public class RecorderID : ObjectID {
+    }
+    
+    /// <summary>
+    /// The hard disk info data contract: one storage disk of a recorder.
+    /// </summary>
+    [DataContractAttribute(Name="HardDiskInfo", Namespace="http://schemas.syravex.com/2010/04/12/NextivaWS/")]
+    public class HardDiskInfo : ObjectID {
+        
+        /// <summary>
+        /// The disk's root path on the recorder.
+        /// </summary>
+        [DataMemberAttribute()]
+        public string RootPath { get; set; }
+        
+        /// <summary>
+        /// The free bytes on the disk.
+        /// </summary>
+        [DataMemberAttribute()]
+        public long AvailableBytes { get; set; }
+        
+        /// <summary>
+        /// True when the disk has failed.
+        /// </summary>
+        [DataMemberAttribute()]
+        public bool Failed { get; set; }
+        
+        /// <summary>
+        /// True when the disk is offline.
+        /// </summary>
+        [DataMemberAttribute()]
+        public bool Offline { get; set; }
+        
+        /// <summary>
+        /// The count of write errors on the disk.
+        /// </summary>
+        [DataMemberAttribute()]
+        public long WriteErrors { get; set; }
     }
     
     /// <summary>
@@ -718,6 +817,42 @@ namespace schemas.syravex.com._2010._04._12.NextivaWS {
     /// </summary>
     [DataContractAttribute(Name="RecorderSearchFilter", Namespace="http://schemas.syravex.com/2010/04/12/NextivaWS/")]
     public class RecorderSearchFilter {
+        
+        /// <summary>
+        /// The most recorders to return; 0 or less for all.
+        /// </summary>
+        [DataMemberAttribute()]
+        public int MaximumCount { get; set; }
+        
+        /// <summary>
+        /// The recorders to return (any of them); null or empty for any recorder.
+        /// </summary>
+        [DataMemberAttribute()]
+        public System.Collections.Generic.List<RecorderID> RecorderIDs { get; set; }
+        
+        /// <summary>
+        /// The names to match (any of them); null or empty for any name.
+        /// </summary>
+        [DataMemberAttribute()]
+        public System.Collections.Generic.List<StringSearch> Names { get; set; }
+        
+        /// <summary>
+        /// The descriptions to match (any of them); null or empty for any description.
+        /// </summary>
+        [DataMemberAttribute()]
+        public System.Collections.Generic.List<StringSearch> Descriptions { get; set; }
+        
+        /// <summary>
+        /// The IP addresses to match (any of them); null or empty for any address.
+        /// </summary>
+        [DataMemberAttribute()]
+        public System.Collections.Generic.List<StringSearch> IPAddresses { get; set; }
+        
+        /// <summary>
+        /// The sort keys, the first one primary.
+        /// </summary>
+        [DataMemberAttribute()]
+        public System.Collections.Generic.List<SortProperty<RecorderSearchProperties>> SortingInfo { get; set; }
     }
     
     /// <summary>
@@ -948,5 +1083,88 @@ namespace schemas.syravex.com._2010._04._12.NextivaWS {
     /// </summary>
     [DataContractAttribute(Name="WorkspaceInfo", Namespace="http://schemas.syravex.com/2010/04/12/NextivaWS/")]
     public class WorkspaceInfo : WorkspaceBasicInfo {
+    }
+    
+    /// <summary>
+    /// The camera basic search properties data contract: what a camera search can sort on.
+    /// </summary>
+    [DataContractAttribute(Name="CameraBasicSearchProperties", Namespace="http://schemas.syravex.com/2010/04/12/NextivaWS/")]
+    public enum CameraBasicSearchProperties : int {
+        
+        /// <summary>The camera's ID.</summary>
+        [EnumMemberAttribute()]
+        CameraID = 0,
+        
+        /// <summary>The camera's name.</summary>
+        [EnumMemberAttribute()]
+        Name = 1,
+    }
+    
+    /// <summary>
+    /// The string search types data contract: how a search text is matched.
+    /// </summary>
+    [DataContractAttribute(Name="StringSearchTypes", Namespace="http://schemas.syravex.com/2010/04/12/NextivaWS/")]
+    public enum StringSearchTypes : int {
+        
+        /// <summary>The value equals the text.</summary>
+        [EnumMemberAttribute()]
+        Exact = 0,
+        
+        /// <summary>The value matches the text's wildcards (SQL LIKE).</summary>
+        [EnumMemberAttribute()]
+        Wild = 1,
+    }
+    
+    /// <summary>
+    /// The string search data contract: one text to match.
+    /// </summary>
+    [DataContractAttribute(Name="StringSearch", Namespace="http://schemas.syravex.com/2010/04/12/NextivaWS/")]
+    public class StringSearch {
+        
+        /// <summary>
+        /// The text to match.
+        /// </summary>
+        [DataMemberAttribute()]
+        public string Text { get; set; }
+        
+        /// <summary>
+        /// How the text is matched.
+        /// </summary>
+        [DataMemberAttribute()]
+        public StringSearchTypes SearchType { get; set; }
+    }
+    
+    /// <summary>
+    /// The sort directions data contract.
+    /// </summary>
+    [DataContractAttribute(Name="SortDirections", Namespace="http://schemas.syravex.com/2010/04/12/NextivaWS/")]
+    public enum SortDirections : int {
+        
+        /// <summary>Smallest first.</summary>
+        [EnumMemberAttribute()]
+        Ascending = 0,
+        
+        /// <summary>Largest first.</summary>
+        [EnumMemberAttribute()]
+        Descending = 1,
+    }
+    
+    /// <summary>
+    /// The sort property data contract: one sort key of a search.
+    /// </summary>
+    [DataContractAttribute(Name="SortPropertyOf{0}", Namespace="http://schemas.syravex.com/2010/04/12/NextivaWS/")]
+    public class SortProperty<T> {
+        
+        /// <summary>
+        /// The property to sort on.
+        /// </summary>
+        [DataMemberAttribute()]
+        public T Property { get; set; }
+        
+        /// <summary>
+        /// The sort direction.
+        /// </summary>
+        [DataMemberAttribute()]
+        public SortDirections Direction { get; set; }
     }
 }

@@ -1,0 +1,46 @@
+using System;
+using System.Collections;
+
+namespace Syravex.VideoSolutions
+{
+    /// <summary>
+    /// Base of the services an agent hosts: the agent creates the service, hands it its start-up
+    /// parameters through <see cref="Initialize"/>, asks <see cref="IsAlive"/> while it runs, and
+    /// disposes it when the service stops.
+    /// </summary>
+    public abstract class Service : MarshalByRefObject, IDisposable
+    {
+        private bool m_disposed;
+
+        /// <summary>
+        /// Starts the service with the parameters of its configuration.
+        /// </summary>
+        public abstract void Initialize(Hashtable parameters);
+
+        /// <summary>
+        /// True while the service works; a disposed service is not alive.
+        /// </summary>
+        public virtual bool IsAlive()
+        {
+            return !m_disposed;
+        }
+
+        /// <summary>
+        /// Stops the service and releases what it holds.
+        /// </summary>
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        /// <summary>
+        /// Releases what the service holds; <paramref name="disposing"/> is true when called from
+        /// <see cref="Dispose()"/>. Overrides call the base.
+        /// </summary>
+        protected virtual void Dispose(bool disposing)
+        {
+            m_disposed = true;
+        }
+    }
+}

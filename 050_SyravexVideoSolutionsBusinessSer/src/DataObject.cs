@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+
+namespace Syravex.VideoSolutions.Business.Services.Common
+{
+    /// <summary>
+    /// A named object (such as a camera or monitor) or group of objects, with the ids of the
+    /// groups it belongs to.
+    /// </summary>
+    [Serializable]
+    public class DataObject
+    {
+        private List<string> m_parentIDList = new List<string>();
+
+        /// <summary>True for a group, false for an object.</summary>
+        public bool IsGroup { get; set; }
+
+        /// <summary>The display name.</summary>
+        public string Name { get; set; }
+
+        /// <summary>The database id, as a string.</summary>
+        public string ID { get; set; }
+
+        /// <summary>The unique id of the object.</summary>
+        public string GUID { get; set; }
+
+        /// <summary>The unique id of the data behind the object.</summary>
+        public string DataGUID { get; set; }
+
+        /// <summary>The ids of the groups this object belongs to.</summary>
+        public List<string> ParentIDList
+        {
+            get { return m_parentIDList; }
+        }
+
+        /// <summary>
+        /// Takes every value of <paramref name="source"/> into this object.
+        /// </summary>
+        public void Copy(DataObject source)
+        {
+            IsGroup = source.IsGroup;
+            Name = source.Name;
+            ID = source.ID;
+            GUID = source.GUID;
+            DataGUID = source.DataGUID;
+            m_parentIDList = new List<string>(source.ParentIDList);
+        }
+    }
+}

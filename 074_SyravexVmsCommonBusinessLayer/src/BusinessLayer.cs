@@ -1,0 +1,20 @@
+using Syravex.VideoSolutions.Diagnostics.Logging;
+
+namespace Syravex.Vms.CommonBusinessLayer
+{
+    /// <summary>
+    /// What the business layer's classes share.
+    /// </summary>
+    public static class BusinessLayer
+    {
+        private static readonly IExtendedLog s_logger = GlobalLogManager.GetLogger(typeof(BusinessLayer));
+
+        /// <summary>
+        /// The business layer's system log.
+        /// </summary>
+        public static ISystemLog SystemLogger
+        {
+            get { return s_logger.SystemLogger; }
+        }
+    }
+}
