@@ -10,5 +10,18 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common
         Partial    = 1,
         Completed  = 2,
         Error      = 3,
+
+        /// <summary>The groomer has more to do: call it again (the names its callers use).</summary>
+        PartialResults      = Partial,
+        /// <summary>Same as <see cref="PartialResults"/>.</summary>
+        IncompleteWorked    = Partial,
+        /// <summary>Same as <see cref="PartialResults"/>.</summary>
+        SomethingWasGroomed = Partial,
+        /// <summary>Nothing was left to groom: same as <see cref="Completed"/>.</summary>
+        NothingWasGroomed   = Completed,
+        /// <summary>The groomer failed: same as <see cref="Error"/>.</summary>
+        Fault               = Error,
+        /// <summary>Same as <see cref="Fault"/>.</summary>
+        ErrorOccurred       = Error,
     }
 }

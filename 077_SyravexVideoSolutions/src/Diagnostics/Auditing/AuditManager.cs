@@ -4,7 +4,6 @@ using Syravex.Video.Data.DataAccess;
 using Syravex.VideoSolutions;
 using Syravex.VideoSolutions.General;
 using Syravex.VideoSolutions.Diagnostics.Logging;
-using Syravex.VideoSolutions.Helpers.Security;
 using Syravex.VideoSolutions.Security;
 using Syravex.VideoSolutions.Security.ACL;
 using Syravex.VideoSolutions.Security.Authentication;

@@ -1,12 +1,10 @@
 using System;
 using System.Xml;
 using Syravex.VideoSolutions.Collections;
-using Syravex.Vms.Translators.Common;
 using Syravex.VideoSolutions.Enterprise.Services.Common;
 using Syravex.Vms.ServiceSDK.Common;
 using Syravex.Video.Data.DataAccess;
 using Syravex.Video.Data.DataAccessInterfaces;
-using Syravex.VideoSolutions.Helpers.Security;
 using Syravex.VideoSolutions.Diagnostics;
 using Syravex.VideoSolutions.Diagnostics.Logging;
 using Syravex.VideoSolutions.Diagnostics.ExceptionHandling;

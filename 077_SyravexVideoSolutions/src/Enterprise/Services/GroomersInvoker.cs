@@ -8,7 +8,6 @@ namespace Syravex.VideoSolutions.Enterprise.Services
     using System.Text;
     using System.Threading;
 
-    using Syravex.Vms.Translators.Common;
     using Syravex.VideoSolutions.Enterprise.Services.Common;
     using Syravex.VideoSolutions.Diagnostics.ExceptionHandling;
 

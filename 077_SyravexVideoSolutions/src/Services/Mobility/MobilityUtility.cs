@@ -16,7 +16,6 @@ namespace Syravex.VideoSolutions.Services.Mobility
     using Syravex.Video.Data.DataAccess;
     using Syravex.VideoSolutions.Security;
     using Syravex.VideoSolutions.Security.Authentication;
-    using Syravex.VideoSolutions.Helpers.Security;
 
     #endregion
 
