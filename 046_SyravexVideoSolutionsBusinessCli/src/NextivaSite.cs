@@ -199,11 +199,16 @@ namespace Syravex.VideoSolutions.Business.Client
 
         /// <summary>
         /// Gets the object (a manager) whose ID is <paramref name="_objectID"/>, a GUID string.
-        /// Each site holds one instance per ID; it is logged in while the site is.
+        /// Each site holds one instance per ID; it is logged in while the site is. Null when no
+        /// object has the ID.
         /// </summary>
         public object GetObject(string _objectID)
         {
-            Guid id = new Guid(_objectID);
+            Guid id;
+            if (!Guid.TryParse(_objectID, out id))
+            {
+                return null;
+            }
             lock (m_Lock)
             {
                 IManager manager;
@@ -215,7 +220,7 @@ namespace Syravex.VideoSolutions.Business.Client
                 Type type = provider.GetObjects()[id] as Type;
                 if (type == null)
                 {
-                    throw new ObjectDoesNotExistException(null, _objectID);
+                    return null;
                 }
                 manager = (IManager)Activator.CreateInstance(type, true);
                 provider.Initialize(manager);
@@ -244,6 +249,7 @@ namespace Syravex.VideoSolutions.Business.Client
         {
             NetTcpBinding binding = new NetTcpBinding(SecurityMode.None);
             binding.MaxReceivedMessageSize = int.MaxValue;
+            binding.ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max;
             ChannelFactory<TChannel> factory = new ChannelFactory<TChannel>(binding, new EndpointAddress(new Uri(m_Endpoint, _serviceName)));
             return factory.CreateChannel();
         }

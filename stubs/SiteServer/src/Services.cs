@@ -1,5 +1,6 @@
 // Stand-in for the site's server: the login, camera, camera group and privilege services the client SDK
-// calls, over the in-memory SiteData (monitors, tours and PTZ in the other SiteService files).
+// calls, over the in-memory SiteData (monitors, tours, PTZ, output relays, content and investigations
+// in the other SiteService files).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -35,7 +36,8 @@ namespace Syravex.Stubs.SiteServer
     /// </summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession)]
     internal partial class SiteService : ILoginManagerService, ICameraManagerService, ICameraGroupManagerService,
-        IMonitorManagerService, ITourManagerService, IIntelliStreamManagerService, IPtzManagerService, IPrivilegeManagerService
+        IMonitorManagerService, ITourManagerService, IIntelliStreamManagerService, IPtzManagerService, IPrivilegeManagerService,
+        IOutputRelayManagerService, IContentManagerService, IInvestigationManagerService
     {
         private Guid m_Session;
         private bool m_Resumed;

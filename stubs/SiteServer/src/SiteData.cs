@@ -5,13 +5,15 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
+using Syravex.VideoSolutions.Business.Common;
 using Syravex.VideoSolutions.Business.Client.WCF.DataObjectDCs;
 
 namespace Syravex.Stubs.SiteServer
 {
     /// <summary>
-    /// The site, its users and their privilege parameters, cameras, camera groups, monitors and tours, as read from the data
-    /// file, and the state of its PTZ cameras and monitors.
+    /// The site, its users and their privilege parameters, cameras, camera groups, monitors, tours,
+    /// output relays and recordings, as read from the data file, and the state of its PTZ cameras,
+    /// monitors, relays and investigations.
     /// </summary>
     public class SiteData
     {
@@ -26,6 +28,12 @@ namespace Syravex.Stubs.SiteServer
         internal readonly Dictionary<int, MonitorState> MonitorStates = new Dictionary<int, MonitorState>();
         internal readonly Dictionary<int, int[]> Tours = new Dictionary<int, int[]>();
         internal readonly Dictionary<Guid, PlaybackState> Playbacks = new Dictionary<Guid, PlaybackState>();
+        internal readonly Dictionary<int, List<OutputRelayDC>> OutputRelays = new Dictionary<int, List<OutputRelayDC>>();
+        internal readonly List<Recording> Recordings = new List<Recording>();
+        internal readonly Dictionary<int, InvestigationDC> Investigations = new Dictionary<int, InvestigationDC>();
+        internal readonly Dictionary<int, List<InvestigationRevisionDC>> Revisions = new Dictionary<int, List<InvestigationRevisionDC>>();
+        internal readonly Dictionary<int, byte[]> Files = new Dictionary<int, byte[]>();
+        internal int LastInvestigationResourceID;
 
         /// <summary>
         /// Reads the data file at <paramref name="_path"/>.
@@ -82,6 +90,31 @@ namespace Syravex.Stubs.SiteServer
             foreach (XElement tour in site.Elements("Tour"))
             {
                 data.Tours[(int)tour.Attribute("ID")] = Ids(tour);
+            }
+            foreach (XElement relay in site.Elements("OutputRelay"))
+            {
+                int camera = (int)relay.Attribute("Camera");
+                if (!data.OutputRelays.ContainsKey(camera))
+                {
+                    data.OutputRelays[camera] = new List<OutputRelayDC>();
+                }
+                data.OutputRelays[camera].Add(new OutputRelayDC
+                {
+                    OutputRelayID = (int)relay.Attribute("ID"),
+                    Name = (string)relay.Attribute("Name"),
+                    State = (OutputRelayStates)Enum.Parse(typeof(OutputRelayStates), (string)relay.Attribute("State")),
+                });
+            }
+            foreach (XElement recording in site.Elements("Recording"))
+            {
+                data.Recordings.Add(new Recording
+                {
+                    CameraID = (int)recording.Attribute("Camera"),
+                    Start = (DateTime)recording.Attribute("Start"),
+                    End = (DateTime)recording.Attribute("End"),
+                    Video = (string)recording.Attribute("Video"),
+                    Audio = (string)recording.Attribute("Audio"),
+                });
             }
             return data;
         }
@@ -159,5 +192,15 @@ namespace Syravex.Stubs.SiteServer
         public DateTime Start, End, Position;
         public double Rate = 1;
         public string State = "Play";
+    }
+
+    /// <summary>
+    /// A recorded span of a camera and where its video and audio clips are.
+    /// </summary>
+    internal class Recording
+    {
+        public int CameraID;
+        public DateTime Start, End;
+        public string Video, Audio;
     }
 }

@@ -19,7 +19,7 @@ namespace Syravex.Stubs.SiteServer
         {
             Sessions.Data = _data;
             Uri baseAddress = new Uri(_endpoint.EndsWith("/") ? _endpoint : _endpoint + "/");
-            NetTcpBinding binding = new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = int.MaxValue };
+            NetTcpBinding binding = new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = int.MaxValue, ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max };
             m_Host = new ServiceHost(typeof(SiteService));
             m_Host.AddServiceEndpoint(typeof(ILoginManagerService), binding, new Uri(baseAddress, "LoginManager"));
             m_Host.AddServiceEndpoint(typeof(ICameraManagerService), binding, new Uri(baseAddress, "CameraManager"));
@@ -29,6 +29,9 @@ namespace Syravex.Stubs.SiteServer
             m_Host.AddServiceEndpoint(typeof(IIntelliStreamManagerService), binding, new Uri(baseAddress, "IntelliStreamManager"));
             m_Host.AddServiceEndpoint(typeof(IPtzManagerService), binding, new Uri(baseAddress, "PtzManager"));
             m_Host.AddServiceEndpoint(typeof(IPrivilegeManagerService), binding, new Uri(baseAddress, "PrivilegeManager"));
+            m_Host.AddServiceEndpoint(typeof(IOutputRelayManagerService), binding, new Uri(baseAddress, "OutputRelayManager"));
+            m_Host.AddServiceEndpoint(typeof(IContentManagerService), binding, new Uri(baseAddress, "ContentManager"));
+            m_Host.AddServiceEndpoint(typeof(IInvestigationManagerService), binding, new Uri(baseAddress, "InvestigationManager"));
             m_Host.Open();
         }
 

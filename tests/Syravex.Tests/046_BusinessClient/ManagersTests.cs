@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using Syravex.Stubs.SiteServer;
 using Syravex.VideoSolutions.Business.Client;
 using Syravex.VideoSolutions.Business.Client.Managers;
@@ -23,6 +24,9 @@ namespace Syravex.Tests.BusinessClient
         private const string TourManagerID = "F6510A57-F556-40ba-91E1-BA39D6C7E5EA";
         private const string IntelliStreamManagerID = "BE5E54EA-8D6F-4E30-A6F3-38E8AE84682E";
         private const string PrivilegeManagerID = "EE366B43-3A08-47d9-84C1-4A6786F951F9";
+        private const string OutputRelayManagerID = "EAC3113F-A401-42b9-8989-9FF61DF30BC9";
+        private const string ContentManagerID = "56B6D1A7-782F-442e-BD21-B0DE81FFF89F";
+        private const string InvestigationManagerID = "6DBDC3EF-DD53-4e50-B5D7-7DA310396CE3";
 
         private readonly string m_Endpoint;
         private readonly SiteServerHost m_Server;
@@ -152,6 +156,97 @@ namespace Syravex.Tests.BusinessClient
             Assert.Equal(600, playback.Position);
             controller.Close();
             Assert.Throws<UnusedPlaybackControllerException>(() => playback.Position);
+        }
+
+        [Fact]
+        public void UnknownManagerIDGivesNull()
+        {
+            Assert.Null(m_Site.GetObject("00000000-0000-0000-0000-000000000001"));
+        }
+
+        [Fact]
+        public void OutputRelayStateIsSavedToTheSite()
+        {
+            IOutputRelayManager relays = (IOutputRelayManager)m_Site.GetObject(OutputRelayManagerID);
+            IOutputRelay door = relays.GetOutputRelaysByCameraID(101).Cast<IOutputRelay>().Single(r => r.Name == "Door Strike");
+            Assert.Equal(OutputRelayStates.Off, door.State);
+            door.State = OutputRelayStates.On;
+            relays.UpdateOutputRelay(door);
+            Assert.Equal(new[] { OutputRelayStates.On, OutputRelayStates.On },
+                relays.GetOutputRelaysByCameraID(101).Cast<IOutputRelay>().Select(r => r.State).ToArray());
+        }
+
+        [Fact]
+        public void ContentManagerFindsClipsAndTheRecordedRange()
+        {
+            IContentManager content = (IContentManager)m_Site.GetObject(ContentManagerID);
+            ICameraManager cameras = (ICameraManager)m_Site.GetObject(CameraManagerID);
+            IClipRequest request = content.NewClipRequest(cameras.GetCameraByName("Entrance"));
+            request.StartTime = new DateTime(2024, 3, 1, 11, 0, 0);
+            request.EndTime = new DateTime(2024, 3, 1, 13, 0, 0);
+            Assert.Equal("Recorder1/101/20240301-0800.vid", content.GetClips(request).Video);
+
+            IAsyncResult called = null;
+            using (ManualResetEvent done = new ManualResetEvent(false))
+            {
+                IAsyncResult range = content.BeginGetAvailableRecordingsRange(request.Camera, r => { called = r; done.Set(); }, content);
+                Assert.True(done.WaitOne(10000));
+                Assert.Same(content, called.AsyncState);
+                IRecordingsRange recorded = content.EndGetAvailableRecordingsRange(range);
+                Assert.Equal(new DateTime(2024, 3, 1, 18, 0, 0), recorded.RecentClipEndTime);
+            }
+            IAsyncResult none = content.BeginGetAvailableRecordingsRange(cameras.GetCameraByName("Loading Dock"), null, null);
+            ClientSDKException error = Assert.Throws<ClientSDKException>(() => content.EndGetAvailableRecordingsRange(none));
+            Assert.Equal(ClientSDKErrors.NoClipsFound, error.HResult);
+        }
+
+        [Fact]
+        public void InvestigationIsSavedByATaskAndItsFileDownloadedInChunks()
+        {
+            IInvestigationManager investigations = (IInvestigationManager)m_Site.GetObject(InvestigationManagerID);
+            string directory = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(directory);
+            byte[] file = Enumerable.Range(0, 100000).Select(i => (byte)i).ToArray();
+            File.WriteAllBytes(Path.Combine(directory, "note.bin"), file);
+            try
+            {
+                IInvestigation investigation = investigations.NewInvestigation();
+                investigation.Name = "Case 1";
+                investigation.Attachments.Add(investigations.NewFileAttachment("note.bin", "a note", directory));
+                ITaskResultEventArgs saved = (ITaskResultEventArgs)RunTask(investigations, investigations.CreateSaveTask(investigation, "first"));
+                Assert.Equal(NextivaTaskStatus.Succeeded, saved.TaskStatus);
+                IInvestigation stored = investigations.GetInvestigationByResourceID(((IInvestigationTaskResult)saved.TaskResult).Investigation.ResourceID);
+                Assert.Equal("operator", stored.Owner.Login);
+
+                MemoryStream downloaded = new MemoryStream();
+                investigations.FileDownload += (s, e) => downloaded.Write(e.FileData, 0, e.FileData.Length);
+                IInvestigationFileAttachment attachment = stored.Attachments.Cast<IInvestigationFileAttachment>().Single();
+                Assert.Equal(NextivaTaskStatus.Succeeded, RunTask(investigations, investigations.CreateGetFileTask(attachment)).TaskStatus);
+                Assert.Equal(file, downloaded.ToArray());
+
+                IInvestigation clash = investigations.NewInvestigation();
+                clash.Name = "case 1";
+                ITaskFailedEventArgs failed = (ITaskFailedEventArgs)RunTask(investigations, investigations.CreateSaveTask(clash, "second"));
+                Assert.IsType<InvestigationNameAlreadyExistsException>(failed.FailureExplanation);
+            }
+            finally
+            {
+                Directory.Delete(directory, true);
+            }
+        }
+
+        private static ITaskChangedEventArgs RunTask(IInvestigationManager _manager, IInvestigationTask _task)
+        {
+            ITaskChangedEventArgs changed = null;
+            using (ManualResetEvent done = new ManualResetEvent(false))
+            {
+                TaskChangedEventHandler handler = (s, e) => { changed = e; done.Set(); };
+                _manager.TaskChanged += handler;
+                _manager.StartTask(_task);
+                Assert.True(done.WaitOne(10000));
+                _manager.TaskChanged -= handler;
+            }
+            return changed;
         }
 
         private class Tour : ITour

@@ -1389,11 +1389,11 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
             {
                 if (_node == hover || SelectedNode == _node)
                 {
-                    _node.DrawInColumn(g, HoverForeColor, this, new Rectangle(node.Bounds.X, node.Bounds.Y, node.Bounds.Width, node.Bounds.Height), 10);
+                    _node.DrawInColumn(g, HoverForeColor, _node, new Rectangle(node.Bounds.X, node.Bounds.Y, node.Bounds.Width, node.Bounds.Height), 10);
                 }
                 else
                 {
-                    _node.DrawInColumn(g, this, new Rectangle(node.Bounds.X, node.Bounds.Y, node.Bounds.Width, node.Bounds.Height), 10);
+                    _node.DrawInColumn(g, _node, new Rectangle(node.Bounds.X, node.Bounds.Y, node.Bounds.Width, node.Bounds.Height), 10);
                 }
             }
 

@@ -2,9 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using Syravex.Video.Modules.Infrastructure.UI.Core;
 using Syravex.Video.Modules.Infrastructure.UI.Controls.NGControls;
-using Syravex.Video.Modules.Infrastructure.UI.ReviewNG;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 
 namespace Syravex.Video.Modules.Infrastructure.Interface.UI

@@ -14,10 +14,8 @@ using System.Windows.Markup;
 using System.Resources;
 using Syravex.Video.Modules.Infrastructure.UI.Properties;
 using System.Globalization;
-using Syravex.Video.Modules.Infrastructure.Interface.Settings;
 using Syncfusion.Windows.Forms.Tools;
 using Syravex.Video.Modules.Infrastructure.Interface;
-using Syravex.Video.Modules.Infrastructure.UI.Controls.Skin;
 using SharpLibrary;
 
 namespace Syravex.Video.Modules.Infrastructure.Interface.UI

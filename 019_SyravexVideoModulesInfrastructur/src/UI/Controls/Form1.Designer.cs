@@ -9,7 +9,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
         private System.Windows.Forms.PropertyGrid propertyGrid1;
         private System.Windows.Forms.TextBox textBox1;
         private System.Windows.Forms.Button button2;
-        private CustomPropertyGrid customPropertyGrid1;
+        private ExtendedListView customPropertyGrid1;
         private System.Windows.Forms.Button button1;
         private System.Windows.Forms.Button button3;
 
@@ -94,7 +94,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
         private void InitializeComponent()
         {
             this.propertyGrid1 = new System.Windows.Forms.PropertyGrid();
-            this.customPropertyGrid1 = new Syravex.Video.Modules.Infrastructure.UI.Controls.CustomPropertyGrid();
+            this.customPropertyGrid1 = new Syravex.Video.Modules.Infrastructure.UI.Controls.ExtendedListView();
             this.textBox1 = new System.Windows.Forms.TextBox();
             this.button2 = new System.Windows.Forms.Button();
             this.button1 = new System.Windows.Forms.Button();

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using Syncfusion.Collections;
 using Syncfusion.Windows.Forms.Tools.MultiColumnTreeView;
 using Syravex.Video.Modules.Infrastructure.Interface;
-using Syravex.Video.Modules.Infrastructure.Interface.CommonEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.UI;
 using Syravex.Video.Modules.Infrastructure.Interface.UIEntities;

@@ -622,7 +622,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
         /// <param name="text"></param>
         public NGDataNATreeNode(string text)
         {
-            this.Text = ReviewLocalizationHelper.GetString(text);
+            this.Text = ReviewLocalizationManager.Instance.LocalizeString(text);
             // A fresh GUID gives each placeholder a key that cannot clash with a real node in the
             // key map.
             this.Key = Guid.NewGuid().ToString();

@@ -1,13 +1,13 @@
 using System.Windows.Forms;
 using System.Drawing;
-using emunType;
+using Syravex.Video.Modules.Infrastructure.UI.Controls.emunType;
 
 namespace Syravex.Video.Modules.Infrastructure.UI.Controls
 {
     /// <summary>
     /// Summary description for XPButton.
     /// </summary>
-    public class XPButton2 : Button
+    public class XPButton : Button
     {
         /// <summary>
         /// AutoFitText, AdjustImageLocation, BtnShape, BtnStyle, Shortcut and ToolTip are plain
@@ -16,7 +16,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
         public bool AutoFitText;
         public bool flag;
 
-        public XPButton2()
+        public XPButton()
         {
             //
             // Required for Windows Form Designer support

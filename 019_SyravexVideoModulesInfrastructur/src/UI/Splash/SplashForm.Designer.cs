@@ -9,7 +9,6 @@ using Microsoft.Practices.CompositeUI.EventBroker;
 using Syravex.Video.Modules.Infrastructure.Interface.UI;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
-using Syravex.Video.Modules.Infrastructure.Interface.ScreenResolutionAdaptation;
 
 namespace Syravex.Video.Modules.Infrastructure.UI.Splash
 {

@@ -4,12 +4,10 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using Infrastructure.Interface.Utilities;
 using System.Collections.Generic;
 using Syravex.Video.Modules.Infrastructure.Interface.UI;
 
 using Syncfusion.Windows.Forms.Tools;
-using Infrastructure.Interface.Trace;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using System.Diagnostics;
 

@@ -125,8 +125,8 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls.TileTitleBar
             this.m_Title = new System.Windows.Forms.ToolStripLabel();
             this.m_CloseImageList = new System.Windows.Forms.ImageList(this.components);
             this.m_TearOffImageList = new System.Windows.Forms.ImageList(this.components);
-            this.m_CloseButton = new Syravex.Video.Modules.Infrastructure.UI.Controls.TileTitleBar.ExtendedToolStripImageButton();
-            this.m_TearOffButton = new Syravex.Video.Modules.Infrastructure.UI.Controls.TileTitleBar.ExtendedToolStripImageButton();
+            this.m_CloseButton = new Syravex.Video.Modules.Infrastructure.UI.Controls.ExtendedToolStripImageButton();
+            this.m_TearOffButton = new Syravex.Video.Modules.Infrastructure.UI.Controls.ExtendedToolStripImageButton();
             this.m_ToolStrip.SuspendLayout();
             this.SuspendLayout();
             // 
