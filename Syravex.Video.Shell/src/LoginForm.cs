@@ -1,0 +1,71 @@
+using System;
+using System.Windows.Forms;
+using Syravex.VideoSolutions.Business.Client;
+using Syravex.VideoSolutions.Business.Common;
+using Syravex.VideoSolutions.Business.Common.Exceptions;
+
+namespace Syravex.Video.Shell
+{
+    /// <summary>
+    /// Asks for the user name and password and logs in to the site through the client SDK. A
+    /// refused login is told with the program's own login message and the dialog stays open.
+    /// </summary>
+    public partial class LoginForm : Form
+    {
+        // The texts of Infrastructure.Interface's LoginConstants (the messages
+        // AuthenticationErrorsHelper gives for InvalidUserNamePassword, SiteCannotBeReached and
+        // GeneralError); that part is not in the build yet.
+        private const string UserPasswordInvalidText = "User name and/or password invalid";
+        private const string SiteNotRespondingText = "Could not contact server, please make sure the site name is valid and try again.";
+        private const string LoginErrorText = "Error occurred while attempting to login";
+
+        private readonly string m_Endpoint;
+        private NextivaSite m_Site;
+
+        /// <summary>
+        /// The dialog for the site at <paramref name="endpoint"/> ("net.tcp://host:port/").
+        /// </summary>
+        public LoginForm(string endpoint)
+        {
+            InitializeComponent();
+            m_Endpoint = endpoint;
+        }
+
+        /// <summary>
+        /// The site logged in to, once the dialog closed with OK.
+        /// </summary>
+        public NextivaSite Site
+        {
+            get { return m_Site; }
+        }
+
+        private void OnOkClick(object sender, EventArgs e)
+        {
+            try
+            {
+                m_Site = NextivaSystem.Login(m_Endpoint, m_UserNameTextBox.Text, m_PasswordTextBox.Text);
+            }
+            catch (ClientSDKException ex)
+            {
+                MessageBox.Show(this, ErrorText(ex), Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                m_PasswordTextBox.SelectAll();
+                m_PasswordTextBox.Focus();
+                return;
+            }
+            DialogResult = DialogResult.OK;
+        }
+
+        private static string ErrorText(ClientSDKException error)
+        {
+            if (error.HResult == ClientSDKErrors.AuthenticationFailedException)
+            {
+                return UserPasswordInvalidText;
+            }
+            if (error is GeneralErrorException)
+            {
+                return SiteNotRespondingText;
+            }
+            return LoginErrorText;
+        }
+    }
+}

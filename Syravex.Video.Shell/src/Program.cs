@@ -1,0 +1,45 @@
+using System;
+using System.Configuration;
+using System.Windows.Forms;
+using Syravex.VideoSolutions.Business.Client;
+
+namespace Syravex.Video.Shell
+{
+    /// <summary>
+    /// The client's entry: logs in to the site named by the ServerAddress and ServerPort settings,
+    /// then runs the shell application with that site.
+    /// </summary>
+    internal static class Program
+    {
+        /// <summary>
+        /// Shows the login dialog; once it logs in, runs the shell until its window closes, then
+        /// logs out. Cancelling the login ends the program.
+        /// </summary>
+        [STAThread]
+        private static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+
+            string endpoint = String.Format("net.tcp://{0}:{1}/",
+                ConfigurationManager.AppSettings["ServerAddress"], ConfigurationManager.AppSettings["ServerPort"]);
+            NextivaSite site;
+            using (LoginForm login = new LoginForm(endpoint))
+            {
+                if (login.ShowDialog() != DialogResult.OK)
+                {
+                    return;
+                }
+                site = login.Site;
+            }
+            try
+            {
+                new ShellApplication(site).Run();
+            }
+            finally
+            {
+                NextivaSystem.Logout();
+            }
+        }
+    }
+}

@@ -1,0 +1,194 @@
+using Microsoft.Practices.CompositeUI.WinForms;
+
+namespace Syravex.Video.Shell
+{
+    partial class ShellForm
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        private void InitializeComponent()
+        {
+            this.m_MainMenu = new System.Windows.Forms.MenuStrip();
+            this.m_MainToolbar = new System.Windows.Forms.ToolStrip();
+            this.m_ToolBarStrip = new System.Windows.Forms.ToolStrip();
+            this.m_StatesBarStrip = new System.Windows.Forms.ToolStrip();
+            this.m_TopToolBarWorkSpace = new DeckWorkspace();
+            this.m_MainStatus = new System.Windows.Forms.StatusStrip();
+            this.m_ShellSplit = new System.Windows.Forms.SplitContainer();
+            this.m_LeftWorkspace = new DeckWorkspace();
+            this.m_ViewLeftTopWorkSpace = new DeckWorkspace();
+            this.m_ViewLeftMainWorkSpace = new DeckWorkspace();
+            this.m_ViewLeftBottomWorkSpace = new DeckWorkspace();
+            this.m_LeftMainWorkSpace = new DeckWorkspace();
+            this.m_RightWorkspace = new DeckWorkspace();
+            this.m_LayoutWorkspace = new DeckWorkspace();
+            this.m_TabWorkSpace = new TabWorkspace();
+            this.m_InnerTopMainWorkspace = new DeckWorkspace();
+            this.m_MainBottomWorkSpace = new DeckWorkspace();
+            this.m_MainWorkSpace = new DeckWorkspace();
+            this.m_ShellSplit.Panel1.SuspendLayout();
+            this.m_ShellSplit.Panel2.SuspendLayout();
+            this.m_ShellSplit.SuspendLayout();
+            this.SuspendLayout();
+            //
+            // m_MainMenu
+            //
+            this.m_MainMenu.Name = "m_MainMenu";
+            //
+            // m_MainToolbar
+            //
+            this.m_MainToolbar.Name = "m_MainToolbar";
+            //
+            // m_ToolBarStrip
+            //
+            this.m_ToolBarStrip.Name = "m_ToolBarStrip";
+            //
+            // m_StatesBarStrip
+            //
+            this.m_StatesBarStrip.Name = "m_StatesBarStrip";
+            //
+            // m_TopToolBarWorkSpace
+            //
+            this.m_TopToolBarWorkSpace.Dock = System.Windows.Forms.DockStyle.Top;
+            this.m_TopToolBarWorkSpace.Height = 30;
+            this.m_TopToolBarWorkSpace.Name = "TopToolBarWorkSpace";
+            //
+            // m_MainStatus
+            //
+            this.m_MainStatus.Name = "m_MainStatus";
+            //
+            // m_ShellSplit
+            //
+            this.m_ShellSplit.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.m_ShellSplit.Name = "m_ShellSplit";
+            this.m_ShellSplit.SplitterDistance = 260;
+            this.m_ShellSplit.Panel1.Controls.Add(this.m_LeftMainWorkSpace);
+            this.m_ShellSplit.Panel1.Controls.Add(this.m_ViewLeftMainWorkSpace);
+            this.m_ShellSplit.Panel1.Controls.Add(this.m_LeftWorkspace);
+            this.m_ShellSplit.Panel1.Controls.Add(this.m_ViewLeftTopWorkSpace);
+            this.m_ShellSplit.Panel1.Controls.Add(this.m_ViewLeftBottomWorkSpace);
+            this.m_ShellSplit.Panel2.Controls.Add(this.m_MainWorkSpace);
+            this.m_ShellSplit.Panel2.Controls.Add(this.m_RightWorkspace);
+            this.m_ShellSplit.Panel2.Controls.Add(this.m_LayoutWorkspace);
+            this.m_ShellSplit.Panel2.Controls.Add(this.m_TabWorkSpace);
+            this.m_ShellSplit.Panel2.Controls.Add(this.m_InnerTopMainWorkspace);
+            this.m_ShellSplit.Panel2.Controls.Add(this.m_MainBottomWorkSpace);
+            //
+            // m_LeftMainWorkSpace: the pane of the current mode (live, recorded, investigation)
+            //
+            this.m_LeftMainWorkSpace.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.m_LeftMainWorkSpace.Name = "LeftMainWorkSpace";
+            //
+            // m_ViewLeftMainWorkSpace
+            //
+            this.m_ViewLeftMainWorkSpace.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.m_ViewLeftMainWorkSpace.Name = "ViewLeftMainWorkSpace";
+            this.m_ViewLeftMainWorkSpace.Visible = false;
+            //
+            // m_LeftWorkspace
+            //
+            this.m_LeftWorkspace.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.m_LeftWorkspace.Name = "LeftWorkspace";
+            this.m_LeftWorkspace.Visible = false;
+            //
+            // m_ViewLeftTopWorkSpace
+            //
+            this.m_ViewLeftTopWorkSpace.Dock = System.Windows.Forms.DockStyle.Top;
+            this.m_ViewLeftTopWorkSpace.Name = "ViewLeftTopWorkSpace";
+            this.m_ViewLeftTopWorkSpace.Visible = false;
+            //
+            // m_ViewLeftBottomWorkSpace
+            //
+            this.m_ViewLeftBottomWorkSpace.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.m_ViewLeftBottomWorkSpace.Name = "ViewLeftBottomWorkSpace";
+            this.m_ViewLeftBottomWorkSpace.Visible = false;
+            //
+            // m_MainWorkSpace: the tiles
+            //
+            this.m_MainWorkSpace.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.m_MainWorkSpace.Name = "MainWorkSpace";
+            //
+            // m_RightWorkspace
+            //
+            this.m_RightWorkspace.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.m_RightWorkspace.Name = "RightWorkspace";
+            this.m_RightWorkspace.Visible = false;
+            //
+            // m_LayoutWorkspace
+            //
+            this.m_LayoutWorkspace.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.m_LayoutWorkspace.Name = "LayoutWorkspace";
+            this.m_LayoutWorkspace.Visible = false;
+            //
+            // m_TabWorkSpace
+            //
+            this.m_TabWorkSpace.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.m_TabWorkSpace.Name = "TabWorkSpace";
+            this.m_TabWorkSpace.Visible = false;
+            //
+            // m_InnerTopMainWorkspace
+            //
+            this.m_InnerTopMainWorkspace.Dock = System.Windows.Forms.DockStyle.Top;
+            this.m_InnerTopMainWorkspace.Name = "InnerTopMainWorkspace";
+            this.m_InnerTopMainWorkspace.Visible = false;
+            //
+            // m_MainBottomWorkSpace
+            //
+            this.m_MainBottomWorkSpace.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.m_MainBottomWorkSpace.Name = "MainBottomWorkSpace";
+            this.m_MainBottomWorkSpace.Visible = false;
+            //
+            // ShellForm
+            //
+            this.ClientSize = new System.Drawing.Size(1024, 700);
+            this.Controls.Add(this.m_ShellSplit);
+            this.Controls.Add(this.m_TopToolBarWorkSpace);
+            this.Controls.Add(this.m_StatesBarStrip);
+            this.Controls.Add(this.m_ToolBarStrip);
+            this.Controls.Add(this.m_MainToolbar);
+            this.Controls.Add(this.m_MainMenu);
+            this.Controls.Add(this.m_MainStatus);
+            this.MainMenuStrip = this.m_MainMenu;
+            this.Name = "ShellForm";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+            this.Text = "Syravex Review";
+            this.m_ShellSplit.Panel1.ResumeLayout(false);
+            this.m_ShellSplit.Panel2.ResumeLayout(false);
+            this.m_ShellSplit.ResumeLayout(false);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        #endregion
+
+        private System.Windows.Forms.MenuStrip m_MainMenu;
+        private System.Windows.Forms.ToolStrip m_MainToolbar;
+        private System.Windows.Forms.ToolStrip m_ToolBarStrip;
+        private System.Windows.Forms.ToolStrip m_StatesBarStrip;
+        private DeckWorkspace m_TopToolBarWorkSpace;
+        private System.Windows.Forms.StatusStrip m_MainStatus;
+        private System.Windows.Forms.SplitContainer m_ShellSplit;
+        private DeckWorkspace m_LeftWorkspace;
+        private DeckWorkspace m_ViewLeftTopWorkSpace;
+        private DeckWorkspace m_ViewLeftMainWorkSpace;
+        private DeckWorkspace m_ViewLeftBottomWorkSpace;
+        private DeckWorkspace m_LeftMainWorkSpace;
+        private DeckWorkspace m_RightWorkspace;
+        private DeckWorkspace m_LayoutWorkspace;
+        private TabWorkspace m_TabWorkSpace;
+        private DeckWorkspace m_InnerTopMainWorkspace;
+        private DeckWorkspace m_MainBottomWorkSpace;
+        private DeckWorkspace m_MainWorkSpace;
+    }
+}

@@ -1,0 +1,17 @@
+#!/bin/bash
+# Starts the site-server stand-in (stubs/SiteServer, net.tcp://127.0.0.1:8741/) and the client
+# shell, which logs in to it; the stand-in stops when the client ends. Run from anywhere, on a
+# display (or under Xvfb: xvfb-run -a bash Syravex.Video.Shell/start.sh).
+set -e
+cd "$(dirname "$0")/.."
+dotnet build stubs/SiteServer/SiteServer.csproj -v q -nologo
+dotnet build Syravex.Video.Shell/Syravex.Video.Shell.csproj -v q -nologo
+export MONO_IOMAP=all
+(cd stubs/SiteServer/bin/Debug/net48 && exec mono SiteServer.exe < /dev/null) &
+server=$!
+trap 'kill $server 2>/dev/null' EXIT
+for i in $(seq 1 100); do
+    (exec 3<>/dev/tcp/127.0.0.1/8741) 2>/dev/null && break
+    sleep 0.2
+done
+cd Syravex.Video.Shell/bin/Debug/net48 && mono Syravex.Video.Shell.exe
