@@ -140,6 +140,18 @@ namespace Syravex.CommonFoundation.IpCamAdaptorCfg
             return IsMulticastSupported(Helpers.ConvertVideoCompressionModeToString(compressionMode));
         }
 
+        /// <summary>
+        /// Reads the multicast table given to the constructor; null when there is none or the mode
+        /// is not in it.
+        /// </summary>
+        public override bool? IsMulticastSupported(string compressionMode)
+        {
+            bool supported;
+            if (multicastSupportPerCompression != null && multicastSupportPerCompression.TryGetValue(compressionMode, out supported))
+                return supported;
+            return null;
+        }
+
         public override Range[] GetPortRanges(string serviceName)
         {
             // Returns a new zero-length array for every service name, meaning no port ranges.

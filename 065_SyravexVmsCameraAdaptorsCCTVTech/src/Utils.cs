@@ -5,9 +5,6 @@ using Syravex.Vms.ServiceSDK.Common;
 using Syravex.Vms.CameraAdaptors.CCTVTech.StreamConsumer;
 using Syravex.Vms.ServiceSDK.Common.Loggers;
 using Syravex.Vms.ServiceSDK.Common.SdkHelpers;
-using Syravex.Vms.ServiceSDK.Common.Transactions;
-using Syravex.Vms.ServiceSDK.Common.Transactions.CommunicationObjects;
-using Syravex.Vms.ServiceSDK.Common.Transactions.Errors;
 
 namespace Syravex.Vms.CameraAdaptors.CCTVTech.StreamConsumer
 {

@@ -23,7 +23,7 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common
         private const string MulticastSuffix = "\\multicast";
 
         private readonly List<Registration> m_registrations = new List<Registration>();
-        private RtspMediaStreamConsumerHelper m_consumer;
+        private MediaStreamConsumerHelper m_consumer;
         private StreamingConfig m_config;
 
         private sealed class Registration
@@ -44,7 +44,7 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common
         /// </summary>
         protected void AddMediaStreamConsumer(CompressionModeEnum compressionMode, Type consumerType, params string[] transports)
         {
-            if (consumerType == null || !typeof(RtspMediaStreamConsumerHelper).IsAssignableFrom(consumerType))
+            if (consumerType == null || !typeof(MediaStreamConsumerHelper).IsAssignableFrom(consumerType))
             {
                 throw new ArgumentException("A media stream consumer type is expected.", "consumerType");
             }
@@ -83,7 +83,7 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common
                 throw new NotSupportedException(string.Format("{0} has no transport for {1} {2}.", GetType().Name, mode, wanted));
             }
 
-            var consumer = (RtspMediaStreamConsumerHelper)Activator.CreateInstance(registration.ConsumerType);
+            var consumer = (MediaStreamConsumerHelper)Activator.CreateInstance(registration.ConsumerType);
             consumer.NextivaMediaStreamConsumer = new NextivaMediaStreamConsumer
             {
                 IpAddress = streamingConfig.DeviceIp == null ? null : streamingConfig.DeviceIp.ToString(),
@@ -153,7 +153,7 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common
 
         #endregion
 
-        private RtspMediaStreamConsumerHelper ActiveConsumer()
+        private MediaStreamConsumerHelper ActiveConsumer()
         {
             if (m_consumer == null)
             {

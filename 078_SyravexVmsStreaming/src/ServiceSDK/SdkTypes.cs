@@ -3,13 +3,25 @@ namespace Syravex.Vms.ServiceSDK.Common
     using System.Collections;
 
     /// <summary>
-    /// The compression an adaptor's stream consumer serves.
+    /// The compression an adaptor's stream consumer serves; the adaptors name some modes in
+    /// several spellings, all of the same value (JPEG is Motion JPEG, Interlace is H.264 of an
+    /// interlaced sensor, Ulaw the G.711 u-law audio).
     /// </summary>
     public enum CompressionModeEnum
     {
         Mjpeg = 0,
+        MJPEG = Mjpeg,
+        MJpeg = Mjpeg,
+        JPEG = Mjpeg,
         Mpeg4 = 1,
+        MPEG4 = Mpeg4,
         H264 = 2,
+        CompressionMode_Video_H264 = H264,
+        NCM_H264 = H264,
+        Interlace = H264,
+        Audio = 3,
+        Ulaw = Audio,
+        NCM_G711_ULAW = Audio,
     }
 
     /// <summary>
@@ -56,5 +68,54 @@ namespace Syravex.Vms.ServiceSDK.Common
     {
         /// <summary>The transport protocol, e.g. "RTSPGenericH264\rtp\udp\unicast".</summary>
         public string Transport { get; set; }
+    }
+}
+
+namespace Syravex.Vms.ServiceSDK.Common
+{
+    /// <summary>
+    /// The video standard of a device's video input; the adaptors name NTSC in several spellings,
+    /// all of the same value.
+    /// </summary>
+    public enum VideoInputStandardEnum
+    {
+        NTSC_M = 0,
+        NTSC = NTSC_M,
+        Ntsc = NTSC_M,
+        PAL = 1,
+        Pal = PAL,
+    }
+}
+
+namespace Syravex.Vms.ServiceSDK.Common
+{
+    /// <summary>
+    /// A resolution an adaptor reports for its device; equal when width and height are.
+    /// </summary>
+    public class ResolutionInfo
+    {
+        /// <summary>Creates the resolution of the given size.</summary>
+        public ResolutionInfo(int width, int height)
+        {
+            Width = width;
+            Height = height;
+        }
+
+        /// <summary>The width in pixels.</summary>
+        public int Width { get; private set; }
+
+        /// <summary>The height in pixels.</summary>
+        public int Height { get; private set; }
+
+        public override bool Equals(object obj)
+        {
+            var other = obj as ResolutionInfo;
+            return other != null && other.Width == Width && other.Height == Height;
+        }
+
+        public override int GetHashCode()
+        {
+            return (Width * 397) ^ Height;
+        }
     }
 }

@@ -17,7 +17,7 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming
     /// over UDP and delivers each whole frame through FrameReceived. The adaptor gives the RTSP
     /// resource, the transmission mode and the RTP payload types it accepts.
     /// </summary>
-    public abstract class RtspMediaStreamConsumerHelper : IStreamConsumer, IDisposable
+    public abstract class RtspMediaStreamConsumerHelper : MediaStreamConsumerHelper
     {
         private const int DefaultRtspPort = 554;
         private static readonly TimeSpan KeepAliveInterval = TimeSpan.FromSeconds(30);
@@ -38,20 +38,6 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming
         private MemoryStream m_frame = new MemoryStream();
         private bool m_frameIsKey;
         private uint? m_frameTimestamp;
-        private DateTime? m_lastFrameTime;
-        private uint m_interFramePeakLatency;
-
-        /// <summary>Raised once for each whole frame received.</summary>
-        public event FrameReceivedDelegate FrameReceived;
-
-        /// <summary>The adaptor's name, for messages.</summary>
-        public abstract string AdaptorName { get; }
-
-        /// <summary>The compression this consumer receives.</summary>
-        public abstract CompressionModeEnum CompressionMode { get; }
-
-        /// <summary>The FourCC code of the media (FourCcConstants).</summary>
-        public abstract string FourCCCode { get; }
 
         /// <summary>Whether the RTSP session is kept alive (OPTIONS every 30 s) while streaming.</summary>
         public virtual bool KeepAliveTimerEnabled
@@ -59,23 +45,8 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming
             get { return true; }
         }
 
-        /// <summary>The device and stream settings the streaming host gave this consumer.</summary>
-        public NextivaMediaStreamConsumer NextivaMediaStreamConsumer { get; set; }
-
-        /// <summary>The device settings the streaming host gave this consumer.</summary>
-        public NextivaStreamConsumer NextivaStreamConsumer
-        {
-            get { return NextivaMediaStreamConsumer; }
-        }
-
         /// <summary>Whether the stream is multicast, as set by SetMediaParameters.</summary>
         public bool IsTransportMulticast { get; private set; }
-
-        /// <summary>The longest time between two frames so far, in ms.</summary>
-        public uint InterFramePeakLatency
-        {
-            get { return m_interFramePeakLatency; }
-        }
 
         /// <summary>The RTP payload types accepted; empty accepts every type.</summary>
         protected List<int> SupportedRtpPayloadTypes
@@ -106,7 +77,7 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming
         /// Asks the device for the stream (DESCRIBE, SETUP, PLAY) and starts receiving it; false
         /// when the media parameters cannot be set or the device refuses.
         /// </summary>
-        public virtual bool StartRequestMedia()
+        public override bool StartRequestMedia()
         {
             bool isMulticast;
             if (!SetMediaParameters(out isMulticast))
@@ -189,7 +160,7 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming
         /// <summary>
         /// Stops receiving and ends the device's RTSP session (TEARDOWN).
         /// </summary>
-        public virtual void StopRequestMedia()
+        public override void StopRequestMedia()
         {
             lock (m_rtspLock)
             {
@@ -211,12 +182,6 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming
 
                 CloseMedia();
             }
-        }
-
-        /// <summary>Stops the stream.</summary>
-        public void Dispose()
-        {
-            StopRequestMedia();
         }
 
         private void CloseMedia()
@@ -464,19 +429,7 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming
             else type = Mpeg4FrameType(data);
             m_frameIsKey = false;
 
-            DateTime now = DateTime.UtcNow;
-            if (m_lastFrameTime.HasValue)
-            {
-                double latency = (now - m_lastFrameTime.Value).TotalMilliseconds;
-                if (latency > m_interFramePeakLatency) m_interFramePeakLatency = (uint)latency;
-            }
-            m_lastFrameTime = now;
-
-            FrameReceivedDelegate handler = FrameReceived;
-            if (handler != null)
-            {
-                handler(new FrameReceivedEventArgs(data, type, now));
-            }
+            DeliverFrame(data, type);
         }
 
         /// <summary>The coding type of the first MPEG-4 VOP (start code 00 00 01 B6).</summary>

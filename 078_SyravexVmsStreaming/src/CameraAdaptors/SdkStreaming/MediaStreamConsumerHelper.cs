@@ -1,0 +1,84 @@
+namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming
+{
+    using System;
+    using Syravex.Vms.ServiceSDK.Common;
+    using Syravex.Vms.ServiceSDK.Common.Loggers;
+    using Syravex.Vms.ServiceSDK.Common.SdkHelpers;
+    using Syravex.Vms.Streaming.Common;
+
+    /// <summary>
+    /// Base of an adaptor's media stream consumer (RTSP or HTTP): it holds what the streaming host
+    /// gives the consumer, starts and stops the media request and delivers each whole frame
+    /// through FrameReceived.
+    /// </summary>
+    public abstract class MediaStreamConsumerHelper : IStreamConsumer, IDisposable
+    {
+        private DateTime? m_lastFrameTime;
+        private uint m_interFramePeakLatency;
+
+        /// <summary>Raised once for each whole frame received.</summary>
+        public event FrameReceivedDelegate FrameReceived;
+
+        /// <summary>The adaptor's name, for messages.</summary>
+        public abstract string AdaptorName { get; }
+
+        /// <summary>The compression this consumer receives.</summary>
+        public abstract CompressionModeEnum CompressionMode { get; }
+
+        /// <summary>The FourCC code of the media (FourCcConstants).</summary>
+        public abstract string FourCCCode { get; }
+
+        /// <summary>The device and stream settings the streaming host gave this consumer.</summary>
+        public NextivaMediaStreamConsumer NextivaMediaStreamConsumer { get; set; }
+
+        /// <summary>The device settings the streaming host gave this consumer.</summary>
+        public NextivaStreamConsumer NextivaStreamConsumer
+        {
+            get { return NextivaMediaStreamConsumer; }
+        }
+
+        /// <summary>The logger the consumer writes to.</summary>
+        public IAdaptorLogger Logger
+        {
+            get { return AdaptorLogHelper.TraceLog; }
+        }
+
+        /// <summary>The longest time between two frames so far, in ms.</summary>
+        public uint InterFramePeakLatency
+        {
+            get { return m_interFramePeakLatency; }
+        }
+
+        /// <summary>Asks the device for the media and starts receiving it; false when it refuses.</summary>
+        public abstract bool StartRequestMedia();
+
+        /// <summary>Stops receiving and ends the device's session.</summary>
+        public abstract void StopRequestMedia();
+
+        /// <summary>Stops the stream.</summary>
+        public void Dispose()
+        {
+            StopRequestMedia();
+        }
+
+        /// <summary>
+        /// Delivers a whole frame through FrameReceived and updates the inter-frame latency.
+        /// </summary>
+        protected void DeliverFrame(byte[] data, EFrameType type)
+        {
+            DateTime now = DateTime.UtcNow;
+            if (m_lastFrameTime.HasValue)
+            {
+                double latency = (now - m_lastFrameTime.Value).TotalMilliseconds;
+                if (latency > m_interFramePeakLatency) m_interFramePeakLatency = (uint)latency;
+            }
+            m_lastFrameTime = now;
+
+            FrameReceivedDelegate handler = FrameReceived;
+            if (handler != null)
+            {
+                handler(new FrameReceivedEventArgs(data, type, now));
+            }
+        }
+    }
+}
