@@ -11,7 +11,8 @@ namespace Syravex.Video.Modules.Infrastructure.Interface
 	public enum SiteConnectionStatus
 	{
 		Connected,
-		Disconnected
+		Disconnected,
+		Connecting
 	}
 
     /// <summary>

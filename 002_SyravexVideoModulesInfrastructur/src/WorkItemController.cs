@@ -18,6 +18,14 @@ namespace Syravex.Video.Modules.Infrastructure.Interface
             set;
         }
 
+        /// <summary>
+        /// The root WorkItem of the application (the shell's), which the controller's WorkItem hangs under.
+        /// </summary>
+        public WorkItem RootWorkItem
+        {
+            get { return WorkItem.RootWorkItem; }
+        }
+
         public virtual void Run()
         {
         }

@@ -31,7 +31,8 @@ namespace Syravex.Video.Modules.Timeline
             // backup the listeners, in case the hosting process, reset all listeners including the automatic listeners, like
             // the WPF trace listener, and Microsoft.VisualBasic.Logging listener
 
-            var listeners = Trace.Listeners;
+            var listeners = new TraceListener[Trace.Listeners.Count];
+            Trace.Listeners.CopyTo(listeners, 0);
             // PresentationTraceSources.Refresh can reset the listener list, so the list is
             // restored afterwards. The first listener is also attached to every WPF trace source
             // so their output is not lost.
@@ -41,8 +42,6 @@ namespace Syravex.Video.Modules.Timeline
                 PresentationTraceSources.Refresh();
                 // after we refresh, we need to re-add all the listeners back to the list
                 Trace.Listeners.Clear();
-                // The listeners were captured earlier through a reference to the same collection,
-                // not a copy; the re-add depends on what that collection holds after Refresh.
                 Trace.Listeners.AddRange(listeners);
 
                 foreach (var pi in typeof(PresentationTraceSources).GetProperties())

@@ -1,8 +1,6 @@
 using Microsoft.Practices.CompositeUI;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.Library;
-using Syravex.Video.Modules.Infrastructure.Library.Helpers;
-using Syravex.Video.Modules.Infrastructure.Library.Windows.Presenters;
 using Syravex.Video.Modules.Infrastructure.Interface.Constants;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using System.Windows.Forms;

@@ -21,7 +21,6 @@ using Syravex.Video.Modules.Infrastructure.Interface.UI;
 using Syravex.Video.Modules.Infrastructure.Interface.UIEntities;
 using Syravex.Video.Modules.Live.BusinessEntities;
 using Syravex.Video.Modules.Services.Interface;
-using Syravex.Video.Modules.Services.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syncfusion.Windows.Forms.Tools;
 using ExtendedToolStripMenuItem = Syravex.Video.Modules.Infrastructure.UI.Controls.ExtendedToolStripMenuItem;
@@ -616,8 +615,8 @@ namespace Syravex.Video.Modules.Live
                 // A site appears only with read permission for both live video and the review
                 // application. Otherwise the SiteAdded event is ignored, and Remove All stays in
                 // its current state.
-                bool hasPermissions = AuthorizationService.HasPrivilegePermissions(siteInfo.SiteID, ReviewPrivilegeTypes.Operations.LiveVideo, ReviewPermissions.Read) 
-                    && AuthorizationService.HasPrivilegePermissions(siteInfo.SiteID, ReviewPrivilegeTypes.ReviewApplication, ReviewPermissions.Read);
+                bool hasPermissions = AuthorizationService.HasPrivilegePermissions(siteInfo.SiteID, ReviewPrivilegeTypes.Operations.LiveVideo, ReviewPermissions.Allow) 
+                    && AuthorizationService.HasPrivilegePermissions(siteInfo.SiteID, ReviewPrivilegeTypes.ReviewApplication, ReviewPermissions.Allow);
 
                 if (hasPermissions)
                 {
@@ -638,8 +637,8 @@ namespace Syravex.Video.Modules.Live
                 SiteTreeNode liveTreeNode = LiveTreeViewServiceProp.GetNodeByKey(args.Site.SiteID) as SiteTreeNode;
                 if (liveTreeNode != null)
                 {
-                    liveTreeNode.ConnectionStatus = SiteConnectionStatus.Offline;
-                    liveTreeNode.LoadingStatus = NodeLoadingStatus.Loaded;
+                    liveTreeNode.ConnectionStatus = SiteConnectionStatus.Disconnected;
+                    liveTreeNode.LoadingStatus = NodeLoadingStatus.Completed;
                     SitesBuilder.FormatSiteNodeAppearance(liveTreeNode, liveTreeNode.Data, m_TreeSiteImages);
                     LiveTreeViewServiceProp.ClearChildren(liveTreeNode);
                 }
@@ -656,7 +655,7 @@ namespace Syravex.Video.Modules.Live
                 // Only a node in the Loaded state (offline, with its children cleared) gets a
                 // loading placeholder back. A node that is already HasUnloadedNodes keeps its
                 // existing placeholder, so no duplicate is added.
-                if (node.LoadingStatus == NodeLoadingStatus.Loaded)
+                if (node.LoadingStatus == NodeLoadingStatus.Completed)
                 {
                     node.LoadingStatus = NodeLoadingStatus.HasUnloadedNodes;
                     LiveTreeViewServiceProp.AddLoadingNode(node);
@@ -674,8 +673,8 @@ namespace Syravex.Video.Modules.Live
                 // Logging out is the reverse of OnSiteLoggedIn. The node is marked Offline and
                 // Loaded with no children, so a later login can detect it and re-add the
                 // placeholder.
-                node.ConnectionStatus = SiteConnectionStatus.Offline;
-                node.LoadingStatus = NodeLoadingStatus.Loaded;
+                node.ConnectionStatus = SiteConnectionStatus.Disconnected;
+                node.LoadingStatus = NodeLoadingStatus.Completed;
                 SitesBuilder.FormatSiteNodeAppearance(node, node.Data, m_TreeSiteImages);
                 LiveTreeViewServiceProp.ClearChildren(node);
             }

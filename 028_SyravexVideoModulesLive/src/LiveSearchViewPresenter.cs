@@ -40,6 +40,30 @@ namespace Syravex.Video.Modules.Live
         }
 
         /// <summary>
+        /// Fills the site drop-down the way the live tree is filled: the connected sites on a
+        /// multi-store system, only the login site on a single-site system, otherwise the root
+        /// site groups, loaded in the background and completed by OnSitesLoadedCompleted.
+        /// </summary>
+        private void LoadSites()
+        {
+            if (SitesService.IsMultiStoreSupported)
+            {
+                ISitesTreeBuilderService builder = WorkItem.Services.Get<ISitesTreeBuilderService>();
+                View.FillSitesTree(builder.GetSiteNodes(SitesService.GetConnectedSites(), m_SitesImages, true));
+                SetAllowSiteSelection();
+            }
+            else if (SitesService.SiteCount == 1)
+            {
+                AddLoginSite();
+            }
+            else
+            {
+                GetSitesHandler handler = SitesService.GetRootSiteGroups;
+                handler.BeginInvoke(OnSitesLoadedCompleted, handler);
+            }
+        }
+
+        /// <summary>
         /// In case the tree contains only 1 site, don't load anything else.
         /// only the site itself will be loaded and presented as selected.
         /// otherwise, everything will be loaded and the site will be selected

@@ -6,6 +6,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
 	public enum AlarmState
 	{
 		New,
-		Acknowledged
+		Acknowledged,
+		WasReview = Acknowledged,
 	}
 }

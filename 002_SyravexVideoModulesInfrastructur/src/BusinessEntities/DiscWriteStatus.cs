@@ -12,5 +12,6 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
 		WritingLeadOut = 4,
 		ClosingTrack = 5,
 		CachingTrack = 6,
+		Finalizing = ClosingTrack,
     }
 }

@@ -12,6 +12,9 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
 		Drive_Fixed     = 3,	 // The disk cannot be removed from the drive.
 		Drive_Remote    = 4,	 //  The drive is a remote (network) drive.
 		Drive_CDrom     = 5,	 //  The drive is a CD-ROM drive.
-		Drive_Ramdisk   = 6,	 //  The drive is a RAM disk.
+		Drive_Ramdisk   = 6,	 //  The drive is a RAM disk.,
+		CD = Drive_CDrom,
+		FixedDrive = Drive_Fixed,
+		Removable = Drive_Removable,
 	}
 }

@@ -8,6 +8,9 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         None,
         DataFile,
         ReviewFile,
-        CodecFile
+        CodecFile,
+        ExportFolder = DataFile,
+        ReviewApplication = ReviewFile,
+        Codec = CodecFile,
     }
 }

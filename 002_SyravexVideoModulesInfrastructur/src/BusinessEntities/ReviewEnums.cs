@@ -106,6 +106,17 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         ReadyToTransfer,
         Transfering,
         DeletingGeneratedFile,
+        Search = Querying,
+        RequestingData = Querying,
+        TaskInitializing = Querying,
+        Merge = Merging,
+        Rendering = Merging,
+        Transfer = Transfering,
+        Processing_Export_Files = Transfering,
+        TaskIsExecuting = Transfering,
+        Processing_Export_Package = DeletingGeneratedFile + 1,
+        Burn = Processing_Export_Package,
+        ExportCompleted = Processing_Export_Package,
     }
 
     public enum ReviewImageFormat
@@ -128,6 +139,10 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         Modify = 0x02,
         Delete = 0x04,
         Create = 0x08,
+        Execute = 0x10,
+        Select = 0x20,
+        View = 0x40,
+        Run = Execute,
     }
 
     public enum ReviewPlaybackStates
@@ -146,6 +161,11 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         None = 0,
         Auxiliaries = 0x01,
         GetNbOfSupportedAuxiliaries = 0x02,
+        // The SDK's auxiliary capability names (PtzAuxService converts by member name).
+        FIXED = 0x04,
+        VARIABLE = 0x08,
+        AUXON = 0x10,
+        AUXOFF = 0x20,
     }
 
     [Flags]
@@ -165,6 +185,13 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         IrisWithSpeed = 0x400,
         IrisWithoutSpeed = 0x800,
         SetIrisMode = 0x1000,
+        // The SDK's command capability names (PtzCommandsService converts by member name).
+        NONE = 0,
+        FOCUSNEAR = 0x2000,
+        FOCUSFAR = 0x4000,
+        AUTOFOCUS = 0x8000,
+        IRISOPEN = 0x10000,
+        IRISCLOSE = 0x20000,
     }
 
     [Flags]
@@ -177,6 +204,8 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         SetCameraPosition = 0x08,
         RebootPtzCamera = 0x10,
         Passthrough = 0x20,
+        // The SDK's extended command capability name (converted by member name).
+        GetCurrent = 0x40,
     }
 
     [Flags]
@@ -192,6 +221,9 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         Enter = 0x40,
         Previous = 0x80,
         Next = 0x100,
+        // The SDK's menu capability names (PtzMenuService converts by member name).
+        NONE = 0,
+        MENUASYNCREVIEW = 0x200,
     }
 
     public enum ReviewPtzModes
@@ -199,6 +231,8 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         Off,
         ON,
         Auto,
+        // The SDK's smart mode (PtzCommandsService converts by member name).
+        SMART,
     }
 
     [Flags]
@@ -207,6 +241,10 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         None = 0,
         Patterns = 0x01,
         GetNbOfSupportedPatterns = 0x02,
+        // The SDK's pattern capability names (PtzPatternsService converts by member name).
+        NONE = 0,
+        RUN = 0x04,
+        RECORD = 0x08,
     }
 
     [Flags]
@@ -215,6 +253,9 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         None = 0,
         Presets = 0x01,
         GetNbOfSupportedPresets = 0x02,
+        // The SDK's preset capability names (PtzPresetsService converts by member name).
+        NONE = 0,
+        GOTOHOME = 0x04,
     }
 
     /// <summary>
@@ -261,6 +302,11 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         Failed,
         PartiallyCompleted,
         FailedRetry,
+        Running = Working,
+        InProgress = Working,
+        Canceled = Cancelled,
+        CompletedFilesLeft = PartiallyCompleted,
+        Canceling = FailedRetry + 1,
     }
 
     /// <summary>
@@ -271,6 +317,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         NA,
         Workstation,
         Site,
+        Camera = Site,
     }
 
     public enum ReviewUsbDeviceConnectionModes
@@ -279,5 +326,6 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         Connected,
         ConnectedToAnotherConsumer,
         Disconnected,
+        None,
     }
 }

@@ -14,7 +14,30 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         /// <summary>
         /// The value 0x10 follows StandardAvi 0x08; each new option needs its own bit.
         /// </summary>
-        ExportReview = 0x10
+        ExportReview = 0x10,
+        // Other names the export screens give the same options.
+        ExportCodecs = ExportCodec,
+        IncludeCodecs = ExportCodec,
+        ExportCodecInstallation = ExportCodec,
+        BurnBackupPlayer = ExportCodec,
+        ExportAutoRun = AutoRun,
+        ExportAutorunForUnsupportedCodecs = AutoRun,
+        ExportIncludeSiteName = IncludeSiteName,
+        ExportSiteName = IncludeSiteName,
+        ExportSiteNameEvidence = IncludeSiteName,
+        ExportAvi = StandardAvi,
+        ExportStandardAvi = StandardAvi,
+        ExportStandardAVI = StandardAvi,
+        ReviewOffline = ExportReview,
+        ExportReviewMSI = ExportReview,
+        ExportReviewApplication = ExportReview,
+        BurnReviewPlayer = ExportReview,
+        BurnAssociatedImages = 0x20,
+        ExportMetaData = 0x40,
+        ExportMetaDataSeparateFile = 0x80,
+        IncludeTextTrackOnExternalDevices = 0x100,
+        MultipleFiles = 0x200,
+        IgnoreIntermediateFiles = 0x400,
     }
 }
 

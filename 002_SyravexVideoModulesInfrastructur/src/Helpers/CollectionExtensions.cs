@@ -9,7 +9,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Helpers
         /// Returns a new List copy; despite the name, the result can be modified and does not track
         /// later changes to the source.
         /// </summary>
-        public static IList<T> AsReadOnly<T>(IEnumerable<T> collection)
+        public static IList<T> AsReadOnly<T>(this IEnumerable<T> collection)
         {
             if( collection == null )
                 throw new ArgumentNullException( "collection" );
@@ -127,7 +127,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Helpers
         }
 
 		// The Find method returns the first item in the collection that satisfies a specified search predicate.
-        public static T Find<T>( IEnumerable<T> collection, Predicate <T> match)
+        public static T Find<T>(this IEnumerable<T> collection, Predicate <T> match)
         {
             if( collection == null )
                 throw new ArgumentNullException( "collection" );

@@ -13,6 +13,14 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.MultiSite
             return new MultiSiteOperationContext();
         }
 
+        /// <summary>
+        /// A context for one site.
+        /// </summary>
+        public static IMultiSiteOperationContext CreateOperationContext(string siteID)
+        {
+            return new MultiSiteOperationContext(new string[] { siteID });
+        }
+
         public static IMultiSiteOperationContext CreateOperationContext(string[] siteIDs)
         {
             return new MultiSiteOperationContext(siteIDs);

@@ -29,6 +29,14 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Services
         /// </summary>
         void Add(NGTreeNode parentNode, NGTreeNode[] childNodes, bool addLoadingNode);
     	void Add(NGTreeNode parentNode, NGTreeNode childNode, Boolean addLoadingNode); 	
+        /// <summary>
+        /// Adds the child with no placeholder child.
+        /// </summary>
+        void Add(NGTreeNode parentNode, NGTreeNode childNode);
+        /// <summary>
+        /// Adds the children with no placeholder children.
+        /// </summary>
+        void Add(NGTreeNode parentNode, NGTreeNode[] childNodes);
 
         void Insert(NGTreeNode parent, NGTreeNode child, int index);
         /// <summary>

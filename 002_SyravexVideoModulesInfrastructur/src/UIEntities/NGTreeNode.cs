@@ -25,6 +25,18 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UIEntities
 
         #endregion
 
+        #region Indexer
+
+        /// <summary>
+        /// The sub item shown in the given column (the same as SubItems[column]).
+        /// </summary>
+        public TreeNodeAdvSubItem this[int column]
+        {
+            get { return SubItems[column]; }
+        }
+
+        #endregion
+
         #region Constructors
 
         public NGTreeNode()

@@ -10,7 +10,6 @@ using Syravex.Video.Modules.Infrastructure.Interface.MultiSite;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Microsoft.Practices.CompositeUI;
-using Syravex.Video.Modules.Infrastructure.Library.Helpers;
 
 namespace Syravex.Video.Modules.Live.BusinessEntities
 {

@@ -6,18 +6,16 @@ using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.ObjectBuilder;
-using NextivaWS;
+using schemas.syravex.com._2010._04._12.NextivaWS;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
-using Syravex.Video.Modules.Infrastructure.Interface.Log;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.Library.Services;
 using Syravex.Video.Modules.Live.Constants;
 using Syravex.Video.Modules.Services.Interface;
 using Syravex.Video.Modules.Services.Interface.Data;
-using Syravex.Video.Modules.Infrastructure.Interface.Model;
 
 namespace Syravex.Video.Modules.Live.Services
 {
@@ -60,7 +58,7 @@ namespace Syravex.Video.Modules.Live.Services
             if (obj != null)
             {
                 string taskID = Guid.NewGuid().ToString();
-                task = new DisplayLiveTaskInfo(taskID, TaskStatus.Pending,info);
+                task = new DisplayLiveTaskInfo(taskID, TaskStatus.Idle,info);
                 // Registered before Display is called so a playback event raised right after
                 // Display still finds the task.
                 this.m_Tasks.Add(task.ResourceID, task);
@@ -244,7 +242,7 @@ namespace Syravex.Video.Modules.Live.Services
                     result.PercentDone = 100;
                     result.ResourceID = playingLiveItem.ContentTaskID;
                     result.Task = this.m_Tasks[playingLiveItem.ContentTaskID];
-                    result.TaskStatus = TaskStatus.Cancelled;
+                    result.TaskStatus = TaskStatus.Canceled;
                     DisplayTaskResultInfo displayResult = new DisplayTaskResultInfo();
                     displayResult.Tile = tile.WorkspaceTileInformation as PlayerTileInfo;
                     result.TaskResult = displayResult;

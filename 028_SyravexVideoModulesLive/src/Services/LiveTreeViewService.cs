@@ -171,7 +171,7 @@ namespace Syravex.Video.Modules.Live.Services
                 {
                     // A group still loading or not yet loaded would be dragged with incomplete
                     // children, so the drag is refused with a message.
-                    if (groupNode.LoadingStatus == NodeLoadingStatus.NotLoaded || groupNode.LoadingStatus == NodeLoadingStatus.Loading)
+                    if (groupNode.LoadingStatus == NodeLoadingStatus.NA || groupNode.LoadingStatus == NodeLoadingStatus.InProgress)
                     {
                         ExtendedMessageBox.ShowMessage(Syravex.Video.Modules.Infrastructure.Interface.Helpers.ReviewLocalizationManager.Instance.LocalizeString("Resources are being loaded. Please try again..."), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
                         return;

@@ -351,6 +351,22 @@ namespace Syravex.Video.Modules.Infrastructure.Library.Services
         }
 
         /// <summary>
+        /// Adds one child with no placeholder child.
+        /// </summary>
+        public void Add(NGTreeNode parentNode, NGTreeNode childNode)
+        {
+            Add(parentNode, childNode, false);
+        }
+
+        /// <summary>
+        /// Adds the children with no placeholder children.
+        /// </summary>
+        public void Add(NGTreeNode parentNode, NGTreeNode[] childNodes)
+        {
+            Add(parentNode, childNodes, false);
+        }
+
+        /// <summary>
         /// Inserts the child at the index and sorts again.
         /// </summary>
         public virtual void Insert(NGTreeNode parent, NGTreeNode child, int index)

@@ -129,6 +129,7 @@ namespace Syravex.Tests.InfrastructureLibrary
         [Fact]
         public void NodesAreIndexedByKeyAndDispatchedByKind()
         {
+            Syravex.Tests.InfrastructureUI.SkinLoad.Ensure();
             TreeService service = new TreeService();
             service.WorkItem = new WorkItem();
 

@@ -12,10 +12,10 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
     /// </summary>
     public class NGImageButton : UserControl
     {
-        private string m_DefaultImageName;
-        private string m_HoverImageName;
-        private string m_PressedImageName;
-        private string m_DisabledImageName;
+        protected string m_DefaultImageName;
+        protected string m_HoverImageName;
+        protected string m_PressedImageName;
+        protected string m_DisabledImageName;
 
         private Image m_DefaultImage;
         private Image m_HoverImage;
@@ -34,6 +34,14 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
         /// True while the button is drawn pressed: held down, or switched on as a toggle.
         /// </summary>
         protected bool m_PressedButton;
+
+        /// <summary>
+        /// A button whose images are named afterwards through the image name properties.
+        /// </summary>
+        public NGImageButton()
+            : this(null, null, null, null)
+        {
+        }
 
         /// <summary>
         /// A button with no pressed image of its own; the hover image stands for it.

@@ -59,9 +59,20 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
         /// <summary>
         /// XAML resource dictionaries keyed by lower-case skin name, including "common".
         /// </summary>
-        private Dictionary<string, ResourceDictionary> SkinsResources = new Dictionary<string, ResourceDictionary>();
+        private Dictionary<string, ResourceDictionary> SkinsResources { get { return XamlResources.Skins; } }
         public event EventHandler SkinChanged;
-        private Collection<ResourceDictionary> m_MergedDictionaries = new Collection<ResourceDictionary>();
+        private Collection<ResourceDictionary> m_MergedDictionaries { get { return XamlResources.Merged; } }
+
+        /// <summary>
+        /// The skins' WPF resource dictionaries. They are kept out of SkinManager's own fields, so
+        /// that SkinManager and the WinForms part of the skins (colours, images, icons) load where
+        /// WPF's assemblies are missing (Mono); there only the XAML steps fail.
+        /// </summary>
+        private static class XamlResources
+        {
+            public static readonly Dictionary<string, ResourceDictionary> Skins = new Dictionary<string, ResourceDictionary>();
+            public static readonly Collection<ResourceDictionary> Merged = new Collection<ResourceDictionary>();
+        }
 
         private static SkinManager m_Instance;
 
@@ -320,15 +331,24 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
         {
             try
             {
-                //clear first
-                for (int i = m_MergedDictionaries.Count - 1; i > 0; i--)
-                    m_MergedDictionaries.RemoveAt(i);
-                m_MergedDictionaries.Add(SkinsResources[skinName]);
+                MergeSkinResourceDictionary(skinName);
             }
             catch (Exception ex)
             {
                 System.Windows.Forms.MessageBox.Show(ex.ToString());
             }
+        }
+
+        /// <summary>
+        /// The WPF steps of UpdateCurruntSkinResourceDictionary, in their own method so that its
+        /// catch also takes a failure to load WPF itself.
+        /// </summary>
+        private void MergeSkinResourceDictionary(string skinName)
+        {
+            //clear first
+            for (int i = m_MergedDictionaries.Count - 1; i > 0; i--)
+                m_MergedDictionaries.RemoveAt(i);
+            m_MergedDictionaries.Add(SkinsResources[skinName]);
         }
 
         private void LoadReource(Assembly assembly, string fileName, string skinName)
@@ -391,9 +411,6 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
                     }
 
                     if (currentSkinName != null)
-                        LoadReource(assembly, fileName, currentSkinName.ToLower());
-
-                    if (currentSkinName != null)
                         m_Assemblies.Add(currentSkinName.ToLower(), assembly);
                 }
                 // A saved name that no loaded skin matches falls back to "default", so a skin with
@@ -401,17 +418,32 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
                 if (!m_Skins.ContainsKey(m_SelectedSkinName))
                     m_SelectedSkinName = "Default".ToLower();
 
-                //add general dictionary
-                m_MergedDictionaries.Add(SkinsResources[COMMON_SKIN_NAME.ToLower()]);
-
                 m_SelectedSkin = m_Skins[m_SelectedSkinName];
 
-                UpdateCurruntSkinResourceDictionary(m_SelectedSkinName);
+                // The XAML dictionaries come last, once the colours, images and icons are in place:
+                // where WPF cannot load (Mono) this throws, and the catch below reports it.
+                LoadSkinsResources();
             }
             catch (Exception ex)
             {
                 System.Windows.Forms.MessageBox.Show(ex.ToString());
             }
+        }
+
+        /// <summary>
+        /// Reads each loaded skin's XAML resource dictionary, merges the common one and then the
+        /// selected skin's. The WPF types are used only here and below, so a failure to load WPF
+        /// is thrown at the call, inside LoadSkins' try.
+        /// </summary>
+        private void LoadSkinsResources()
+        {
+            foreach (KeyValuePair<string, Assembly> skin in m_Assemblies)
+                LoadReource(skin.Value, Path.GetFileNameWithoutExtension(skin.Value.Location), skin.Key);
+
+            //add general dictionary
+            m_MergedDictionaries.Add(SkinsResources[COMMON_SKIN_NAME.ToLower()]);
+
+            UpdateCurruntSkinResourceDictionary(m_SelectedSkinName);
         }
 
         public int GetInt(string controlName, string propertyName)

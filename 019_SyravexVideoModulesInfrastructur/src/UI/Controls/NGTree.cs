@@ -27,6 +27,12 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
 
         // Handles context menu item clicked
         public event GenericEventHandler<NGTreeNode, ToolStripItem> ContextMenuItemClicked;
+
+        /// <summary>
+        /// Raised when the checked list changes: after the user checks or unchecks a node (the
+        /// node is the data), and after RemoveFromTree takes checked nodes out.
+        /// </summary>
+        public event EventHandler<EventArgs<NGTreeNode>> CheckedChanged;
         #endregion
         #region Class Members Declaration
 
@@ -41,6 +47,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
         private bool m_AllowSelectAllKeyboard;                 //Allow Select All using CTRL+A
         private bool m_MaintainSortOrder;                      //Maintain Sort order, which is used when additional Nodes are added
         private bool m_ContextMenuStripIsShown;                //Indicates if a context menu is currently shown
+        private List<NGTreeNode> m_CheckedChildrenNodes = new List<NGTreeNode>(); //Checked leaf nodes, in the order they were checked
         #endregion
 
         #region C'tor
@@ -776,6 +783,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
         public virtual void ClearAll()
         {
             m_Data.Clear();
+            m_CheckedChildrenNodes.Clear();
             // The table is cleared too, so buffer-mode rebuilds cannot bring back old items.
             Nodes.Clear();
 
@@ -1133,6 +1141,152 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
             }
 
             return parent.Nodes.Count;
+        }
+
+        #endregion
+        #region Checked list
+
+        /// <summary>
+        /// The checked leaf nodes (a node with no child but placeholders), in the order they were
+        /// checked. Group nodes are left out: checking a group checks its children, which are
+        /// listed instead.
+        /// </summary>
+        public IList<NGTreeNode> CheckedChildrenNodes
+        {
+            get { return m_CheckedChildrenNodes; }
+        }
+
+        /// <summary>
+        /// Every checked node in the tree, groups included (a partly checked group is not), in tree
+        /// order.
+        /// </summary>
+        public IList<NGTreeNode> CheckedNodes
+        {
+            get
+            {
+                List<NGTreeNode> nodes = new List<NGTreeNode>();
+                CollectCheckedNodes(Root, nodes);
+                return nodes;
+            }
+        }
+
+        /// <summary>
+        /// Brings the checked list in line with the check state of the node and of the nodes under
+        /// it: checked leaves join the list, unchecked ones leave it. The tree calls it when the
+        /// user checks a node; callers call it for a node that was checked before it was added.
+        /// Raises nothing.
+        /// </summary>
+        public void UpdateCheckedList(NGTreeNode node)
+        {
+            if (node == null || IsPlaceholder(node))
+            {
+                return;
+            }
+
+            bool leaf = true;
+            foreach (TreeNodeAdv child in node.Nodes)
+            {
+                NGTreeNode childNode = child as NGTreeNode;
+                if (childNode != null && !IsPlaceholder(childNode))
+                {
+                    leaf = false;
+                    UpdateCheckedList(childNode);
+                }
+            }
+
+            if (!leaf || node.CheckState != CheckState.Checked)
+            {
+                m_CheckedChildrenNodes.Remove(node);
+            }
+            else if (!m_CheckedChildrenNodes.Contains(node))
+            {
+                m_CheckedChildrenNodes.Add(node);
+            }
+        }
+
+        /// <summary>
+        /// Takes the node out of the tree and the node and the nodes under it out of the checked
+        /// list; raises CheckedChanged when the list changed.
+        /// </summary>
+        public void RemoveFromTree(NGTreeNode node)
+        {
+            if (node == null)
+            {
+                return;
+            }
+
+            int count = m_CheckedChildrenNodes.Count;
+            m_CheckedChildrenNodes.RemoveAll(n => n == node || IsUnder(n, node));
+            Remove(node);
+
+            if (m_CheckedChildrenNodes.Count != count)
+            {
+                FireCheckedChanged(node);
+            }
+        }
+
+        /// <summary>
+        /// Unchecks every node and empties the checked list. Raises nothing: callers reset what
+        /// depends on it themselves.
+        /// </summary>
+        public void ClearCheckedNodes()
+        {
+            foreach (NGTreeNode node in CheckedNodes)
+            {
+                node.Checked = false;
+            }
+            m_CheckedChildrenNodes.Clear();
+        }
+
+        //A check made by the user (mouse or space key) updates the checked list, then is reported
+        protected override void OnAfterCheckNode(TreeNodeAdv node)
+        {
+            base.OnAfterCheckNode(node);
+            NGTreeNode ngNode = node as NGTreeNode;
+            if (ngNode != null)
+            {
+                UpdateCheckedList(ngNode);
+                FireCheckedChanged(ngNode);
+            }
+        }
+
+        private void FireCheckedChanged(NGTreeNode node)
+        {
+            if (CheckedChanged != null)
+            {
+                CheckedChanged(this, new EventArgs<NGTreeNode>(node));
+            }
+        }
+
+        private static void CollectCheckedNodes(TreeNodeAdv parent, List<NGTreeNode> nodes)
+        {
+            foreach (TreeNodeAdv child in parent.Nodes)
+            {
+                NGTreeNode node = child as NGTreeNode;
+                if (node != null && !IsPlaceholder(node) && node.CheckState == CheckState.Checked)
+                {
+                    nodes.Add(node);
+                }
+                CollectCheckedNodes(child, nodes);
+            }
+        }
+
+        //Loading, no-data and margin nodes are never listed
+        private static bool IsPlaceholder(NGTreeNode node)
+        {
+            return node is NGLoadingTreeNode || node is NGDataNATreeNode || node is NGSpaceTreeNode;
+        }
+
+        private static bool IsUnder(TreeNodeAdv node, TreeNodeAdv ancestor)
+        {
+            for (TreeNodeAdv parent = node.Parent; parent != null; parent = parent.Parent)
+            {
+                if (parent == ancestor)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         #endregion

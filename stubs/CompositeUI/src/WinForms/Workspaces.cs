@@ -16,6 +16,8 @@ namespace Microsoft.Practices.CompositeUI.WinForms
         /// <summary>Creates the workspace.</summary>
         public DeckWorkspace()
         {
+            // Designers set BackColor = Transparent on it.
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             m_Composer = new WorkspaceComposer<Control, SmartPartInfo>(this);
         }
 

@@ -1,0 +1,10 @@
+namespace Syravex.Video.Modules.Live
+{
+	/// <summary>
+	/// The view of the live search pane, as its presenter knows it; the presenter calls nothing on it
+	/// beyond the base presenter's handling.
+	/// </summary>
+	public interface ILiveSearchPaneView
+	{
+	}
+}
