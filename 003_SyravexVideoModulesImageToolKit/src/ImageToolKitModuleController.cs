@@ -6,29 +6,21 @@ using Syravex.Video.Modules.ImageToolKit.Services;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.Services;
-using Syravex.Video.Modules.Infrastructure.Interface.Events;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using System.Windows.Forms;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.UI;
 using System.IO;
 using Microsoft.Practices.CompositeUI.UIElements;
-using Syravex.Video.Modules.Infrastructure.UI.Composite.TabPanel;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.ImageToolKit.BusinessEntities;
 using System.Collections.Generic;
 using System.Resources;
-using Syravex.Video.Modules.Infrastructure.Interface.Controllers;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.Commands;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
-using Syravex.Video.Modules.Infrastructure.Interface.Localization;
-using Syravex.Video.Modules.Infrastructure.Interface.Serialization.ObjectsExportManagement;
-using Syravex.Video.Modules.Infrastructure.Interface.Helpers.Enums;
 using Syravex.Video.Modules.Infrastructure.Interface.UI;
 using Syravex.Video.Modules.Infrastructure.UI.Interfaces;
-using SettingsManager = Syravex.Video.Modules.Infrastructure.Interface.Settings.SettingsManager;
-using Syravex.Video.Modules.Infrastructure.Interface.Log;
 
 
 namespace Syravex.Video.Modules.ImageToolKit

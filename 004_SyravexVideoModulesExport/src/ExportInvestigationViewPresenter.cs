@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
+using ImageFormat = System.Drawing.Imaging.ImageFormat;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -211,8 +212,8 @@ namespace Syravex.Video.Modules.Export
 
                     switch (args.TaskStatus)
                     {
-                        case ReviewTaskStatus.Running:
-                            if (args.DiscWriteStatus == DiscWriteStatus.Finalizing)
+                        case ReviewTaskStatus.Working:
+                            if (args.DiscWriteStatus == DiscWriteStatus.WritingLeadOut)
                             {
                                 View.SetProgressStatus(args.PercentDone, ReviewLocalizationManager.Instance.LocalizeString("Finalizing Disc"));
                             }
@@ -261,7 +262,7 @@ namespace Syravex.Video.Modules.Export
                                 DiscWriterManagerService.UnLockDevice(CurrentExportInvestigation.Destination);
                             }
                             break;
-                        case ReviewTaskStatus.Canceled:
+                        case ReviewTaskStatus.Cancelled:
                             View.SetProgressStatus(0, ReviewLocalizationManager.Instance.LocalizeString("Writing to Disc was cancelled"));
                             if (CurrentExportInvestigation.IsCDorDVD && !CurrentExportInvestigation.ServerSideExport)
                             {
@@ -1388,7 +1389,7 @@ namespace Syravex.Video.Modules.Export
                 {
                     switch (args.TaskStatus)
                     {
-                        case ReviewTaskStatus.Running:
+                        case ReviewTaskStatus.Working:
                             // The counter shows which clip is running out of the total. The
                             // current task has already been dequeued, so total minus remaining is
                             // the current clip's number. With 5 cameras and 3 still queued, it
@@ -1415,7 +1416,7 @@ namespace Syravex.Video.Modules.Export
                                     break;
                             }
                             break;
-                        case ReviewTaskStatus.Canceled:
+                        case ReviewTaskStatus.Cancelled:
                             ClearExportedData();
                             View.SetProgressStatus(0, ReviewLocalizationManager.Instance.LocalizeString("Export cancelled"));
                             View.XPButtonCloseCancel.Text = ReviewLocalizationManager.Instance.LocalizeString("Close");
@@ -2387,7 +2388,7 @@ namespace Syravex.Video.Modules.Export
         internal bool PrepareDiscWriteTask()
         {
             // Server exports burn in elevated mode and local exports in local mode.
-            DiscWriteOptions discWriteOptions = CurrentExportInvestigation.ServerSideExport ? DiscWriteOptions.ElevatedMode : DiscWriteOptions.LocalMode;
+            DiscWriteOptions discWriteOptions = CurrentExportInvestigation.ServerSideExport ? DiscWriteOptions.ServerSide : DiscWriteOptions.None;
 
             List<DiscWriterFile> locations = GetFileLocations();
             m_DiscWriteTask = DiscWriterManagerService.CreateDiscWriterTask(locations.ToArray(),

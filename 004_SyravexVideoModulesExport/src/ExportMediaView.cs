@@ -18,7 +18,6 @@ namespace Syravex.Video.Modules.Export
     using Infrastructure.Interface.BusinessEntities;
     using Infrastructure.Interface.BusinessEntities.Interfaces;
     using Infrastructure.Interface.Helpers;
-    using Infrastructure.Library.VideoEntities;
     using Infrastructure.UI.Controls;
     using Infrastructure.UI;
     using EventArgs = System.EventArgs;
@@ -381,6 +380,25 @@ namespace Syravex.Video.Modules.Export
         public void StartPendingExport()
         {
             this.StartExportProcess(false);
+        }
+
+        /// <summary>
+        /// Starts the export with the options already held, as a pending or automatic export does.
+        /// </summary>
+        public void StartExport()
+        {
+            this.StartExportProcess(false);
+        }
+
+        /// <summary>
+        /// The export's info, or null when none has been set.
+        /// </summary>
+        public IExportInfo ExportInfo
+        {
+            get
+            {
+                return m_ExportVideoInfo;
+            }
         }
 
         public void ValidateExport()

@@ -222,7 +222,7 @@ namespace Syravex.Video.Modules.Export
                 {
                     switch (args.TaskStatus)
                     {
-                        case ReviewTaskStatus.Running:
+                        case ReviewTaskStatus.Working:
                             {
                                 // Set on the first Running event; nothing shown here reads it.
                                 if (!m_IsExportStarted)
@@ -389,9 +389,9 @@ namespace Syravex.Video.Modules.Export
                 {
                     switch (args.TaskStatus)
                     {
-                        case ReviewTaskStatus.Running:
+                        case ReviewTaskStatus.Working:
                             {
-                                if (args.DiscWriteStatus == DiscWriteStatus.Finalizing)
+                                if (args.DiscWriteStatus == DiscWriteStatus.WritingLeadOut)
                                 {
                                     View.SetProgressStatus(args.PercentDone, ReviewLocalizationManager.Instance.LocalizeString("Finalizing Disc"));
                                 }
@@ -435,7 +435,7 @@ namespace Syravex.Video.Modules.Export
                             break;
                         // Some files did not fit. The disc task is kept and nothing is finalized,
                         // so subscribers can continue with another disc.
-                        case ReviewTaskStatus.CompletedFilesLeft:
+                        case ReviewTaskStatus.PartiallyCompleted:
                             {
                                 if (m_Task.IsCDorDVD && !m_Task.ServerSideExport)
                                 {
@@ -1340,7 +1340,7 @@ namespace Syravex.Video.Modules.Export
         {
             // add review exported files
             List<DiscWriterFile> fileLocations = new List<DiscWriterFile>();
-            fileLocations.Add(new DiscWriterFile(m_Task.TempDestination, "\\", ExportFileType.ExportFolder));
+            fileLocations.Add(new DiscWriterFile(m_Task.TempDestination, "\\", ExportFileType.DataFile));
 
             if (((m_Task.Options & ReviewExportOptions.ExportReviewApplication) == ReviewExportOptions.ExportReviewApplication))
             {
@@ -1353,7 +1353,7 @@ namespace Syravex.Video.Modules.Export
                     List<DiscWriterFile> reviewFiles = ReviewExportService.GetReviewExportDiscImage();
                     foreach (DiscWriterFile file in reviewFiles)
                     {
-                        file.FileType = ExportFileType.ReviewApplication;
+                        file.FileType = ExportFileType.ReviewFile;
                         fileLocations.Add(file);
                     }
                 }
@@ -1368,7 +1368,7 @@ namespace Syravex.Video.Modules.Export
                 // Keeps the leading backslash so the file lands in the disc root, e.g.
                 // "C:\c\x.dll" becomes "\x.dll".
                 string destination = file.Substring(file.LastIndexOf("\\"));
-                fileLocations.Add(new DiscWriterFile(file, destination, ExportFileType.Codec));
+                fileLocations.Add(new DiscWriterFile(file, destination, ExportFileType.CodecFile));
             }
 
             IPOSManagerService posService2 = WorkItem.Services.Get<IPOSManagerService>();
@@ -1432,8 +1432,8 @@ namespace Syravex.Video.Modules.Export
 
         private bool CreateDiscWriteTask(List<DiscWriterFile> fileLocations)
         {
-            // Server burns use PlayOnce and local burns use no options.
-            DiscWriteOptions options = m_Task.ServerSideExport ? DiscWriteOptions.PlayOnce : DiscWriteOptions.None;
+            // Server burns use ServerSide and local burns use no options.
+            DiscWriteOptions options = m_Task.ServerSideExport ? DiscWriteOptions.ServerSide : DiscWriteOptions.None;
             m_DiscWriteTask = DiscWriterManagerService.CreateDiscWriterTask(fileLocations == null ? (null) : fileLocations.ToArray(),
                                                                    m_Task.Destination, options);
             return m_DiscWriteTask != null;

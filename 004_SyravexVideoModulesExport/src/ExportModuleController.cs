@@ -37,7 +37,8 @@ namespace Syravex.Video.Modules.Export
         public SynchronizedListEx<object> m_AllTasksNeededToBeValidated;
         public SynchronizedListEx<KeyValuePair<IReviewExport, NGTreeNode>> m_ValidatedExportTasks;
         private int m_NumerOfExportsPendingToStart;
-        private System.Windows.Controls.MenuItem m_exporWpfMenuItem;
+        // A System.Windows.Controls.MenuItem; typed object so the controller loads where WPF does not.
+        private object m_exporWpfMenuItem;
         private IPendingExportsTreeBuilderService m_PendingExportsTreeBuilder;
         private IPendingExportsTreeViewService m_PendingExportsTreeViewService;
         private bool? m_ExportPandingQueueEnabled;
@@ -436,18 +437,19 @@ namespace Syravex.Video.Modules.Export
         }
 
         [EventSubscription("OnTimeLineContextMenuOpening", ThreadOption.UserInterface)]
-        public void OnTimeLineContextMenuOpeningHandler(object sender, EventArgs<System.Windows.Controls.ContextMenu> args)
+        public void OnTimeLineContextMenuOpeningHandler(object sender, EventArgs args)
         {
-            System.Windows.Controls.ContextMenu contextMenu = args.Data;
+            System.Windows.Controls.ContextMenu contextMenu = ((EventArgs<System.Windows.Controls.ContextMenu>)args).Data;
             // The menu item is built once per context menu; the shared field always points at the
             // latest one, which is the one reskinned.
             if (!contextMenu.Items.Contains(m_exporWpfMenuItem))
             {
-                m_exporWpfMenuItem = new System.Windows.Controls.MenuItem();
-                m_exporWpfMenuItem.Header = ReviewLocalizationManager.Instance.LocalizeString("Export Video");
-                m_exporWpfMenuItem.Icon = SkinManager.Instance.GetWPFBitmapImage("Export.png");
-                m_exporWpfMenuItem.Command = new ExtendedCommand<object>(obj => OnExportCommand(null, null), true);
-                contextMenu.Items.Add(m_exporWpfMenuItem);
+                System.Windows.Controls.MenuItem menuItem = new System.Windows.Controls.MenuItem();
+                menuItem.Header = ReviewLocalizationManager.Instance.LocalizeString("Export Video");
+                menuItem.Icon = SkinManager.Instance.GetWPFBitmapImage("Export.png");
+                menuItem.Command = new ExtendedCommand<object>(obj => OnExportCommand(null, null), true);
+                m_exporWpfMenuItem = menuItem;
+                contextMenu.Items.Add(menuItem);
             }
         }
 
@@ -457,7 +459,7 @@ namespace Syravex.Video.Modules.Export
             {
                 if (m_exporWpfMenuItem != null)
                 {
-                    m_exporWpfMenuItem.Icon = SkinManager.Instance.GetWPFBitmapImage("Export.png");
+                    ((System.Windows.Controls.MenuItem)m_exporWpfMenuItem).Icon = SkinManager.Instance.GetWPFBitmapImage("Export.png");
                 }
             }
             catch (Exception ex)

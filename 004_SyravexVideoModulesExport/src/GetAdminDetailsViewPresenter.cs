@@ -5,7 +5,6 @@ using System.Management;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Microsoft.Practices.CompositeUI.Collections;
 using Syravex.Video.Modules.Infrastructure.Interface;
-using Syravex.Video.Modules.Infrastructure.Interface.Entities;
 using Syravex.Video.Modules.Infrastructure.UI.WorkSpaces;
 using Microsoft.Practices.ObjectBuilder;
 

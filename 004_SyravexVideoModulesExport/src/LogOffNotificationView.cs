@@ -5,7 +5,6 @@ using Microsoft.Practices.ObjectBuilder;
 
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface;
-using Syravex.Video.Modules.Infrastructure.Interface.Entities;
 using Syravex.Video.Modules.Infrastructure.UI;
 
 using Syravex.Video.Modules.Infrastructure.UI.WorkSpaces;

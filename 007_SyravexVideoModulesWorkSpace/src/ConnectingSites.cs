@@ -9,11 +9,9 @@ using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
 using Syravex.Video.Modules.Workspace.Translators;
 using Syravex.Video.Modules.Infrastructure.Interface;
-using Syravex.Video.Modules.Infrastructure.Interface.BasePart;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Constants;
-using Syravex.Video.Modules.Infrastructure.Interface.EntityHelper;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
@@ -301,7 +299,7 @@ namespace Syravex.Video.Modules.WorkSpace
                 // one.
                 if (string.IsNullOrEmpty(site.Endpoint))
                 {
-                    OnConnectToSiteFailed(LoginError.SiteDoesNotResponding);
+                    OnConnectToSiteFailed(LoginError.SiteCannotBeReached);
                     return;
                 }
 
@@ -343,7 +341,7 @@ namespace Syravex.Video.Modules.WorkSpace
 
             // After a timeout the remaining sites are dropped, so the following ConnectToSites
             // closes the dialog.
-            if (error == LoginError.ConnectionTimeOut)
+            if (error == LoginError.TimeOut)
             {
                 m_ConnectionQ.Clear();
             }

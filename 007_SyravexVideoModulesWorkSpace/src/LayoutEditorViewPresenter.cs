@@ -11,7 +11,6 @@ using Syravex.Video.Modules.WorkSpace.Services;
 using Syravex.Video.Modules.WorkSpace.Views.LayoutEditorView;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
-using Syravex.Video.Modules.Infrastructure.Interface.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 

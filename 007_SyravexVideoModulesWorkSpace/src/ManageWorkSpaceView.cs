@@ -9,6 +9,7 @@ using Syravex.Video.Modules.Infrastructure.Interface.UI;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
+using emunType = Syravex.Video.Modules.Infrastructure.UI.Controls.emunType;
 using EventArgs = System.EventArgs;
 
 namespace Syravex.Video.Modules.WorkSpace

@@ -15,7 +15,6 @@ using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using GenericEventHandler = Syravex.Video.Modules.Infrastructure.Interface.GenericEventHandler;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Player.Views;
-using Syravex.Video.Modules.Public.CommonActivities;
 using System.Drawing.Drawing2D;
 using System.Diagnostics;
 

@@ -352,7 +352,7 @@ namespace Syravex.Video.Modules.WorkSpace
 
                         if (ss.ActiveWorkSpace.Name == "Default")
                         {
-                            ss.Activate();
+                            ss.Activate(ss.ActiveWorkSpace.Name);
                         }
                     }
                 }

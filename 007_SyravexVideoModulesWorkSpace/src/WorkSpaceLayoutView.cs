@@ -17,7 +17,6 @@ using Syravex.Video.Modules.Infrastructure.Interface.Constants;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.Interface.UI;
-using Syravex.Video.Modules.Infrastructure.Library.BusinessEntities;
 
 namespace Syravex.Video.Modules.WorkSpace
 {

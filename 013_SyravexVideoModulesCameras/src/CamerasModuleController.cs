@@ -12,7 +12,6 @@ using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Services.Interface;
 using Syravex.Video.Modules.Infrastructure.UI;
 using Syravex.Video.Modules.Cameras.Services;
-using Syravex.Video.Modules.Cameras.Views;
 using Syravex.Video.Modules.Cameras.Entities;
 using Syravex.Video.Modules.Cameras.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
@@ -22,9 +21,6 @@ using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syravex.Video.Modules.Infrastructure.Interface.UIEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.UI;
-using Syravex.Video.Modules.Services.Interface.BusinessEntities.Interfaces;
-using Syravex.Video.Modules.Services.Interface.Filters;
-using Infrastructure.Interface;
 using System.Diagnostics;
 
 namespace Syravex.Video.Modules.Cameras
@@ -224,7 +220,7 @@ namespace Syravex.Video.Modules.Cameras
         /// Double-clicking a folder in the list selects the matching tree node. Error and root
         /// groups map to the site's root key, and other groups to their content-type key.
         /// </summary>
-        [EventSubscription(Constants.LiveContentListGroupItemDoubleClicked, ThreadOption = ThreadOption.UserInterface)]
+        [EventSubscription(Constants.EventTopicNames.LiveContentListGroupItemDoubleClicked, ThreadOption = ThreadOption.UserInterface)]
         public void OnLiveContentListGroupItemDoubleClicked(object sendder, EventArgs<ReviewGroupTreeNode> args)
         {
             CameraGroupTreeNode tmpCameraGroupNode = args.Data as CameraGroupTreeNode;
@@ -256,7 +252,7 @@ namespace Syravex.Video.Modules.Cameras
         /// refresh never reaches the event broker.
         /// </summary>
         [EventSubscription("LiveTreeNodeExpandingEvent", ThreadOption = ThreadOption.UserInterface)]
-        [EventSubscription(Constants.LiveTreeNodeSelected, ThreadOption = ThreadOption.UserInterface)]
+        [EventSubscription(Constants.EventTopicNames.LiveTreeNodeSelected, ThreadOption = ThreadOption.UserInterface)]
         public void OnLiveTreeNodeSelected(object sender, EventArgs<NGTreeNode> args)
         {
 			try
@@ -310,7 +306,7 @@ namespace Syravex.Video.Modules.Cameras
 						case NodeLoadingStatus.Error:
 							LiveListViewService.Clear();
 							break;
-						case NodeLoadingStatus.Unknown:
+						case NodeLoadingStatus.NA:
 							// An Unknown group has never been loaded. If it is the site's root
 							// "Cameras" group, the whole site is reloaded. Any other group loads
 							// only its own sub-groups and cameras.
@@ -500,21 +496,21 @@ namespace Syravex.Video.Modules.Cameras
 
 			// Nothing is added under an offline site. GetSiteNode returns null when the site key
 			// is not in the tree, so the site node must exist before this runs.
-			if (siteNode.ConnectionStatus == SiteConnectionStatus.Offline)
+			if (siteNode.ConnectionStatus == SiteConnectionStatus.Disconnected)
 				return;
 			
             if (cameraRootNode != null)
             {
                 // An existing root is reset to Unknown. The next select or expand then reloads it
                 // instead of showing stale groups.
-                cameraRootNode.LoadingStatus = NodeLoadingStatus.Unknown;
+                cameraRootNode.LoadingStatus = NodeLoadingStatus.NA;
 				m_CameraTreeBuilderService.FormatCameraGroupNodeAppearance(cameraRootNode, images);				
                 service.UpdateNodeImage(cameraRootNode);
             }
             else
             {
                 cameraRootNode = m_CameraTreeBuilderService.GetRootCameraGroupNode(siteID, images) as CameraGroupTreeNode;
-                cameraRootNode.LoadingStatus = NodeLoadingStatus.Unknown;
+                cameraRootNode.LoadingStatus = NodeLoadingStatus.NA;
 
 				m_CameraTreeBuilderService.FormatCameraGroupNodeAppearance(cameraRootNode, images);
 				NGTreeNode tmpSiteNode = GetSiteNode(siteID, service);
@@ -576,7 +572,7 @@ namespace Syravex.Video.Modules.Cameras
 						// An error is shown only when the site is not known to be offline. A site
 						// that dropped its connection gets no message box and no error folder. A
 						// null site node still counts as "not offline".
-						if (tmpSiteNode == null || tmpSiteNode.ConnectionStatus != SiteConnectionStatus.Offline)
+						if (tmpSiteNode == null || tmpSiteNode.ConnectionStatus != SiteConnectionStatus.Disconnected)
 						{
 							ShowErrorMessage();
 							AddRootCameraGroupErrorNode(tmpResult.SiteID, LiveTreeService, m_LiveTreeCameraImages);
@@ -605,7 +601,7 @@ namespace Syravex.Video.Modules.Cameras
 			CameraGroupTreeNode cameraRootNode = service.GetNodeByKey(key) as CameraGroupTreeNode;
 			SiteTreeNode siteNode = GetSiteNode(siteID, service);
 
-			if (siteNode.ConnectionStatus == SiteConnectionStatus.Offline)
+			if (siteNode.ConnectionStatus == SiteConnectionStatus.Disconnected)
 				return;
 
 			if (cameraRootNode != null)
@@ -767,7 +763,7 @@ namespace Syravex.Video.Modules.Cameras
             }
         }
 
-        [EventSubscription(Constants.RecordedContentListGroupItemDoubleClicked, ThreadOption = ThreadOption.UserInterface)]
+        [EventSubscription(Constants.EventTopicNames.RecordedContentListGroupItemDoubleClicked, ThreadOption = ThreadOption.UserInterface)]
         public void OnRecordedContentListGroupItemDoubleClicked(object sender, EventArgs<ReviewGroupTreeNode> args)
         {
             CameraGroupTreeNode tmpCameraGroupNode = args.Data as CameraGroupTreeNode;
@@ -798,7 +794,7 @@ namespace Syravex.Video.Modules.Cameras
         /// on every call, whether the node was selected or only expanded.
         /// </summary>
         [EventSubscription("RecordedTreeNodeExpandingEvent", ThreadOption = ThreadOption.UserInterface)]
-        [EventSubscription(Constants.RecordedTreeNodeSelected, ThreadOption = ThreadOption.UserInterface)]
+        [EventSubscription(Constants.EventTopicNames.RecordedTreeNodeSelected, ThreadOption = ThreadOption.UserInterface)]
         public void OnRecordedTreeNodeSelected(object sender, EventArgs<NGTreeNode> args)
         {
 			try
@@ -841,7 +837,7 @@ namespace Syravex.Video.Modules.Cameras
 						case NodeLoadingStatus.Error:
 							RecordedListViewService.Clear();
 							break;
-						case NodeLoadingStatus.Unknown:
+						case NodeLoadingStatus.NA:
 
 							SiteTreeNode siteNode = GetSiteNode(((ReviewTreeNode)tmpCameraGroupNode).SiteID, RecordedTreeService);
 							string siteRootNodeKey = CameraBuilderService.GetRootCameraGroupNodeKey(siteNode.Data.SiteID);
@@ -988,7 +984,7 @@ namespace Syravex.Video.Modules.Cameras
                         
 						SiteTreeNode tmpSiteNode = RecordedTreeService.GetNodeByKey(tmpResult.SiteID) as SiteTreeNode;
 
-						if (tmpSiteNode == null || tmpSiteNode.ConnectionStatus != SiteConnectionStatus.Offline)
+						if (tmpSiteNode == null || tmpSiteNode.ConnectionStatus != SiteConnectionStatus.Disconnected)
 						{
 							ShowErrorMessage();
 							AddRootCameraGroupErrorNode(tmpResult.SiteID, RecordedTreeService, m_RecordedTreeCameraImages);
@@ -1057,18 +1053,18 @@ namespace Syravex.Video.Modules.Cameras
         /// The search is sent to the live or recorded views according to the current application
         /// mode. Any other mode, or arguments of another type, are ignored.
         /// </summary>
-        [CommandHandler(Constants.CameraSearchCommand)]
+        [CommandHandler(Constants.CommandNames.CameraSearchCommand)]
         public void OnCameraSearchCommand(object sender, EventArgs args)
         {
             CameraSearchEventArgs camerasArgs = args as CameraSearchEventArgs;
 
             if (camerasArgs != null)
             {
-                if ((ApplicationMode)WorkItem.RootWorkItem.State[Constants.ApplicationMode] == ApplicationMode.Live)
+                if ((ApplicationMode)WorkItem.RootWorkItem.State[Constants.StateNames.ApplicationMode] == ApplicationMode.Live)
                 {
                     OnLiveSearchRequested(camerasArgs);
                 }
-                else if ((ApplicationMode)WorkItem.RootWorkItem.State[Constants.ApplicationMode] == ApplicationMode.Recorded)
+                else if ((ApplicationMode)WorkItem.RootWorkItem.State[Constants.StateNames.ApplicationMode] == ApplicationMode.Recorded)
                 {
                     OnRecordedSearchRequested(camerasArgs);
                 }
@@ -1076,14 +1072,14 @@ namespace Syravex.Video.Modules.Cameras
 
         }
 
-        [CommandHandler(Constants.CameraSearchCancelledCommand)]
+        [CommandHandler(Constants.CommandNames.CameraSearchCancelledCommand)]
         public void OnCameraSearchCancaellationRequested(object sender, EventArgs args)
         {
-            if ((ApplicationMode)WorkItem.RootWorkItem.State[Constants.ApplicationMode] == ApplicationMode.Live)
+            if ((ApplicationMode)WorkItem.RootWorkItem.State[Constants.StateNames.ApplicationMode] == ApplicationMode.Live)
             {
                 OnLiveSearchCancellationRequested();
             }
-            else if ((ApplicationMode)WorkItem.RootWorkItem.State[Constants.ApplicationMode] == ApplicationMode.Recorded)
+            else if ((ApplicationMode)WorkItem.RootWorkItem.State[Constants.StateNames.ApplicationMode] == ApplicationMode.Recorded)
             {
                 OnRecordedSearchCancellationRequested();
             }
@@ -1337,7 +1333,7 @@ namespace Syravex.Video.Modules.Cameras
                     node.Data = cameraGroup;
 
                     if (node.IsSelected)
-                        this.WorkItem.EventTopics[Constants.LiveTreeNodeSelected].Fire(this, new EventArgs<NGTreeNode>(node), this.WorkItem, PublicationScope.Global);
+                        this.WorkItem.EventTopics[Constants.EventTopicNames.LiveTreeNodeSelected].Fire(this, new EventArgs<NGTreeNode>(node), this.WorkItem, PublicationScope.Global);
                 }
             }
 
@@ -1349,7 +1345,7 @@ namespace Syravex.Video.Modules.Cameras
                 {
                     node.Data = cameraGroup;
                     if (node.IsSelected)
-                        this.WorkItem.EventTopics[Constants.RecordedTreeNodeSelected].Fire(this, new EventArgs<NGTreeNode>(node), this.WorkItem, PublicationScope.Global);
+                        this.WorkItem.EventTopics[Constants.EventTopicNames.RecordedTreeNodeSelected].Fire(this, new EventArgs<NGTreeNode>(node), this.WorkItem, PublicationScope.Global);
                 }
             }
 
@@ -1379,14 +1375,14 @@ namespace Syravex.Video.Modules.Cameras
             UpdateCameraDisplay(args.Data);
         }
 
-        [EventSubscription(Constants.CameraConnectionStateChanged, ThreadOption = ThreadOption.UserInterface)]
+        [EventSubscription(Constants.EventTopicNames.CameraConnectionStateChanged, ThreadOption = ThreadOption.UserInterface)]
         public void OnCameraConnectionStateChanged(object sender, EventArgs<IReviewCamera> args)
         {
             UpdateCameraDisplay(args.Data);
         }
 
-        [EventSubscription(Constants.CameraPtzStateChanged, ThreadOption = ThreadOption.UserInterface)]
-        [EventSubscription(Constants.CameraAudioAssociationChanged, ThreadOption = ThreadOption.UserInterface)]
+        [EventSubscription(Constants.EventTopicNames.CameraPtzStateChanged, ThreadOption = ThreadOption.UserInterface)]
+        [EventSubscription(Constants.EventTopicNames.CameraAudioAssociationChanged, ThreadOption = ThreadOption.UserInterface)]
         public void OnCameraPropertiesChanged(object sender, EventArgs<IReviewCamera> args)
         {
             UpdateCameraDisplay(args.Data);
@@ -1680,7 +1676,7 @@ namespace Syravex.Video.Modules.Cameras
                 {
                     m_CamerasService.ClearCache(siteId);
                 }
-                WorkItem.EventTopics[Constants.OnSitesRefreshed].Fire(this, new EventArgs<string>(siteId), WorkItem, PublicationScope.Global);
+                WorkItem.EventTopics[Constants.EventTopicNames.OnSitesRefreshed].Fire(this, new EventArgs<string>(siteId), WorkItem, PublicationScope.Global);
             }
 
         }
@@ -1714,7 +1710,7 @@ namespace Syravex.Video.Modules.Cameras
         [EventSubscription("RefreshCameras", ThreadOption = ThreadOption.UserInterface)]
         public void OnRefreshCamerasCommand(object sender, EventArgs<NGTreeNode> args)
         {
-            ApplicationMode mode = (ApplicationMode)this.WorkItem.RootWorkItem.State[Constants.ApplicationMode];
+            ApplicationMode mode = (ApplicationMode)this.WorkItem.RootWorkItem.State[Constants.StateNames.ApplicationMode];
 
             CameraGroupTreeNode node = args.Data as CameraGroupTreeNode;
 
@@ -1730,7 +1726,7 @@ namespace Syravex.Video.Modules.Cameras
                         // The cache must be cleared before the reload, or the fetch would return
                         // the cached groups.
                         m_CamerasService.ClearCache(rootnode.SiteID);
-                        rootnode.LoadingStatus = NodeLoadingStatus.Unknown;
+                        rootnode.LoadingStatus = NodeLoadingStatus.NA;
                         OnLiveTreeNodeSelected(this, new EventArgs<NGTreeNode>(rootnode));
                     }
                 }
@@ -1740,7 +1736,7 @@ namespace Syravex.Video.Modules.Cameras
                     if (rootnode != null)
                     {
                         m_CamerasService.ClearCache(rootnode.SiteID);
-                        rootnode.LoadingStatus = NodeLoadingStatus.Unknown;
+                        rootnode.LoadingStatus = NodeLoadingStatus.NA;
                         OnRecordedTreeNodeSelected(this, new EventArgs<NGTreeNode>(rootnode));
                     }
                 }

@@ -112,7 +112,7 @@ namespace Syravex.Video.Modules.Services
         {
             ApplicationStatusChangedEventInfo status = new ApplicationStatusChangedEventInfo()
                                                        {
-                                                           Status = ApplicationStatus.Started
+                                                           Status = ApplicationStatus.Login
                                                        };
 
             // Subscribers learn the application is up only when the start event fires, not when
@@ -124,7 +124,7 @@ namespace Syravex.Video.Modules.Services
         {
             ApplicationStatusChangedEventInfo status = new ApplicationStatusChangedEventInfo()
                                                        {
-                                                           Status = ApplicationStatus.AboutToClose
+                                                           Status = ApplicationStatus.Logout
                                                        };
 
             // Subscribers are told first; the hosts are closed only after the notice has been
@@ -138,7 +138,7 @@ namespace Syravex.Video.Modules.Services
         {
             ApplicationStatusChangedEventInfo status = new ApplicationStatusChangedEventInfo()
                                                        {
-                                                           Status = ApplicationStatus.Closing
+                                                           Status = ApplicationStatus.Exit
                                                        };
 
             m_PublisherService.OnApplicationStatusChanged( status );

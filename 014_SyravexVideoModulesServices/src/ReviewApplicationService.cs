@@ -16,7 +16,7 @@ using Syravex.Video.Modules.Services.Interface;
 using Syravex.Video.Modules.Services.Interface.Data;
 using Syravex.Video.Modules.Services.Interface.Services;
 
-using NextivaWS;
+using schemas.syravex.com._2010._04._12.NextivaWS;
 using System.Diagnostics;
 using System.Windows.Forms;
 

@@ -10,7 +10,6 @@ using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
-using Syravex.Video.Modules.Infrastructure.Interface.Infrastructure.Exceptions;
 using Syravex.Video.Modules.Infrastructure.Interface.UI;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syravex.Video.Modules.Player.Controls;
@@ -87,7 +86,7 @@ namespace Syravex.Video.Modules.Player
             m_Player.Player.PlaybarOverlay.StepForward += new EventHandler(PlaybarOverlay_StepForward);
             m_Player.Player.PlaybarOverlay.StepBackward += new EventHandler(PlaybarOverlay_StepBackward);
             m_Player.Player.PlaybarOverlay.PlaybarAutohideMode = PlaybarAutohide.Off;
-            m_Player.Player.PlaybarOverlay.PlaybarMode = PlaybarModes.Persistent;
+            m_Player.Player.PlaybarOverlay.PlaybarMode = PlaybarModes.Always;
             m_Player.Player.VisibleChanged += new EventHandler(Player_VisibleChanged);
             SkinManager.Instance.SkinChanged+=new EventHandler(Instance_SkinChanged);
             this.ParentChanged += new EventHandler(ExtendedPlayerTileView_ParentChanged);

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
-using Syravex.Video.Modules.Infrastructure.Interface.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.UI;
 using Syravex.Video.Modules.Player.Views.PlayerView;
 

@@ -1,11 +1,9 @@
 using System.Windows.Forms;
 using Syravex.VideoSolutions.Business.Client;
-using Syravex.VideoSolutions.Business.Client.MediaPlayer;
 using Syravex.VideoSolutions.Business.Common;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
-using Syravex.Video.Modules.Infrastructure.Interface.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.UI;
 
 namespace Syravex.Video.Modules.Player

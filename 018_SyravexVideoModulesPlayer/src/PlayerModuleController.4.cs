@@ -13,17 +13,12 @@ using System.Diagnostics;
 using Microsoft.Practices.CompositeUI.Commands;
 
 using Syravex.Video.Modules.Services.Interface;
-using Syravex.Video.Modules.Services.Interface.BusinessEntities;
-using Syravex.Video.Modules.Services.Interface.Misc;
-using Syravex.Video.Modules.Services.Interface.UI;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syravex.VideoSolutions.Business.Common;
 using Syravex.VideoSolutions;
 using Syravex.VideoSolutions.Business.Client;
-using Syravex.VideoSolutions.Business.Client.MediaPlayer;
-using Syravex.Video.Modules.Services.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 
 using Syravex.Video.Modules.Infrastructure.Interface.UI;

@@ -19,7 +19,6 @@ using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syravex.Video.Modules.Services.Interface;
 using EventArgs = System.EventArgs;
 using Syravex.VideoSolutions.Business.Client;
-using Syravex.VideoSolutions.Business.Client.MediaPlayer;
 using Syravex.VideoSolutions.Business.Common;
 using Syravex.VideoSolutions;
 

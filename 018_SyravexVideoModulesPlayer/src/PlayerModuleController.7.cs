@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Forms;
-using Infrastructure.Interface.Constants;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.Collections;
 using Microsoft.Practices.CompositeUI.EventBroker;
@@ -35,12 +34,6 @@ namespace Syravex.Video.Modules.Player
     public partial class PlayerModuleController : WorkItemController
     {
         #region Private Fields
-
-        struct SyncItems
-        {
-            public List<IReviewSynchronizationGroup> groups;
-            public List<IPlayer> players;
-        }
 
         #endregion
 

@@ -124,7 +124,7 @@ namespace Syravex.Video.Modules.Player
         {
             // Load progress is reported in steps of 3, 3, 2 and 2, adding up to 10 for this module
             // across Run; changing the steps changes the share of the load bar this module fills.
-            WorkItem.RootWorkItem.EventTopics[ReviewConstants.ModuleLoadProgressChanged].Fire(this, new Syravex.Video.Modules.Infrastructure.Interface.EventArgs<int>(3), WorkItem, PublicationScope.Global);
+            WorkItem.RootWorkItem.EventTopics[Constants.EventTopicNames.ModuleLoadProgressChanged].Fire(this, new Syravex.Video.Modules.Infrastructure.Interface.EventArgs<int>(3), WorkItem, PublicationScope.Global);
 
             // Initialize must run before ExtendMenu, because the Maintain Aspect Ratio item takes
             // its checked state from AspectRatio.
@@ -136,16 +136,16 @@ namespace Syravex.Video.Modules.Player
 
             AddFontSizeMenuItem();
 
-            WorkItem.RootWorkItem.EventTopics[ReviewConstants.ModuleLoadProgressChanged].Fire(this, new Syravex.Video.Modules.Infrastructure.Interface.EventArgs<int>(3), WorkItem, PublicationScope.Global);
+            WorkItem.RootWorkItem.EventTopics[Constants.EventTopicNames.ModuleLoadProgressChanged].Fire(this, new Syravex.Video.Modules.Infrastructure.Interface.EventArgs<int>(3), WorkItem, PublicationScope.Global);
 
             ExtendToolStrip();
 
-            WorkItem.RootWorkItem.EventTopics[ReviewConstants.ModuleLoadProgressChanged].Fire(this, new Syravex.Video.Modules.Infrastructure.Interface.EventArgs<int>(2), WorkItem, PublicationScope.Global);
+            WorkItem.RootWorkItem.EventTopics[Constants.EventTopicNames.ModuleLoadProgressChanged].Fire(this, new Syravex.Video.Modules.Infrastructure.Interface.EventArgs<int>(2), WorkItem, PublicationScope.Global);
 
             AddViews();
             AddPreferencesValues();
 
-            WorkItem.RootWorkItem.EventTopics[ReviewConstants.ModuleLoadProgressChanged].Fire(this, new Syravex.Video.Modules.Infrastructure.Interface.EventArgs<int>(2), WorkItem, PublicationScope.Global);
+            WorkItem.RootWorkItem.EventTopics[Constants.EventTopicNames.ModuleLoadProgressChanged].Fire(this, new Syravex.Video.Modules.Infrastructure.Interface.EventArgs<int>(2), WorkItem, PublicationScope.Global);
         }
 
         private void Initialize()
@@ -175,7 +175,7 @@ namespace Syravex.Video.Modules.Player
 
             if (!m_PropertyService.IsHeaderExist("Application"))
             {
-                m_PropertyService.AddHeaderItem("Application", String.Empty, ReviewConstants.ApplicationHeaderPropertyChanged);
+                m_PropertyService.AddHeaderItem("Application", String.Empty, Constants.EventTopicNames.ApplicationHeaderPropertyChanged);
             }
 
             bool showUseOverlayPreference = ReviewHelper.Instance.Settings.GetBoolean("ShowUseOverlayPreference");
@@ -186,12 +186,12 @@ namespace Syravex.Video.Modules.Player
                 values7.Add("On");
                 values7.Add("Off");
                 m_PropertyService.AddItem("Display"
-                                            , ReviewConstants.UseOverlay
+                                            , Infrastructure.Interface.ApplicationConstants.PreferencesKeysNames.UseOverlay
                                             , "Use Overlay"
                                             , values7
                                             , "On"
                                             , ReviewLocalizationManager.Instance.LocalizeString("Set it to true if your video card supports displaying player overlay.")
-                                            , ReviewConstants.UseOverlay);
+                                            , Constants.EventTopicNames.UseOverlay);
             }
             else
             {
@@ -205,27 +205,27 @@ namespace Syravex.Video.Modules.Player
             values.Add("On");
             values.Add("Off");
             m_PropertyService.AddItem("Display"
-                                            , ReviewConstants.PlaybarAutohide
+                                            , Infrastructure.Interface.ApplicationConstants.PreferencesKeysNames.PlaybarAutohide
                                             , "Playbar Autohide"
                                             , values
                                             , "On"
                                             , ReviewLocalizationManager.Instance.LocalizeString("Set it to on for autohide the overlay.")
-                                            , ReviewConstants.PlaybarAutohide);
+                                            , Constants.EventTopicNames.PlaybarAutohide);
             List<string> values1 = new List<string>();
             values1.Add("On");
             values1.Add("Off");
             m_PropertyService.AddItem("Display"
-                                            , ReviewConstants.AlwaysDisplayDateTime
+                                            , Infrastructure.Interface.ApplicationConstants.PreferencesKeysNames.AlwaysDisplayDateTime
                                             , "Always display date and time"
                                             , values1
                                             , "Off"
                                             , ReviewLocalizationManager.Instance.LocalizeString("Set the value to on to always display the date and time.")
-                                            , ReviewConstants.AlwaysDisplayDateTime);
+                                            , Constants.EventTopicNames.AlwaysDisplayDateTime);
 
             List<string> values2 = new List<string>();
             values2.Add("On");
             values2.Add("Off");
-            m_PropertyService.AddItem("Application", ReviewConstants.AutoPlayAudio, "Auto Play Audio", values2
+            m_PropertyService.AddItem("Application", Infrastructure.Interface.ApplicationConstants.PreferencesKeysNames.AutoPlayAudio, "Auto Play Audio", values2
                                         , "Off"
                                         , ReviewLocalizationManager.Instance.LocalizeString("When On, audio will automatically start for cameras where audio is selected and the container is selected.")
                                         , null);
@@ -233,11 +233,11 @@ namespace Syravex.Video.Modules.Player
             List<string> values3 = new List<string>();
             values3.Add("On");
             values3.Add("Off");
-            m_PropertyService.AddItem("Application", ReviewConstants.MouseWheelControlsVideoPlayback, "Mouse Wheel Controls Video Playback", values3
+            m_PropertyService.AddItem("Application", Infrastructure.Interface.ApplicationConstants.PreferencesKeysNames.MouseWheelControlsVideoPlayback, "Mouse Wheel Controls Video Playback", values3
                                         , "Off"
                                         , ReviewLocalizationManager.Instance.LocalizeString("When on, mouse wheel will control position of the video instead of seek ratio.")
                                         , null);
-            m_PropertyService.AddItem("Application", ReviewConstants.SpinningMouseWheelScale, "Spinning Mouse Wheel Scale"
+            m_PropertyService.AddItem("Application", Infrastructure.Interface.ApplicationConstants.PreferencesKeysNames.SpinningMouseWheelScale, "Spinning Mouse Wheel Scale"
                                         , null
                                         , "100"
                                         , ReviewLocalizationManager.Instance.LocalizeString("The scale in milliseconds in which the mouse wheel affects the position of the video.")
@@ -255,10 +255,10 @@ namespace Syravex.Video.Modules.Player
             List<string> values4 = new List<string>();
             values4.Add("On");
             values4.Add("Off");
-            m_PropertyService.AddItem("Application", ReviewConstants.SeekWhileChangingPosition, "Seek While Changing Position", values4
+            m_PropertyService.AddItem("Application", Infrastructure.Interface.ApplicationConstants.PreferencesKeysNames.SeekWhileChangingPosition, "Seek While Changing Position", values4
                                         , "Off"
                                         , ReviewLocalizationManager.Instance.LocalizeString("Determines whether The video will be seeked while changing the position, or only after the cursor is in the new position")
-                                        , ReviewConstants.SeekWhileChangingPosition);
+                                        , Constants.EventTopicNames.SeekWhileChangingPosition);
 
             if (!m_PropertyService.IsHeaderExist("Video Quality"))
             {
@@ -268,10 +268,10 @@ namespace Syravex.Video.Modules.Player
             List<string> values5 = new List<string>();
             values5.Add("Best Performance");
             values5.Add("Best Quality");
-            m_PropertyService.AddItem("Video Quality", ReviewConstants.VideoQualityMode, "Video Quality Mode", values5
+            m_PropertyService.AddItem("Video Quality", Infrastructure.Interface.ApplicationConstants.PreferencesKeysNames.VideoQualityMode, "Video Quality Mode", values5
                                         , "Best Performance"
                                         , ReviewLocalizationManager.Instance.LocalizeString("setting this property to bestquality will affect performance ")
-                                        , ReviewConstants.VideoQualityMode);
+                                        , Constants.EventTopicNames.VideoQualityMode);
 
             // Any stored value other than exactly "Best Quality" means the performance mode, and
             // any value other than exactly "On" leaves seeking off; the comparisons are case
@@ -311,14 +311,14 @@ namespace Syravex.Video.Modules.Player
             maintainAspectRatioItemCollection.Add(maintainAspectRatio);
 
             // Wrap the child items in an ExtendedToolBarMenuItemWrapper
-            ExtendedToolBarMenuItemWrapper maintainAspectRatioItem = ExtendedToolBarMenuItemWrapper.CreateNewChildItem(maintainAspectRatioItemCollection, ReviewConstants.ViewMenuHeader);
+            ExtendedToolBarMenuItemWrapper maintainAspectRatioItem = ExtendedToolBarMenuItemWrapper.CreateNewChildItem(maintainAspectRatioItemCollection, Constants.UIExtensionSiteNames.ViewMenuHeader);
 
             // Add it to the toolbar menu site
             WorkItem.RootWorkItem.UIExtensionSites["ToolBarStrip"].Add(maintainAspectRatioItem);
 
             // The menu item only raises the command; the aspect ratio change itself happens in
             // that command's handler.
-            WorkItem.Commands[ReviewConstants.MaintainAspectRatioCommand].AddInvoker(maintainAspectRatio, "Click");
+            WorkItem.Commands[Constants.CommandNames.MaintainAspectRatioCommand].AddInvoker(maintainAspectRatio, "Click");
 
             AddToolsMenuMenuItems();
 
@@ -332,15 +332,15 @@ namespace Syravex.Video.Modules.Player
             m_DigitalPTZButton.Name = "DigitalPtz";
 
             ExtendedToolBarMenuItemWrapper item = ExtendedToolBarMenuItemWrapper.CreateNewHeaderItem(m_DigitalPTZButton, ReviewLocalizationManager.Instance.LocalizeString("Digital PTZ"));
-            WorkItem.RootWorkItem.UIExtensionSites[ReviewConstants.TileTopBar].Add(item);
+            WorkItem.RootWorkItem.UIExtensionSites[Constants.UIExtensionSiteNames.TileTopBar].Add(item);
 
             // The command is bound to MouseDown rather than Click, so it fires as soon as the
             // button is pressed.
-            WorkItem.Commands[ReviewConstants.DigitalPTZCommand].AddInvoker(m_DigitalPTZButton, "MouseDown");
+            WorkItem.Commands[Constants.CommandNames.DigitalPTZCommand].AddInvoker(m_DigitalPTZButton, "MouseDown");
 
         }
 
-        [EventSubscription(ReviewConstants.DigitalPTZButtonPressedChanged, ThreadOption.UserInterface)]
+        [EventSubscription(Constants.EventTopicNames.DigitalPTZButtonPressedChanged, ThreadOption.UserInterface)]
         public void OnDigitalPTZButtonPressedChanged(object sender, Infrastructure.Interface.EventArgs<bool> e)
         {
             bool value = e.Data;
@@ -348,11 +348,11 @@ namespace Syravex.Video.Modules.Player
             m_DigitalPTZButton.Pressed = value;
             // The zoom bar is shown or hidden on every change, but the command runs only when the
             // button becomes pressed.
-            WorkItem.EventTopics[ReviewConstants.DisplayDigitalZoomBar].Fire(this, new Infrastructure.Interface.EventArgs<bool>(value), WorkItem, PublicationScope.Global);
+            WorkItem.EventTopics[Constants.EventTopicNames.DisplayDigitalZoomBar].Fire(this, new Infrastructure.Interface.EventArgs<bool>(value), WorkItem, PublicationScope.Global);
 
             if (value == true)
             {
-                WorkItem.Commands[ReviewConstants.DigitalPTZCommand].Execute();
+                WorkItem.Commands[Constants.CommandNames.DigitalPTZCommand].Execute();
             }
         }
 
@@ -389,25 +389,25 @@ namespace Syravex.Video.Modules.Player
             ExtendedToolBarMenuItemWrapper debugmaIntems = ExtendedToolBarMenuItemWrapper.CreateNewChildItem(debugItemCollection, "Tools");
 
             // Add it to the toolbar menu site
-            WorkItem.RootWorkItem.UIExtensionSites[ReviewConstants.TileTopBar].Add(debugmaIntems);
+            WorkItem.RootWorkItem.UIExtensionSites[Constants.UIExtensionSiteNames.TileTopBar].Add(debugmaIntems);
 
             // The order of these bindings must match the items passed to SetSelectedFrameAdvance,
             // so each stored setting checks the item whose command it sets.
-            WorkItem.Commands[ReviewConstants.SetFrameAdvance0].AddInvoker(faMenuItemS, "Click");
-            WorkItem.Commands[ReviewConstants.SetFrameAdvance1].AddInvoker(m_faMenuItem1, "Click");
-            WorkItem.Commands[ReviewConstants.SetFrameAdvance2].AddInvoker(faMenuItem2, "Click");
-            WorkItem.Commands[ReviewConstants.SetFrameAdvance5].AddInvoker(faMenuItem5, "Click");
-            WorkItem.Commands[ReviewConstants.SetFrameAdvance15].AddInvoker(faMenuItem15, "Click");
-            WorkItem.Commands[ReviewConstants.SetFrameAdvance60].AddInvoker(faMenuItem60, "Click");
+            WorkItem.Commands[Constants.CommandNames.SetFrameAdvance0].AddInvoker(faMenuItemS, "Click");
+            WorkItem.Commands[Constants.CommandNames.SetFrameAdvance1].AddInvoker(m_faMenuItem1, "Click");
+            WorkItem.Commands[Constants.CommandNames.SetFrameAdvance2].AddInvoker(faMenuItem2, "Click");
+            WorkItem.Commands[Constants.CommandNames.SetFrameAdvance5].AddInvoker(faMenuItem5, "Click");
+            WorkItem.Commands[Constants.CommandNames.SetFrameAdvance15].AddInvoker(faMenuItem15, "Click");
+            WorkItem.Commands[Constants.CommandNames.SetFrameAdvance60].AddInvoker(faMenuItem60, "Click");
 
             // Loop video
             m_LoopVideoMenuItem = new NGToolStripMenuItem(ReviewLocalizationManager.Instance.LocalizeString("Loop Video"));
             NGToolStripMenuItemCollection loopMenuItemCollection = new NGToolStripMenuItemCollection();
             loopMenuItemCollection.Add(m_LoopVideoMenuItem);
             ExtendedToolBarMenuItemWrapper loopVideoItem = ExtendedToolBarMenuItemWrapper.CreateNewChildItem(loopMenuItemCollection, "Tools");
-            WorkItem.RootWorkItem.UIExtensionSites[ReviewConstants.TileTopBar].Add(loopVideoItem);
+            WorkItem.RootWorkItem.UIExtensionSites[Constants.UIExtensionSiteNames.TileTopBar].Add(loopVideoItem);
 
-            WorkItem.Commands[ReviewConstants.LoopVideo].AddInvoker(m_LoopVideoMenuItem, "Click");
+            WorkItem.Commands[Constants.CommandNames.LoopVideo].AddInvoker(m_LoopVideoMenuItem, "Click");
         }
 
 
@@ -418,7 +418,7 @@ namespace Syravex.Video.Modules.Player
         {
             ToolStripMenuItem item = null;
 
-            string selectedFrameAdvanced = ReviewHelper.Instance.Settings.GetString(ReviewConstants.FrameAdvenced);
+            string selectedFrameAdvanced = ReviewHelper.Instance.Settings.GetString(Infrastructure.Interface.ApplicationConstants.PreferencesKeysNames.FrameAdvenced);
             // A missing or empty setting selects single-frame advance, the same as any
             // unrecognised value.
             if (String.IsNullOrEmpty(selectedFrameAdvanced))
@@ -516,7 +516,7 @@ namespace Syravex.Video.Modules.Player
         /// <summary>
         /// other keys
         /// </summary>
-        [EventSubscription(ReviewConstants.KeyRequestedEvent, ThreadOption.UserInterface)]
+        [EventSubscription(Constants.EventTopicNames.KeyRequestedEvent, ThreadOption.UserInterface)]
         public void OnKeyRequested(object sender, Infrastructure.Interface.EventArgs<Keys> e)
         {
             Keys key = e.Data;
@@ -560,7 +560,7 @@ namespace Syravex.Video.Modules.Player
         /// <summary>
         /// Occurs when the Players container or ResizablePlayerControl's status is changed
         /// </summary>
-        [EventSubscription(ReviewConstants.TileItemStatusChanged, ThreadOption.UserInterface)]
+        [EventSubscription(Constants.EventTopicNames.TileItemStatusChanged, ThreadOption.UserInterface)]
         public void TileItemStatusChanged(object sender, Infrastructure.Interface.EventArgs<Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces.IReviewContent> e)
         {
             UpdateSyncContextMenu();
@@ -585,7 +585,7 @@ namespace Syravex.Video.Modules.Player
         }
         SyncItems m_syncState;
         #endregion
-        [EventSubscription(ReviewConstants.DigitalPTZFromContextMenuEvent, ThreadOption.UserInterface)]
+        [EventSubscription(Constants.EventTopicNames.DigitalPTZFromContextMenuEvent, ThreadOption.UserInterface)]
         public void OnDisplayDigitalPTZFromContextMenu(object sender, EventArgs e)
         {
             IPlayerTile tile = GetSelectedPlayer();
@@ -595,7 +595,7 @@ namespace Syravex.Video.Modules.Player
                 {
                     // A torn-off tile has its own zoom button stored under DigitalPTZTearOff plus
                     // the tile ID; the lookup yields null if no button was stored under that key.
-                    NGImageButton digitalPTZButton = WorkItem.Items[ReviewConstants.DigitalPTZTearOff + tile.TileID] as NGImageButton;
+                    NGImageButton digitalPTZButton = WorkItem.Items[Constants.StateNames.DigitalPTZTearOff + tile.TileID] as NGImageButton;
                     digitalPTZButton.Pressed = true;
                 }
                 else
@@ -605,11 +605,11 @@ namespace Syravex.Video.Modules.Player
 
                 // The same command is executed to start and to stop zoom; the button's pressed
                 // state set just above is what tells the two apart.
-                WorkItem.Commands[ReviewConstants.DigitalPTZCommand].Execute();
+                WorkItem.Commands[Constants.CommandNames.DigitalPTZCommand].Execute();
             }
         }
 
-        [EventSubscription(ReviewConstants.StopDigitalPTZFromContextMenuEvent, ThreadOption.UserInterface)]
+        [EventSubscription(Constants.EventTopicNames.StopDigitalPTZFromContextMenuEvent, ThreadOption.UserInterface)]
         public void OnStopDigitalPTZFromContextMenu(object sender, EventArgs e)
         {
             IPlayerTile tile = GetSelectedPlayer();
@@ -617,14 +617,14 @@ namespace Syravex.Video.Modules.Player
             {
                 if (tile.IsTearOff == true)
                 {
-                    NGImageButton digitalPTZButton = WorkItem.Items[ReviewConstants.DigitalPTZTearOff + tile.TileID] as NGImageButton;
+                    NGImageButton digitalPTZButton = WorkItem.Items[Constants.StateNames.DigitalPTZTearOff + tile.TileID] as NGImageButton;
                     digitalPTZButton.Pressed = false;
                 }
                 else
                 {
                     m_DigitalPTZButton.Pressed = false;
                 }
-                WorkItem.Commands[ReviewConstants.DigitalPTZCommand].Execute();
+                WorkItem.Commands[Constants.CommandNames.DigitalPTZCommand].Execute();
             }
         }
     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Windows.Forms;
+using IDataObject = Syravex.VideoSolutions.Business.Common.IDataObject;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Syravex.Video.Modules.Infrastructure.Interface;
@@ -784,21 +785,21 @@ namespace Syravex.Video.Modules.Player {
     }
 
     /// <summary>
-    /// ClientLocal on the playbar corresponds to DestinationLocalTime, and every other playbar mode
+    /// Local on the playbar corresponds to DestinationLocalTime, and every other playbar mode
     /// reads as ServerLocalTime.
     /// </summary>
     public ReviewTimeZoneMode TimeZoneMode {
       get {
-        if (View.Player.PlaybarOverlay.TimeZoneMode == PlaybarTimeZoneModes.ClientLocal)
+        if (View.Player.PlaybarOverlay.TimeZoneMode == PlaybarTimeZoneModes.Local)
           return ReviewTimeZoneMode.DestinationLocalTime;
         else
           return ReviewTimeZoneMode.ServerLocalTime;
       }
       set {
         if (value == ReviewTimeZoneMode.ServerLocalTime)
-          View.Player.PlaybarOverlay.TimeZoneMode = PlaybarTimeZoneModes.ServerLocal;
+          View.Player.PlaybarOverlay.TimeZoneMode = PlaybarTimeZoneModes.Server;
         else
-          View.Player.PlaybarOverlay.TimeZoneMode = PlaybarTimeZoneModes.ClientLocal;
+          View.Player.PlaybarOverlay.TimeZoneMode = PlaybarTimeZoneModes.Local;
       }
     }
 

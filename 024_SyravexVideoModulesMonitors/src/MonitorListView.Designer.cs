@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Syncfusion.Drawing;
 using Syncfusion.Windows.Forms.Tools.MultiColumnTreeView;
+using emunType = Syravex.Video.Modules.Infrastructure.UI.Controls.emunType;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 
 namespace Syravex.Video.Modules.Monitors
@@ -11,7 +12,7 @@ namespace Syravex.Video.Modules.Monitors
     {
         private IContainer components;
         private Label m_HeaderLabel;
-        private NGCheckBoxTree m_Tree;
+        private NGTree m_Tree;
         private XPButton m_CancelButton;
         private XPButton m_OKButton;
 
@@ -40,7 +41,7 @@ namespace Syravex.Video.Modules.Monitors
             TreeNodeAdvStyleInfo treeNodeAdvStyleInfo1 = new TreeNodeAdvStyleInfo();
             TreeColumnAdvStyleInfo treeColumnAdvStyleInfo1 = new TreeColumnAdvStyleInfo();
             this.m_HeaderLabel = new Label();
-            this.m_Tree = new NGCheckBoxTree();
+            this.m_Tree = new NGTree();
             this.m_CancelButton = new XPButton();
             this.m_OKButton = new XPButton();
             ((ISupportInitialize)(this.m_Tree)).BeginInit();

@@ -92,7 +92,7 @@ namespace Syravex.Video.Modules.Monitors
 				return;
 			}
 
-			NGTreeNodeCollection nodeCollection = (NGTreeNodeCollection) m_Tree.Nodes;
+			TreeNodeAdvCollection nodeCollection = (TreeNodeAdvCollection) m_Tree.Nodes;
 			// Clearing first makes a repeated fill replace the tree instead of adding duplicate
 			// sites.
 			nodeCollection.Clear();

@@ -1540,7 +1540,7 @@ namespace Syravex.Video.Modules.Monitors
                 // before a new one starts.
                 if (m_MonitorSearchOperationContext != null)
                 {
-                    m_MonitorSearchOperationContext.OnOperationCompleted -= new MultiSiteOperationCompletedEventHandler(GetMonitorsOperationCompleted);
+                    m_MonitorSearchOperationContext.OnOperationCompleted -= new MultiSiteOperationCompletedEventHandler(MonitorSearchCompleted);
                     m_MonitorSearchOperationContext.OnResultAvailable -= new MultiSiteResultAvailableEventHandler(MonitorSearchResultAvailable);
                     m_MonitorSearchOperationContext.Dispose();
                     m_MonitorSearchOperationContext = null;

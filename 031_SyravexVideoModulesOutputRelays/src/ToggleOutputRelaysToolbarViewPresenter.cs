@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
-using Syravex.Video.Modules.Infrastructure.Interface.Events;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.VideoSolutions.Business;

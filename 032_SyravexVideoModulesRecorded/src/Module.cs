@@ -5,7 +5,6 @@ using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.Constants;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
-using Syravex.Video.Modules.Infrastructure.Interface.SmartPartInfo;
 using SyncfusionUI = Syravex.Video.Modules.Infrastructure.UI.Controls;
 
 using Syravex.Video.Modules.Recorded.Constants;

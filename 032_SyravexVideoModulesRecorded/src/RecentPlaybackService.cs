@@ -16,7 +16,6 @@ using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syravex.VideoSolutions.Business.Common;
 using Syravex.Video.Modules.Recorded.UIEntities;
 using Syravex.Video.Modules.Recorded.Interfaces;
-using Syravex.Video.Modules.Infrastructure.UI.Helpers;
 
 namespace Syravex.Video.Modules.Recorded
 {

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
-using Syravex.Video.Modules.Infrastructure.Library.BusinessEntities;
 using Syravex.VideoSolutions.Business.Client;
 using Syravex.VideoSolutions.Business.Common;
 using Syravex.Video.Modules.Infrastructure.Interface;

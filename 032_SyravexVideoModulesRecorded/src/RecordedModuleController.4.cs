@@ -18,7 +18,6 @@ namespace Syravex.Video.Modules.Recorded
     using Microsoft.Practices.CompositeUI.Commands;
     using Microsoft.Practices.CompositeUI.WinForms;
     using System.Linq;
-    using Syravex.Video.Modules.Infrastructure.Interface.FilterParameters;
 
     public partial class RecordedModuleController : WorkItemController
     {

@@ -15,14 +15,9 @@ using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.ContentObjects;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
-using Syravex.Video.Modules.Infrastructure.UI.WorkSpaces.Interface;
 using Syravex.Video.Modules.Infrastructure.UI.WorkSpaces;
-using Syravex.Video.Modules.Infrastructure.UI.SmartPartPages;
-using Syravex.Video.Modules.Infrastructure.UI.MdiWindow;
 using Syravex.Video.Modules.Infrastructure.UI;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
-using Syravex.Video.Modules.Infrastructure.UI.Controls.Interface;
-using Syravex.Video.Modules.Infrastructure.Library.Views;
 namespace Syravex.Video.Modules.Recorded
 
 {

@@ -11,25 +11,16 @@ using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
-using Syravex.Video.Modules.Infrastructure.Interface.Reviewlog;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
-using Syravex.Video.Modules.Infrastructure.Interface.UI.Controls;
 using Syravex.Video.Modules.Infrastructure.Interface.UIEntities;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syravex.Video.Modules.Recorded.BusinessEntities;
 using Syravex.Video.Modules.Recorded.Interfaces;
-using Syravex.Video.Modules.Recorded.Presenters;
 using Syravex.Video.Modules.Recorded.UIEntities;
-using Syravex.Video.Modules.Recorded.UIEntities.Controls;
 using Syravex.Video.Modules.Recorded.Views;
 using Syravex.Video.Modules.Infrastructure.Interface.UI;
 using Syravex.VideoSolutions.Business.Client;
 using Syravex.VideoSolutions.Business.Common;
-using Syravex.VideoSolutions.Business.Common.Enumerations;
-using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces.Workspace;
-using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.OverlaysOptions;
-using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.OverlayOptions;
-using Syravex.Video.Modules.Infrastructure.Interface.UIEntities.Progress;
 
 namespace Syravex.Video.Modules.Recorded
 {

@@ -10,7 +10,6 @@ using Syravex.Video.Modules.Infrastructure.Interface.Constants;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Library.Services;
-using Syravex.Video.Modules.Infrastructure.Library.Helpers;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 
 using Syravex.Video.Modules.Recorded.Constants;
@@ -21,7 +20,6 @@ using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using System.Windows.Forms;
 using Syravex.Video.Modules.Infrastructure.Interface.UIEntities;
 
-using Syravex.Video.Modules.Services.Interface.BusinessEntities;
 
 namespace Syravex.Video.Modules.Recorded
 {

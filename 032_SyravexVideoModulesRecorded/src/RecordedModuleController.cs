@@ -35,7 +35,7 @@ using Syravex.Video.Modules.Recorded.Services.RecordedTreeViewService;
 
 using Syravex.Video.Modules.Services.Interface.Services;
 using Syravex.Video.Modules.Recorded.Services;
-using NextivaWS;
+using schemas.syravex.com._2010._04._12.NextivaWS;
 
 namespace Syravex.Video.Modules.Recorded
 {

@@ -7,7 +7,6 @@ using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.Interface.UI;
-using Syravex.Video.Modules.Infrastructure.Interface.Users;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 
 namespace Syravex.Video.Modules.Recorded

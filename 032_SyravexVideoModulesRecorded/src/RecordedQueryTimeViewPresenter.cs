@@ -541,8 +541,8 @@ namespace Syravex.Video.Modules.Recorded
         /// A static store that is used to save and remove configurations
         /// according to flow (E.G: Engage recorded video)
         /// </summary>
-        static Dictionary<string, RecordedQueryTimeView.RecordedTimeViewInformation> s_ConfigurationStore =
-                            new Dictionary<string, RecordedQueryTimeView.RecordedTimeViewInformation>();
+        static Dictionary<string, RecordedTimeViewInformation> s_ConfigurationStore =
+                            new Dictionary<string, RecordedTimeViewInformation>();
 
         #endregion
         #region

@@ -1,4 +1,3 @@
-using Syravex.Video.Modules.Infrastructure.Interface.Hosts;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Syravex.Video.Modules.Recorded.Interfaces;
@@ -9,18 +8,10 @@ using Microsoft.Practices.ObjectBuilder;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syravex.Video.Modules.Infrastructure.Library;
 using Syravex.Video.Modules.Infrastructure.UI;
-using Syravex.Video.Modules.Infrastructure.Interface.Client.Services;
-using Syravex.Video.Modules.Infrastructure.Interface.Client;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.UIEntities;
-using Syravex.Video.Modules.Infrastructure.Interface.CommonEntities;
-using Syravex.Video.Modules.Infrastructure.Interface.TimeZone;
 using System.Windows.Forms;
 using Syravex.Video.Modules.Recorded.BusinessEntities;
-using Syravex.Video.Modules.Recorded.Interface.Services;
-using Syravex.Video.Modules.Recorded.Entities;
-using Syravex.Video.Modules.Recorded.Interface;
-using Syravex.VideoSolutions.Business.Common.Types;
 using Syravex.VideoSolutions.Business.Client;
 
 namespace Syravex.Video.Modules.Recorded

@@ -1,5 +1,6 @@
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
+using emunType = Syravex.Video.Modules.Infrastructure.UI.Controls.emunType;
 
 namespace Syravex.Video.Modules.Ptz
 {

@@ -196,7 +196,7 @@ namespace Syravex.Video.Modules.Ptz
                 // A preset number identifies the slot on the camera. Re-adding an existing number
                 // replaces the entry instead of duplicating it, and the replacement is moved to
                 // the end.
-                var current = m_Presets.Find(pst => pst.Number == preset.Number);
+                var current = m_Presets.FirstOrDefault(pst => pst.Number == preset.Number);
                 if (current != null)
                 {
                     m_Presets.Remove(current);

@@ -6,18 +6,10 @@ using Microsoft.Practices.ObjectBuilder;
 
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.Constants;
-using Syravex.Video.Modules.Infrastructure.Interface.Commands;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
-using Syravex.Video.Modules.Infrastructure.Interface.Conditions;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
-using Syravex.Video.Modules.Infrastructure.Interface.ExtendedControls;
-using Syravex.Video.Modules.Infrastructure.Interface.Data.Sessions;
-using Syravex.Video.Modules.Infrastructure.Interface.Settings;
-using Syravex.Video.Modules.Infrastructure.Interface.Data;
-using Syravex.Video.Modules.Infrastructure.Interface.Data.Helpers;
 using Syravex.Video.Modules.Ptz.Properties;
-using Syravex.Video.Modules.Infrastructure.Interface.Data.Enums;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Ptz;
 

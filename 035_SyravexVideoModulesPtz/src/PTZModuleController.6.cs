@@ -9,13 +9,13 @@ using Microsoft.Practices.CompositeUI.Services;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.CompositeUI.UIElements;
 using System.Collections.Generic;
+using System.Linq;
  
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.UI;
-using Syravex.Video.Modules.Infrastructure.Library.Helpers;
 using Syravex.Video.Modules.Infrastructure.UI;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syravex.Video.Modules.Ptz.Services;
@@ -23,8 +23,6 @@ using Syravex.Video.Modules.Ptz.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Ptz;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
  
-using EventArgs = Syravex.Video.Modules.Infrastructure.Interface.EventArgs;
-using Image = Syravex.VideoSolutions.Business.Client.MediaPlayer.Common.Image;
 using Size = System.Drawing.Size;
 using ThreadOption = Microsoft.Practices.CompositeUI.EventBroker.ThreadOption;
  
@@ -373,7 +371,7 @@ namespace Syravex.Video.Modules.Ptz
         /// </summary>
         void workSpace_SmartPartClosing(object sender, WorkspaceCancelEventArgs e)
         {
-            if (((Form)e.SmartPart.Parent).DialogResult != DialogResult.Cancel)
+            if (((Form)((Control)e.SmartPart).Parent).DialogResult != DialogResult.Cancel)
             {
                 if (e.SmartPart == m_SavePatternView && PatternNameAlreadyExists(m_SavePatternView.PatternName))
                 {

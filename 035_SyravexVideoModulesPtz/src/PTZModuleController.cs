@@ -335,7 +335,7 @@ namespace Syravex.Video.Modules.Ptz
                     {
                         try
                         {
-                            DranenorVideoControl internalPlayer = player.ExtensionData["DranenorPlayerExtenstion"] as DranenorVideoControl;
+                            NextivaVideoControl internalPlayer = player.ExtensionData["NextivaPlayerExtenstion"] as NextivaVideoControl;
                             if (internalPlayer == null)
                             {
                                 throw new Exception(String.Format(exMessage,"internalPlayer"));

@@ -1,9 +1,9 @@
 using System;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Syravex.Video.Modules.Infrastructure.Interface;
+using Syravex.Video.Modules.Ptz.Constants;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Ptz;
-using Syravex.Video.Modules.Infrastructure.Interface.Events;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Microsoft.Practices.CompositeUI;
 

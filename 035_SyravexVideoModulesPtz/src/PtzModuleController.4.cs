@@ -18,8 +18,6 @@ using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syravex.Video.Modules.Infrastructure.UI.WorkSpaces;
 using Microsoft.Practices.CompositeUI.WorkItems;
 using System.Diagnostics.CodeAnalysis;
-using Syravex.Video.Modules.Infrastructure.Interface.Services.Control;
-using Syravex.Video.Modules.Infrastructure.Interface.Services.PlayerFactory;
 using Syravex.Video.Modules.Ptz.Services;
 using Syravex.VideoSolutions.Business.Common;
 using Syravex.VideoSolutions.Business.Client;
@@ -27,7 +25,6 @@ using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces
 using Microsoft.Practices.CompositeUI.Collections;
 using Syravex.Video.Modules.Services.Interface;
 
-using SmartClientPlayerTypes = Syravex.VideoSolutions.Business.Client.MediaPlayer.PlayerTypes;
 
 namespace Syravex.Video.Modules.Ptz
 {

@@ -8,13 +8,10 @@ using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
-using BE = Syravex.VideoSolutions.Business.Entities;
 using Syravex.Video.Modules.Infrastructure.UI.WorkSpaces;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
-using Syravex.Video.Modules.Infrastructure.Interface.EventTopics;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
-using ReviewPlayback.Common;
 using System.Windows.Forms;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 

@@ -150,15 +150,6 @@ namespace Syravex.Video.Modules.Ptz
 		private delegate void ShowDialogEditPresetUIThreadDelegate(EventArgs<IReviewCamera> cameraArgs,
 																ExtendedWindowSmartPartInfo sm, ExtendedWindowWorkSpace workSpace);
 
-        private delegate void ShowDialogEditPatternUIThreadDelegate(IReviewCamera camera,
-																ExtendedWindowSmartPartInfo sm, ExtendedWindowWorkSpace workSpace);
-
-		private delegate void ShowDialogSavePatternUIThreadDelegate(IReviewPattern pattern,
-																ExtendedWindowSmartPartInfo sm, ExtendedWindowWorkSpace workSpace);
-		
-		private delegate void ShowDialogAuxToolbarUIThreadDelegate(EventArgs<IReviewCamera> cameraArgs,
-															ExtendedWindowSmartPartInfo sm, ExtendedWindowWorkSpace workSpace);
-		
 			private delegate void EnablePlayerPlayButtonUIThreadDelegate(IPlayerTile player, bool enable);
 
 			/// <summary>

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
+using emunType = Syravex.Video.Modules.Infrastructure.UI.Controls.emunType;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 
 using Microsoft.Practices.CompositeUI.SmartParts;

@@ -3,8 +3,6 @@ using System;
 using Syravex.Video.Modules.Ptz.Interfaces;
 using Syravex.Video.Modules.Ptz.BusinessEntities;
 
-using Syravex.Video.Modules.Infrastructure.Constants.Topics;
-using Syravex.Video.Modules.Infrastructure.Constants;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;

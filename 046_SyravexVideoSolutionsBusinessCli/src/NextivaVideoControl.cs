@@ -103,7 +103,11 @@ namespace Syravex.VideoSolutions.Business.Client
     None,
     Simple,
     CopyField,
-    Advanced
+    Advanced,
+    /// <summary>The player's fast de-interlacing (the "Fast" preference).</summary>
+    Fast,
+    /// <summary>The player's full de-interlacing (the "Full" preference).</summary>
+    Full
   }
 
   /// <summary>

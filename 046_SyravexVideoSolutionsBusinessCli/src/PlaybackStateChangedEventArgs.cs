@@ -26,4 +26,10 @@ namespace Syravex.VideoSolutions.Business.Client
         /// <summary>The play rate (1 is normal speed, negative plays backwards).</summary>
         public double PlayRate { get; private set; }
     }
+
+    /// <summary>
+    /// Handles the video control's PlaybackStateChanged event.
+    /// </summary>
+    [ComVisible(false)]
+    public delegate void PlaybackStateChangedEventHandler(object sender, PlaybackStateChangedEventArgs e);
 }

@@ -26,6 +26,7 @@ namespace Syravex.VideoSolutions.Business.Client
             MessageType = _messageType;
             HResult = _hResult;
             Description = _description;
+            InnerException = new ClientSDKException(_hResult, _description, null);
         }
 
         /// <summary>The kind of message.</summary>
@@ -36,6 +37,10 @@ namespace Syravex.VideoSolutions.Business.Client
 
         /// <summary>The message's text.</summary>
         public string Description { get; private set; }
+
+        /// <summary>The exception the message reports (one carrying the message's code and text
+        /// when the message came from no exception).</summary>
+        public Exception InnerException { get; internal set; }
     }
 
     /// <summary>

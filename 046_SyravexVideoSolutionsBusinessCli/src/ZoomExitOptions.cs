@@ -15,7 +15,9 @@ namespace Syravex.VideoSolutions.Business.Client
 	{
         RightClick = 0x0001,
         EscapeButton = 0x0002,
-        DoubleClick = 0x0004
+        DoubleClick = 0x0004,
+        /// <summary>A text button shown on the zoomed video exits the zoom.</summary>
+        ShowTextButton = 0x0008
 	}
 
 }

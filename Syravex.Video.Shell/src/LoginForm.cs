@@ -1,5 +1,8 @@
 using System;
+using System.Security;
 using System.Windows.Forms;
+using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
+using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.VideoSolutions.Business.Client;
 using Syravex.VideoSolutions.Business.Common;
 using Syravex.VideoSolutions.Business.Common.Exceptions;
@@ -12,13 +15,6 @@ namespace Syravex.Video.Shell
     /// </summary>
     public partial class LoginForm : Form
     {
-        // The texts of Infrastructure.Interface's LoginConstants (the messages
-        // AuthenticationErrorsHelper gives for InvalidUserNamePassword, SiteCannotBeReached and
-        // GeneralError); that part is not in the build yet.
-        private const string UserPasswordInvalidText = "User name and/or password invalid";
-        private const string SiteNotRespondingText = "Could not contact server, please make sure the site name is valid and try again.";
-        private const string LoginErrorText = "Error occurred while attempting to login";
-
         private readonly string m_Endpoint;
         private NextivaSite m_Site;
 
@@ -37,6 +33,23 @@ namespace Syravex.Video.Shell
         public NextivaSite Site
         {
             get { return m_Site; }
+        }
+
+        /// <summary>
+        /// The password the user logged in with, once the dialog closed with OK.
+        /// </summary>
+        public SecureString Password
+        {
+            get
+            {
+                SecureString password = new SecureString();
+                foreach (char c in m_PasswordTextBox.Text)
+                {
+                    password.AppendChar(c);
+                }
+                password.MakeReadOnly();
+                return password;
+            }
         }
 
         private void OnOkClick(object sender, EventArgs e)
@@ -59,13 +72,13 @@ namespace Syravex.Video.Shell
         {
             if (error.HResult == ClientSDKErrors.AuthenticationFailedException)
             {
-                return UserPasswordInvalidText;
+                return AuthenticationErrorsHelper.GetAuthenticationErrorText(LoginError.InvalidUserNamePassword);
             }
             if (error is GeneralErrorException)
             {
-                return SiteNotRespondingText;
+                return AuthenticationErrorsHelper.GetAuthenticationErrorText(LoginError.SiteCannotBeReached);
             }
-            return LoginErrorText;
+            return AuthenticationErrorsHelper.GetAuthenticationErrorText(LoginError.GeneralError);
         }
     }
 }

@@ -24,6 +24,7 @@ namespace Syravex.Video.Shell
             string endpoint = String.Format("net.tcp://{0}:{1}/",
                 ConfigurationManager.AppSettings["ServerAddress"], ConfigurationManager.AppSettings["ServerPort"]);
             NextivaSite site;
+            System.Security.SecureString password;
             using (LoginForm login = new LoginForm(endpoint))
             {
                 if (login.ShowDialog() != DialogResult.OK)
@@ -31,10 +32,11 @@ namespace Syravex.Video.Shell
                     return;
                 }
                 site = login.Site;
+                password = login.Password;
             }
             try
             {
-                new ShellApplication(site).Run();
+                new ShellApplication(site, password).Run();
             }
             finally
             {

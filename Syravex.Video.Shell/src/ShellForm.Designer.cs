@@ -1,4 +1,6 @@
 using Microsoft.Practices.CompositeUI.WinForms;
+using Syravex.Video.Modules.Infrastructure.UI.Controls;
+using Syravex.Video.Modules.Infrastructure.UI.Controls.NGControls;
 
 namespace Syravex.Video.Shell
 {
@@ -21,8 +23,14 @@ namespace Syravex.Video.Shell
         {
             this.m_MainMenu = new System.Windows.Forms.MenuStrip();
             this.m_MainToolbar = new System.Windows.Forms.ToolStrip();
-            this.m_ToolBarStrip = new System.Windows.Forms.ToolStrip();
-            this.m_StatesBarStrip = new System.Windows.Forms.ToolStrip();
+            this.m_ToolBarStrip = new ExtendedToolBarStrip();
+            this.m_StatesBarStrip = new ExtendedToolBarStrip();
+            this.m_TileTopBar = new ExtendedToolBarStrip();
+            this.m_MainToolBarContainer = new Syravex.Video.Modules.Infrastructure.Interface.UI.NGToolMainBarContainer();
+            this.m_ToolsHeader = new System.Windows.Forms.Button();
+            this.m_LeftStatus = new System.Windows.Forms.Panel();
+            this.m_BottomTabs = new NGTabControl();
+            this.m_BottomHotLabel = new System.Windows.Forms.Label();
             this.m_TopToolBarWorkSpace = new DeckWorkspace();
             this.m_MainStatus = new System.Windows.Forms.StatusStrip();
             this.m_ShellSplit = new System.Windows.Forms.SplitContainer();
@@ -52,11 +60,49 @@ namespace Syravex.Video.Shell
             //
             // m_ToolBarStrip
             //
+            this.m_ToolBarStrip.Dock = System.Windows.Forms.DockStyle.Top;
+            this.m_ToolBarStrip.Height = 28;
             this.m_ToolBarStrip.Name = "m_ToolBarStrip";
             //
-            // m_StatesBarStrip
+            // m_StatesBarStrip: the modes' tabs
             //
+            this.m_StatesBarStrip.Dock = System.Windows.Forms.DockStyle.Top;
+            this.m_StatesBarStrip.Height = 28;
             this.m_StatesBarStrip.Name = "m_StatesBarStrip";
+            //
+            // m_MainToolBarContainer: the modes' state buttons
+            //
+            this.m_MainToolBarContainer.Dock = System.Windows.Forms.DockStyle.Top;
+            this.m_MainToolBarContainer.Height = 30;
+            this.m_MainToolBarContainer.Name = "m_MainToolBarContainer";
+            //
+            // m_TileTopBar: the tiles' top bar, with the Tools menu the modules add to
+            //
+            this.m_TileTopBar.Dock = System.Windows.Forms.DockStyle.Top;
+            this.m_TileTopBar.Height = 28;
+            this.m_TileTopBar.Name = "m_TileTopBar";
+            //
+            // m_ToolsHeader
+            //
+            this.m_ToolsHeader.Name = "m_ToolsHeader";
+            this.m_ToolsHeader.Text = "Tools";
+            //
+            // m_LeftStatus: the left pane's status area
+            //
+            this.m_LeftStatus.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.m_LeftStatus.Height = 24;
+            this.m_LeftStatus.Name = "m_LeftStatus";
+            //
+            // m_BottomTabs: the bottom main workspace's tabs
+            //
+            this.m_BottomTabs.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.m_BottomTabs.Name = "m_BottomTabs";
+            //
+            // m_BottomHotLabel
+            //
+            this.m_BottomHotLabel.Dock = System.Windows.Forms.DockStyle.Top;
+            this.m_BottomHotLabel.Height = 18;
+            this.m_BottomHotLabel.Name = "m_BottomHotLabel";
             //
             // m_TopToolBarWorkSpace
             //
@@ -72,18 +118,22 @@ namespace Syravex.Video.Shell
             //
             this.m_ShellSplit.Dock = System.Windows.Forms.DockStyle.Fill;
             this.m_ShellSplit.Name = "m_ShellSplit";
+            this.m_ShellSplit.Size = new System.Drawing.Size(1024, 560);
+            this.m_ShellSplit.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
             this.m_ShellSplit.SplitterDistance = 260;
             this.m_ShellSplit.Panel1.Controls.Add(this.m_LeftMainWorkSpace);
             this.m_ShellSplit.Panel1.Controls.Add(this.m_ViewLeftMainWorkSpace);
             this.m_ShellSplit.Panel1.Controls.Add(this.m_LeftWorkspace);
             this.m_ShellSplit.Panel1.Controls.Add(this.m_ViewLeftTopWorkSpace);
             this.m_ShellSplit.Panel1.Controls.Add(this.m_ViewLeftBottomWorkSpace);
+            this.m_ShellSplit.Panel1.Controls.Add(this.m_LeftStatus);
             this.m_ShellSplit.Panel2.Controls.Add(this.m_MainWorkSpace);
             this.m_ShellSplit.Panel2.Controls.Add(this.m_RightWorkspace);
             this.m_ShellSplit.Panel2.Controls.Add(this.m_LayoutWorkspace);
             this.m_ShellSplit.Panel2.Controls.Add(this.m_TabWorkSpace);
             this.m_ShellSplit.Panel2.Controls.Add(this.m_InnerTopMainWorkspace);
             this.m_ShellSplit.Panel2.Controls.Add(this.m_MainBottomWorkSpace);
+            this.m_ShellSplit.Panel2.Controls.Add(this.m_TileTopBar);
             //
             // m_LeftMainWorkSpace: the pane of the current mode (live, recorded, investigation)
             //
@@ -147,6 +197,9 @@ namespace Syravex.Video.Shell
             //
             this.m_MainBottomWorkSpace.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.m_MainBottomWorkSpace.Name = "MainBottomWorkSpace";
+            this.m_MainBottomWorkSpace.Height = 200;
+            this.m_MainBottomWorkSpace.Controls.Add(this.m_BottomTabs);
+            this.m_MainBottomWorkSpace.Controls.Add(this.m_BottomHotLabel);
             this.m_MainBottomWorkSpace.Visible = false;
             //
             // ShellForm
@@ -155,6 +208,7 @@ namespace Syravex.Video.Shell
             this.Controls.Add(this.m_ShellSplit);
             this.Controls.Add(this.m_TopToolBarWorkSpace);
             this.Controls.Add(this.m_StatesBarStrip);
+            this.Controls.Add(this.m_MainToolBarContainer);
             this.Controls.Add(this.m_ToolBarStrip);
             this.Controls.Add(this.m_MainToolbar);
             this.Controls.Add(this.m_MainMenu);
@@ -174,8 +228,14 @@ namespace Syravex.Video.Shell
 
         private System.Windows.Forms.MenuStrip m_MainMenu;
         private System.Windows.Forms.ToolStrip m_MainToolbar;
-        private System.Windows.Forms.ToolStrip m_ToolBarStrip;
-        private System.Windows.Forms.ToolStrip m_StatesBarStrip;
+        private ExtendedToolBarStrip m_ToolBarStrip;
+        private ExtendedToolBarStrip m_StatesBarStrip;
+        private ExtendedToolBarStrip m_TileTopBar;
+        private Syravex.Video.Modules.Infrastructure.Interface.UI.NGToolMainBarContainer m_MainToolBarContainer;
+        private System.Windows.Forms.Button m_ToolsHeader;
+        private System.Windows.Forms.Panel m_LeftStatus;
+        private NGTabControl m_BottomTabs;
+        private System.Windows.Forms.Label m_BottomHotLabel;
         private DeckWorkspace m_TopToolBarWorkSpace;
         private System.Windows.Forms.StatusStrip m_MainStatus;
         private System.Windows.Forms.SplitContainer m_ShellSplit;

@@ -1,4 +1,6 @@
 using System.Windows.Forms;
+using Syravex.Video.Modules.Infrastructure.UI.Controls;
+using Syravex.Video.Modules.Infrastructure.UI.Controls.NGControls;
 
 namespace Syravex.Video.Shell
 {
@@ -25,15 +27,57 @@ namespace Syravex.Video.Shell
         }
 
         /// <summary>The tool strip the modules add their menus and buttons to (the ToolBarStrip site).</summary>
-        public ToolStrip ToolBarStrip
+        public ExtendedToolBarStrip ToolBarStrip
         {
             get { return m_ToolBarStrip; }
         }
 
         /// <summary>The strip of the application's modes (the StatesBarStrip site).</summary>
-        public ToolStrip StatesBarStrip
+        public ExtendedToolBarStrip StatesBarStrip
         {
             get { return m_StatesBarStrip; }
+        }
+
+        /// <summary>The bar of the modes' state buttons (the shell main tool bar service's).</summary>
+        public Control MainToolBarContainer
+        {
+            get { return m_MainToolBarContainer; }
+        }
+
+        /// <summary>The tiles' top bar (the TileTopBar site).</summary>
+        public ExtendedToolBarStrip TileTopBar
+        {
+            get { return m_TileTopBar; }
+        }
+
+        /// <summary>The header of the tiles' Tools menu, on the tiles' top bar.</summary>
+        public Button ToolsHeader
+        {
+            get { return m_ToolsHeader; }
+        }
+
+        /// <summary>The left pane's status area (the LeftStatus site).</summary>
+        public Panel LeftStatus
+        {
+            get { return m_LeftStatus; }
+        }
+
+        /// <summary>The bottom main workspace (shown and hidden by the shell layout service).</summary>
+        public Control MainBottomWorkSpace
+        {
+            get { return m_MainBottomWorkSpace; }
+        }
+
+        /// <summary>The tabs of the bottom main workspace.</summary>
+        public NGTabControl BottomTabs
+        {
+            get { return m_BottomTabs; }
+        }
+
+        /// <summary>The label of the bottom main workspace.</summary>
+        public Label BottomHotLabel
+        {
+            get { return m_BottomHotLabel; }
         }
 
         /// <summary>The status strip (the MainStatus site).</summary>

@@ -248,6 +248,8 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.ApplicationConstants
         /// The video quality mode application setting key name 
         /// </summary>
         public const string VideoQualityMode = "VideoQualityMode";
+        /// <summary>The frame advance step the player starts with ("1", "15 seconds"...).</summary>
+        public const string FrameAdvenced = "FrameAdvanced";
 
         // Export
 

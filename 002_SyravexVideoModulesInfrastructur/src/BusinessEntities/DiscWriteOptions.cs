@@ -11,8 +11,5 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
 		None = 0,
 		ServerSide = 1,
 		BackupOnly = 2,
-		ElevatedMode = ServerSide,
-		PlayOnce = ServerSide,
-		LocalMode = None,
 	}
 }

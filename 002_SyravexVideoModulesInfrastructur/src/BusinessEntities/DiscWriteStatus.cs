@@ -12,6 +12,5 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
 		WritingLeadOut = 4,
 		ClosingTrack = 5,
 		CachingTrack = 6,
-		Finalizing = ClosingTrack,
     }
 }

@@ -9,8 +9,5 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         DataFile,
         ReviewFile,
         CodecFile,
-        ExportFolder = DataFile,
-        ReviewApplication = ReviewFile,
-        Codec = CodecFile,
     }
 }

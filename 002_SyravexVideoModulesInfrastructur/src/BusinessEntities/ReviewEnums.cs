@@ -302,10 +302,6 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         Failed,
         PartiallyCompleted,
         FailedRetry,
-        Running = Working,
-        InProgress = Working,
-        Canceled = Cancelled,
-        CompletedFilesLeft = PartiallyCompleted,
         Canceling = FailedRetry + 1,
     }
 

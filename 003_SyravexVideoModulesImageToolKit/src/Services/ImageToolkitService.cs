@@ -1,6 +1,4 @@
 using Syravex.Video.Modules.Infrastructure.UI;
-using Syravex.Video.Modules.Infrastructure.UI.Constants;
-using Syravex.Video.Modules.Infrastructure.UI.Controllers;
 using Microsoft.Practices.ObjectBuilder;
 using Microsoft.Practices.CompositeUI.ObjectBuilder;
 using Microsoft.Practices.CompositeUI.Services;

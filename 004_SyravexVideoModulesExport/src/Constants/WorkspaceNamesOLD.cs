@@ -1,4 +1,3 @@
-using Syravex.Video.Modules.Export.Log;
 using Syravex.Video.Modules.Infrastructure.Interface.Constants;
 
 namespace Syravex.Video.Modules.Export.Constants

@@ -19,11 +19,8 @@ using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
-using Syravex.Video.Modules.Infrastructure.UI.Services;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syravex.Video.Modules.Infrastructure.UI.WorkSpaces;
-using Syravex.Video.Modules.Infrastructure.ErrorHandling;
-using Syravex.Video.Modules.Export.Helpers;
 using Syravex.Video.Modules.Export.Entities;
 using Syravex.Video.Modules.Export.Translators;
 

@@ -6,7 +6,6 @@ using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.WinForms;
 using System.Collections;
 using Microsoft.Practices.CompositeUI.SmartParts;
-using Syravex.Video.Modules.Export.Dialogs;
 using Syravex.Video.Modules.Export.Entities;
 using resources = Syravex.Video.Modules.Export;
 using System.Resources;
@@ -23,9 +22,7 @@ using Syravex.Video.Modules.Infrastructure.Library.Services;
 using System.IO;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using System.Threading;
-using Syravex.Video.Modules.Infrastructure.Interface.EventArgs;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
-using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.EventArgs;
 
 namespace Syravex.Video.Modules.Export.Services
 {

@@ -46,23 +46,23 @@ namespace Syravex.Video.Modules.Export.Translators
                         break;
                     }
                 case ExportJobState.Completed:
-                    result.TaskStatus = ReviewTaskStatus.InProgress;
+                    result.TaskStatus = ReviewTaskStatus.Working;
                     result.ExportStatus = ReviewExportTaskState.ExportCompleted;
                     break;
                 case ExportJobState.Executing:
-                    result.TaskStatus = ReviewTaskStatus.InProgress;
+                    result.TaskStatus = ReviewTaskStatus.Working;
                     result.ExportStatus = ReviewExportTaskState.TaskIsExecuting;
                     break;
                 case ExportJobState.Pending:
-                    result.TaskStatus = ReviewTaskStatus.InProgress;
+                    result.TaskStatus = ReviewTaskStatus.Working;
                     result.ExportStatus = ReviewExportTaskState.TaskInitializing;
                     break;
                 case ExportJobState.RequestingData:
-                    result.TaskStatus = ReviewTaskStatus.InProgress;
+                    result.TaskStatus = ReviewTaskStatus.Working;
                     result.ExportStatus = ReviewExportTaskState.RequestingData;
                     break;
                 case ExportJobState.Rendering:
-                    result.TaskStatus = ReviewTaskStatus.InProgress;
+                    result.TaskStatus = ReviewTaskStatus.Working;
                     result.ExportStatus = ReviewExportTaskState.Rendering;
                     break;
             }

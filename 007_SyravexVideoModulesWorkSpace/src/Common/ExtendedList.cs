@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 using Syravex.Video.Modules.Infrastructure.Interface;
@@ -96,5 +97,11 @@ namespace Syravex.Video.Modules.WorkSpace.Common
         /// </summary>
         public List<T> Clone()
         { return new List<T>(this); }
+
+        /// <summary>
+        /// Runs the action on each item, in order.
+        /// </summary>
+        public void ForEach(Action<T> action)
+        { m_InternalList.ForEach(action); }
     }
 }

@@ -289,7 +289,7 @@ namespace Syravex.Video.Modules.WorkSpace.Services
                         FilterStringSearchTypeInfo filterType = kvp.Value;
                         // Contains is case-sensitive. Every other search type is treated as a
                         // case-insensitive exact match.
-                        if (filterType == FilterStringSearchTypeInfo.Contains)
+                        if (filterType == FilterStringSearchTypeInfo.PartialStringMatch)
                         {
                             bool isContainedInFilter = wks.WorkSpaceName.Contains(workspaceName);
                             if (isContainedInFilter)

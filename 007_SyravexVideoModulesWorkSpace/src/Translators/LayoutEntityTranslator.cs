@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using NextivaWS;
+using schemas.syravex.com._2010._04._12.NextivaWS;
 using Syravex.Video.Modules.Infrastructure.Library.EntityTranslators;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.Interface;

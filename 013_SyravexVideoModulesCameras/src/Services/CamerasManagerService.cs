@@ -14,9 +14,7 @@ using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Extensions;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
-using Syravex.Video.Modules.Infrastructure.Library.Configuration;
 using Syravex.Video.Modules.Infrastructure.UI;
-using Syravex.Video.Modules.Infrastructure.UI.SolutionsManager;
 using Syravex.Video.Modules.Infrastructure.Interface.MultiSite;
 using Syravex.VideoSolutions.Business.Client.MultiSite;
 using Syravex.VideoSolutions.Business.Common;
@@ -251,7 +249,7 @@ namespace Syravex.Video.Modules.Cameras.Services
                     // thread until every site replies, so the slowest site sets the wait time.
                     ExecutionDispatcher<ICameraGroupManager> dispatcher = m_MultiSiteManager.CreateExecutionDispatcher<ICameraGroupManager>(unavailableSites.ToArray(), MultiSiteExecutionMode.MultiThreading);
                     dispatcher.Proxy.GetRootCameraGroups();
-                    dispatcher.WaitForCompletion();
+                    dispatcher.WaitForCompletion(Timeout.Infinite);
                     w.Stop();
 
                     ReviewHelper.Instance.WriteToLog(System.Diagnostics.TraceLevel.Error, "GetRootCameraGroups took: " + w.ElapsedMilliseconds);
@@ -1310,7 +1308,7 @@ namespace Syravex.Video.Modules.Cameras.Services
                     ExecutionDispatcher<ICameraManager> binaryExecutionDispatcher = m_MultiSiteManager.CreateExecutionDispatcher<ICameraManager>(new string[] { siteID }, MultiSiteExecutionMode.MultiThreading);
                     binaryExecutionDispatcher.Proxy.GetCameraByResourceID(cameraResourceID);
 
-                    binaryExecutionDispatcher.WaitForCompletion();
+                    binaryExecutionDispatcher.WaitForCompletion(Timeout.Infinite);
                     if (binaryExecutionDispatcher.ResultsCount > 0)
                     {
                         ExecutionResult<ICameraManager> result = binaryExecutionDispatcher.GetResult(0);
@@ -1353,7 +1351,7 @@ namespace Syravex.Video.Modules.Cameras.Services
 
                 binaryExecutionDispatcher.Proxy.GetCameraByName(cameraName);
 
-                binaryExecutionDispatcher.WaitForCompletion();
+                binaryExecutionDispatcher.WaitForCompletion(Timeout.Infinite);
                 if (binaryExecutionDispatcher.ResultsCount > 0)
                 {
                     ExecutionResult<ICameraManager> result = binaryExecutionDispatcher.GetResult(0);
@@ -1433,7 +1431,7 @@ namespace Syravex.Video.Modules.Cameras.Services
             // The task ID is a new GUID that the caller uses to match the progress events sent
             // through the callback.
             string taskGuid = Guid.NewGuid().ToString();
-            var task = new Syravex.Video.Modules.Services.Interface.Data.MultiSiteTaskInfo(taskGuid, Syravex.Video.Modules.Services.Interface.Data.TaskStatus.WorkingOnIt, new List<NextivaWS.SiteID>(sites));
+            var task = new Syravex.Video.Modules.Services.Interface.Data.MultiSiteTaskInfo(taskGuid, Syravex.Video.Modules.Services.Interface.Data.TaskStatus.Working, new List<NextivaWS.SiteID>(sites));
 
             // Only each site's ResourceID is passed on to build the operation context.
             string[] id = new string[sites.Length];
@@ -1463,7 +1461,7 @@ namespace Syravex.Video.Modules.Cameras.Services
             // completion.
             var task = m_Tasks[e.Context];
             ev.ResourceID = task.ResourceID;
-            ev.TaskStatus = Syravex.Video.Modules.Services.Interface.Data.TaskStatus.WorkingOnIt;
+            ev.TaskStatus = Syravex.Video.Modules.Services.Interface.Data.TaskStatus.Working;
             ev.TaskResult = TranslateResult(e.Result);
             ev.Task = task;
             RaiseTaskChanged(ev);

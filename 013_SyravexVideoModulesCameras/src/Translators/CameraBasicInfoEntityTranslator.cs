@@ -3,7 +3,7 @@ using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.Library.EntityTranslators;
-using NextivaWS;
+using schemas.syravex.com._2010._04._12.NextivaWS;
 
 namespace Syravex.Video.Modules.Cameras.Translators
 {

@@ -7,7 +7,7 @@ using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.Library.EntityTranslators;
 using Syravex.Video.Modules.Services.Interface.Data;
 using Syravex.VideoSolutions.Business.Common;
-using Cam = NextivaWS;
+using Cam = schemas.syravex.com._2010._04._12.NextivaWS;
 
 namespace Syravex.Video.Modules.Cameras.Translators
 {
@@ -39,7 +39,7 @@ namespace Syravex.Video.Modules.Cameras.Translators
 
             foreach (string camID in filter.CameraResourceIDs)
             {
-                camFilter.AddCameraResourceIDToFiltering(camID);
+                camFilter.AddCameraResourceIDToFiltering(int.Parse(camID));
             }
             return camFilter;
         }

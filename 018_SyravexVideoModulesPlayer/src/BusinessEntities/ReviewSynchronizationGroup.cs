@@ -4,11 +4,8 @@ using Syravex.Video.Modules.Infrastructure.UI;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using System.Diagnostics;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
-using Syravex.Video.Modules.Infrastructure.Interface.UI.MainContentManagement;
 using VS=Syravex.VideoSolutions.Business.Client;
 using Syravex.VideoSolutions.Business.Client;
-using Syravex.VideoSolutions.Business.Client.MediaPlayer;
-using Syravex.Video.Modules.Infrastructure.Interface.Helpers.Constants;
 
 
 namespace Syravex.Video.Modules.Player.BusinessEntities

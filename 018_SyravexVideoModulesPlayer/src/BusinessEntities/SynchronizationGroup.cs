@@ -4,7 +4,6 @@ using Syravex.Video.Modules.Infrastructure.UI;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using System.Diagnostics;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
-using Syravex.Video.Modules.Infrastructure.Interface.UI.MainContentManagement;
 using VS=Syravex.VideoSolutions.Business.Client;
 
 namespace Syravex.Video.Modules.Player.BusinessEntities

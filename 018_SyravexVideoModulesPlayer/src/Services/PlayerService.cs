@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Microsoft.Practices.ObjectBuilder;
-using NextivaWS;
+using schemas.syravex.com._2010._04._12.NextivaWS;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Services.Interface.Data;

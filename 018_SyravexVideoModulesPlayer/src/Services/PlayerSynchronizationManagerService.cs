@@ -9,16 +9,13 @@ using Syravex.Video.Modules.Player.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
-using Syravex.Video.Modules.Player.Presentation.Interface;
-using Syravex.Video.Modules.Infrastructure.Interface.Services.ActionService;
 using Syravex.Video.Modules.Services.Interface.Services;
 using Syravex.Video.Modules.Services.Interface.Data;
-using Syravex.Video.Modules.Player.Services.Interface;
 using System.Security.Principal;
 using System.Collections.ObjectModel;
 using System.Security.Permissions;
 using System.Windows.Forms;
-using NextivaWS;
+using schemas.syravex.com._2010._04._12.NextivaWS;
 
 namespace Syravex.Video.Modules.Player.Services
 {

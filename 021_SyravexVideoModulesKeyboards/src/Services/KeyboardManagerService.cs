@@ -282,13 +282,13 @@ namespace Syravex.Video.Modules.Keyboards.Services
                 case Keys.RButton | Keys.ShiftKey | Keys.Space | Keys.Control:
                 case Keys.NumPad2 | Keys.Control:
                     executed = true;
-                    ExecuteChangeApplicationMode(ApplicationMode.Playback);
+                    ExecuteChangeApplicationMode(ApplicationMode.Recorded);
                     break;
                 // LButton | RButton is 0x03, so this is D3 (0x33), Ctrl+3 on the main row.
                 case Keys.LButton | Keys.RButton | Keys.ShiftKey | Keys.Space | Keys.Control:
                 case Keys.NumPad3 | Keys.Control:
                     executed = true;
-                    ExecuteChangeApplicationMode(ApplicationMode.Export);
+                    ExecuteChangeApplicationMode(ApplicationMode.ExportedMedia);
                     break;
                 // These equal Ctrl+D4 (0x34) and Ctrl+D5 (0x35). They return false, so the caller
                 // still buffers them. Because they carry the Control modifier, they then fail

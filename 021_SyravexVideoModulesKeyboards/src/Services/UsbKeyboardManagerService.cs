@@ -102,7 +102,7 @@ namespace Syravex.Video.Modules.Keyboards.Services
                 }
                 else
                 {
-                    UsbConnectionIndicator = ReviewUsbDeviceConnectionModes.NotConfigured;
+                    UsbConnectionIndicator = ReviewUsbDeviceConnectionModes.NotConnected;
                     ReviewHelper.Instance.WriteToLog(TraceLevel.Info, "Usbkeyboard isn't connected");
                 }
 
@@ -110,9 +110,9 @@ namespace Syravex.Video.Modules.Keyboards.Services
             }
             catch (Exception ex)
             {
-                // On failure the indicator is forced to NotConfigured and still published, so
+                // On failure the indicator is forced to NotConnected and still published, so
                 // listeners always see a status after start-up.
-                UsbConnectionIndicator = ReviewUsbDeviceConnectionModes.NotConfigured;
+                UsbConnectionIndicator = ReviewUsbDeviceConnectionModes.NotConnected;
                 FireConnectionStatusChangedEvent();
                 ReviewHelper.Instance.WriteToLog(TraceLevel.Error, ex.ToString());
             }
@@ -292,29 +292,29 @@ namespace Syravex.Video.Modules.Keyboards.Services
             {
                 foreach(ReviewUsbKey key in pressedKeysList)
                 {
-                    // Every key, including Execute and Tag, is buffered before the switch. The
+                    // Every key, including Enter and Tag, is buffered before the switch. The
                     // buffer is cleared only when ExecuteCommand succeeds, so digits keep building
                     // up across separate state-change events until then.
                     m_PressedKeysBuffer.Add(key);
                     switch (key)
                     {
-                        case ReviewUsbKey.Key0:
-                        case ReviewUsbKey.Key1:
-                        case ReviewUsbKey.Key2:
-                        case ReviewUsbKey.Key3:
-                        case ReviewUsbKey.Key4:
-                        case ReviewUsbKey.Key5:
-                        case ReviewUsbKey.Key6:
-                        case ReviewUsbKey.Key7:
-                        case ReviewUsbKey.Key8:
-                        case ReviewUsbKey.Key9:
+                        case ReviewUsbKey.One:
+                        case ReviewUsbKey.Two:
+                        case ReviewUsbKey.Three:
+                        case ReviewUsbKey.Four:
+                        case ReviewUsbKey.Five:
+                        case ReviewUsbKey.Six:
+                        case ReviewUsbKey.Seven:
+                        case ReviewUsbKey.Eight:
+                        case ReviewUsbKey.Nine:
+                        case ReviewUsbKey.Zero:
                             {
                                 break;
                             }
-                        // Execute shares its block with default, so any key other than a digit or
+                        // Enter shares its block with default, so any key other than a digit or
                         // Tag also runs the commands. The key is already in the buffer at that
                         // point, so its name is appended to the parameter string by GetParameters.
-                        case ReviewUsbKey.Execute:
+                        case ReviewUsbKey.Enter:
                         default:
                             {
                                 ExecuteCommand();
@@ -339,13 +339,13 @@ namespace Syravex.Video.Modules.Keyboards.Services
             {
                 if (e.Client == ClientType.Any)
                 {
-                    UsbConnectionIndicator = ReviewUsbDeviceConnectionModes.ConnectedButConfiguredToAnotherConsumer;
+                    UsbConnectionIndicator = ReviewUsbDeviceConnectionModes.ConnectedToAnotherConsumer;
                     ReviewHelper.Instance.WriteToLog(TraceLevel.Info, "Usbkeyboard is connected and configured to another consumer");
 
                 }
                 else
                 {
-                    UsbConnectionIndicator = ReviewUsbDeviceConnectionModes.connected;
+                    UsbConnectionIndicator = ReviewUsbDeviceConnectionModes.Connected;
                     ReviewHelper.Instance.WriteToLog(TraceLevel.Info, "Usbkeyboard is connected");
 
                 }
@@ -361,7 +361,7 @@ namespace Syravex.Video.Modules.Keyboards.Services
         {
             try
             {
-                if (e.State == ConnectionState.Connect)
+                if (e.State == HID_USB_Keyboard.ConnectionState.Connect)
                 {
                     if (m_UsbKeyboard.USBKeyboardConnectedAndConfigured)
                     {
@@ -369,10 +369,10 @@ namespace Syravex.Video.Modules.Keyboards.Services
                     }
                     else
                     {
-                        // Only the NotConfigured state allows a reconfiguration attempt on
+                        // Only the NotConnected state allows a reconfiguration attempt on
                         // Connect; other states leave the indicator as it is before the status
                         // event fires.
-                        if(UsbConnectionIndicator == ReviewUsbDeviceConnectionModes.NotConfigured)
+                        if(UsbConnectionIndicator == ReviewUsbDeviceConnectionModes.NotConnected)
                         {
                             //With the first connection, tryTo configure only after Review was loaded
                             InitAfterReviewWasLoaded();
@@ -383,7 +383,7 @@ namespace Syravex.Video.Modules.Keyboards.Services
                 {
                     //define a temporary state if in the middle of a connection , pressing on the buttons
                     //for event 2-3 : Connected but not configured to this consumer
-                    UsbConnectionIndicator = ReviewUsbDeviceConnectionModes.InTheMiddleOfRotation;
+                    UsbConnectionIndicator = ReviewUsbDeviceConnectionModes.Disconnected;
                     ReviewHelper.Instance.WriteToLog(TraceLevel.Info, "Usbkeyboard is disconnected");
 
                 }
@@ -449,12 +449,12 @@ namespace Syravex.Video.Modules.Keyboards.Services
             // client value counts as connected to this one.
             if (m_UsbKeyboard.ClientReceivingData == ClientType.Any)
             {
-                UsbConnectionIndicator = ReviewUsbDeviceConnectionModes.ConnectedButConfiguredToAnotherConsumer;
+                UsbConnectionIndicator = ReviewUsbDeviceConnectionModes.ConnectedToAnotherConsumer;
                 ReviewHelper.Instance.WriteToLog(TraceLevel.Info, "Usbkeyboard is connected and configured to another consumer");
             }
             else
             {
-                UsbConnectionIndicator = ReviewUsbDeviceConnectionModes.connected;
+                UsbConnectionIndicator = ReviewUsbDeviceConnectionModes.Connected;
                 ReviewHelper.Instance.WriteToLog(TraceLevel.Info, "Usbkeyboard is connected and configured");
             }
         }
@@ -487,8 +487,8 @@ namespace Syravex.Video.Modules.Keyboards.Services
         string GetParameters()
         {
             string parameters = string.Empty;
-            // Concatenates every buffered key in press order. For Key0, Key1 then Execute the
-            // result is "12" followed by the text of the Execute key name.
+            // Concatenates every buffered key in press order. For One, Two then Enter the
+            // result is "12" followed by the text of the Enter key name.
             m_PressedKeysBuffer.ForEach(key => parameters += ConvertUsbKeyToString(key));
             return parameters;
         }
@@ -500,57 +500,56 @@ namespace Syravex.Video.Modules.Keyboards.Services
             {
                 switch (key)
                 {
-                    // Keys are shifted by one: Key9 yields "0", Key0 yields "1", Key1 yields "2"
-                    // and so on up to Key8 yielding "9". The digit string passed to commands
-                    // depends on this exact mapping, so changing it changes every parameter the
-                    // commands receive.
-                    case ReviewUsbKey.Key9:
+                    // Each digit key yields its digit ("Zero" yields "0"). The digit string
+                    // passed to commands depends on this exact mapping, so changing it changes
+                    // every parameter the commands receive.
+                    case ReviewUsbKey.Zero:
                         {
                             stringKey = "0";
                             break;
                         }
-                    case ReviewUsbKey.Key0:
+                    case ReviewUsbKey.One:
                         {
                             stringKey = "1";
                             break;
                         }
 
-                    case ReviewUsbKey.Key1:
+                    case ReviewUsbKey.Two:
                         {
                             stringKey = "2";
                             break;
                         }
-                    case ReviewUsbKey.Key2:
+                    case ReviewUsbKey.Three:
                         {
                             stringKey = "3";
                             break;
                         }
-                    case ReviewUsbKey.Key3:
+                    case ReviewUsbKey.Four:
                         {
                             stringKey = "4";
                             break;
                         }
-                    case ReviewUsbKey.Key4:
+                    case ReviewUsbKey.Five:
                         {
                             stringKey = "5";
                             break;
                         }
-                    case ReviewUsbKey.Key5:
+                    case ReviewUsbKey.Six:
                         {
                             stringKey = "6";
                             break;
                         }
-                    case ReviewUsbKey.Key6:
+                    case ReviewUsbKey.Seven:
                         {
                             stringKey = "7";
                             break;
                         }
-                    case ReviewUsbKey.Key7:
+                    case ReviewUsbKey.Eight:
                         {
                             stringKey = "8";
                             break;
                         }
-                    case ReviewUsbKey.Key8:
+                    case ReviewUsbKey.Nine:
                         {
                             stringKey = "9";
                             break;

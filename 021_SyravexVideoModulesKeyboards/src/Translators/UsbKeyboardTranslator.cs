@@ -114,7 +114,7 @@ namespace Syravex.Video.Modules.Keyboards.Translators
                         resultList.Add(ReviewUsbKey.valPanLeft);
                         break;
                     case KeyTypes.valTiltDown:
-                        resultList.Add(ReviewUsbKey.valPanRight);
+                        resultList.Add(ReviewUsbKey.valTiltDown);
                         break;
                     case KeyTypes.valPanRight:
                         resultList.Add(ReviewUsbKey.valPanRight);

@@ -346,7 +346,7 @@ namespace Syravex.Video.Modules.DiscWriter.Services
 					ReviewDiscWriteTaskChangedEventArgs ea = new ReviewDiscWriteTaskChangedEventArgs();
 					ea.Task = discWriterTask;
 					ea.TaskStatus = ReviewTaskStatus.Completed;
-					ea.DiscWriteStatus = DiscWriteStatus.Complete;
+					ea.DiscWriteStatus = DiscWriteStatus.ClosingTrack;
 					ea.PercentDone = 100;
 
 					RaiseDiscWriteChangedEvent(ea);
@@ -384,7 +384,7 @@ namespace Syravex.Video.Modules.DiscWriter.Services
 
 				if (lastTrack > 0)
 				{
-					SetImageLayout(discWriterTask, oDataDisk, ExportFileType.Normal, freeSpace);
+					SetImageLayout(discWriterTask, oDataDisk, ExportFileType.DataFile, freeSpace);
 					if (!dataImage.Merge(oDataDisk))
 					{
 						ReviewHelper.Instance.WriteToLog(TraceLevel.Error, "Could not merge with last session.");
@@ -392,7 +392,7 @@ namespace Syravex.Video.Modules.DiscWriter.Services
 				}
 				else
 				{
-					SetImageLayout(discWriterTask, dataImage, ExportFileType.Normal, freeSpace);
+					SetImageLayout(discWriterTask, dataImage, ExportFileType.DataFile, freeSpace);
 				}
 
 				// Always true when it returns; failures arrive as exceptions and are caught below.
@@ -421,7 +421,7 @@ namespace Syravex.Video.Modules.DiscWriter.Services
 				{
 					ReviewDiscWriteTaskChangedEventArgs args = new ReviewDiscWriteTaskChangedEventArgs();
 					// Only files that fitted on this disc are deleted. If files remain,
-					// AddNewContent tells the interface that another disc or session is needed for
+					// PartiallyCompleted tells the interface that another disc or session is needed for
 					// the same task.
 					foreach (string fileName in discWriterTask.HandeledDataFiles)
 					{
@@ -429,9 +429,9 @@ namespace Syravex.Video.Modules.DiscWriter.Services
 					}
                     if (GetDataFilesCount(discWriterTask) > 0)
                     {
-                        args.TaskStatus = ReviewTaskStatus.AddNewContent;
+                        args.TaskStatus = ReviewTaskStatus.PartiallyCompleted;
                         args.Task = discWriterTask;
-                        args.DiscWriteStatus = DiscWriteStatus.Complete;
+                        args.DiscWriteStatus = DiscWriteStatus.ClosingTrack;
 
                         RaiseDiscWriteChangedEvent(args);
                     }
@@ -444,7 +444,7 @@ namespace Syravex.Video.Modules.DiscWriter.Services
                         }
                         args.Task = discWriterTask;
                         args.TaskStatus = ReviewTaskStatus.Completed;
-                        args.DiscWriteStatus = DiscWriteStatus.Complete;
+                        args.DiscWriteStatus = DiscWriteStatus.ClosingTrack;
                         args.PercentDone = 100;
 
                         RaiseDiscWriteChangedEvent(args);
@@ -461,7 +461,7 @@ namespace Syravex.Video.Modules.DiscWriter.Services
 				ReviewDiscWriteTaskFailedEventArgs args = new ReviewDiscWriteTaskFailedEventArgs();
 				args.Task = discWriterTask;
                 args.TaskStatus = ReviewTaskStatus.Failed;
-				args.DiscWriteStatus = DiscWriteStatus.Complete;
+				args.DiscWriteStatus = DiscWriteStatus.ClosingTrack;
 				args.Error = exception;
 
 				RaiseDiscWriteChangedEvent(args);
@@ -501,7 +501,7 @@ namespace Syravex.Video.Modules.DiscWriter.Services
 		}
 
         /// <summary>
-        /// Normal files are placed first and must all fit, or an exception is thrown. Other file
+        /// Data files are placed first and must all fit, or an exception is thrown. Other file
         /// types fill the space that is left and stop at the first one that does not fit. They
         /// throw only if none were handled.
         /// </summary>
@@ -520,7 +520,7 @@ namespace Syravex.Video.Modules.DiscWriter.Services
             List<DiscWriterFile> notRemovableMedia = new List<DiscWriterFile>();
             foreach (DiscWriterFile dwFile in discWriterTask.FileLocations)
             {
-                if (dwFile.FileType == ExportFileType.Normal)
+                if (dwFile.FileType == ExportFileType.DataFile)
                 {
                     notRemovableMedia.Add(dwFile);
                     continue;
@@ -545,8 +545,8 @@ namespace Syravex.Video.Modules.DiscWriter.Services
                 freeSpace = freeSpace - unsuccessfullWrites;
             }
 
-            // Clears the list, so after this only the non-Normal files placed below count as
-            // handled and are deleted after the burn. Normal files stay on disk.
+            // Clears the list, so after this only the non-data files placed below count as
+            // handled and are deleted after the burn. Data files stay on disk.
             discWriterTask.HandeledDataFiles.Clear();
             foreach (DiscWriterFile file in removableMedia)
             {
@@ -635,8 +635,8 @@ namespace Syravex.Video.Modules.DiscWriter.Services
 
 				ReviewDiscWriteFilesProgressEventArgs args = new ReviewDiscWriteFilesProgressEventArgs();
 				args.Task = task;
-				args.TaskStatus = ReviewTaskStatus.Writing;
-				args.DiscWriteStatus = DiscWriteStatus.Complete;
+				args.TaskStatus = ReviewTaskStatus.Working;
+				args.DiscWriteStatus = DiscWriteStatus.Writing;
                 // FileNumber is 0-based; the interface shows 1-based positions.
                 args.CurrentFileIndex = (int)(e.FileNumber + 1);
 				// Scans the file system again on every file callback, which costs a directory walk
@@ -668,7 +668,7 @@ namespace Syravex.Video.Modules.DiscWriter.Services
 
 				ReviewDiscWriteTaskChangedEventArgs args = new ReviewDiscWriteTaskChangedEventArgs();
 				args.Task = task;
-				args.TaskStatus = ReviewTaskStatus.Writing;
+				args.TaskStatus = ReviewTaskStatus.Working;
 				args.PercentDone = progress;
 
 				this.RaiseDiscWriteChangedEvent(args);
@@ -685,37 +685,37 @@ namespace Syravex.Video.Modules.DiscWriter.Services
 
 				ReviewDiscWriteTaskChangedEventArgs args = new ReviewDiscWriteTaskChangedEventArgs();
 				args.Task = task;
-				args.TaskStatus = ReviewTaskStatus.Writing;
+				args.TaskStatus = ReviewTaskStatus.Working;
 				args.PercentDone = m_CurrentProgress;
 
 				switch (e.Status)
 				{
 					case DataDiscStatus.BuildingFileSystem:
-						args.DiscWriteStatus = DiscWriteStatus.None;
+						args.DiscWriteStatus = DiscWriteStatus.PreparingImage;
 						break;
 					case DataDiscStatus.WritingFileSystem:
-						args.DiscWriteStatus = DiscWriteStatus.None;
+						args.DiscWriteStatus = DiscWriteStatus.PreparingImage;
 						break;
 					case DataDiscStatus.WritingImage:
-						args.DiscWriteStatus = DiscWriteStatus.Complete;
+						args.DiscWriteStatus = DiscWriteStatus.Writing;
 						break;
 					case DataDiscStatus.CachingSmallFiles:
-						args.DiscWriteStatus = DiscWriteStatus.Caching;
+						args.DiscWriteStatus = DiscWriteStatus.CachingImage;
 						break;
 					case DataDiscStatus.CachingNetworkFiles:
-						args.DiscWriteStatus = DiscWriteStatus.Caching;
+						args.DiscWriteStatus = DiscWriteStatus.CachingImage;
 						break;
 					case DataDiscStatus.CachingCDRomFiles:
-						args.DiscWriteStatus = DiscWriteStatus.CachingCDRom;
+						args.DiscWriteStatus = DiscWriteStatus.CachingTrack;
 						break;
 					case DataDiscStatus.Initializing:
-						args.DiscWriteStatus = DiscWriteStatus.Initializing;
+						args.DiscWriteStatus = DiscWriteStatus.WritingLeadIn;
 						break;
 					case DataDiscStatus.Writing:
-						args.DiscWriteStatus = DiscWriteStatus.Complete;
+						args.DiscWriteStatus = DiscWriteStatus.Writing;
 						break;
 					case DataDiscStatus.WritingLeadOut:
-						args.DiscWriteStatus = DiscWriteStatus.Finalizing;
+						args.DiscWriteStatus = DiscWriteStatus.WritingLeadOut;
 						m_CurrentProgress = 100;
 						args.PercentDone = m_CurrentProgress;
 						break;

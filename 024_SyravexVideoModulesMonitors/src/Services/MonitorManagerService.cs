@@ -11,7 +11,6 @@ using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.MultiSite;
-using Syravex.Video.Modules.Infrastructure.Interface.Structures;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Monitors.BusinessEntities;
 using Syravex.Video.Modules.Monitors.Translators;
@@ -387,7 +386,7 @@ namespace Syravex.Video.Modules.Monitors.Services
                         {
                             // Cached lists are passed on read-only, so subscribers cannot change
                             // the cache's contents.
-                            var cachedResponse = m_MonitorsCache[site].AsReadOnly();
+                            var cachedResponse = CollectionExtensions.AsReadOnly(m_MonitorsCache[site]);
                             MultiSiteExecutionResult obResult = new MultiSiteExecutionResult(cachedResponse, site, null);
                             safeContext.AddResult(obResult);
                         }
@@ -948,7 +947,7 @@ namespace Syravex.Video.Modules.Monitors.Services
             // events to a task by this ID.
             string taskResourceId = Guid.NewGuid().ToString();
 
-            var task = new MultiSiteTaskInfo(taskResourceId, Syravex.Video.Modules.Services.Interface.Data.TaskStatus.Running, new List<NextivaWS.SiteID>(sites));
+            var task = new MultiSiteTaskInfo(taskResourceId, Syravex.Video.Modules.Services.Interface.Data.TaskStatus.Working, new List<NextivaWS.SiteID>(sites));
 
             // The context is built from the site resource IDs only, in the same order as the
             // caller's array.
@@ -982,7 +981,7 @@ namespace Syravex.Video.Modules.Monitors.Services
             var task = m_Tasks[e.Context];
 
             info.ResourceID = task.ResourceID;
-            info.TaskStatus = Syravex.Video.Modules.Services.Interface.Data.TaskStatus.Running;
+            info.TaskStatus = Syravex.Video.Modules.Services.Interface.Data.TaskStatus.Working;
             info.TaskResult = TranslateResult(e.Result);
             info.Task = task;
 

@@ -5,7 +5,6 @@ using Microsoft.Practices.CompositeUI;
 using Syravex.Video.Modules.Monitors.Interfaces;
 using System.Windows.Forms;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
-using Syravex.Video.Modules.Monitors.Interface.General;
 using Syravex.Video.Modules.Monitors.UIEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;

@@ -1,5 +1,4 @@
 using Syravex.Video.Modules.Infrastructure.Library.EntityTranslators;
-using Syravex.Video.Modules.Monitors.Interface.General;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Microsoft.Practices.CompositeUI;

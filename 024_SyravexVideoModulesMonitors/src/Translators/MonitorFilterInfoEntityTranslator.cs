@@ -5,7 +5,6 @@ using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using BusinessEntities = Syravex.Video.Modules.Monitors.BusinessEntities;
 using ServiceData = Syravex.Video.Modules.Services.Interface.Data;
-using Syravex.Video.Modules.Monitors.Interface.General;
 using Microsoft.Practices.CompositeUI;
 using Syravex.VideoSolutions.Business.Common;
 

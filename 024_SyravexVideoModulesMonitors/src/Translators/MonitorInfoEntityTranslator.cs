@@ -2,8 +2,7 @@ using Syravex.Video.Modules.Infrastructure.Library.EntityTranslators;
 using Services = Syravex.Video.Modules.Monitors.Services;
 using BusinessData = Syravex.Video.Modules.Monitors.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
-using Syravex.Video.Modules.Monitors.Interface.General;
-using NextivaWS;
+using schemas.syravex.com._2010._04._12.NextivaWS;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 
 namespace Syravex.Video.Modules.Monitors.Translators

@@ -1,7 +1,6 @@
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.UIEntities;
-using Syravex.Video.Modules.Infrastructure.Interface.UIEntities.Events;
 using System.Windows.Forms;
 
 namespace Syravex.Video.Modules.Monitors.UIEntities

@@ -7,14 +7,12 @@ using Microsoft.Practices.ObjectBuilder;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
-using Syravex.Video.Modules.Infrastructure.Interface.Resources;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
-using NextivaWS;
+using schemas.syravex.com._2010._04._12.NextivaWS;
 using Syravex.Video.Modules.Services.Interface.Data;
 using Syravex.Video.Modules.Services.Interface.Services;
 using System.Diagnostics;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
-using Syravex.Video.Modules.Infrastructure.Interface.SectionInterfaces;
 
 namespace Syravex.Video.Modules.Recorded.Services
 {

@@ -10,12 +10,10 @@ using Syravex.Video.Modules.Recorded.BusinessEntities;
 using System.Threading;
 using Syravex.Video.Modules.Infrastructure.Interface.UIEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.UI;
-using Syravex.Video.Modules.Infrastructure.Library.Interfaces;
 using Syravex.Video.Modules.Recorded.UIEntities;
 using Syravex.Video.Modules.Infrastructure.Library.Services;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using System.Windows.Forms;
-using ConfigurationManager = Syravex.Video.Modules.Infrastructure.Interface.Services.ConfigurationManager;
 
 namespace Syravex.Video.Modules.Recorded.Services
 {

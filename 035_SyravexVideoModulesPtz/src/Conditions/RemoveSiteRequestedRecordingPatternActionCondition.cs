@@ -46,7 +46,7 @@ namespace Syravex.Video.Modules.Ptz.Conditions
                 // Services come from the given context, not from the work item passed to the
                 // constructor.
                 IWorkSpaceService workSpaceService = context.Services.Get<IWorkSpaceService>();
-                IPlayerTile[] tilesArr = workSpaceService.GetOpenedTiles<IPlayerTile>();
+                System.Collections.Generic.IEnumerable<IPlayerTile> tilesArr = workSpaceService.GetOpenedTiles<IPlayerTile>();
                 foreach(IPlayerTile tile in tilesArr)
                 {
                     // Only video tiles are checked; tiles in other play modes never block the

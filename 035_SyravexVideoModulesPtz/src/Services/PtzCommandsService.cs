@@ -9,8 +9,6 @@ using Syravex.Video.Modules.Services.Interface.Data;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using System.Diagnostics;
 using Syravex.VideoSolutions.Business.Client;
-using Syravex.VideoSolutions.Business.Client.MediaPlayer;
-using Syravex.Video.Modules.Infrastructure.Interface.Managers;
 using Syravex.Video.Modules.Infrastructure.Interface.Extensions;
 using Syravex.Video.Modules.Services.Interface.Services;
 using Microsoft.Practices.CompositeUI.EventBroker;
@@ -653,7 +651,7 @@ namespace Syravex.Video.Modules.Ptz.Services
 
                 // The mode is converted by member name into the SDK mode type, so the mode enums
                 // must share names.
-                PtzModes commandsMode = (PtzModes)Enum.Parse(typeof(ReviewPtzModes), mode.ToString());
+                PtzModes commandsMode = (PtzModes)Enum.Parse(typeof(PtzModes), mode.ToString());
                 commandManager.SetFocusMode(commandsMode);
             }
             catch (ClientSDKException exc)
@@ -704,7 +702,7 @@ namespace Syravex.Video.Modules.Ptz.Services
             {
                 IPtzCommandManager commandManager = GetCommandManager(camera);
 
-                PtzModes commandsMode = (PtzModes)Enum.Parse(typeof(ReviewPtzModes), mode.ToString());
+                PtzModes commandsMode = (PtzModes)Enum.Parse(typeof(PtzModes), mode.ToString());
                 commandManager.SetFocusMode(commandsMode);
             }
             catch (ClientSDKException exc)

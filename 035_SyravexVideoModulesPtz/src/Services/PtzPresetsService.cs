@@ -16,7 +16,6 @@ using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Services.Interface.Services;
 using Syravex.Video.Modules.Ptz.Translators;
 
-using Syravex.VideoSolutions.Business.Client.MediaPlayer;
 using Syravex.VideoSolutions.Business.Common;
 
 

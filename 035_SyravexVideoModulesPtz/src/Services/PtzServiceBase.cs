@@ -9,7 +9,6 @@ using Syravex.VideoSolutions.Business.Common;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
-using Syravex.Video.Modules.Infrastructure.Interface.Local;
 
 namespace Syravex.Video.Modules.Ptz.Services
 {

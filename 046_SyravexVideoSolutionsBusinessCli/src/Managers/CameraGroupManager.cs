@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Runtime.InteropServices;
 using Syravex.VideoSolutions.Business.Common;
 using Syravex.VideoSolutions.Business.Client.WCF.DataObjectDCs;
@@ -39,10 +40,22 @@ namespace Syravex.VideoSolutions.Business.Client.Managers
             return ToGroups(Call<ICameraGroupManagerService, List<CameraGroupDC>>(ServiceName, s => s.GetAssociatedCameraGroups(_cameraID)), null);
         }
 
-        internal CameraGroup GetCameraGroup(int _groupID)
+        /// <inheritdoc/>
+        public ICameraGroup GetCameraGroupByResourceID(string resourceID)
         {
-            CameraGroupDC group = Call<ICameraGroupManagerService, CameraGroupDC>(ServiceName, s => s.GetCameraGroup(_groupID));
+            int groupID = int.Parse(resourceID, CultureInfo.InvariantCulture);
+            CameraGroupDC group = Call<ICameraGroupManagerService, CameraGroupDC>(ServiceName, s => s.GetCameraGroup(groupID));
             return group == null ? null : new CameraGroup(this, group, null);
+        }
+
+        /// <inheritdoc/>
+        public void Save(ICameraGroup group)
+        {
+            CameraGroup cameraGroup = (CameraGroup)group;
+            List<int> added = cameraGroup.CameraIDs.Except(cameraGroup.SavedCameraIDs).ToList();
+            List<int> removed = cameraGroup.SavedCameraIDs.Except(cameraGroup.CameraIDs).ToList();
+            Call<ICameraGroupManagerService, object>(ServiceName, s => { s.SaveCameraGroup(cameraGroup.GroupID, added, removed); return null; });
+            cameraGroup.SavedCameraIDs = cameraGroup.CameraIDs;
         }
 
         internal DataObjectCollection GetCameras(CameraGroup _group)
@@ -76,6 +89,7 @@ namespace Syravex.VideoSolutions.Business.Client.Managers
         private readonly CameraGroupManager m_Manager;
         private readonly CameraGroupDC m_Data;
         private ICameraGroup m_Parent;
+        private DataObjectCollection m_Cameras;
 
         public CameraGroup(CameraGroupManager _manager, CameraGroupDC _data, ICameraGroup _parent)
         {
@@ -105,7 +119,7 @@ namespace Syravex.VideoSolutions.Business.Client.Managers
             {
                 if (m_Parent == null && m_Data.ParentGroupID.HasValue)
                 {
-                    m_Parent = m_Manager.GetCameraGroup(m_Data.ParentGroupID.Value);
+                    m_Parent = m_Manager.GetCameraGroupByResourceID(m_Data.ParentGroupID.Value.ToString(CultureInfo.InvariantCulture));
                 }
                 return m_Parent;
             }
@@ -116,10 +130,31 @@ namespace Syravex.VideoSolutions.Business.Client.Managers
             get { return m_Manager.GetChildCameraGroups(this); }
         }
 
+        /// <summary>
+        /// The group's cameras, read once; cameras added to or removed from it are sent by
+        /// <see cref="CameraGroupManager.Save"/>.
+        /// </summary>
         public DataObjectCollection Cameras
         {
-            get { return m_Manager.GetCameras(this); }
+            get
+            {
+                if (m_Cameras == null)
+                {
+                    m_Cameras = m_Manager.GetCameras(this);
+                    SavedCameraIDs = CameraIDs;
+                }
+                return m_Cameras;
+            }
         }
+
+        /// <summary>The IDs of the cameras now in <see cref="Cameras"/>.</summary>
+        internal List<int> CameraIDs
+        {
+            get { return Cameras.Cast<ICamera>().Select(c => int.Parse(c.ResourceID, CultureInfo.InvariantCulture)).ToList(); }
+        }
+
+        /// <summary>The IDs of the group's cameras as the site last held them.</summary>
+        internal List<int> SavedCameraIDs { get; set; }
 
         public string ResourceID
         {
@@ -223,6 +258,22 @@ namespace Syravex.VideoSolutions.Business.Client.Managers
         public override string ToString()
         {
             return Name;
+        }
+
+        /// <summary>
+        /// Two cameras are the same when they are the same camera of the same site, so a camera
+        /// read from the camera manager can be removed from a group's cameras.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            Camera other = obj as Camera;
+            return other != null && other.m_Data.CameraID == m_Data.CameraID && other.NextivaSite == NextivaSite;
+        }
+
+        /// <inheritdoc/>
+        public override int GetHashCode()
+        {
+            return m_Data.CameraID;
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the site's server: the login, camera, camera group and privilege services the client SDK
-// calls, over the in-memory SiteData (monitors, tours, PTZ, output relays, content and investigations
-// in the other SiteService files).
+// calls, over the in-memory SiteData (monitors, tours, PTZ, output relays, content, investigations
+// and exports in the other SiteService files).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -37,7 +37,7 @@ namespace Syravex.Stubs.SiteServer
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession)]
     internal partial class SiteService : ILoginManagerService, ICameraManagerService, ICameraGroupManagerService,
         IMonitorManagerService, ITourManagerService, IIntelliStreamManagerService, IPtzManagerService, IPrivilegeManagerService,
-        IOutputRelayManagerService, IContentManagerService, IInvestigationManagerService
+        IOutputRelayManagerService, IContentManagerService, IInvestigationManagerService, IExportManagerService
     {
         private Guid m_Session;
         private bool m_Resumed;
@@ -183,6 +183,31 @@ namespace Syravex.Stubs.SiteServer
         public List<CameraGroupDC> GetAssociatedCameraGroups(int? _cameraID)
         {
             return Data.Groups.Where(g => _cameraID.HasValue && Data.GroupCameras[g.GroupID].Contains(_cameraID.Value)).ToList();
+        }
+
+        /// <summary>
+        /// Adds and removes the group's cameras; a group or camera the site does not hold is
+        /// refused and nothing is changed.
+        /// </summary>
+        public void SaveCameraGroup(int _groupID, List<int> _addedCameraIDs, List<int> _removedCameraIDs)
+        {
+            lock (Data)
+            {
+                CameraGroupDC group = Data.Groups.FirstOrDefault(g => g.GroupID == _groupID);
+                if (group == null)
+                {
+                    throw Sessions.Fault(ClientSDKErrors.ObjectDoesNotExist, "The camera group does not exist.");
+                }
+                List<int> added = _addedCameraIDs ?? new List<int>();
+                List<int> removed = _removedCameraIDs ?? new List<int>();
+                if (added.Concat(removed).Any(id => !Data.Cameras.Any(c => c.CameraID == id)))
+                {
+                    throw Sessions.Fault(ClientSDKErrors.ObjectDoesNotExist, "The camera does not exist.");
+                }
+                int[] cameras = Data.GroupCameras[_groupID].Except(removed).Union(added).ToArray();
+                group.ChildCount += cameras.Length - Data.GroupCameras[_groupID].Length;
+                Data.GroupCameras[_groupID] = cameras;
+            }
         }
     }
 }

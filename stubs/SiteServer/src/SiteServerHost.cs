@@ -32,6 +32,7 @@ namespace Syravex.Stubs.SiteServer
             m_Host.AddServiceEndpoint(typeof(IOutputRelayManagerService), binding, new Uri(baseAddress, "OutputRelayManager"));
             m_Host.AddServiceEndpoint(typeof(IContentManagerService), binding, new Uri(baseAddress, "ContentManager"));
             m_Host.AddServiceEndpoint(typeof(IInvestigationManagerService), binding, new Uri(baseAddress, "InvestigationManager"));
+            m_Host.AddServiceEndpoint(typeof(IExportManagerService), binding, new Uri(baseAddress, "ExportManager"));
             m_Host.Open();
         }
 
@@ -49,6 +50,7 @@ namespace Syravex.Stubs.SiteServer
                 m_Host.Abort();
             }
             Sessions.Open.Clear();
+            Exports.Jobs.Clear();
         }
     }
 }

@@ -11,6 +11,8 @@ using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.Services;
 using Syravex.Stubs.SiteServer;
 using Syravex.Tests.Common;
+using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
+using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Shell;
 using Syravex.VideoSolutions.Business.Client;
 using Xunit;
@@ -41,6 +43,21 @@ namespace Syravex.Tests.Shell
         {
             NextivaSystem.Logout();
             m_Server.Dispose();
+        }
+
+        /// <summary>The shell application, recording the modules whose Load ran to its end.</summary>
+        private class RecordingShell : ShellApplication
+        {
+            public readonly List<string> Loaded = new List<string>();
+
+            public RecordingShell(NextivaSite site) : base(site) { }
+
+            protected override void AddServices()
+            {
+                RootWorkItem.Services.Get<IModuleLoaderService>(true).ModuleLoaded +=
+                    (s, e) => Loaded.Add(Path.GetFileName(e.Data.Assembly.Location));
+                base.AddServices();
+            }
         }
 
         /// <summary>Fills the login dialog as a user would and presses OK; the site logged in to, or null.</summary>
@@ -75,12 +92,13 @@ namespace Syravex.Tests.Shell
         [Fact]
         public void ShellPutsTheSiteInStateHostsTheWorkspacesAndSitesAndLoadsTheCatalogModules()
         {
+            Syravex.Tests.InfrastructureUI.SkinLoad.Ensure();
             NextivaSite site = NextivaSystem.Login(m_Endpoint, "operator", "operator");
-            ShellApplication app = new ShellApplication(site);
+            RecordingShell app = new RecordingShell(site);
             Dictionary<string, object> state = new Dictionary<string, object>();
             List<string> missing = new List<string>();
             string[] catalog = null;
-            string[] loaded = null;
+            List<Type> services = new List<Type>();
             bool shown = false;
             Exception failure = null;
             Thread thread = new Thread(() =>
@@ -97,11 +115,16 @@ namespace Syravex.Tests.Shell
                         "LeftWorkspace", "RightWorkspace", "TabWorkSpace", "ModalWindows", "ExtendedModalWindow", "ExtendedModalWindowAutoDispose" })
                         if (!root.Workspaces.Contains(name))
                             missing.Add(name);
-                    foreach (string name in new[] { "MainMenu", "MainToolbar", "ToolBarStrip", "StatesBarStrip", "MainStatus" })
+                    foreach (string name in new[] { "MainMenu", "MainToolbar", "ToolBarStrip", "StatesBarStrip", "MainStatus", "LeftStatus", "TileTopBar" })
                         if (!root.UIExtensionSites.Contains(name))
                             missing.Add(name);
                     catalog = root.Services.Get<IModuleEnumerator>(true).EnumerateModules().Select(m => Path.GetFileName(m.AssemblyFile)).ToArray();
-                    loaded = root.Services.Get<IModuleLoaderService>(true).LoadedModules.Select(m => Path.GetFileName(m.Assembly.Location)).ToArray();
+                    foreach (Type service in new[] { typeof(IEntityTranslatorService), typeof(IActionCatalogService), typeof(IWorkspaceLocatorService),
+                        typeof(ISitesManagerService), typeof(IAuthorizationManagerService), typeof(IPropertyService), typeof(IUserInformationService),
+                        typeof(IShellLayoutViewService), typeof(IShellMainToolBarService) })
+                        if (root.Services.Get(service) == null)
+                            services.Add(service);
+                    state["Site"] = root.State["Site"];
                     app.Shell.Close();
                 };
                 Application.Idle += idle;
@@ -117,8 +140,11 @@ namespace Syravex.Tests.Shell
             Assert.Same(site, state["NextivaSite"]);
             Assert.Same(site.MultiSiteHelper, state["MultiSiteManager"]);
             Assert.Same(app.Shell, state["MainForm"]);
+            Assert.Equal(site.MultiSiteHelper.LoginSiteID, ((IReviewSite)state["Site"]).SiteID);
             Assert.Empty(missing);
-            Assert.Empty(catalog.Except(loaded, StringComparer.OrdinalIgnoreCase));
+            Assert.Empty(services);
+            Assert.NotEmpty(catalog);
+            Assert.Empty(catalog.Except(app.Loaded, StringComparer.OrdinalIgnoreCase));
         }
     }
 }

@@ -1,5 +1,4 @@
 using Syravex.Video.Modules.Export.Interfaces;
-using Syravex.Video.Modules.Export.Log;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;

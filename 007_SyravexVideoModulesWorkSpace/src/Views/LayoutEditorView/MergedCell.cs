@@ -7,7 +7,6 @@ using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syravex.Video.Modules.Infrastructure.UI;
 
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
-using Syravex.Video.Modules.Infrastructure.Interface.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface;
 
 namespace Syravex.Video.Modules.WorkSpace.Views.LayoutEditorView

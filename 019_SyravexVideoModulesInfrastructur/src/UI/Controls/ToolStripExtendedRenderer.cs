@@ -38,6 +38,12 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
                 base.OnRenderToolStripBackground(e);
                 return;
             }
+            // Mono's ToolStrip never calls Initialize when the renderer is set: done on first paint.
+            if (m_Brush == null)
+            {
+                Initialize(e.ToolStrip);
+                UpdateBrush();
+            }
             e.Graphics.FillRectangle(m_Brush, e.AffectedBounds);
         }
 
@@ -54,7 +60,8 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
         {
             // BackGroundBlend must be set before the strip resizes or paints, since this brush
             // needs a blend to draw with.
-            m_Brush.InterpolationColors = m_BackGroundBlend;
+            if (m_Brush != null)
+                m_Brush.InterpolationColors = m_BackGroundBlend;
         }
     }
 

@@ -80,5 +80,13 @@ namespace Syravex.VideoSolutions.Business.Client.WCF.Interfaces.Managers
 		[OperationContract(IsInitiating = false)]
 		[FaultContract(typeof(WCF.DataContractImplementations.ClientSDKExceptionNutshell))]
 		List<WCF.DataObjectDCs.CameraGroupDC> GetAssociatedCameraGroups(int? _cameraID);
+
+		/// <summary>
+		/// Adds the cameras <paramref name="_addedCameraIDs"/> to the group <paramref name="_groupID"/>
+		/// and removes the cameras <paramref name="_removedCameraIDs"/> from it.
+		/// </summary>
+		[OperationContract(IsInitiating = false)]
+		[FaultContract(typeof(WCF.DataContractImplementations.ClientSDKExceptionNutshell))]
+		void SaveCameraGroup(int _groupID, List<int> _addedCameraIDs, List<int> _removedCameraIDs);
 	}
 }

@@ -182,5 +182,11 @@ namespace Syravex.VideoSolutions.Business.Common
 
         /// <summary>The groups with this name (ICameraGroup items).</summary>
         DataObjectCollection GetCameraGroupsByName(string name);
+
+        /// <summary>The group with this resource ID, or null.</summary>
+        ICameraGroup GetCameraGroupByResourceID(string resourceID);
+
+        /// <summary>Saves the cameras added to and removed from the group's Cameras.</summary>
+        void Save(ICameraGroup group);
     }
 }

@@ -12,7 +12,17 @@ namespace Syravex.VideoSolutions.Business.Common
         /// <summary>Video only.</summary>
         None = 0,
         /// <summary>Adds the video's metadata.</summary>
-        IncludeMetadata = 1
+        IncludeMetadata = 1,
+        /// <summary>Adds the codec files the video needs.</summary>
+        ExportCodec = 2,
+        /// <summary>Adds the snapshots taken of the video.</summary>
+        ExportSnapshots = 4,
+        /// <summary>Adds the review player's files.</summary>
+        ExportReviewFiles = 8,
+        /// <summary>The export is made of several files (one per recorded span).</summary>
+        MultipleFiles = 16,
+        /// <summary>Keeps no intermediate file of the export.</summary>
+        IgnoreIntermediateFiles = 32
     }
 
     /// <summary>
@@ -71,5 +81,23 @@ namespace Syravex.VideoSolutions.Business.Common
     {
         /// <summary>Raised when a job's status changes.</summary>
         event ExportJobStatusEventHandler ExportJobStatus;
+
+        /// <summary>
+        /// Starts on the site an export of <paramref name="camera"/>'s recording from
+        /// <paramref name="start"/> to <paramref name="end"/> into <paramref name="fileName"/>.
+        /// </summary>
+        IExportJob CreateExport(ICamera camera, DateTime start, DateTime end, string fileName, ExportOptions options);
+
+        /// <summary>
+        /// Downloads the exported media of a job the site has made ready (InProgress) into the
+        /// folder <paramref name="destination"/>.
+        /// </summary>
+        void SaveExport(IExportJob exportJob, string destination);
+
+        /// <summary>Cancels a job.</summary>
+        void CancelExport(IExportJob exportJob);
+
+        /// <summary>The site's export jobs (IExportJob items).</summary>
+        System.Collections.Generic.IEnumerable<IExportJob> GetExportJobs();
     }
 }

@@ -217,6 +217,12 @@ namespace Syravex.VideoSolutions.Business.Common
         PtzExtendedCommandsCapabilities GetSupportedCapabilities();
         /// <summary>True when the camera supports the extended command.</summary>
         bool IsCapabilitySupported(PtzExtendedCommandsCapabilities capability);
+        /// <summary>A position to go to.</summary>
+        IPtzPosition NewPosition(double pan, double tilt, double zoom);
+        /// <summary>The current position.</summary>
+        IPtzPosition GetPosition();
+        /// <summary>Goes to a position.</summary>
+        void SetPosition(IPtzPosition position);
     }
 
     /// <summary>The on-screen menu of a PTZ camera.</summary>

@@ -97,6 +97,24 @@ namespace Syravex.VideoSolutions.Business.Common
     }
 
     /// <summary>
+    /// A user account the site's security knows.
+    /// </summary>
+    [ComVisible(true)]
+    public interface IUser : ISecurityMember
+    {
+    }
+
+    /// <summary>
+    /// A keyboard (such as a DK-1) the site's security knows.
+    /// </summary>
+    [ComVisible(true)]
+    public interface IKeyboard : ISecurityMember
+    {
+        /// <summary>The keyboard's name.</summary>
+        string Name { get; }
+    }
+
+    /// <summary>
     /// The site's output relays.
     /// </summary>
     [ComVisible(true)]

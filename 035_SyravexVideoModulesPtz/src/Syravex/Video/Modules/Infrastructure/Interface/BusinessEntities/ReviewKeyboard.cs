@@ -7,7 +7,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
     /// <summary>
     /// Keyboard entity holding only the id and name kept by the base.
     /// </summary>
-    public class ReviewKeyboard:ReviewObject, IReviewKeyboard
+    public class ReviewKeyboard:ReviewObject, IReviewKeyboard, IReviewSecurityMember
     {
         public ReviewKeyboard(string id, string name)
             : base(id, name)

@@ -1,0 +1,9 @@
+namespace Syravex.Video.Modules.Export
+{
+    /// <summary>
+    /// View contract of the pending exports tree (PendingExportsTreeView), driven by its presenter.
+    /// </summary>
+    public interface IPendingExportsTreeView
+    {
+    }
+}

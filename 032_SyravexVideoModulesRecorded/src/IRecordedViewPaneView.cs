@@ -1,0 +1,9 @@
+namespace Syravex.Video.Modules.Recorded
+{
+    /// <summary>
+    /// The view of the recorded view pane; its presenter calls no member of it.
+    /// </summary>
+    public interface IRecordedViewPaneView
+    {
+    }
+}
