@@ -128,4 +128,52 @@ namespace Syravex.MediaPlayer
             VolumeChanged = 1,
         }
     }
+
+    /// <summary>Detail level of a trace point of the Media Foundation services.</summary>
+    public enum EtwTraceLevel : ushort
+    {
+        Verbose = 5,
+    }
+
+    /// <summary>Trace points of the Media Foundation services, by component.</summary>
+    public static class EtwMsg
+    {
+        /// <summary>Trace points of the media source's Media Foundation services.</summary>
+        public enum MediaSource : ushort
+        {
+            MediaFrameworkMediaFoundationMgControlService_SetBypassTranscoding = 1,
+            MediaFrameworkMediaFoundationMgControlService_SetStridingThreshold = 2,
+            MediaFrameworkMediaFoundationServerControlService_CanPlayReverse = 3,
+            MediaFrameworkMediaFoundationServerControlService_CanSeek = 4,
+            MediaFrameworkMediaFoundationServerControlService_ClosedEvent = 5,
+            MediaFrameworkMediaFoundationServerControlService_ConvertAbsolutePositionToRelativePosition = 6,
+            MediaFrameworkMediaFoundationServerControlService_ConvertInternalStateToState = 7,
+            MediaFrameworkMediaFoundationServerControlService_ConvertRelativePositionToAbsolutePosition = 8,
+            MediaFrameworkMediaFoundationServerControlService_FireCompleted = 9,
+            MediaFrameworkMediaFoundationServerControlService_Pause = 10,
+            MediaFrameworkMediaFoundationServerControlService_PausedEvent = 11,
+            MediaFrameworkMediaFoundationServerControlService_Play = 12,
+            MediaFrameworkMediaFoundationServerControlService_Position_GetValue = 13,
+            MediaFrameworkMediaFoundationServerControlService_Position_SetValue = 14,
+            MediaFrameworkMediaFoundationServerControlService_Rate_GetValue = 15,
+            MediaFrameworkMediaFoundationServerControlService_Rate_SetValue = 16,
+            MediaFrameworkMediaFoundationServerControlService_RealRate_GetValue = 17,
+            MediaFrameworkMediaFoundationServerControlService_ReferenceTime_GetValue = 18,
+            MediaFrameworkMediaFoundationServerControlService_Seek = 19,
+            MediaFrameworkMediaFoundationServerControlService_Seekable_GetValue = 20,
+            MediaFrameworkMediaFoundationServerControlService_StartedEvent = 21,
+            MediaFrameworkMediaFoundationServerControlService_State_SetValue = 22,
+            MediaFrameworkMediaFoundationServerControlService_Step = 23,
+            MediaFrameworkMediaFoundationServerControlService_Stop = 24,
+            MediaFrameworkMediaFoundationServerControlService_StoppedEvent = 25,
+            MediaFrameworkMediaFoundationServerControlService_StreamAdded = 26,
+            MediaFrameworkMediaFoundationServerControlService_StreamPosition = 27,
+            MediaFrameworkMediaFoundationServerControlService_UpdateUserPlayState = 28,
+            MediaFrameworkMediaFoundationVideoPresenterService_Ctor = 29,
+            MediaFrameworkMediaFoundationVideoPresenterService_Relink = 30,
+            MediaFrameworkMediaFoundationVideoPresenterService_Unlink = 31,
+            MediaFrameworkMediaFoundationVideoPresenterService_Unload = 32,
+            MediaFrameworkMediaFoundationVideoPresenterService_UpdateAvgTimePerFrame = 33,
+        }
+    }
 }

@@ -31,7 +31,7 @@ namespace Syravex.MediaPlayer.MediaFramework
 
                     break;
                 case VmsMediaFrameworkType.MediaFoundation:
-                    if (initiator != null && initiator.ApplicationMode.ToLower().Contains("mediagateway"))
+                    if (initiator != null && !string.IsNullOrEmpty(initiator.ApplicationMode) && initiator.ApplicationMode.ToLower().Contains("mediagateway"))
                     {
                         EtwLogger.EtwDebug((ushort)ETW_DEVICE_TYPE.Player, 0x23E, m_videoControlId, ContextId,
                             "ApplicationMode=mediagateway");

@@ -65,6 +65,24 @@ namespace Syravex.Diagnostics
             if (s_log.IsErrorEnabled) s_log.Error(Format(source, eventId, objectId, contextId, message));
         }
 
+        /// <summary>A trace point named by its event alone (its enum names the source), with up to one number (debug level).</summary>
+        public static void EtwLog(Enum eventId, long objectId, long contextId = 0, long param1 = 0)
+        {
+            EtwLog(eventId.GetType().Name, eventId, objectId, contextId, param1);
+        }
+
+        /// <summary>A trace of one frame, named by its event alone (debug level).</summary>
+        public static void EtwFrameLog(Enum eventId, long objectId, long value, long contextId = 0)
+        {
+            EtwFrameLog(eventId.GetType().Name, eventId, objectId, value, contextId);
+        }
+
+        /// <summary>A debug message, named by its event alone.</summary>
+        public static void EtwDebug(Enum eventId, long objectId, long contextId, string message)
+        {
+            EtwDebug(eventId.GetType().Name, eventId, objectId, contextId, message);
+        }
+
         private static string Format(object source, object eventId, long objectId, long contextId, string text)
         {
             return string.Format(CultureInfo.InvariantCulture, "[{0}:{1}] id={2} ctx={3} {4}",

@@ -4,13 +4,16 @@ using System.Threading;
 using Syravex.MediaCoreLib;
 using Syravex.MediaPlayer;
 using Syravex.MediaPlayer.Exceptions;
+using SyravexMediaFoundationCommon;
 using Xunit;
 
 namespace Syravex.Tests.MediaPlayer
 {
     /// <summary>
     /// The player's jobs: a source opened and moved through play, pause and stop by the control's
-    /// state machine; a live source refusing pause; a tour moving to its next item.
+    /// state machine; a live source refusing pause; a tour moving to its next item; a source that
+    /// asks for Media Foundation played on its player, or on DirectShow where the platform is
+    /// missing. (One class, as the Media Foundation platform switch is shared.)
     /// </summary>
     public class MediaPlayerTests
     {
@@ -18,10 +21,17 @@ namespace Syravex.Tests.MediaPlayer
         private sealed class NativeSource : IVMSMediaSourceCreationData, IVMSMediaSourceInitiator, IVMSMediaSource
         {
             private readonly bool m_live;
+            private readonly TimeSpan m_duration;
 
             public NativeSource(bool live)
+                : this(live, TimeSpan.FromMinutes(1))
+            {
+            }
+
+            public NativeSource(bool live, TimeSpan duration)
             {
                 m_live = live;
+                m_duration = duration;
             }
 
             public IVMSPropertySet PropertiesSet { get { return null; } }
@@ -35,13 +45,13 @@ namespace Syravex.Tests.MediaPlayer
                 get
                 {
                     long start = new DateTime(2020, 1, 1, 0, 0, 0, DateTimeKind.Utc).ToFileTimeUtc();
-                    return new SMediaSourceMetaData { tStartTime = start, tEndTime = start + TimeSpan.FromMinutes(1).Ticks };
+                    return new SMediaSourceMetaData { tStartTime = start, tEndTime = start + m_duration.Ticks };
                 }
             }
 
             public IVMSMediaFormat get_StreamFormat(uint StreamIndex) { return null; }
             public uint Streams { get { return 1; } }
-            public long Duration { get { return TimeSpan.FromMinutes(1).Ticks; } }
+            public long Duration { get { return m_duration.Ticks; } }
             public bool IsLive { get { return m_live; } }
             public bool Seekable { get { return !m_live; } }
             public bool Pausable { get { return !m_live; } }
@@ -132,6 +142,71 @@ namespace Syravex.Tests.MediaPlayer
             finally
             {
                 tour.Unload(ExecutionMode.Sync);
+            }
+        }
+
+        [Fact]
+        public void MediaFoundationSourcePlaysPausesSeeksAndEndsOnItsPlayer()
+        {
+            NativeSource native = new NativeSource(false, TimeSpan.FromMilliseconds(800)) { MediaFrameworkType = VmsMediaFrameworkType.MediaFoundation };
+            IMediaSource source = MediaSourceFactory.CreateMediaSource(new MediaSourceCreationData(native, 1), null, 1);
+            SyncMediaControl control = new SyncMediaControl(1);
+            ManualResetEvent completed = new ManualResetEvent(false);
+            control.Completed += (sender, ms) => completed.Set();
+            try
+            {
+                source.Load(ExecutionMode.Sync);
+                Assert.Equal(PlayerType.MF, source.PlayerType);
+                InternalMediaSource ims = (InternalMediaSource)source;
+                var player = ims.MediaFrameworkServiceProvider.PlayerControlService;
+                source.Control = control;
+
+                control.Play();
+                Assert.Equal(VMPControlState.Playing, player.State);
+                control.Pause();
+                Assert.Equal(VMPControlState.Paused, player.State);
+
+                DateTime target = source.StartTime + TimeSpan.FromMilliseconds(600);
+                control.Position = target;
+                Assert.Equal(target, ims.Position);
+
+                control.Play();
+                Assert.True(completed.WaitOne(TimeSpan.FromSeconds(5)));
+                Assert.True(ims.IsCompleted);
+                Assert.Equal(source.EndTime, ims.Position);
+            }
+            finally
+            {
+                source.Control = null;
+                source.Unload(ExecutionMode.Sync);
+                control.Dispose();
+            }
+        }
+
+        [Fact]
+        public void MediaFoundationAskedForWithoutThePlatformPlaysOnDirectShow()
+        {
+            NativeSource native = new NativeSource(false) { MediaFrameworkType = VmsMediaFrameworkType.MediaFoundation };
+            IMediaSource source = MediaSourceFactory.CreateMediaSource(new MediaSourceCreationData(native, 1), null, 1);
+            SyncMediaControl control = new SyncMediaControl(1);
+            MediaFoundationPlatform.IsAvailable = false;
+            try
+            {
+                source.Load(ExecutionMode.Sync);
+                Assert.Equal(PlayerType.DS, source.PlayerType);
+                Assert.Equal(VmsMediaFrameworkType.DirectShow, native.MediaFrameworkType);
+                Assert.Equal("MF not installed", source.PlayerTypeDecisionReason);
+
+                source.Control = control;
+                control.Play();
+                Assert.Equal(VMPControlState.Started, control.State);
+            }
+            finally
+            {
+                MediaFoundationPlatform.IsAvailable = true;
+                source.Control = null;
+                source.Unload(ExecutionMode.Sync);
+                control.Dispose();
             }
         }
     }

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 
-using Syravex.MediaPlayer.MediaFramework.ThreadAffinity;
 using Syravex.MediaCoreLib;
 using Syravex.MediaPlayer.MediaFramework.HardwareDecoding.MediaFoundation.Manager;
-using Syravex.MediaPlayer.Factory;
 
 namespace Syravex.MediaPlayer.MediaFramework.General.DisplayCards
 {

@@ -3,7 +3,6 @@ using Syravex.Diagnostics;
 using Syravex.MediaCore.FiltersLib;
 using Syravex.MediaPlayer.MediaFramework.Services.Interfaces;
 using SyravexMediaFoundationPlayer;
-using Syravex.VideoSolutions.General.Runtime;
 
 namespace Syravex.MediaPlayer.MediaFramework.Services.MediaFoundation
 {

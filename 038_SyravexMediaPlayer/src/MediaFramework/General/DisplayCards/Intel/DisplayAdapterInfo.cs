@@ -1,6 +1,5 @@
 using System.Runtime.InteropServices;
 
-using Syravex.MediaPlayer.MediaFramework.ThreadAffinity;
 using Syravex.MediaCoreLib;
 
 namespace Syravex.MediaPlayer.MediaFramework.General.DisplayCards.Intel

@@ -2,7 +2,6 @@ using System;
 
 using System.Runtime.InteropServices;
 
-using Syravex.MediaPlayer.MediaFramework.ThreadAffinity;
 using Syravex.MediaCoreLib;
 
 namespace Syravex.MediaPlayer.MediaFramework.General.DisplayCards.Nvidia

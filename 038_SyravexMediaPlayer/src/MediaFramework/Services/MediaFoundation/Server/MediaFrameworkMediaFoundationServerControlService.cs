@@ -6,7 +6,6 @@ using Syravex.MediaCore.FileMediaSourceLib;
 using Syravex.MediaCore.FiltersLib;
 using Syravex.MediaCoreLib;
 using Syravex.MediaPlayer.MediaFramework.Services.Interfaces;
-using Syravex.Support.Diagnostic.ETW.VideoSolutions.Diagnostics;
 using Syravex.VideoSolutions.Business.Common;
 using Syravex.VideoSolutions.Diagnostics;
 using Syravex.VideoSolutions.General;

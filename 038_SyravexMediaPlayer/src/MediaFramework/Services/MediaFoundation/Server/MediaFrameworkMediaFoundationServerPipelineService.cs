@@ -907,7 +907,7 @@ namespace Syravex.MediaPlayer.MediaFramework.Services.MediaFoundation.Server
         }
 
         //---------------------------------------------------------------------------
-        private static string ConverGuidToCodecString(Guid guid)
+        internal static string ConverGuidToCodecString(Guid guid)
         {
             var bytes = guid.ToByteArray();
             // The low 32 bits, read as little-endian, hold the FourCC; each byte becomes one char,

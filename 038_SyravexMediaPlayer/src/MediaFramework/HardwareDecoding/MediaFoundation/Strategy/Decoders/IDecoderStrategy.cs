@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Syravex.MediaCore.FiltersLib;
 using Syravex.MediaPlayer.MediaFramework.General;
 using Syravex.MediaPlayer.MediaFramework.Services.Interfaces;
-using Syravex.MediaPlayer.MediaFramework.Services.Abstract;
 using Syravex.Logging;
 
 using Syravex.MediaPlayer.MediaFramework.General.DisplayCards;
