@@ -12,7 +12,6 @@ namespace Syravex.VideoSolutions.Media.Services.Logging
   using Syravex.Logging.Repository.Hierarchy;
   using Syravex.Logging.spi;
   using Syravex.VideoSolutions.Diagnostics.Logging;
-  using Syravex.VideoSolutions.Diagnostics.Logging.Appenders;
   using Syravex.VideoSolutions.Repository;
   using Syravex.Vms.ServiceSDK.Common.Loggers;
 

@@ -6,10 +6,7 @@ using System.IO;
 using System.Security.Authentication;
 using System.Security.Principal;
 using System.Threading;
-using Syravex.MelroVex.Data.DataAccess;
-using Syravex.MelroVex.Diagnostics.ExceptionHandling;
-using Syravex.MelroVex.Management;
-using Syravex.MelroVex.Snapshots;
+using Syravex.VideoSolutions.Diagnostics.ExceptionHandling;
 
 namespace Syravex.MelroVex.Helpers
 {
