@@ -162,7 +162,7 @@ namespace Syravex.MediaPlayer.MediaFramework.General.DisplayCards
             {
                 return File.Exists(path) ? File.ReadAllText(path).Trim() : string.Empty;
             }
-            catch (IOException)
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
             {
                 return string.Empty;
             }
