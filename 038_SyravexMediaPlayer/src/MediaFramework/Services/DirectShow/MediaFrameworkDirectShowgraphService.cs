@@ -191,23 +191,12 @@ namespace Syravex.MediaPlayer.MediaFramework.Services.DirectShow
 
         public Hashtable GetStreamProperties(int index)
         {
-            IVMSPropertySet set = m_vmsMediaSource?.get_StreamPropertySet((uint)index);
-            return set == null ? new Hashtable() : Utils.Utils.ConvertPropertySetToHashtable(set);
+            return NativeSourceCalls.GetStreamProperties(m_vmsMediaSource, index);
         }
 
         public void SendMessage(MediaSourceGenericMessage msg)
         {
-            IVMSMediaSourceMessages messages = m_vmsMediaSource as IVMSMediaSourceMessages;
-            if (messages == null)
-                throw new MediaSourceDoesntSupportMessages(null);
-            try
-            {
-                messages.SendMessage(msg.Object);
-            }
-            catch (Exception e)
-            {
-                throw new MediaSourceCouldntSendMessage(e);
-            }
+            NativeSourceCalls.SendMessage(m_vmsMediaSource, msg);
         }
 
         public void StartProcessingEvent()

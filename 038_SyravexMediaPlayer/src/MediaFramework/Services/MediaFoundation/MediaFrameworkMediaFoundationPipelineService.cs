@@ -11,6 +11,7 @@ using Syravex.MediaPlayer.MediaFramework.HardwareDecoding.MediaFoundation.Manage
 using Syravex.MediaPlayer.MediaFramework.HardwareDecoding.MediaFoundation.Strategy.Decoding;
 using Syravex.MediaPlayer.MediaFramework.Services.Interfaces;
 using Syravex.MediaPlayer.MediaFramework.Services.MediaFoundation.Server;
+using Syravex.MediaPlayer.Utils;
 using Syravex.MediaPlayer.VideoRendering;
 using SyravexMediaFoundationCommon;
 
@@ -192,23 +193,12 @@ namespace Syravex.MediaPlayer.MediaFramework.Services.MediaFoundation
 
         public Hashtable GetStreamProperties(int index)
         {
-            IVMSPropertySet set = VmsMediaSource?.get_StreamPropertySet((uint)index);
-            return set == null ? new Hashtable() : Utils.Utils.ConvertPropertySetToHashtable(set);
+            return NativeSourceCalls.GetStreamProperties(VmsMediaSource, index);
         }
 
         public void SendMessage(MediaSourceGenericMessage msg)
         {
-            IVMSMediaSourceMessages messages = VmsMediaSource as IVMSMediaSourceMessages;
-            if (messages == null)
-                throw new MediaSourceDoesntSupportMessages(null);
-            try
-            {
-                messages.SendMessage(msg.Object);
-            }
-            catch (Exception e)
-            {
-                throw new MediaSourceCouldntSendMessage(e);
-            }
+            NativeSourceCalls.SendMessage(VmsMediaSource, msg);
         }
 
         public void StartProcessingEvent()
