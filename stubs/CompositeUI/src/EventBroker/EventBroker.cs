@@ -102,9 +102,9 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
 
         internal void AddSubscription(object subscriber, MethodInfo method, WorkItem workItem, ThreadOption threadOption)
         {
-            int threadId;
-            SynchronizationContext context = UIThread.Capture(out threadId);
-            Subscription s = new Subscription(subscriber, method, workItem, threadOption, context, threadId);
+            Thread thread;
+            SynchronizationContext context = UIThread.Capture(out thread);
+            Subscription s = new Subscription(subscriber, method, workItem, threadOption, context, thread);
             lock (m_Subscriptions)
             {
                 m_Subscriptions.RemoveAll(x => x.Is(subscriber, method));
@@ -176,11 +176,11 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
             internal readonly WorkItem WorkItem;
             private readonly ThreadOption m_Option;
             private readonly SynchronizationContext m_Context;
-            private readonly int m_ThreadId;
+            private readonly Thread m_Thread;
 
-            internal Subscription(object subscriber, MethodInfo method, WorkItem workItem, ThreadOption option, SynchronizationContext context, int threadId)
+            internal Subscription(object subscriber, MethodInfo method, WorkItem workItem, ThreadOption option, SynchronizationContext context, Thread thread)
             {
-                m_ThreadId = threadId;
+                m_Thread = thread;
                 m_Subscriber = new WeakReference(subscriber);
                 Method = method;
                 WorkItem = workItem;
@@ -217,10 +217,12 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
                         return null;
                     case ThreadOption.UserInterface:
                         SynchronizationContext context = m_Context;
-                        int threadId = m_ThreadId;
+                        Thread thread = m_Thread;
                         if (context == null)
-                            context = UIThread.Capture(out threadId);
-                        if (context == null || Thread.CurrentThread.ManagedThreadId == threadId)
+                            context = UIThread.Capture(out thread);
+                        // A user interface thread that has ended runs no more messages: the
+                        // handler then runs in line, as where there is no such thread.
+                        if (context == null || thread == Thread.CurrentThread || !thread.IsAlive)
                             return Invoke(target, args);
                         Exception uiError = null;
                         context.Send(delegate { uiError = Invoke(target, args); }, null);

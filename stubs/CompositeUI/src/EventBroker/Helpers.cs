@@ -39,26 +39,27 @@ namespace Microsoft.Practices.CompositeUI.WinForms.Services
     internal static class UIThread
     {
         private static SynchronizationContext s_Context;
-        private static int s_ThreadId;
+        private static Thread s_Thread;
 
         /// <summary>
-        /// Keeps the calling thread's Windows Forms context as the default when none is kept yet, and
-        /// returns the context (and its thread) that user interface handlers subscribed now run on.
+        /// Keeps the calling thread's Windows Forms context as the default when none is kept yet, or
+        /// when the kept one's thread has ended, and returns the context (and its thread) that user
+        /// interface handlers subscribed now run on.
         /// </summary>
-        internal static SynchronizationContext Capture(out int threadId)
+        internal static SynchronizationContext Capture(out Thread thread)
         {
             SynchronizationContext current = SynchronizationContext.Current as WindowsFormsSynchronizationContext;
             if (current != null)
             {
-                threadId = Thread.CurrentThread.ManagedThreadId;
-                if (s_Context == null)
+                thread = Thread.CurrentThread;
+                if (s_Context == null || !s_Thread.IsAlive)
                 {
-                    s_ThreadId = threadId;
+                    s_Thread = thread;
                     s_Context = current;
                 }
                 return current;
             }
-            threadId = s_ThreadId;
+            thread = s_Thread;
             return s_Context;
         }
     }

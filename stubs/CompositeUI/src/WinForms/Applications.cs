@@ -92,8 +92,8 @@ namespace Microsoft.Practices.CompositeUI.WinForms
         {
             base.OnRootWorkItemInitialized();
             m_Shell = RootWorkItem.Items.AddNew<TShell>();
-            int threadId;
-            Services.UIThread.Capture(out threadId);
+            System.Threading.Thread thread;
+            Services.UIThread.Capture(out thread);
             AfterShellCreated();
         }
 
