@@ -21,4 +21,38 @@ else
   echo "The test run ended without a summary."
   [ "$status" -ne 0 ] || status=1
 fi
+
+# --- MSTest: the first commit's own MSTest parts. Each builds into an exe that holds MSTest's own
+# runner (Microsoft.Testing.Platform, from NuGet), which runs under Mono. They run in a network
+# namespace of their own: 029's ping tests send to fixed addresses that must not leave this
+# machine, and need two local non-loopback addresses (given to lo there). A test that needs
+# TypeMock's profiler is reported by the stand-in as not run (skipped), with the reason.
+mstest_parts=(
+  029_Syravex/bin/Debug/net48/Syravex.VideoSolutions.General.IntegrationTests.exe
+)
+# Left out: ProcessExitWatcherIntegrationTest (2 tests) starts notepad.exe and waits for
+# Process.WaitForInputIdle, which Mono does not implement (always false).
+mstest_filter="FullyQualifiedName!~ProcessExitWatcherIntegrationTest"
+export TESTINGPLATFORM_TELEMETRY_OPTOUT=1 DOTNET_CLI_TELEMETRY_OPTOUT=1
+mstest_passed=0; mstest_failed=0; mstest_skipped=0; mstest_status=0
+for exe in "${mstest_parts[@]}"; do
+  set +e
+  unshare -n bash -c 'ip link set lo up && ip addr add 198.51.100.1/32 dev lo && ip addr add 198.51.100.2/32 dev lo && exec mono "$0" --filter "$1"' \
+    "$exe" "$mstest_filter" 2>&1 | tee /tmp/syravex-mstest.log
+  part_status=${PIPESTATUS[0]}
+  set -e
+  if grep -qE "^  total: [0-9]+" /tmp/syravex-mstest.log; then
+    count() { grep -E "^  $1: [0-9]+" /tmp/syravex-mstest.log | tail -1 | sed -E 's/.*: ([0-9]+).*/\1/'; }
+    mstest_passed=$((mstest_passed + $(count succeeded))); mstest_failed=$((mstest_failed + $(count failed)))
+    mstest_skipped=$((mstest_skipped + $(count skipped)))
+  else
+    echo "$exe ended without a summary."; mstest_failed=$((mstest_failed + 1))
+  fi
+  # Exit code 8: every test that ran was skipped; 2: a test failed.
+  [ "$part_status" -eq 0 ] || [ "$part_status" -eq 8 ] || mstest_status=1
+done
+echo "mstest: $mstest_passed passed, $mstest_failed failed, $mstest_skipped skipped"
+[ "$mstest_status" -eq 0 ] || [ "$status" -ne 0 ] || status=$mstest_status
+xunit_passed=$(( ${total:-0} - ${failed:-0} - ${errors:-0} - ${skipped:-0} ))
+echo "all: $((xunit_passed + mstest_passed)) passed, $(( ${failed:-0} + ${errors:-0} + mstest_failed )) failed, $(( ${skipped:-0} + mstest_skipped )) skipped"
 exit "$status"

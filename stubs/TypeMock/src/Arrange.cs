@@ -7,6 +7,7 @@ using System.Collections;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
+using System.Runtime.Remoting;
 
 namespace TypeMock.ArrangeActAssert
 {
@@ -171,13 +172,17 @@ namespace TypeMock.ArrangeActAssert
             }
             if (instance == null)
             {
-                throw new NotSupportedException("Faking the static member " + method.DeclaringType + "." + method.Name + " needs the Isolator profiler, which this stand-in does not have.");
+                throw ProfilerRequired.For("Faking the static member " + method.DeclaringType + "." + method.Name);
             }
             object target = Evaluate(instance);
             FakeState state = FakeState.Of(target);
             if (state == null)
             {
-                throw new NotSupportedException(method.Name + " is called on an object that is not a fake made by Isolate.Fake.Instance; faking live objects needs the Isolator profiler.");
+                throw ProfilerRequired.For(method.Name + " is called on an object that is not a fake made by Isolate.Fake.Instance; faking a live object");
+            }
+            if (!RemotingServices.IsTransparentProxy(target) && !FakeBuilder.Overridable(method))
+            {
+                throw ProfilerRequired.For("Faking the non-virtual member " + method.DeclaringType + "." + method.Name);
             }
             return new CallTarget { State = state, Method = method, Arguments = arguments };
         }

@@ -260,12 +260,12 @@ namespace TypeMock.ArrangeActAssert
         /// <summary>
         /// Makes a fake of the type.
         /// </summary>
-        /// <exception cref="NotSupportedException">The type cannot be faked without the profiler.</exception>
+        /// <exception cref="Microsoft.VisualStudio.TestTools.UnitTesting.AssertInconclusiveException">The type cannot be faked without the profiler.</exception>
         public static object Create(Type type)
         {
             if (!CanFake(type))
             {
-                throw new NotSupportedException("Faking " + type + " needs the Isolator profiler, which this stand-in does not have; only interfaces and unsealed classes can be faked.");
+                throw ProfilerRequired.For("Faking " + type + " (only interfaces and unsealed classes are faked here)");
             }
             if (type.IsInterface || typeof(MarshalByRefObject).IsAssignableFrom(type))
             {
@@ -312,7 +312,7 @@ namespace TypeMock.ArrangeActAssert
                 }
                 catch (TypeLoadException ex)
                 {
-                    throw new NotSupportedException("Faking " + type + " needs the Isolator profiler, which this stand-in does not have.", ex);
+                    throw ProfilerRequired.For("Faking " + type + " (" + ex.Message + ")");
                 }
                 s_Subclasses.Add(type, subclass);
                 return subclass;
@@ -323,7 +323,7 @@ namespace TypeMock.ArrangeActAssert
         /// A virtual, non-final member, visible to a subclass in another assembly, not generic, and
         /// not one of System.Object's (so a fake keeps its identity Equals and GetHashCode).
         /// </summary>
-        private static bool Overridable(MethodInfo method)
+        public static bool Overridable(MethodInfo method)
         {
             return method.IsVirtual && !method.IsFinal
                 && (method.IsPublic || method.IsFamily || method.IsFamilyOrAssembly)

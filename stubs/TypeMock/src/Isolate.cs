@@ -11,7 +11,7 @@
 // recursive fakes (a fake of the member's type, the same one on every call), empty strings and
 // arrays, or the type's default value. Static methods, non-virtual members, live objects and
 // swapping the next "new" cannot be reached without the profiler: arranging or swapping those
-// throws NotSupportedException, so a test that needs them fails plainly.
+// ends the test as inconclusive (MSTest's "not run"), with the reason (see ProfilerRequired.cs).
 using System;
 using System.Linq.Expressions;
 
@@ -84,7 +84,7 @@ namespace TypeMock.ArrangeActAssert
         /// Makes a fake of <typeparamref name="T"/> whose members return recursive fakes until
         /// arranged otherwise.
         /// </summary>
-        /// <exception cref="NotSupportedException"><typeparamref name="T"/> cannot be proxied (a sealed class or a value type).</exception>
+        /// <exception cref="Microsoft.VisualStudio.TestTools.UnitTesting.AssertInconclusiveException"><typeparamref name="T"/> cannot be proxied (a sealed class or a value type).</exception>
         public T Instance<T>()
         {
             return (T)FakeBuilder.Create(typeof(T));
@@ -93,10 +93,10 @@ namespace TypeMock.ArrangeActAssert
         /// <summary>
         /// Isolator fakes every static method of the type; that needs the profiler.
         /// </summary>
-        /// <exception cref="NotSupportedException">Always.</exception>
+        /// <exception cref="Microsoft.VisualStudio.TestTools.UnitTesting.AssertInconclusiveException">Always.</exception>
         public void StaticMethods(Type type)
         {
-            throw new NotSupportedException("Faking the static methods of " + type + " needs the Isolator profiler, which this stand-in does not have.");
+            throw ProfilerRequired.For("Faking the static methods of " + type);
         }
     }
 
@@ -131,7 +131,7 @@ namespace TypeMock.ArrangeActAssert
         /// <summary>
         /// Would make the next new <typeparamref name="T"/> be the given fake.
         /// </summary>
-        /// <exception cref="NotSupportedException">Always.</exception>
+        /// <exception cref="Microsoft.VisualStudio.TestTools.UnitTesting.AssertInconclusiveException">Always.</exception>
         public void With(T fake)
         {
             throw Refuse();
@@ -140,7 +140,7 @@ namespace TypeMock.ArrangeActAssert
         /// <summary>
         /// Would make the next new <typeparamref name="T"/> be a recursive fake.
         /// </summary>
-        /// <exception cref="NotSupportedException">Always.</exception>
+        /// <exception cref="Microsoft.VisualStudio.TestTools.UnitTesting.AssertInconclusiveException">Always.</exception>
         public void WithRecursiveFake()
         {
             throw Refuse();
@@ -148,7 +148,7 @@ namespace TypeMock.ArrangeActAssert
 
         private static Exception Refuse()
         {
-            return new NotSupportedException("Swapping the next instance of " + typeof(T) + " needs the Isolator profiler, which this stand-in does not have.");
+            return ProfilerRequired.For("Swapping the next instance of " + typeof(T));
         }
     }
 }
