@@ -29,6 +29,7 @@ fi
 # TypeMock's profiler is reported by the stand-in as not run (skipped), with the reason.
 mstest_parts=(
   029_Syravex/bin/Debug/net48/Syravex.VideoSolutions.General.IntegrationTests.exe
+  054_SyravexVideoSolutionsMediaServic/bin/Debug/net48/Syravex.VideoSolutions.Media.Services.UnitTests.exe
   076_SyravexVmsDeviceManagementAutoDi/bin/Debug/net48/Syravex.Vms.DeviceManagement.AutoDiscovery.UnitTests.exe
 )
 # Left out: ProcessExitWatcherIntegrationTest (2 tests) starts notepad.exe and waits for

@@ -299,6 +299,9 @@ namespace TypeMock.ArrangeActAssert
                     s_Module = assembly.DefineDynamicModule("Fakes");
                 }
                 TypeBuilder builder = s_Module.DefineType("Fakes." + type.FullName + "_Fake" + s_Subclasses.Count, TypeAttributes.Public | TypeAttributes.Class, type);
+                // Fakes are made without running a constructor; this empty one only stands in for
+                // the default constructor the class may lack.
+                builder.DefineConstructor(MethodAttributes.Private, CallingConventions.Standard, Type.EmptyTypes).GetILGenerator().Emit(OpCodes.Ret);
                 foreach (MethodInfo method in type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
                 {
                     if (Overridable(method))
