@@ -31,6 +31,7 @@ mstest_parts=(
   029_Syravex/bin/Debug/net48/Syravex.VideoSolutions.General.IntegrationTests.exe
   054_SyravexVideoSolutionsMediaServic/bin/Debug/net48/Syravex.VideoSolutions.Media.Services.UnitTests.exe
   076_SyravexVmsDeviceManagementAutoDi/bin/Debug/net48/Syravex.Vms.DeviceManagement.AutoDiscovery.UnitTests.exe
+  080_SyravexVmsStreamingManagementUT/bin/Debug/net48/Syravex.Vms.Streaming.Management.UT.exe
 )
 # Left out: ProcessExitWatcherIntegrationTest (2 tests) starts notepad.exe and waits for
 # Process.WaitForInputIdle, which Mono does not implement (always false).

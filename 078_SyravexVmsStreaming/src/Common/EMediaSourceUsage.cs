@@ -10,5 +10,6 @@ namespace Syravex.Vms.Streaming.Common
         DualRecordingAndViewing = 2,
         DualRecording = 3,
         Viewing = 4,
+        LiveAndIntelligence = 5,
     }
 }

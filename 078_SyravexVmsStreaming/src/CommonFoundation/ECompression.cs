@@ -10,5 +10,6 @@ namespace Syravex.CommonFoundation.MediaCommon
         Mjpeg = 1,
         Mpeg4 = 2,
         H264 = 3,
+        BitRate2048Kbps = 4,
     }
 }
