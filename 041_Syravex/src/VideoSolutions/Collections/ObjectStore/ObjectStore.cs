@@ -125,9 +125,12 @@ namespace Syravex.VideoSolutions.Collections.ObjectStore
                 }
                 try
                 {
-                    using (FileStream file = File.Create(m_path))
+                    // Serialized in memory first, so an object that cannot be written leaves the
+                    // file as it was.
+                    using (MemoryStream content = new MemoryStream())
                     {
-                        new BinaryFormatter().Serialize(file, m_items);
+                        new BinaryFormatter().Serialize(content, m_items);
+                        File.WriteAllBytes(m_path, content.ToArray());
                     }
                     m_changed = false;
                 }
