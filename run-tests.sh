@@ -39,14 +39,15 @@ mstest_parts=(
 mstest_filter="FullyQualifiedName!~ProcessExitWatcherIntegrationTest"
 export TESTINGPLATFORM_TELEMETRY_OPTOUT=1 DOTNET_CLI_TELEMETRY_OPTOUT=1
 mstest_passed=0; mstest_failed=0; mstest_skipped=0; mstest_status=0
+mlog=$(mktemp /tmp/syravex-mstest.XXXXXX.log)
+count() { local n; n=$(grep -E "^  $1: [0-9]+" "$mlog" | tail -1 | sed -E 's/.*: ([0-9]+).*/\1/'); echo "${n:-0}"; }
 for exe in "${mstest_parts[@]}"; do
   set +e
   unshare -n bash -c 'ip link set lo up && ip addr add 198.51.100.1/32 dev lo && ip addr add 198.51.100.2/32 dev lo && exec mono "$0" --filter "$1"' \
-    "$exe" "$mstest_filter" 2>&1 | tee /tmp/syravex-mstest.log
+    "$exe" "$mstest_filter" 2>&1 | tee "$mlog"
   part_status=${PIPESTATUS[0]}
   set -e
-  if grep -qE "^  total: [0-9]+" /tmp/syravex-mstest.log; then
-    count() { grep -E "^  $1: [0-9]+" /tmp/syravex-mstest.log | tail -1 | sed -E 's/.*: ([0-9]+).*/\1/'; }
+  if grep -qE "^  total: [0-9]+" "$mlog"; then
     mstest_passed=$((mstest_passed + $(count succeeded))); mstest_failed=$((mstest_failed + $(count failed)))
     mstest_skipped=$((mstest_skipped + $(count skipped)))
   else
