@@ -15,6 +15,7 @@ using Syravex.Video.Modules.Infrastructure.Library.Services;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syravex.Video.Modules.Infrastructure.UI.UIExtensions;
 using Syravex.Video.Modules.Infrastructure.UI.WorkSpaces;
+using Syravex.Video.Modules.Services.Interface;
 using Syravex.VideoSolutions.Business.Client;
 
 namespace Syravex.Video.Shell
@@ -50,8 +51,9 @@ namespace Syravex.Video.Shell
 
         /// <summary>
         /// The root services the modules ask for: the Library's translator, action catalog and
-        /// workspace locator, the sites, privileges, preferences and user of the login, and the
-        /// adapters of 019's tool bars, combo boxes and menu items.
+        /// workspace locator, the sites (also as the hosted site contract), privileges,
+        /// preferences, user and authentication of the login, the sites' tree nodes, the date and
+        /// time conversions, and the adapters of 019's tool bars, combo boxes and menu items.
         /// </summary>
         protected override void AddServices()
         {
@@ -72,6 +74,10 @@ namespace Syravex.Video.Shell
                 new ReviewUser(m_Site.LoggedInUser.ResourceID, m_Site.UserName, AuthenticationMode.NextivaAuthentication),
                 m_SitesService.GetLoginSite(), m_Password);
             RootWorkItem.Services.Add<IUserInformationService>(userInformation);
+            RootWorkItem.Services.Add<ISiteServiceContract>(m_SitesService);
+            RootWorkItem.Services.Add<ISiteAuthenticationService>(new SiteAuthenticationService(userInformation));
+            RootWorkItem.Services.Add<ISitesTreeBuilderService>(new SitesTreeBuilderService(m_SitesService));
+            RootWorkItem.Services.Add<IDateTimeManagerService>(new DateTimeManagerService(m_SitesService, RootWorkItem.Services.Get<IPropertyService>()));
 
             IUIElementAdapterFactoryCatalog factories = RootWorkItem.Services.Get<IUIElementAdapterFactoryCatalog>(true);
             factories.RegisterFactory(new ExtendedToolStripBarUIAdapterFactory());

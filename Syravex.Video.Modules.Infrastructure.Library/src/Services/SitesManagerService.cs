@@ -5,17 +5,21 @@ using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
+using Syravex.Video.Modules.Services.Interface;
+using Syravex.Video.Modules.Services.Interface.Data;
 using Syravex.VideoSolutions.Business.Client;
 using Syravex.VideoSolutions.Business.Client.MultiSite;
 using Syravex.VideoSolutions.Business.Common;
+using NextivaWS = schemas.syravex.com._2010._04._12.NextivaWS;
 
 namespace Syravex.Video.Modules.Infrastructure.Library.Services
 {
     /// <summary>
     /// The <see cref="ISitesManagerService"/> the shell registers in the root WorkItem: the sites of
-    /// the client SDK's multi-site helper of the site logged in to, as review sites.
+    /// the client SDK's multi-site helper of the site logged in to, as review sites. It is also
+    /// the <see cref="ISiteServiceContract"/> that the Services module's hosted service hands on to.
     /// </summary>
-    public class SitesManagerService : ISitesManagerService
+    public class SitesManagerService : ISitesManagerService, ISiteServiceContract
     {
         private readonly NextivaSite m_LoginSite;
         private readonly IMultiSiteHelper m_Helper;
@@ -70,6 +74,8 @@ namespace Syravex.Video.Modules.Infrastructure.Library.Services
             // The site as the keyboards' virtual matrix names it: the SDK knows no other number for
             // it, and the keyboard commands fall back on the site ID too.
             information.VirtualMatrixSiteID = siteID;
+            // The client SDK reaches a site only over the contracts of its own version.
+            information.IsVersionCompatible = true;
             return information;
         }
 
@@ -285,6 +291,69 @@ namespace Syravex.Video.Modules.Infrastructure.Library.Services
         public bool IsRemoteClientBySite(string siteID)
         {
             throw new NotSupportedException();
+        }
+
+        /// <summary>The site logged in to, as the hosted service names it.</summary>
+        NextivaWS.SiteInfo ISiteServiceContract.GetLoginSite()
+        {
+            return SiteInfo(m_Helper.LoginSiteID);
+        }
+
+        /// <summary>Every site of the helper, as the hosted service names them.</summary>
+        IList<NextivaWS.SiteInfo> ISiteServiceContract.GetAllSitesInformation()
+        {
+            List<NextivaWS.SiteInfo> sites = new List<NextivaWS.SiteInfo>();
+            foreach (string siteID in m_Helper.GetAllSiteIDs())
+            {
+                sites.Add(SiteInfo(siteID));
+            }
+            return sites;
+        }
+
+        /// <summary>The endpoint addresses of the site, in the order it gives them.</summary>
+        string[] ISiteServiceContract.GetSiteEndpoints(NextivaWS.SiteID siteID)
+        {
+            IReviewEndPoint[] endPoints = GetSiteEndpoints(siteID.ResourceID);
+            string[] addresses = new string[endPoints.Length];
+            for (int i = 0; i < endPoints.Length; i++)
+            {
+                addresses[i] = endPoints[i].Uri.ToString();
+            }
+            return addresses;
+        }
+
+        /// <summary>
+        /// Adds the site at <paramref name="siteEndPoint"/> with the user name and password of
+        /// <paramref name="credentials"/> (the client SDK logs in with no other credentials); the
+        /// task ends before this returns: completed, named by the new site's ID, or failed.
+        /// </summary>
+        TaskInfo ISiteServiceContract.AddSite(string siteEndPoint, Credentials credentials)
+        {
+            UserNameCredentials user = credentials as UserNameCredentials;
+            if (user != null)
+            {
+                try
+                {
+                    return new TaskInfo(AddSite(siteEndPoint, user.UserName, user.Password), TaskStatus.Completed);
+                }
+                catch (ClientSDKException)
+                {
+                }
+            }
+            return new TaskInfo(siteEndPoint, TaskStatus.Failed);
+        }
+
+        /// <summary>Removes the site.</summary>
+        void ISiteServiceContract.RemoveSite(NextivaWS.SiteID site)
+        {
+            RemoveSite(site.ResourceID);
+        }
+
+        private static NextivaWS.SiteInfo SiteInfo(string siteID)
+        {
+            NextivaWS.SiteInfo site = new NextivaWS.SiteInfo();
+            site.ResourceID = siteID;
+            return site;
         }
 
         private static bool Setting(string key)

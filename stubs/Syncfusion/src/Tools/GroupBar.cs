@@ -179,10 +179,16 @@ namespace Syncfusion.Windows.Forms.Tools
     }
 
     /// <summary>A vertical stack of XPTaskBarBoxes.</summary>
-    public class XPTaskBar : Panel
+    public class XPTaskBar : Panel, ISupportInitialize
     {
         /// <summary>An empty task bar.</summary>
         public XPTaskBar() { BackColor = SystemColors.Window; }
+
+        /// <summary>Holds the layout while the designer code fills the bar.</summary>
+        void ISupportInitialize.BeginInit() { SuspendLayout(); }
+
+        /// <summary>Lays the boxes out once the bar is filled.</summary>
+        void ISupportInitialize.EndInit() { ResumeLayout(true); }
 
         /// <summary>Stacks the boxes from the top, full width.</summary>
         protected override void OnLayout(LayoutEventArgs levent)
