@@ -269,6 +269,9 @@ namespace Syravex.Video.Modules.Cameras
 							if (tmpCameraGroupNode.Nodes.Count > 0 && tmpCameraGroupNode.Nodes[0] is NGLoadingTreeNode ||
 								(tmpCameraGroupNode.Nodes.Count == 0 && tmpCameraGroupNode.Data.ChildGroupCount > 0))
 							{
+								// A group the builder marked Loaded at once has its sub-groups
+								// fetched here (the site's "Cameras" root has them already).
+								tmpCameraGroupNode.Data.LoadSubGroupsOnDemand();
 								NGTreeNode[] cameraGroups = CameraBuilderService.GetCameraGroupsTree(tmpCameraGroupNode.Data.CameraGroups, m_LiveTreeCameraImages, ContentType.Live, false, true);
 
 								if (cameraGroups.Length > 0)

@@ -137,6 +137,8 @@ namespace Syravex.Video.Modules.Infrastructure.Library
             Controls.AddRange(new Control[] { m_ResourceTypeLabel, m_ResourceTypeComboBox, m_ResourcePanel, m_SitesLabel, SitesDropDown, m_SearchBtn, m_CancelBtn, m_ClearBtn });
             Name = "SearchView";
             Size = new Size(212, 192);
+            // The search pane may be shorter than the form: the buttons are scrolled to.
+            AutoScroll = true;
             ResumeLayout(false);
             PerformLayout();
         }

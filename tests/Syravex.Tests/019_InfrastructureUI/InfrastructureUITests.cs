@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;
@@ -18,7 +21,10 @@ namespace Syravex.Tests.InfrastructureUI
     {
         /// <summary>
         /// The test window opens and its property grid shows the two headers and six items its
-        /// Load adds, one 16 pixel row each; collapsing a header hides its three rows.
+        /// Load adds, one 16 pixel row each. Clicking item 4 leaves item 6 (selected when the grid
+        /// first paints) its value; clicking item 5 shows its drop-down button, whose losing the
+        /// focus leaves the window open. Collapsing a header hides its three rows. (The grid keeps
+        /// its items in static fields: one window a run.)
         /// </summary>
         [Fact]
         public void TestWindowShowsItsPropertyGrid()
@@ -27,9 +33,21 @@ namespace Syravex.Tests.InfrastructureUI
             {
                 form.Show();
                 Application.DoEvents();
-                ExtendedListView grid = form.Controls.OfType<ExtendedListView>().Single();
+                ExtendedListView grid = (ExtendedListView)form.Controls.Find("customPropertyGrid1", true).Single();
                 Assert.True(grid.Visible);
                 Assert.Equal(8 * 16 + 1, grid.Height);
+
+                grid.Refresh();
+                MethodInfo mouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
+                mouseDown.Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 40, 3 * 16 + 8, 0) });
+                object items = typeof(ExtendedListView).GetField("m_SortedPropertyItemsList", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                Assert.Equal("None", ((SortedDictionary<string, PropertyItem>)items)["item 6"].SelectedValue);
+
+                mouseDown.Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 40, 2 * 16 + 8, 0) });
+                Control button = grid.Controls.OfType<ExtendedDropwDownButton>().Single();
+                Assert.True(button.Visible);
+                typeof(Control).GetMethod("OnLostFocus", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { EventArgs.Empty });
+                Assert.False(form.IsDisposed);
 
                 form.Controls.OfType<Button>().Single(b => b.Text == "button1").PerformClick();
                 Assert.Equal(5 * 16 + 1, grid.Height);

@@ -473,6 +473,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
                         first = false;
                         item.Selected = true;
                         m_LastSelectedItem = item;
+                        m_LastTextBoxValue = item.SelectedValue;
                         if (m_SelectionChanged != null)
                             m_SelectionChanged(item);
                     }
@@ -681,6 +682,8 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
                     // pixel row under the top grid line.
                     m_TextBox.Location = new Point(m_TextBox.Location.X, indexNum * 16 + 3);
                     m_TextBox.BackColor = Color.White;
+                    // Nothing is typed yet: a text equal to the box's raises no TextChanged.
+                    m_LastTextBoxValue = item.SelectedValue;
                     m_TextBox.Text = item.SelectedValue;
 
                     // The restore values shift only when moving between two free-text items.

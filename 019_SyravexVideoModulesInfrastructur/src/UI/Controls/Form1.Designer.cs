@@ -10,6 +10,10 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
         private System.Windows.Forms.TextBox textBox1;
         private System.Windows.Forms.Button button2;
         private ExtendedListView customPropertyGrid1;
+        // The list sits in a view inside a pane of the window, as the control expects (it checks
+        // its window as its parent's parent's parent).
+        private System.Windows.Forms.Panel listPane;
+        private System.Windows.Forms.UserControl listView;
         private System.Windows.Forms.Button button1;
         private System.Windows.Forms.Button button3;
 
@@ -95,6 +99,8 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
         {
             this.propertyGrid1 = new System.Windows.Forms.PropertyGrid();
             this.customPropertyGrid1 = new Syravex.Video.Modules.Infrastructure.UI.Controls.ExtendedListView();
+            this.listPane = new System.Windows.Forms.Panel();
+            this.listView = new System.Windows.Forms.UserControl();
             this.textBox1 = new System.Windows.Forms.TextBox();
             this.button2 = new System.Windows.Forms.Button();
             this.button1 = new System.Windows.Forms.Button();
@@ -112,11 +118,19 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
             // 
             // customPropertyGrid1
             // 
-            this.customPropertyGrid1.Location = new System.Drawing.Point(12, 22);
+            this.customPropertyGrid1.Location = new System.Drawing.Point(0, 0);
             this.customPropertyGrid1.Name = "customPropertyGrid1";
             this.customPropertyGrid1.Size = new System.Drawing.Size(289, 404);
             this.customPropertyGrid1.SortedMode = false;
             this.customPropertyGrid1.TabIndex = 13;
+            // 
+            // listView, listPane
+            // 
+            this.listView.Controls.Add(this.customPropertyGrid1);
+            this.listView.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.listPane.Controls.Add(this.listView);
+            this.listPane.Location = new System.Drawing.Point(12, 22);
+            this.listPane.Size = new System.Drawing.Size(289, 404);
             // 
             // textBox1
             // 
@@ -162,7 +176,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
             this.ClientSize = new System.Drawing.Size(795, 571);
             this.Controls.Add(this.button3);
             this.Controls.Add(this.button1);
-            this.Controls.Add(this.customPropertyGrid1);
+            this.Controls.Add(this.listPane);
             this.Controls.Add(this.button2);
             this.Controls.Add(this.textBox1);
             this.Controls.Add(this.propertyGrid1);

@@ -249,13 +249,13 @@ namespace Syncfusion.Windows.Forms.Tools
         /// <summary>Raised when Collapsed changes.</summary>
         public event EventHandler CollapsedStateChanged;
 
-        /// <summary>Collapsed to its header.</summary>
+        /// <summary>Collapsed to its header; a box without the collapse button stays expanded.</summary>
         public bool Collapsed
         {
             get { return m_Collapsed; }
             set
             {
-                if (m_Collapsed == value) return;
+                if (m_Collapsed == value || (value && !ShowCollapseButton)) return;
                 if (value) m_ExpandedHeight = Height;
                 m_Collapsed = value;
                 Height = value ? HeaderHeight : Math.Max(m_ExpandedHeight, HeaderHeight);
