@@ -24,7 +24,7 @@ namespace Syravex.Video.Shell
     /// The client's Composite UI application: creates the root WorkItem and the shell form, puts
     /// the logged-in site where the modules read it, registers the root services, the shell's
     /// window workspaces and UI extension sites, then loads the modules of ProfileCatalog.xml and
-    /// runs the shell form.
+    /// runs the shell form; the modules hear when it is shown and when it closes.
     /// </summary>
     public class ShellApplication : FormShellApplication<WorkItem, ShellForm>
     {
@@ -127,6 +127,11 @@ namespace Syravex.Video.Shell
             Shell.Shown += delegate
             {
                 RootWorkItem.EventTopics[EventTopicNames.ApplicationStart].Fire(this, EventArgs.Empty, RootWorkItem, PublicationScope.Global);
+            };
+            // Once it closes, they end theirs (the services they host, the devices they hold).
+            Shell.FormClosed += delegate
+            {
+                RootWorkItem.EventTopics[EventTopicNames.ApplicationExit].Fire(this, EventArgs.Empty, RootWorkItem, PublicationScope.Global);
             };
         }
     }

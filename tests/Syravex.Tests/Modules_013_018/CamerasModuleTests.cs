@@ -19,8 +19,8 @@ using Xunit;
 namespace Syravex.Tests.Modules6
 {
     /// <summary>
-    /// The Cameras module loaded into a root WorkItem by the module loader, as the shell loads it,
-    /// and its camera group job run against the site stand-in.
+    /// The Cameras module loaded into a root WorkItem by the module loader, as the shell loads it
+    /// (its camera group job runs through the shell's start: ShellJobsTests).
     /// </summary>
     public class CamerasModuleTests
     {
@@ -86,27 +86,6 @@ namespace Syravex.Tests.Modules6
                 Assert.Same(cameras, root.Services.Get<ICameraServiceContract>());
                 Assert.NotNull(root.Services.Get<ICameraTreeBuilderService>());
                 Assert.Single(root.WorkItems);
-            });
-        }
-
-        [Fact]
-        public void SavingACameraGroupSendsTheAddedAndRemovedCamerasToItsSite()
-        {
-            WithLoadedModule((root, site) =>
-            {
-                ICamerasManagerService cameras = root.Services.Get<ICamerasManagerService>();
-                ICameraGroupManager groups = (ICameraGroupManager)site.GetObject("1C8FA405-DCD0-4312-A4A9-E6224205F1D9");
-                Func<string[]> onSite = () => groups.GetCameraGroupByResourceID("3").Cameras.Cast<ICamera>().Select(c => c.Name).OrderBy(n => n).ToArray();
-
-                IReviewCameraGroup inside = cameras.GetCameraGroupByResourceID(site.SiteID, "3");
-                Assert.Equal(new[] { "Entrance" }, inside.Cameras.Select(c => c.Name).ToArray());
-                inside.Cameras.Add(cameras.GetCameraByResourceID(site.SiteID, "102"));
-                cameras.SaveCameraGroup(inside);
-                Assert.Equal(new[] { "Entrance", "Parking" }, onSite());
-
-                inside.Cameras.Remove(inside.Cameras.Single(c => c.Name == "Entrance"));
-                cameras.SaveCameraGroup(inside);
-                Assert.Equal(new[] { "Parking" }, onSite());
             });
         }
     }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.ServiceModel;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI;
@@ -13,6 +14,7 @@ using Syravex.Stubs.SiteServer;
 using Syravex.Tests.Common;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
+using Syravex.Video.Modules.Services.Interface;
 using Syravex.Video.Shell;
 using Syravex.VideoSolutions.Business.Client;
 using Xunit;
@@ -20,8 +22,7 @@ using Xunit;
 namespace Syravex.Tests.Shell
 {
     /// <summary>
-    /// The client's start against the site stand-in: the login dialog, then the shell application
-    /// with its root WorkItem, workspaces, UI extension sites and the modules of its catalog.
+    /// The client's start against the site stand-in: the login dialog.
     /// </summary>
     public class ShellStartTests : IDisposable
     {
@@ -43,21 +44,6 @@ namespace Syravex.Tests.Shell
         {
             NextivaSystem.Logout();
             m_Server.Dispose();
-        }
-
-        /// <summary>The shell application, recording the modules whose Load ran to its end.</summary>
-        private class RecordingShell : ShellApplication
-        {
-            public readonly List<string> Loaded = new List<string>();
-
-            public RecordingShell(NextivaSite site) : base(site) { }
-
-            protected override void AddServices()
-            {
-                RootWorkItem.Services.Get<IModuleLoaderService>(true).ModuleLoaded +=
-                    (s, e) => Loaded.Add(Path.GetFileName(e.Data.Assembly.Location));
-                base.AddServices();
-            }
         }
 
         /// <summary>Fills the login dialog as a user would and presses OK; the site logged in to, or null.</summary>
@@ -88,63 +74,116 @@ namespace Syravex.Tests.Shell
             Assert.NotNull(accepted.Result);
             Assert.Same(NextivaSystem.LoginSite, accepted.Result);
         }
+    }
+
+    /// <summary>
+    /// After login, the shell and its modules at work, as a user finds them on the screen.
+    /// </summary>
+    public class ShellJobsTests : IClassFixture<RunningShell>
+    {
+        private readonly ShellSession m_Shell;
+
+        public ShellJobsTests(RunningShell shell)
+        {
+            m_Shell = shell.Session;
+        }
+
+        /// <summary>What <paramref name="read"/> gives once it gives <paramref name="expected"/> (or after 30 seconds).</summary>
+        private static string[] Eventually(Func<string[]> read, params string[] expected)
+        {
+            string[] seen = read();
+            for (int i = 0; i < 300 && !seen.SequenceEqual(expected); i++)
+            {
+                Thread.Sleep(100);
+                seen = read();
+            }
+            return seen;
+        }
 
         [Fact]
-        public void ShellPutsTheSiteInStateHostsTheWorkspacesAndSitesAndLoadsTheCatalogModules()
+        public void ShellHoldsWhatTheModulesAskForAndLoadsItsCatalog()
         {
-            Syravex.Tests.InfrastructureUI.SkinLoad.Ensure();
-            NextivaSite site = NextivaSystem.Login(m_Endpoint, "operator", "operator");
-            RecordingShell app = new RecordingShell(site);
-            Dictionary<string, object> state = new Dictionary<string, object>();
-            List<string> missing = new List<string>();
-            string[] catalog = null;
-            List<Type> services = new List<Type>();
-            bool shown = false;
-            Exception failure = null;
-            Thread thread = new Thread(() =>
-            {
-                EventHandler idle = null;
-                idle = delegate
-                {
-                    Application.Idle -= idle;
-                    WorkItem root = app.RootWorkItem;
-                    shown = app.Shell.Visible;
-                    foreach (string key in new[] { "NextivaSite", "MultiSiteManager", "MainForm" })
-                        state[key] = root.State[key];
-                    foreach (string name in new[] { "LeftMainWorkSpace", "MainWorkSpace", "TopToolBarWorkSpace", "MainBottomWorkSpace",
-                        "LeftWorkspace", "RightWorkspace", "TabWorkSpace", "ModalWindows", "ExtendedModalWindow", "ExtendedModalWindowAutoDispose" })
-                        if (!root.Workspaces.Contains(name))
-                            missing.Add(name);
-                    foreach (string name in new[] { "MainMenu", "MainToolbar", "ToolBarStrip", "StatesBarStrip", "MainStatus", "LeftStatus", "TileTopBar" })
-                        if (!root.UIExtensionSites.Contains(name))
-                            missing.Add(name);
-                    catalog = root.Services.Get<IModuleEnumerator>(true).EnumerateModules().Select(m => Path.GetFileName(m.AssemblyFile)).ToArray();
-                    foreach (Type service in new[] { typeof(IEntityTranslatorService), typeof(IActionCatalogService), typeof(IWorkspaceLocatorService),
-                        typeof(ISitesManagerService), typeof(IAuthorizationManagerService), typeof(IPropertyService), typeof(IUserInformationService),
-                        typeof(IShellLayoutViewService), typeof(IShellMainToolBarService) })
-                        if (root.Services.Get(service) == null)
-                            services.Add(service);
-                    state["Site"] = root.State["Site"];
-                    app.Shell.Close();
-                };
-                Application.Idle += idle;
-                try { app.Run(); }
-                catch (Exception ex) { failure = ex; }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            Assert.True(thread.Join(30000), "the shell did not close");
-            Assert.Null(failure);
+            Assert.Empty(m_Shell.Missing());
+        }
 
-            Assert.True(shown);
-            Assert.Same(site, state["NextivaSite"]);
-            Assert.Same(site.MultiSiteHelper, state["MultiSiteManager"]);
-            Assert.Same(app.Shell, state["MainForm"]);
-            Assert.Equal(site.MultiSiteHelper.LoginSiteID, ((IReviewSite)state["Site"]).SiteID);
-            Assert.Empty(missing);
-            Assert.Empty(services);
-            Assert.NotEmpty(catalog);
-            Assert.Empty(catalog.Except(app.Loaded, StringComparer.OrdinalIgnoreCase));
+        [Fact]
+        public void LiveTreeShowsTheSiteWithItsCameraGroupsCamerasAndMonitors()
+        {
+            Assert.Equal(new[] { "Stand-in Site" }, Eventually(() => m_Shell.Tree(), "Stand-in Site"));
+            Assert.Equal(new[] { "All Cameras", "Monitors" }, Eventually(() => m_Shell.Tree("Stand-in Site"), "All Cameras", "Monitors"));
+
+            m_Shell.Select("Stand-in Site", "All Cameras");
+            Assert.Equal(new[] { "Entrance", "Inside", "Loading Dock", "Outside", "Parking" },
+                Eventually(m_Shell.List, "Entrance", "Inside", "Loading Dock", "Outside", "Parking"));
+            Assert.Equal(new[] { "Inside", "Outside" }, Eventually(() => m_Shell.Tree("Stand-in Site", "All Cameras"), "Inside", "Outside"));
+            m_Shell.Expand("Stand-in Site", "All Cameras");
+            m_Shell.Select("Stand-in Site", "All Cameras", "Outside");
+            Assert.Equal(new[] { "Loading Dock", "Parking" }, Eventually(m_Shell.List, "Loading Dock", "Parking"));
+            m_Shell.Select("Stand-in Site", "Monitors");
+            Assert.Equal(new[] { "Wall Left", "Wall Right" }, Eventually(m_Shell.List, "Wall Left", "Wall Right"));
+        }
+
+        [Fact]
+        public void FilterBoxNarrowsTheList()
+        {
+            Eventually(() => m_Shell.Tree("Stand-in Site"), "All Cameras", "Monitors");
+            m_Shell.Select("Stand-in Site", "All Cameras");
+            Eventually(m_Shell.List, "Entrance", "Inside", "Loading Dock", "Outside", "Parking");
+
+            m_Shell.Filter("Pa");
+            Assert.Equal(new[] { "Parking" }, Eventually(m_Shell.List, "Parking"));
+            m_Shell.Filter("");
+            Assert.Equal(5, Eventually(m_Shell.List, "Entrance", "Inside", "Loading Dock", "Outside", "Parking").Length);
+        }
+
+        [Fact]
+        public void SearchFindsACameraByNameAndNothingForANameNoCameraHas()
+        {
+            Eventually(() => m_Shell.Tree(), "Stand-in Site");
+            m_Shell.SearchCamera("Parking");
+            Assert.Equal(new[] { "Parking" }, Eventually(m_Shell.SearchResults, "Parking"));
+            m_Shell.SearchCamera("Nowhere");
+            Assert.Equal(new[] { "No matching data found" }, Eventually(m_Shell.SearchResults, "No matching data found"));
+        }
+
+        [Fact]
+        public void CameraGroupEditorSavesTheAddedAndRemovedCamerasToTheSite()
+        {
+            Assert.Equal(new[] { "Entrance", "Parking" }, m_Shell.EditCameraGroup("3", "102", null));
+            Assert.Equal(new[] { "Entrance" }, m_Shell.EditCameraGroup("3", null, "102"));
+        }
+
+        /// <summary>
+        /// The Services module's hosted application service (the endpoint of the program's
+        /// configuration) lets in the user logged in to the client and no other password, and
+        /// names the site logged in to.
+        /// </summary>
+        [Fact]
+        public void ServicesModuleLetsTheLoggedInUserInAndRefusesAWrongPassword()
+        {
+            NetTcpBinding binding = new NetTcpBinding(SecurityMode.None);
+            EndpointAddress address = new EndpointAddress("net.tcp://127.0.0.1:8742/ReviewApplication");
+            ChannelFactory<IReviewApplicationService> factory = new ChannelFactory<IReviewApplicationService>(binding, address);
+            try
+            {
+                IReviewApplicationService service = factory.CreateChannel();
+                service.Login("operator", "operator");
+                Assert.False(string.IsNullOrEmpty(service.GetLoginSite().ResourceID));
+                Assert.Single(service.GetAllSitesInformation());
+
+                Assert.Throws<FaultException>(() => factory.CreateChannel().Login("operator", "wrong"));
+            }
+            finally
+            {
+                factory.Abort();
+            }
+        }
+
+        [Fact]
+        public void SiteTimesShowInTheWorkstationsTimeZone()
+        {
+            DateTime utc = new DateTime(2024, 3, 1, 8, 0, 0, DateTimeKind.Utc);
+            Assert.Equal(utc.ToLocalTime(), m_Shell.SiteTimeShown(utc));
         }
     }
 }
