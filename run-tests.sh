@@ -3,16 +3,17 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build Syravex.sln -nologo -v q -clp:ErrorsOnly
-packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
-runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+# The test project copies the runner beside the tests; it runs them in its own domain (no unload).
+bin=tests/Syravex.Tests/bin/Debug/net48
 # Mono's shared generic code on arm64 can crash inside System.ServiceModel's listener loop (a
 # generic delegate BeginInvoke); without generic sharing it does not.
 export MONO_ENV_OPTIONS="${MONO_ENV_OPTIONS:--O=-gshared}"
+log=$(mktemp /tmp/syravex-tests.XXXXXX.log)
 set +e
-MONO_IOMAP=all xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" tests/Syravex.Tests/bin/Debug/net48/Syravex.Tests.dll -noshadow "$@" 2>&1 | tee /tmp/syravex-tests.log
+MONO_IOMAP=all xvfb-run -a -s "-screen 0 1280x1024x24" mono "$bin/xunit.console.exe" "$bin/Syravex.Tests.dll" -noshadow -noappdomain "$@" 2>&1 | tee "$log"
 status=${PIPESTATUS[0]}
 set -e
-summary=$(grep -E "Total: [0-9]+" /tmp/syravex-tests.log | tail -1)
+summary=$(grep -E "Total: [0-9]+" "$log" | tail -1)
 if [ -n "$summary" ]; then
   total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary"); errors=$(sed -E 's/.*Errors: ([0-9]+).*/\1/' <<<"$summary")
   failed=$(sed -E 's/.*Failed: ([0-9]+).*/\1/' <<<"$summary"); skipped=$(sed -E 's/.*Skipped: ([0-9]+).*/\1/' <<<"$summary")
@@ -21,4 +22,42 @@ else
   echo "The test run ended without a summary."
   [ "$status" -ne 0 ] || status=1
 fi
+
+# --- MSTest: the first commit's own MSTest parts. Each builds into an exe that holds MSTest's own
+# runner (Microsoft.Testing.Platform, from NuGet), which runs under Mono. They run in a network
+# namespace of their own: 029's ping tests send to fixed addresses that must not leave this
+# machine, and need two local non-loopback addresses (given to lo there). A test that needs
+# TypeMock's profiler is reported by the stand-in as not run (skipped), with the reason.
+mstest_parts=(
+  029_Syravex/bin/Debug/net48/Syravex.VideoSolutions.General.IntegrationTests.exe
+  054_SyravexVideoSolutionsMediaServic/bin/Debug/net48/Syravex.VideoSolutions.Media.Services.UnitTests.exe
+  076_SyravexVmsDeviceManagementAutoDi/bin/Debug/net48/Syravex.Vms.DeviceManagement.AutoDiscovery.UnitTests.exe
+  080_SyravexVmsStreamingManagementUT/bin/Debug/net48/Syravex.Vms.Streaming.Management.UT.exe
+)
+# Left out: ProcessExitWatcherIntegrationTest (2 tests) starts notepad.exe and waits for
+# Process.WaitForInputIdle, which Mono does not implement (always false).
+mstest_filter="FullyQualifiedName!~ProcessExitWatcherIntegrationTest"
+export TESTINGPLATFORM_TELEMETRY_OPTOUT=1 DOTNET_CLI_TELEMETRY_OPTOUT=1
+mstest_passed=0; mstest_failed=0; mstest_skipped=0; mstest_status=0
+mlog=$(mktemp /tmp/syravex-mstest.XXXXXX.log)
+count() { local n; n=$(grep -E "^  $1: [0-9]+" "$mlog" | tail -1 | sed -E 's/.*: ([0-9]+).*/\1/'); echo "${n:-0}"; }
+for exe in "${mstest_parts[@]}"; do
+  set +e
+  unshare -n bash -c 'ip link set lo up && ip addr add 198.51.100.1/32 dev lo && ip addr add 198.51.100.2/32 dev lo && exec mono "$0" --filter "$1"' \
+    "$exe" "$mstest_filter" 2>&1 | tee "$mlog"
+  part_status=${PIPESTATUS[0]}
+  set -e
+  if grep -qE "^  total: [0-9]+" "$mlog"; then
+    mstest_passed=$((mstest_passed + $(count succeeded))); mstest_failed=$((mstest_failed + $(count failed)))
+    mstest_skipped=$((mstest_skipped + $(count skipped)))
+  else
+    echo "$exe ended without a summary."; mstest_failed=$((mstest_failed + 1))
+  fi
+  # Exit code 8: every test that ran was skipped; 2: a test failed.
+  [ "$part_status" -eq 0 ] || [ "$part_status" -eq 8 ] || mstest_status=1
+done
+echo "mstest: $mstest_passed passed, $mstest_failed failed, $mstest_skipped skipped"
+[ "$mstest_status" -eq 0 ] || [ "$status" -ne 0 ] || status=$mstest_status
+xunit_passed=$(( ${total:-0} - ${failed:-0} - ${errors:-0} - ${skipped:-0} ))
+echo "all: $((xunit_passed + mstest_passed)) passed, $(( ${failed:-0} + ${errors:-0} + mstest_failed )) failed, $(( ${skipped:-0} + mstest_skipped )) skipped"
 exit "$status"
