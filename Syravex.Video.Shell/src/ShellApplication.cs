@@ -15,6 +15,7 @@ using Syravex.Video.Modules.Infrastructure.Library.Services;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syravex.Video.Modules.Infrastructure.UI.UIExtensions;
 using Syravex.Video.Modules.Infrastructure.UI.WorkSpaces;
+using Syravex.Video.Modules.Services.Interface;
 using Syravex.VideoSolutions.Business.Client;
 
 namespace Syravex.Video.Shell
@@ -23,7 +24,7 @@ namespace Syravex.Video.Shell
     /// The client's Composite UI application: creates the root WorkItem and the shell form, puts
     /// the logged-in site where the modules read it, registers the root services, the shell's
     /// window workspaces and UI extension sites, then loads the modules of ProfileCatalog.xml and
-    /// runs the shell form.
+    /// runs the shell form; the modules hear when it is shown and when it closes.
     /// </summary>
     public class ShellApplication : FormShellApplication<WorkItem, ShellForm>
     {
@@ -50,8 +51,9 @@ namespace Syravex.Video.Shell
 
         /// <summary>
         /// The root services the modules ask for: the Library's translator, action catalog and
-        /// workspace locator, the sites, privileges, preferences and user of the login, and the
-        /// adapters of 019's tool bars, combo boxes and menu items.
+        /// workspace locator, the sites (also as the hosted site contract), privileges,
+        /// preferences, user and authentication of the login, the sites' tree nodes, the date and
+        /// time conversions, and the adapters of 019's tool bars, combo boxes and menu items.
         /// </summary>
         protected override void AddServices()
         {
@@ -72,6 +74,10 @@ namespace Syravex.Video.Shell
                 new ReviewUser(m_Site.LoggedInUser.ResourceID, m_Site.UserName, AuthenticationMode.NextivaAuthentication),
                 m_SitesService.GetLoginSite(), m_Password);
             RootWorkItem.Services.Add<IUserInformationService>(userInformation);
+            RootWorkItem.Services.Add<ISiteServiceContract>(m_SitesService);
+            RootWorkItem.Services.Add<ISiteAuthenticationService>(new SiteAuthenticationService(userInformation));
+            RootWorkItem.Services.Add<ISitesTreeBuilderService>(new SitesTreeBuilderService(m_SitesService));
+            RootWorkItem.Services.Add<IDateTimeManagerService>(new DateTimeManagerService(m_SitesService, RootWorkItem.Services.Get<IPropertyService>()));
 
             IUIElementAdapterFactoryCatalog factories = RootWorkItem.Services.Get<IUIElementAdapterFactoryCatalog>(true);
             factories.RegisterFactory(new ExtendedToolStripBarUIAdapterFactory());
@@ -121,6 +127,11 @@ namespace Syravex.Video.Shell
             Shell.Shown += delegate
             {
                 RootWorkItem.EventTopics[EventTopicNames.ApplicationStart].Fire(this, EventArgs.Empty, RootWorkItem, PublicationScope.Global);
+            };
+            // Once it closes, they end theirs (the services they host, the devices they hold).
+            Shell.FormClosed += delegate
+            {
+                RootWorkItem.EventTopics[EventTopicNames.ApplicationExit].Fire(this, EventArgs.Empty, RootWorkItem, PublicationScope.Global);
             };
         }
     }
