@@ -8,6 +8,11 @@ runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 # Mono's shared generic code on arm64 can crash inside System.ServiceModel's listener loop (a
 # generic delegate BeginInvoke); without generic sharing it does not.
 export MONO_ENV_OPTIONS="${MONO_ENV_OPTIONS:--O=-gshared}"
+# The site database (PostgreSQL) for the data access tests, on port $SYRAVEX_PG_PORT (default
+# 5432); a server started for the run is stopped when it ends.
+source tests/Syravex.Tests/039_DataAccess/postgres.sh
+trap syravex_pg_stop EXIT
+syravex_pg_start || echo "The site database could not be prepared; its tests will fail." >&2
 set +e
 MONO_IOMAP=all xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" tests/Syravex.Tests/bin/Debug/net48/Syravex.Tests.dll -noshadow "$@" 2>&1 | tee /tmp/syravex-tests.log
 status=${PIPESTATUS[0]}

@@ -78,6 +78,10 @@ namespace Syravex.Video.Data.DataAccess
 			    {
 			        m_eServer = ServerTypes.SQLServer;
 			    }
+			    else if (String.Compare(sserver, "PostgreSQL", true) == 0)
+			    {
+			        m_eServer = ServerTypes.PostgreSQL;
+			    }
 
 			    // The connection string is only read from a token. Without one it stays empty, and
 			    // the driver is created with a null token.

@@ -6,6 +6,9 @@ namespace Syravex.Video.Data.DataAccess
     public enum ServerTypes
     {
         /// <summary>Microsoft SQL Server, driven through System.Data.SqlClient.</summary>
-        SQLServer
+        SQLServer,
+
+        /// <summary>PostgreSQL, driven through Npgsql (token server type "PostgreSQL").</summary>
+        PostgreSQL
     }
 }

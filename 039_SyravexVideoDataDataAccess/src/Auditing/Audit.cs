@@ -15,9 +15,9 @@ namespace Syravex.Video.Data.DataAccess
         private const string SELECT_SETTING = "SELECT SettingValue FROM AuditSettings WHERE SettingName = @name";
         private const string UPDATE_SETTING = "UPDATE AuditSettings SET SettingValue = @value WHERE SettingName = @name";
         private const string INSERT_AUDIT =
-            "IF EXISTS (SELECT 1 FROM AuditSettings WHERE SettingName = @enabledName AND SettingValue <> 0) " +
             "INSERT INTO Audit (AuditTime, UserName, HostName, ApplicationName, Message) " +
-            "VALUES (@time, @user, @host, @application, @message)";
+            "SELECT @time, @user, @host, @application, @message " +
+            "WHERE EXISTS (SELECT 1 FROM AuditSettings WHERE SettingName = @enabledName AND SettingValue <> 0)";
 
         private const string ENABLED = "AuditEnabled";
         private const string RETENTION_TIME = "RetentionTime";

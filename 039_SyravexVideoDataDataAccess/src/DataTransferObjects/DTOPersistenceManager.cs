@@ -29,7 +29,7 @@ namespace Syravex.Video.Data.DataAccess.DataTransferObjects
         public List<T> RetrieveData<T>(int maxNbObjectsReturned, DynamicSQLWhereBuilder whereBuilder) where T : DTO, new()
         {
             IList sqlparams = new ArrayList();
-            string sql = BuildSelect<T>(maxNbObjectsReturned, whereBuilder, sqlparams);
+            string sql = BuildSelect<T>(m_dataAccess.Server, maxNbObjectsReturned, whereBuilder, sqlparams);
             return m_dataAccess.GetDTOList<T>(sql, sqlparams);
         }
 
@@ -41,7 +41,7 @@ namespace Syravex.Video.Data.DataAccess.DataTransferObjects
             return RetrieveData<T>(filter.MaxCount, filter.WhereBuilder);
         }
 
-        private static string BuildSelect<T>(int maxNbObjectsReturned, DynamicSQLWhereBuilder whereBuilder, IList sqlparams) where T : DTO
+        private static string BuildSelect<T>(ServerTypes server, int maxNbObjectsReturned, DynamicSQLWhereBuilder whereBuilder, IList sqlparams) where T : DTO
         {
             string table = DTOSchema<T>.TableName;
             if (string.IsNullOrEmpty(table))
@@ -59,10 +59,19 @@ namespace Syravex.Video.Data.DataAccess.DataTransferObjects
                 throw new InvalidOperationException(typeof(T).FullName + " maps no column (DTOFieldAttribute).");
             }
 
+            // SQL Server takes the count as TOP, PostgreSQL as LIMIT after the order.
             string top = string.Empty;
+            string limit = string.Empty;
             if (maxNbObjectsReturned > 0)
             {
-                top = "TOP (@maxCount) ";
+                if (server == ServerTypes.PostgreSQL)
+                {
+                    limit = " LIMIT @maxCount";
+                }
+                else
+                {
+                    top = "TOP (@maxCount) ";
+                }
                 sqlparams.Add(new SyravexSqlParameter("@maxCount", maxNbObjectsReturned));
             }
 
@@ -71,7 +80,7 @@ namespace Syravex.Video.Data.DataAccess.DataTransferObjects
             {
                 sql += whereBuilder.GetWhereClause(sqlparams) + whereBuilder.GetOrderByClause();
             }
-            return sql;
+            return sql + limit;
         }
     }
 }

@@ -36,6 +36,10 @@ namespace Syravex.Video.Data.DataAccess
             {
                 driver = new SqlServerDriver(token != null ? token.DBConnectionString : null);
             }
+            else if (serverType == ServerTypes.PostgreSQL)
+            {
+                driver = new PostgreSqlDriver(token != null ? token.DBConnectionString : null);
+            }
 
             return driver;
         }
@@ -114,6 +118,33 @@ namespace Syravex.Video.Data.DataAccess
         /// <inheritdoc />
         public abstract IDbConnection CreateDatabaseConnection();
 
+        /// <summary>
+        /// Creates and opens a connection with <paramref name="create"/>; any failure is thrown as
+        /// <see cref="CannotConnectDbException"/> naming the server that <paramref name="server"/> reads
+        /// from the connection string.
+        /// </summary>
+        protected static IDbConnection OpenConnection(Func<IDbConnection> create, Func<string> server)
+        {
+            IDbConnection connection = null;
+
+            try
+            {
+                connection = create();
+                connection.Open();
+            }
+            catch (Exception ex)
+            {
+                if (connection != null)
+                {
+                    connection.Dispose();
+                }
+
+                throw new CannotConnectDbException(server(), ex);
+            }
+
+            return connection;
+        }
+
         /// <inheritdoc />
         public abstract IDbCommand CreateDatabaseCommand();
 
@@ -121,9 +152,29 @@ namespace Syravex.Video.Data.DataAccess
         public abstract IDbDataAdapter CreateDatabaseDataAdapter(IDbCommand command);
 
         /// <summary>
-        /// The provider's parameter for one entry of a parameter list.
+        /// The provider's parameter for one entry of a parameter list, made by <paramref name="command"/>:
+        /// named with a leading '@', its value DBNull when null, its type and size set only when given.
         /// </summary>
-        protected abstract IDataParameter CreateParameter(SyravexSqlParameter parameter);
+        private static IDataParameter CreateParameter(IDbCommand command, SyravexSqlParameter parameter)
+        {
+            IDbDataParameter dataParameter = command.CreateParameter();
+            dataParameter.ParameterName = parameter.Name.StartsWith("@") ? parameter.Name : "@" + parameter.Name;
+
+            if (parameter.DbType.HasValue)
+            {
+                dataParameter.DbType = parameter.DbType.Value;
+            }
+
+            if (parameter.Size > 0)
+            {
+                dataParameter.Size = parameter.Size;
+            }
+
+            dataParameter.Direction = parameter.Direction;
+            dataParameter.Value = parameter.Value ?? DBNull.Value;
+
+            return dataParameter;
+        }
 
         /// <inheritdoc />
         public void DisposeDatabaseDataAdapter(IDbDataAdapter adapter)
@@ -232,7 +283,7 @@ namespace Syravex.Video.Data.DataAccess
         /// A command of the provider on <paramref name="connection"/> and <paramref name="transaction"/>,
         /// with the text, type and parameters given.
         /// </summary>
-        public IDbCommand PrepareCommand(IDbConnection connection, IDbTransaction transaction, string commandText, CommandType commandType, IList sqlparaps)
+        public virtual IDbCommand PrepareCommand(IDbConnection connection, IDbTransaction transaction, string commandText, CommandType commandType, IList sqlparaps)
         {
             IDbCommand command = CreateDatabaseCommand();
             command.Connection = connection;
@@ -247,7 +298,7 @@ namespace Syravex.Video.Data.DataAccess
                     SyravexSqlParameter parameter = item as SyravexSqlParameter;
                     if (parameter != null)
                     {
-                        command.Parameters.Add(CreateParameter(parameter));
+                        command.Parameters.Add(CreateParameter(command, parameter));
                     }
                     else if (item is IDataParameter)
                     {

@@ -25,26 +25,11 @@ namespace Syravex.Video.Data.DataAccess
         /// </summary>
         public override IDbConnection CreateDatabaseConnection()
         {
-            SqlConnection connection = null;
-
-            try
+            return OpenConnection(() => new SqlConnection(m_connectionString), () =>
             {
-                connection = new SqlConnection(m_connectionString);
-                connection.Open();
-            }
-            catch (Exception ex)
-            {
-                if (connection != null)
-                {
-                    connection.Dispose();
-                }
-
                 IConnectionParser parser = new SqlConnectionParser();
-                string server = parser.Parse(m_connectionString) ? parser.Server : string.Empty;
-                throw new CannotConnectDbException(server, ex);
-            }
-
-            return connection;
+                return parser.Parse(m_connectionString) ? parser.Server : string.Empty;
+            });
         }
 
         /// <inheritdoc />
@@ -57,31 +42,6 @@ namespace Syravex.Video.Data.DataAccess
         public override IDbDataAdapter CreateDatabaseDataAdapter(IDbCommand command)
         {
             return new SqlDataAdapter((SqlCommand)command);
-        }
-
-        /// <summary>
-        /// A SqlParameter named with a leading '@', its value DBNull when null, its type and size
-        /// set only when given.
-        /// </summary>
-        protected override IDataParameter CreateParameter(SyravexSqlParameter parameter)
-        {
-            SqlParameter sqlParameter = new SqlParameter();
-            sqlParameter.ParameterName = parameter.Name.StartsWith("@") ? parameter.Name : "@" + parameter.Name;
-
-            if (parameter.DbType.HasValue)
-            {
-                sqlParameter.DbType = parameter.DbType.Value;
-            }
-
-            if (parameter.Size > 0)
-            {
-                sqlParameter.Size = parameter.Size;
-            }
-
-            sqlParameter.Direction = parameter.Direction;
-            sqlParameter.Value = parameter.Value ?? DBNull.Value;
-
-            return sqlParameter;
         }
     }
 }
