@@ -9,6 +9,11 @@ bin=tests/Syravex.Tests/bin/Debug/net48
 # generic delegate BeginInvoke); without generic sharing it does not.
 export MONO_ENV_OPTIONS="${MONO_ENV_OPTIONS:--O=-gshared}"
 log=$(mktemp /tmp/syravex-tests.XXXXXX.log)
+# The site database (PostgreSQL) for the data access tests, on port $SYRAVEX_PG_PORT (default
+# 5432); a server started for the run is stopped when it ends.
+source tests/Syravex.Tests/039_DataAccess/postgres.sh
+trap syravex_pg_stop EXIT
+syravex_pg_start || echo "The site database could not be prepared; its tests will fail." >&2
 set +e
 MONO_IOMAP=all xvfb-run -a -s "-screen 0 1280x1024x24" mono "$bin/xunit.console.exe" "$bin/Syravex.Tests.dll" -noshadow -noappdomain "$@" 2>&1 | tee "$log"
 status=${PIPESTATUS[0]}
