@@ -7,6 +7,8 @@ cd "$(dirname "$0")/.."
 dotnet build stubs/SiteServer/SiteServer.csproj -v q -nologo
 dotnet build Syravex.Video.Shell/Syravex.Video.Shell.csproj -v q -nologo
 export MONO_IOMAP=all
+# The client keeps its files (workspaces, layouts) in %ALLUSERSPROFILE%\Review, as on Windows.
+export ALLUSERSPROFILE="${ALLUSERSPROFILE:-$HOME/.syravex}"
 # Without generic sharing: Mono on arm64 can crash in its WCF listener loop otherwise.
 export MONO_ENV_OPTIONS="${MONO_ENV_OPTIONS:--O=-gshared}"
 (cd stubs/SiteServer/bin/Debug/net48 && exec mono SiteServer.exe < /dev/null) &

@@ -53,12 +53,14 @@ namespace Syravex.Video.Shell
         /// The root services the modules ask for: the Library's translator, action catalog and
         /// workspace locator, the sites (also as the hosted site contract), privileges,
         /// preferences, user and authentication of the login, the sites' tree nodes, the date and
-        /// time conversions, and the adapters of 019's tool bars, combo boxes and menu items.
+        /// time conversions, and the adapters of 019's tool bars, combo boxes and menu items. The
+        /// client's files folder (workspaces, layouts) is made where it is missing.
         /// </summary>
         protected override void AddServices()
         {
             base.AddServices();
             ReviewHelper.Instance.WorkItem = RootWorkItem;
+            System.IO.Directory.CreateDirectory(ReviewHelper.Instance.ReviewFilesFolder);
             RootWorkItem.Services.Add<ILoggerService>(new LoggerService());
 
             RootWorkItem.Services.Add<IEntityTranslatorService>(new EntityTranslatorService());
@@ -121,6 +123,10 @@ namespace Syravex.Video.Shell
             RootWorkItem.UIExtensionSites.RegisterSite(UIExtensionSiteNames.TileTopBar, Shell.TileTopBar);
             RootWorkItem.UIExtensionSites[UIExtensionSiteNames.TileTopBar].Add(
                 ExtendedToolBarMenuItemWrapper.CreateNewHeaderItem(Shell.ToolsHeader, UIExtensionSiteNames.MenuTools));
+            RootWorkItem.UIExtensionSites[UIExtensionSiteNames.ToolBarStrip].Add(
+                ExtendedToolBarMenuItemWrapper.CreateNewHeaderItem(Shell.ViewHeader, UIExtensionSiteNames.ViewMenuHeader));
+            RootWorkItem.UIExtensionSites[UIExtensionSiteNames.ToolBarStrip].Add(
+                ExtendedToolBarMenuItemWrapper.CreateNewHeaderItem(Shell.LayoutHeader, UIExtensionSiteNames.LeayoutOptionsMenuHeader));
 
             // Once the window is up (the modules loaded), the modules start their work: the sites'
             // trees, the keyboards, the services they offer.

@@ -28,6 +28,8 @@ namespace Syravex.Video.Shell
             this.m_TileTopBar = new ExtendedToolBarStrip();
             this.m_MainToolBarContainer = new Syravex.Video.Modules.Infrastructure.Interface.UI.NGToolMainBarContainer();
             this.m_ToolsHeader = new System.Windows.Forms.Button();
+            this.m_ViewHeader = new System.Windows.Forms.Button();
+            this.m_LayoutHeader = new System.Windows.Forms.Button();
             this.m_LeftStatus = new System.Windows.Forms.Panel();
             this.m_BottomTabs = new NGTabControl();
             this.m_BottomHotLabel = new System.Windows.Forms.Label();
@@ -86,6 +88,16 @@ namespace Syravex.Video.Shell
             //
             this.m_ToolsHeader.Name = "m_ToolsHeader";
             this.m_ToolsHeader.Text = "Tools";
+            //
+            // m_ViewHeader: the View menu on the tool strip
+            //
+            this.m_ViewHeader.Name = "m_ViewHeader";
+            this.m_ViewHeader.Text = "View";
+            //
+            // m_LayoutHeader: the tile layouts' menu on the tool strip
+            //
+            this.m_LayoutHeader.Name = "m_LayoutHeader";
+            this.m_LayoutHeader.Text = "Layout";
             //
             // m_LeftStatus: the left pane's status area
             //
@@ -233,6 +245,8 @@ namespace Syravex.Video.Shell
         private ExtendedToolBarStrip m_TileTopBar;
         private Syravex.Video.Modules.Infrastructure.Interface.UI.NGToolMainBarContainer m_MainToolBarContainer;
         private System.Windows.Forms.Button m_ToolsHeader;
+        private System.Windows.Forms.Button m_ViewHeader;
+        private System.Windows.Forms.Button m_LayoutHeader;
         private System.Windows.Forms.Panel m_LeftStatus;
         private NGTabControl m_BottomTabs;
         private System.Windows.Forms.Label m_BottomHotLabel;

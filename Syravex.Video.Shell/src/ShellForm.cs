@@ -56,6 +56,18 @@ namespace Syravex.Video.Shell
             get { return m_ToolsHeader; }
         }
 
+        /// <summary>The header of the View menu, on the tool strip.</summary>
+        public Button ViewHeader
+        {
+            get { return m_ViewHeader; }
+        }
+
+        /// <summary>The header of the tile layouts' menu, on the tool strip.</summary>
+        public Button LayoutHeader
+        {
+            get { return m_LayoutHeader; }
+        }
+
         /// <summary>The left pane's status area (the LeftStatus site).</summary>
         public Panel LeftStatus
         {

@@ -7,5 +7,10 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
 	{
 		None,
 		LetterBox,
+		Auto,
+		Maintain,
+		Stretch,
+		KeepAspectRatio = Maintain,
+		IgnoreAspectRatio = Stretch,
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
@@ -25,5 +26,15 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         /// </summary>
         ConnectionState ConnectionState { get; set; }
         IList<IReviewCameraGroup> CameraGroups { get; }
+
+        /// <summary>
+        /// The recorded range, seek time, continuous playback and time zone mode a recorded
+        /// display of the camera opens with.
+        /// </summary>
+        DateTime Start { get; set; }
+        DateTime End { get; set; }
+        DateTime Seek { get; set; }
+        bool ContinuousPlayback { get; set; }
+        ReviewTimeZoneMode TimeZoneMode { get; set; }
     }
 }

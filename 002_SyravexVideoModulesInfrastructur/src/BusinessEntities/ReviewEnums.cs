@@ -142,6 +142,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         Execute = 0x10,
         Select = 0x20,
         View = 0x40,
+        GrantByLocation = 0x80,
         Run = Execute,
     }
 
@@ -150,6 +151,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         Stopped,
         Play,
         Pause,
+        Buffering,
     }
 
     /// <summary>
@@ -314,6 +316,10 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         Workstation,
         Site,
         Camera = Site,
+        UTC,
+        Local,
+        DestinationLocalTime,
+        ServerLocalTime,
     }
 
     public enum ReviewUsbDeviceConnectionModes

@@ -36,6 +36,24 @@ namespace Syravex.Video.Modules.Services.Interface.Data
         /// Task failed during it's execution
         /// </summary>
         [EnumMember]
-        Failed 
+        Failed,
+
+        /// <summary>
+        /// Task is created and not started yet
+        /// </summary>
+        [EnumMember]
+        NotStarted,
+
+        /// <summary>
+        /// Task reached its end
+        /// </summary>
+        [EnumMember]
+        Finished,
+
+        /// <summary>
+        /// Task was overriden by another one before it finished
+        /// </summary>
+        [EnumMember]
+        Overriden
     };
 }

@@ -25,5 +25,17 @@ namespace Syravex.Video.Modules.Services.Interface.Data
         /// </summary>
         [EnumMember]
         Site = 2,                        
+
+        /// <summary>
+        /// Display time in UTC
+        /// </summary>
+        [EnumMember]
+        UTC = 3,
+
+        /// <summary>
+        /// Display time in the local time of the client
+        /// </summary>
+        [EnumMember]
+        Local = 4,
     }
 }

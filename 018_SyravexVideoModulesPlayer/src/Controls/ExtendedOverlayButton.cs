@@ -34,6 +34,17 @@ namespace Syravex.Video.Modules.Player.Controls
         //End of Constructor
 
         /// <summary>
+        /// Extended overlay button constructor; the default image stands for the disabled state
+        /// </summary>
+        /// <param name="defaultImageName">Default image name</param>
+        /// <param name="hoverImageName">Hover image name</param>
+        /// <param name="pressedImageName">Pressed image name</param>
+        public ExtendedOverlayButton(string defaultImageName, string hoverImageName, string pressedImageName)
+            : this(defaultImageName, hoverImageName, pressedImageName, null)
+        {
+        }
+
+        /// <summary>
         /// Extended overlay button constructor
         /// </summary>
         /// <param name="defaultImage">Default image</param>

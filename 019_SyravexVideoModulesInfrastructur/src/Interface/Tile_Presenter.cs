@@ -30,6 +30,12 @@ namespace Syravex.Video.Modules.Infrastructure.Interface
 
         Disabled,
 
-        None
+        None,
+
+        /// <summary>
+        /// The bars are laid out beside the content, not over it, and the use-overlay setting
+        /// switches the tile to overlay or non-overlay.
+        /// </summary>
+        Inline
     }
 }

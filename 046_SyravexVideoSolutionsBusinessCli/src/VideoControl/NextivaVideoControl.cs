@@ -43,6 +43,8 @@ namespace Syravex.VideoSolutions.Business.Client
         private RectangleF m_ZoomRectangle = new RectangleF(0, 0, 1, 1);
         private int m_Volume = 100;
         private ToolTip m_ToolTip;
+        private readonly System.Windows.Forms.Timer m_FrameTimer;
+        private DateTime m_LastFrameTime;
 
         /// <summary>Raised when a frame is displayed.</summary>
         public event FrameDisplayedEventHandler FrameDisplayed;
@@ -72,6 +74,9 @@ namespace Syravex.VideoSolutions.Business.Client
             m_PlaybarOverlay = new VideoControlPlaybarOverlay(this);
             m_TourController = new VideoControlTourController(this);
             Attach(m_OwnControl);
+            m_FrameTimer = new System.Windows.Forms.Timer();
+            m_FrameTimer.Interval = 100;
+            m_FrameTimer.Tick += FrameTimer_Tick;
         }
 
         #region Opening
@@ -148,6 +153,8 @@ namespace Syravex.VideoSolutions.Business.Client
                 m_Stream = stream;
                 m_Content = content;
                 m_PlayerMode = mode;
+                m_LastFrameTime = DateTime.MinValue;
+                m_FrameTimer.Start();
             }
             catch (ClientSDKException ex)
             {
@@ -193,6 +200,7 @@ namespace Syravex.VideoSolutions.Business.Client
             {
                 m_MediaControl.Stop();
             }
+            m_FrameTimer.Stop();
             source.Control = null;
             source.Unload(ExecutionMode.Sync);
             m_Source = null;
@@ -427,6 +435,24 @@ namespace Syravex.VideoSolutions.Business.Client
                 return;
             }
             AtVideoEnd?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// While the media plays, each time its position moved on, the frame at the new position
+        /// counts as displayed.
+        /// </summary>
+        private void FrameTimer_Tick(object sender, EventArgs e)
+        {
+            if (m_Source == null || PlaybackState != EPlaybackState.Play)
+            {
+                return;
+            }
+            DateTime position = AbsolutePosition;
+            if (position != m_LastFrameTime)
+            {
+                m_LastFrameTime = position;
+                FrameDisplayed?.Invoke(this, new FrameDisplayedEventArgs(position));
+            }
         }
 
         private static EPlaybackState? ToPlaybackState(VMPControlState _state)
@@ -775,6 +801,7 @@ namespace Syravex.VideoSolutions.Business.Client
                 Detach(m_OwnControl);
                 m_OwnControl.Dispose();
                 DisposeToolTip();
+                m_FrameTimer.Dispose();
             }
             base.Dispose(disposing);
         }

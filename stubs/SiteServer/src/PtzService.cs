@@ -98,7 +98,8 @@ namespace Syravex.Stubs.SiteServer
                             IsLocked = ptz.LockedBy != null,
                             MemberLogin = ptz.LockedBy,
                             MemberResourceID = ptz.LockedBy == null ? null : Data.Users[ptz.LockedBy].Value,
-                            Priority = ptz.LockedBy == null ? 0 : System.Convert.ToInt32(ParameterValue(ptz.LockedBy, PrivilegeParameterTypes.PtzControl.PriorityLevel.UniqueID)),
+                            // No holder: -1 (the client reads 0 and up as the holder's priority).
+                            Priority = ptz.LockedBy == null ? -1 : System.Convert.ToInt32(ParameterValue(ptz.LockedBy, PrivilegeParameterTypes.PtzControl.PriorityLevel.UniqueID)),
                         } };
                     case PtzCommands.Lock: ptz.LockedBy = user; break;
                     case PtzCommands.Unlock: ptz.LockedBy = null; break;

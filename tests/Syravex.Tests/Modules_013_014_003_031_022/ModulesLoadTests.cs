@@ -102,6 +102,11 @@ namespace Syravex.Tests.ClientModules
             public RecordingStatus RecordingStatus { get; set; }
             public ConnectionState ConnectionState { get; set; }
             public IList<IReviewCameraGroup> CameraGroups { get { return null; } }
+            public DateTime Start { get; set; }
+            public DateTime End { get; set; }
+            public DateTime Seek { get; set; }
+            public bool ContinuousPlayback { get; set; }
+            public ReviewTimeZoneMode TimeZoneMode { get; set; }
             public event PropertyChangedEventHandler PropertyChanged;
         }
 

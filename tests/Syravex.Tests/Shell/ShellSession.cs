@@ -29,12 +29,25 @@ namespace Syravex.Tests.Shell
     /// the login as operator and the shell application on its UI thread. The tests read and use
     /// its screens through the session; it ends the shell, the domain and the stand-in.
     /// </summary>
-    public sealed class RunningShell : IDisposable
+    public sealed class RunningShell : RunningShell<ShellSession>
+    {
+    }
+
+    /// <summary>
+    /// The running client with the session <typeparamref name="TSession"/> in its domain; with
+    /// <paramref name="files"/>, the client's files folder (ALLUSERSPROFILE) is that folder,
+    /// otherwise a new one.
+    /// </summary>
+    public class RunningShell<TSession> : IDisposable where TSession : ShellSession
     {
         private readonly SiteServerHost m_Server;
         private readonly AppDomain m_Domain;
 
-        public RunningShell()
+        public RunningShell() : this(null)
+        {
+        }
+
+        public RunningShell(string files)
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -48,12 +61,22 @@ namespace Syravex.Tests.Shell
                 ApplicationBase = directory,
                 ConfigurationFile = Path.Combine(directory, "Syravex.Video.Shell.exe.config"),
             });
-            Session = (ShellSession)m_Domain.CreateInstanceAndUnwrap(typeof(ShellSession).Assembly.FullName, typeof(ShellSession).FullName);
-            Session.Start(endpoint);
+            Session = (TSession)m_Domain.CreateInstanceAndUnwrap(typeof(TSession).Assembly.FullName, typeof(TSession).FullName);
+            Files = files ?? Path.Combine(Path.GetTempPath(), "syravex-files-" + Guid.NewGuid().ToString("N"));
+            Session.Start(endpoint, Files);
         }
 
         /// <summary>The running shell's screens and services.</summary>
-        public ShellSession Session { get; private set; }
+        public TSession Session { get; private set; }
+
+        /// <summary>The client's files folder (ALLUSERSPROFILE).</summary>
+        public string Files { get; private set; }
+
+        /// <summary>The site stand-in the client is logged in to.</summary>
+        public SiteServerHost Server
+        {
+            get { return m_Server; }
+        }
 
         public void Dispose()
         {
@@ -76,6 +99,7 @@ namespace Syravex.Tests.Shell
     public class ShellSession : MarshalByRefObject
     {
         private RecordingShell m_App;
+        private string m_Directory;
         private Thread m_Thread;
         private Exception m_Failure;
         private NextivaSite m_Site;
@@ -100,9 +124,15 @@ namespace Syravex.Tests.Shell
             }
         }
 
-        /// <summary>Logs in as operator / operator and runs the shell until its window is shown.</summary>
-        public void Start(string endpoint)
+        /// <summary>
+        /// Logs in as operator / operator and runs the shell until its window is shown, from its
+        /// own folder (as start.sh runs it) and with its files in <paramref name="files"/>.
+        /// </summary>
+        public void Start(string endpoint, string files)
         {
+            m_Directory = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            Environment.SetEnvironmentVariable("ALLUSERSPROFILE", files);
             SkinLoad.Ensure();
             m_Site = NextivaSystem.Login(endpoint, "operator", "operator");
             SecureString password = new SecureString();
@@ -130,16 +160,25 @@ namespace Syravex.Tests.Shell
                 m_App.Shell.BeginInvoke((MethodInvoker)m_App.Shell.Close);
             bool ended = m_Thread == null || m_Thread.Join(30000);
             NextivaSystem.Logout();
+            Environment.CurrentDirectory = m_Directory;
             if (!ended)
                 throw new TimeoutException("the shell did not close");
         }
 
-        private WorkItem Root
+        /// <summary>The shell's root WorkItem.</summary>
+        protected WorkItem Root
         {
             get { return m_App.RootWorkItem; }
         }
 
-        private T OnUI<T>(Func<T> job)
+        /// <summary>The shell's main window.</summary>
+        protected ShellForm Shell
+        {
+            get { return m_App.Shell; }
+        }
+
+        /// <summary>Runs <paramref name="job"/> on the shell's UI thread.</summary>
+        protected T OnUI<T>(Func<T> job)
         {
             return (T)m_App.Shell.Invoke(job);
         }
@@ -276,7 +315,8 @@ namespace Syravex.Tests.Shell
             return ReviewHelper.Instance.DateTimeManager.ToLocalTime(utc, m_Site.SiteID);
         }
 
-        private TreeNodeAdv Find(string[] path)
+        /// <summary>The live tree's node at the path of texts (null when there is none).</summary>
+        protected TreeNodeAdv Find(string[] path)
         {
             IEnumerable<TreeNodeAdv> level = Root.Services.Get<ILiveTreeViewService>().Nodes.Cast<TreeNodeAdv>();
             TreeNodeAdv node = null;
@@ -295,7 +335,8 @@ namespace Syravex.Tests.Shell
             return nodes.Select(n => n.Text).OrderBy(t => t).ToArray();
         }
 
-        private static IEnumerable<Control> Controls(Control parent)
+        /// <summary>Every control inside <paramref name="parent"/>.</summary>
+        protected static IEnumerable<Control> Controls(Control parent)
         {
             foreach (Control child in parent.Controls)
             {

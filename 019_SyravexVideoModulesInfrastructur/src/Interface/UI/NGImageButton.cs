@@ -22,6 +22,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
         private Image m_PressedImage;
         private Image m_DisabledImage;
 
+        private bool m_FixedImages;
         private bool m_Hover;
         private bool m_MouseDown;
         private bool m_ToggleButton;
@@ -39,7 +40,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
         /// A button whose images are named afterwards through the image name properties.
         /// </summary>
         public NGImageButton()
-            : this(null, null, null, null)
+            : this((string)null, null, null, null)
         {
         }
 
@@ -69,6 +70,20 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
 
             SkinManager.Instance.SkinChanged += new EventHandler(Instance_SkinChanged);
             InitSkin();
+        }
+
+        /// <summary>
+        /// A button drawn from the given images rather than from the skin's; a skin change keeps
+        /// them.
+        /// </summary>
+        public NGImageButton(Image defaultImage, Image hoverImage, Image pressedImage, Image disabledImage)
+            : this((string)null, null, null, null)
+        {
+            m_FixedImages = true;
+            m_DefaultImage = defaultImage;
+            m_HoverImage = hoverImage;
+            m_PressedImage = pressedImage;
+            m_DisabledImage = disabledImage;
         }
 
         #region Properties
@@ -176,6 +191,11 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
         /// </summary>
         public void InitSkin()
         {
+            if (m_FixedImages)
+            {
+                Invalidate();
+                return;
+            }
             m_DefaultImage = SkinManager.Instance.GetImage(m_DefaultImageName);
             m_HoverImage = SkinManager.Instance.GetImage(m_HoverImageName);
             m_PressedImage = SkinManager.Instance.GetImage(m_PressedImageName);

@@ -18,6 +18,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls.emunType
         Blue,
         Color,
         Normal,
-        Office
+        Office,
+        Office2003
     }
 }
