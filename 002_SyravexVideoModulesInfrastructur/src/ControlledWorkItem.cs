@@ -1,4 +1,7 @@
+using System;
+using System.Reflection;
 using Microsoft.Practices.CompositeUI;
+using Syravex.Video.Modules.Infrastructure.Interface.Services;
 
 namespace Syravex.Video.Modules.Infrastructure.Interface
 {
@@ -20,12 +23,25 @@ namespace Syravex.Video.Modules.Infrastructure.Interface
         }
 
         /// <summary>
-        /// Makes the controller as one of the WorkItem's items, so its dependencies come from here.
+        /// Makes the controller as one of the WorkItem's items, so its dependencies come from here;
+        /// its [Action] methods become the action catalog's implementations of those actions.
         /// </summary>
         protected override void OnBuiltUp(string id)
         {
             base.OnBuiltUp(id);
             m_Controller = Items.AddNew<TController>();
+            IActionCatalogService catalog = Services.Get<IActionCatalogService>();
+            if (catalog != null)
+            {
+                foreach (MethodInfo method in typeof(TController).GetMethods(BindingFlags.Instance | BindingFlags.Public))
+                {
+                    foreach (ActionAttribute action in method.GetCustomAttributes(typeof(ActionAttribute), true))
+                    {
+                        catalog.RegisterActionImplementation(action.ActionName,
+                            (ActionDelegate)Delegate.CreateDelegate(typeof(ActionDelegate), m_Controller, method));
+                    }
+                }
+            }
         }
     }
 }

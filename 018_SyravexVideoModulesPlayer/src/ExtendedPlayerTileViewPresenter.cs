@@ -122,10 +122,27 @@ namespace Syravex.Video.Modules.Player
             }
         }
 
+        /// <summary>
+        /// Content known only by its camera's ids (restored from a workspace file) gets the camera
+        /// from the cameras' manager.
+        /// </summary>
+        private void ResolveCamera(IReviewMediaContent content)
+        {
+            if (content.ContentItem == null && !String.IsNullOrEmpty(content.ContentItemId))
+            {
+                ICamerasManagerService cameras = WorkItem.RootWorkItem.Services.Get<ICamerasManagerService>();
+                if (cameras != null)
+                {
+                    content.ContentItem = cameras.GetCameraByResourceID(content.SiteItemID, content.ContentItemId);
+                }
+            }
+        }
+
         /// <summary>Plays the camera's live video in the tile.</summary>
         public void PlayLive(IReviewLiveMediaContent mediaContnet)
         {
             BeforeNewContent();
+            ResolveCamera(mediaContnet);
             m_Player.PlayLive(mediaContnet);
         }
 
@@ -133,6 +150,7 @@ namespace Syravex.Video.Modules.Player
         public void PlayRecorded(IReviewRecordedMediaContent mediaContnet)
         {
             BeforeNewContent();
+            ResolveCamera(mediaContnet);
             m_Player.PlayRecorded(mediaContnet);
         }
 

@@ -50,7 +50,8 @@ namespace Syravex.Video.Shell
         }
 
         /// <summary>
-        /// The root services the modules ask for: the Library's translator, action catalog and
+        /// The root services the modules ask for: the log and extended traces, the Library's
+        /// translator, action catalog and
         /// workspace locator, the sites (also as the hosted site contract), privileges,
         /// preferences, user and authentication of the login, the sites' tree nodes, the date and
         /// time conversions, and the adapters of 019's tool bars, combo boxes and menu items. The
@@ -62,6 +63,7 @@ namespace Syravex.Video.Shell
             ReviewHelper.Instance.WorkItem = RootWorkItem;
             System.IO.Directory.CreateDirectory(ReviewHelper.Instance.ReviewFilesFolder);
             RootWorkItem.Services.Add<ILoggerService>(new LoggerService());
+            RootWorkItem.Services.Add<IExtendedTraceService>(new ExtendedTraceService());
 
             RootWorkItem.Services.Add<IEntityTranslatorService>(new EntityTranslatorService());
             RootWorkItem.Services.Add<IActionCatalogService>(new ActionCatalogService());

@@ -610,12 +610,33 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Helpers
 
         public System.Security.Principal.IPrincipal ApplicationPrincipal { get { return m_ApplicationPrincipal; } }
 
+        /// <summary>
+        /// The window that has the keyboard focus. Where user32 is missing (Mono off Windows) it is
+        /// found through the active form's active controls.
+        /// </summary>
+        private static IntPtr FocusedHandle()
+        {
+            try
+            {
+                return GetFocus();
+            }
+            catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+            {
+                Control focused = Form.ActiveForm;
+                while (focused is ContainerControl && ((ContainerControl)focused).ActiveControl != null)
+                {
+                    focused = ((ContainerControl)focused).ActiveControl;
+                }
+                return focused == null ? IntPtr.Zero : focused.Handle;
+            }
+        }
+
         public bool HandleHotKey(KeyEventArgs e)
         {
             Shortcut s = Shortcut.None;
             // Focus is read before any dispatch so the text-entry checks below test the control
             // that received the key.
-            IntPtr hWnd = GetFocus();
+            IntPtr hWnd = FocusedHandle();
             // Registered shortcuts are published globally and consumed by returning true. Any
             // other key is published but returns false, so the control still handles it.
             if (ShortCutHelper.Contains(e.KeyData, out s))

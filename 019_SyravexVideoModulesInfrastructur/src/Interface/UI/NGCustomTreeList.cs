@@ -910,7 +910,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
                 if(LOWORD((int)m.LParam) > this.Width || HIWORD((int)m.LParam) > this.Height) {
                     m.Msg = 675/* WM_MOUSELEAVE */;
                     m.LParam = m.WParam = IntPtr.Zero;
-                    ReleaseCapture();
+                    Capture = false;
                 }
             }
 
@@ -941,7 +941,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
                         Cursor = Cursors.VSplit;
                         m_ResizingColumn = column;
                         downdraw = false;
-                        SetCapture(Handle);
+                        Capture = true;
                         m_HeaderMouseDown = true;
                         return;
                     }
@@ -974,7 +974,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
                  || m.Msg == 165 /*WM_NCRBUTTONUP*/) {
                 m_HeaderMouseDown = false;
                 m_ResizingColumn = null;
-                ReleaseCapture();
+                Capture = false;
 
                 if(m_Selected != null) {
                     if(m_Selected.SortOrder == SortOrder.None || m_Selected.SortOrder == SortOrder.Descending) {
