@@ -411,8 +411,9 @@ namespace Syravex.Video.Modules.WorkSpace
 
             if (this.Controls.Contains(m_ViewControl))
             {
-                // Clears the internal ReflectParent of the outgoing control before removal.
-                typeof(Control).GetProperty("ReflectParent", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(m_ViewControl, null, null);
+                // Clears the internal ReflectParent of the outgoing control before removal (Mono's
+                // Control has none).
+                typeof(Control).GetProperty("ReflectParent", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(m_ViewControl, null, null);
                 this.Controls.Remove(m_ViewControl);
                 m_ViewControl = null;
 

@@ -312,14 +312,14 @@ namespace Syravex.Video.Modules.Infrastructure.Interface
                 this.WorkItem.RootWorkItem.UIExtensionSites["ContextMenuTile" + this.TileID].Clear();
             }
 
-            // ToolStripManager.ToolStrips is not public, so the list is fetched by reflection. If
-            // the property or the ScavengeReferences method is not found, the next line throws
-            // NullReferenceException.
-            var list = typeof(ToolStripManager).GetProperty("ToolStrips", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(null, null) as System.Collections.IList;
+            // ToolStripManager.ToolStrips is not public, so the list is fetched by reflection.
+            // Mono's ToolStripManager has no such list (it holds its tool strips by weak
+            // references of its own), and then there is nothing to prune.
+            var list = typeof(ToolStripManager).GetProperty("ToolStrips", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)?.GetValue(null, null) as System.Collections.IList;
 
             // ScavengeReferences is called on the runtime type of that list, so the framework's
             // own tool strip registry is pruned here as well as the extension site.
-            list.GetType().GetMethod("ScavengeReferences").Invoke(list, null);
+            list?.GetType().GetMethod("ScavengeReferences").Invoke(list, null);
         }
 
         public virtual void Close()
@@ -332,9 +332,9 @@ namespace Syravex.Video.Modules.Infrastructure.Interface
             {
                 this.WorkItem.RootWorkItem.UIExtensionSites["ContextMenuTile" + this.TileID].Clear();
             }
-            var list = typeof(ToolStripManager).GetProperty("ToolStrips", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(null, null) as System.Collections.IList;
+            var list = typeof(ToolStripManager).GetProperty("ToolStrips", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)?.GetValue(null, null) as System.Collections.IList;
 
-            list.GetType().GetMethod("ScavengeReferences").Invoke(list, null);
+            list?.GetType().GetMethod("ScavengeReferences").Invoke(list, null);
 
             // TileClosed fires while the top bar site is still registered, so subscribers can
             // still reach it. The child top bar site is removed only in Dispose.

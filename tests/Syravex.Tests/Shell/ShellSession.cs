@@ -34,20 +34,26 @@ namespace Syravex.Tests.Shell
     }
 
     /// <summary>
-    /// The running client with the session <typeparamref name="TSession"/> in its domain; with
-    /// <paramref name="files"/>, the client's files folder (ALLUSERSPROFILE) is that folder,
-    /// otherwise a new one.
+    /// The running client with the session <typeparamref name="TSession"/> in its domain, its
+    /// files folder (ALLUSERSPROFILE) a new one, or with <see cref="WithFiles"/> the one given.
     /// </summary>
     public class RunningShell<TSession> : IDisposable where TSession : ShellSession
     {
         private readonly SiteServerHost m_Server;
         private readonly AppDomain m_Domain;
+        private readonly bool m_OwnFiles;
 
         public RunningShell() : this(null)
         {
         }
 
-        public RunningShell(string files)
+        /// <summary>The running client, with its files in <paramref name="files"/>.</summary>
+        public static RunningShell<TSession> WithFiles(string files)
+        {
+            return new RunningShell<TSession>(files);
+        }
+
+        protected RunningShell(string files)
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -62,6 +68,7 @@ namespace Syravex.Tests.Shell
                 ConfigurationFile = Path.Combine(directory, "Syravex.Video.Shell.exe.config"),
             });
             Session = (TSession)m_Domain.CreateInstanceAndUnwrap(typeof(TSession).Assembly.FullName, typeof(TSession).FullName);
+            m_OwnFiles = files == null;
             Files = files ?? Path.Combine(Path.GetTempPath(), "syravex-files-" + Guid.NewGuid().ToString("N"));
             Session.Start(endpoint, Files);
         }
@@ -88,6 +95,8 @@ namespace Syravex.Tests.Shell
             {
                 AppDomain.Unload(m_Domain);
                 m_Server.Dispose();
+                if (m_OwnFiles && Directory.Exists(Files))
+                    Directory.Delete(Files, true);
             }
         }
     }
@@ -133,19 +142,39 @@ namespace Syravex.Tests.Shell
             m_Directory = Environment.CurrentDirectory;
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             Environment.SetEnvironmentVariable("ALLUSERSPROFILE", files);
-            SkinLoad.Ensure();
-            m_Site = NextivaSystem.Login(endpoint, "operator", "operator");
-            SecureString password = new SecureString();
-            foreach (char c in "operator")
-                password.AppendChar(c);
-            RecordingShell app = new RecordingShell(m_Site, password);
+            // The shell's thread is this domain's first WinForms thread, as the program's main
+            // thread is: Mono's WindowsFormsSynchronizationContext marshals to the thread that
+            // first used it (the skins' message boxes come on threads of their own, which end).
+            RecordingShell app = null;
+            ManualResetEvent ready = new ManualResetEvent(false), go = new ManualResetEvent(false);
             m_Thread = new Thread(() =>
             {
-                try { app.Run(); }
+                new WindowsFormsSynchronizationContext();
+                ready.Set();
+                go.WaitOne();
+                try
+                {
+                    if (app != null)
+                        app.Run();
+                }
                 catch (Exception ex) { m_Failure = ex; }
             });
             m_Thread.SetApartmentState(ApartmentState.STA);
             m_Thread.Start();
+            ready.WaitOne();
+            try
+            {
+                SkinLoad.Ensure();
+                m_Site = NextivaSystem.Login(endpoint, "operator", "operator");
+                SecureString password = new SecureString();
+                foreach (char c in "operator")
+                    password.AppendChar(c);
+                app = new RecordingShell(m_Site, password);
+            }
+            finally
+            {
+                go.Set();
+            }
             for (int i = 0; i < 600 && m_Failure == null && !(app.Shell != null && app.Shell.IsHandleCreated && app.Shell.Visible); i++)
                 Thread.Sleep(100);
             if (m_Failure != null)
@@ -171,16 +200,25 @@ namespace Syravex.Tests.Shell
             get { return m_App.RootWorkItem; }
         }
 
+        /// <summary>The site the client logged in to.</summary>
+        protected NextivaSite Site
+        {
+            get { return m_Site; }
+        }
+
         /// <summary>The shell's main window.</summary>
         protected ShellForm Shell
         {
             get { return m_App.Shell; }
         }
 
-        /// <summary>Runs <paramref name="job"/> on the shell's UI thread.</summary>
+        /// <summary>
+        /// Runs <paramref name="job"/> on the shell's UI thread (posted there: called from this
+        /// domain's other threads, Mono's Invoke can run it in place).
+        /// </summary>
         protected T OnUI<T>(Func<T> job)
         {
-            return (T)m_App.Shell.Invoke(job);
+            return (T)m_App.Shell.EndInvoke(m_App.Shell.BeginInvoke(job));
         }
 
         /// <summary>

@@ -1,0 +1,225 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.ServiceModel;
+using System.Threading;
+using schemas.syravex.com._2010._04._12.NextivaWS;
+using Syravex.Tests.Shell;
+using Syravex.Video.Modules.Services.Interface;
+using Syravex.Video.Modules.Services.Interface.Data;
+using Xunit;
+
+namespace Syravex.Tests.Modules_007_018
+{
+    /// <summary>
+    /// The workspace's tiles (007) and the player (018) in the running client, on the site
+    /// stand-in and the renderer stand-in: cameras played in tiles, and what the tile top bar, the
+    /// Tools menu and the hosted services do with them.
+    /// </summary>
+    public class PlayerTilesTests : IClassFixture<RunningShell<PlayerSession>>
+    {
+        private readonly PlayerSession m_Shell;
+
+        public PlayerTilesTests(RunningShell<PlayerSession> shell)
+        {
+            m_Shell = shell.Session;
+            m_Shell.CloseAllTiles();
+            m_Shell.ShowAllCameras();
+            Until(() => m_Shell.List().Contains("Parking"));
+        }
+
+        /// <summary>Whether <paramref name="condition"/> came true (within 30 seconds).</summary>
+        internal static bool Until(Func<bool> condition)
+        {
+            for (int i = 0; i < 300 && !condition(); i++)
+                Thread.Sleep(100);
+            return condition();
+        }
+
+        /// <summary>What <paramref name="read"/> gives once it gives <paramref name="expected"/> (or after 30 seconds).</summary>
+        internal static T[] Eventually<T>(Func<T[]> read, params T[] expected)
+        {
+            T[] seen = read();
+            for (int i = 0; i < 300 && !seen.SequenceEqual(expected); i++)
+            {
+                Thread.Sleep(100);
+                seen = read();
+            }
+            return seen;
+        }
+
+        [Fact]
+        public void LayoutShowsAndADoubleClickedCameraPlaysLiveInATile()
+        {
+            Assert.Equal("2x2 4", m_Shell.Layout());
+
+            m_Shell.DoubleClickInList("Entrance");
+
+            Assert.Equal(new[] { "0,0 Entrance Live Play" }, Eventually(m_Shell.Tiles, "0,0 Entrance Live Play"));
+            Assert.True(Until(() => m_Shell.VideoLoaded("Entrance")));
+        }
+
+        [Fact]
+        public void CameraDroppedOnACellPlaysLiveThere()
+        {
+            m_Shell.DropOnCell("Parking", 1, 1);
+
+            Assert.Equal(new[] { "1,1 Parking Live Play" }, Eventually(m_Shell.Tiles, "1,1 Parking Live Play"));
+        }
+
+        [Fact]
+        public void PtzCamerasTileShowsThePtzBarAndAPresetChosenThereReachesTheSite()
+        {
+            m_Shell.DoubleClickInList("Parking");
+            Eventually(m_Shell.Tiles, "0,0 Parking Live Play");
+
+            Assert.True(Until(m_Shell.PtzBarVisible));
+            m_Shell.ChoosePreset("Lot");
+
+            Assert.Equal(new[] { "120 -20 2.5" }, Eventually(() => new[] { m_Shell.PtzPosition("Parking") }, "120 -20 2.5"));
+        }
+
+        [Fact]
+        public void ImageToolkitTakesTheSelectedTilesFrame()
+        {
+            m_Shell.DoubleClickInList("Parking");
+            m_Shell.DoubleClickInList("Entrance");
+            Eventually(m_Shell.Tiles, "0,0 Parking Live Play", "1,0 Entrance Live Play");
+            m_Shell.SelectTile("Entrance");
+            Until(() => m_Shell.VideoLoaded("Entrance"));
+            string settings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "temp0.ini");
+            File.Delete(settings);
+
+            m_Shell.ClickTopBarButton("ImageToolkit");
+
+            // The toolkit saves the tile's frame and its settings, then starts the image editor,
+            // a program of its own that is not here: its failure is told.
+            Assert.Contains("An error occurred while opening Image Toolkit", m_Shell.Dialog());
+            m_Shell.Press("OK");
+            Assert.True(m_Shell.DialogClosed());
+            Assert.Contains("CameraName=Entrance", File.ReadAllLines(settings));
+        }
+
+        [Fact]
+        public void OutputRelayBarSwitchesARelayOfTheSelectedTilesCamera()
+        {
+            m_Shell.DoubleClickInList("Entrance");
+            m_Shell.DoubleClickInList("Parking");
+            Eventually(m_Shell.Tiles, "0,0 Entrance Live Play", "1,0 Parking Live Play");
+            m_Shell.SelectTile("Entrance");
+
+            m_Shell.ClickTopBarButton("toggle output relays");
+
+            Assert.Contains("Door Strike output relay closed", m_Shell.Dialog());
+            m_Shell.Enter("Door Strike");
+            m_Shell.Press("open relay");
+            Assert.True(Until(() => m_Shell.RelayOn("Entrance", "Door Strike")));
+            m_Shell.Press("close relay");
+            Assert.True(Until(() => !m_Shell.RelayOn("Entrance", "Door Strike")));
+            m_Shell.Press("Close");
+            Assert.True(m_Shell.DialogClosed());
+        }
+
+        [Fact]
+        public void PlayLiveOfTheToolsMenuSwitchesARecordedPlayerToLive()
+        {
+            m_Shell.DoubleClickInList("Entrance");
+            Eventually(m_Shell.Tiles, "0,0 Entrance Live Play");
+            m_Shell.PlayRecorded("Entrance", new DateTime(2024, 3, 1, 8, 0, 0), new DateTime(2024, 3, 1, 12, 0, 0));
+            Assert.Equal(new[] { "0,0 Entrance Recorded Play" }, Eventually(m_Shell.Tiles, "0,0 Entrance Recorded Play"));
+            m_Shell.SelectTile("Entrance");
+
+            m_Shell.ClickMenu(true, "Tools", "Play Live");
+
+            Assert.Equal(new[] { "0,0 Entrance Live Play" }, Eventually(m_Shell.Tiles, "0,0 Entrance Live Play"));
+        }
+
+        /// <summary>
+        /// The Services module's hosted DisplayLive shows the site's camera in a free panel; a
+        /// camera the site does not know gets no task and no tile.
+        /// </summary>
+        [Fact]
+        public void DisplayLiveShowsACameraInAPanelAndRefusesAnUnknownCamera()
+        {
+            ChannelFactory<IReviewApplicationService> factory = new ChannelFactory<IReviewApplicationService>(
+                new NetTcpBinding(SecurityMode.None), new EndpointAddress("net.tcp://127.0.0.1:8742/ReviewApplication"));
+            try
+            {
+                IReviewApplicationService service = factory.CreateChannel();
+                service.Login("operator", "operator");
+                string site = service.GetLoginSite().ResourceID;
+
+                DisplayLiveTaskInfo task = service.DisplayLive(new CameraID { ResourceID = "102", SiteResourceID = site });
+                Assert.NotNull(task);
+                Assert.Equal(new[] { "0,0 Parking Live Play" }, Eventually(m_Shell.Tiles, "0,0 Parking Live Play"));
+
+                Assert.Null(service.DisplayLive(new CameraID { ResourceID = "999", SiteResourceID = site }));
+                Thread.Sleep(2000);
+                Assert.Equal(new[] { "0,0 Parking Live Play" }, m_Shell.Tiles());
+
+                // A service login hides the client's error messages; the other tests want them.
+                service.SetShowErrorMessages(true);
+            }
+            finally
+            {
+                factory.Abort();
+            }
+        }
+    }
+
+    /// <summary>
+    /// A workspace saved in the client's workspaces file, applied again after the client's
+    /// restart, and deleted from the file.
+    /// </summary>
+    public class WorkspaceFileTests
+    {
+        [Fact]
+        public void WorkspaceIsSavedLoadedAfterARestartAndDeletedInItsFile()
+        {
+            string files = Path.Combine(Path.GetTempPath(), "syravex-files-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                using (RunningShell<PlayerSession> first = RunningShell<PlayerSession>.WithFiles(files))
+                {
+                    PlayerSession shell = first.Session;
+                    shell.ShowAllCameras();
+                    PlayerTilesTests.Until(() => shell.List().Contains("Entrance"));
+                    shell.DropOnCell("Entrance", 0, 1);
+                    PlayerTilesTests.Eventually(shell.Tiles, "0,1 Entrance Live Play");
+
+                    shell.ClickMenu(false, "WorkSpacesMenuHeader", "Save workspace");
+                    shell.Dialog();
+                    shell.Enter("Lobby");
+                    shell.Press("Save");
+                    Assert.True(shell.DialogClosed());
+                    Assert.True(PlayerTilesTests.Until(() => (shell.ClientFile("WorkSpaces.xml") ?? "").Contains("<WorkSpaceName>Lobby</WorkSpaceName>")));
+                    Assert.Contains("<Name>Entrance</Name>", shell.ClientFile("WorkSpaces.xml"));
+                }
+
+                using (RunningShell<PlayerSession> second = RunningShell<PlayerSession>.WithFiles(files))
+                {
+                    PlayerSession shell = second.Session;
+                    Assert.Empty(shell.Tiles());
+                    shell.ClickMenu(false, "WorkSpacesMenuHeader", "Lobby");
+                    Assert.Equal(new[] { "0,1 Entrance Live Play" }, PlayerTilesTests.Eventually(shell.Tiles, "0,1 Entrance Live Play"));
+
+                    shell.ClickMenu(false, "WorkSpacesMenuHeader", "Manage Workspaces");
+                    Assert.Equal(new[] { "Lobby" }, shell.Dialog());
+                    shell.Enter("Lobby");
+                    shell.Press("Delete");
+                    Thread.Sleep(1000);
+                    Assert.Contains("Are you sure you want to delete current workspace?", shell.Dialog());
+                    shell.Press("Yes");
+                    Assert.True(PlayerTilesTests.Until(() => !shell.ClientFile("WorkSpaces.xml").Contains("Lobby")));
+                    shell.Press("Cancel");
+                    Assert.True(shell.DialogClosed());
+                }
+            }
+            finally
+            {
+                if (Directory.Exists(files))
+                    Directory.Delete(files, true);
+            }
+        }
+    }
+}
