@@ -26,7 +26,12 @@ namespace Syravex.VideoSolutions.Business.Client.WCF.BusinessServices
             TService channel = Get<TService>(_site, _serviceName);
             try
             {
-                return _call(channel);
+                // One call at a time on a channel: Mono's net.tcp session channel can hand one
+                // call's reply to another call running beside it.
+                lock (channel)
+                {
+                    return _call(channel);
+                }
             }
             catch (Exception ex) when (ex is FaultException || ClientSDKFaults.IsServiceFailure(ex))
             {
