@@ -3,14 +3,14 @@ using Microsoft.Practices.CompositeUI.Utility;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using System.Windows;
 using Microsoft.Practices.CompositeUI.SmartParts;
-using Infrastructure.UI.WPF.Common.Converters;
 using Syravex.Video.Modules.Timeline.ViewModel;
 using Syravex.Video.Modules.Infrastructure.Interface;
-using Infrastructure.UI.WPF.Common.Resources;
 using Microsoft.Practices.ObjectBuilder;
 using System.Windows.Forms;
 using System.Reflection;
 using System.Diagnostics;
+using System;
+using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 
 namespace Syravex.Video.Modules.Timeline
 {
@@ -25,6 +25,20 @@ namespace Syravex.Video.Modules.Timeline
         }
 
         public override void Load()
+        {
+            try
+            {
+                LoadTimeline();
+            }
+            catch (Exception ex)
+            {
+                // The timeline's views are WPF: where WPF is missing (Mono) the controller's types do
+                // not load. The failure is logged and the shell goes on without the timeline.
+                ReviewHelper.Instance.WriteToLog(TraceLevel.Error, "Failed to load module: Timeline " + ex);
+            }
+        }
+
+        private void LoadTimeline()
         {
             global::System.Windows.Forms.Application.EnableVisualStyles();
 

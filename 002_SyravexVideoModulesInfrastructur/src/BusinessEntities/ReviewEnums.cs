@@ -143,10 +143,16 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         Select = 0x20,
         View = 0x40,
         Run = Execute,
+        Read = View,
     }
 
+    /// <summary>
+    /// Stopped, Play and Pause have the values of the SDK's EPlaybackState (a state is cast from
+    /// it); None is a player with nothing opened.
+    /// </summary>
     public enum ReviewPlaybackStates
     {
+        None = -1,
         Stopped,
         Play,
         Pause,

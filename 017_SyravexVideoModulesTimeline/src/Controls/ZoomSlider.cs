@@ -7,8 +7,6 @@ using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Infrastructure.UI.WPF.Common;
 using Infrastructure.UI.WPF.Controls;
-using Syravex.Video.Modules.Timeline.Utils;
-using Infrastructure.UI.WPF.Behaviors;
 
 namespace Syravex.Video.Modules.Timeline.Controls
 {

@@ -15,7 +15,6 @@ using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using System.Windows.Forms;
 using System.Windows;
 using System.Windows.Input;
-using Syravex.Video.Modules.Infrastructure.Interface.Diagnostics;
 using Syravex.Video.Modules.Timeline.Controls;
 
 namespace Syravex.Video.Modules.Timeline.Services
@@ -94,7 +93,7 @@ namespace Syravex.Video.Modules.Timeline.Services
         {
             Keys keyData = e.Data;
 
-            TimelineViewHost hostWindow = WorkItem.SmartParts.Get<TimelineViewHost>(Constants.WorkspaceNames.TimelineViewHost);
+            TimelineViewHost hostWindow = WorkItem.SmartParts.Get<TimelineViewHost>(Constants.SmartPartsNames.TimelineViewHost);
             TimelineView view = hostWindow.TimelineView;
 
             if (view.InputBindings != null)
@@ -138,7 +137,7 @@ namespace Syravex.Video.Modules.Timeline.Services
 
         public void AddResource(object key, object value)
         {
-            TimelineViewHost hostWindow = WorkItem.SmartParts.Get<TimelineViewHost>(Constants.WorkspaceNames.TimelineViewHost);
+            TimelineViewHost hostWindow = WorkItem.SmartParts.Get<TimelineViewHost>(Constants.SmartPartsNames.TimelineViewHost);
             System.Windows.Controls.UserControl instance = hostWindow.TimelineView;
             // Adds to the first merged dictionary, so the view's resources must already hold at
             // least one merged dictionary.
@@ -150,7 +149,7 @@ namespace Syravex.Video.Modules.Timeline.Services
         /// </summary>
         public void AddResourceDisctionary(object res)
         {
-            TimelineViewHost hostWindow = WorkItem.SmartParts.Get<TimelineViewHost>(Constants.WorkspaceNames.TimelineViewHost);
+            TimelineViewHost hostWindow = WorkItem.SmartParts.Get<TimelineViewHost>(Constants.SmartPartsNames.TimelineViewHost);
             TimelineView instance = hostWindow.TimelineView;
             instance.Resources.MergedDictionaries.Add(res as ResourceDictionary);
         }

@@ -18,9 +18,9 @@ using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.Providers;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Timeline.Enums;
-using Syravex.Video.Modules.Infrastructure.UI.ViewModels;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syravex.VideoSolutions.Business.Common;
+using Syravex.VideoSolutions.Business.Client;
 namespace Syravex.Video.Modules.Timeline.ViewModel
 {
     /// <summary>

@@ -129,7 +129,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interf
         /// <summary>
         /// Changes the playback range; a null newPosition leaves the position as it is.
         /// </summary>
-        void ModifyRange(DateTime newStartTime, DateTime newEndTime, DateTime? newPosition);
+        void ModifyRange(DateTime newStartTime, DateTime newEndTime, DateTime? newPosition = null);
 
         ReviewPlaybackStates PlaybackState { get; }
 

@@ -197,8 +197,21 @@ namespace Microsoft.Practices.CompositeUI.Services
                 types = Array.FindAll(ex.Types, t => t != null);
             }
             foreach (Type type in types)
-                if (typeof(ModuleInit).IsAssignableFrom(type) && !type.IsAbstract && type.IsClass)
+            {
+                bool isModule;
+                try
+                {
+                    isModule = typeof(ModuleInit).IsAssignableFrom(type) && !type.IsAbstract && type.IsClass;
+                }
+                catch (TypeLoadException ex)
+                {
+                    // A type whose fields need an assembly this runtime lacks (WPF under Mono) is no module.
+                    Trace.TraceError("Type {0} of module assembly {1} failed to load: {2}", type, assembly, ex.Message);
+                    continue;
+                }
+                if (isModule)
                     yield return type;
+            }
         }
     }
 }

@@ -27,6 +27,23 @@ namespace Infrastructure.UI.WPF.Common
         }
 
         /// <summary>
+        /// Creates the command with the name a view shows for it.
+        /// </summary>
+        /// <param name="execute">the action run with the command parameter</param>
+        /// <param name="canExecute">whether the command starts enabled</param>
+        /// <param name="name">the command's display name</param>
+        public ExtendedCommand(Action<T> execute, bool canExecute, string name)
+            : this(execute, canExecute)
+        {
+            Name = name;
+        }
+
+        /// <summary>
+        /// The command's display name (for a button's tool tip), null when none was given.
+        /// </summary>
+        public string Name { get; private set; }
+
+        /// <summary>
         /// Whether the command can run; changing it raises <see cref="CanExecuteChanged"/>.
         /// </summary>
         public bool CanExecuteCommand
