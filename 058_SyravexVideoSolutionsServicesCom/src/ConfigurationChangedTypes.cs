@@ -27,6 +27,11 @@ namespace Syravex.VideoSolutions.Services.Common
 		/// <summary>
 		/// Remote user changes
 		/// </summary>
-		RemoteUser
+		RemoteUser,
+
+		/// <summary>
+		/// Changes of the site's catalog of services (media gateways and their settings).
+		/// </summary>
+		Catalog
 	}
 }

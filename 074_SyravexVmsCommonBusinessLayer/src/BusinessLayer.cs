@@ -8,6 +8,7 @@ namespace Syravex.Vms.CommonBusinessLayer
     public static class BusinessLayer
     {
         private static readonly IExtendedLog s_logger = GlobalLogManager.GetLogger(typeof(BusinessLayer));
+        private static readonly IExtendedLog s_statistics = GlobalLogManager.GetLogger("Statistics");
 
         /// <summary>
         /// The business layer's system log.
@@ -15,6 +16,14 @@ namespace Syravex.Vms.CommonBusinessLayer
         public static ISystemLog SystemLogger
         {
             get { return s_logger.SystemLogger; }
+        }
+
+        /// <summary>
+        /// The business layer's statistics log (the performance counters logged periodically).
+        /// </summary>
+        public static ISystemLog StatisticsLogger
+        {
+            get { return s_statistics.SystemLogger; }
         }
     }
 }

@@ -18,6 +18,18 @@ namespace Syravex.Video.Data.DataAccess
         /// <summary>The camera's name.</summary>
         [DTOField("camname")]
         public string CameraName { get; set; }
+
+        /// <summary>The camera's IntelliStream (keyboard) number.</summary>
+        [DTOField("intellistreamnumber")]
+        public int IntelliStreamNumber { get; set; }
+
+        /// <summary>Whether the camera has PTZ.</summary>
+        [DTOField("isptz")]
+        public bool IsPtz { get; set; }
+
+        /// <summary>Whether an audio source is associated with the camera.</summary>
+        [DTOField("hasaudio")]
+        public bool HasAudio { get; set; }
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using Syravex.VideoSolutions.Diagnostics.ExceptionHandling;
-using Syravex.VideoSolutions.Logging;
 using Syravex.VideoSolutions.Business.Common.Exceptions;
 using Syravex.VideoSolutions.Security;
 using DAL = Syravex.Video.Data.DataAccess;

@@ -5,7 +5,6 @@ using Syravex.VideoSolutions.Business.Server.Helpers.FilterHelperImplementations
 using Syravex.VideoSolutions.Business.Server.WCF.DataObjectDCs;
 using Syravex.VideoSolutions.Business.Server.WCF.Filters;
 using Syravex.VideoSolutions.Configuration.CameraConfiguration;
-using Syravex.VideoSolutions.Configuration.CommonConfiguration;
 using Syravex.VideoSolutions.Diagnostics.ExceptionHandling;
 using Syravex.VideoSolutions.Security;
 using Syravex.VideoSolutions.Security.ACL;

@@ -8,8 +8,6 @@ using Syravex.VideoSolutions.Business.Server.WCF.DataObjectDCs;
 using Syravex.VideoSolutions.Diagnostics.Auditing;
 using Syravex.VideoSolutions.Diagnostics.ExceptionHandling;
 using Syravex.VideoSolutions.Helpers;
-using Syravex.VideoSolutions.Configuration.CommonConfiguration;
-using Syravex.VideoSolutions.Logging;
 using Syravex.VideoSolutions.Security.ACL;
 using Syravex.Vms.CommonBusinessLayer;
 

@@ -1,4 +1,5 @@
 using System;
+using Syravex.VideoSolutions.Business.Common;
 using Syravex.VideoSolutions.Business.Server.WCF.Constants;
 
 namespace Syravex.VideoSolutions.Business.Server

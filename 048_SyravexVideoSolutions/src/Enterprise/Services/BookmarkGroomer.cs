@@ -6,7 +6,6 @@ using Syravex.VideoSolutions.Diagnostics;
 using Syravex.VideoSolutions.Diagnostics.ExceptionHandling;
 using Syravex.VideoSolutions.Collections;
 using Syravex.Vms.ServiceSDK.Common;
-using Syravex.Vms.Translators.Common;
 using Syravex.VideoSolutions.Diagnostics.Logging;
 using Syravex.Video.Data.DataAccess;
 using Syravex.Video.Data.DataAccessInterfaces;

@@ -7,8 +7,6 @@ using Syravex.VideoSolutions.Diagnostics.ExceptionHandling;
 using Syravex.VideoSolutions.Diagnostics.Logging;
 using Syravex.VideoSolutions.Collections;
 using Syravex.Vms.ServiceSDK.Common;
-using Syravex.Vms.Translators.Common;
-using Syravex.Video.Services.DataManager;
 using Syravex.Video.Data.DataAccessInterfaces;
 using Syravex.Video.Data.DataAccess;
 

@@ -2,25 +2,15 @@ using System.Collections.Generic;
 using System.ServiceModel;
 
 using Syravex.Vms.ServiceSDK.Common;
-using Syravex.VideoSolutions.Business.Services.Common.Interfaces.Common;
-using Syravex.VideoSolutions.Business.Config.Browsable.Server.WCF.DataObjectDCs.Browsable;
-using Syravex.VideoSolutions.Business.Server.ManagerServices;
-using Syravex.VideoSolutions.Business.Server.StructureMap;
 using Syravex.VideoSolutions.Business.Common;
-using Syravex.VideoSolutions.Business.Common.Managers;
-using Syravex.VideoSolutions.Business.Common.Managers.Configuration;
-using Syravex.VideoSolutions.Business.Common.Managers.DevManagers;
-using Syravex.VideoSolutions.Business.Common.Managers.Extended.Configuration;
 using Syravex.VideoSolutions.Business.Server.WCF.DataObjectDCs;
 using Syravex.VideoSolutions.Business.Server.WCF.DataObjectDCs.Extended;
 using Syravex.VideoSolutions.Helpers;
 using Syravex.VideoSolutions.Security;
-using Syravex.Vms.ServiceSDK.VcaClient;
 using Syravex.Video.Data.DataAccess;
 using TD = Syravex.Video.Data.TypedDataSet;
 using DAL = Syravex.Video.Data.DataAccessInterfaces;
 
-using Syravex.VideoSolutions.Logic;
 
 namespace Syravex.VideoSolutions.Business.Server.Managers.Extended
 {

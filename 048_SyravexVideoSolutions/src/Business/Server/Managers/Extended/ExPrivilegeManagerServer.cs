@@ -9,8 +9,6 @@ using Syravex.VideoSolutions.Business.Server.WCF.DataObjectDCs;
 using Syravex.VideoSolutions.Business.Server.WCF.DataObjectDCs.Extended;
 using Syravex.VideoSolutions.Diagnostics.Auditing;
 using Syravex.VideoSolutions.Domain;
-using Syravex.VideoSolutions.Domain.DataAccess;
-using Syravex.VideoSolutions.Exceptions;
 using Syravex.VideoSolutions.Security;
 using Syravex.VideoSolutions.Security.ACL;
 using Syravex.VideoSolutions.General;

@@ -3,12 +3,8 @@ using System.Collections.Generic;
 
 using Syravex.VideoSolutions.Business.Server.WCF.DataObjectDCs;
 using Syravex.VideoSolutions.Business.Server.WCF.DataObjectDCs.Extended;
-using Syravex.VideoSolutions.Configuration;
 using Syravex.VideoSolutions.Diagnostics.ExceptionHandling;
-using Syravex.VideoSolutions.Exceptions;
 using Syravex.VideoSolutions.Security;
-using Syravex.VideoSolutions.Security.Access.Zone;
-using Syravex.VideoSolutions.ResourceRepository;
 using Syravex.VideoSolutions.General;
 using Syravex;
 using Syravex.Video.Data.DataAccess;
