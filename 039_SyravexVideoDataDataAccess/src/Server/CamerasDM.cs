@@ -54,6 +54,12 @@ namespace Syravex.Video.Data.DataAccess
             return GetDTOList<CameraDTO>(SelectCameras + " ORDER BY c.camid", null);
         }
 
+        /// <summary>The cameras <paramref name="filter"/> selects, in its order (all of them for a null filter).</summary>
+        public List<CameraDTO> GetCameras(DataTransferObjects.DTOFilter<CameraDTO> filter)
+        {
+            return filter == null ? LegacyRetrieveData<CameraDTO>(null, 0) : LegacyRetrieveData<CameraDTO>(filter.WhereBuilder, filter.MaxCount);
+        }
+
         /// <summary>The camera <paramref name="cameraId"/> (an empty list when there is none).</summary>
         public List<CameraDTO> GetCamera(int cameraId)
         {

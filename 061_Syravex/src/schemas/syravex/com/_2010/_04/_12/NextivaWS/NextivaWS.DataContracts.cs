@@ -772,6 +772,7 @@ namespace schemas.syravex.com._2010._04._12.NextivaWS {
     /// </summary>
     [DataContractAttribute(Name="RecorderID", Namespace="http://schemas.syravex.com/2010/04/12/NextivaWS/")]
     [KnownTypeAttribute(typeof(RecorderInfo))]
+    [KnownTypeAttribute(typeof(RecorderStorageHealth))]
     public class RecorderID : ObjectID {
     }
     
@@ -859,7 +860,19 @@ namespace schemas.syravex.com._2010._04._12.NextivaWS {
     /// The recorder storage health data contract.
     /// </summary>
     [DataContractAttribute(Name="RecorderStorageHealth", Namespace="http://schemas.syravex.com/2010/04/12/NextivaWS/")]
-    public class RecorderStorageHealth {
+    public class RecorderStorageHealth : RecorderID {
+        
+        /// <summary>
+        /// True when the recorder answered the query of its disks.
+        /// </summary>
+        [DataMemberAttribute()]
+        public bool IsReachable { get; set; }
+        
+        /// <summary>
+        /// The recorder's storage disks and their health (empty when it could not be reached).
+        /// </summary>
+        [DataMemberAttribute()]
+        public System.Collections.Generic.List<HardDiskInfo> HardDisks { get; set; }
     }
     
     /// <summary>

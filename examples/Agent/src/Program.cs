@@ -1,0 +1,277 @@
+// Example agent: does the host's part for the services and generators of the server parts. It
+// reads a vvs.config, creates each service and generator it names from its profile, starts them
+// with the profile's parameters, and stops them when Enter is pressed (or the input ends).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Configuration;
+using System.IO;
+using System.Xml;
+using Syravex.VideoSolutions;
+using Syravex.VideoSolutions.Helpers;
+using Syravex.VideoSolutions.Services;
+
+namespace Agent
+{
+    internal static class Program
+    {
+        /// <summary>
+        /// Runs the agent of the vvs.config given (argument 1, else the one beside the program).
+        /// Exit code 0 after a clean stop, 1 when a service or generator could not be started.
+        /// </summary>
+        private static int Main(string[] args)
+        {
+            string vvsConfig = Path.GetFullPath(args.Length > 0 ? args[0] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vvs.config"));
+            using (AgentHost agent = new AgentHost(vvsConfig))
+            {
+                if (!agent.Start())
+                {
+                    return 1;
+                }
+                Console.WriteLine("Agent {0} running {1} service(s) and {2} generator(s); press Enter to stop.",
+                    agent.Profile.UniqueId, agent.ServiceCount, agent.GeneratorCount);
+                Console.ReadLine();
+            }
+            Console.WriteLine("Agent stopped.");
+            return 0;
+        }
+    }
+
+    /// <summary>
+    /// The agent: its profile manager holds the profiles of what it hosts; a service with settings
+    /// of its own ("&lt;unique id&gt;.config" beside the agent) runs in a domain of its own with them.
+    /// </summary>
+    public sealed class AgentHost : MarshalByRefObject, IAgentService, IDisposable
+    {
+        private readonly string m_vvsConfig;
+        private readonly ProfileManager m_profiles = ProfileManager.GetInstance();
+        private readonly List<KeyValuePair<Service, AppDomain>> m_services = new List<KeyValuePair<Service, AppDomain>>();
+        private readonly List<ServiceGenerator> m_generators = new List<ServiceGenerator>();
+
+        /// <summary>An agent configured by the vvs.config at <paramref name="vvsConfig"/>.</summary>
+        public AgentHost(string vvsConfig)
+        {
+            m_vvsConfig = vvsConfig;
+            Online = true;
+        }
+
+        /// <summary>The number of services running.</summary>
+        public int ServiceCount
+        {
+            get { return m_services.Count; }
+        }
+
+        /// <summary>The number of generators running.</summary>
+        public int GeneratorCount
+        {
+            get { return m_generators.Count; }
+        }
+
+        /// <summary>
+        /// Creates and starts the well-known services (&lt;wellknown profileFilename&gt;) and then the
+        /// adaptors' generators (&lt;adaptor&gt;&lt;generator name&gt;: the profile "name.xml"); the
+        /// profile files are read beside vvs.config. False (the failure written out) when one of
+        /// them cannot be started.
+        /// </summary>
+        public bool Start()
+        {
+            XmlDocument vvs = new XmlDocument();
+            vvs.Load(m_vvsConfig);
+            string folder = Path.GetDirectoryName(m_vvsConfig);
+            XmlElement agent = (XmlElement)vvs.SelectSingleNode("agent");
+            Profile = new Profile { UniqueId = agent.GetAttribute("unique.id"), Name = "Agent", FriendlyName = Environment.MachineName };
+            m_profiles.AgentProfile = Profile;
+            AppDomain.CurrentDomain.SetData("profile.manager", m_profiles);
+            AppDomain.CurrentDomain.SetData("site.settings", CreateSite());
+
+            try
+            {
+                foreach (XmlElement wellKnown in vvs.SelectNodes("agent/services/wellknown"))
+                {
+                    StartService(Path.Combine(folder, wellKnown.GetAttribute("profileFilename")));
+                }
+                foreach (XmlElement generator in vvs.SelectNodes("agent/services/adaptors/adaptor/generator"))
+                {
+                    StartGenerator(Path.Combine(folder, generator.GetAttribute("name") + ".xml"));
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine("The agent could not start: {0}", ex);
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>Stops the generators, then the services, in the reverse order of their start.</summary>
+        public void Dispose()
+        {
+            for (int i = m_generators.Count - 1; i >= 0; i--)
+            {
+                m_generators[i].Stop();
+                m_profiles.RemoveProfile(m_generators[i].Profile.UniqueId);
+            }
+            m_generators.Clear();
+            for (int i = m_services.Count - 1; i >= 0; i--)
+            {
+                m_services[i].Key.Dispose();
+                if (m_services[i].Value != null)
+                {
+                    AppDomain.Unload(m_services[i].Value);
+                }
+            }
+            m_services.Clear();
+        }
+
+        private void StartService(string profileFile)
+        {
+            Profile profile = ReadProfile(profileFile);
+            string settings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, profile.UniqueId + ".config");
+            AppDomain domain = null;
+            Service service;
+            if (File.Exists(settings))
+            {
+                domain = AppDomain.CreateDomain(profile.UniqueId, null,
+                    new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = settings });
+                domain.SetData("profile.manager", m_profiles);
+                domain.SetData("site.settings", AppDomain.CurrentDomain.GetData("site.settings"));
+                string[] type = profile.ReferenceType.Split(new[] { ',' }, 2);
+                service = (Service)domain.CreateInstanceAndUnwrap(type[1].Trim(), type[0].Trim());
+            }
+            else
+            {
+                service = (Service)Activator.CreateInstance(Type.GetType(profile.ReferenceType, true));
+            }
+            m_services.Add(new KeyValuePair<Service, AppDomain>(service, domain));
+            m_profiles.SetProfile(profile);
+            service.Initialize(Parameters(profile));
+            Console.WriteLine("Service {0} ({1}) started.", profile.UniqueId, profile.ReferenceType);
+        }
+
+        private void StartGenerator(string profileFile)
+        {
+            Profile profile = ReadProfile(profileFile);
+            ServiceGenerator generator = (ServiceGenerator)Activator.CreateInstance(Type.GetType(profile.ReferenceType, true));
+            generator.Profile = profile;
+            m_profiles.SetProfile(profile);
+            generator.Initialize(Parameters(profile));
+            if (!generator.Start(this))
+            {
+                throw new InvalidOperationException("The generator " + profile.UniqueId + " did not start.");
+            }
+            m_generators.Add(generator);
+            Console.WriteLine("Generator {0} ({1}) started.", profile.UniqueId, profile.ReferenceType);
+        }
+
+        private static Profile ReadProfile(string profileFile)
+        {
+            Profile profile = new Profile();
+            profile.FromXml(profileFile);
+            return profile;
+        }
+
+        /// <summary>
+        /// The profile's initialization parameters, each converted to the type it names (a string
+        /// when it names none).
+        /// </summary>
+        private static Hashtable Parameters(Profile profile)
+        {
+            Hashtable parameters = new Hashtable();
+            if (profile.Initialization != null && profile.Initialization.Param != null)
+            {
+                foreach (Param param in profile.Initialization.Param)
+                {
+                    parameters[param.name] = string.IsNullOrEmpty(param.type)
+                        ? param.Text
+                        : Convert.ChangeType(param.Text, Type.GetType(param.type, true), System.Globalization.CultureInfo.InvariantCulture);
+                }
+            }
+            return parameters;
+        }
+
+        /// <summary>
+        /// The site the agent works for: the directory endpoint and site ID of its settings.
+        /// </summary>
+        private static Site CreateSite()
+        {
+            string endpoint = ConfigurationManager.AppSettings["DirectoryServiceEndpoint"];
+            Site site = string.IsNullOrEmpty(endpoint) ? Site.Create() : Site.Create(new[] { new Uri(endpoint) });
+            site.SiteID = ConfigurationManager.AppSettings["SiteID"];
+            return site;
+        }
+
+        #region IAgentService
+
+        /// <inheritdoc/>
+        public bool IsAlive()
+        {
+            return m_services.TrueForAll(s => s.Key.IsAlive());
+        }
+
+        /// <inheritdoc/>
+        public bool Online { get; set; }
+
+        /// <inheritdoc/>
+        public Profile Profile { get; set; }
+
+        /// <inheritdoc/>
+        public IReadOnlyProfile ReadOnlyProfile
+        {
+            get { return Profile; }
+        }
+
+        /// <inheritdoc/>
+        public object State { get; set; }
+
+        /// <summary>The agent's properties asked for (all for null): its unique ID and what it runs.</summary>
+        public Syravex.VideoSolutions.Collections.PropertyBag GetProperties(Syravex.VideoSolutions.Collections.StringList propertyNames)
+        {
+            Syravex.VideoSolutions.Collections.PropertyBag bag = new Syravex.VideoSolutions.Collections.PropertyBag();
+            bag["UniqueId"] = Profile.UniqueId;
+            bag["Services"] = m_services.Count;
+            bag["Generators"] = m_generators.Count;
+            if (propertyNames != null)
+            {
+                foreach (object name in new ArrayList(bag.Keys))
+                {
+                    if (!propertyNames.Contains((string)name))
+                    {
+                        bag.Remove(name);
+                    }
+                }
+            }
+            return bag;
+        }
+
+        /// <summary>The agent's properties are read only: every one given is refused.</summary>
+        public bool SetProperties(Syravex.VideoSolutions.Collections.PropertyBag properties, out Syravex.VideoSolutions.Collections.StringList errorList)
+        {
+            errorList = new Syravex.VideoSolutions.Collections.StringList();
+            foreach (object name in properties.Keys)
+            {
+                errorList.Add(name.ToString());
+            }
+            return errorList.Count == 0;
+        }
+
+        /// <inheritdoc/>
+        public Profile GetServiceProfile(string serviceId)
+        {
+            return m_profiles.GetProfile(serviceId);
+        }
+
+        /// <inheritdoc/>
+        public Syravex.VideoSolutions.Collections.LinkedList Query(string query)
+        {
+            return m_profiles.Query(query);
+        }
+
+        #endregion
+
+        /// <summary>Keeps the agent reachable from the services' domains while it runs.</summary>
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+    }
+}
