@@ -20,6 +20,7 @@ namespace Syravex.Stubs.SiteServer
         internal string Name;
         internal readonly Dictionary<string, KeyValuePair<string, string>> Users = new Dictionary<string, KeyValuePair<string, string>>();
         internal readonly Dictionary<string, Dictionary<string, string>> Parameters = new Dictionary<string, Dictionary<string, string>>();
+        internal readonly Dictionary<string, Guid[]> Privileges = new Dictionary<string, Guid[]>();
         internal readonly List<CameraDC> Cameras = new List<CameraDC>();
         internal readonly List<CameraGroupDC> Groups = new List<CameraGroupDC>();
         internal readonly Dictionary<int, int[]> GroupCameras = new Dictionary<int, int[]>();
@@ -47,6 +48,7 @@ namespace Syravex.Stubs.SiteServer
                 data.Users[(string)user.Attribute("Login")] = new KeyValuePair<string, string>((string)user.Attribute("Password"), (string)user.Attribute("ResourceID"));
                 data.Parameters[(string)user.Attribute("Login")] = user.Elements("Parameter").ToDictionary(
                     e => ((string)e.Attribute("ID")).ToLowerInvariant(), e => (string)e.Attribute("Value"));
+                data.Privileges[(string)user.Attribute("Login")] = user.Elements("Privilege").Select(e => (Guid)e.Attribute("ID")).ToArray();
             }
             foreach (XElement camera in site.Elements("Camera"))
             {

@@ -1,7 +1,10 @@
-// Stand-in for the site's server: hosts its services on the given net.tcp address.
+// Stand-in for the site's server: hosts its services on the given net.tcp address (cameras and
+// camera groups through the server's own managers, over the site's database).
 using System;
 using System.ServiceModel;
 using Syravex.VideoSolutions.Business.Client.WCF.Interfaces.Managers;
+using Syravex.VideoSolutions.Business.Server;
+using Syravex.VideoSolutions.Configuration.CameraConfiguration;
 
 namespace Syravex.Stubs.SiteServer
 {
@@ -11,19 +14,26 @@ namespace Syravex.Stubs.SiteServer
     public sealed class SiteServerHost : IDisposable
     {
         private readonly ServiceHost m_Host;
+        private readonly ServiceHost m_ManagersHost;
 
         /// <summary>
-        /// Starts serving <paramref name="_data"/> at <paramref name="_endpoint"/>.
+        /// Starts serving <paramref name="_data"/> at <paramref name="_endpoint"/>; the data file's
+        /// users, cameras and camera groups are written to the site's database first, and the
+        /// cameras' state is reported to the server as their recorders would.
         /// </summary>
         public SiteServerHost(string _endpoint, SiteData _data)
         {
             Sessions.Data = _data;
+            SiteDatabase.Load(_data);
+            foreach (Syravex.VideoSolutions.Business.Client.WCF.DataObjectDCs.CameraDC camera in _data.Cameras)
+            {
+                ClientSDKHelper.Instance.CameraStatusCache.SetCameraStatus(camera.CameraID,
+                    camera.IsRecording ? CameraRecStatus.Recording : CameraRecStatus.Idle, camera.IsConnected);
+            }
             Uri baseAddress = new Uri(_endpoint.EndsWith("/") ? _endpoint : _endpoint + "/");
             NetTcpBinding binding = new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = int.MaxValue, ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max };
             m_Host = new ServiceHost(typeof(SiteService));
             m_Host.AddServiceEndpoint(typeof(ILoginManagerService), binding, new Uri(baseAddress, "LoginManager"));
-            m_Host.AddServiceEndpoint(typeof(ICameraManagerService), binding, new Uri(baseAddress, "CameraManager"));
-            m_Host.AddServiceEndpoint(typeof(ICameraGroupManagerService), binding, new Uri(baseAddress, "CameraGroupManager"));
             m_Host.AddServiceEndpoint(typeof(IMonitorManagerService), binding, new Uri(baseAddress, "MonitorManager"));
             m_Host.AddServiceEndpoint(typeof(ITourManagerService), binding, new Uri(baseAddress, "TourManager"));
             m_Host.AddServiceEndpoint(typeof(IIntelliStreamManagerService), binding, new Uri(baseAddress, "IntelliStreamManager"));
@@ -34,6 +44,11 @@ namespace Syravex.Stubs.SiteServer
             m_Host.AddServiceEndpoint(typeof(IInvestigationManagerService), binding, new Uri(baseAddress, "InvestigationManager"));
             m_Host.AddServiceEndpoint(typeof(IExportManagerService), binding, new Uri(baseAddress, "ExportManager"));
             m_Host.Open();
+            m_ManagersHost = new ServiceHost(typeof(ServerManagersService));
+            m_ManagersHost.AddServiceEndpoint(typeof(ICameraManagerServerContract), binding, new Uri(baseAddress, "CameraManager"));
+            m_ManagersHost.AddServiceEndpoint(typeof(ICameraGroupManagerServerContract), binding, new Uri(baseAddress, "CameraGroupManager"));
+            m_ManagersHost.Open();
+            ClientSDKHelper.Instance.ServiceAddress = baseAddress;
         }
 
         /// <summary>
@@ -41,14 +56,18 @@ namespace Syravex.Stubs.SiteServer
         /// </summary>
         public void Dispose()
         {
-            try
+            foreach (ServiceHost host in new[] { m_ManagersHost, m_Host })
             {
-                m_Host.Close();
+                try
+                {
+                    host.Close();
+                }
+                catch (Exception)
+                {
+                    host.Abort();
+                }
             }
-            catch (Exception)
-            {
-                m_Host.Abort();
-            }
+            ClientSDKHelper.Instance.ServiceAddress = null;
             Sessions.Open.Clear();
             Exports.Jobs.Clear();
         }

@@ -3,10 +3,10 @@ using System;
 namespace Syravex.VideoSolutions.Security.ACL
 {
     /// <summary>
-    /// The privileges the server checks in the access control lists, by the IDs the privileges
-    /// are stored under (the same IDs as the client SDK's privilege types).
+    /// The operation privileges the server checks in the access control lists, by the IDs the
+    /// privileges are stored under (the same IDs as the client SDK's privilege types).
     /// </summary>
-    public static class ACLPrivilegeTypes
+    public static partial class ACLPrivilegeTypes
     {
         /// <summary>Operations.</summary>
         public static class Operations
