@@ -99,5 +99,8 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common
         /// new codes must also be added at the end.
         /// </summary>
         DISCOVERY_UNSAFE,
+
+        /// <summary>Same as <see cref="NO_ERROR"/> (the name the device management helpers use).</summary>
+        NoError = NO_ERROR,
     };
 }
