@@ -1,0 +1,86 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Syravex.Stubs.SiteServer;
+using Syravex.Video.Data.DataAccess;
+using Syravex.VideoSolutions.Business.Client;
+using Syravex.VideoSolutions.Business.Common;
+using Syravex.VideoSolutions.Business.Common.Exceptions;
+using Xunit;
+
+namespace Syravex.Tests.BusinessServer
+{
+    /// <summary>
+    /// The client SDK, logged in through the site-server stand-in, gets its cameras and camera
+    /// groups from 048's managers over the site's database.
+    /// </summary>
+    public class ServerManagersTests : IDisposable
+    {
+        private const string CameraManagerID = "730FFF56-0FD7-4AA1-BAC4-32C58E599DDE";
+        private const string CameraGroupManagerID = "1C8FA405-DCD0-4312-A4A9-E6224205F1D9";
+
+        private readonly DataAccessBase m_database = new DataAccessBase(Syravex.VideoSolutions.Helpers.Security.GetAuthenticationToken());
+        private readonly string m_Endpoint;
+        private readonly SiteServerHost m_Server;
+
+        public ServerManagersTests()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            m_Endpoint = "net.tcp://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
+            listener.Stop();
+            m_Server = new SiteServerHost(m_Endpoint, SiteData.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SiteServerData.xml")));
+        }
+
+        public void Dispose()
+        {
+            m_Server.Dispose();
+        }
+
+        [Fact]
+        public void ClientReadsTheCamerasAndGroupsOfTheSiteDatabase()
+        {
+            m_database.CallWriter("UPDATE cameras SET camname = 'Dock B' WHERE camid = 103", null);
+            m_database.CallWriter("INSERT INTO cameragroups (groupid, parentgroupid, groupname) VALUES (4, 1, 'Roof')", null);
+            m_database.CallWriter("INSERT INTO cameragroupmembers (groupid, camid) VALUES (4, 102)", null);
+
+            using (NextivaSite site = new NextivaSite(m_Endpoint))
+            {
+                site.Login("operator", "operator");
+                ICamera dock = ((ICameraManager)site.GetObject(CameraManagerID)).GetCameraByIntelliStreamNumber(3);
+                Assert.Equal(new object[] { "103", "Dock B", CameraConnectionStates.Disconnected }, new object[] { dock.ResourceID, dock.Name, dock.ConnectionState });
+
+                ICameraGroup root = ((ICameraGroupManager)site.GetObject(CameraGroupManagerID)).GetRootCameraGroups().Cast<ICameraGroup>().Single();
+                ICameraGroup roof = root.ChildrenGroups.Cast<ICameraGroup>().Single(g => g.Name == "Roof");
+                Assert.Equal(new[] { "Parking" }, roof.Cameras.Cast<ICamera>().Select(c => c.Name));
+                Assert.Equal(4, root.GroupChildCount - 3);
+            }
+        }
+
+        [Fact]
+        public void SavingAGroupNeedsTheCameraGroupPrivilegeAndLeavesTheRootGroupAlone()
+        {
+            using (NextivaSite guard = new NextivaSite(m_Endpoint))
+            {
+                guard.Login("guard", "guard");
+                ICameraGroupManager groups = (ICameraGroupManager)guard.GetObject(CameraGroupManagerID);
+                ICameraGroup inside = groups.GetCameraGroupByResourceID("3");
+                inside.Cameras.Add(((ICameraManager)guard.GetObject(CameraManagerID)).GetCameraByResourceID("102"));
+                ClientSDKException denied = Assert.Throws<ClientSDKException>(() => groups.Save(inside));
+                Assert.Equal(ClientSDKErrors.AccessDenied, denied.HResult);
+            }
+            using (NextivaSite operatorSite = new NextivaSite(m_Endpoint))
+            {
+                operatorSite.Login("operator", "operator");
+                ICameraGroupManager groups = (ICameraGroupManager)operatorSite.GetObject(CameraGroupManagerID);
+                ICameraGroup root = groups.GetCameraGroupByResourceID("1");
+                root.Cameras.Remove(root.Cameras[0]);
+                ClientSDKException refused = Assert.Throws<ClientSDKException>(() => groups.Save(root));
+                Assert.Equal(ClientSDKErrors.CannotModifyDefaultCameraGroups, refused.HResult);
+                Assert.Equal(3, groups.GetCameraGroupByResourceID("1").Cameras.Count);
+            }
+        }
+    }
+}
