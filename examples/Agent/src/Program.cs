@@ -6,6 +6,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
+using System.Runtime.Serialization.Formatters;
 using System.Xml;
 using Syravex.VideoSolutions;
 using Syravex.VideoSolutions.Helpers;
@@ -22,7 +26,7 @@ namespace Agent
         private static int Main(string[] args)
         {
             string vvsConfig = Path.GetFullPath(args.Length > 0 ? args[0] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vvs.config"));
-            using (AgentHost agent = new AgentHost(vvsConfig))
+            using (AgentHost agent = new AgentHost(vvsConfig, Syravex.VideoSolutions.ConfigurationSettings.AgentEndpoint))
             {
                 if (!agent.Start())
                 {
@@ -38,20 +42,30 @@ namespace Agent
     }
 
     /// <summary>
-    /// The agent: its profile manager holds the profiles of what it hosts; a service with settings
-    /// of its own ("&lt;unique id&gt;.config" beside the agent) runs in a domain of its own with them.
+    /// The agent, master of its site: its profile manager holds the profiles of what it hosts, and
+    /// it answers for them as the site's directory service at its endpoint; a service with
+    /// settings of its own ("&lt;unique id&gt;.config" beside the agent) runs in a domain of its
+    /// own with them.
     /// </summary>
-    public sealed class AgentHost : MarshalByRefObject, IAgentService, IDisposable
+    public sealed class AgentHost : MarshalByRefObject, IAgentService, IDirectoryService, IDisposable
     {
+        private const string DirectoryServiceId = "DirectoryService";
+
         private readonly string m_vvsConfig;
+        private readonly string m_endpoint;
+        private TcpChannel m_channel;
         private readonly ProfileManager m_profiles = ProfileManager.GetInstance();
         private readonly List<KeyValuePair<Service, AppDomain>> m_services = new List<KeyValuePair<Service, AppDomain>>();
         private readonly List<ServiceGenerator> m_generators = new List<ServiceGenerator>();
 
-        /// <summary>An agent configured by the vvs.config at <paramref name="vvsConfig"/>.</summary>
-        public AgentHost(string vvsConfig)
+        /// <summary>
+        /// An agent configured by the vvs.config at <paramref name="vvsConfig"/>, reached at
+        /// <paramref name="endpoint"/> ("tcp://host:port/").
+        /// </summary>
+        public AgentHost(string vvsConfig, string endpoint)
         {
             m_vvsConfig = vvsConfig;
+            m_endpoint = endpoint;
             Online = true;
         }
 
@@ -81,8 +95,15 @@ namespace Agent
             XmlElement agent = (XmlElement)vvs.SelectSingleNode("agent");
             Profile = new Profile { UniqueId = agent.GetAttribute("unique.id"), Name = "Agent", FriendlyName = Environment.MachineName };
             m_profiles.AgentProfile = Profile;
+            m_profiles.SetProfile(new Profile
+            {
+                UniqueId = DirectoryServiceId,
+                Name = DirectoryServiceId,
+                Endpoints = new Endpoints { Endpoint = new[] { new Endpoint { destination = m_endpoint, Type = EndpointType.Private } } }
+            });
             AppDomain.CurrentDomain.SetData("profile.manager", m_profiles);
-            AppDomain.CurrentDomain.SetData("site.settings", CreateSite());
+            AppDomain.CurrentDomain.SetData("site.settings", CreateSite(m_endpoint));
+            PublishDirectory();
 
             try
             {
@@ -103,9 +124,18 @@ namespace Agent
             return true;
         }
 
-        /// <summary>Stops the generators, then the services, in the reverse order of their start.</summary>
+        /// <summary>
+        /// Stops the generators, then the services, in the reverse order of their start, and
+        /// stops answering as the directory service.
+        /// </summary>
         public void Dispose()
         {
+            if (m_channel != null)
+            {
+                RemotingServices.Disconnect(this);
+                ChannelServices.UnregisterChannel(m_channel);
+                m_channel = null;
+            }
             for (int i = m_generators.Count - 1; i >= 0; i--)
             {
                 m_generators[i].Stop();
@@ -114,6 +144,7 @@ namespace Agent
             m_generators.Clear();
             for (int i = m_services.Count - 1; i >= 0; i--)
             {
+                ServiceManager.Instance.UnregisterService(m_services[i].Key.Profile, true, false, true);
                 m_services[i].Key.Dispose();
                 if (m_services[i].Value != null)
                 {
@@ -143,7 +174,8 @@ namespace Agent
                 service = (Service)Activator.CreateInstance(Type.GetType(profile.ReferenceType, true));
             }
             m_services.Add(new KeyValuePair<Service, AppDomain>(service, domain));
-            m_profiles.SetProfile(profile);
+            service.Profile = profile;
+            ServiceManager.Instance.RegisterService(profile, service, true, (Site)AppDomain.CurrentDomain.GetData("site.settings"));
             service.Initialize(Parameters(profile));
             Console.WriteLine("Service {0} ({1}) started.", profile.UniqueId, profile.ReferenceType);
         }
@@ -190,14 +222,30 @@ namespace Agent
         }
 
         /// <summary>
-        /// The site the agent works for: the directory endpoint and site ID of its settings.
+        /// The site the agent is master of: its directory service is the agent itself; its ID is
+        /// the settings' "SiteID".
         /// </summary>
-        private static Site CreateSite()
+        private static Site CreateSite(string endpoint)
         {
-            string endpoint = ConfigurationManager.AppSettings["DirectoryServiceEndpoint"];
-            Site site = string.IsNullOrEmpty(endpoint) ? Site.Create() : Site.Create(new[] { new Uri(endpoint) });
+            Site site = Site.Create(new[] { new Uri(endpoint) });
             site.SiteID = ConfigurationManager.AppSettings["SiteID"];
             return site;
+        }
+
+        /// <summary>
+        /// Answers as the site's directory service ("DirectoryService" at the agent's endpoint,
+        /// over the services' binary TCP remoting).
+        /// </summary>
+        private void PublishDirectory()
+        {
+            IDictionary properties = new Hashtable();
+            properties["name"] = "agent";
+            properties["port"] = new Uri(m_endpoint).Port;
+            properties["bindTo"] = new Uri(m_endpoint).Host;
+            BinaryServerFormatterSinkProvider server = new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full };
+            m_channel = new TcpChannel(properties, new BinaryClientFormatterSinkProvider(), server);
+            ChannelServices.RegisterChannel(m_channel, false);
+            RemotingServices.Marshal(this, DirectoryServiceId, typeof(IDirectoryService));
         }
 
         #region IAgentService
@@ -264,6 +312,19 @@ namespace Agent
         public Syravex.VideoSolutions.Collections.LinkedList Query(string query)
         {
             return m_profiles.Query(query);
+        }
+
+        /// <summary>
+        /// The profile of that service as the directory holds it: null when the caller's copy
+        /// (checksum <paramref name="clientAdler"/>) is current, or when the service is unknown
+        /// (<paramref name="available"/> false).
+        /// </summary>
+        public Profile GetServiceProfile(string serviceId, long clientAdler, out bool isClientProfileInSync, out bool available)
+        {
+            Profile profile = m_profiles.GetProfile(serviceId);
+            available = profile != null;
+            isClientProfileInSync = available && profile.GetAdler32Value(null) == clientAdler;
+            return isClientProfileInSync ? null : profile;
         }
 
         #endregion

@@ -76,19 +76,10 @@ namespace Syravex.Stubs.SiteServer
 
     /// <summary>
     /// Serves the camera and camera group contracts through the server's managers. Each channel
-    /// joins its login session first; the managers then know the session's user.
+    /// joins its login session first (ResumeSession); the managers then know the session's user.
     /// </summary>
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession)]
-    internal class ServerManagersService : ICameraManagerServerContract, ICameraGroupManagerServerContract
+    internal partial class SiteService : ICameraManagerServerContract, ICameraGroupManagerServerContract
     {
-        private bool m_Resumed;
-
-        public SessionResumeStatus ResumeSession(Guid _sessionID)
-        {
-            m_Resumed = Sessions.Open.ContainsKey(_sessionID) && ContextMapper.JoinSession(_sessionID);
-            return m_Resumed ? SessionResumeStatus.Resumed : SessionResumeStatus.Failed;
-        }
-
         public List<CameraDC> GetCameras()
         {
             return Serve(() => new CameraManagerServer().GetCameras());

@@ -71,7 +71,7 @@ namespace Syravex.Stubs.SiteServer
 
         public SessionResumeStatus ResumeSession(Guid _sessionID)
         {
-            m_Resumed = Sessions.Open.ContainsKey(_sessionID);
+            m_Resumed = Sessions.Open.ContainsKey(_sessionID) && Syravex.VideoSolutions.Business.Server.WCF.ContextMapper.JoinSession(_sessionID);
             m_Session = _sessionID;
             return m_Resumed ? SessionResumeStatus.Resumed : SessionResumeStatus.Failed;
         }

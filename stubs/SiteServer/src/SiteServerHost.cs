@@ -14,7 +14,6 @@ namespace Syravex.Stubs.SiteServer
     public sealed class SiteServerHost : IDisposable
     {
         private readonly ServiceHost m_Host;
-        private readonly ServiceHost m_ManagersHost;
 
         /// <summary>
         /// Starts serving <paramref name="_data"/> at <paramref name="_endpoint"/>; the data file's
@@ -43,11 +42,9 @@ namespace Syravex.Stubs.SiteServer
             m_Host.AddServiceEndpoint(typeof(IContentManagerService), binding, new Uri(baseAddress, "ContentManager"));
             m_Host.AddServiceEndpoint(typeof(IInvestigationManagerService), binding, new Uri(baseAddress, "InvestigationManager"));
             m_Host.AddServiceEndpoint(typeof(IExportManagerService), binding, new Uri(baseAddress, "ExportManager"));
+            m_Host.AddServiceEndpoint(typeof(ICameraManagerServerContract), binding, new Uri(baseAddress, "CameraManager"));
+            m_Host.AddServiceEndpoint(typeof(ICameraGroupManagerServerContract), binding, new Uri(baseAddress, "CameraGroupManager"));
             m_Host.Open();
-            m_ManagersHost = new ServiceHost(typeof(ServerManagersService));
-            m_ManagersHost.AddServiceEndpoint(typeof(ICameraManagerServerContract), binding, new Uri(baseAddress, "CameraManager"));
-            m_ManagersHost.AddServiceEndpoint(typeof(ICameraGroupManagerServerContract), binding, new Uri(baseAddress, "CameraGroupManager"));
-            m_ManagersHost.Open();
             ClientSDKHelper.Instance.ServiceAddress = baseAddress;
         }
 
@@ -56,16 +53,13 @@ namespace Syravex.Stubs.SiteServer
         /// </summary>
         public void Dispose()
         {
-            foreach (ServiceHost host in new[] { m_ManagersHost, m_Host })
+            try
             {
-                try
-                {
-                    host.Close();
-                }
-                catch (Exception)
-                {
-                    host.Abort();
-                }
+                m_Host.Close();
+            }
+            catch (Exception)
+            {
+                m_Host.Abort();
             }
             ClientSDKHelper.Instance.ServiceAddress = null;
             Sessions.Open.Clear();

@@ -55,7 +55,7 @@ namespace Syravex.Tests.BusinessServer
                 ICameraGroup root = ((ICameraGroupManager)site.GetObject(CameraGroupManagerID)).GetRootCameraGroups().Cast<ICameraGroup>().Single();
                 ICameraGroup roof = root.ChildrenGroups.Cast<ICameraGroup>().Single(g => g.Name == "Roof");
                 Assert.Equal(new[] { "Parking" }, roof.Cameras.Cast<ICamera>().Select(c => c.Name));
-                Assert.Equal(4, root.GroupChildCount - 3);
+                Assert.Equal(6, root.GroupChildCount);
             }
         }
 

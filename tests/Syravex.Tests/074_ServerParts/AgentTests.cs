@@ -14,30 +14,44 @@ namespace Syravex.Tests.ServerParts
 {
     /// <summary>
     /// The example agent runs 010's WsService from its vvs.config: its seven hosts listen on the
-    /// addresses of WsService.config, and their calls answer from the site's database.
+    /// addresses of WsService.config, and their calls answer from the site's database. The agent
+    /// starts once for the class (its addresses are fixed).
     /// </summary>
-    public class AgentTests : IDisposable
+    public class AgentTests : IClassFixture<AgentTests.RunningAgent>
     {
-        private readonly DataAccessBase m_site = new DataAccessBase(Syravex.VideoSolutions.Helpers.Security.GetAuthenticationToken());
-        private readonly AgentHost m_agent;
         private readonly string[] m_addresses;
 
-        public AgentTests()
+        public AgentTests(RunningAgent agent)
         {
-            m_site.CallWriter("DELETE FROM recorders; DELETE FROM outputrelays; DELETE FROM cameragroupmembers; DELETE FROM cameras;", null);
-            m_site.CallWriter("INSERT INTO recorders (recid, recname, recdesc, ipaddress, isactive) VALUES (501, 'Recorder A', 'first floor', '127.0.0.1', true), (502, 'Old', NULL, NULL, false)", null);
-            m_site.CallWriter("INSERT INTO cameras (camid, camname, intellistreamnumber, isptz, hasaudio) VALUES (601, 'Lobby', 1, true, false), (602, 'Yard', 2, false, true)", null);
-            m_site.CallWriter("INSERT INTO outputrelays (relayid, relayname, camid, relaystate) VALUES (701, 'Gate', 601, 'on')", null);
-
-            m_addresses = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WsService.config"))
-                .Descendants("endpoint").Select(e => (string)e.Attribute("address")).ToArray();
-            m_agent = new AgentHost(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vvs.config"));
-            Assert.True(m_agent.Start());
+            m_addresses = agent.Addresses;
         }
 
-        public void Dispose()
+        /// <summary>The site's data and the agent running WsService over it.</summary>
+        public class RunningAgent : IDisposable
         {
-            m_agent.Dispose();
+            private readonly DataAccessBase m_site = new DataAccessBase(Syravex.VideoSolutions.Helpers.Security.GetAuthenticationToken());
+            private readonly AgentHost m_agent;
+
+            public RunningAgent()
+            {
+                m_site.CallWriter("DELETE FROM recorders; DELETE FROM outputrelays; DELETE FROM cameragroupmembers; DELETE FROM cameras;", null);
+                m_site.CallWriter("INSERT INTO recorders (recid, recname, recdesc, ipaddress, isactive) VALUES (501, 'Recorder A', 'first floor', '127.0.0.1', true), (502, 'Old', NULL, NULL, false)", null);
+                m_site.CallWriter("INSERT INTO cameras (camid, camname, intellistreamnumber, isptz, hasaudio) VALUES (601, 'Lobby', 1, true, false), (602, 'Yard', 2, false, true)", null);
+                m_site.CallWriter("INSERT INTO outputrelays (relayid, relayname, camid, relaystate) VALUES (701, 'Gate', 601, 'on')", null);
+
+                Addresses = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WsService.config"))
+                    .Descendants("endpoint").Select(e => (string)e.Attribute("address")).ToArray();
+                m_agent = new AgentHost(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vvs.config"), "tcp://127.0.0.1:8730/");
+                Assert.True(m_agent.Start());
+            }
+
+            /// <summary>The addresses of WsService's seven hosts.</summary>
+            public string[] Addresses { get; private set; }
+
+            public void Dispose()
+            {
+                m_agent.Dispose();
+            }
         }
 
         [Fact]
@@ -67,8 +81,7 @@ namespace Syravex.Tests.ServerParts
         [Fact]
         public void Agent_HostRefusesAnActionItsContractDoesNotHave()
         {
-            FaultException fault = Assert.Throws<FaultException>(() => Call<global::IService, SystemInfo>(m_addresses[0], s => s.GetSystemInformation()));
-            Assert.Equal("ActionNotSupported", fault.Code.Name);
+            Assert.Throws<ActionNotSupportedException>(() => Call<global::IService, SystemInfo>(m_addresses[0], s => s.GetSystemInformation()));
         }
 
         private static TResult Call<TContract, TResult>(string address, Func<TContract, TResult> call)
