@@ -29,7 +29,7 @@ namespace Syravex.Video.Data.DataAccess
     /// <summary>
     /// Reads and renames the site's cameras.
     /// </summary>
-    public class CamerasDM : DataAccessBase
+    public partial class CamerasDM : DataAccessBase
     {
         private const string SelectCameras = "SELECT c.camid, c.camname, c.intellistreamnumber, c.isptz, c.hasaudio FROM cameras c";
 
@@ -39,14 +39,6 @@ namespace Syravex.Video.Data.DataAccess
         internal const string SelectStreamingSources =
             "SELECT camid AS sourceid, camname AS sourcename, 0 AS mediatype FROM cameras WHERE camid = @id " +
             "UNION ALL SELECT audioid, audioname, 1 FROM audiosources WHERE audioid = @id";
-
-        /// <summary>
-        /// A reader working on behalf of <paramref name="securityToken"/>.
-        /// </summary>
-        public CamerasDM(ISecurityToken securityToken)
-            : base(securityToken)
-        {
-        }
 
         /// <summary>Every camera, by ID.</summary>
         public List<CameraDTO> GetCameras()

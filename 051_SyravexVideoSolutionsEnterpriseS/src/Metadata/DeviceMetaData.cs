@@ -4,19 +4,6 @@ using System.Collections.Generic;
 namespace Syravex.VideoSolutions.Enterprise.Services.Common
 {
     /// <summary>
-    /// How a device was found on the network: its address and the ID discovery gave it.
-    /// </summary>
-    [Serializable]
-    public class DiscoveryInfo
-    {
-        /// <summary>The device's IP address.</summary>
-        public string IPAddress { get; set; }
-
-        /// <summary>The ID discovery gave the device.</summary>
-        public string DiscoveryUniqueID { get; set; }
-    }
-
-    /// <summary>
     /// A service a device offers (a video input, an encoder, a relay, a serial port): the SDK
     /// class that drives it, its name and its unique ID.
     /// </summary>
