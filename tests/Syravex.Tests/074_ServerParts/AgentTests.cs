@@ -51,6 +51,7 @@ namespace Syravex.Tests.ServerParts
             public void Dispose()
             {
                 m_agent.Dispose();
+                m_site.CallWriter("DELETE FROM recorders WHERE recid IN (501, 502); DELETE FROM outputrelays WHERE relayid = 701; DELETE FROM cameras WHERE camid IN (601, 602)", null);
             }
         }
 
