@@ -235,6 +235,23 @@ namespace Syravex.VideoSolutions.Business.Client
         }
 
         /// <summary>
+        /// The manager of the type <typeparamref name="T"/> (an interface such as IUserManager),
+        /// as <see cref="GetObject"/> hands it out; null when no manager implements it.
+        /// </summary>
+        public T GetManager<T>() where T : class
+        {
+            foreach (DictionaryEntry entry in ObjectProvider.GetProvider().GetObjects())
+            {
+                Type type = entry.Value as Type;
+                if (type != null && typeof(T).IsAssignableFrom(type))
+                {
+                    return GetObject(((Guid)entry.Key).ToString()) as T;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
         /// Logs out.
         /// </summary>
         public void Dispose()

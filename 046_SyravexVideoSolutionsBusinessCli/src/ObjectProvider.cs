@@ -104,6 +104,39 @@ namespace Syravex.VideoSolutions.Business.Client
             // thread writes to it.
             Hashtable result = Hashtable.Synchronized(new Hashtable());
             Assembly thisAssem = Assembly.GetExecutingAssembly();
+            AddCreatableObjects(result, thisAssem);
+            // The SDK's extensions (such as the administration SDK) mark their managers the same
+            // way in their own assemblies: those loaded now and those loaded later are added.
+            AppDomain.CurrentDomain.AssemblyLoad += (sender, e) => AddExtensionObjects(result, e.LoadedAssembly);
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                AddExtensionObjects(result, assembly);
+            }
+            return result;
+        }
+
+        // Adds the creatable objects of an assembly that references this one.
+        private static void AddExtensionObjects(Hashtable result, Assembly assembly)
+        {
+            string thisName = typeof(ObjectProvider).Assembly.GetName().Name;
+            if (assembly == typeof(ObjectProvider).Assembly || assembly.IsDynamic
+                || !Array.Exists(assembly.GetReferencedAssemblies(), a => a.Name == thisName))
+            {
+                return;
+            }
+            try
+            {
+                AddCreatableObjects(result, assembly);
+            }
+            catch (ReflectionTypeLoadException)
+            {
+                // An assembly whose types cannot all load offers no manager.
+            }
+        }
+
+        // Adds the types of an assembly marked SDKCreatable, under their GUID.
+        private static void AddCreatableObjects(Hashtable result, Assembly thisAssem)
+        {
             // GetTypes throws ReflectionTypeLoadException if any type in the assembly fails to
             // load, and that failure would stop the table from being built.
             foreach (Type type in thisAssem.GetTypes())
@@ -131,7 +164,6 @@ namespace Syravex.VideoSolutions.Business.Client
                     }
                 }
             }
-            return result;
         }
 
 

@@ -5,7 +5,7 @@ namespace Syravex.VideoSolutions.Business.Client
     /// <summary>
     /// A user the site's security knows, as the site named it at login.
     /// </summary>
-    internal class SecurityMember : IUser
+    internal class SecurityMember : IUser2
     {
         public SecurityMember(string _resourceID, string _login)
         {

@@ -11,6 +11,12 @@ namespace Syravex.VideoSolutions.Business.Services.Common
         Creation,
         Update,
         Deletion,
-        Noop
+        Noop,
+        /// <summary>The name the multi-site code uses for <see cref="Creation"/>.</summary>
+        Create = Creation,
+        /// <summary>The name the multi-site code uses for <see cref="Deletion"/>.</summary>
+        Delete = Deletion,
+        /// <summary>The name the multi-site code uses for <see cref="Noop"/>.</summary>
+        Ignore = Noop
     }
 }

@@ -27,6 +27,9 @@ namespace Syravex.VideoSolutions.Business.Services.Common
         /// <summary>The unique id of the data behind the object.</summary>
         public string DataGUID { get; set; }
 
+        /// <summary>True for a PTZ camera.</summary>
+        public bool IsPTZ { get; set; }
+
         /// <summary>The ids of the groups this object belongs to.</summary>
         public List<string> ParentIDList
         {
@@ -43,6 +46,7 @@ namespace Syravex.VideoSolutions.Business.Services.Common
             ID = source.ID;
             GUID = source.GUID;
             DataGUID = source.DataGUID;
+            IsPTZ = source.IsPTZ;
             m_parentIDList = new List<string>(source.ParentIDList);
         }
     }

@@ -95,6 +95,31 @@ namespace Syravex.VideoSolutions.Business.Services.Common
         /// The specified site has a version above the MSS version.
         /// </summary>
         SiteVersionAboveMSSVersion = 13,
+
+        /// <summary>
+        /// The multi-site service cannot be reached.
+        /// </summary>
+        ServiceNotAvailable = 14,
+
+        /// <summary>
+        /// No error (the name the control center uses for <see cref="Success"/>).
+        /// </summary>
+        None = Success,
+
+        /// <summary>
+        /// The connection failed (the name the control center uses for <see cref="ConnectionFailed"/>).
+        /// </summary>
+        CommunicationError = ConnectionFailed,
+
+        /// <summary>
+        /// This site is not a member (the name the control center uses for <see cref="NotMssMember"/>).
+        /// </summary>
+        NotAMember = NotMssMember,
+
+        /// <summary>
+        /// The server has no entry for this site (the name the control center uses for <see cref="MssNotFound"/>).
+        /// </summary>
+        MasterSiteEntryNotFound = MssNotFound,
     };
 
     /// <summary>

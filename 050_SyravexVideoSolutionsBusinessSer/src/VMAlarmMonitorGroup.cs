@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 
 namespace Syravex.VideoSolutions.Business.Services.Common
@@ -8,5 +9,19 @@ namespace Syravex.VideoSolutions.Business.Services.Common
     [Serializable]
     public class VMAlarmMonitorGroup
     {
+        private List<VMMonitorInfo> m_monitors = new List<VMMonitorInfo>();
+
+        /// <summary>The group's ID.</summary>
+        public int Id { get; set; }
+
+        /// <summary>The group's name.</summary>
+        public string Name { get; set; }
+
+        /// <summary>The monitors of the group.</summary>
+        public List<VMMonitorInfo> Monitors
+        {
+            get { return m_monitors; }
+            set { m_monitors = value; }
+        }
     }
 }

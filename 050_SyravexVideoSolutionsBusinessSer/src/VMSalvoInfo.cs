@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 
 namespace Syravex.VideoSolutions.Business.Services.Common
@@ -8,5 +9,22 @@ namespace Syravex.VideoSolutions.Business.Services.Common
     [Serializable]
     public class VMSalvoInfo
     {
+        private List<VMSalvoItemInfo> m_salvoItems = new List<VMSalvoItemInfo>();
+
+        /// <summary>The salvo's ID in the virtual matrix.</summary>
+        public string Id { get; set; }
+
+        /// <summary>The salvo's name.</summary>
+        public string Name { get; set; }
+
+        /// <summary>The salvo's number in the site's database.</summary>
+        public int SalvoId { get; set; }
+
+        /// <summary>The monitors of the salvo and their tours.</summary>
+        public List<VMSalvoItemInfo> SalvoItems
+        {
+            get { return m_salvoItems; }
+            set { m_salvoItems = value; }
+        }
     }
 }

@@ -48,6 +48,12 @@ namespace Syravex.VideoSolutions.Resources
             m_message = message;
         }
 
+        /// <summary>The text as written, with its placeholders unfilled.</summary>
+        public string Message
+        {
+            get { return m_message; }
+        }
+
         /// <summary>The text with its placeholders filled from <paramref name="args"/>.</summary>
         public string Format(params object[] args)
         {

@@ -51,6 +51,9 @@ namespace Syravex.VideoSolutions
         /// <summary>The site's id.</summary>
         public string SiteID { get; set; }
 
+        /// <summary>How the site checks its users' identity (its own accounts by default).</summary>
+        public AuthenticationModes AuthenticationMode { get; set; }
+
         /// <summary>The identity given at sign-in, or null before.</summary>
         public SyravexIdentity Identity { get; set; }
 
@@ -71,5 +74,18 @@ namespace Syravex.VideoSolutions
             }
             return text.ToString();
         }
+    }
+
+    /// <summary>
+    /// How a site checks the identity of the users who sign in to it.
+    /// </summary>
+    public enum AuthenticationModes
+    {
+        /// <summary>With the site's own user accounts and passwords.</summary>
+        Nextiva = 0,
+        /// <summary>With the users' Windows accounts.</summary>
+        Windows = 1,
+        /// <summary>With a custom authentication provider.</summary>
+        Custom = 2,
     }
 }

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Syravex.MelroVex.Business.Extended.Client;
-using Syravex.MelroVex.Business.Extended.Client.Interfaces;
-using Syravex.MelroVex.ControlCenter.Shared;
-using Syravex.MelroVex.Business.Common;
+using Syravex.VideoSolutions.Business.Extended.Client;
+using Syravex.VideoSolutions.Business.Extended.Client.Interfaces;
+using Syravex.VideoSolutions.ControlCenter.Shared;
+using Syravex.VideoSolutions.Business.Common;
 
-namespace Syravex.MelroVex.ControlCenter.Core
+namespace Syravex.VideoSolutions.ControlCenter.Core
 {
   /// <summary>
   /// Wraps one SDK security group and caches its members, permissions and parameter values,

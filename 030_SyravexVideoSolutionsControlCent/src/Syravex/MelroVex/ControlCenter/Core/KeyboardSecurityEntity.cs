@@ -1,6 +1,6 @@
-using Syravex.MelroVex.Business.Extended.Client.Interfaces;
+using Syravex.VideoSolutions.Business.Extended.Client.Interfaces;
 
-namespace Syravex.MelroVex.ControlCenter.Core
+namespace Syravex.VideoSolutions.ControlCenter.Core
 {
   /// <summary>
   /// Wraps an SDK keyboard; its rights come only from the groups it belongs to.

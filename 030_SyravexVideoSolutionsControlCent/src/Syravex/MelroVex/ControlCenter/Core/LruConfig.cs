@@ -1,4 +1,4 @@
-namespace Syravex.MelroVex.ControlCenter.Core
+namespace Syravex.VideoSolutions.ControlCenter.Core
 {
   public class LruConfig
   {

@@ -1,7 +1,7 @@
-using Syravex.MelroVex.Business.Common;
-using Syravex.MelroVex.Business.Extended.Client.Interfaces;
+using Syravex.VideoSolutions.Business.Common;
+using Syravex.VideoSolutions.Business.Extended.Client.Interfaces;
 
-namespace Syravex.MelroVex.ControlCenter.Core
+namespace Syravex.VideoSolutions.ControlCenter.Core
 {
   /// <summary>
   /// Holds one privilege's rights, optionally tied to a component, in a mirror of the SDK

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Syravex.MelroVex.Business.Common;
-using Syravex.MelroVex.Business.Services.Common;
-using Syravex.MelroVex.ControlCenter.Shared;
+using Syravex.VideoSolutions.Business.Common;
+using Syravex.VideoSolutions.Business.Services.Common;
+using Syravex.VideoSolutions.ControlCenter.Shared;
 
-namespace Syravex.MelroVex.ControlCenter.Core
+namespace Syravex.VideoSolutions.ControlCenter.Core
 {
   /// <summary>
   /// An alarm recipient group: its filters plus its recipient monitor groups, security groups,

@@ -1,7 +1,7 @@
-using Syravex.MelroVex.Business.Extended.Client.Interfaces;
-using Syravex.MelroVex.ControlCenter.Shared;
+using Syravex.VideoSolutions.Business.Extended.Client.Interfaces;
+using Syravex.VideoSolutions.ControlCenter.Shared;
 
-namespace Syravex.MelroVex.ControlCenter.Core
+namespace Syravex.VideoSolutions.ControlCenter.Core
 {
   /// <summary>
   /// A fixed, non-editable group whose id and name are kept locally and not read from the SDK.
