@@ -50,6 +50,35 @@ namespace Syravex.VideoSolutions.ControlCenter.Core {
 
         LOCATION = 19,
 
+        /// <summary>A channel of a video decoder.</summary>
+        VideoDecoderChannel = 20,
+        /// <summary>The root of the recorders (or ESM) tree.</summary>
+        RecorderRoot = 21,
+        /// <summary>An endpoint (a display output) of a decoder.</summary>
+        ENDPOINT = 22,
+        /// <summary>A screen of an endpoint.</summary>
+        SCREEN = 23,
+        /// <summary>A video source of a screen.</summary>
+        SOURCE = 24,
+
+        /// <summary>The name the trees use for <see cref="CAMERA"/>.</summary>
+        Camera = CAMERA,
+        /// <summary>The name the trees use for <see cref="MONITOR"/>.</summary>
+        Monitor = MONITOR,
+        /// <summary>The name the trees use for <see cref="EQUIPMENT"/>.</summary>
+        Equipment = EQUIPMENT,
+        /// <summary>The name the trees use for <see cref="ESM"/>.</summary>
+        Esm = ESM,
+        /// <summary>The name the trees use for <see cref="RECORDER"/>.</summary>
+        Recorder = RECORDER,
+        /// <summary>The name the trees use for <see cref="LOCATION"/>.</summary>
+        NodeLocation = LOCATION,
+        /// <summary>The name the trees use for <see cref="VIDEOOUTPUT"/>.</summary>
+        VideoOutput = VIDEOOUTPUT,
+        /// <summary>The name the trees use for <see cref="VIDEODECODER"/>.</summary>
+        VideoDecoder = VIDEODECODER,
+        /// <summary>The name the trees use for <see cref="VIDEOINPUT"/>.</summary>
+        VideoChannel = VIDEOINPUT,
     }
 
     public enum TreeNodeType {

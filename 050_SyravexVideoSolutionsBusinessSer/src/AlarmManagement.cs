@@ -3,37 +3,6 @@ using System.Collections.Generic;
 
 namespace Syravex.VideoSolutions.Business.Services.Common.AlarmManagement
 {
-    /// <summary>What every response to an alarm has: an ID and a name.</summary>
-    [Serializable]
-    public class BaseResponse
-    {
-        /// <summary>The response's ID (null until saved).</summary>
-        public int? ID { get; set; }
-
-        /// <summary>The response's name.</summary>
-        public string Name { get; set; }
-    }
-
-    /// <summary>A response to an alarm.</summary>
-    [Serializable]
-    public class AlarmResponse : BaseResponse
-    {
-    }
-
-    /// <summary>An alarm scenario: what triggers it, and how the system responds.</summary>
-    [Serializable]
-    public class Scenario
-    {
-        /// <summary>The scenario's ID.</summary>
-        public int ID { get; set; }
-
-        /// <summary>The scenario's name.</summary>
-        public string Name { get; set; }
-
-        /// <summary>True when the scenario runs.</summary>
-        public bool IsActive { get; set; }
-    }
-
     /// <summary>Several scenarios chosen at once, to activate or deactivate together.</summary>
     [Serializable]
     public class MultipleScenarioSelection

@@ -99,5 +99,43 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common
         /// new codes must also be added at the end.
         /// </summary>
         DISCOVERY_UNSAFE,
+        /// <summary>The name the control center uses for <see cref="UNKNOWN"/>.</summary>
+        Unknown = UNKNOWN,
+        /// <summary>The name the control center uses for <see cref="NO_ERROR"/>.</summary>
+        Success = NO_ERROR,
+        /// <summary>The name the control center uses for <see cref="NO_ERROR"/>.</summary>
+        FullyDiscovered = NO_ERROR,
+        /// <summary>The name the control center uses for <see cref="UNEXPECTED_ERROR"/>.</summary>
+        UnExpected = UNEXPECTED_ERROR,
+        /// <summary>The name the control center uses for <see cref="HOST_UNREACHABLE"/>.</summary>
+        UnitNotFoundOrUnreachable = HOST_UNREACHABLE,
+        /// <summary>The name the control center uses for <see cref="CONNECTION_ERROR"/>.</summary>
+        ConnectionParametersInvalid = CONNECTION_ERROR,
+        /// <summary>The name the control center uses for <see cref="CREDENTIALS_ERROR"/>.</summary>
+        CredentialsError = CREDENTIALS_ERROR,
+        /// <summary>The name the control center uses for <see cref="DISCOVERY_UNSAFE"/>.</summary>
+        DiscoveryUnsafe = DISCOVERY_UNSAFE,
+        /// <summary>The name the control center uses for <see cref="INVALID_IP_APIPA"/>.</summary>
+        InvalidIpAddressApipa = INVALID_IP_APIPA,
+        /// <summary>The name the control center uses for <see cref="INVALID_PARAMS_ERROR"/>.</summary>
+        InvalidParametersError = INVALID_PARAMS_ERROR,
+        /// <summary>The name the control center uses for <see cref="MISSING_PARAMS_ERROR"/>.</summary>
+        MissingParametersError = MISSING_PARAMS_ERROR,
+        /// <summary>The name the control center uses for <see cref="INVALID_VSIP_PORT"/>.</summary>
+        InvalidVsipPort = INVALID_VSIP_PORT,
+        /// <summary>The name the control center uses for <see cref="PENDING_ACTION"/>.</summary>
+        InDiscovery = PENDING_ACTION,
+        /// <summary>The name the control center uses for <see cref="INVALID_SITE"/>.</summary>
+        DeviceBelongToForeignSite = INVALID_SITE,
+        /// <summary>The name the control center uses for <see cref="NOT_IMPLEMENTED"/>.</summary>
+        NotSupported = NOT_IMPLEMENTED,
+        /// <summary>The name the control center uses for <see cref="DUPLICATE_CONNECTORS"/>.</summary>
+        DuplicateConnectors = DUPLICATE_CONNECTORS,
+        /// <summary>The name the control center uses for <see cref="DUAL_SCREEN_FIRST_NOT_DVI"/>.</summary>
+        DualScreenFirstNotDvi = DUAL_SCREEN_FIRST_NOT_DVI,
+        /// <summary>The name the control center uses for <see cref="INVALID_VIDEO_DECODER_DISCOVERY_MODE"/>.</summary>
+        InvalidDecoderDiscoveryMode = INVALID_VIDEO_DECODER_DISCOVERY_MODE,
+        /// <summary>The name the control center uses for <see cref="INVALID_VIDEO_RECEIVER_MODE"/>.</summary>
+        InvalidReceiverMode = INVALID_VIDEO_RECEIVER_MODE,
     };
 }

@@ -53,7 +53,23 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common
         DATE_TIME,
         ENUM,
         PASSWORD,
-        OBJECT
+        OBJECT,
+        /// <summary>The name the control center uses for <see cref="STRING"/>.</summary>
+        String = STRING,
+        /// <summary>The name the control center uses for <see cref="INT"/>.</summary>
+        Int = INT,
+        /// <summary>The name the control center uses for <see cref="UINT"/>.</summary>
+        UnsignedInt = UINT,
+        /// <summary>The name the control center uses for <see cref="DOUBLE"/>.</summary>
+        Double = DOUBLE,
+        /// <summary>The name the control center uses for <see cref="BOOL"/>.</summary>
+        Bool = BOOL,
+        /// <summary>The name the control center uses for <see cref="DATE_TIME"/>.</summary>
+        DateTime = DATE_TIME,
+        /// <summary>The name the control center uses for <see cref="ENUM"/>.</summary>
+        Enum = ENUM,
+        /// <summary>The name the control center uses for <see cref="PASSWORD"/>.</summary>
+        Password = PASSWORD
     }
 
     /// <summary>

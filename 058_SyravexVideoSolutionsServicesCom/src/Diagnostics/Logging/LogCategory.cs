@@ -29,5 +29,14 @@ namespace Syravex.VideoSolutions.Services.Common.Diagnostics.Logging
 
 		Messaging = 11,
 
+		/// <summary>The name the control center uses for <see cref="Messaging"/> (communications).</summary>
+		Comm = Messaging,
+
+		/// <summary>The name the control center uses for <see cref="General"/>.</summary>
+		Other = General,
+
+		/// <summary>The name the control center uses for <see cref="Performance"/> (performance diagnostics).</summary>
+		PerfDiag = Performance,
+
 	}
 }
