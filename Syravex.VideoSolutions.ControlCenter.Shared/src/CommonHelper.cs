@@ -36,12 +36,13 @@ namespace Syravex.VideoSolutions.ControlCenter.Shared
 
         /// <summary>
         /// How the range <paramref name="start"/>-<paramref name="end"/> of the day
-        /// <paramref name="dayIndex"/> (0 for Sunday) stands against the time range
+        /// <paramref name="dayIndex"/> (0 for Sunday, 6 for Saturday) stands against the time range
         /// <paramref name="detail"/> of another schedule.
         /// </summary>
         public static ConflictType CoverageConflictExists(ScheduleListDS.scheddetailsRow detail, DateTime start, DateTime end, int dayIndex)
         {
-            if ((int)detail.starttime.DayOfWeek != dayIndex)
+            bool[] days = { detail.sunday, detail.monday, detail.tuesday, detail.wednesday, detail.thursday, detail.friday, detail.saturday };
+            if (dayIndex < 0 || dayIndex > 6 || !days[dayIndex])
             {
                 return ConflictType.None;
             }

@@ -39,9 +39,9 @@ namespace Syravex.VideoSolutions.ControlCenter.Core.Tasks
             CameraController.Instance.FetchCameras();
             MonitorController.Instance.FetchMonitors();
             EquipmentController.Instance.FetchEquipments();
-            Syravex.VideoSolutions.ControlCenter.DataAccesslayer.DeviceDiscoveryManager.Instance.LoadAllNewDevicesAsync();
-            Syravex.VideoSolutions.ControlCenter.DataAccesslayer.RecorderController.Instance.StartFetchRecordersTask();
-            Syravex.VideoSolutions.ControlCenter.DataAccesslayer.RecorderController.Instance.StartFetchUnAssignedRecordersTask();
+            Syravex.VideoSolutions.ControlCenter.Core.DeviceDiscoveryManager.Instance.LoadAllNewDevicesAsync();
+            Syravex.VideoSolutions.ControlCenter.Core.RecorderController.Instance.StartFetchRecordersTask();
+            Syravex.VideoSolutions.ControlCenter.Core.RecorderController.Instance.StartFetchUnAssignedRecordersTask();
             ServicesManager.GetInstance().StartDeviceConnectionStateTimer();
 
             // Tree properties are requested last, once the fetches before it have been started.

@@ -1203,6 +1203,13 @@ namespace Syravex.Video.Data.TypedDataSet
                 Columns.Add("detailid", typeof(int));
                 Columns.Add("starttime", typeof(DateTime));
                 Columns.Add("endtime", typeof(DateTime));
+                Columns.Add("sunday", typeof(bool));
+                Columns.Add("monday", typeof(bool));
+                Columns.Add("tuesday", typeof(bool));
+                Columns.Add("wednesday", typeof(bool));
+                Columns.Add("thursday", typeof(bool));
+                Columns.Add("friday", typeof(bool));
+                Columns.Add("saturday", typeof(bool));
             }
 
             /// <summary>The number of rows.</summary>
@@ -1259,18 +1266,67 @@ namespace Syravex.Video.Data.TypedDataSet
                 set { this["detailid"] = value; }
             }
 
-            /// <summary>When the range starts (day of the week and time of day).</summary>
+            /// <summary>When the range starts (time of day).</summary>
             public DateTime starttime
             {
                 get { return (DateTime)this["starttime"]; }
                 set { this["starttime"] = value; }
             }
 
-            /// <summary>When the range ends.</summary>
+            /// <summary>When the range ends (time of day).</summary>
             public DateTime endtime
             {
                 get { return (DateTime)this["endtime"]; }
                 set { this["endtime"] = value; }
+            }
+
+            /// <summary>True when the range applies on Sundays.</summary>
+            public bool sunday
+            {
+                get { return (bool)this["sunday"]; }
+                set { this["sunday"] = value; }
+            }
+
+            /// <summary>True when the range applies on Mondays.</summary>
+            public bool monday
+            {
+                get { return (bool)this["monday"]; }
+                set { this["monday"] = value; }
+            }
+
+            /// <summary>True when the range applies on Tuesdays.</summary>
+            public bool tuesday
+            {
+                get { return (bool)this["tuesday"]; }
+                set { this["tuesday"] = value; }
+            }
+
+            /// <summary>True when the range applies on Wednesdays.</summary>
+            public bool wednesday
+            {
+                get { return (bool)this["wednesday"]; }
+                set { this["wednesday"] = value; }
+            }
+
+            /// <summary>True when the range applies on Thursdays.</summary>
+            public bool thursday
+            {
+                get { return (bool)this["thursday"]; }
+                set { this["thursday"] = value; }
+            }
+
+            /// <summary>True when the range applies on Fridays.</summary>
+            public bool friday
+            {
+                get { return (bool)this["friday"]; }
+                set { this["friday"] = value; }
+            }
+
+            /// <summary>True when the range applies on Saturdays.</summary>
+            public bool saturday
+            {
+                get { return (bool)this["saturday"]; }
+                set { this["saturday"] = value; }
             }
         }
 
@@ -1459,6 +1515,13 @@ namespace Syravex.Video.Data.TypedDataSet
                 Columns.Add("detailid", typeof(int));
                 Columns.Add("starttime", typeof(DateTime));
                 Columns.Add("endtime", typeof(DateTime));
+                Columns.Add("sunday", typeof(bool));
+                Columns.Add("monday", typeof(bool));
+                Columns.Add("tuesday", typeof(bool));
+                Columns.Add("wednesday", typeof(bool));
+                Columns.Add("thursday", typeof(bool));
+                Columns.Add("friday", typeof(bool));
+                Columns.Add("saturday", typeof(bool));
             }
 
             /// <summary>The number of rows.</summary>
@@ -1522,18 +1585,67 @@ namespace Syravex.Video.Data.TypedDataSet
                 set { this["detailid"] = value; }
             }
 
-            /// <summary>When the range starts.</summary>
+            /// <summary>When the range starts (time of day).</summary>
             public DateTime starttime
             {
                 get { return (DateTime)this["starttime"]; }
                 set { this["starttime"] = value; }
             }
 
-            /// <summary>When the range ends.</summary>
+            /// <summary>When the range ends (time of day).</summary>
             public DateTime endtime
             {
                 get { return (DateTime)this["endtime"]; }
                 set { this["endtime"] = value; }
+            }
+
+            /// <summary>True when the range applies on Sundays.</summary>
+            public bool sunday
+            {
+                get { return (bool)this["sunday"]; }
+                set { this["sunday"] = value; }
+            }
+
+            /// <summary>True when the range applies on Mondays.</summary>
+            public bool monday
+            {
+                get { return (bool)this["monday"]; }
+                set { this["monday"] = value; }
+            }
+
+            /// <summary>True when the range applies on Tuesdays.</summary>
+            public bool tuesday
+            {
+                get { return (bool)this["tuesday"]; }
+                set { this["tuesday"] = value; }
+            }
+
+            /// <summary>True when the range applies on Wednesdays.</summary>
+            public bool wednesday
+            {
+                get { return (bool)this["wednesday"]; }
+                set { this["wednesday"] = value; }
+            }
+
+            /// <summary>True when the range applies on Thursdays.</summary>
+            public bool thursday
+            {
+                get { return (bool)this["thursday"]; }
+                set { this["thursday"] = value; }
+            }
+
+            /// <summary>True when the range applies on Fridays.</summary>
+            public bool friday
+            {
+                get { return (bool)this["friday"]; }
+                set { this["friday"] = value; }
+            }
+
+            /// <summary>True when the range applies on Saturdays.</summary>
+            public bool saturday
+            {
+                get { return (bool)this["saturday"]; }
+                set { this["saturday"] = value; }
             }
         }
     }
@@ -2450,6 +2562,218 @@ namespace Syravex.Video.Data.TypedDataSet
             {
                 get { return (bool)this["bTOPLEVEL"]; }
                 set { this["bTOPLEVEL"] = value; }
+            }
+        }
+    }
+
+    /// <summary>The disks the recorders and ESMs keep video on.</summary>
+    [Serializable]
+    public class VideoMediaDS : DataSet
+    {
+        /// <summary>An empty dataset with its tables.</summary>
+        public VideoMediaDS()
+        {
+            DataSetName = "VideoMediaDS";
+            Tables.Add(new VideoMediaDataTable());
+        }
+
+        /// <summary>One row per disk.</summary>
+        public VideoMediaDataTable VideoMedia
+        {
+            get { return (VideoMediaDataTable)Tables["VideoMedia"]; }
+        }
+
+        /// <summary>One row per disk.</summary>
+        [Serializable]
+        public class VideoMediaDataTable : TypedTableBase<VideoMediaRow>
+        {
+            /// <summary>The table with its columns.</summary>
+            public VideoMediaDataTable()
+            {
+                TableName = "VideoMedia";
+                Columns.Add("MediaId", typeof(int));
+                Columns.Add("SiteGUID", typeof(Guid));
+                Columns.Add("Location", typeof(string));
+                Columns.Add("StorageType", typeof(int));
+            }
+
+            /// <summary>The number of rows.</summary>
+            public int Count
+            {
+                get { return Rows.Count; }
+            }
+
+            /// <summary>The row at <paramref name="index"/>.</summary>
+            public VideoMediaRow this[int index]
+            {
+                get { return (VideoMediaRow)Rows[index]; }
+            }
+
+            /// <summary>A new row of the table, not added yet.</summary>
+            public VideoMediaRow NewVideoMediaRow()
+            {
+                return (VideoMediaRow)NewRow();
+            }
+
+            /// <summary>Adds the row.</summary>
+            public void AddVideoMediaRow(VideoMediaRow row)
+            {
+                Rows.Add(row);
+            }
+
+            protected override Type GetRowType()
+            {
+                return typeof(VideoMediaRow);
+            }
+
+            protected override DataRow NewRowFromBuilder(DataRowBuilder builder)
+            {
+                return new VideoMediaRow(builder);
+            }
+
+            protected override DataTable CreateInstance()
+            {
+                return new VideoMediaDataTable();
+            }
+        }
+
+        /// <summary>A row of the VideoMedia table.</summary>
+        public class VideoMediaRow : DataRow
+        {
+            internal VideoMediaRow(DataRowBuilder builder) : base(builder)
+            {
+            }
+
+            /// <summary>The disk's ID.</summary>
+            public int MediaId
+            {
+                get { return (int)this["MediaId"]; }
+                set { this["MediaId"] = value; }
+            }
+
+            /// <summary>The site the disk belongs to.</summary>
+            public Guid SiteGUID
+            {
+                get { return (Guid)this["SiteGUID"]; }
+                set { this["SiteGUID"] = value; }
+            }
+
+            /// <summary>The disk's path.</summary>
+            public string Location
+            {
+                get { return (string)this["Location"]; }
+                set { this["Location"] = value; }
+            }
+
+            /// <summary>True when Location is null.</summary>
+            public bool IsLocationNull()
+            {
+                return IsNull("Location");
+            }
+
+            /// <summary>Sets Location to null.</summary>
+            public void SetLocationNull()
+            {
+                this["Location"] = DBNull.Value;
+            }
+
+            /// <summary>Where the disk is (recorder, ESM...).</summary>
+            public int StorageType
+            {
+                get { return (int)this["StorageType"]; }
+                set { this["StorageType"] = value; }
+            }
+        }
+    }
+
+    /// <summary>The settings every ESM shares.</summary>
+    [Serializable]
+    public class EsmGlobalSettingsDS : DataSet
+    {
+        /// <summary>An empty dataset with its tables.</summary>
+        public EsmGlobalSettingsDS()
+        {
+            DataSetName = "EsmGlobalSettingsDS";
+            Tables.Add(new EsmGlobalSettingsDataTable());
+        }
+
+        /// <summary>The settings (one row).</summary>
+        public EsmGlobalSettingsDataTable EsmGlobalSettings
+        {
+            get { return (EsmGlobalSettingsDataTable)Tables["EsmGlobalSettings"]; }
+        }
+
+        /// <summary>The settings (one row).</summary>
+        [Serializable]
+        public class EsmGlobalSettingsDataTable : TypedTableBase<EsmGlobalSettingsRow>
+        {
+            /// <summary>The table with its columns.</summary>
+            public EsmGlobalSettingsDataTable()
+            {
+                TableName = "EsmGlobalSettings";
+                Columns.Add("RetentionDays", typeof(int));
+                Columns.Add("GenerateEventOnInsufficientEsmRetention", typeof(bool));
+            }
+
+            /// <summary>The number of rows.</summary>
+            public int Count
+            {
+                get { return Rows.Count; }
+            }
+
+            /// <summary>The row at <paramref name="index"/>.</summary>
+            public EsmGlobalSettingsRow this[int index]
+            {
+                get { return (EsmGlobalSettingsRow)Rows[index]; }
+            }
+
+            /// <summary>A new row of the table, not added yet.</summary>
+            public EsmGlobalSettingsRow NewEsmGlobalSettingsRow()
+            {
+                return (EsmGlobalSettingsRow)NewRow();
+            }
+
+            /// <summary>Adds the row.</summary>
+            public void AddEsmGlobalSettingsRow(EsmGlobalSettingsRow row)
+            {
+                Rows.Add(row);
+            }
+
+            protected override Type GetRowType()
+            {
+                return typeof(EsmGlobalSettingsRow);
+            }
+
+            protected override DataRow NewRowFromBuilder(DataRowBuilder builder)
+            {
+                return new EsmGlobalSettingsRow(builder);
+            }
+
+            protected override DataTable CreateInstance()
+            {
+                return new EsmGlobalSettingsDataTable();
+            }
+        }
+
+        /// <summary>A row of the EsmGlobalSettings table.</summary>
+        public class EsmGlobalSettingsRow : DataRow
+        {
+            internal EsmGlobalSettingsRow(DataRowBuilder builder) : base(builder)
+            {
+            }
+
+            /// <summary>How long the ESMs keep video (days).</summary>
+            public int RetentionDays
+            {
+                get { return (int)this["RetentionDays"]; }
+                set { this["RetentionDays"] = value; }
+            }
+
+            /// <summary>True to raise an event when an ESM cannot keep video long enough.</summary>
+            public bool GenerateEventOnInsufficientEsmRetention
+            {
+                get { return (bool)this["GenerateEventOnInsufficientEsmRetention"]; }
+                set { this["GenerateEventOnInsufficientEsmRetention"] = value; }
             }
         }
     }

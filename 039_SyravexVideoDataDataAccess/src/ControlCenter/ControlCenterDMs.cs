@@ -1,0 +1,386 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Syravex.Video.Data.TypedDataSet;
+using Syravex.VideoSolutions;
+
+namespace Syravex.Video.Data.DataAccess
+{
+    /// <summary>
+    /// The site's devices as the database keeps them: the recorder and ESM computers, the
+    /// equipment and its groups, the cameras' recorders, the recording settings.
+    /// </summary>
+    public class DevicesDM : DataAccessBase
+    {
+        /// <summary>A store working on behalf of <paramref name="securityToken"/>.</summary>
+        public DevicesDM(ISecurityToken securityToken)
+            : base(securityToken)
+        {
+        }
+
+        /// <summary>The recorders.</summary>
+        public RecordersDS GetAllRecorders()
+        {
+            return (RecordersDS)SPCallReaderTypedDataSet(new RecordersDS(), "proc_GetAllRecorders");
+        }
+
+        /// <summary>Deletes the recorder <paramref name="computerId"/>; false when there was none.</summary>
+        public bool DeleteRecorder(int computerId)
+        {
+            return SPCallWriter("proc_DeleteRecorder", new SyravexSqlParameter("@compid", computerId)) > 0;
+        }
+
+        /// <summary>True when cameras record on the recorder.</summary>
+        public bool RecorderHasAssignedCameras(int computerId)
+        {
+            return Convert.ToInt32(SPGetScalar("proc_RecorderCameraCount", new SyravexSqlParameter("@compid", computerId))) > 0;
+        }
+
+        /// <summary>The cameras recording on the recorder (camid, camname, camguid).</summary>
+        public DataSet GetCamerasForRecorder(int computerId)
+        {
+            return SPCallReader("proc_GetCamerasForRecorder", new SyravexSqlParameter("@compid", computerId));
+        }
+
+        /// <summary>The recorders (IDs) each camera (by ID) records on.</summary>
+        public Dictionary<int, List<int>> GetCameraToRecorderAssociations()
+        {
+            Dictionary<int, List<int>> associations = new Dictionary<int, List<int>>();
+            DataSet ds = SPCallReader("proc_GetCameraToRecorderAssociations");
+            foreach (DataRow row in ds.Tables[0].Rows)
+            {
+                int camera = Convert.ToInt32(row["camid"]);
+                List<int> recorders;
+                if (!associations.TryGetValue(camera, out recorders))
+                {
+                    associations[camera] = recorders = new List<int>();
+                }
+                recorders.Add(Convert.ToInt32(row["recid"]));
+            }
+            return associations;
+        }
+
+        /// <summary>The settings of a recorder.</summary>
+        public RecorderSettingsDS GetRecorderSettings(int computerId)
+        {
+            return (RecorderSettingsDS)SPCallReaderTypedDataSet(new RecorderSettingsDS(), "proc_GetRecorderSettings", new SyravexSqlParameter("@compid", computerId));
+        }
+
+        /// <summary>The global recording settings.</summary>
+        public GlobalSettingsDS GetGlobalSettings()
+        {
+            return (GlobalSettingsDS)SPCallReaderTypedDataSet(new GlobalSettingsDS(), "proc_GetGlobalSettings");
+        }
+
+        /// <summary>The equipment groups.</summary>
+        public EquipmentGroupsDS GetEquipmentGroups()
+        {
+            return (EquipmentGroupsDS)SPCallReaderTypedDataSet(new EquipmentGroupsDS(), "proc_GetEquipmentGroups");
+        }
+
+        /// <summary>The devices: their GUID, discovery unique ID, name and IP address.</summary>
+        public DataTable GetDevices()
+        {
+            return SPCallReader("proc_GetDevices").Tables[0];
+        }
+
+        /// <summary>The IP address of the device; null when it is not known.</summary>
+        public string GetDeviceIPAddress(Guid deviceGuid)
+        {
+            object address = SPGetScalar("proc_GetDeviceIPAddress", new SyravexSqlParameter("@deviceguid", deviceGuid.ToString()));
+            return address == null || address == DBNull.Value ? null : (string)address;
+        }
+
+        /// <summary>The computer <paramref name="computerId"/>.</summary>
+        public GetComputerDS GetComputer(int computerId)
+        {
+            return (GetComputerDS)SPCallReaderTypedDataSet(new GetComputerDS(), "proc_GetComputerById", new SyravexSqlParameter("@compid", computerId));
+        }
+
+        /// <summary>Changes the computer's name, description and address.</summary>
+        public bool UpdateComputer(int computerId, string name, string description, string ipAddress)
+        {
+            return SPCallWriter("proc_UpdateComputer",
+                new SyravexSqlParameter("@compid", computerId),
+                new SyravexSqlParameter("@compname", name),
+                new SyravexSqlParameter("@compdesc", (object)description ?? DBNull.Value),
+                new SyravexSqlParameter("@ipaddr", ipAddress)) > 0;
+        }
+
+        /// <summary>The site itself (the main site), or null.</summary>
+        public SitesTwoDS GetMainSite()
+        {
+            return (SitesTwoDS)SPCallReaderTypedDataSet(new SitesTwoDS(), "proc_GetMainSite");
+        }
+    }
+
+    /// <summary>
+    /// The ESMs (archive servers) as the database keeps them: their settings, the coverages they
+    /// archive and the disks they use.
+    /// </summary>
+    public class EsmDM : DataAccessBase
+    {
+        /// <summary>A store working on behalf of <paramref name="securityToken"/>.</summary>
+        public EsmDM(ISecurityToken securityToken)
+            : base(securityToken)
+        {
+        }
+
+        /// <summary>The ESM computers.</summary>
+        public ArchiversDS GetArchiverList()
+        {
+            return (ArchiversDS)SPCallReaderTypedDataSet(new ArchiversDS(), "proc_GetArchiverList");
+        }
+
+        /// <summary>The settings of every ESM.</summary>
+        public EsmListDS GetEsmList()
+        {
+            return (EsmListDS)SPCallReaderTypedDataSet(new EsmListDS(), "proc_GetEsmList");
+        }
+
+        /// <summary>The settings of the ESM <paramref name="serverId"/>.</summary>
+        public EsmListDS GetEsm(int serverId)
+        {
+            return (EsmListDS)SPCallReaderTypedDataSet(new EsmListDS(), "proc_GetEsm", new SyravexSqlParameter("@serverid", serverId));
+        }
+
+        /// <summary>Saves the settings of the ESMs of the dataset.</summary>
+        public void SetEsm(EsmListDS esm)
+        {
+            foreach (EsmListDS.EsmListRow row in esm.EsmList)
+            {
+                SPCallWriter("proc_SetEsm",
+                    new SyravexSqlParameter("@serverid", row.ServerId),
+                    new SyravexSqlParameter("@generateevent", row.IsGenerateEventOnInsufficientEsmRetentionNull() ? (object)DBNull.Value : row.GenerateEventOnInsufficientEsmRetention));
+            }
+        }
+
+        /// <summary>The coverages the ESM archives.</summary>
+        public EsmCoverageListDS GetEsmCoverageList(int serverId)
+        {
+            return (EsmCoverageListDS)SPCallReaderTypedDataSet(new EsmCoverageListDS(), "proc_GetEsmCoverageList", new SyravexSqlParameter("@serverid", serverId));
+        }
+
+        /// <summary>Saves the coverages of the dataset: deleted rows are removed, the others kept.</summary>
+        public void SetEsmCoverageList(EsmCoverageListDS coverages)
+        {
+            foreach (EsmCoverageListDS.EsmCoverageListRow row in coverages.EsmCoverageList)
+            {
+                if (row.RowState == DataRowState.Deleted)
+                {
+                    SPCallWriter("proc_DeleteEsmCoverage",
+                        new SyravexSqlParameter("@serverid", row["ServerId", DataRowVersion.Original]),
+                        new SyravexSqlParameter("@coverageid", row["CoverageId", DataRowVersion.Original]));
+                }
+                else if (row.RowState == DataRowState.Added || row.RowState == DataRowState.Modified)
+                {
+                    SPCallWriter("proc_SetEsmCoverage",
+                        new SyravexSqlParameter("@serverid", row.ServerId),
+                        new SyravexSqlParameter("@coverageid", row.CoverageId));
+                }
+            }
+            coverages.AcceptChanges();
+        }
+
+        /// <summary>The settings every ESM shares.</summary>
+        public EsmGlobalSettingsDS GetEsmGlobalSettings()
+        {
+            return (EsmGlobalSettingsDS)SPCallReaderTypedDataSet(new EsmGlobalSettingsDS(), "proc_GetEsmGlobalSettings");
+        }
+
+        /// <summary>The disks the recorders and ESMs keep video on.</summary>
+        public VideoMediaDS GetAllVideoMedia()
+        {
+            return (VideoMediaDS)SPCallReaderTypedDataSet(new VideoMediaDS(), "proc_GetAllVideoMedia");
+        }
+    }
+
+    /// <summary>
+    /// The schedules (coverages) as the database keeps them: their names, time ranges and users.
+    /// </summary>
+    public class SchedulesDM : DataAccessBase
+    {
+        /// <summary>A store working on behalf of <paramref name="securityToken"/>.</summary>
+        public SchedulesDM(ISecurityToken securityToken)
+            : base(securityToken)
+        {
+        }
+
+        /// <summary>Every schedule, time range and range of a schedule.</summary>
+        public ScheduleListDS GetScheduleList()
+        {
+            ScheduleListDS ds = new ScheduleListDS();
+            this.FillTable(ds.scheddescs, "proc_GetScheduleDescriptions");
+            this.FillTable(ds.scheddetails, "proc_GetScheduleDetails");
+            this.FillTable(ds.schedgroups, "proc_GetScheduleGroups");
+            return ds;
+        }
+
+        /// <summary>The schedule <paramref name="scheduleId"/> and its time ranges.</summary>
+        public ScheduleByIdDS GetSchedule(int scheduleId)
+        {
+            ScheduleByIdDS ds = new ScheduleByIdDS();
+            this.FillTable(ds.scheddecs, "proc_GetScheduleById", new SyravexSqlParameter("@schedid", scheduleId));
+            this.FillTable(ds.scheddetails_schedgroups, "proc_GetScheduleDetailsById", new SyravexSqlParameter("@schedid", scheduleId));
+            return ds;
+        }
+
+        /// <summary>What uses the schedule.</summary>
+        public ScheduleUsageDS GetScheduleUsage(int scheduleId)
+        {
+            return (ScheduleUsageDS)SPCallReaderTypedDataSet(new ScheduleUsageDS(), "proc_GetScheduleUsage", new SyravexSqlParameter("@schedid", scheduleId));
+        }
+
+        /// <summary>The services that use the schedule.</summary>
+        public CoverageServiceProfilesDS GetServiceProfilesByScheduleID(int scheduleId)
+        {
+            return (CoverageServiceProfilesDS)SPCallReaderTypedDataSet(new CoverageServiceProfilesDS(), "proc_GetServiceProfilesBySchedule", new SyravexSqlParameter("@schedid", scheduleId));
+        }
+
+        /// <summary>True for one of the system's own schedules.</summary>
+        public bool IsBuiltinSchedule(int scheduleId)
+        {
+            return Convert.ToBoolean(SPGetScalar("proc_IsBuiltinSchedule", new SyravexSqlParameter("@schedid", scheduleId)));
+        }
+
+        /// <summary>Adds a schedule; its ID.</summary>
+        public long AddSchedule(string name)
+        {
+            return Convert.ToInt64(SPGetScalar("proc_AddSchedule", new SyravexSqlParameter("@scheddesc", name)));
+        }
+
+        /// <summary>Renames the schedule; false when there is none.</summary>
+        public bool UpdateScheduleDescription(int scheduleId, string name)
+        {
+            return SPCallWriter("proc_UpdateScheduleDescription", new SyravexSqlParameter("@schedid", scheduleId), new SyravexSqlParameter("@scheddesc", name)) > 0;
+        }
+
+        /// <summary>Deletes the schedule and its ranges; false when there is none.</summary>
+        public bool DeleteSchedule(int scheduleId)
+        {
+            return SPCallWriter("proc_DeleteSchedule", new SyravexSqlParameter("@schedid", scheduleId)) > 0;
+        }
+
+        /// <summary>Adds a time range on the days given; its ID.</summary>
+        public long AddScheduleDetail(string description, DateTime start, DateTime end, bool[] days, bool exception)
+        {
+            return Convert.ToInt64(SPGetScalar("proc_AddScheduleDetail",
+                new SyravexSqlParameter("@detaildesc", description),
+                new SyravexSqlParameter("@starttime", start),
+                new SyravexSqlParameter("@endtime", end),
+                new SyravexSqlParameter("@sunday", days[0]),
+                new SyravexSqlParameter("@monday", days[1]),
+                new SyravexSqlParameter("@tuesday", days[2]),
+                new SyravexSqlParameter("@wednesday", days[3]),
+                new SyravexSqlParameter("@thursday", days[4]),
+                new SyravexSqlParameter("@friday", days[5]),
+                new SyravexSqlParameter("@saturday", days[6]),
+                new SyravexSqlParameter("@isexception", exception)));
+        }
+
+        /// <summary>Deletes the time range; false when there is none.</summary>
+        public bool DeleteScheduleDetail(int detailId)
+        {
+            return SPCallWriter("proc_DeleteScheduleDetail", new SyravexSqlParameter("@detailid", detailId)) > 0;
+        }
+
+        /// <summary>Gives the ranges to the schedule.</summary>
+        public bool AddDetailToSchedule(int scheduleId, int detailId)
+        {
+            return SPCallWriter("proc_AddDetailToSchedule", new SyravexSqlParameter("@schedid", scheduleId), new SyravexSqlParameter("@detailid", detailId)) > 0;
+        }
+
+        /// <summary>Takes the range from the schedule; false when the schedule did not have it.</summary>
+        public bool RemoveDetailFromSchedule(int scheduleId, int detailId)
+        {
+            return SPCallWriter("proc_RemoveDetailFromSchedule", new SyravexSqlParameter("@schedid", scheduleId), new SyravexSqlParameter("@detailid", detailId)) > 0;
+        }
+
+        /// <summary>The camera tampering settings.</summary>
+        public CameraTamperingSettingsDS GetCameraTamperingSettings()
+        {
+            return (CameraTamperingSettingsDS)SPCallReaderTypedDataSet(new CameraTamperingSettingsDS(), "proc_GetCameraTamperingSettings");
+        }
+
+    }
+
+    /// <summary>
+    /// The tours (camera sequences) and salvos as the database keeps them.
+    /// </summary>
+    public class ToursDM : DataAccessBase
+    {
+        /// <summary>A store working on behalf of <paramref name="securityToken"/>.</summary>
+        public ToursDM(ISecurityToken securityToken)
+            : base(securityToken)
+        {
+        }
+
+        /// <summary>The public tours.</summary>
+        public TourNamesDS GetPublicSequenceList()
+        {
+            return (TourNamesDS)SPCallReaderTypedDataSet(new TourNamesDS(), "proc_GetPublicSequenceList");
+        }
+
+        /// <summary>The steps of the tour, in order.</summary>
+        public ComplexSequenceListDS GetComplexSequence(int tourId)
+        {
+            return (ComplexSequenceListDS)SPCallReaderTypedDataSet(new ComplexSequenceListDS(), "proc_GetComplexSequence", new SyravexSqlParameter("@tourid", tourId));
+        }
+
+        /// <summary>Deletes the tour; false when there is none.</summary>
+        public bool RemoveSequence(int tourId)
+        {
+            return SPCallWriter("proc_RemoveSequence", new SyravexSqlParameter("@tourid", tourId)) > 0;
+        }
+
+        /// <summary>Takes every camera out of the tour.</summary>
+        public void DeleteCamerasFromTour(int tourId)
+        {
+            SPCallWriter("proc_DeleteCamerasFromTour", new SyravexSqlParameter("@tourid", tourId));
+        }
+
+        /// <summary>The salvos.</summary>
+        public SalvoDS GetSalvos()
+        {
+            return (SalvoDS)SPCallReaderTypedDataSet(new SalvoDS(), "proc_GetSalvos");
+        }
+
+        /// <summary>The monitors of the salvo.</summary>
+        public SalvoItemDS GetSalvoItems(int salvoId)
+        {
+            return (SalvoItemDS)SPCallReaderTypedDataSet(new SalvoItemDS(), "proc_GetSalvoItems", new SyravexSqlParameter("@salvoid", salvoId));
+        }
+
+        /// <summary>Deletes the salvo; false when there is none.</summary>
+        public bool DeleteSalvo(int salvoId)
+        {
+            return SPCallWriter("proc_DeleteSalvo", new SyravexSqlParameter("@salvoid", salvoId)) > 0;
+        }
+
+        /// <summary>Takes every monitor out of the salvo.</summary>
+        public void DeleteSalvoItems(int salvoId)
+        {
+            SPCallWriter("proc_DeleteSalvoItems", new SyravexSqlParameter("@salvoid", salvoId));
+        }
+    }
+}
+
+namespace Syravex.Video.Data.DataAccess
+{
+    /// <summary>
+    /// Fills the tables of the typed datasets from the procedures' results.
+    /// </summary>
+    internal static class TypedTableFiller
+    {
+        /// <summary>
+        /// Fills the table of a typed dataset with the first result of the procedure: its rows are
+        /// merged into the table, column by column of the same name.
+        /// </summary>
+        internal static void FillTable(this DataAccessBase dataAccess, DataTable table, string procedureName, params SyravexSqlParameter[] parameters)
+        {
+            DataTable result = dataAccess.SPCallReader(procedureName, parameters).Tables[0];
+            result.TableName = table.TableName;
+            table.Merge(result, false, MissingSchemaAction.Ignore);
+        }
+    }
+}
