@@ -206,11 +206,14 @@ namespace Syravex.Video.Data.DataAccess
         {
         }
 
-        /// <summary>Every schedule, time range and range of a schedule.</summary>
-        public ScheduleListDS GetScheduleList()
+        /// <summary>
+        /// The schedules (all for 0, those something uses for 1, those nothing uses for 2), every
+        /// time range and the ranges of each schedule.
+        /// </summary>
+        public ScheduleListDS GetScheduleList(int filter)
         {
             ScheduleListDS ds = new ScheduleListDS();
-            this.FillTable(ds.scheddescs, "proc_GetScheduleDescriptions");
+            this.FillTable(ds.scheddescs, "proc_GetScheduleDescriptions", new SyravexSqlParameter("@filter", filter));
             this.FillTable(ds.scheddetails, "proc_GetScheduleDetails");
             this.FillTable(ds.schedgroups, "proc_GetScheduleGroups");
             return ds;
