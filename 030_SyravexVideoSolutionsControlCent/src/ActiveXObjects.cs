@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 using Syravex.VideoSolutions.Business.Common;
-using Syravex.VideoSolutions.Business.Extended.Client.Common;
 using Syravex.VideoSolutions.Business.Extended.Client.Interfaces;
 using Syravex.VideoSolutions.Business.Services.Common;
 using Syravex.VideoSolutions.ControlCenter.Shared;
-using Syravex.VideoSolutions.ControlCenter.UI.Common;
 using Syravex.VideoSolutions.Diagnostics.Logging;
-using Syravex.VideoSolutions.Diagnostics.Logging.Extensions;
 
 namespace Syravex.VideoSolutions.ControlCenter.Core
 {

@@ -125,7 +125,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                     // The first parameter named AdaptorNameParam wins and the search stops there.
                     if (param.name == "AdaptorNameParam")
                     {
-                        name = param.Value;
+                        name = Convert.ToString(param.Value);
                         break;
                     }
                 }

@@ -3,7 +3,6 @@ using System.ComponentModel;
 
 
 using Syravex.Video.Data.DataAccessInterfaces;
-using Syravex.Video.Data.DataAccessInterfaces.Unit.VMD;
 using Syravex.Video.Data.TypedDataSet;
 
 using Syravex.VideoSolutions;
@@ -14,10 +13,8 @@ using Syravex.VideoSolutions.ControlCenter.Shared;
 using Syravex.VideoSolutions.ControlCenter.DataAccesslayer;
 using Syravex.VideoSolutions.Diagnostics.Logging;
 using Syravex.VideoSolutions.VirtualMatrix.Services.Common;
-using VCRsDS = Syravex.Video.Data.TypedDataSet.VCRsDS;
 
 using Syravex.VideoSolutions.ControlCenter.Core.Tasks;
-using Syravex.VideoSolutions.ControlCenter.UI.Framework.Common.Tasks;
 
 namespace Syravex.VideoSolutions.ControlCenter.Core
 {

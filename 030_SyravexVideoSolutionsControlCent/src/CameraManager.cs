@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 
-using Syravex.VideoSolutions.ServicesGateway.Core;
 
 using Syravex.VideoSolutions.Collections;
 using Syravex.VideoSolutions.Diagnostics.Logging;

@@ -4,12 +4,9 @@ using System.Collections.Generic;
 using System.Threading;
 
 using Syravex.Logging;
-using Syravex.Video.Data.ADO.TypedCommands;
 using Syravex.VideoSolutions;
-using Syravex.VideoSolutions.Business.Minimal;
 using Syravex.VideoSolutions.Business.Services.Common;
 using Syravex.VideoSolutions.Collections;
-using Syravex.VideoSolutions.ComponentManagement;
 using Syravex.VideoSolutions.ControlCenter.Core;
 using Syravex.VideoSolutions.ControlCenter.DataAccesslayer;
 using Syravex.VideoSolutions.ControlCenter.Shared;
@@ -18,9 +15,9 @@ using Syravex.VideoSolutions.Enterprise.Services.Common;
 using Syravex.VideoSolutions.Property;
 
 using MessageBox = Syravex.VideoSolutions.ControlCenter.Core.MessageBox;
+using IpHelper = Syravex.VideoSolutions.Helpers.Networking.IPHelper;
 using Syravex.VideoSolutions.ControlCenter.Workspaces;
 using System.Windows.Forms;
-using NextivaService = Syravex.VideoSolutions.Enterprise.Services.Common.NextivaService;
 
 namespace Syravex.VideoSolutions.ControlCenter.Core
 {

@@ -9,13 +9,10 @@ using Syravex.VideoSolutions.ControlCenter.Core.Tasks;
 using Syravex.VideoSolutions.ControlCenter.DataAccesslayer;
 using Syravex.VideoSolutions.ControlCenter.Shared;
 using Syravex.VideoSolutions.ControlCenter.UI.Framework.Common;
-using Syravex.VideoSolutions.ControlCenter.UI.Framework.Components;
 using Syravex.VideoSolutions.ControlCenter.Workspaces;
 using Syravex.VideoSolutions.Diagnostics.Logging;
 using Syravex.VideoSolutions.Enterprise.Services.Common;
-using Syravex.VideoSolutions.Errors;
 using Syravex.VideoSolutions.Helpers;
-using Syravex.VideoSolutions.ResourceRepository;
 using Syravex.VideoSolutions.Services.Common.Diagnostics.Logging;
 
 namespace Syravex.VideoSolutions.ControlCenter.Core

@@ -9,7 +9,6 @@ using Syravex.VideoSolutions.ControlCenter.Shared;
 using Syravex.VideoSolutions.Diagnostics.Logging;
 using Syravex.VideoSolutions.ControlCenter.DataAccesslayer;
 using Syravex.VideoSolutions.ControlCenter.Workspaces;
-using Syravex.VideoSolutions.Data.DataInterfaces;
 using Syravex.Video.Data.TypedDataSet;
 
 namespace Syravex.VideoSolutions.ControlCenter.Core

@@ -16,7 +16,6 @@ using Syravex.VideoSolutions.ControlCenter.Shared;
 using Syravex.VideoSolutions.ControlCenter.DataAccesslayer;
 
 using Syravex.VideoSolutions.ControlCenter.Core.Tasks;
-using Syravex.VideoSolutions.ControlCenter.UI.Framework.Common.Tasks;
 
 namespace Syravex.VideoSolutions.ControlCenter.Core
 {

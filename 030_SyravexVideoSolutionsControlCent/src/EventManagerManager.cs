@@ -16,9 +16,7 @@ using Syravex.VideoSolutions.ControlCenter.Workspaces;
 using Syravex.VideoSolutions.Diagnostics.Logging;
 using Syravex.VideoSolutions.Business.Extended.Client;
 using Syravex.VideoSolutions.Adaptors.Services.Vsip.Common;
-using Syravex.VideoSolutions.ResourceRepository;
 using Syravex.VideoSolutions.Business.Services.Common.AlarmManagement;
-using Syravex.Video.Data.DataAccessInterfaces.Constants;
 
 namespace Syravex.VideoSolutions.ControlCenter.Core
 {

@@ -6,7 +6,6 @@ using Syravex.Video.Data.TypedDataSet;
 using Syravex.VideoSolutions.ControlCenter.DataAccesslayer;
 using Syravex.VideoSolutions.ControlCenter.Shared;
 using Syravex.VideoSolutions.Services.Common.Diagnostics.Logging;
-using Syravex.VideoSolutions.ResourceRepository;
 namespace Syravex.VideoSolutions.ControlCenter.Core
 {
 	/// <summary>

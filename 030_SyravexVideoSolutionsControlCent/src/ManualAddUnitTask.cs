@@ -5,15 +5,10 @@ using System.Windows.Forms;
 using Syravex.VideoSolutions.Business.Common;
 using Syravex.VideoSolutions.Enterprise.Services.Common;
 using Syravex.VideoSolutions.ControlCenter.Shared;
-using Syravex.VideoSolutions.ControlCenter.Shared.Controls.Forms;
 using Syravex.VideoSolutions.Diagnostics.Logging;
 using Syravex.VideoSolutions.Services.Common.Diagnostics.Logging;
 using Syravex.VideoSolutions.General;
-using Syravex.VideoSolutions.Security.Authentications;
-using Syravex.VideoSolutions.Security.Authorizations;
 using Syravex.VideoSolutions.Services.Common;
-using Syravex.VideoSolutions.ControlCenter.DataLayer;
-using Syravex.VideoSolutions.Video.Services.Common;
 namespace Syravex.VideoSolutions.ControlCenter.Core
 {
     #region class ManualRegisterEventArgs

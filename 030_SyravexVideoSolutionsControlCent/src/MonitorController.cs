@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 
 
-using Syravex.Video.Data.DataAccessInterfaces.Unit.VMD;
 
 using Syravex.VideoSolutions.Business.Client;
 using Syravex.VideoSolutions.Business.Extended.Client;
@@ -12,7 +11,6 @@ using Syravex.VideoSolutions.VirtualMatrix.Services.Common;
 using Syravex.VideoSolutions.ControlCenter.Shared;
 
 using Syravex.VideoSolutions.ControlCenter.Core.Tasks;
-using Syravex.VideoSolutions.ControlCenter.UI.Framework.Common.Tasks;
 
 namespace Syravex.VideoSolutions.ControlCenter.Core
 {

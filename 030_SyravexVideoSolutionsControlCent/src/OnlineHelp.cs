@@ -9,7 +9,7 @@ using Microsoft.Win32;
 
 using Syravex.VideoSolutions.ControlCenter.Shared;
 
-using Syravex.VideoSolutions.ControlCenter.Workspaces.Common;
+using Syravex.VideoSolutions.ControlCenter.Workspaces;
 
 
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using SDK = Syravex.VideoSolutions.Business.Extended.Client;
 using SDKClientInterfaces = Syravex.VideoSolutions.Business.Extended.Client.Interfaces;
 using Syravex.VideoSolutions.Business.Common;
-using Syravex.VideoSolutions.Business.Extended.Client.Common;
 using Syravex.VideoSolutions.ControlCenter.Shared;
 using Syravex.VideoSolutions.Diagnostics.Logging;
 using Syravex.VideoSolutions.Collections;

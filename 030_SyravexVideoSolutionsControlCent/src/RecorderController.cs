@@ -15,7 +15,6 @@ using Syravex.VideoSolutions.VirtualMatrix.Services.Common;
 using Syravex.VideoSolutions.ControlCenter.Shared;
 
 using Syravex.VideoSolutions.ControlCenter.Core.Tasks;
-using Syravex.VideoSolutions.ControlCenter.UI.Framework.Common.Tasks;
 
 namespace Syravex.VideoSolutions.ControlCenter.Core
 {

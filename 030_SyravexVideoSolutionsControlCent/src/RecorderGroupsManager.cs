@@ -649,7 +649,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 								{
 									if(param.name == "computerId")
 									{
-										computerID = param.Value;
+										computerID = Convert.ToString(param.Value);
 										break;
 									}
 								}

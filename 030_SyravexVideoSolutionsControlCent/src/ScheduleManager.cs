@@ -7,21 +7,20 @@ using System.Collections;
 using System.Text;
 using System.Xml;
 using Syravex.VideoSolutions.ControlCenter.Workspaces;
-using Syravex.VideoSolutions.ControlCenter.Workspaces.PreReg_Devices;
 using Syravex.VideoSolutions;
 using Syravex.VideoSolutions.Collections;
 using Syravex.VideoSolutions.ControlCenter.DataAccesslayer;
 using Syravex.VideoSolutions.ControlCenter.Shared;
 using Syravex.VideoSolutions.Business.Client;
-using General = Syravex.VideoSolutions.ControlCenter.DataAccesslayer.VulcanSdkDalManager;
-using Custom = VulcanPlus;
 using Syravex.VideoSolutions.Services.Common;
 using Syravex.Video.Data.TypedDataSet;
-using Syravex.Video.Data.TypedDataSet.BusinessLogic;
 using Syravex.VideoSolutions.Services.Common.Diagnostics.Logging;
 
 namespace Syravex.VideoSolutions.ControlCenter.Core
 {
+	// Inside the namespace, so that it wins over the namespace Syravex.VideoSolutions.General.
+	using General = Syravex.VideoSolutions.ControlCenter.DataAccesslayer.VulcanSdkDalManager;
+
 	public class ScheduleManager:Subject
 	{
 		private static ScheduleManager m_instance = null;

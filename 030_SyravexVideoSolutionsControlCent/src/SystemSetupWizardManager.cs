@@ -4,6 +4,7 @@ using System.Collections;
 using System.Linq;
 using Syravex.VideoSolutions.Business.Client;
 using Syravex.VideoSolutions.Business.Services.Common;
+using DataObject = Syravex.VideoSolutions.Business.Services.Common.DataObject;
 using Syravex.VideoSolutions.Enterprise.Services.Common;
 using Syravex.VideoSolutions.ControlCenter.DataAccesslayer;
 using Syravex.VideoSolutions.ControlCenter.Shared;

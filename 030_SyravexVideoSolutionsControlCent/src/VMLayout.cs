@@ -5,13 +5,11 @@ using System.Runtime.Remoting;
 using System.Windows.Forms;
 
 using Syravex.VideoSolutions.Collections;
-using Syravex.VideoSolutions.ControlCenter.Properties;
-using Syravex.VideoSloutions.Enterprise.Presentation.WPF.Common;
+using Syravex.VideoSolutions.Enterprise.Presentation.WPF.Common;
 using Syravex.VideoSolutions.Business.Services.Common;
 using Syravex.VideoSolutions.VirtualMatrix.Services.Common;
 using Syravex.VideoSolutions.Enterprise.Services.Common;
 using Syravex.VideoSolutions.Diagnostics.Logging;
-using Syravex.VideoSolutions.Logging;
 
 namespace Syravex.VideoSolutions.ControlCenter.Core
 {

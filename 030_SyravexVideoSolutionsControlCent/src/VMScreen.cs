@@ -7,17 +7,14 @@ using System.Windows.Forms;
 
 using Syravex.VideoSolutions.Collections;
 using Syravex.VideoSolutions.ControlCenter.Shared;
-using Syravex.VideoSolutions.ControlCenter.Shared.Properties;
 using Syravex.VideoSolutions.ControlCenter.UI.Framework.Common;
-using Syravex.VideoSloutions.Enterprise.Presentation.WPF.Common;
+using Syravex.VideoSolutions.Enterprise.Presentation.WPF.Common;
 using Syravex.VideoSolutions.Business.Services.Common;
 using Syravex.VideoSolutions.Enterprise.Services.Common;
 using Syravex.Video.Data;
-using Syravex.Video.Data.DataAccessInterfaces.DataAccess2;
 using Syravex.VideoSolutions.ControlCenter.DataAccesslayer;
 using Syravex.VideoSolutions.Diagnostics.Logging;
 using Syravex.VideoSolutions.VirtualMatrix.Services.Common;
-using Syravex.VideoSolutions.Logging;
 using Syravex.VideoSolutions.Business.Extended.Client;
 using Syravex.VideoSolutions.Business.Client;
 

@@ -12,7 +12,7 @@ using Syravex.Video.Data.TypedDataSet;
 using Syravex.VideoSolutions.ControlCenter.DataAccesslayer;
 using Syravex.VideoSolutions.ControlCenter.Shared;
 
-using Syravex.VideoSolutions.ControlCenter.Workspaces.SmartVideoProfiles;
+using Syravex.VideoSolutions.ControlCenter.Workspaces;
 
 using Syravex.VideoSolutions.Diagnostics.Logging;
 

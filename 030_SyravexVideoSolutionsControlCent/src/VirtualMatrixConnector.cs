@@ -6,14 +6,11 @@ using System.Collections.Generic;
 using Syravex.VideoSolutions;
 using Syravex.VideoSolutions.Business.Services.Common;
 using Syravex.VideoSolutions.Collections;
-using Syravex.VideoSolutions.Common.Resources;
 using Syravex.VideoSolutions.ControlCenter.DataAccesslayer;
 using Syravex.VideoSolutions.ControlCenter.Shared;
 using Syravex.VideoSolutions.ControlCenter.Workspaces;
-using Syravex.VideoSolutions.Diagnostics.Exceptions;
 using Syravex.VideoSolutions.Diagnostics.Logging;
 using Syravex.VideoSolutions.Enterprise.Services.Common;
-using Syravex.VideoSolutions.Exceptions;
 using Syravex.VideoSolutions.VirtualMatrix.Services;
 using Syravex.VideoSolutions.VirtualMatrix.Services.Common;
 

@@ -904,7 +904,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             return false;
         }
 
-        public bool SetCurrentScreenLayout(Business.Client.BusinessLogicService.VMLayout newCurrentLayout)
+        public bool SetCurrentScreenLayout(VMLayout newCurrentLayout)
         {
             // The client cannot set it, only the VM service - this  is what we must use to change it!
             if (m_virtualMatrixConnector.SetCurrentScreenLayout(m_selectedScreen.NodeName, newCurrentLayout))

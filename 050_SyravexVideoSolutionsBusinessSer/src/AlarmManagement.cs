@@ -3,20 +3,6 @@ using System.Collections.Generic;
 
 namespace Syravex.VideoSolutions.Business.Services.Common.AlarmManagement
 {
-    /// <summary>Several scenarios chosen at once, to activate or deactivate together.</summary>
-    [Serializable]
-    public class MultipleScenarioSelection
-    {
-        /// <summary>The scenarios' IDs.</summary>
-        private List<int> m_scenarios = new List<int>();
-
-        /// <summary>The scenarios' IDs.</summary>
-        public List<int> Scenarios { get { return m_scenarios; } set { m_scenarios = value; } }
-
-        /// <summary>True to activate them, false to deactivate them.</summary>
-        public bool AreActive { get; set; }
-    }
-
     /// <summary>A kind of scenario template.</summary>
     [Serializable]
     public class ScenarioTemplateType

@@ -118,5 +118,14 @@ namespace Syravex.VideoSolutions.Business.Services.Common
 
         /// <summary>The text encrypted with the site's key.</summary>
         string EncryptString(string text);
+
+        /// <summary>Discovers again the device behind the service (to replace the device); its discovery data, or null.</summary>
+        DeviceMetaDataSlim ManualDiscoverDevice(Guid deviceServiceId, bool replaceDevice);
+
+        /// <summary>Discovers the device at the address; its discovery data, or null.</summary>
+        DeviceMetaDataSlim ManualDiscoverDevice(string ipAddress, DiscoveryInfoSlim discoveryInfo);
+
+        /// <summary>The firmware of the configured devices (<see cref="FirmwareInfo"/>), by the device's unique ID.</summary>
+        System.Collections.Hashtable GetDevicesFirmwareVersions();
     }
 }

@@ -20,6 +20,9 @@ namespace Syravex.VideoSolutions.Business.Services.Common
     {
         /// <summary>Every site the system knows.</summary>
         List<SiteInfo> GetAllSites();
+
+        /// <summary>The connection state of every service the business logic follows, by the service's unique ID.</summary>
+        Dictionary<string, Syravex.VideoSolutions.General.EConnectionState> GetServiceStatusList();
     }
 
     /// <summary>The business logic service's access to the adaptors' settings.</summary>
@@ -55,6 +58,15 @@ namespace Syravex.VideoSolutions.Business.Services.Common
 
         /// <summary>Splits a dual recording group.</summary>
         bool SplitRecorders(int groupId, int recorderThatKeepsCameras, int recorderThatLosesCameras, ref string deviceName, ref string recorderName);
+
+        /// <summary>
+        /// Makes the recorder record the camera; false, with the names of the device and recorder
+        /// that cannot reach each other, when refused.
+        /// </summary>
+        bool MoveCameraToRecorder(int cameraId, int recorderId, bool validateDeviceToRecorderCommunication, bool resetDeviceToRecorderCommunicationCache, out string deviceNameInError, out string recorderNameInError);
+
+        /// <summary>The recording load of the recorders: one row per camera and schedule range, its values in the order of <see cref="RecorderLoadEnum"/>.</summary>
+        System.Collections.ArrayList GetRecordersLoadData();
     }
 
     /// <summary>The mail server the system sends its e-mails through.</summary>
@@ -162,6 +174,94 @@ namespace Syravex.VideoSolutions.Business.Services.Common
     {
         /// <summary>The equipment of a group (all when the ID is empty).</summary>
         DataObject[] GetEquipmentGroup(string groupId);
+
+        /// <summary>Makes an equipment group in the parent group; its ID.</summary>
+        long AddEquipmentGroup(long parentNodeId, string nodeName);
+
+        /// <summary>Moves an equipment group to another parent group.</summary>
+        bool MoveEquipmentGroup(long groupId, long currentParentNodeId, long newParentNodeId);
+
+        /// <summary>Deletes an equipment group.</summary>
+        bool DeleteEquipmentGroup(long nodeId);
+
+        /// <summary>Renames an equipment group.</summary>
+        bool RenameEquipmentGroup(long nodeId, string nodeName);
+
+        /// <summary>Puts the equipment in the group.</summary>
+        bool AddEquipmentToGroup(long groupId, long deviceId);
+
+        /// <summary>Takes the equipment out of the group.</summary>
+        bool RemoveEquipmentFromGroup(long groupId, long deviceId);
+
+        /// <summary>Renames the equipment.</summary>
+        bool RenameEquipment(long deviceId, string deviceName);
+
+        /// <summary>Removes the equipment from the system.</summary>
+        bool DeleteEquipment(string guid);
+
+        /// <summary>Tells the views that use the equipment (a decoder...) that it was added or removed.</summary>
+        void OnEquipmentModified(string guid, bool added);
+    }
+
+    /// <summary>What became of one change of the setup wizard.</summary>
+    [Serializable]
+    public class SystemSetupResult
+    {
+        /// <summary>The wizard's action the change came from.</summary>
+        public long ActionID { get; set; }
+
+        /// <summary>True when the change was made.</summary>
+        public bool Success { get; set; }
+
+        /// <summary>The database ID of what the change made or touched.</summary>
+        public long DBKey { get; set; }
+
+        /// <summary>The unique ID of the service the change made or touched.</summary>
+        public string ServiceID { get; set; }
+
+        /// <summary>Why the change failed, or what it did.</summary>
+        public string Message { get; set; }
+    }
+
+    /// <summary>The business logic service's processing of the setup wizard's changes.</summary>
+    public interface ISystemSetup
+    {
+        /// <summary>Makes the changes; what became of each, in order, and the ESM assignments as made.</summary>
+        List<SystemSetupResult> ProcessSystemSetup(SystemSetupInfoSlim changes, out SystemSetupInfoSlim esmResults);
+    }
+
+    /// <summary>The names of the general settings that bound the system.</summary>
+    public static class SystemLimitsConstants
+    {
+        /// <summary>The most security groups.</summary>
+        public const string MaxGroups = "MaxGroups";
+
+        /// <summary>The most users.</summary>
+        public const string MaxUsers = "MaxUsers";
+
+        /// <summary>The most workstations.</summary>
+        public const string MaxWorkstations = "MaxWorkstations";
+
+        /// <summary>The most recipient groups.</summary>
+        public const string MaxRecipientGroups = "MaxRecipientGroups";
+
+        /// <summary>The most filters of a recipient group.</summary>
+        public const string MaxFiltersPerRecipientGroup = "MaxFiltersPerRecipientGroup";
+
+        /// <summary>The most tours.</summary>
+        public const string MaxTours = "MaxTours";
+
+        /// <summary>The most video sources of a tour.</summary>
+        public const string MaxVideoSourcesPerTour = "MaxVideoSourcesPerTour";
+
+        /// <summary>The most cameras one recorder records.</summary>
+        public const string MaxCamerasPerRecorder = "MaxCamerasPerRecorder";
+
+        /// <summary>The most cameras of the system.</summary>
+        public const string MaxCamerasPerSystem = "MaxCamerasPerSystem";
+
+        /// <summary>True when the system carries audio.</summary>
+        public const string AudioEnabled = "AudioEnabled";
     }
 
     /// <summary>A monitor of the virtual matrix.</summary>

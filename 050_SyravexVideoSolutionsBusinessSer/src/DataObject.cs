@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 
 namespace Syravex.VideoSolutions.Business.Services.Common
 {
@@ -10,7 +10,7 @@ namespace Syravex.VideoSolutions.Business.Services.Common
     [Serializable]
     public class DataObject
     {
-        private List<string> m_parentIDList = new List<string>();
+        private ArrayList m_parentIDList = new ArrayList();
 
         /// <summary>True for a group, false for an object.</summary>
         public bool IsGroup { get; set; }
@@ -31,9 +31,10 @@ namespace Syravex.VideoSolutions.Business.Services.Common
         public bool IsPTZ { get; set; }
 
         /// <summary>The ids of the groups this object belongs to.</summary>
-        public List<string> ParentIDList
+        public ArrayList ParentIDList
         {
             get { return m_parentIDList; }
+            set { m_parentIDList = value ?? new ArrayList(); }
         }
 
         /// <summary>
@@ -47,7 +48,7 @@ namespace Syravex.VideoSolutions.Business.Services.Common
             GUID = source.GUID;
             DataGUID = source.DataGUID;
             IsPTZ = source.IsPTZ;
-            m_parentIDList = new List<string>(source.ParentIDList);
+            m_parentIDList = new ArrayList(source.ParentIDList);
         }
     }
 }

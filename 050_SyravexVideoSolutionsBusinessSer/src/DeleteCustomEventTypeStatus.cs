@@ -11,7 +11,9 @@ namespace Syravex.VideoSolutions.Business.Services.Common
     {
         Deleted,
         ScenariosStillReferenced,
-        ResponsesStillReferenced
+        ResponsesStillReferenced,
+        /// <summary>The name the control center uses for <see cref="Deleted"/>.</summary>
+        Success = Deleted
     }
 
 

@@ -53,6 +53,17 @@ namespace Syravex.VideoSolutions.Business.Services.Common
     [Serializable]
     public class RecipientGroupFilterData
     {
+        /// <summary>A filter without values.</summary>
+        public RecipientGroupFilterData()
+        {
+        }
+
+        /// <summary>A new filter of that name.</summary>
+        public RecipientGroupFilterData(string name)
+        {
+            Name = name;
+        }
+
         /// <summary>The IDs of this site's alarm responses.</summary>
         private List<int> m_localAlarmNames = new List<int>();
 
@@ -195,7 +206,7 @@ namespace Syravex.VideoSolutions.Business.Services.Common
         Scenario SaveScenario(Scenario scenario);
 
         /// <summary>Activates or deactivates the scenarios.</summary>
-        bool SaveMultipleScenarioActiveState(List<int> scenarioIds, bool areActive);
+        bool SaveMultipleScenarioActiveState(List<Scenario> scenarios, bool areActive);
 
         /// <summary>Deletes the scenario.</summary>
         void DeleteScenario(int scenarioId);
@@ -207,7 +218,7 @@ namespace Syravex.VideoSolutions.Business.Services.Common
         List<EventCategory> GetEventCategories();
 
         /// <summary>True when a scenario's response drives the output relay.</summary>
-        bool SomeScenariosContainResponseWithThisOutputRelay(int outputRelayId);
+        bool SomeScenariosContainResponseWithThisOutputRelay(Guid outputRelayId);
 
         /// <summary>The custom descriptions of the event sources.</summary>
         List<SourceLabel> GetAllSourceLabels();

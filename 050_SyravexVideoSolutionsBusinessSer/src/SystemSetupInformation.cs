@@ -64,16 +64,16 @@ namespace Syravex.VideoSolutions.Business.Services.Common
         public MonitorInformation(string name, string serviceId, long dbKey, long actionId, string actionType, string deviceId, int videoIndex) : this(name, serviceId, dbKey, actionId, actionType) { DeviceId = deviceId; VideoIndex = videoIndex; }
 
         /// <summary>A change of the monitor shown on a screen.</summary>
-        public MonitorInformation(string name, string serviceId, long dbKey, long actionId, string actionType, string deviceId, int videoIndex, string logicalId, int screenId) : this(name, serviceId, dbKey, actionId, actionType, deviceId, videoIndex) { LogicalID = logicalId; ScreenId = screenId; }
+        public MonitorInformation(string name, string serviceId, long dbKey, long actionId, string actionType, string deviceId, int videoIndex, string logicalId, long screenId) : this(name, serviceId, dbKey, actionId, actionType, deviceId, videoIndex) { LogicalID = logicalId; ScreenId = screenId; }
 
         /// <summary>A change of the monitor shown at a position of a screen.</summary>
-        public MonitorInformation(string name, string serviceId, long dbKey, long actionId, string actionType, string deviceId, int videoIndex, string logicalId, int screenId, int screenPosition) : this(name, serviceId, dbKey, actionId, actionType, deviceId, videoIndex, logicalId, screenId) { ScreenPosition = screenPosition; }
+        public MonitorInformation(string name, string serviceId, long dbKey, long actionId, string actionType, string deviceId, int videoIndex, string logicalId, long screenId, int screenPosition) : this(name, serviceId, dbKey, actionId, actionType, deviceId, videoIndex, logicalId, screenId) { ScreenPosition = screenPosition; }
 
         /// <summary>The monitor's logical (service) ID.</summary>
         public string LogicalID { get; set; }
 
         /// <summary>The screen it is shown on (-1 for none).</summary>
-        public int ScreenId { get; set; }
+        public long ScreenId { get; set; }
 
         /// <summary>Its position on the screen.</summary>
         public int ScreenPosition { get; set; }
@@ -95,6 +95,9 @@ namespace Syravex.VideoSolutions.Business.Services.Common
         public DeviceInformationSlim(string name, string serviceId, long dbKey, long actionId, string actionType) : base(name, serviceId, dbKey, actionId, actionType) { }
 
         /// <summary>A change of the device.</summary>
+        public DeviceInformationSlim(string name, string serviceId, long dbKey, long actionId, string actionType, DeviceMetaDataSlim metaData) : this(name, serviceId, dbKey, actionId, actionType, metaData, null) { }
+
+        /// <summary>A device change with the device's discovery data and the recorder its cameras record on first.</summary>
         public DeviceInformationSlim(string name, string serviceId, long dbKey, long actionId, string actionType, DeviceMetaDataSlim metaData, string primaryRecorder) : base(name, serviceId, dbKey, actionId, actionType) { MetaData = metaData; PrimaryRecorder = primaryRecorder; }
 
         /// <summary>What the discovery knows of the device.</summary>

@@ -11,6 +11,20 @@ namespace Syravex.VideoSolutions.Business.Services.Common
     {
         private List<VMSalvoItemInfo> m_salvoItems = new List<VMSalvoItemInfo>();
 
+        /// <summary>A salvo without monitors.</summary>
+        public VMSalvoInfo()
+        {
+        }
+
+        /// <summary>A salvo: its monitors' tours, ID (text), salvo ID and name.</summary>
+        public VMSalvoInfo(VMSalvoItemInfo[] salvoItems, string id, int salvoId, string name)
+        {
+            m_salvoItems = salvoItems != null ? new List<VMSalvoItemInfo>(salvoItems) : new List<VMSalvoItemInfo>();
+            Id = id;
+            SalvoId = salvoId;
+            Name = name;
+        }
+
         /// <summary>The salvo's ID in the virtual matrix.</summary>
         public string Id { get; set; }
 

@@ -61,7 +61,7 @@ namespace Syravex.VideoSolutions.Business.Services.Common
         List<int> GetFlavourIDsOfCamerasUsingVideoProfile(int videoProfileId);
 
         /// <summary>The camera profiles.</summary>
-        List<CameraProfile> GetCameraProfiles();
+        Dictionary<int, CameraProfile> GetCameraProfiles();
 
         /// <summary>Saves a camera profile; returns it as saved.</summary>
         CameraProfile SaveCameraProfile(CameraProfile cameraProfile);

@@ -136,6 +136,20 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common
     [Serializable]
     public class FirmwareInfo
     {
+        /// <summary>Firmware not known yet.</summary>
+        public FirmwareInfo()
+        {
+        }
+
+        /// <summary>The firmware a device runs, whether it can be updated (online, offline) and the firmware recommended.</summary>
+        public FirmwareInfo(string firmwareVersion, bool isUpdatable, bool isUpdatableOffline, string recommendedFirmwareVersion)
+        {
+            FirmwareVersion = firmwareVersion;
+            IsUpdatable = isUpdatable;
+            IsUpdatableOffline = isUpdatableOffline;
+            RecommendedFirmwareVersion = recommendedFirmwareVersion;
+        }
+
         /// <summary>The firmware the device runs.</summary>
         public string FirmwareVersion { get; set; }
 

@@ -6,7 +6,7 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common
     /// Creates and tracks shared PTZ translator services; every CreateInstance should be paired
     /// with ReleaseInstance so the refcount can reach zero.
     /// </summary>
-    public interface IPtzTranslatorFactory
+    public interface IPtzTranslatorFactory : IService
     {
         /// <summary>
         /// Returns a PtzTranslator of the specified type. Those have to be inherited from the base clas PtzTranslatorService.

@@ -29,15 +29,6 @@ namespace Syravex.VideoSolutions.Business.Extended.Client
     }
 
     /// <summary>
-    /// The kinds of server service the administration SDK configures.
-    /// </summary>
-    public enum ExNextivaServiceTypes
-    {
-        /// <summary>The media gateways, which relay video to remote clients.</summary>
-        MediaGateway = 0,
-    }
-
-    /// <summary>
     /// One node's privilege in the trees of <see cref="IExPrivilegeManager.GetPossiblePrivileges"/>.
     /// </summary>
     public class ExPrivilegeWrapper

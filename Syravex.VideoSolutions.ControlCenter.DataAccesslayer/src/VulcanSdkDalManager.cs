@@ -50,8 +50,7 @@ namespace Syravex.VideoSolutions.ControlCenter.DataAccesslayer
                         {
                             throw new ConfigurationErrorsException("The site database is not configured (connection string \"SiteDatabase\").");
                         }
-                        NextivaSDKConnector connector = NextivaSDKConnector.Instance;
-                        m_token = new Token(connector == null ? null : connector.Username, Environment.MachineName, "ControlCenter", Video.Internal.Token.SystemSid,
+                        m_token = new Token(NextivaSDKConnector.Username, Environment.MachineName, "ControlCenter", Video.Internal.Token.SystemSid,
                             settings.ConnectionString, string.IsNullOrEmpty(settings.ProviderName) ? "SQL Server" : settings.ProviderName);
                     }
                     return m_token;
@@ -75,6 +74,18 @@ namespace Syravex.VideoSolutions.ControlCenter.DataAccesslayer
 
         /// <summary>The recorders.</summary>
         public RecordersDS GetAllRecorders() { return Devices.GetAllRecorders(); }
+
+        /// <summary>The disks of the recorder.</summary>
+        public RecorderStorageDS GetRecorderStorage(int recorderId) { return Devices.GetRecorderStorage(recorderId); }
+
+        /// <summary>Assigns the recorder to the ESM (none for null).</summary>
+        public bool SetRecorderServer(int recorderId, int? serverId) { return Devices.SetRecorderServer(recorderId, serverId); }
+
+        /// <summary>The failover group of the recorder; -1 for none.</summary>
+        public int GetRecorderFailOverGroupID(int recorderId) { return Devices.GetRecorderFailOverGroupID(recorderId); }
+
+        /// <summary>True when the recorder's cameras may fail over to another recorder.</summary>
+        public bool RecorderAllowsFailOver(int recorderId) { return Devices.RecorderAllowsFailOver(recorderId); }
 
         /// <summary>Deletes the recorder; false when there was none.</summary>
         public bool DeleteRecorder(int recorderId) { return Devices.DeleteRecorder(recorderId); }

@@ -24,8 +24,8 @@ namespace Syravex.VideoSolutions.ControlCenter.Shared
     [Serializable]
     public class DataNode : ICloneable
     {
-        /// <summary>Raised when the node is selected or unselected in a view.</summary>
-        public delegate void SelectionChangeEventHandler(object sender, EventArgs e);
+        /// <summary>Raised when the selection of a view moves from <paramref name="oldNode"/> to <paramref name="newNode"/>.</summary>
+        public delegate void SelectionChangeEventHandler(DataNode newNode, DataNode oldNode);
 
         /// <summary>
         /// The node types of the adaptor and output relay trees (values of <see cref="Type"/>).
@@ -68,16 +68,16 @@ namespace Syravex.VideoSolutions.ControlCenter.Shared
         }
 
         /// <summary>
-        /// What changed in a node (see DataNodeChangedEventArgs).
+        /// What changed in a node: the values of DataNodeChangedEventArgs.ChangeType.
         /// </summary>
-        public enum ChangingType
+        public static class ChangingType
         {
-            /// <summary>Its properties.</summary>
-            Modified,
+            /// <summary>Its properties (its state).</summary>
+            public const int Modified = 1;
             /// <summary>Its name.</summary>
-            Rename,
-            /// <summary>It was replaced by another node.</summary>
-            Replaced,
+            public const int Rename = 2;
+            /// <summary>It was replaced by another node (its unique ID changed).</summary>
+            public const int Replaced = 3;
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Shared
         }
 
         private readonly List<DataNode> m_childs = new List<DataNode>();
-        private readonly ArrayList m_elements = new ArrayList();
+        private ArrayList m_elements = new ArrayList();
         private string m_nodeGUID;
         private string m_initialNodeGUID;
         private string m_nodeName;
@@ -262,12 +262,21 @@ namespace Syravex.VideoSolutions.ControlCenter.Shared
         public DataNodeIndex DataNodeIndex { get; set; }
 
         /// <summary>The node above, or null for a root.</summary>
-        public DataNode Parent { get; private set; }
+        public DataNode Parent { get; set; }
 
         /// <summary>The children, in order, as an array.</summary>
         public DataNode[] Childs
         {
             get { return m_childs.ToArray(); }
+            set
+            {
+                m_childs.Clear();
+                m_childs.AddRange(value);
+                foreach (DataNode child in value)
+                {
+                    child.Parent = this;
+                }
+            }
         }
 
         /// <summary>The number of children.</summary>
@@ -280,6 +289,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Shared
         public ArrayList Elements
         {
             get { return m_elements; }
+            set { m_elements = value ?? new ArrayList(); }
         }
 
         /// <summary>Links <paramref name="element"/> with this node.</summary>
@@ -289,6 +299,12 @@ namespace Syravex.VideoSolutions.ControlCenter.Shared
             {
                 m_elements.Add(element);
             }
+        }
+
+        /// <summary>Unlinks <paramref name="element"/> from this node.</summary>
+        public void RemoveElement(DataNode element)
+        {
+            m_elements.Remove(element);
         }
 
         /// <summary>

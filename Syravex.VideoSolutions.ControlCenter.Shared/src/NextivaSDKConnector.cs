@@ -56,12 +56,19 @@ namespace Syravex.VideoSolutions.ControlCenter.Shared
         bool HasAnyPermission(AdministrationPermission permissions);
     }
 
+    /// <summary>The connection of the control center's user: who it is and the rights it has.</summary>
+    public interface ISyravexSession : ISyravexPermissions
+    {
+        /// <summary>The user logged in.</summary>
+        string Username { get; }
+    }
+
     /// <summary>
     /// The control center's connection to its site: the client SDK site the user logged in to,
     /// the site whose services (directory, business logic) are reached by remoting, the user and
     /// the administration rights the user's security groups give.
     /// </summary>
-    public class NextivaSDKConnector : ISyravexPermissions
+    public class NextivaSDKConnector : ISyravexSession
     {
         private static readonly IExtendedLog s_logger = GlobalLogManager.GetClassLogger();
         private static readonly object s_lock = new object();
@@ -127,7 +134,12 @@ namespace Syravex.VideoSolutions.ControlCenter.Shared
         }
 
         /// <summary>The current connection, or null.</summary>
-        public static NextivaSDKConnector Instance
+        public static ISyravexSession Instance
+        {
+            get { lock (s_lock) { return s_instance; } }
+        }
+
+        private static NextivaSDKConnector Current
         {
             get { lock (s_lock) { return s_instance; } }
         }
@@ -135,25 +147,25 @@ namespace Syravex.VideoSolutions.ControlCenter.Shared
         /// <summary>The site whose services are reached by remoting; null when not connected.</summary>
         public static Site NextivaSite
         {
-            get { NextivaSDKConnector instance = Instance; return instance == null ? null : instance.m_site; }
+            get { NextivaSDKConnector instance = Current; return instance == null ? null : instance.m_site; }
         }
 
         /// <summary>The client SDK site logged in to; null when not connected.</summary>
         public static Business.Client.NextivaSite ClientSDKSite
         {
-            get { NextivaSDKConnector instance = Instance; return instance == null ? null : instance.m_clientSite; }
+            get { NextivaSDKConnector instance = Current; return instance == null ? null : instance.m_clientSite; }
         }
 
         /// <summary>The client SDK site's address; null when not connected.</summary>
         public static string NextivaSiteUri
         {
-            get { NextivaSDKConnector instance = Instance; return instance == null ? null : instance.m_clientSite.EndpointAddress; }
+            get { NextivaSDKConnector instance = Current; return instance == null ? null : instance.m_clientSite.EndpointAddress; }
         }
 
         /// <summary>When the user logged in (DateTime.MinValue when not connected).</summary>
         public static DateTime LogonDateTime
         {
-            get { NextivaSDKConnector instance = Instance; return instance == null ? DateTime.MinValue : instance.m_logonDateTime; }
+            get { NextivaSDKConnector instance = Current; return instance == null ? DateTime.MinValue : instance.m_logonDateTime; }
         }
 
         /// <summary>The rights of the connected user; none when not connected.</summary>
@@ -162,8 +174,13 @@ namespace Syravex.VideoSolutions.ControlCenter.Shared
             get { return (ISyravexPermissions)Instance ?? NoPermissions.Value; }
         }
 
-        /// <summary>The user logged in.</summary>
-        public string Username
+        /// <summary>The user logged in; null when not connected.</summary>
+        public static string Username
+        {
+            get { NextivaSDKConnector instance = Current; return instance == null ? null : instance.m_username; }
+        }
+
+        string ISyravexSession.Username
         {
             get { return m_username; }
         }
@@ -260,5 +277,18 @@ namespace Syravex.VideoSolutions.ControlCenter.Shared
                 return false;
             }
         }
+    }
+}
+
+namespace Syravex.VideoSolutions.ControlCenter.Shared
+{
+    /// <summary>The IDs the site's services are registered under in its directory.</summary>
+    public static class ServiceNames
+    {
+        /// <summary>The site's directory of services.</summary>
+        public const string DirectoryService = "DirectoryService";
+
+        /// <summary>The site's business logic service.</summary>
+        public const string BusinessLogicService = "BusinessLogicService";
     }
 }

@@ -39,3 +39,20 @@ namespace Syravex.VideoSolutions.ControlCenter.Shared
         DUAL_RECORDING = 2,
     }
 }
+
+namespace Syravex.VideoSolutions.ControlCenter.Shared
+{
+    /// <summary>The kinds of node of the settings trees (values of DataNode.Type).</summary>
+    public enum NodeType
+    {
+        /// <summary>A log or audit trail of the reporter.</summary>
+        Logging = 200,
+    }
+
+    /// <summary>An editing control that writes its value into the property bag it edits.</summary>
+    public interface IPropertyBagCompliant
+    {
+        /// <summary>Writes the control's value into its bag.</summary>
+        void SaveValue();
+    }
+}

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using Syravex.VideoSolutions.Business.Common;
 using Syravex.VideoSolutions.Business.Services.Common;
+using ICamera = Syravex.VideoSolutions.Business.Services.Common.ICamera;
 using Syravex.VideoSolutions.ControlCenter.DataAccesslayer;
 using Syravex.VideoSolutions.ControlCenter.Shared;
 using Syravex.VideoSolutions.Diagnostics.Logging;

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using Syravex.VideoSolutions.Business.Common;
 using Syravex.VideoSolutions.Business.Services.Common;
+using IMonitor = Syravex.VideoSolutions.Business.Services.Common.IMonitor;
 using Syravex.VideoSolutions.ControlCenter.DataAccesslayer;
 using Syravex.VideoSolutions.ControlCenter.Shared;
 using Syravex.VideoSolutions.Diagnostics.Logging;

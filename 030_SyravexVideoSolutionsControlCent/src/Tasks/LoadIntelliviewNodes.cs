@@ -2,7 +2,6 @@ namespace Syravex.VideoSolutions.ControlCenter.Core.Tasks
 {
     using Syravex.VideoSolutions.ControlCenter.Shared;
     using Syravex.VideoSolutions.Diagnostics.Logging;
-    using Syravex.VideoSolutions.Services.Common.PerformanceCounters;
     using Syravex.VideoSolutions.ControlCenter.DataAccesslayer;
     /// <summary>
     /// Job for Loading Intelliview Nodes on Physical Tree

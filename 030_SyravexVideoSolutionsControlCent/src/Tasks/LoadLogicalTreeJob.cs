@@ -4,7 +4,6 @@ namespace Syravex.VideoSolutions.ControlCenter.Core.Tasks
 
     using Syravex.VideoSolutions.ControlCenter.Shared;
     using Syravex.VideoSolutions.Diagnostics.Logging;
-    using Syravex.VideoSolutions.Services.Common.PerformanceCounters;
 
     public class LoadLogicalTreeJob : Job
     {

@@ -9,6 +9,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core.Tasks
     using Syravex.VideoSolutions.Business.Services.Common;
     using Syravex.VideoSolutions.ControlCenter.Shared;
     using Syravex.VideoSolutions.Diagnostics.Logging;
+    using Syravex.VideoSolutions.ControlCenter.Workspaces;
 
     /// <summary>
     /// Periodic task that renews the app session and reports whether the user has been active since

@@ -30,6 +30,33 @@ namespace Syravex.Video.Data.DataAccess
             return SPCallWriter("proc_DeleteRecorder", new SyravexSqlParameter("@compid", computerId)) > 0;
         }
 
+        /// <summary>The disks of the recorder.</summary>
+        public RecorderStorageDS GetRecorderStorage(int computerId)
+        {
+            return (RecorderStorageDS)SPCallReaderTypedDataSet(new RecorderStorageDS(), "proc_GetRecorderStorage", new SyravexSqlParameter("@compid", computerId));
+        }
+
+        /// <summary>Assigns the recorder to the ESM (none for null); false when there is no such recorder.</summary>
+        public bool SetRecorderServer(int computerId, int? serverId)
+        {
+            return SPCallWriter("proc_SetRecorderServer", new SyravexSqlParameter("@compid", computerId),
+                new SyravexSqlParameter("@serverid", DbType.Int32, serverId.HasValue ? (object)serverId.Value : DBNull.Value)) > 0;
+        }
+
+        /// <summary>The failover group of the recorder; -1 for none.</summary>
+        public int GetRecorderFailOverGroupID(int computerId)
+        {
+            object group = SPGetScalar("proc_GetRecorderFailOverGroupId", new SyravexSqlParameter("@compid", computerId));
+            return group == null || group == DBNull.Value ? -1 : Convert.ToInt32(group);
+        }
+
+        /// <summary>True when the recorder's cameras may fail over to another recorder.</summary>
+        public bool RecorderAllowsFailOver(int computerId)
+        {
+            object allows = SPGetScalar("proc_RecorderAllowsFailOver", new SyravexSqlParameter("@compid", computerId));
+            return allows != null && allows != DBNull.Value && Convert.ToBoolean(allows);
+        }
+
         /// <summary>True when cameras record on the recorder.</summary>
         public bool RecorderHasAssignedCameras(int computerId)
         {
@@ -384,6 +411,25 @@ namespace Syravex.Video.Data.DataAccess
             DataTable result = dataAccess.SPCallReader(procedureName, parameters).Tables[0];
             result.TableName = table.TableName;
             table.Merge(result, false, MissingSchemaAction.Ignore);
+        }
+    }
+}
+
+namespace Syravex.Video.Data.DataAccess
+{
+    /// <summary>The site's maps as the database keeps them.</summary>
+    public class MapsDM : DataAccessBase
+    {
+        /// <summary>A store working on behalf of <paramref name="securityToken"/>.</summary>
+        public MapsDM(ISecurityToken securityToken)
+            : base(securityToken)
+        {
+        }
+
+        /// <summary>The maps, building by building.</summary>
+        public MapLsDS GetMapsByBuilding()
+        {
+            return (MapLsDS)SPCallReaderTypedDataSet(new MapLsDS(), "proc_GetMapsByBuilding");
         }
     }
 }

@@ -68,13 +68,13 @@ namespace Syravex.Video.Data.DataAccessInterfaces
         public int DefaultBitRateControlMode { get; set; }
 
         /// <summary>The default quality.</summary>
-        public int? DefaultCompressionQuality { get; set; }
+        public int DefaultCompressionQuality { get; set; }
 
         /// <summary>The default lowest quantizer.</summary>
-        public int? DefaultCompressionQuantizerMin { get; set; }
+        public double DefaultCompressionQuantizerMin { get; set; }
 
         /// <summary>The default highest quantizer.</summary>
-        public int? DefaultCompressionQuantizerMax { get; set; }
+        public double DefaultCompressionQuantizerMax { get; set; }
 
         /// <summary>The default key frame interval.</summary>
         public int? DefaultKeyFrameInterval { get; set; }

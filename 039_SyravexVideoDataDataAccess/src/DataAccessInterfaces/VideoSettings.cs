@@ -19,7 +19,7 @@ namespace Syravex.Video.Data.DataAccessInterfaces
         public double Max { get; set; }
 
         /// <summary>The step between values (0 for any).</summary>
-        public double Ticks { get; set; }
+        public int Ticks { get; set; }
     }
 
     /// <summary>
@@ -195,20 +195,24 @@ namespace Syravex.Video.Data.DataAccessInterfaces
     [Serializable]
     public class EncoderInformation
     {
-        /// <summary>The encoder number <paramref name="index"/>.</summary>
+        /// <summary>The encoder number <paramref name="index"/>, known by that number.</summary>
         public EncoderInformation(int index)
+            : this(index, index)
         {
+        }
+
+        /// <summary>The encoder number <paramref name="index"/>, known by <paramref name="id"/> (-1 until the camera gives one).</summary>
+        public EncoderInformation(int id, int index)
+        {
+            Id = id;
             Index = index;
         }
 
         /// <summary>The encoder's number.</summary>
         public int Index { get; set; }
 
-        /// <summary>The encoder's number (the name the profiles use).</summary>
-        public int Id
-        {
-            get { return Index; }
-        }
+        /// <summary>The ID the profiles know the encoder by.</summary>
+        public int Id { get; set; }
     }
 
     /// <summary>How a stream is encoded; a value not set is null.</summary>
@@ -234,10 +238,10 @@ namespace Syravex.Video.Data.DataAccessInterfaces
         public int? CompressionQuality { get; set; }
 
         /// <summary>The lowest quantizer.</summary>
-        public int? CompressionQuantizerMin { get; set; }
+        public double? CompressionQuantizerMin { get; set; }
 
         /// <summary>The highest quantizer.</summary>
-        public int? CompressionQuantizerMax { get; set; }
+        public double? CompressionQuantizerMax { get; set; }
 
         /// <summary>The key frame interval.</summary>
         public int? KeyFrameInterval { get; set; }
@@ -326,30 +330,19 @@ namespace Syravex.Video.Data.DataAccessInterfaces
         public bool UseAlternateQualityForMotion { get; set; }
     }
 
-    /// <summary>A camera's recording settings by schedule ID.</summary>
-    [Serializable]
-    public class RecordingInfoCollection : Dictionary<int, RecordingInfo>
+    /// <summary>The copying of a camera's recording settings by schedule ID.</summary>
+    public static class RecordingInfoExtensions
     {
-        /// <summary>An empty collection.</summary>
-        public RecordingInfoCollection()
+        /// <summary>A deep copy: the settings of each schedule are copies too.</summary>
+        public static Dictionary<int, RecordingInfo> Clone(this Dictionary<int, RecordingInfo> recordingInfo)
         {
-        }
-
-        /// <summary>Rebuilds the collection sent across a remoting boundary.</summary>
-        protected RecordingInfoCollection(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
-            : base(info, context)
-        {
-        }
-
-        /// <summary>A copy holding the same settings objects, by schedule.</summary>
-        public RecordingInfoCollection Clone()
-        {
-            RecordingInfoCollection copy = new RecordingInfoCollection();
-            foreach (KeyValuePair<int, RecordingInfo> item in this)
+            System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            using (System.IO.MemoryStream stream = new System.IO.MemoryStream())
             {
-                copy.Add(item.Key, item.Value);
+                formatter.Serialize(stream, recordingInfo);
+                stream.Position = 0;
+                return (Dictionary<int, RecordingInfo>)formatter.Deserialize(stream);
             }
-            return copy;
         }
     }
 
@@ -380,11 +373,11 @@ namespace Syravex.Video.Data.DataAccessInterfaces
         /// <summary>True when the gaps are filled from the camera's storage.</summary>
         public bool GapFill { get; set; }
 
-        /// <summary>Seconds kept before a gap.</summary>
-        public int Pre { get; set; }
+        /// <summary>True when the video before a gap is taken from the camera's storage.</summary>
+        public bool Pre { get; set; }
 
-        /// <summary>Seconds kept after a gap.</summary>
-        public int Post { get; set; }
+        /// <summary>True when the video after a gap is taken from the camera's storage.</summary>
+        public bool Post { get; set; }
     }
 
     /// <summary>A camera profile: input, live and recording settings applied to cameras.</summary>
@@ -419,7 +412,7 @@ namespace Syravex.Video.Data.DataAccessInterfaces
         public StreamInfo LiveStreamInfo { get; set; }
 
         /// <summary>The recording settings by schedule.</summary>
-        public RecordingInfoCollection RecordingInfo { get; set; }
+        public Dictionary<int, RecordingInfo> RecordingInfo { get; set; }
     }
 
     /// <summary>A camera's video settings: input, live stream, recordings by schedule, edge storage.</summary>
@@ -465,7 +458,7 @@ namespace Syravex.Video.Data.DataAccessInterfaces
         public StreamInfo LiveStreamInfo { get; set; }
 
         /// <summary>The recording settings by schedule.</summary>
-        public RecordingInfoCollection RecordingInfo { get; set; }
+        public Dictionary<int, RecordingInfo> RecordingInfo { get; set; }
 
         /// <summary>The edge storage settings (null when off).</summary>
         public EdgeStorageInfo EdgeStorageInfo { get; set; }

@@ -812,6 +812,16 @@ namespace Syravex.Video.Data.TypedDataSet
                 Rows.Add(row);
             }
 
+            /// <summary>Adds a row of those values; returns it.</summary>
+            public EsmCoverageListRow AddEsmCoverageListRow(int ServerId, int CoverageId)
+            {
+                EsmCoverageListRow row = NewEsmCoverageListRow();
+                row.ServerId = ServerId;
+                row.CoverageId = CoverageId;
+                Rows.Add(row);
+                return row;
+            }
+
             protected override Type GetRowType()
             {
                 return typeof(EsmCoverageListRow);

@@ -3,6 +3,15 @@ using Syravex.VideoSolutions.Business.Common;
 namespace Syravex.VideoSolutions.Business.Extended.Client.Interfaces
 {
     /// <summary>
+    /// The kinds of server service the administration SDK configures.
+    /// </summary>
+    public enum ExNextivaServiceTypes
+    {
+        /// <summary>The media gateways, which relay video to remote clients.</summary>
+        MediaGateway = 0,
+    }
+
+    /// <summary>
     /// A media gateway service of the site (it relays video to remote clients).
     /// </summary>
     public interface IExMediaGatewayService

@@ -24,6 +24,15 @@ namespace Syravex.VideoSolutions.Collections
             m_propertyDefs[propertyDef.Name] = propertyDef;
         }
 
+        /// <summary>Adds the property with the definition of how it is shown (see <see cref="PropertyDef"/>).</summary>
+        public void Add(string key, object value, string displayName, string description, bool readOnly,
+            string defaultValue, bool browsable, string category)
+        {
+            Add(key, value);
+            Type type = value != null ? value.GetType() : typeof(object);
+            SetPropertyDef(new PropertyDef(type.FullName, key, displayName, type, description, readOnly, defaultValue, browsable, category));
+        }
+
         /// <summary>The definition associated with that property, or null.</summary>
         public PropertyDef GetPropertyDef(string name)
         {

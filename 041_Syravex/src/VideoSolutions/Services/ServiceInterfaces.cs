@@ -133,3 +133,11 @@ namespace Syravex.VideoSolutions
         RemoteClient,
     }
 }
+
+namespace Syravex.VideoSolutions
+{
+    /// <summary>The directory's management of its site among the system's sites (served under the directory's ID).</summary>
+    public interface ISiteManagement
+    {
+    }
+}

@@ -54,6 +54,13 @@ namespace Syravex.VideoSolutions.Services.Common.Diagnostics.Logging
         /// <summary>Stops timing and writes the time taken (at debug level).</summary>
         public void Stop()
         {
+            Stop(m_name);
+        }
+
+        /// <summary>Stops timing and writes the time taken (at debug level) under <paramref name="name"/>.</summary>
+        public void Stop(string name)
+        {
+            m_name = name;
             m_watch.Stop();
             if (m_logger != null && m_logger.IsDebugEnabled)
             {

@@ -92,6 +92,40 @@ namespace Syravex.VideoSolutions.Helpers.Networking
             return builder.Uri;
         }
 
+        /// <summary>
+        /// True for a mask of four dotted parts, each a number from 0 to 255 or "*" (any), such
+        /// as "192.168.*.*".
+        /// </summary>
+        public static bool IsValidMask(string mask)
+        {
+            if (string.IsNullOrEmpty(mask))
+                return false;
+            string[] parts = mask.Split('.');
+            if (parts.Length != 4)
+                return false;
+            foreach (string part in parts)
+            {
+                byte value;
+                if (part != "*" && !byte.TryParse(part, out value))
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>True when each part of the address equals the mask's part or the mask's part is "*".</summary>
+        public static bool IsIpAddressMatchingMask(string ipAddress, string[] mask)
+        {
+            string[] parts = (ipAddress ?? string.Empty).Split('.');
+            if (parts.Length != mask.Length)
+                return false;
+            for (int i = 0; i < parts.Length; i++)
+            {
+                if (mask[i] != "*" && mask[i] != parts[i])
+                    return false;
+            }
+            return true;
+        }
+
         private static bool InSubnet(IPAddress network, IPAddress mask, IPAddress address)
         {
             if (address.AddressFamily != AddressFamily.InterNetwork || network.AddressFamily != AddressFamily.InterNetwork)
