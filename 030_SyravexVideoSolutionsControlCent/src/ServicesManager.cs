@@ -23,7 +23,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
     /// The control center's link to the site's services: it keeps the caches of the cameras,
     /// monitors, equipment, screens and recorders that the controllers fetch, builds the device
     /// trees from them, and hands the trees' changes on to the business logic service, the
-    /// directory and the database.
+    /// directory and the database (which keeps the recorders, the ESMs and the equipment groups).
     /// </summary>
     public class ServicesManager
     {
@@ -742,7 +742,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             {
                 case DeviceType.Camera: id = Service<ICamera>().AddCameraGroup(parentId, name); break;
                 case DeviceType.Monitor: id = Service<IMonitor>().AddMonitorGroup(parentId, name); break;
-                case DeviceType.Equipment: id = Service<IEquipment>().AddEquipmentGroup(parentId, name); m_equipmentGroups = null; break;
+                case DeviceType.Equipment: id = VulcanSdkDalManager.Instance.AddEquipmentGroup(parentId, name); m_equipmentGroups = null; break;
                 default: throw new ArgumentException("No groups of " + type, "type");
             }
             CacheSystem cache = CacheOf(type);
@@ -791,7 +791,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             {
                 case DeviceType.Camera: moved = Service<ICamera>().MoveCameraGroup(groupId, currentParentId, newParentId); break;
                 case DeviceType.Monitor: moved = Service<IMonitor>().MoveMonitorGroup(groupId, currentParentId, newParentId); break;
-                case DeviceType.Equipment: moved = Service<IEquipment>().MoveEquipmentGroup(groupId, currentParentId, newParentId); m_equipmentGroups = null; break;
+                case DeviceType.Equipment: moved = VulcanSdkDalManager.Instance.MoveEquipmentGroup(groupId, currentParentId, newParentId); m_equipmentGroups = null; break;
                 default: throw new ArgumentException("No groups of " + type, "type");
             }
             if (moved)
@@ -807,7 +807,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             {
                 case DeviceType.Camera: deleted = Service<ICamera>().DeleteCameraGroup(groupId); break;
                 case DeviceType.Monitor: deleted = Service<IMonitor>().DeleteMonitorGroup(groupId); break;
-                case DeviceType.Equipment: deleted = Service<IEquipment>().DeleteEquipmentGroup(groupId); m_equipmentGroups = null; break;
+                case DeviceType.Equipment: deleted = VulcanSdkDalManager.Instance.DeleteEquipmentGroup(groupId); m_equipmentGroups = null; break;
                 default: throw new ArgumentException("No groups of " + type, "type");
             }
             if (deleted)
@@ -824,7 +824,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             {
                 case DeviceType.Camera: renamed = Service<ICamera>().RenameCameraGroup(groupId, name); break;
                 case DeviceType.Monitor: renamed = Service<IMonitor>().RenameMonitorGroup(groupId, name); break;
-                case DeviceType.Equipment: renamed = Service<IEquipment>().RenameEquipmentGroup(groupId, name); m_equipmentGroups = null; break;
+                case DeviceType.Equipment: renamed = VulcanSdkDalManager.Instance.RenameEquipmentGroup(groupId, name); m_equipmentGroups = null; break;
                 default: throw new ArgumentException("No groups of " + (DeviceType)node.Type, "node");
             }
             if (renamed)

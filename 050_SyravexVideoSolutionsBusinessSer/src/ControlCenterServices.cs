@@ -175,18 +175,6 @@ namespace Syravex.VideoSolutions.Business.Services.Common
         /// <summary>The equipment of a group (all when the ID is empty).</summary>
         DataObject[] GetEquipmentGroup(string groupId);
 
-        /// <summary>Makes an equipment group in the parent group; its ID.</summary>
-        long AddEquipmentGroup(long parentNodeId, string nodeName);
-
-        /// <summary>Moves an equipment group to another parent group.</summary>
-        bool MoveEquipmentGroup(long groupId, long currentParentNodeId, long newParentNodeId);
-
-        /// <summary>Deletes an equipment group.</summary>
-        bool DeleteEquipmentGroup(long nodeId);
-
-        /// <summary>Renames an equipment group.</summary>
-        bool RenameEquipmentGroup(long nodeId, string nodeName);
-
         /// <summary>Puts the equipment in the group.</summary>
         bool AddEquipmentToGroup(long groupId, long deviceId);
 

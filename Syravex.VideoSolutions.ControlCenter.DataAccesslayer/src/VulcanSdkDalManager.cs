@@ -87,6 +87,18 @@ namespace Syravex.VideoSolutions.ControlCenter.DataAccesslayer
         /// <summary>True when the recorder's cameras may fail over to another recorder.</summary>
         public bool RecorderAllowsFailOver(int recorderId) { return Devices.RecorderAllowsFailOver(recorderId); }
 
+        /// <summary>Makes an equipment group in the parent group; its ID.</summary>
+        public long AddEquipmentGroup(long parentId, string name) { return Devices.AddEquipmentGroup(parentId, name); }
+
+        /// <summary>Moves the equipment group from its parent to another.</summary>
+        public bool MoveEquipmentGroup(long groupId, long currentParentId, long newParentId) { return Devices.MoveEquipmentGroup(groupId, currentParentId, newParentId); }
+
+        /// <summary>Deletes the equipment group and the groups in it.</summary>
+        public bool DeleteEquipmentGroup(long groupId) { return Devices.DeleteEquipmentGroup(groupId); }
+
+        /// <summary>Renames the equipment group.</summary>
+        public bool RenameEquipmentGroup(long groupId, string name) { return Devices.RenameEquipmentGroup(groupId, name); }
+
         /// <summary>Deletes the recorder; false when there was none.</summary>
         public bool DeleteRecorder(int recorderId) { return Devices.DeleteRecorder(recorderId); }
 

@@ -57,6 +57,31 @@ namespace Syravex.Video.Data.DataAccess
             return allows != null && allows != DBNull.Value && Convert.ToBoolean(allows);
         }
 
+        /// <summary>Makes an equipment group in the parent group; its ID.</summary>
+        public long AddEquipmentGroup(long parentId, string name)
+        {
+            return Convert.ToInt64(SPGetScalar("proc_AddEquipmentGroup", new SyravexSqlParameter("@parentid", parentId), new SyravexSqlParameter("@groupname", name)));
+        }
+
+        /// <summary>Moves the equipment group from its parent to another; false when it is not in that parent.</summary>
+        public bool MoveEquipmentGroup(long groupId, long currentParentId, long newParentId)
+        {
+            return SPCallWriter("proc_MoveEquipmentGroup", new SyravexSqlParameter("@groupid", groupId),
+                new SyravexSqlParameter("@currentparentid", currentParentId), new SyravexSqlParameter("@newparentid", newParentId)) > 0;
+        }
+
+        /// <summary>Deletes the equipment group and the groups in it; false when there was none.</summary>
+        public bool DeleteEquipmentGroup(long groupId)
+        {
+            return SPCallWriter("proc_DeleteEquipmentGroup", new SyravexSqlParameter("@groupid", groupId)) > 0;
+        }
+
+        /// <summary>Renames the equipment group; false when there is none.</summary>
+        public bool RenameEquipmentGroup(long groupId, string name)
+        {
+            return SPCallWriter("proc_RenameEquipmentGroup", new SyravexSqlParameter("@groupid", groupId), new SyravexSqlParameter("@groupname", name)) > 0;
+        }
+
         /// <summary>True when cameras record on the recorder.</summary>
         public bool RecorderHasAssignedCameras(int computerId)
         {

@@ -35,13 +35,16 @@ namespace Syravex.Stubs.SiteServer
         internal readonly Dictionary<int, byte[]> Files = new Dictionary<int, byte[]>();
         internal int LastInvestigationResourceID;
 
+        /// <summary>The data file's root element, for the elements the other stand-in services read.</summary>
+        internal XElement Root;
+
         /// <summary>
         /// Reads the data file at <paramref name="_path"/>.
         /// </summary>
         public static SiteData Load(string _path)
         {
             XElement site = XDocument.Load(_path).Root;
-            SiteData data = new SiteData { Name = (string)site.Attribute("Name") };
+            SiteData data = new SiteData { Name = (string)site.Attribute("Name"), Root = site };
             foreach (XElement user in site.Elements("User"))
             {
                 data.Users[(string)user.Attribute("Login")] = new KeyValuePair<string, string>((string)user.Attribute("Password"), (string)user.Attribute("ResourceID"));

@@ -33,6 +33,14 @@ namespace Syravex.Stubs.SiteServer
             m_Host.AddServiceEndpoint(typeof(IContentManagerService), binding, new Uri(baseAddress, "ContentManager"));
             m_Host.AddServiceEndpoint(typeof(IInvestigationManagerService), binding, new Uri(baseAddress, "InvestigationManager"));
             m_Host.AddServiceEndpoint(typeof(IExportManagerService), binding, new Uri(baseAddress, "ExportManager"));
+            // The control center's administration services (users, groups, keyboards, privileges).
+            m_Host.AddServiceEndpoint(typeof(IUserManagerService), binding, new Uri(baseAddress, "UserManager"));
+            m_Host.AddServiceEndpoint(typeof(Syravex.VideoSolutions.Business.Extended.Client.WCF.IExUserManagerService), binding, new Uri(baseAddress, "ExUserManager"));
+            m_Host.AddServiceEndpoint(typeof(Syravex.VideoSolutions.Business.Extended.Client.WCF.IExSecurityGroupManagerService), binding, new Uri(baseAddress, "ExSecurityGroupManager"));
+            m_Host.AddServiceEndpoint(typeof(Syravex.VideoSolutions.Business.Extended.Client.WCF.IExKeyboardManagerService), binding, new Uri(baseAddress, "ExKeyboardManager"));
+            m_Host.AddServiceEndpoint(typeof(Syravex.VideoSolutions.Business.Extended.Client.WCF.IExPrivilegeManagerService), binding, new Uri(baseAddress, "ExPrivilegeManager"));
+            m_Host.AddServiceEndpoint(typeof(Syravex.VideoSolutions.Business.Extended.Client.WCF.IExExternalGroupManagerService), binding, new Uri(baseAddress, "ExExternalGroupManager"));
+            m_Host.AddServiceEndpoint(typeof(Syravex.VideoSolutions.Business.Extended.Client.WCF.IExNextivaServiceManagerService), binding, new Uri(baseAddress, "ExNextivaServiceManager"));
             m_Host.Open();
         }
 

@@ -37,15 +37,30 @@ namespace Syravex.VideoSolutions.Remoting
             return new IdentityProxy(type, (MarshalByRefObject)remote, identity).GetTransparentProxy();
         }
 
-        private sealed class IdentityProxy : RealProxy
+        private sealed class IdentityProxy : RealProxy, IRemotingTypeInfo
         {
             private readonly MarshalByRefObject m_target;
             private readonly SyravexIdentity m_identity;
 
             public IdentityProxy(Type type, MarshalByRefObject target, SyravexIdentity identity) : base(type)
             {
+                m_type = type;
                 m_target = target;
                 m_identity = identity;
+            }
+
+            private readonly Type m_type;
+
+            public string TypeName
+            {
+                get { return m_type.AssemblyQualifiedName; }
+                set { }
+            }
+
+            /// <summary>Casts to the remote object's other interfaces too, as the remoting proxy it wraps does.</summary>
+            public bool CanCastTo(Type fromType, object o)
+            {
+                return fromType.IsInterface || fromType.IsAssignableFrom(m_type);
             }
 
             public override IMessage Invoke(IMessage msg)

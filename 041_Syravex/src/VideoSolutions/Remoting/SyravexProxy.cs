@@ -21,7 +21,7 @@ namespace Syravex.VideoSolutions.Remoting
     /// cannot be reached, the proxy asks for a newer profile (unless told to keep its own) and,
     /// given one, makes the call once more at the new address.
     /// </summary>
-    public class SyravexProxy : RealProxy
+    public class SyravexProxy : RealProxy, IRemotingTypeInfo
     {
         private static readonly IExtendedLog s_logger = GlobalLogManager.GetLogger(typeof(SyravexProxy));
 
@@ -85,6 +85,22 @@ namespace Syravex.VideoSolutions.Remoting
         }
 
         /// <summary>Makes the call on the service.</summary>
+        /// <summary>The name of the type the proxy stands for.</summary>
+        public string TypeName
+        {
+            get { return m_type.AssemblyQualifiedName; }
+            set { }
+        }
+
+        /// <summary>
+        /// The proxy casts to the service's other interfaces too (a service is asked for by one
+        /// interface and used through the others its object implements).
+        /// </summary>
+        public bool CanCastTo(Type fromType, object o)
+        {
+            return fromType.IsInterface || fromType.IsAssignableFrom(m_type);
+        }
+
         public override IMessage Invoke(IMessage msg)
         {
             IMethodCallMessage call = (IMethodCallMessage)msg;

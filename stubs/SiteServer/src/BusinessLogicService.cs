@@ -1,0 +1,494 @@
+// Stand-in for the site's server: the business logic service the control center reaches by
+// remoting ("BusinessLogicService"): the cameras, monitors and devices of the logical and physical
+// trees, the general settings, the audit trail, the current site, the adaptors' settings and the
+// services' connection states, over the site data (its Camera, Group, Monitor, Device, Adaptor,
+// GeneralSetting elements and the Site's own attributes).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using System.Xml.Linq;
+using Syravex.VideoSolutions.Business.Services.Common;
+using Syravex.VideoSolutions.Collections;
+using Syravex.VideoSolutions.General;
+using Syravex.VideoSolutions.Resources;
+using CameraGroupDC = Syravex.VideoSolutions.Business.Client.WCF.DataObjectDCs.CameraGroupDC;
+
+namespace Syravex.Stubs.SiteServer
+{
+    /// <summary>
+    /// The business logic service's answers. The logical tree's nodes: the cameras' root is node 2
+    /// and the monitors' root node 3; a camera group of the site data is node 1000 + its ID.
+    /// </summary>
+    public class BusinessLogicService
+    {
+        private const int CamerasRoot = 2;
+        private const int MonitorsRoot = 3;
+        private const int GroupNodeOffset = 1000;
+
+        private readonly SiteData m_data;
+        private readonly List<Device> m_devices = new List<Device>();
+        private readonly Dictionary<string, PropertyBag> m_adaptors = new Dictionary<string, PropertyBag>(StringComparer.OrdinalIgnoreCase);
+        private readonly PropertyBag m_generalSettings = new PropertyBag();
+        private readonly Dictionary<string, EConnectionState> m_states = new Dictionary<string, EConnectionState>(StringComparer.OrdinalIgnoreCase);
+        private readonly SiteEntity m_site;
+
+        /// <summary>The entries written to the audit trail.</summary>
+        public readonly List<string> AuditTrail = new List<string>();
+
+        private class Device
+        {
+            public int ID;
+            public string Name, Guid;
+            public List<string> Groups;
+        }
+
+        /// <summary>The service over <paramref name="_data"/>.</summary>
+        public BusinessLogicService(SiteData _data)
+        {
+            m_data = _data;
+            XElement root = _data.Root;
+            foreach (XElement device in root.Elements("Device"))
+            {
+                m_devices.Add(new Device
+                {
+                    ID = (int)device.Attribute("ID"),
+                    Name = (string)device.Attribute("Name"),
+                    Guid = (string)device.Attribute("Guid"),
+                    Groups = ((string)device.Attribute("Groups") ?? string.Empty).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).ToList(),
+                });
+                m_states[(string)device.Attribute("Guid")] = (bool?)device.Attribute("Online") ?? true ? EConnectionState.Online : EConnectionState.Offline;
+            }
+            foreach (XElement camera in root.Elements("Camera"))
+            {
+                m_states[(string)camera.Attribute("Guid")] = (bool)camera.Attribute("IsConnected") ? EConnectionState.Online : EConnectionState.Offline;
+            }
+            foreach (XElement adaptor in root.Elements("Adaptor"))
+            {
+                PropertyBag settings = new PropertyBag();
+                foreach (XElement setting in adaptor.Elements("Setting"))
+                {
+                    settings.Add((string)setting.Attribute("Name"), Value(setting));
+                }
+                m_adaptors[(string)adaptor.Attribute("UniqueId")] = settings;
+            }
+            foreach (XElement setting in root.Elements("GeneralSetting"))
+            {
+                m_generalSettings.Add((string)setting.Attribute("Name"), Value(setting));
+            }
+            m_site = new SiteEntity
+            {
+                Guid = (string)root.Attribute("Guid"),
+                Name = _data.Name,
+                VMSiteId = (int?)root.Attribute("VMSiteId") ?? 1,
+            };
+            m_site.Premises.Country = (string)root.Attribute("Country") ?? string.Empty;
+        }
+
+        private static object Value(XElement _setting)
+        {
+            Type type = Type.GetType("System." + ((string)_setting.Attribute("Type") ?? "String"));
+            return Convert.ChangeType((string)_setting.Attribute("Value"), type, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>The unique ID of the camera (the video input it is).</summary>
+        private string CameraGuid(int _cameraID)
+        {
+            return (string)m_data.Root.Elements("Camera").First(c => (int)c.Attribute("ID") == _cameraID).Attribute("Guid");
+        }
+
+        private string MonitorGuid(int _monitorID)
+        {
+            return (string)m_data.Root.Elements("Monitor").First(c => (int)c.Attribute("ID") == _monitorID).Attribute("Guid");
+        }
+
+        private static string GroupNode(int? _groupID)
+        {
+            return (_groupID.HasValue ? GroupNodeOffset + _groupID.Value : CamerasRoot).ToString(CultureInfo.InvariantCulture);
+        }
+
+        #region ICamera
+
+        /// <summary>The camera groups and cameras (all of them for an empty group ID).</summary>
+        public DataObject[] GetCameraGroup(string _groupID)
+        {
+            lock (m_data)
+            {
+                List<DataObject> objects = new List<DataObject>();
+                foreach (CameraGroupDC group in m_data.Groups)
+                {
+                    DataObject item = new DataObject { IsGroup = true, ID = GroupNode(group.GroupID), Name = group.Name };
+                    item.ParentIDList.Add(GroupNode(group.ParentGroupID));
+                    objects.Add(item);
+                }
+                foreach (var camera in m_data.Cameras)
+                {
+                    DataObject item = new DataObject { ID = camera.CameraID.ToString(CultureInfo.InvariantCulture), Name = camera.Name, GUID = CameraGuid(camera.CameraID), IsPTZ = camera.IsPtz };
+                    foreach (KeyValuePair<int, int[]> group in m_data.GroupCameras.Where(g => g.Value.Contains(camera.CameraID)))
+                    {
+                        item.ParentIDList.Add(GroupNode(group.Key));
+                    }
+                    objects.Add(item);
+                }
+                return string.IsNullOrEmpty(_groupID) ? objects.ToArray()
+                    : objects.Where(o => o.ID == _groupID || o.ParentIDList.Contains(_groupID)).ToArray();
+            }
+        }
+
+        private int GroupID(long _node)
+        {
+            int id = (int)_node - GroupNodeOffset;
+            if (!m_data.Groups.Any(g => g.GroupID == id))
+            {
+                throw new ArgumentException("No camera group is node " + _node + ".");
+            }
+            return id;
+        }
+
+        private int? ParentGroupID(long _node)
+        {
+            return _node == CamerasRoot ? (int?)null : GroupID(_node);
+        }
+
+        /// <summary>Makes a camera group in the parent group; its node ID. An empty name, or the name of a group beside it, is refused.</summary>
+        public long AddCameraGroup(long _parentNodeId, string _nodeName)
+        {
+            lock (m_data)
+            {
+                int? parent = ParentGroupID(_parentNodeId);
+                CheckGroupName(parent, _nodeName, null);
+                int id = m_data.Groups.Select(g => g.GroupID).DefaultIfEmpty(0).Max() + 1;
+                m_data.Groups.Add(new CameraGroupDC(id, parent, _nodeName, 0));
+                m_data.GroupCameras[id] = new int[0];
+                return GroupNodeOffset + id;
+            }
+        }
+
+        private void CheckGroupName(int? _parent, string _name, int? _group)
+        {
+            if (string.IsNullOrWhiteSpace(_name))
+            {
+                throw new ArgumentException("A camera group needs a name.");
+            }
+            if (m_data.Groups.Any(g => g.ParentGroupID == _parent && g.GroupID != _group && string.Equals(g.Name, _name, StringComparison.OrdinalIgnoreCase)))
+            {
+                throw new ArgumentException("The group " + _name + " is already there.");
+            }
+        }
+
+        /// <summary>Renames the camera group.</summary>
+        public bool RenameCameraGroup(long _nodeId, string _nodeName)
+        {
+            lock (m_data)
+            {
+                CameraGroupDC group = m_data.Groups.First(g => g.GroupID == GroupID(_nodeId));
+                CheckGroupName(group.ParentGroupID, _nodeName, group.GroupID);
+                group.Name = _nodeName;
+                return true;
+            }
+        }
+
+        /// <summary>Moves the camera group to another parent; false when it was not in <paramref name="_currentParentNodeId"/>.</summary>
+        public bool MoveCameraGroup(long _groupId, long _currentParentNodeId, long _newParentNodeId)
+        {
+            lock (m_data)
+            {
+                CameraGroupDC group = m_data.Groups.First(g => g.GroupID == GroupID(_groupId));
+                if (group.ParentGroupID != ParentGroupID(_currentParentNodeId))
+                {
+                    return false;
+                }
+                group.ParentGroupID = ParentGroupID(_newParentNodeId);
+                return true;
+            }
+        }
+
+        /// <summary>Deletes the camera group and the groups in it; the cameras stay.</summary>
+        public bool DeleteCameraGroup(long _nodeId)
+        {
+            lock (m_data)
+            {
+                int id = GroupID(_nodeId);
+                foreach (CameraGroupDC child in m_data.Groups.Where(g => g.ParentGroupID == id).ToList())
+                {
+                    DeleteCameraGroup(GroupNodeOffset + child.GroupID);
+                }
+                m_data.Groups.RemoveAll(g => g.GroupID == id);
+                m_data.GroupCameras.Remove(id);
+                return true;
+            }
+        }
+
+        /// <summary>Puts the camera in the group; false when it already is.</summary>
+        public bool AddCameraToGroup(long _groupId, long _deviceId)
+        {
+            lock (m_data)
+            {
+                int id = GroupID(_groupId);
+                if (!m_data.Cameras.Any(c => c.CameraID == _deviceId) || m_data.GroupCameras[id].Contains((int)_deviceId))
+                {
+                    return false;
+                }
+                m_data.GroupCameras[id] = m_data.GroupCameras[id].Concat(new[] { (int)_deviceId }).ToArray();
+                return true;
+            }
+        }
+
+        /// <summary>Takes the camera out of the group; false when it was not in it.</summary>
+        public bool RemoveCameraFromGroup(long _groupId, long _deviceId)
+        {
+            lock (m_data)
+            {
+                int id = GroupID(_groupId);
+                if (!m_data.GroupCameras[id].Contains((int)_deviceId))
+                {
+                    return false;
+                }
+                m_data.GroupCameras[id] = m_data.GroupCameras[id].Where(c => c != _deviceId).ToArray();
+                return true;
+            }
+        }
+
+        /// <summary>Renames the camera; an empty name, or the name of another camera, is refused.</summary>
+        public bool RenameCamera(long _deviceId, string _deviceName)
+        {
+            lock (m_data)
+            {
+                if (string.IsNullOrWhiteSpace(_deviceName) || m_data.Cameras.Any(c => c.CameraID != _deviceId && string.Equals(c.Name, _deviceName, StringComparison.OrdinalIgnoreCase)))
+                {
+                    return false;
+                }
+                var camera = m_data.Cameras.FirstOrDefault(c => c.CameraID == _deviceId);
+                if (camera == null)
+                {
+                    return false;
+                }
+                camera.Name = _deviceName;
+                return true;
+            }
+        }
+
+        #endregion
+
+        #region IMonitor, IEquipment
+
+        /// <summary>The monitors (they are all in the monitors' root).</summary>
+        public DataObject[] GetMonitorGroup(string _groupID)
+        {
+            lock (m_data)
+            {
+                return m_data.Monitors.Select(m =>
+                {
+                    DataObject item = new DataObject { ID = m.MonitorID.ToString(CultureInfo.InvariantCulture), Name = m.Name, GUID = MonitorGuid(m.MonitorID) };
+                    item.ParentIDList.Add(MonitorsRoot.ToString(CultureInfo.InvariantCulture));
+                    return item;
+                }).Where(o => string.IsNullOrEmpty(_groupID) || o.ParentIDList.Contains(_groupID)).ToArray();
+            }
+        }
+
+        /// <summary>The devices, with the equipment groups they are in.</summary>
+        public DataObject[] GetEquipmentGroup(string _groupID)
+        {
+            lock (m_devices)
+            {
+                return m_devices.Where(d => string.IsNullOrEmpty(_groupID) || d.Groups.Contains(_groupID)).Select(d =>
+                {
+                    DataObject item = new DataObject { ID = d.ID.ToString(CultureInfo.InvariantCulture), Name = d.Name, GUID = d.Guid };
+                    item.ParentIDList.AddRange(d.Groups);
+                    return item;
+                }).ToArray();
+            }
+        }
+
+        /// <summary>Renames the device; an empty name is refused.</summary>
+        public bool RenameEquipment(long _deviceId, string _deviceName)
+        {
+            lock (m_devices)
+            {
+                Device device = m_devices.FirstOrDefault(d => d.ID == _deviceId);
+                if (device == null || string.IsNullOrWhiteSpace(_deviceName))
+                {
+                    return false;
+                }
+                device.Name = _deviceName;
+                return true;
+            }
+        }
+
+        /// <summary>Puts the device in the equipment group; false when it already is.</summary>
+        public bool AddEquipmentToGroup(long _groupId, long _deviceId)
+        {
+            lock (m_devices)
+            {
+                Device device = m_devices.FirstOrDefault(d => d.ID == _deviceId);
+                string group = _groupId.ToString(CultureInfo.InvariantCulture);
+                if (device == null || device.Groups.Contains(group))
+                {
+                    return false;
+                }
+                device.Groups.Add(group);
+                return true;
+            }
+        }
+
+        /// <summary>Takes the device out of the equipment group; false when it was not in it.</summary>
+        public bool RemoveEquipmentFromGroup(long _groupId, long _deviceId)
+        {
+            lock (m_devices)
+            {
+                Device device = m_devices.FirstOrDefault(d => d.ID == _deviceId);
+                return device != null && device.Groups.Remove(_groupId.ToString(CultureInfo.InvariantCulture));
+            }
+        }
+
+        #endregion
+
+        #region Settings, audit, sites, states
+
+        /// <summary>The general settings asked for that the site has.</summary>
+        public PropertyBag GetGeneralSettings(StringList _settings)
+        {
+            PropertyBag bag = new PropertyBag();
+            foreach (string name in _settings)
+            {
+                if (m_generalSettings.ContainsKey(name))
+                {
+                    bag.Add(name, m_generalSettings[name]);
+                }
+            }
+            return bag;
+        }
+
+        /// <summary>Writes the message to the audit trail.</summary>
+        public void Audit(ExtendedMessageInfo _msg)
+        {
+            lock (AuditTrail)
+            {
+                AuditTrail.Add(_msg.Message);
+            }
+        }
+
+        /// <summary>The site (the stand-in serves one).</summary>
+        public List<SiteInfo> GetAllSites()
+        {
+            return new List<SiteInfo> { new SiteInfo { Guid = new Guid(m_site.Guid), Name = m_site.Name } };
+        }
+
+        /// <summary>The connection state of the cameras and devices.</summary>
+        public Dictionary<string, EConnectionState> GetServiceStatusList()
+        {
+            lock (m_states)
+            {
+                return new Dictionary<string, EConnectionState>(m_states);
+            }
+        }
+
+        /// <summary>The current site.</summary>
+        public SiteEntity GetCurrentSite()
+        {
+            lock (m_site)
+            {
+                SiteEntity site = new SiteEntity { Guid = m_site.Guid, Name = m_site.Name, VMSiteId = m_site.VMSiteId };
+                site.Premises.Country = m_site.Premises.Country;
+                return site;
+            }
+        }
+
+        /// <summary>Saves the current site's name and premises; a site without a name, or another site, is refused.</summary>
+        public MultiSiteError UpdateCurrentSite(SiteEntity _site)
+        {
+            if (_site == null || string.IsNullOrWhiteSpace(_site.Name))
+            {
+                return MultiSiteError.InvalidParameters;
+            }
+            lock (m_site)
+            {
+                if (!string.Equals(_site.Guid, m_site.Guid, StringComparison.OrdinalIgnoreCase))
+                {
+                    return MultiSiteError.InvalidSiteId;
+                }
+                m_site.Name = _site.Name;
+                m_site.Premises.Country = _site.Premises.Country;
+                m_data.Name = _site.Name;
+                return MultiSiteError.None;
+            }
+        }
+
+        /// <summary>The text encrypted with the site's key (derived from its unique ID), as base 64.</summary>
+        public string EncryptString(string _text)
+        {
+            using (Aes aes = Aes.Create())
+            using (SHA256 sha = SHA256.Create())
+            {
+                aes.Key = sha.ComputeHash(Encoding.UTF8.GetBytes(m_site.Guid));
+                aes.IV = new byte[16];
+                byte[] plain = Encoding.UTF8.GetBytes(_text ?? string.Empty);
+                using (ICryptoTransform encryptor = aes.CreateEncryptor())
+                {
+                    return Convert.ToBase64String(encryptor.TransformFinalBlock(plain, 0, plain.Length));
+                }
+            }
+        }
+
+        #endregion
+
+        #region IAdaptorService
+
+        /// <summary>The settings of the adaptor; null for an unknown adaptor.</summary>
+        public PropertyBag GetAdaptorProperties(string _adaptorId)
+        {
+            lock (m_adaptors)
+            {
+                PropertyBag settings;
+                return m_adaptors.TryGetValue(_adaptorId, out settings) ? (PropertyBag)settings.Clone() : null;
+            }
+        }
+
+        /// <summary>
+        /// Saves the adaptor's settings it knows, all or none: a value that is not of the setting's
+        /// type, or a discovery port outside 1 to 65535, is refused.
+        /// </summary>
+        public bool SetAdaptorProperties(string _adaptorId, PropertyBag _properties)
+        {
+            lock (m_adaptors)
+            {
+                PropertyBag settings;
+                if (_properties == null || !m_adaptors.TryGetValue(_adaptorId, out settings))
+                {
+                    return false;
+                }
+                Dictionary<string, object> values = new Dictionary<string, object>();
+                foreach (DictionaryEntry entry in _properties)
+                {
+                    string name = (string)entry.Key;
+                    if (!settings.ContainsKey(name))
+                    {
+                        continue;
+                    }
+                    try
+                    {
+                        values[name] = Convert.ChangeType(entry.Value, settings[name].GetType(), CultureInfo.InvariantCulture);
+                    }
+                    catch (Exception)
+                    {
+                        return false;
+                    }
+                    if (name == "DiscoveryPort" && ((int)values[name] < 1 || (int)values[name] > 65535))
+                    {
+                        return false;
+                    }
+                }
+                foreach (KeyValuePair<string, object> value in values)
+                {
+                    settings[value.Key] = value.Value;
+                }
+                return true;
+            }
+        }
+
+        #endregion
+    }
+}
