@@ -79,3 +79,164 @@ CREATE TABLE audit (
     applicationname varchar(100),
     message         text
 );
+
+-- == The control center's data managers (DevicesDM, MapsDM) ==
+-- A procedure whose caller checks what it changed returns the number of rows changed.
+
+-- The recorders are the computers that record: their ESM (archive server) and failover.
+ALTER TABLE recorders
+    ADD COLUMN serverid        integer,
+    ADD COLUMN oosflag         boolean,
+    ADD COLUMN failovergroupid integer,
+    ADD COLUMN allowfailover   boolean NOT NULL DEFAULT false;
+
+CREATE TABLE archivers (
+    compid      integer PRIMARY KEY,
+    compname    varchar(100) NOT NULL,
+    ipaddress   varchar(64)
+);
+
+CREATE TABLE recorderstorage (
+    compid      integer NOT NULL,
+    diskpath    varchar(255) NOT NULL,
+    capacitymb  bigint NOT NULL,
+    freemb      bigint NOT NULL,
+    PRIMARY KEY (compid, diskpath)
+);
+
+CREATE TABLE recordersettings (
+    compid       integer NOT NULL,
+    settingname  varchar(100) NOT NULL,
+    settingvalue varchar(255),
+    PRIMARY KEY (compid, settingname)
+);
+
+CREATE TABLE globalsettings (
+    settingname  varchar(100) PRIMARY KEY,
+    settingvalue varchar(255)
+);
+
+-- The cameras' recorders.
+CREATE TABLE camerarecorders (
+    camid       integer NOT NULL,
+    camname     varchar(100),
+    camguid     uuid,
+    recid       integer NOT NULL,
+    PRIMARY KEY (camid, recid)
+);
+
+-- The equipment (devices) groups; the top group has no parent.
+CREATE TABLE equipmentgroups (
+    groupid     serial PRIMARY KEY,
+    parentid    integer REFERENCES equipmentgroups (groupid) ON DELETE CASCADE,
+    groupname   varchar(100) NOT NULL
+);
+INSERT INTO equipmentgroups (groupname) VALUES ('Equipment');
+
+CREATE TABLE devices (
+    deviceguid        uuid PRIMARY KEY,
+    discoveryuniqueid varchar(100),
+    name              varchar(100) NOT NULL,
+    ipaddress         varchar(64)
+);
+
+-- The site itself and the sites it knows.
+CREATE TABLE sites2 (
+    site_guid        uuid PRIMARY KEY,
+    site_name        varchar(100) NOT NULL,
+    remotingaddress  varchar(255),
+    is_main          boolean NOT NULL DEFAULT false
+);
+
+CREATE TABLE maps (
+    imgid       serial PRIMARY KEY,
+    imgname     varchar(100) NOT NULL,
+    building    varchar(100),
+    toplevel    boolean NOT NULL DEFAULT false
+);
+
+CREATE FUNCTION proc_GetAllRecorders()
+    RETURNS TABLE ("ComputerId" integer, "ComputerName" varchar, "IPAddress" varchar, "ServerId" integer, "OosFlag" boolean)
+    AS 'SELECT recid, recname, ipaddress, serverid, oosflag FROM recorders ORDER BY recid' LANGUAGE sql;
+
+CREATE FUNCTION proc_DeleteRecorder(compid integer) RETURNS integer AS $$
+    WITH deleted AS (DELETE FROM recorders WHERE recid = $1 RETURNING 1) SELECT count(*)::integer FROM deleted
+$$ LANGUAGE sql;
+
+CREATE FUNCTION proc_SetRecorderServer(compid integer, serverid integer) RETURNS integer AS $$
+    WITH changed AS (UPDATE recorders SET serverid = $2 WHERE recid = $1 RETURNING 1) SELECT count(*)::integer FROM changed
+$$ LANGUAGE sql;
+
+CREATE FUNCTION proc_GetRecorderFailOverGroupId(compid integer) RETURNS integer
+    AS 'SELECT failovergroupid FROM recorders WHERE recid = $1' LANGUAGE sql;
+
+CREATE FUNCTION proc_RecorderAllowsFailOver(compid integer) RETURNS boolean
+    AS 'SELECT allowfailover FROM recorders WHERE recid = $1' LANGUAGE sql;
+
+CREATE FUNCTION proc_RecorderCameraCount(compid integer) RETURNS integer
+    AS 'SELECT count(*)::integer FROM camerarecorders WHERE recid = $1' LANGUAGE sql;
+
+CREATE FUNCTION proc_GetCamerasForRecorder(compid integer) RETURNS TABLE (camid integer, camname varchar, camguid uuid)
+    AS 'SELECT camid, camname, camguid FROM camerarecorders WHERE recid = $1 ORDER BY camid' LANGUAGE sql;
+
+CREATE FUNCTION proc_GetCameraToRecorderAssociations() RETURNS TABLE (camid integer, recid integer)
+    AS 'SELECT camid, recid FROM camerarecorders ORDER BY camid, recid' LANGUAGE sql;
+
+CREATE FUNCTION proc_GetRecorderStorage(compid integer)
+    RETURNS TABLE ("ComputerId" integer, "DiskPath" varchar, "CapacityMB" bigint, "FreeMB" bigint)
+    AS 'SELECT compid, diskpath, capacitymb, freemb FROM recorderstorage WHERE compid = $1 ORDER BY diskpath' LANGUAGE sql;
+
+CREATE FUNCTION proc_GetRecorderSettings(compid integer)
+    RETURNS TABLE ("ComputerId" integer, "SettingName" varchar, "SettingValue" varchar)
+    AS 'SELECT compid, settingname, settingvalue FROM recordersettings WHERE compid = $1' LANGUAGE sql;
+
+CREATE FUNCTION proc_GetGlobalSettings() RETURNS TABLE ("SettingName" varchar, "SettingValue" varchar)
+    AS 'SELECT settingname, settingvalue FROM globalsettings' LANGUAGE sql;
+
+CREATE FUNCTION proc_GetEquipmentGroups() RETURNS TABLE ("GroupId" integer, "ParentId" integer, "GroupName" varchar)
+    AS 'SELECT groupid, parentid, groupname FROM equipmentgroups ORDER BY groupid' LANGUAGE sql;
+
+CREATE FUNCTION proc_AddEquipmentGroup(parentid bigint, groupname varchar) RETURNS integer AS $$
+    INSERT INTO equipmentgroups (parentid, groupname) VALUES ($1, $2) RETURNING groupid
+$$ LANGUAGE sql;
+
+CREATE FUNCTION proc_MoveEquipmentGroup(groupid bigint, currentparentid bigint, newparentid bigint) RETURNS integer AS $$
+    WITH moved AS (UPDATE equipmentgroups SET parentid = $3 WHERE groupid = $1 AND parentid = $2 RETURNING 1)
+    SELECT count(*)::integer FROM moved
+$$ LANGUAGE sql;
+
+CREATE FUNCTION proc_DeleteEquipmentGroup(groupid bigint) RETURNS integer AS $$
+    WITH deleted AS (DELETE FROM equipmentgroups WHERE groupid = $1 RETURNING 1) SELECT count(*)::integer FROM deleted
+$$ LANGUAGE sql;
+
+CREATE FUNCTION proc_RenameEquipmentGroup(groupid bigint, groupname varchar) RETURNS integer AS $$
+    WITH renamed AS (UPDATE equipmentgroups SET groupname = $2 WHERE groupid = $1 RETURNING 1) SELECT count(*)::integer FROM renamed
+$$ LANGUAGE sql;
+
+CREATE FUNCTION proc_GetDevices()
+    RETURNS TABLE ("DeviceGUID" uuid, "DiscoveryUniqueId" varchar, "Name" varchar, "IPAddress" varchar)
+    AS 'SELECT deviceguid, discoveryuniqueid, name, ipaddress FROM devices ORDER BY name' LANGUAGE sql;
+
+CREATE FUNCTION proc_GetDeviceIPAddress(deviceguid varchar) RETURNS varchar
+    AS 'SELECT ipaddress FROM devices WHERE deviceguid = $1::uuid' LANGUAGE sql;
+
+CREATE FUNCTION proc_GetComputerById(compid integer)
+    RETURNS TABLE (compid integer, compname varchar, compdesc varchar, ipaddr varchar)
+    AS 'SELECT recid, recname, recdesc, ipaddress FROM recorders WHERE recid = $1' LANGUAGE sql;
+
+CREATE FUNCTION proc_UpdateComputer(compid integer, compname varchar, compdesc varchar, ipaddr varchar) RETURNS integer AS $$
+    WITH changed AS (UPDATE recorders SET recname = $2, recdesc = $3, ipaddress = $4 WHERE recid = $1 RETURNING 1)
+    SELECT count(*)::integer FROM changed
+$$ LANGUAGE sql;
+
+CREATE FUNCTION proc_GetMainSite()
+    RETURNS TABLE (site_guid uuid, site_name varchar, "RemotingAddress" varchar, is_main boolean)
+    AS 'SELECT site_guid, site_name, remotingaddress, is_main FROM sites2 WHERE is_main' LANGUAGE sql;
+
+CREATE FUNCTION proc_GetArchiverList()
+    RETURNS TABLE ("ComputerId" integer, "ComputerName" varchar, "IPAddress" varchar)
+    AS 'SELECT compid, compname, ipaddress FROM archivers ORDER BY compname' LANGUAGE sql;
+
+CREATE FUNCTION proc_GetMapsByBuilding()
+    RETURNS TABLE ("pkcIMGID" integer, "sIMGNAME" varchar, "bTOPLEVEL" boolean)
+    AS 'SELECT imgid, imgname, toplevel FROM maps ORDER BY building, imgname' LANGUAGE sql;

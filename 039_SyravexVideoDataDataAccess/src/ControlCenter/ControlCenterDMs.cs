@@ -27,7 +27,7 @@ namespace Syravex.Video.Data.DataAccess
         /// <summary>Deletes the recorder <paramref name="computerId"/>; false when there was none.</summary>
         public bool DeleteRecorder(int computerId)
         {
-            return SPCallWriter("proc_DeleteRecorder", new SyravexSqlParameter("@compid", computerId)) > 0;
+            return TypedTableFiller.Changed(SPGetScalar("proc_DeleteRecorder", new SyravexSqlParameter("@compid", computerId)));
         }
 
         /// <summary>The disks of the recorder.</summary>
@@ -39,8 +39,8 @@ namespace Syravex.Video.Data.DataAccess
         /// <summary>Assigns the recorder to the ESM (none for null); false when there is no such recorder.</summary>
         public bool SetRecorderServer(int computerId, int? serverId)
         {
-            return SPCallWriter("proc_SetRecorderServer", new SyravexSqlParameter("@compid", computerId),
-                new SyravexSqlParameter("@serverid", DbType.Int32, serverId.HasValue ? (object)serverId.Value : DBNull.Value)) > 0;
+            return TypedTableFiller.Changed(SPGetScalar("proc_SetRecorderServer", new SyravexSqlParameter("@compid", computerId),
+                new SyravexSqlParameter("@serverid", DbType.Int32, serverId.HasValue ? (object)serverId.Value : DBNull.Value)));
         }
 
         /// <summary>The failover group of the recorder; -1 for none.</summary>
@@ -66,20 +66,20 @@ namespace Syravex.Video.Data.DataAccess
         /// <summary>Moves the equipment group from its parent to another; false when it is not in that parent.</summary>
         public bool MoveEquipmentGroup(long groupId, long currentParentId, long newParentId)
         {
-            return SPCallWriter("proc_MoveEquipmentGroup", new SyravexSqlParameter("@groupid", groupId),
-                new SyravexSqlParameter("@currentparentid", currentParentId), new SyravexSqlParameter("@newparentid", newParentId)) > 0;
+            return TypedTableFiller.Changed(SPGetScalar("proc_MoveEquipmentGroup", new SyravexSqlParameter("@groupid", groupId),
+                new SyravexSqlParameter("@currentparentid", currentParentId), new SyravexSqlParameter("@newparentid", newParentId)));
         }
 
         /// <summary>Deletes the equipment group and the groups in it; false when there was none.</summary>
         public bool DeleteEquipmentGroup(long groupId)
         {
-            return SPCallWriter("proc_DeleteEquipmentGroup", new SyravexSqlParameter("@groupid", groupId)) > 0;
+            return TypedTableFiller.Changed(SPGetScalar("proc_DeleteEquipmentGroup", new SyravexSqlParameter("@groupid", groupId)));
         }
 
         /// <summary>Renames the equipment group; false when there is none.</summary>
         public bool RenameEquipmentGroup(long groupId, string name)
         {
-            return SPCallWriter("proc_RenameEquipmentGroup", new SyravexSqlParameter("@groupid", groupId), new SyravexSqlParameter("@groupname", name)) > 0;
+            return TypedTableFiller.Changed(SPGetScalar("proc_RenameEquipmentGroup", new SyravexSqlParameter("@groupid", groupId), new SyravexSqlParameter("@groupname", name)));
         }
 
         /// <summary>True when cameras record on the recorder.</summary>
@@ -152,11 +152,11 @@ namespace Syravex.Video.Data.DataAccess
         /// <summary>Changes the computer's name, description and address.</summary>
         public bool UpdateComputer(int computerId, string name, string description, string ipAddress)
         {
-            return SPCallWriter("proc_UpdateComputer",
+            return TypedTableFiller.Changed(SPGetScalar("proc_UpdateComputer",
                 new SyravexSqlParameter("@compid", computerId),
                 new SyravexSqlParameter("@compname", name),
                 new SyravexSqlParameter("@compdesc", (object)description ?? DBNull.Value),
-                new SyravexSqlParameter("@ipaddr", ipAddress)) > 0;
+                new SyravexSqlParameter("@ipaddr", ipAddress)));
         }
 
         /// <summary>The site itself (the main site), or null.</summary>
@@ -307,13 +307,13 @@ namespace Syravex.Video.Data.DataAccess
         /// <summary>Renames the schedule; false when there is none.</summary>
         public bool UpdateScheduleDescription(int scheduleId, string name)
         {
-            return SPCallWriter("proc_UpdateScheduleDescription", new SyravexSqlParameter("@schedid", scheduleId), new SyravexSqlParameter("@scheddesc", name)) > 0;
+            return TypedTableFiller.Changed(SPGetScalar("proc_UpdateScheduleDescription", new SyravexSqlParameter("@schedid", scheduleId), new SyravexSqlParameter("@scheddesc", name)));
         }
 
         /// <summary>Deletes the schedule and its ranges; false when there is none.</summary>
         public bool DeleteSchedule(int scheduleId)
         {
-            return SPCallWriter("proc_DeleteSchedule", new SyravexSqlParameter("@schedid", scheduleId)) > 0;
+            return TypedTableFiller.Changed(SPGetScalar("proc_DeleteSchedule", new SyravexSqlParameter("@schedid", scheduleId)));
         }
 
         /// <summary>Adds a time range on the days given; its ID.</summary>
@@ -336,19 +336,19 @@ namespace Syravex.Video.Data.DataAccess
         /// <summary>Deletes the time range; false when there is none.</summary>
         public bool DeleteScheduleDetail(int detailId)
         {
-            return SPCallWriter("proc_DeleteScheduleDetail", new SyravexSqlParameter("@detailid", detailId)) > 0;
+            return TypedTableFiller.Changed(SPGetScalar("proc_DeleteScheduleDetail", new SyravexSqlParameter("@detailid", detailId)));
         }
 
         /// <summary>Gives the ranges to the schedule.</summary>
         public bool AddDetailToSchedule(int scheduleId, int detailId)
         {
-            return SPCallWriter("proc_AddDetailToSchedule", new SyravexSqlParameter("@schedid", scheduleId), new SyravexSqlParameter("@detailid", detailId)) > 0;
+            return TypedTableFiller.Changed(SPGetScalar("proc_AddDetailToSchedule", new SyravexSqlParameter("@schedid", scheduleId), new SyravexSqlParameter("@detailid", detailId)));
         }
 
         /// <summary>Takes the range from the schedule; false when the schedule did not have it.</summary>
         public bool RemoveDetailFromSchedule(int scheduleId, int detailId)
         {
-            return SPCallWriter("proc_RemoveDetailFromSchedule", new SyravexSqlParameter("@schedid", scheduleId), new SyravexSqlParameter("@detailid", detailId)) > 0;
+            return TypedTableFiller.Changed(SPGetScalar("proc_RemoveDetailFromSchedule", new SyravexSqlParameter("@schedid", scheduleId), new SyravexSqlParameter("@detailid", detailId)));
         }
 
         /// <summary>The camera tampering settings.</summary>
@@ -385,7 +385,7 @@ namespace Syravex.Video.Data.DataAccess
         /// <summary>Deletes the tour; false when there is none.</summary>
         public bool RemoveSequence(int tourId)
         {
-            return SPCallWriter("proc_RemoveSequence", new SyravexSqlParameter("@tourid", tourId)) > 0;
+            return TypedTableFiller.Changed(SPGetScalar("proc_RemoveSequence", new SyravexSqlParameter("@tourid", tourId)));
         }
 
         /// <summary>Takes every camera out of the tour.</summary>
@@ -409,7 +409,7 @@ namespace Syravex.Video.Data.DataAccess
         /// <summary>Deletes the salvo; false when there is none.</summary>
         public bool DeleteSalvo(int salvoId)
         {
-            return SPCallWriter("proc_DeleteSalvo", new SyravexSqlParameter("@salvoid", salvoId)) > 0;
+            return TypedTableFiller.Changed(SPGetScalar("proc_DeleteSalvo", new SyravexSqlParameter("@salvoid", salvoId)));
         }
 
         /// <summary>Takes every monitor out of the salvo.</summary>
@@ -436,6 +436,15 @@ namespace Syravex.Video.Data.DataAccess
             DataTable result = dataAccess.SPCallReader(procedureName, parameters).Tables[0];
             result.TableName = table.TableName;
             table.Merge(result, false, MissingSchemaAction.Ignore);
+        }
+
+        /// <summary>
+        /// True when the procedure's result (the number of rows it changed, as its function
+        /// returns it) is above zero.
+        /// </summary>
+        internal static bool Changed(object count)
+        {
+            return count != null && count != DBNull.Value && Convert.ToInt64(count) > 0;
         }
     }
 }

@@ -1,8 +1,9 @@
 // Stand-in for the site's server: the business logic service the control center reaches by
 // remoting ("BusinessLogicService"): the cameras, monitors and devices of the logical and physical
-// trees, the general settings, the audit trail, the current site, the adaptors' settings and the
-// services' connection states, over the site data (its Camera, Group, Monitor, Device, Adaptor,
-// GeneralSetting elements and the Site's own attributes).
+// trees, the general settings, the audit trail, the current site, the adaptors' settings, the
+// services' connection states and the event manager's workstations, recipient groups and alarm
+// responses, over the site data (its Camera, Group, Monitor, Device, Adaptor, GeneralSetting,
+// Workstation, RecipientGroup, AlarmResponse elements and the Site's own attributes).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -35,6 +36,9 @@ namespace Syravex.Stubs.SiteServer
         private readonly PropertyBag m_generalSettings = new PropertyBag();
         private readonly Dictionary<string, EConnectionState> m_states = new Dictionary<string, EConnectionState>(StringComparer.OrdinalIgnoreCase);
         private readonly SiteEntity m_site;
+        private readonly List<WorkstationData> m_workstations = new List<WorkstationData>();
+        private readonly List<RecipientGroupData> m_recipientGroups = new List<RecipientGroupData>();
+        private readonly List<AlarmResponse> m_alarmResponses = new List<AlarmResponse>();
 
         /// <summary>The entries written to the audit trail.</summary>
         public readonly List<string> AuditTrail = new List<string>();
@@ -78,6 +82,20 @@ namespace Syravex.Stubs.SiteServer
             foreach (XElement setting in root.Elements("GeneralSetting"))
             {
                 m_generalSettings.Add((string)setting.Attribute("Name"), Value(setting));
+            }
+            foreach (XElement workstation in root.Elements("Workstation"))
+            {
+                m_workstations.Add(new WorkstationData { Id = (int)workstation.Attribute("ID"), Name = (string)workstation.Attribute("Name"), ComputerName = (string)workstation.Attribute("ComputerName") });
+            }
+            foreach (XElement group in root.Elements("RecipientGroup"))
+            {
+                RecipientGroupData data = new RecipientGroupData { Id = (int)group.Attribute("ID"), Name = (string)group.Attribute("Name") };
+                data.UserRecipientIds.AddRange(((string)group.Attribute("Users") ?? string.Empty).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse));
+                m_recipientGroups.Add(data);
+            }
+            foreach (XElement response in root.Elements("AlarmResponse"))
+            {
+                m_alarmResponses.Add(new AlarmResponse { ID = (int)response.Attribute("ID"), Name = (string)response.Attribute("Name") });
             }
             m_site = new SiteEntity
             {
@@ -430,6 +448,37 @@ namespace Syravex.Stubs.SiteServer
                 {
                     return Convert.ToBase64String(encryptor.TransformFinalBlock(plain, 0, plain.Length));
                 }
+            }
+        }
+
+        #endregion
+
+        #region IEventManager
+
+        /// <summary>The workstations.</summary>
+        public List<WorkstationData> GetAllWorkstations()
+        {
+            lock (m_workstations)
+            {
+                return m_workstations.ToList();
+            }
+        }
+
+        /// <summary>The alarms' recipient groups.</summary>
+        public List<RecipientGroupData> GetAllRecipientGroups()
+        {
+            lock (m_recipientGroups)
+            {
+                return m_recipientGroups.ToList();
+            }
+        }
+
+        /// <summary>The IDs and names of the alarm responses.</summary>
+        public List<AlarmResponse> GetAllAlarmResponseNames()
+        {
+            lock (m_alarmResponses)
+            {
+                return m_alarmResponses.ToList();
             }
         }
 
