@@ -240,3 +240,218 @@ CREATE FUNCTION proc_GetArchiverList()
 CREATE FUNCTION proc_GetMapsByBuilding()
     RETURNS TABLE ("pkcIMGID" integer, "sIMGNAME" varchar, "bTOPLEVEL" boolean)
     AS 'SELECT imgid, imgname, toplevel FROM maps ORDER BY building, imgname' LANGUAGE sql;
+
+-- == The control center's data managers (EsmDM) ==
+CREATE TABLE esms (
+    serverid      integer PRIMARY KEY,
+    generateevent boolean
+);
+
+CREATE TABLE esmcoverages (
+    serverid    integer NOT NULL,
+    coverageid  integer NOT NULL,
+    PRIMARY KEY (serverid, coverageid)
+);
+
+CREATE TABLE esmglobalsettings (
+    retentiondays integer NOT NULL,
+    generateevent boolean NOT NULL
+);
+INSERT INTO esmglobalsettings (retentiondays, generateevent) VALUES (30, false);
+
+CREATE TABLE videomedia (
+    mediaid     serial PRIMARY KEY,
+    siteguid    uuid NOT NULL,
+    location    varchar(255),
+    storagetype integer NOT NULL
+);
+
+CREATE FUNCTION proc_GetEsmList() RETURNS TABLE ("ServerId" integer, "GenerateEventOnInsufficientEsmRetention" boolean)
+    AS 'SELECT serverid, generateevent FROM esms ORDER BY serverid' LANGUAGE sql;
+
+CREATE FUNCTION proc_GetEsm(serverid integer) RETURNS TABLE ("ServerId" integer, "GenerateEventOnInsufficientEsmRetention" boolean)
+    AS 'SELECT serverid, generateevent FROM esms WHERE serverid = $1' LANGUAGE sql;
+
+CREATE FUNCTION proc_SetEsm(serverid integer, generateevent boolean) RETURNS void AS $$
+    INSERT INTO esms (serverid, generateevent) VALUES ($1, $2)
+    ON CONFLICT (serverid) DO UPDATE SET generateevent = EXCLUDED.generateevent
+$$ LANGUAGE sql;
+
+CREATE FUNCTION proc_GetEsmCoverageList(serverid integer) RETURNS TABLE ("ServerId" integer, "CoverageId" integer)
+    AS 'SELECT serverid, coverageid FROM esmcoverages WHERE serverid = $1 ORDER BY coverageid' LANGUAGE sql;
+
+CREATE FUNCTION proc_SetEsmCoverage(serverid integer, coverageid integer) RETURNS void
+    AS 'INSERT INTO esmcoverages (serverid, coverageid) VALUES ($1, $2) ON CONFLICT DO NOTHING' LANGUAGE sql;
+
+CREATE FUNCTION proc_DeleteEsmCoverage(serverid integer, coverageid integer) RETURNS void
+    AS 'DELETE FROM esmcoverages WHERE serverid = $1 AND coverageid = $2' LANGUAGE sql;
+
+CREATE FUNCTION proc_GetEsmGlobalSettings() RETURNS TABLE ("RetentionDays" integer, "GenerateEventOnInsufficientEsmRetention" boolean)
+    AS 'SELECT retentiondays, generateevent FROM esmglobalsettings' LANGUAGE sql;
+
+CREATE FUNCTION proc_GetAllVideoMedia() RETURNS TABLE ("MediaId" integer, "SiteGUID" uuid, "Location" varchar, "StorageType" integer)
+    AS 'SELECT mediaid, siteguid, location, storagetype FROM videomedia ORDER BY mediaid' LANGUAGE sql;
+
+-- == The control center's data managers (SchedulesDM): the schedules (coverages), their time
+-- ranges (scheddetails, schedgroups above) and what uses them ==
+CREATE TABLE scheddescs (
+    schedid     serial PRIMARY KEY,
+    scheddesc   varchar(100) NOT NULL,
+    isbuiltin   boolean NOT NULL DEFAULT false
+);
+
+ALTER TABLE scheddetails
+    ADD COLUMN detaildesc  varchar(100),
+    ADD COLUMN isexception boolean NOT NULL DEFAULT false;
+CREATE SEQUENCE scheddetails_detailid_seq START 1000 OWNED BY scheddetails.detailid;
+ALTER TABLE scheddetails ALTER COLUMN detailid SET DEFAULT nextval('scheddetails_detailid_seq');
+
+CREATE TABLE scheduleusage (
+    schedid     integer NOT NULL,
+    objecttype  integer NOT NULL,
+    objectid    integer NOT NULL
+);
+
+CREATE TABLE coverageserviceprofiles (
+    schedid     integer NOT NULL,
+    uniqueid    varchar(100) NOT NULL,
+    servicename varchar(100)
+);
+
+CREATE TABLE cameratamperingsettings (
+    defaultscheduleidfornewdevices integer NOT NULL
+);
+
+-- Filter: 0 every schedule, 1 those something uses, 2 those nothing uses.
+CREATE FUNCTION proc_GetScheduleDescriptions(filter integer) RETURNS TABLE (schedid integer, scheddesc varchar, isbuiltin boolean) AS $$
+    SELECT d.schedid, d.scheddesc, d.isbuiltin FROM scheddescs d
+    WHERE $1 = 0 OR ($1 = 1) = (EXISTS (SELECT 1 FROM scheduleusage u WHERE u.schedid = d.schedid)
+                               OR EXISTS (SELECT 1 FROM esmcoverages c WHERE c.coverageid = d.schedid))
+    ORDER BY d.scheddesc
+$$ LANGUAGE sql;
+
+CREATE FUNCTION proc_GetScheduleDetails() RETURNS TABLE (detailid integer, starttime timestamp, endtime timestamp,
+        sunday boolean, monday boolean, tuesday boolean, wednesday boolean, thursday boolean, friday boolean, saturday boolean)
+    AS 'SELECT detailid, begtime, endtime, sunflg, monflg, tueflg, wedflg, thuflg, friflg, satflg FROM scheddetails ORDER BY detailid' LANGUAGE sql;
+
+CREATE FUNCTION proc_GetScheduleGroups() RETURNS TABLE (schedid integer, detailid integer)
+    AS 'SELECT schedid, detailid FROM schedgroups ORDER BY schedid, detailid' LANGUAGE sql;
+
+CREATE FUNCTION proc_GetScheduleById(schedid integer) RETURNS TABLE (schedid integer, scheddesc varchar)
+    AS 'SELECT schedid, scheddesc FROM scheddescs WHERE schedid = $1' LANGUAGE sql;
+
+CREATE FUNCTION proc_GetScheduleDetailsById(schedid integer) RETURNS TABLE (schedid integer, detailid integer, starttime timestamp, endtime timestamp,
+        sunday boolean, monday boolean, tuesday boolean, wednesday boolean, thursday boolean, friday boolean, saturday boolean) AS $$
+    SELECT g.schedid, d.detailid, d.begtime, d.endtime, d.sunflg, d.monflg, d.tueflg, d.wedflg, d.thuflg, d.friflg, d.satflg
+    FROM schedgroups g JOIN scheddetails d ON d.detailid = g.detailid WHERE g.schedid = $1 ORDER BY d.begtime
+$$ LANGUAGE sql;
+
+CREATE FUNCTION proc_GetScheduleUsage(schedid integer) RETURNS TABLE ("ObjectType" integer, "ObjectId" integer)
+    AS 'SELECT objecttype, objectid FROM scheduleusage WHERE schedid = $1 ORDER BY objecttype, objectid' LANGUAGE sql;
+
+CREATE FUNCTION proc_GetServiceProfilesBySchedule(schedid integer) RETURNS TABLE ("UniqueId" varchar, "ServiceName" varchar)
+    AS 'SELECT uniqueid, servicename FROM coverageserviceprofiles WHERE schedid = $1' LANGUAGE sql;
+
+CREATE FUNCTION proc_IsBuiltinSchedule(schedid integer) RETURNS boolean
+    AS 'SELECT COALESCE((SELECT isbuiltin FROM scheddescs WHERE schedid = $1), false)' LANGUAGE sql;
+
+CREATE FUNCTION proc_AddSchedule(scheddesc varchar) RETURNS integer
+    AS 'INSERT INTO scheddescs (scheddesc) VALUES ($1) RETURNING schedid' LANGUAGE sql;
+
+CREATE FUNCTION proc_UpdateScheduleDescription(schedid integer, scheddesc varchar) RETURNS integer AS $$
+    WITH changed AS (UPDATE scheddescs SET scheddesc = $2 WHERE schedid = $1 RETURNING 1) SELECT count(*)::integer FROM changed
+$$ LANGUAGE sql;
+
+CREATE FUNCTION proc_DeleteSchedule(schedid integer) RETURNS integer AS $$
+    WITH ranges AS (DELETE FROM schedgroups WHERE schedid = $1 RETURNING detailid),
+         deleted AS (DELETE FROM scheddescs WHERE schedid = $1 RETURNING 1)
+    SELECT count(*)::integer FROM deleted
+$$ LANGUAGE sql;
+
+CREATE FUNCTION proc_AddScheduleDetail(detaildesc varchar, starttime timestamp, endtime timestamp, sunday boolean, monday boolean,
+        tuesday boolean, wednesday boolean, thursday boolean, friday boolean, saturday boolean, isexception boolean) RETURNS integer AS $$
+    INSERT INTO scheddetails (detaildesc, begtime, endtime, sunflg, monflg, tueflg, wedflg, thuflg, friflg, satflg, isexception)
+    VALUES ($1, $2, $3, $4, $5, $6, $7, $8, $9, $10, $11) RETURNING detailid
+$$ LANGUAGE sql;
+
+CREATE FUNCTION proc_DeleteScheduleDetail(detailid integer) RETURNS integer AS $$
+    WITH links AS (DELETE FROM schedgroups WHERE detailid = $1 RETURNING 1),
+         deleted AS (DELETE FROM scheddetails WHERE detailid = $1 RETURNING 1)
+    SELECT count(*)::integer FROM deleted
+$$ LANGUAGE sql;
+
+CREATE FUNCTION proc_AddDetailToSchedule(schedid integer, detailid integer) RETURNS integer AS $$
+    WITH added AS (INSERT INTO schedgroups (schedid, detailid) VALUES ($1, $2) ON CONFLICT DO NOTHING RETURNING 1)
+    SELECT count(*)::integer FROM added
+$$ LANGUAGE sql;
+
+CREATE FUNCTION proc_RemoveDetailFromSchedule(schedid integer, detailid integer) RETURNS integer AS $$
+    WITH removed AS (DELETE FROM schedgroups WHERE schedid = $1 AND detailid = $2 RETURNING 1) SELECT count(*)::integer FROM removed
+$$ LANGUAGE sql;
+
+CREATE FUNCTION proc_GetCameraTamperingSettings() RETURNS TABLE ("DefaultScheduleIdForNewDevices" integer)
+    AS 'SELECT defaultscheduleidfornewdevices FROM cameratamperingsettings' LANGUAGE sql;
+
+-- == The control center's data managers (ToursDM): the tours (camera sequences) and salvos ==
+CREATE TABLE tours (
+    tourid           serial PRIMARY KEY,
+    tourname         varchar(100),
+    defaultdwelltime integer,
+    ispublic         boolean NOT NULL DEFAULT true
+);
+
+CREATE TABLE toursteps (
+    tourid            integer NOT NULL,
+    sequenceorder     integer NOT NULL,
+    cameraid          integer,
+    linkedtourid      integer,
+    dwelltime         integer NOT NULL,
+    presetnumber      integer,
+    presetname        varchar(100),
+    digitalpresetid   integer,
+    digitalpresetname varchar(100),
+    PRIMARY KEY (tourid, sequenceorder)
+);
+
+CREATE TABLE salvos (
+    id          serial PRIMARY KEY,
+    salvoname   varchar(100) NOT NULL
+);
+
+CREATE TABLE salvoitems (
+    salvoid     integer NOT NULL,
+    monitorid   integer,
+    tourid      integer NOT NULL
+);
+
+CREATE FUNCTION proc_GetPublicSequenceList() RETURNS TABLE ("Tourid" integer, "TourName" varchar, "DefaultDwellTime" integer)
+    AS 'SELECT tourid, tourname, defaultdwelltime FROM tours WHERE ispublic ORDER BY tourname' LANGUAGE sql;
+
+CREATE FUNCTION proc_GetComplexSequence(tourid integer) RETURNS TABLE ("TourId" integer, "SequenceOrder" integer, "CameraId" integer,
+        "LinkedTourId" integer, "DwellTime" integer, "PresetNumber" integer, "PresetName" varchar, "DigitalPresetId" integer, "DigitalPresetName" varchar)
+    AS 'SELECT tourid, sequenceorder, cameraid, linkedtourid, dwelltime, presetnumber, presetname, digitalpresetid, digitalpresetname
+        FROM toursteps WHERE tourid = $1 ORDER BY sequenceorder' LANGUAGE sql;
+
+CREATE FUNCTION proc_RemoveSequence(tourid integer) RETURNS integer AS $$
+    WITH steps AS (DELETE FROM toursteps WHERE tourid = $1 RETURNING 1),
+         deleted AS (DELETE FROM tours WHERE tourid = $1 RETURNING 1)
+    SELECT count(*)::integer FROM deleted
+$$ LANGUAGE sql;
+
+CREATE FUNCTION proc_DeleteCamerasFromTour(tourid integer) RETURNS void
+    AS 'DELETE FROM toursteps WHERE tourid = $1' LANGUAGE sql;
+
+CREATE FUNCTION proc_GetSalvos() RETURNS TABLE ("Id" integer, "SalvoName" varchar)
+    AS 'SELECT id, salvoname FROM salvos ORDER BY salvoname' LANGUAGE sql;
+
+CREATE FUNCTION proc_GetSalvoItems(salvoid integer) RETURNS TABLE ("SalvoId" integer, "MonitorId" integer, "TourId" integer)
+    AS 'SELECT salvoid, monitorid, tourid FROM salvoitems WHERE salvoid = $1' LANGUAGE sql;
+
+CREATE FUNCTION proc_DeleteSalvo(salvoid integer) RETURNS integer AS $$
+    WITH items AS (DELETE FROM salvoitems WHERE salvoid = $1 RETURNING 1),
+         deleted AS (DELETE FROM salvos WHERE id = $1 RETURNING 1)
+    SELECT count(*)::integer FROM deleted
+$$ LANGUAGE sql;
+
+CREATE FUNCTION proc_DeleteSalvoItems(salvoid integer) RETURNS void
+    AS 'DELETE FROM salvoitems WHERE salvoid = $1' LANGUAGE sql;
