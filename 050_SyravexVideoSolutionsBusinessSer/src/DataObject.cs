@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 
 namespace Syravex.VideoSolutions.Business.Services.Common
 {
@@ -10,7 +10,7 @@ namespace Syravex.VideoSolutions.Business.Services.Common
     [Serializable]
     public class DataObject
     {
-        private List<string> m_parentIDList = new List<string>();
+        private ArrayList m_parentIDList = new ArrayList();
 
         /// <summary>True for a group, false for an object.</summary>
         public bool IsGroup { get; set; }
@@ -27,10 +27,14 @@ namespace Syravex.VideoSolutions.Business.Services.Common
         /// <summary>The unique id of the data behind the object.</summary>
         public string DataGUID { get; set; }
 
+        /// <summary>True for a PTZ camera.</summary>
+        public bool IsPTZ { get; set; }
+
         /// <summary>The ids of the groups this object belongs to.</summary>
-        public List<string> ParentIDList
+        public ArrayList ParentIDList
         {
             get { return m_parentIDList; }
+            set { m_parentIDList = value ?? new ArrayList(); }
         }
 
         /// <summary>
@@ -43,7 +47,8 @@ namespace Syravex.VideoSolutions.Business.Services.Common
             ID = source.ID;
             GUID = source.GUID;
             DataGUID = source.DataGUID;
-            m_parentIDList = new List<string>(source.ParentIDList);
+            IsPTZ = source.IsPTZ;
+            m_parentIDList = new ArrayList(source.ParentIDList);
         }
     }
 }

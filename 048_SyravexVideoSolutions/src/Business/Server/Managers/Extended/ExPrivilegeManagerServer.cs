@@ -15,6 +15,7 @@ using Syravex.VideoSolutions.General;
 using Syravex.Video.Data.DataAccess;
 using Syravex.Video.Data.DataAccessInterfaces;
 using Syravex.VideoSolutions.Helpers;
+using Permissions = Syravex.VideoSolutions.Business.Server.WCF.Constants.Permissions;
 
 namespace Syravex.VideoSolutions.Business.Server.Managers.Extended
 {
