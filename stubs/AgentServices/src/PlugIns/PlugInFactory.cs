@@ -79,17 +79,17 @@ namespace Syravex.VideoSolutions.Services.PlugIns
                     {
                         foreach (Type type in Types(file))
                         {
-                            if (type != null && typeof(IPlugIn).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
+                            try
                             {
-                                try
+                                if (type != null && typeof(IPlugIn).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
                                 {
                                     IPlugIn plugIn = (IPlugIn)Activator.CreateInstance(type);
                                     m_plugIns.Add(new PlugInInfo { PlugInAtt = plugIn.PlugInAtt, PlugInType = type });
                                 }
-                                catch (Exception)
-                                {
-                                    // A plug-in that cannot be made here is not offered.
-                                }
+                            }
+                            catch (Exception)
+                            {
+                                // A type that cannot be loaded or made here (one of a WPF view, say) is no plug-in offered.
                             }
                         }
                     }
