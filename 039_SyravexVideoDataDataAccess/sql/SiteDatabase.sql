@@ -81,11 +81,15 @@ CREATE TABLE audit (
 );
 
 -- == Server parts (issue 20): 048's managers, 074's business layer, the stand-in site server ==
--- ACLManagerFactory, UsersDM, Bookmarks (the users and whether they administer the site).
+-- ACLManagerFactory, UsersDM, Bookmarks (the users and whether they administer the site);
+-- UsersDM's Windows users (042's directory synchronization): the directory account's SID (null
+-- for the site's own users) and whether the user may sign in.
 CREATE TABLE users (
     userid          integer PRIMARY KEY,
     login           varchar(100) NOT NULL,
-    isadministrator boolean NOT NULL DEFAULT false
+    isadministrator boolean NOT NULL DEFAULT false,
+    sid             varchar(184),
+    isactive        boolean NOT NULL DEFAULT true
 );
 
 -- ACLManagerFactory: the permissions (ACLPermissionFlags) each security object holds on a

@@ -143,7 +143,7 @@ namespace Syravex.Video.Data.DataAccess
     /// <summary>
     /// Reads the site's users.
     /// </summary>
-    public class UsersDM : DataAccessBase
+    public partial class UsersDM : DataAccessBase
     {
         /// <summary>
         /// A reader working on behalf of <paramref name="securityToken"/>.

@@ -156,7 +156,15 @@ namespace Agent
 
         private void StartService(string profileFile)
         {
-            Profile profile = ReadProfile(profileFile);
+            HostService(ReadProfile(profileFile));
+        }
+
+        /// <summary>
+        /// Creates the service <paramref name="profile"/> names, registers it and starts it with
+        /// the profile's parameters.
+        /// </summary>
+        private void HostService(Profile profile)
+        {
             string settings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, profile.UniqueId + ".config");
             AppDomain domain = null;
             Service service;
@@ -229,6 +237,8 @@ namespace Agent
         {
             Site site = Site.Create(new[] { new Uri(endpoint) });
             site.SiteID = ConfigurationManager.AppSettings["SiteID"];
+            // The agent works on its own site with the system's token to the site's database.
+            site.Identity = new Syravex.VideoSolutions.Security.SyravexIdentity(Environment.UserName, Guid.NewGuid(), Security.GetAuthenticationToken(), true);
             return site;
         }
 
@@ -300,6 +310,48 @@ namespace Agent
                 errorList.Add(name.ToString());
             }
             return errorList.Count == 0;
+        }
+
+        /// <summary>
+        /// Hosts the service a generator registers (see <see cref="HostService"/>); false, the
+        /// failure written out, when the profile names no service that can be started.
+        /// </summary>
+        public bool RegisterService(Profile profile)
+        {
+            if (profile == null || string.IsNullOrEmpty(profile.UniqueId) || string.IsNullOrEmpty(profile.ReferenceType))
+            {
+                Console.Error.WriteLine("A generator registered a profile that names no service.");
+                return false;
+            }
+            try
+            {
+                HostService(profile);
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine("The service {0} could not be started: {1}", profile.UniqueId, ex);
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Stops the service <paramref name="profile"/> names, if hosted here, and removes its
+        /// registration (with its children's when asked); this agent keeps no service state.
+        /// </summary>
+        public void UnregisterService(Profile profile, bool unregisterChild, bool unregisterState)
+        {
+            int index = m_services.FindIndex(s => s.Key.Profile.UniqueId == profile.UniqueId);
+            ServiceManager.Instance.UnregisterService(profile, unregisterChild, unregisterState, true);
+            if (index >= 0)
+            {
+                m_services[index].Key.Dispose();
+                if (m_services[index].Value != null)
+                {
+                    AppDomain.Unload(m_services[index].Value);
+                }
+                m_services.RemoveAt(index);
+            }
         }
 
         /// <inheritdoc/>

@@ -75,6 +75,18 @@ namespace Syravex.VideoSolutions
 
         /// <summary>The profiles matching a query (see <see cref="ProfileQuery"/>).</summary>
         LinkedList Query(string query);
+
+        /// <summary>
+        /// Hosts the service <paramref name="profile"/> names (a generator's service) and publishes
+        /// its profile; false when it cannot be hosted.
+        /// </summary>
+        bool RegisterService(Profile profile);
+
+        /// <summary>
+        /// Stops a service registered with <see cref="RegisterService"/> and takes back its profile,
+        /// with its children's and its state as asked.
+        /// </summary>
+        void UnregisterService(Profile profile, bool unregisterChild, bool unregisterState);
     }
 
     /// <summary>An agent's cache of the site's profiles.</summary>
