@@ -246,3 +246,17 @@ CREATE TABLE motiondetections (
     imagemask            bytea,
     UNIQUE (camid, scheduleid)
 );
+
+-- == LVM functions (issue 22): 043's LVMReplacedRpcFunctions ==
+-- Sites: the sites of a multi-site system; the main site is this one.
+CREATE TABLE sites (
+    siteid         serial PRIMARY KEY,
+    multisitesname varchar(100),
+    ismainsite     boolean NOT NULL DEFAULT false
+);
+-- Computers: the site's computers (recorders and servers) and their addresses.
+CREATE TABLE computers (
+    compid      integer PRIMARY KEY,
+    compname    varchar(100) NOT NULL,
+    ipaddr      varchar(64)
+);

@@ -4,9 +4,6 @@ using System;
 using System.Xml;
 using System.Xml.Serialization;
 
-using Syravex.VideoSolutions.ResourceRepository.Components;
-using Syravex.VideoSolutions.ResourceRepository.Components.GUIControls;
-using Syravex.VideoSolutions.ResourceRepository.Common;
 using Syravex.VideoSolutions.Enterprise.Services.Common;
 #endregion
 

@@ -1,4 +1,3 @@
-using Syravex.VideoSolutions.Adaptors.Services.Vsip.Pins.Common;
 using Syravex.VideoSolutions.General;
 using Syravex.VideoSolutions.Enterprise.Services.Common;
 

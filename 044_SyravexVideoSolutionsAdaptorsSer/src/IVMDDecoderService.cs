@@ -1,7 +1,6 @@
 using System;
 using System.IO.Ports;
 
-using Syravex.VideoSolutions.Adaptors.Services.Vsip.Pins.Common;
 using Syravex.VideoSolutions.Enterprise;
 using Syravex.VideoSolutions.VirtualMatrix.Services.Common;
 

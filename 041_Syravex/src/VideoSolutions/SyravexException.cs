@@ -7,6 +7,16 @@ namespace Syravex.VideoSolutions
     [Serializable]
     public class SyravexException : Exception
     {
+        /// <summary>An error with the default message.</summary>
+        public SyravexException()
+        {
+        }
+
+        /// <summary>An error with that message, caused by <paramref name="innerException"/>.</summary>
+        public SyravexException(string message, Exception innerException) : base(message, innerException)
+        {
+        }
+
         /// <summary>An error with that message.</summary>
         public SyravexException(string message) : base(message)
         {
