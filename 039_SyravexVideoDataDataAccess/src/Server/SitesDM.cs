@@ -20,12 +20,12 @@ namespace Syravex.Video.Data.DataAccess
         /// <inheritdoc/>
         public string GetMainSiteMultiSitesName()
         {
-            return CallGetScalar("SELECT multisitesname FROM sites WHERE ismainsite", null) as string ?? string.Empty;
+            return CallGetScalar("SELECT site_name FROM sites2 WHERE is_main", null) as string ?? string.Empty;
         }
     }
 
     /// <summary>
-    /// Reads the site's computers.
+    /// Reads the site's computers (its recorders, as proc_GetComputerById reads one).
     /// </summary>
     public class Computers : DataAccessBase, IComputers
     {
@@ -40,7 +40,7 @@ namespace Syravex.Video.Data.DataAccess
         /// <inheritdoc/>
         public GetComputerDS GetComputers()
         {
-            return (GetComputerDS)CallReader(new GetComputerDS(), "SELECT compid, compname, ipaddr FROM computers ORDER BY compid", null);
+            return (GetComputerDS)CallReader(new GetComputerDS(), "SELECT recid AS compid, recname AS compname, recdesc AS compdesc, ipaddress AS ipaddr FROM recorders ORDER BY recid", null);
         }
     }
 }

@@ -201,36 +201,4 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common
             return new List<VideoInputData>(m_videoInputs);
         }
     }
-
-    /// <summary>
-    /// The light form of a device's metadata that the discovery events carry: the device's
-    /// identity and address and how its discovery went.
-    /// </summary>
-    [Serializable]
-    public class DeviceMetaDataSlim
-    {
-        /// <summary>The light form of <paramref name="metaData"/>.</summary>
-        public DeviceMetaDataSlim(DeviceMetaData metaData)
-        {
-            UniqueId = metaData.Device.UniqueId;
-            FriendlyName = metaData.Device.FriendlyName;
-            Model = metaData.Device.Model;
-            MacAddress = metaData.Device.MacAddress;
-            IPAddress = metaData.Device.DeviceDiscoveryInfo == null ? null : metaData.Device.DeviceDiscoveryInfo.IPAddress;
-            DiscoveryError = metaData.DiscoveryError;
-        }
-
-        /// <summary>The device's unique ID.</summary>
-        public string UniqueId { get; private set; }
-        /// <summary>The device's name.</summary>
-        public string FriendlyName { get; private set; }
-        /// <summary>Its model.</summary>
-        public string Model { get; private set; }
-        /// <summary>Its MAC address.</summary>
-        public string MacAddress { get; private set; }
-        /// <summary>Its IP address.</summary>
-        public string IPAddress { get; private set; }
-        /// <summary>How its discovery went.</summary>
-        public DiscoveryErrorEnum DiscoveryError { get; private set; }
-    }
 }

@@ -4,14 +4,6 @@ using Syravex.VideoSolutions.Enterprise.Services.Common;
 
 namespace Syravex.VideoSolutions.VirtualMatrix.Services.Common
 {
-    /// <summary>A layout a screen can show, by the layout's type.</summary>
-    [Serializable]
-    public class SupportedLayout
-    {
-        /// <summary>The layout.</summary>
-        public LayoutType Layout;
-    }
-
     /// <summary>A screen of the matrix: the video output that shows it and its layouts.</summary>
     [Serializable]
     public class Screen

@@ -26,8 +26,10 @@ namespace Syravex.Tests.LvmCommon
         {
             LVMReplacedRpcFunctions functions = new LVMReplacedRpcFunctions();
             DataAccessBase site = new DataAccessBase(PostgreSqlDataPathTests.SiteToken());
-            site.CallWriter("INSERT INTO sites (multisitesname, ismainsite) VALUES (@other, false), (@main, true)",
-                new ArrayList { new SyravexSqlParameter("@other", "South"), new SyravexSqlParameter("@main", "North") });
+            Guid other = Guid.NewGuid(), main = Guid.NewGuid();
+            site.CallWriter("INSERT INTO sites2 (site_guid, site_name, is_main) VALUES (@other, @south, false), (@main, @north, true)",
+                new ArrayList { new SyravexSqlParameter("@other", other), new SyravexSqlParameter("@main", main),
+                    new SyravexSqlParameter("@south", "South"), new SyravexSqlParameter("@north", "North") });
             try
             {
                 Assert.Contains("Database=syravex", functions.GetODBCConnectionString());
@@ -35,7 +37,8 @@ namespace Syravex.Tests.LvmCommon
             }
             finally
             {
-                site.CallWriter("DELETE FROM sites", null);
+                site.CallWriter("DELETE FROM sites2 WHERE site_guid IN (@other, @main)",
+                    new ArrayList { new SyravexSqlParameter("@other", other), new SyravexSqlParameter("@main", main) });
             }
         }
 
