@@ -315,6 +315,7 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common
             newChannel.m_reconnectionDelay = m_reconnectionDelay;
             newChannel.m_autoReconnect = m_autoReconnect;
             newChannel.m_autoStart = m_autoStart;
+            newChannel.m_ChannelNotificationMethod = m_ChannelNotificationMethod;
             newChannel.m_localServiceId = m_localServiceId;
             newChannel.m_localServiceConnectorId = m_localServiceConnectorId;
             newChannel.m_remoteServiceId = m_remoteServiceId;

@@ -15,6 +15,7 @@ using Syravex.VideoSolutions.Property;
 using Syravex.VideoSolutions.Services.Common;
 using Syravex.VideoSolutions.Threading;
 using Syravex.VideoSolutions.General;
+using ThreadPool = Syravex.VideoSolutions.Threading.ThreadPool;
 
 namespace Syravex.VideoSolutions.Enterprise.Services.Common
 {
@@ -457,7 +458,7 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common
                     TimeSpan ttl = pli.CurrentMonitoringInfo.MonitoringContext.Lease.Renew();
 
                     // we need to increase the TTL of the service context lease as well
-                    var serviceLease = (ILease)GetLifetimeService();
+                    var serviceLease = (System.Runtime.Remoting.Lifetime.ILease)GetLifetimeService();
                     // GetLifetimeService returns null when this object has no lease, and then only
                     // the monitoring lease is renewed.
                     if (serviceLease != null)

@@ -11,18 +11,7 @@ using Syravex.VideoSolutions.Diagnostics.Logging;
 using Syravex.VideoSolutions.General;
 using Syravex.VideoSolutions.Messaging;
 using Syravex.VideoSolutions.Services.Common;
-using Syravex.VideoSolutions.Services.Common.Interface;
 using Syravex.VideoSolutions.Services.Common.STM;
-using Syravex.VideoSolutions.Services.Configuration;
-using Syravex.VideoSolutions.Services.Configuration.Managed;
-using Syravex.VideoSolutions.Services.Discovery;
-using Syravex.VideoSolutions.Services.Discovery.Managed;
-using Syravex.VideoSolutions.Messaging.Discovery;
-using Syravex.VideoSolutions.Messaging.Discovery.Internal;
-using Syravex.VideoSolutions.Messaging.Session;
-using Syravex.VideoSolutions.Messaging.Discovery.Managed;
-using Syravex.VideoSolutions.Messaging.Session.Internal;
-using Syravex.VideoSolutions.Collections.Generic;
 
 namespace Syravex.VideoSolutions.Enterprise.Services.Common
 {

@@ -11,7 +11,6 @@ using Syravex.VideoSolutions.Diagnostics.Logging;
 using Syravex.VideoSolutions.Helpers;
 using Syravex.VideoSolutions.Helpers.Networking;
 using Syravex.VideoSolutions.Messaging;
-using Syravex.VideoSolutions.Messaging.ServiceManager;
 using Syravex.VideoSolutions.Services.Common;
 using Property = Syravex.VideoSolutions.Property;
 

@@ -5,21 +5,10 @@ using System.Collections;
 
 using Syravex.VideoSolutions.Services.Common;
 using Syravex.VideoSolutions.Collections;
-using Syravex.VideoSolutions.Property.StandardIdentityAttributes;
-using Syravex.VideoSolutions.Property.StandardServiceAttributes;
 using Syravex.VideoSolutions.Property.StandardStreamingAttributes;
 using Syravex.VideoSolutions.Diagnostics;
 using Syravex.VideoSolutions.Diagnostics.ExceptionHandling;
 using Syravex.VideoSolutions.Diagnostics.Logging;
-using Syravex.VideoSolutions.Instrumentation;
-using Syravex.VideoSolutions.Instrumentation.BasicTypes;
-using Syravex.VideoSolutions.Instrumentation.Groups;
-using Syravex.VideoSolutions.Messaging.Discovery;
-using Syravex.VideoSolutions.Messaging.Discovery.Internal;
-using Syravex.VideoSolutions.Messaging.Session;
-using Syravex.VideoSolutions.Messaging.Discovery.Managed;
-using Syravex.VideoSolutions.Messaging.Session.Internal;
-using Syravex.VideoSolutions.Collections.Generic;
 
 namespace Syravex.VideoSolutions.Enterprise.Services.Common
 {

@@ -4,7 +4,7 @@ namespace Syravex.VideoSolutions.Services.Common
 	/// A lease that keeps an object alive until it expires; the base of the leases the services
 	/// hand out (such as a session's lease).
 	/// </summary>
-	public class Lease : ILease
+	public partial class Lease : ILease
 	{
 	}
 }

@@ -8,14 +8,23 @@ namespace Syravex.VideoSolutions
     /// parameters through <see cref="Initialize"/>, asks <see cref="IsAlive"/> while it runs, and
     /// disposes it when the service stops.
     /// </summary>
-    public abstract class Service : MarshalByRefObject, IDisposable
+    public abstract partial class Service : MarshalByRefObject, IDisposable
     {
         private bool m_disposed;
 
         /// <summary>
-        /// Starts the service with the parameters of its configuration.
+        /// Starts the service with the parameters of its configuration; they become the service's
+        /// properties (<see cref="GetProperties"/>). Services that do more override it.
         /// </summary>
-        public abstract void Initialize(Hashtable parameters);
+        public virtual void Initialize(Hashtable parameters)
+        {
+            if (parameters == null) return;
+            lock (m_properties)
+            {
+                foreach (DictionaryEntry parameter in parameters)
+                    m_properties[parameter.Key.ToString()] = parameter.Value;
+            }
+        }
 
         /// <summary>
         /// True while the service works; a disposed service is not alive.

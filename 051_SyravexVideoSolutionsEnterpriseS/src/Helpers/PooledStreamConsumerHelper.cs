@@ -13,9 +13,7 @@ using Syravex.VideoSolutions.Diagnostics;
 using Syravex.VideoSolutions.Diagnostics.ExceptionHandling;
 using Syravex.VideoSolutions.Diagnostics.Logging;
 using Syravex.VideoSolutions.Enterprise.Services.Common.Streaming;
-using Syravex.VideoSolutions.Json;
 using Syravex.VideoSolutions.Messaging;
-using Syravex.VideoSolutions.Property.RawProperty;
 using Syravex.VideoSolutions.Property.StandardStreamingAttributes;
 
 #endregion Using Directives
@@ -474,6 +472,8 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common.Helpers
             // WaitForChannelConnect reads it to choose between out of connections and device
             // offline.
             m_FailedToConnect = false;
+            // A pooled helper may still hold the Connected state of its previous user's channel.
+            lock (m_FlowStateLock) m_FlowState = StreamConsumer.FlowState.Initialized;
             m_channelManager.Connect(m_channelId, m_Site, null);
 
             if (synchronised)

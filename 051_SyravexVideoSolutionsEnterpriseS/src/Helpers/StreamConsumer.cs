@@ -16,9 +16,6 @@ using Syravex.VideoSolutions.Messaging;
 
 namespace Syravex.VideoSolutions.Enterprise.Services.Common.Helpers
 {
-	public delegate void CommStateChangedHandler(ConnectionState connState);
-	public delegate void ChannelDisconnectedUnexpectedlyHandler();
-	public delegate void ReceiveDataHandler(byte[] buffer, Hashtable ht);
 
    
 	/// <summary>

@@ -23,13 +23,19 @@ namespace CameraStandIn
         private readonly List<string> m_requests = new List<string>();
         private readonly Dictionary<string, string> m_pages = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         private volatile bool m_stopped;
+        private int m_activeStreams;
 
         /// <summary>Starts the web server of a camera streaming MJPEG on the given CGI (path without query).</summary>
-        public HttpCamera(string mjpegCgi, int frameCount)
+        public HttpCamera(string mjpegCgi, int frameCount) : this(mjpegCgi, frameCount, 0)
+        {
+        }
+
+        /// <summary>As above, on the given port (0 for a free one).</summary>
+        public HttpCamera(string mjpegCgi, int frameCount, int port)
         {
             MjpegCgi = mjpegCgi.TrimStart('/');
             FrameCount = frameCount;
-            m_listener = new TcpListener(IPAddress.Loopback, 0);
+            m_listener = new TcpListener(IPAddress.Loopback, port);
             m_listener.Start();
             new Thread(Serve) { IsBackground = true, Name = "HttpCamera" }.Start();
         }
@@ -48,6 +54,9 @@ namespace CameraStandIn
         {
             lock (m_pages) m_pages[cgi.TrimStart('/')] = reply;
         }
+
+        /// <summary>The MJPEG streams being sent now.</summary>
+        public int ActiveStreams { get { return Thread.VolatileRead(ref m_activeStreams); } }
 
         /// <summary>The request targets received ("/path?query"), in order.</summary>
         public string[] Requests { get { lock (m_requests) return m_requests.ToArray(); } }
@@ -94,7 +103,10 @@ namespace CameraStandIn
 
                     if (path.Equals(MjpegCgi, StringComparison.OrdinalIgnoreCase))
                     {
-                        Stream(stream);
+                        // A stream ends when its pictures are sent or the client closes it.
+                        Interlocked.Increment(ref m_activeStreams);
+                        try { Stream(stream); }
+                        finally { Interlocked.Decrement(ref m_activeStreams); }
                         return;
                     }
 

@@ -1,8 +1,9 @@
 // Stand-in for a camera (a device, not rebuilt): a tiny RTSP server on 127.0.0.1 that answers
-// OPTIONS, DESCRIBE, SETUP (unicast UDP), PLAY and TEARDOWN for one path and, on PLAY, sends a
-// few H.264 frames as RTP packets (a key frame of SPS, PPS and an IDR slice split into FU-A
-// fragments, then small P slices) to the client's port. Written only as far as the adaptors'
-// stream consumers need to run.
+// OPTIONS, DESCRIBE, SETUP (unicast UDP, or multicast to its group on this machine), PLAY and
+// TEARDOWN for one path and, on PLAY, sends H.264 frames as RTP packets (a key frame of SPS, PPS
+// and an IDR slice split into FU-A fragments, then small P slices) to the client's port or to the
+// multicast group, until the frames are sent or TEARDOWN ends the stream. Written only as far as
+// the adaptors' stream consumers need to run.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -24,13 +25,20 @@ namespace CameraStandIn
         private readonly Thread m_thread;
         private readonly List<string> m_requests = new List<string>();
         private volatile bool m_stopped;
+        private int m_activeStreams;
 
         /// <summary>Starts a camera on a free port of 127.0.0.1 serving the given path, which sends frameCount frames on PLAY.</summary>
-        public RtspCamera(string path, int frameCount)
+        public RtspCamera(string path, int frameCount) : this(path, frameCount, 0)
+        {
+        }
+
+        /// <summary>As above, on the given port (0 for a free one).</summary>
+        public RtspCamera(string path, int frameCount, int port)
         {
             Path = path.TrimStart('/');
             FrameCount = frameCount;
-            m_listener = new TcpListener(IPAddress.Loopback, 0);
+            MulticastGroup = IPAddress.Parse("239.255.42.1");
+            m_listener = new TcpListener(IPAddress.Loopback, port);
             m_listener.Start();
             m_thread = new Thread(Serve) { IsBackground = true, Name = "RtspCamera" };
             m_thread.Start();
@@ -47,6 +55,12 @@ namespace CameraStandIn
 
         /// <summary>The request lines received ("METHOD uri"), in order.</summary>
         public string[] Requests { get { lock (m_requests) return m_requests.ToArray(); } }
+
+        /// <summary>The group a multicast stream is sent to, when the client names none.</summary>
+        public IPAddress MulticastGroup { get; set; }
+
+        /// <summary>The streams being sent now (PLAYed, not yet ended by TEARDOWN or their last frame).</summary>
+        public int ActiveStreams { get { return Thread.VolatileRead(ref m_activeStreams); } }
 
         /// <summary>The size of the IDR slice of the key frame (sent in FU-A fragments).</summary>
         public const int IdrSize = 2500;
@@ -77,6 +91,9 @@ namespace CameraStandIn
             using (var reader = new StreamReader(stream, Encoding.ASCII))
             {
                 int clientPort = 0;
+                IPAddress group = null;
+                var playing = new bool[1];
+                IPAddress local = ((IPEndPoint)client.Client.LocalEndPoint).Address;
                 string session = new Random().Next(100000, 999999).ToString(CultureInfo.InvariantCulture);
                 try
                 {
@@ -109,18 +126,33 @@ namespace CameraStandIn
                                 break;
                             case "SETUP":
                                 string transport = headers.ContainsKey("Transport") ? headers["Transport"] : "";
-                                int i = transport.IndexOf("client_port=", StringComparison.Ordinal);
-                                if (i < 0) { reply = "RTSP/1.0 461 Unsupported Transport\r\nCSeq: " + cseq + "\r\n\r\n"; break; }
-                                clientPort = int.Parse(transport.Substring(i + 12).Split('-', ';')[0], CultureInfo.InvariantCulture);
+                                if (transport.IndexOf("multicast", StringComparison.OrdinalIgnoreCase) >= 0)
+                                {
+                                    // The client's destination and port when it names them, else the camera's group and a free port.
+                                    string destination = Field(transport, "destination="), ports = Field(transport, "port=");
+                                    group = destination != null ? IPAddress.Parse(destination) : MulticastGroup;
+                                    clientPort = ports != null ? int.Parse(ports.Split('-')[0], CultureInfo.InvariantCulture) : FreeUdpPort();
+                                    reply = Reply(cseq, "Session: " + session + ";timeout=60\r\nTransport: RTP/AVP;multicast;destination=" + group +
+                                                        ";port=" + clientPort + "-" + (clientPort + 1) + ";ttl=1\r\n", null);
+                                    break;
+                                }
+                                string clientPorts = Field(transport, "client_port=");
+                                if (clientPorts == null) { reply = "RTSP/1.0 461 Unsupported Transport\r\nCSeq: " + cseq + "\r\n\r\n"; break; }
+                                clientPort = int.Parse(clientPorts.Split('-')[0], CultureInfo.InvariantCulture);
+                                group = null;
                                 reply = Reply(cseq, "Session: " + session + ";timeout=60\r\nTransport: RTP/AVP;unicast;client_port=" +
                                                     clientPort + "-" + (clientPort + 1) + "\r\n", null);
                                 break;
                             case "PLAY":
                                 reply = Reply(cseq, "Session: " + session + "\r\n", null);
-                                int port = clientPort;
-                                new Thread(() => SendFrames(port)) { IsBackground = true }.Start();
+                                var to = new IPEndPoint(group ?? IPAddress.Loopback, clientPort);
+                                playing = new[] { true };
+                                var flag = playing;
+                                Interlocked.Increment(ref m_activeStreams);
+                                new Thread(() => SendFrames(to, local, flag)) { IsBackground = true }.Start();
                                 break;
                             case "TEARDOWN":
+                                playing[0] = false;
                                 reply = Reply(cseq, "", null);
                                 break;
                             default:
@@ -132,7 +164,22 @@ namespace CameraStandIn
                     }
                 }
                 catch (IOException) { }
+                finally { playing[0] = false; }
             }
+        }
+
+        /// <summary>The value of a "name=value" field of a Transport header, or null.</summary>
+        private static string Field(string transport, string name)
+        {
+            foreach (string part in transport.Split(';'))
+                if (part.Trim().StartsWith(name, StringComparison.OrdinalIgnoreCase)) return part.Trim().Substring(name.Length);
+            return null;
+        }
+
+        private static int FreeUdpPort()
+        {
+            using (var probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+                return ((IPEndPoint)probe.Client.LocalEndPoint).Port;
         }
 
         private static string Reply(string cseq, string headers, string body)
@@ -141,13 +188,30 @@ namespace CameraStandIn
                    (body == null ? "\r\n" : "Content-Length: " + Encoding.ASCII.GetByteCount(body) + "\r\n\r\n" + body);
         }
 
-        private void SendFrames(int port)
+        private void SendFrames(IPEndPoint to, IPAddress local, bool[] playing)
+        {
+            try
+            {
+                SendFrames(to, local, () => playing[0]);
+            }
+            finally
+            {
+                Interlocked.Decrement(ref m_activeStreams);
+            }
+        }
+
+        private void SendFrames(IPEndPoint to, IPAddress local, Func<bool> playing)
         {
             using (var udp = new UdpClient())
             {
-                var to = new IPEndPoint(IPAddress.Loopback, port);
+                if (IsMulticast(to.Address))
+                {
+                    // Sent on the interface the client reached the camera on, and looped back to this machine.
+                    udp.Client.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastInterface, local.GetAddressBytes());
+                    udp.MulticastLoopback = true;
+                }
                 ushort seq = 0;
-                for (int f = 0; f < FrameCount && !m_stopped; f++)
+                for (int f = 0; f < FrameCount && !m_stopped && playing(); f++)
                 {
                     uint ts = (uint)(f * 3600);
                     var nals = new List<byte[]>();
@@ -183,6 +247,12 @@ namespace CameraStandIn
                     Thread.Sleep(40);
                 }
             }
+        }
+
+        private static bool IsMulticast(IPAddress address)
+        {
+            byte first = address.GetAddressBytes()[0];
+            return first >= 224 && first <= 239;
         }
 
         private static byte[] Nal(byte header, int size)

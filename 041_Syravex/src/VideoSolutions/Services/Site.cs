@@ -10,7 +10,7 @@ namespace Syravex.VideoSolutions
     /// for it, and the identity the caller was given when it signed in to it.
     /// </summary>
     [Serializable]
-    public class Site
+    public partial class Site
     {
         private readonly ArrayList m_directoryServiceEndpoints = new ArrayList();
 

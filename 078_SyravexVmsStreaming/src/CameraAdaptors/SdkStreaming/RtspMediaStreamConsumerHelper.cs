@@ -316,7 +316,8 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming
             m_rtp = new UdpClient();
             m_rtp.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             m_rtp.Client.Bind(new IPEndPoint(IPAddress.Any, port));
-            m_rtp.JoinMulticastGroup(group);
+            // Joined on the interface that reaches the device, where its multicast arrives.
+            m_rtp.JoinMulticastGroup(group, ((IPEndPoint)m_rtsp.Client.LocalEndPoint).Address);
         }
 
         private void Receive()
