@@ -118,11 +118,13 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common
         }
 
         /// <summary>
-        /// No consumer registered here can ask its device for a key frame.
+        /// Asks the device for a key frame through the consumer's RequestIFrameDelegate; false when
+        /// the consumer has none or the device refused.
         /// </summary>
         public bool RequestIFrame()
         {
-            return false;
+            IFrameDelegate request = ActiveConsumer().RequestIFrameDelegate;
+            return request != null && request();
         }
 
         public void Close()

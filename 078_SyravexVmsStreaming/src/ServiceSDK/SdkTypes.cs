@@ -35,6 +35,8 @@ namespace Syravex.Vms.ServiceSDK.Common
         public const string VRM4 = "VRM4";
         /// <summary>Motion JPEG video.</summary>
         public const string ZJPG = "ZJPG";
+        /// <summary>G.711 u-law audio.</summary>
+        public const string ULAW = "ULAW";
     }
 
     /// <summary>
@@ -54,10 +56,31 @@ namespace Syravex.Vms.ServiceSDK.Common
         /// <summary>The password to log on to the device.</summary>
         public string Password { get; set; }
 
+        /// <summary>The device's model.</summary>
+        public string Model { get; set; }
+
         /// <summary>
         /// The adaptor-specific settings, by key; a missing key reads as null.
         /// </summary>
         public Hashtable StreamConsumerInfo { get; set; }
+    }
+
+    /// <summary>The kind of media a stream consumer's pin carries.</summary>
+    public enum PinTypeEnum
+    {
+        Video = 0,
+        Audio = 1,
+        Data = 2,
+    }
+
+    /// <summary>Where a multicast stream is sent: its group and RTP port (the RTCP port follows it).</summary>
+    public class NextivaStreamDestination
+    {
+        /// <summary>The multicast group.</summary>
+        public System.Net.IPAddress IpAddress { get; set; }
+
+        /// <summary>The RTP port, or null when the device chooses it.</summary>
+        public int? Port { get; set; }
     }
 
     /// <summary>
@@ -68,6 +91,29 @@ namespace Syravex.Vms.ServiceSDK.Common
     {
         /// <summary>The transport protocol, e.g. "RTSPGenericH264\rtp\udp\unicast".</summary>
         public string Transport { get; set; }
+
+        /// <summary>The kind of media (video unless an audio controller made the consumer).</summary>
+        public PinTypeEnum PinTypeEnum { get; set; }
+
+        /// <summary>Where a multicast stream goes, or null when the device chooses it.</summary>
+        public NextivaStreamDestination Destination { get; set; }
+    }
+
+    /// <summary>
+    /// What the streaming host tells a serial-port stream consumer: the device, and where the data
+    /// read from the port goes.
+    /// </summary>
+    public class NextivaSerialPortStreamConsumer : NextivaStreamConsumer
+    {
+        /// <summary>Raised with the data read from the device's serial port.</summary>
+        public event System.Action<byte[]> SerialPortDataReceived;
+
+        /// <summary>Hands data read from the device's serial port to the streaming host.</summary>
+        public void SendSerialPortDataToNextiva(byte[] data)
+        {
+            System.Action<byte[]> handler = SerialPortDataReceived;
+            if (handler != null) handler(data);
+        }
     }
 }
 

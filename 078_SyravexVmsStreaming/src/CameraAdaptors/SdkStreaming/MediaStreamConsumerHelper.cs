@@ -1,10 +1,25 @@
 namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming
 {
     using System;
+    using Syravex.CommonFoundation.VideoCommon;
     using Syravex.Vms.ServiceSDK.Common;
     using Syravex.Vms.ServiceSDK.Common.Loggers;
     using Syravex.Vms.ServiceSDK.Common.SdkHelpers;
     using Syravex.Vms.Streaming.Common;
+
+    /// <summary>Asks a device for a key frame; true when it accepted.</summary>
+    public delegate bool IFrameDelegate();
+
+    /// <summary>The RTSP request that keeps a device's session alive.</summary>
+    public enum RtspKeepAliveMessage
+    {
+        /// <summary>OPTIONS (the default).</summary>
+        Options = 0,
+        /// <summary>GET_PARAMETER with no body.</summary>
+        GetParameter = 1,
+        /// <summary>SETUP again, in the session.</summary>
+        Setup = 2,
+    }
 
     /// <summary>
     /// Base of an adaptor's media stream consumer (RTSP or HTTP): it holds what the streaming host
@@ -47,6 +62,52 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming
         public uint InterFramePeakLatency
         {
             get { return m_interFramePeakLatency; }
+        }
+
+        /// <summary>The device and stream, for messages ("[address] transport").</summary>
+        public string LogIdentifier
+        {
+            get
+            {
+                return NextivaMediaStreamConsumer == null ? AdaptorName
+                    : string.Format("[{0}] {1}", NextivaMediaStreamConsumer.IpAddress, NextivaMediaStreamConsumer.Transport);
+            }
+        }
+
+        /// <summary>
+        /// The way to ask the device for a key frame, or null when the consumer has none (the
+        /// stream controller's RequestIFrame calls it).
+        /// </summary>
+        public virtual IFrameDelegate RequestIFrameDelegate
+        {
+            get { return null; }
+        }
+
+        /// <summary>The picture width asked of the encoder (of StreamConsumerInfo's ResolutionInfo); 0 when not given.</summary>
+        protected int ImageWidth
+        {
+            get { var resolution = StreamConsumerInfoValue(StreamConsumerInfoConstants.ResolutionInfo) as Resolution; return resolution == null ? 0 : resolution.Width; }
+        }
+
+        /// <summary>The picture height asked of the encoder; 0 when not given.</summary>
+        protected int ImageHeight
+        {
+            get { var resolution = StreamConsumerInfoValue(StreamConsumerInfoConstants.ResolutionInfo) as Resolution; return resolution == null ? 0 : resolution.Height; }
+        }
+
+        /// <summary>The frame rate asked of the encoder; 0 when not given.</summary>
+        protected float ImageFrameRate
+        {
+            get
+            {
+                object rate = StreamConsumerInfoValue(StreamConsumerInfoConstants.FrameRate);
+                return rate == null ? 0f : System.Convert.ToSingle(rate, System.Globalization.CultureInfo.InvariantCulture);
+            }
+        }
+
+        private object StreamConsumerInfoValue(string key)
+        {
+            return NextivaStreamConsumer == null || NextivaStreamConsumer.StreamConsumerInfo == null ? null : NextivaStreamConsumer.StreamConsumerInfo[key];
         }
 
         /// <summary>Asks the device for the media and starts receiving it; false when it refuses.</summary>

@@ -6,53 +6,131 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming
     using System.IO;
     using System.Net;
     using System.Net.Sockets;
-    using System.Text;
     using System.Threading;
+    using Syravex.CommonFoundation.Rtsp;
+    using Syravex.Vms.CameraAdaptors.StreamConsumer.Common.Rtp;
+    using Syravex.Vms.CameraAdaptors.StreamConsumer.Common.Rtp.Util;
     using Syravex.Vms.ServiceSDK.Common;
     using Syravex.Vms.Streaming.Common;
 
     /// <summary>
     /// Base of an adaptor's RTSP stream consumer: it asks the device for the stream over RTSP
-    /// (DESCRIBE, SETUP, PLAY, TEARDOWN, with OPTIONS as keep-alive), receives the RTP packets
-    /// over UDP and delivers each whole frame through FrameReceived. The adaptor gives the RTSP
-    /// resource, the transmission mode and the RTP payload types it accepts.
+    /// (DESCRIBE, SETUP, PLAY, TEARDOWN) through an <see cref="RtspClient"/>, keeps the session
+    /// alive while streaming (an RTSP request every KeepAliveTimerFrequencyInMs), receives the RTP
+    /// packets over UDP (unicast, or the multicast group the device names) and delivers each whole
+    /// frame through FrameReceived. The adaptor gives the RTSP resource, the transmission mode and
+    /// the RTP payload types it accepts.
     /// </summary>
     public abstract class RtspMediaStreamConsumerHelper : MediaStreamConsumerHelper
     {
-        private const int DefaultRtspPort = 554;
-        private static readonly TimeSpan KeepAliveInterval = TimeSpan.FromSeconds(30);
+        private const int DefaultKeepAliveInMs = 30000;
+        private const int BufferedReceiveSize = 1024 * 1024;
+        private static readonly byte[] StartCode = { 0, 0, 0, 1 };
 
         private readonly List<int> m_supportedRtpPayloadTypes = new List<int>();
         private readonly object m_rtspLock = new object();
-        private TcpClient m_rtsp;
-        private StreamReader m_rtspReader;
-        private Stream m_rtspStream;
-        private int m_cseq;
-        private string m_session;
+        private readonly object m_rtpLock = new object();
+        private RtspClient m_client;
         private Uri m_controlUri;
         private UdpClient m_rtp;
-        private Thread m_receiveThread;
+        private int[] m_clientPorts;
+        private int[] m_serverPorts = new int[2];
         private Timer m_keepAliveTimer;
         private volatile bool m_receiving;
+        private bool? m_mediaParametersSet;
+        private bool m_settingMediaParameters;
+        private byte[] m_parameterSets;
 
         private MemoryStream m_frame = new MemoryStream();
         private bool m_frameIsKey;
+        private bool m_frameHasParameterSets;
         private uint? m_frameTimestamp;
 
-        /// <summary>Whether the RTSP session is kept alive (OPTIONS every 30 s) while streaming.</summary>
+        /// <summary>Whether the stream is multicast, as SetMediaParameters set it.</summary>
+        protected bool m_isMulticast;
+
+        /// <summary>Creates the consumer; the session is kept alive with OPTIONS.</summary>
+        protected RtspMediaStreamConsumerHelper()
+        {
+            RtspKeepAliveMessageMode = RtspKeepAliveMessage.Options;
+        }
+
+        /// <summary>Whether the RTSP session is kept alive while streaming.</summary>
         public virtual bool KeepAliveTimerEnabled
         {
             get { return true; }
         }
 
-        /// <summary>Whether the stream is multicast, as set by SetMediaParameters.</summary>
-        public bool IsTransportMulticast { get; private set; }
+        /// <summary>How often the keep-alive runs (30 s).</summary>
+        public virtual int KeepAliveTimerFrequencyInMs
+        {
+            get { return DefaultKeepAliveInMs; }
+        }
+
+        /// <summary>The RTSP request that keeps the session alive.</summary>
+        public RtspKeepAliveMessage RtspKeepAliveMessageMode { get; set; }
+
+        /// <summary>Whether the stream is multicast (SetMediaParameters decides, once).</summary>
+        public bool IsTransportMulticast
+        {
+            get
+            {
+                EnsureMediaParameters();
+                return m_isMulticast;
+            }
+        }
+
+        /// <summary>Whether the UDP socket is given a large (1 MB) receive buffer, for high rates.</summary>
+        protected bool IsListenSocketBufferingEnabled { get; set; }
+
+        /// <summary>
+        /// Whether the RTP stream carries the H.264 parameter sets itself; when not, those of the
+        /// DESCRIBE (sprop-parameter-sets) are put before each key frame.
+        /// </summary>
+        protected virtual bool RtpMediaStreamContainsParameterSets
+        {
+            get { return true; }
+        }
+
+        /// <summary>Whether a multicast SETUP names the destination (group and port) the stream is given.</summary>
+        protected virtual bool IncludeMulticastEndpointInSetupRequest
+        {
+            get { return true; }
+        }
 
         /// <summary>The RTP payload types accepted; empty accepts every type.</summary>
         protected List<int> SupportedRtpPayloadTypes
         {
             get { return m_supportedRtpPayloadTypes; }
         }
+
+        /// <summary>The RTSP client of the session (made by InitializeMedia).</summary>
+        protected RtspClient RtspClient
+        {
+            get { return m_client; }
+        }
+
+        /// <summary>The device's RTP and RTCP ports of the session (from the SETUP reply).</summary>
+        protected int[] RtspServerPorts
+        {
+            get { return m_serverPorts; }
+        }
+
+        /// <summary>The local RTP and RTCP ports a unicast stream is received on (opened on first use).</summary>
+        protected int[] RtpAndRtcpClientPorts
+        {
+            get
+            {
+                lock (m_rtpLock)
+                {
+                    if (m_clientPorts == null) OpenRtp(new IPEndPoint(IPAddress.Any, 0), null, null);
+                    return m_clientPorts;
+                }
+            }
+        }
+
+        /// <summary>The synchronization source (SSRC) of the RTP packets received; 0 before the first.</summary>
+        protected uint SynchronizationSourceIdentifier { get; private set; }
 
         /// <summary>
         /// rtsp://device, the device's RTSP root on the default RTSP port (554); an adaptor whose
@@ -73,66 +151,77 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming
         /// <summary>Fills SupportedRtpPayloadTypes.</summary>
         protected abstract void ProvideSupportedRtpPayloadTypes();
 
+        /// <summary>Sets up the RTSP client before its first request: here, the device's credentials.</summary>
+        protected virtual void InitializeRTSPClient(RtspClient client)
+        {
+            client.Credentials = new NetworkCredential(NextivaStreamConsumer.UserName, NextivaStreamConsumer.Password);
+        }
+
+        /// <summary>
+        /// Makes the session's RTSP client for RtspResourceUri and, for unicast, opens the RTP
+        /// port; false when the media parameters cannot be set.
+        /// </summary>
+        public virtual bool InitializeMedia()
+        {
+            if (!EnsureMediaParameters()) return false;
+            lock (m_rtspLock)
+            {
+                if (m_client == null)
+                {
+                    m_client = new RtspClient(RtspResourceUri);
+                    InitializeRTSPClient(m_client);
+                }
+            }
+            if (!m_isMulticast)
+            {
+                int[] ports = RtpAndRtcpClientPorts;
+                Logger.LogDebug(AdaptorName, () => string.Format("{0}: receiving RTP on port {1}", LogIdentifier, ports[0]));
+            }
+            return true;
+        }
+
         /// <summary>
         /// Asks the device for the stream (DESCRIBE, SETUP, PLAY) and starts receiving it; false
-        /// when the media parameters cannot be set or the device refuses.
+        /// when the media cannot be initialized or the device refuses.
         /// </summary>
         public override bool StartRequestMedia()
         {
-            bool isMulticast;
-            if (!SetMediaParameters(out isMulticast))
-            {
-                return false;
-            }
-
-            IsTransportMulticast = isMulticast;
-            m_supportedRtpPayloadTypes.Clear();
-            ProvideSupportedRtpPayloadTypes();
-
             try
             {
+                if (!InitializeMedia()) return false;
                 lock (m_rtspLock)
                 {
-                    Uri resource = RtspResourceUri;
-                    m_rtsp = new TcpClient(resource.Host, resource.Port > 0 ? resource.Port : DefaultRtspPort);
-                    m_rtspStream = m_rtsp.GetStream();
-                    m_rtspReader = new StreamReader(m_rtspStream, Encoding.ASCII);
-
-                    Dictionary<string, string> headers;
-                    string sdp;
-                    if (Request("DESCRIBE", resource, "Accept: application/sdp\r\n", out headers, out sdp) != 200)
+                    Uri resource = m_client.Config.ServerRtspRequestUri;
+                    RtspResponse describe = m_client.SendRequest("DESCRIBE", resource, null, "Accept: application/sdp\r\n");
+                    if (!describe.IsSuccess)
                     {
+                        Logger.LogError(AdaptorName, () => string.Format("{0}: DESCRIBE {1} refused: {2} {3}", LogIdentifier, resource, describe.StatusCode, describe.ReasonPhrase));
+                        CloseMedia();
                         return false;
                     }
 
-                    string contentBase;
-                    Uri baseUri = headers.TryGetValue("content-base", out contentBase) ? new Uri(contentBase) : resource;
-                    m_controlUri = ControlUri(baseUri, sdp);
+                    ParserSDP sdp = ParserSDP.Parse(describe.Body);
+                    string contentBase = describe["Content-Base"];
+                    Uri baseUri = contentBase != null ? new Uri(contentBase) : resource;
+                    ParserSDP.Media media = sdp == null ? null : (sdp.FindMedia(MediaType) ?? sdp.MediaList[0]);
+                    m_controlUri = ControlUri(baseUri, media == null ? null : media.Control);
+                    m_parameterSets = media == null ? null : ParameterSets(media);
 
-                    m_rtp = new UdpClient(new IPEndPoint(IPAddress.Any, 0));
-                    int clientPort = ((IPEndPoint)m_rtp.Client.LocalEndPoint).Port;
-                    string transport = isMulticast
-                        ? "Transport: RTP/AVP;multicast\r\n"
-                        : string.Format(CultureInfo.InvariantCulture, "Transport: RTP/AVP;unicast;client_port={0}-{1}\r\n", clientPort, clientPort + 1);
-                    string body;
-                    if (Request("SETUP", m_controlUri, transport, out headers, out body) != 200)
+                    RtspResponse setup = m_client.SendRequest("SETUP", m_controlUri, null, "Transport: " + SetupTransport() + "\r\n");
+                    if (!setup.IsSuccess)
                     {
+                        Logger.LogError(AdaptorName, () => string.Format("{0}: SETUP {1} refused: {2} {3}", LogIdentifier, m_controlUri, setup.StatusCode, setup.ReasonPhrase));
+                        CloseMedia();
                         return false;
                     }
+                    string session = setup["Session"];
+                    m_client.Session = session == null ? null : session.Split(';')[0].Trim();
+                    ReadSetupTransport(setup["Transport"]);
 
-                    string session;
-                    m_session = headers.TryGetValue("session", out session) ? session.Split(';')[0].Trim() : null;
-                    if (isMulticast)
+                    RtspResponse play = m_client.SendRequest("PLAY", resource, null, "Range: npt=0.000-\r\n");
+                    if (!play.IsSuccess)
                     {
-                        JoinMulticast(headers);
-                    }
-
-                    m_receiving = true;
-                    m_receiveThread = new Thread(Receive) { IsBackground = true, Name = AdaptorName + " RTP" };
-                    m_receiveThread.Start();
-
-                    if (Request("PLAY", resource, "Range: npt=0.000-\r\n", out headers, out body) != 200)
-                    {
+                        Logger.LogError(AdaptorName, () => string.Format("{0}: PLAY refused: {1} {2}", LogIdentifier, play.StatusCode, play.ReasonPhrase));
                         CloseMedia();
                         return false;
                     }
@@ -140,15 +229,17 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming
 
                 if (KeepAliveTimerEnabled)
                 {
-                    m_keepAliveTimer = new Timer(KeepAlive, null, KeepAliveInterval, KeepAliveInterval);
+                    StartKeepAliveTimer();
                 }
 
                 return true;
             }
             catch (Exception e)
             {
-                if (e is SocketException || e is IOException)
+                if (e is SocketException || e is IOException || e is FormatException)
                 {
+                    string message = e.Message;
+                    Logger.LogError(AdaptorName, () => string.Format("{0}: RTSP request failed: {1}", LogIdentifier, message));
                     CloseMedia();
                     return false;
                 }
@@ -162,15 +253,14 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming
         /// </summary>
         public override void StopRequestMedia()
         {
+            StopKeepAliveTimer();
             lock (m_rtspLock)
             {
-                if (m_rtsp != null && m_session != null)
+                if (m_client != null && m_client.Session != null)
                 {
                     try
                     {
-                        Dictionary<string, string> headers;
-                        string body;
-                        Request("TEARDOWN", RtspResourceUri, "", out headers, out body);
+                        m_client.SendRequest("TEARDOWN", m_client.Config.ServerRtspRequestUri, null, null);
                     }
                     catch (IOException)
                     {
@@ -184,110 +274,232 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming
             }
         }
 
-        private void CloseMedia()
-        {
-            m_receiving = false;
-            if (m_keepAliveTimer != null) { m_keepAliveTimer.Dispose(); m_keepAliveTimer = null; }
-            if (m_rtp != null) { m_rtp.Close(); m_rtp = null; }
-            if (m_rtsp != null) { m_rtsp.Close(); m_rtsp = null; }
-            m_session = null;
-        }
-
-        private void KeepAlive(object state)
+        /// <summary>Starts the keep-alive timer (every KeepAliveTimerFrequencyInMs).</summary>
+        public virtual void StartKeepAliveTimer()
         {
             lock (m_rtspLock)
             {
-                if (m_rtsp == null) return;
-                try
+                if (m_keepAliveTimer != null) return;
+                int period = KeepAliveTimerFrequencyInMs;
+                m_keepAliveTimer = new Timer(state => KeepAliveTimerElapsed(), null, period, period);
+            }
+        }
+
+        /// <summary>Stops the keep-alive timer.</summary>
+        public virtual void StopKeepAliveTimer()
+        {
+            lock (m_rtspLock)
+            {
+                if (m_keepAliveTimer != null)
                 {
-                    Dictionary<string, string> headers;
-                    string body;
-                    Request("OPTIONS", RtspResourceUri, "", out headers, out body);
-                }
-                catch (IOException)
-                {
-                }
-                catch (SocketException)
-                {
+                    m_keepAliveTimer.Dispose();
+                    m_keepAliveTimer = null;
                 }
             }
         }
 
-        private int Request(string method, Uri uri, string extraHeaders, out Dictionary<string, string> headers, out string body)
+        /// <summary>Sends the keep-alive request (RtspKeepAliveMessageMode) in the session.</summary>
+        public virtual void KeepAliveTimerElapsed()
         {
-            var request = new StringBuilder();
-            request.AppendFormat(CultureInfo.InvariantCulture, "{0} {1} RTSP/1.0\r\nCSeq: {2}\r\n", method, uri.AbsoluteUri, ++m_cseq);
-            if (!string.IsNullOrEmpty(NextivaStreamConsumer.UserName))
+            try
             {
-                string credentials = System.Convert.ToBase64String(Encoding.UTF8.GetBytes(NextivaStreamConsumer.UserName + ":" + NextivaStreamConsumer.Password));
-                request.Append("Authorization: Basic ").Append(credentials).Append("\r\n");
-            }
-            if (m_session != null)
-            {
-                request.Append("Session: ").Append(m_session).Append("\r\n");
-            }
-            request.Append(extraHeaders).Append("\r\n");
-            byte[] bytes = Encoding.ASCII.GetBytes(request.ToString());
-            m_rtspStream.Write(bytes, 0, bytes.Length);
-
-            string status = m_rtspReader.ReadLine();
-            if (status == null)
-            {
-                throw new IOException("The device closed the RTSP connection.");
-            }
-
-            headers = new Dictionary<string, string>();
-            string line;
-            while (!string.IsNullOrEmpty(line = m_rtspReader.ReadLine()))
-            {
-                int colon = line.IndexOf(':');
-                if (colon > 0)
+                lock (m_rtspLock)
                 {
-                    headers[line.Substring(0, colon).Trim().ToLowerInvariant()] = line.Substring(colon + 1).Trim();
+                    if (m_client == null || m_client.Session == null) return;
+                    switch (RtspKeepAliveMessageMode)
+                    {
+                        case RtspKeepAliveMessage.Setup:
+                            m_client.SendRequest("SETUP", m_controlUri, null, "Transport: " + SetupTransport() + "\r\n");
+                            break;
+                        case RtspKeepAliveMessage.GetParameter:
+                            m_client.SendRequest("GET_PARAMETER", m_client.Config.ServerRtspRequestUri, null, null);
+                            break;
+                        default:
+                            m_client.SendRequest("OPTIONS", m_client.Config.ServerRtspRequestUri, null, null);
+                            break;
+                    }
                 }
             }
-
-            string length;
-            int contentLength = headers.TryGetValue("content-length", out length) ? int.Parse(length, CultureInfo.InvariantCulture) : 0;
-            var content = new char[contentLength];
-            int read = 0;
-            while (read < contentLength)
+            catch (Exception e)
             {
-                int n = m_rtspReader.Read(content, read, contentLength - read);
-                if (n <= 0) break;
-                read += n;
+                if (!(e is IOException || e is SocketException || e is ObjectDisposedException)) throw;
+                FireKeepAliveProblem(e);
             }
-            body = new string(content, 0, read);
+        }
 
-            string[] parts = status.Split(' ');
-            return parts.Length > 1 ? int.Parse(parts[1], CultureInfo.InvariantCulture) : 0;
+        /// <summary>Reports that keeping the session alive failed.</summary>
+        protected void FireKeepAliveProblem(Exception exception)
+        {
+            string message = exception.Message;
+            Logger.LogError(AdaptorName, () => string.Format("{0}: keep-alive failed: {1}", LogIdentifier, message));
         }
 
         /// <summary>
-        /// The control URI of the first video medium in the SDP (the first medium when none is
-        /// video), relative to the base URI.
+        /// Asks the device for a key frame with an RTSP PLAY in the session carrying the given
+        /// headers and header text, on the session's aggregate URI (All) or its medium's; true when
+        /// the device accepted.
         /// </summary>
-        private static Uri ControlUri(Uri baseUri, string sdp)
+        protected bool RequestIFrame(WebHeaderCollection headers, string headerText, out RtspResponse response, AggregateOperations operations)
         {
-            string control = null;
-            bool inMedia = false, chosen = false;
-            foreach (string raw in sdp.Split('\n'))
+            lock (m_rtspLock)
             {
-                string line = raw.Trim();
-                if (line.StartsWith("m=", StringComparison.Ordinal))
+                response = new RtspResponse(0, "No session", new Dictionary<string, string>(), string.Empty);
+                if (m_client == null || m_client.Session == null) return false;
+                Uri uri = operations == AggregateOperations.All ? m_client.Config.ServerRtspRequestUri : m_controlUri;
+                try
                 {
-                    if (chosen) break;
-                    inMedia = true;
-                    chosen = line.StartsWith("m=video", StringComparison.Ordinal);
-                    control = null;
+                    response = m_client.SendRequest("PLAY", uri, headers, headerText);
                 }
-                else if (inMedia && line.StartsWith("a=control:", StringComparison.Ordinal))
+                catch (IOException e)
                 {
-                    control = line.Substring("a=control:".Length);
-                    if (chosen) break;
+                    response = new RtspResponse(0, e.Message, new Dictionary<string, string>(), string.Empty);
+                }
+                return response.IsSuccess;
+            }
+        }
+
+        /// <summary>
+        /// The H.264 parameter sets (base 64), the payload types with their clock rates of the
+        /// description's medium of that kind; null when it has none.
+        /// </summary>
+        protected ParserSDP.Media ExtractParametersFromSdp(ParserSDP parser, PinTypeEnum pinType, out string strSequParameterSet,
+                                                           out string strPicParameterSet, out Dictionary<int, int> payloadTypesClockRatePairs)
+        {
+            strSequParameterSet = string.Empty;
+            strPicParameterSet = string.Empty;
+            payloadTypesClockRatePairs = null;
+            ParserSDP.Media media = parser.FindMedia(pinType == PinTypeEnum.Audio ? "audio" : "video");
+            if (media == null) return null;
+
+            payloadTypesClockRatePairs = new Dictionary<int, int>();
+            foreach (int payloadType in media.PayloadTypes)
+            {
+                payloadTypesClockRatePairs[payloadType] = media.ClockRate(payloadType);
+                string sets = media.FormatParameter(payloadType, "sprop-parameter-sets");
+                if (sets != null)
+                {
+                    string[] parts = sets.Split(',');
+                    strSequParameterSet = parts[0];
+                    if (parts.Length > 1) strPicParameterSet = parts[1];
                 }
             }
+            return media;
+        }
 
+        private string MediaType
+        {
+            get { return NextivaMediaStreamConsumer.PinTypeEnum == PinTypeEnum.Audio ? "audio" : "video"; }
+        }
+
+        /// <summary>Calls SetMediaParameters once (the transmission mode and payload types).</summary>
+        private bool EnsureMediaParameters()
+        {
+            lock (m_rtpLock)
+            {
+                if (m_mediaParametersSet.HasValue || m_settingMediaParameters) return m_mediaParametersSet ?? true;
+                m_settingMediaParameters = true;
+            }
+            try
+            {
+                bool isMulticast;
+                bool set = SetMediaParameters(out isMulticast);
+                m_isMulticast = isMulticast;
+                m_supportedRtpPayloadTypes.Clear();
+                ProvideSupportedRtpPayloadTypes();
+                lock (m_rtpLock) m_mediaParametersSet = set;
+                return set;
+            }
+            finally
+            {
+                lock (m_rtpLock) m_settingMediaParameters = false;
+            }
+        }
+
+        private string SetupTransport()
+        {
+            if (!m_isMulticast)
+            {
+                int[] ports = RtpAndRtcpClientPorts;
+                return string.Format(CultureInfo.InvariantCulture, "RTP/AVP;unicast;client_port={0}-{1}", ports[0], ports[1]);
+            }
+            NextivaStreamDestination destination = NextivaMediaStreamConsumer.Destination;
+            if (IncludeMulticastEndpointInSetupRequest && destination != null && destination.IpAddress != null && destination.Port.HasValue)
+            {
+                return string.Format(CultureInfo.InvariantCulture, "RTP/AVP;multicast;destination={0};port={1}-{2}",
+                                     destination.IpAddress, destination.Port.Value, destination.Port.Value + 1);
+            }
+            return "RTP/AVP;multicast";
+        }
+
+        /// <summary>Reads the device's ports and, for multicast, joins the group the device sends to.</summary>
+        private void ReadSetupTransport(string transport)
+        {
+            if (transport == null) return;
+            IPAddress group = null;
+            int groupPort = 0;
+            foreach (string raw in transport.Split(';'))
+            {
+                string part = raw.Trim();
+                if (part.StartsWith("server_port=", StringComparison.OrdinalIgnoreCase)) m_serverPorts = Ports(part.Substring(12));
+                else if (part.StartsWith("destination=", StringComparison.OrdinalIgnoreCase)) group = IPAddress.Parse(part.Substring(12));
+                else if (part.StartsWith("port=", StringComparison.OrdinalIgnoreCase)) groupPort = Ports(part.Substring(5))[0];
+            }
+            if (m_isMulticast && group != null && groupPort != 0)
+            {
+                m_serverPorts = new[] { groupPort, groupPort + 1 };
+                lock (m_rtpLock)
+                {
+                    CloseRtp();
+                    // Joined on the interface that reaches the device, where its multicast arrives.
+                    OpenRtp(new IPEndPoint(IPAddress.Any, groupPort), group, m_client.LocalAddress);
+                }
+            }
+        }
+
+        private static int[] Ports(string range)
+        {
+            string[] parts = range.Split('-');
+            int first = int.Parse(parts[0], CultureInfo.InvariantCulture);
+            return new[] { first, parts.Length > 1 ? int.Parse(parts[1], CultureInfo.InvariantCulture) : first + 1 };
+        }
+
+        /// <summary>Opens the RTP socket (joining the group when one is given) and starts receiving on it.</summary>
+        private void OpenRtp(IPEndPoint local, IPAddress group, IPAddress localInterface)
+        {
+            var rtp = new UdpClient();
+            if (group != null) rtp.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            if (IsListenSocketBufferingEnabled) rtp.Client.ReceiveBufferSize = BufferedReceiveSize;
+            rtp.Client.Bind(local);
+            if (group != null) rtp.JoinMulticastGroup(group, localInterface ?? IPAddress.Any);
+            int port = ((IPEndPoint)rtp.Client.LocalEndPoint).Port;
+            m_clientPorts = new[] { port, port + 1 };
+            m_rtp = rtp;
+            m_receiving = true;
+            new Thread(() => Receive(rtp)) { IsBackground = true, Name = AdaptorName + " RTP" }.Start();
+        }
+
+        private void CloseRtp()
+        {
+            if (m_rtp != null) { m_rtp.Close(); m_rtp = null; }
+            m_clientPorts = null;
+        }
+
+        private void CloseMedia()
+        {
+            m_receiving = false;
+            StopKeepAliveTimer();
+            lock (m_rtpLock) CloseRtp();
+            lock (m_rtspLock)
+            {
+                if (m_client != null) { m_client.Close(); m_client = null; }
+            }
+        }
+
+        /// <summary>
+        /// The control URI of the medium, relative to the base URI (the base for none or "*").
+        /// </summary>
+        private static Uri ControlUri(Uri baseUri, string control)
+        {
             if (string.IsNullOrEmpty(control) || control == "*")
             {
                 return baseUri;
@@ -300,29 +512,28 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming
             return new Uri(root + control);
         }
 
-        private void JoinMulticast(Dictionary<string, string> headers)
+        /// <summary>The medium's H.264 parameter sets (sprop-parameter-sets), each after a start code; null when none.</summary>
+        private static byte[] ParameterSets(ParserSDP.Media media)
         {
-            string transport;
-            if (!headers.TryGetValue("transport", out transport)) return;
-            IPAddress group = null;
-            int port = 0;
-            foreach (string part in transport.Split(';'))
+            foreach (int payloadType in media.PayloadTypes)
             {
-                if (part.StartsWith("destination=", StringComparison.OrdinalIgnoreCase)) group = IPAddress.Parse(part.Substring(12));
-                else if (part.StartsWith("port=", StringComparison.OrdinalIgnoreCase)) port = int.Parse(part.Substring(5).Split('-')[0], CultureInfo.InvariantCulture);
+                string sets = media.FormatParameter(payloadType, "sprop-parameter-sets");
+                if (sets == null) continue;
+                var bytes = new MemoryStream();
+                foreach (string set in sets.Split(','))
+                {
+                    if (set.Length == 0) continue;
+                    byte[] nal = System.Convert.FromBase64String(set);
+                    bytes.Write(StartCode, 0, StartCode.Length);
+                    bytes.Write(nal, 0, nal.Length);
+                }
+                return bytes.Length == 0 ? null : bytes.ToArray();
             }
-            if (group == null || port == 0) return;
-            m_rtp.Close();
-            m_rtp = new UdpClient();
-            m_rtp.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-            m_rtp.Client.Bind(new IPEndPoint(IPAddress.Any, port));
-            // Joined on the interface that reaches the device, where its multicast arrives.
-            m_rtp.JoinMulticastGroup(group, ((IPEndPoint)m_rtsp.Client.LocalEndPoint).Address);
+            return null;
         }
 
-        private void Receive()
+        private void Receive(UdpClient rtp)
         {
-            UdpClient rtp = m_rtp;
             var from = new IPEndPoint(IPAddress.Any, 0);
             while (m_receiving)
             {
@@ -340,43 +551,30 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming
                     return;
                 }
 
-                OnRtpPacket(packet);
+                OnRtpPacket(RtpPacket.Parse(packet, packet.Length));
             }
         }
 
-        private void OnRtpPacket(byte[] packet)
+        private void OnRtpPacket(RtpPacket packet)
         {
-            if (packet.Length < 12 || (packet[0] >> 6) != 2) return;
-            int offset = 12 + 4 * (packet[0] & 0x0F);
-            if ((packet[0] & 0x10) != 0 && packet.Length >= offset + 4)
-            {
-                offset += 4 + 4 * ((packet[offset + 2] << 8) | packet[offset + 3]);
-            }
-            int end = packet.Length;
-            if ((packet[0] & 0x20) != 0) end -= packet[end - 1];
-            if (offset >= end) return;
+            if (packet == null) return;
+            if (m_supportedRtpPayloadTypes.Count > 0 && !m_supportedRtpPayloadTypes.Contains(packet.PayloadType)) return;
+            SynchronizationSourceIdentifier = packet.Ssrc;
 
-            bool marker = (packet[1] & 0x80) != 0;
-            int payloadType = packet[1] & 0x7F;
-            if (m_supportedRtpPayloadTypes.Count > 0 && !m_supportedRtpPayloadTypes.Contains(payloadType)) return;
-            uint timestamp = (uint)((packet[4] << 24) | (packet[5] << 16) | (packet[6] << 8) | packet[7]);
-
-            if (m_frameTimestamp.HasValue && m_frameTimestamp.Value != timestamp)
+            if (m_frameTimestamp.HasValue && m_frameTimestamp.Value != packet.Timestamp)
             {
                 DeliverFrame();
             }
-            m_frameTimestamp = timestamp;
+            m_frameTimestamp = packet.Timestamp;
 
-            if (CompressionMode == CompressionModeEnum.H264) AppendH264(packet, offset, end);
-            else m_frame.Write(packet, offset, end - offset);
+            if (CompressionMode == CompressionModeEnum.H264) AppendH264(packet.Data, packet.PayloadOffset, packet.PayloadOffset + packet.PayloadLength);
+            else m_frame.Write(packet.Data, packet.PayloadOffset, packet.PayloadLength);
 
-            if (marker)
+            if (packet.Marker)
             {
                 DeliverFrame();
             }
         }
-
-        private static readonly byte[] StartCode = { 0, 0, 0, 1 };
 
         private void AppendH264(byte[] p, int offset, int end)
         {
@@ -404,7 +602,7 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming
                 {
                     m_frame.Write(StartCode, 0, 4);
                     m_frame.WriteByte((byte)((p[offset] & 0xE0) | type));
-                    m_frameIsKey |= type == 5 || type == 7;
+                    Mark(type);
                 }
                 m_frame.Write(p, offset + 2, end - offset - 2);
             }
@@ -414,7 +612,13 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming
         {
             m_frame.Write(StartCode, 0, 4);
             m_frame.Write(p, offset, count);
+            Mark(nalType);
+        }
+
+        private void Mark(int nalType)
+        {
             m_frameIsKey |= nalType == 5 || nalType == 7;
+            m_frameHasParameterSets |= nalType == 7;
         }
 
         private void DeliverFrame()
@@ -428,7 +632,17 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common.SdkStreaming
             if (CompressionMode == CompressionModeEnum.H264) type = m_frameIsKey ? EFrameType.IFrame : EFrameType.PFrame;
             else if (CompressionMode == CompressionModeEnum.Mjpeg) type = EFrameType.IFrame;
             else type = Mpeg4FrameType(data);
+
+            if (type == EFrameType.IFrame && CompressionMode == CompressionModeEnum.H264 && !m_frameHasParameterSets &&
+                !RtpMediaStreamContainsParameterSets && m_parameterSets != null)
+            {
+                var withSets = new byte[m_parameterSets.Length + data.Length];
+                Buffer.BlockCopy(m_parameterSets, 0, withSets, 0, m_parameterSets.Length);
+                Buffer.BlockCopy(data, 0, withSets, m_parameterSets.Length, data.Length);
+                data = withSets;
+            }
             m_frameIsKey = false;
+            m_frameHasParameterSets = false;
 
             DeliverFrame(data, type);
         }
