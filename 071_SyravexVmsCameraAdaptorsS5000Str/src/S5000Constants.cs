@@ -358,7 +358,7 @@ namespace Syravex.Vms.CameraAdaptors.S5000.StreamConsumer
     /// </summary>
     public static readonly string SERIAL_PORT_ENABLE = "cgi-bin/admin/setparam.cgi?uart_enablehttptunnel=1&camctrl_c0_isptz=2&camctrl_c0_cameraid=1&uart_i0_ptzdriver=128";
 
-    public static readonly string SERIAL_PORT_UART_CHANNEL_REQUEST = "cgi-bin/operator/uartchannel.cgi";
+    public const string SERIAL_PORT_UART_CHANNEL_REQUEST = "cgi-bin/operator/uartchannel.cgi";
     
     public static readonly string SERIAL_PORT_MODE_FULL_DUPLEX = "Full Duplex";
     public static readonly string SERIAL_PORT_HALF_DUPLEX_MASTER = "Half Duplex Master";

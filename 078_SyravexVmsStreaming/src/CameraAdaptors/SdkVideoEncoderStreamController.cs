@@ -68,7 +68,7 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common
             m_registrations.Clear();
             Initialize();
 
-            CompressionModeEnum mode = ToCompressionMode(streamingConfig.Compression);
+            CompressionModeEnum mode = StreamedCompressionMode(streamingConfig);
             Registration registration = m_registrations.Find(r => r.Mode == mode);
             if (registration == null)
             {
@@ -92,6 +92,8 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common
                 Password = streamingConfig.Password,
                 StreamConsumerInfo = new Hashtable((IDictionary)new Dictionary<string, object>(streamingConfig.StreamConsumerInfo)),
                 Transport = transport,
+                Model = streamingConfig.ModelName,
+                PinTypeEnum = PinType,
             };
 
             m_config = streamingConfig;
@@ -154,6 +156,18 @@ namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common
         }
 
         #endregion
+
+        /// <summary>The compression of the source that the controller streams (the source's video compression).</summary>
+        protected virtual CompressionModeEnum StreamedCompressionMode(StreamingConfig streamingConfig)
+        {
+            return ToCompressionMode(streamingConfig.Compression);
+        }
+
+        /// <summary>The kind of media the controller's consumers carry (video).</summary>
+        protected virtual PinTypeEnum PinType
+        {
+            get { return PinTypeEnum.Video; }
+        }
 
         private MediaStreamConsumerHelper ActiveConsumer()
         {

@@ -1,4 +1,4 @@
-namespace Syravex.Vms.CameraAdaptors.StreamConsumer.Common
+namespace Syravex.Vms.ServiceSDK.Common
 {
     /// <summary>
     /// Keys of the stream consumer info (NextivaStreamConsumer.StreamConsumerInfo).

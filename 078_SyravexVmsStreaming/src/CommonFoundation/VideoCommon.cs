@@ -156,3 +156,21 @@ namespace Syravex.CommonFoundation.VideoCommon
         }
     }
 }
+
+namespace Syravex.CommonFoundation.VideoCommon
+{
+    using RateControlMode = Syravex.VideoSolutions.Property.StandardPropertyValues.VideoEncoder.VideoRateControlMode;
+
+    /// <summary>
+    /// The names of an encoder's rate control modes, as the adaptors compare them: those of the
+    /// video encoder's VideoRateControlMode property values.
+    /// </summary>
+    public static class RateControlModeLitterals
+    {
+        /// <summary>The frame rate is kept; the bit rate follows.</summary>
+        public const string ConstantFrameRate = RateControlMode.ConstantFrameRate;
+
+        /// <summary>The bit rate is kept.</summary>
+        public const string ConstantBitRate = RateControlMode.ConstantBitRate;
+    }
+}

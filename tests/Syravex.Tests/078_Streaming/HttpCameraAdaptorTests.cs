@@ -9,6 +9,7 @@ using Syravex.Vms.CameraAdaptors.CCTVTech.StreamConsumer;
 using Syravex.Vms.CameraAdaptors.StreamConsumer.Common;
 using Syravex.Vms.ServiceSDK.Common.SdkHelpers;
 using Syravex.Vms.Streaming.Adaptors.Common;
+using Syravex.Vms.ServiceSDK.Common;
 using Syravex.Vms.Streaming.Common;
 using Xunit;
 using MobotixUtils = Syravex.Vms.CameraAdaptors.Mobotix.StreamConsumer.Utils;

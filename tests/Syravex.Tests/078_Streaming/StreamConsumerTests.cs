@@ -9,6 +9,7 @@ using Syravex.Vms.CameraAdaptors.RTSPGeneric.StreamConsumer;
 using Syravex.Vms.CameraAdaptors.ScallopImaging.StreamConsumer;
 using Syravex.Vms.CameraAdaptors.StreamConsumer.Common;
 using Syravex.Vms.Streaming.Adaptors.Common;
+using Syravex.Vms.ServiceSDK.Common;
 using Syravex.Vms.Streaming.Common;
 using Xunit;
 

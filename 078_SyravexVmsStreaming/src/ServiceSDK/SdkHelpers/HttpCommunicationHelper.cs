@@ -67,7 +67,19 @@ namespace Syravex.Vms.ServiceSDK.Common.SdkHelpers
         /// </summary>
         public bool SendRequest(string request, out string response)
         {
+            HttpStatusCode status;
+            return SendRequest(request, out response, out status);
+        }
+
+        /// <summary>
+        /// Sends a GET of the request (a path relative to the device's root, with its query);
+        /// gives the reply's body and status (0 when no reply came). False when the request failed
+        /// or the device answered with an error status.
+        /// </summary>
+        public bool SendRequest(string request, out string response, out HttpStatusCode status)
+        {
             response = string.Empty;
+            status = 0;
             try
             {
                 HttpWebRequest webRequest = CreateRequest(Logger, AdaptorName, Host, HttpPort, request, UserName, Password);
@@ -76,12 +88,15 @@ namespace Syravex.Vms.ServiceSDK.Common.SdkHelpers
                 using (var webResponse = (HttpWebResponse)webRequest.GetResponse())
                 using (var reader = new StreamReader(webResponse.GetResponseStream(), Encoding.UTF8))
                 {
+                    status = webResponse.StatusCode;
                     response = reader.ReadToEnd();
                     return true;
                 }
             }
             catch (WebException e)
             {
+                var errorResponse = e.Response as HttpWebResponse;
+                if (errorResponse != null) status = errorResponse.StatusCode;
                 string message = e.Message;
                 Logger.LogWarning(AdaptorName, () => string.Format("[{0}] HTTP request \"{1}\" failed: {2}", Host, request, message));
                 return false;
