@@ -13,6 +13,7 @@ using Syravex.Vms.Streaming.Common;
 using Syravex.Vms.ServiceSDK.Common;
 using Syravex.Vms.ServiceSDK.Common.Loggers;
 using Syravex.Vms.ServiceSDK.Common.SdkHelpers;
+using Syravex.VideoSolutions.Diagnostics.ExceptionHandling;
 
 namespace Syravex.Vms.CameraAdaptors.Arecont.StreamConsumer
 {

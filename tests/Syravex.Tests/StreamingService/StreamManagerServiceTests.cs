@@ -33,8 +33,8 @@ namespace Syravex.Tests.StreamingService
                 "<info key='RTSP_CommandString' value='" + rtspUri + rtsp.Path + "' /></source>" +
                 "<source id='" + MjpegCamera + "' model='CCTVTech' address='127.0.0.1' port='" + http.Port + "' user='admin' password='pw' compression='Mjpeg'>" +
                 "<info key='EncoderId' value='1' /></source>" +
-                "<source id='" + MulticastCamera + "' model='RTSP-Compatible' address='127.0.0.1' compression='H264' maxConnections='2'>" +
-                "<info key='RTSP_CommandString' value='" + rtspUri + rtsp.Path + "' /></source>" +
+                "<source id='" + MulticastCamera + "' model='ONVIF-Generic' address='127.0.0.1' compression='H264' maxConnections='2'>" +
+                "<info key='RtspUri' value='" + rtspUri + rtsp.Path + "' /></source>" +
                 "<source id='" + WrongPath + "' model='RTSP-Compatible' address='127.0.0.1' compression='H264'>" +
                 "<info key='RTSP_CommandString' value='" + rtspUri + "no/such/stream' /></source>" +
                 "<source id='" + Guid.NewGuid() + "' model='No such model' address='127.0.0.1' compression='H264' />" +

@@ -4,7 +4,6 @@ using System.Text;
 using Syravex.Vms.ServiceSDK.Common.Loggers;
 using Syravex.Vms.ServiceSDK.Common;
 using Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer.Rcp;
-using Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer.Configuration;
 using Syravex.Vms.ServiceSDK.Common.SdkHelpers;
 using Syravex.Vms.CameraAdaptors.StreamConsumer.Common;
 using System.Xml.Serialization;
