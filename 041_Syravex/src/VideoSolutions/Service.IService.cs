@@ -11,9 +11,6 @@ namespace Syravex.VideoSolutions
         private readonly PropertyBag m_properties = new PropertyBag();
         private bool m_online = true;
 
-        /// <summary>The service's registration; the agent sets it before <see cref="Initialize"/>.</summary>
-        public Profile Profile { get; set; }
-
         /// <summary>The service's registration, to read.</summary>
         public IReadOnlyProfile ReadOnlyProfile
         {

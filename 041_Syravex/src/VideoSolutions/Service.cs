@@ -13,6 +13,12 @@ namespace Syravex.VideoSolutions
         private bool m_disposed;
 
         /// <summary>
+        /// The service's registration, as the agent read it; set by the agent before
+        /// <see cref="Initialize"/>.
+        /// </summary>
+        public Profile Profile { get; set; }
+
+        /// <summary>
         /// Starts the service with the parameters of its configuration; they become the service's
         /// properties (<see cref="GetProperties"/>). Services that do more override it.
         /// </summary>

@@ -57,7 +57,7 @@ namespace Syravex.Tests.StreamingService
             return consumer;
         }
 
-        private static void Open(Site site, Guid camera, string transport, Func<int> cameraStreams)
+        private static void Open(Site site, Guid camera, string transport, Func<int> cameraStreams, Action whileListening = null)
         {
             var frames = new List<Hashtable>();
             var enough = new ManualResetEvent(false);
@@ -70,6 +70,7 @@ namespace Syravex.Tests.StreamingService
             Assert.Equal(1, cameraStreams());
             // The first frame is a key frame (a JPEG picture, or the H.264 SPS, PPS and IDR slice).
             Assert.Equal("IFrame", frames[0][StreamingSourceService.FrameTypeKey]);
+            if (whileListening != null) whileListening();
 
             Assert.True(consumer.Disconnect());
             Assert.Equal(StreamConsumer.FlowState.Initialized, consumer.State);
@@ -103,7 +104,13 @@ namespace Syravex.Tests.StreamingService
                     Assert.Equal(new[] { "DESCRIBE", "SETUP", "PLAY", "TEARDOWN" }, rtsp.Requests.Select(r => r.Split(' ')[0]).ToArray());
 
                     // MJPEG over HTTP: the camera's stream CGI with the encoder id; closing drops the connection.
-                    Open(site, MjpegCamera, null, () => http.ActiveStreams);
+                    // The source takes one connection: a second client is refused while the first listens.
+                    Open(site, MjpegCamera, null, () => http.ActiveStreams, () =>
+                    {
+                        StreamConsumer second = Consumer(site, new List<Hashtable>(), new ManualResetEvent(false), 1);
+                        Assert.Equal(StreamConsumer.ConnectionErrorCodes.CameraOutOfConnections, second.ConnectEx(MjpegCamera.ToString().ToUpperInvariant(), null, null, null));
+                        second.Dispose();
+                    });
                     Assert.Equal("/GetStream.cgi?Video=1", http.Requests.Single());
 
                     // Multicast: asked for by the client's transport, sent by the camera to its group.
