@@ -24,7 +24,7 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common
     /// adds to its consumer, and each state of the channel is told to the end its notification
     /// type names.
     /// </summary>
-    public class StreamManagerService : Service, IStreamManager
+    public class StreamManagerService : Service, IStreamManager, IService
     {
         /// <summary>The parameter naming the sources file (the camera encoders to publish; a relative path is the program folder's).</summary>
         public const string SourcesFileParameter = "SourcesFile";
