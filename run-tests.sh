@@ -9,6 +9,11 @@ bin=tests/Syravex.Tests/bin/Debug/net48
 # generic delegate BeginInvoke); without generic sharing it does not.
 export MONO_ENV_OPTIONS="${MONO_ENV_OPTIONS:--O=-gshared}"
 log=$(mktemp /tmp/syravex-tests.XXXXXX.log)
+# The site database (PostgreSQL) for the data access tests, on port $SYRAVEX_PG_PORT (default
+# 5432); a server started for the run is stopped when it ends.
+source tests/Syravex.Tests/039_DataAccess/postgres.sh
+trap syravex_pg_stop EXIT
+syravex_pg_start || echo "The site database could not be prepared; its tests will fail." >&2
 set +e
 MONO_IOMAP=all xvfb-run -a -s "-screen 0 1280x1024x24" mono "$bin/xunit.console.exe" "$bin/Syravex.Tests.dll" -noshadow -noappdomain "$@" 2>&1 | tee "$log"
 status=${PIPESTATUS[0]}
@@ -43,8 +48,13 @@ mlog=$(mktemp /tmp/syravex-mstest.XXXXXX.log)
 count() { local n; n=$(grep -E "^  $1: [0-9]+" "$mlog" | tail -1 | sed -E 's/.*: ([0-9]+).*/\1/'); echo "${n:-0}"; }
 for exe in "${mstest_parts[@]}"; do
   set +e
-  unshare -n bash -c 'ip link set lo up && ip addr add 198.51.100.1/32 dev lo && ip addr add 198.51.100.2/32 dev lo && exec mono "$0" --filter "$1"' \
-    "$exe" "$mstest_filter" 2>&1 | tee "$mlog"
+  if unshare -n true 2>/dev/null; then
+    unshare -n bash -c 'ip link set lo up && ip addr add 198.51.100.1/32 dev lo && ip addr add 198.51.100.2/32 dev lo && exec mono "$0" --filter "$1"' \
+      "$exe" "$mstest_filter" 2>&1 | tee "$mlog"
+  else
+    # No namespace can be made here: the two sends to fixed outside addresses are left out.
+    mono "$exe" --filter "$mstest_filter&FullyQualifiedName!~TestSend_ValidIpNoReplier&FullyQualifiedName!~TestSend_UnreachableIp" 2>&1 | tee "$mlog"
+  fi
   part_status=${PIPESTATUS[0]}
   set -e
   if grep -qE "^  total: [0-9]+" "$mlog"; then

@@ -179,10 +179,16 @@ namespace Syncfusion.Windows.Forms.Tools
     }
 
     /// <summary>A vertical stack of XPTaskBarBoxes.</summary>
-    public class XPTaskBar : Panel
+    public class XPTaskBar : Panel, ISupportInitialize
     {
         /// <summary>An empty task bar.</summary>
         public XPTaskBar() { BackColor = SystemColors.Window; }
+
+        /// <summary>Holds the layout while the designer code fills the bar.</summary>
+        void ISupportInitialize.BeginInit() { SuspendLayout(); }
+
+        /// <summary>Lays the boxes out once the bar is filled.</summary>
+        void ISupportInitialize.EndInit() { ResumeLayout(true); }
 
         /// <summary>Stacks the boxes from the top, full width.</summary>
         protected override void OnLayout(LayoutEventArgs levent)
@@ -243,13 +249,13 @@ namespace Syncfusion.Windows.Forms.Tools
         /// <summary>Raised when Collapsed changes.</summary>
         public event EventHandler CollapsedStateChanged;
 
-        /// <summary>Collapsed to its header.</summary>
+        /// <summary>Collapsed to its header; a box without the collapse button stays expanded.</summary>
         public bool Collapsed
         {
             get { return m_Collapsed; }
             set
             {
-                if (m_Collapsed == value) return;
+                if (m_Collapsed == value || (value && !ShowCollapseButton)) return;
                 if (value) m_ExpandedHeight = Height;
                 m_Collapsed = value;
                 Height = value ? HeaderHeight : Math.Max(m_ExpandedHeight, HeaderHeight);
