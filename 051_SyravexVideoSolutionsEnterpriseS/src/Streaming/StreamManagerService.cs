@@ -26,7 +26,7 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common
     /// </summary>
     public class StreamManagerService : Service, IStreamManager, IService
     {
-        /// <summary>The parameter naming the sources file (the camera encoders to publish; a relative path is the program folder's).</summary>
+        /// <summary>The parameter naming the sources file (the camera encoders to publish).</summary>
         public const string SourcesFileParameter = "SourcesFile";
 
         /// <summary>The file, beside this assembly, that names the stream controller of each camera model.</summary>
@@ -75,8 +75,6 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common
             string sourcesFile = parameters == null ? null : parameters[SourcesFileParameter] as string;
             if (!string.IsNullOrEmpty(sourcesFile))
             {
-                // A relative path is the program's folder's.
-                sourcesFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, sourcesFile);
                 string modelsFile = Path.Combine(Path.GetDirectoryName(typeof(StreamManagerService).Assembly.Location), ModelsFileName);
                 foreach (StreamingSourceService source in LoadSources(sourcesFile, LoadModels(modelsFile)))
                 {
