@@ -79,3 +79,170 @@ CREATE TABLE audit (
     applicationname varchar(100),
     message         text
 );
+
+-- == Server parts (issue 20): 048's managers, 074's business layer, the stand-in site server ==
+-- ACLManagerFactory, UsersDM, Bookmarks (the users and whether they administer the site).
+CREATE TABLE users (
+    userid          integer PRIMARY KEY,
+    login           varchar(100) NOT NULL,
+    isadministrator boolean NOT NULL DEFAULT false
+);
+
+-- ACLManagerFactory: the permissions (ACLPermissionFlags) each security object holds on a
+-- privilege, for the whole privilege (componentid null) or for one component (a camera ID...).
+CREATE TABLE aclprivilegepermissions (
+    securityobjectid integer NOT NULL,
+    privilegeid      uuid NOT NULL,
+    componentid      varchar(100),
+    permissions      integer NOT NULL
+);
+
+-- ACLManagerFactory: the security objects' privilege parameter values.
+CREATE TABLE aclparametervalues (
+    securityobjectid integer NOT NULL,
+    parameterid      uuid NOT NULL,
+    parametervalue   varchar(255),
+    PRIMARY KEY (securityobjectid, parameterid)
+);
+
+-- CamerasDM (CameraDTO; its encoders part: the encoders each camera is viewed live and
+-- recorded from), AudioVideo: the cameras (video sources) and the audio sources.
+CREATE TABLE cameras (
+    camid                integer PRIMARY KEY,
+    camname              varchar(100) NOT NULL,
+    intellistreamnumber  integer NOT NULL DEFAULT 0,
+    isptz                boolean NOT NULL DEFAULT false,
+    hasaudio             boolean NOT NULL DEFAULT false,
+    liveencoderguid      uuid,
+    recordingencoderguid uuid
+);
+
+CREATE TABLE audiosources (
+    audioid     integer PRIMARY KEY,
+    audioname   varchar(100) NOT NULL
+);
+
+-- CameraGroup: the camera group tree (the root group has no parent) and its cameras.
+CREATE TABLE cameragroups (
+    groupid       integer PRIMARY KEY,
+    parentgroupid integer REFERENCES cameragroups (groupid),
+    groupname     varchar(100) NOT NULL,
+    isdefault     boolean NOT NULL DEFAULT false
+);
+
+CREATE TABLE cameragroupmembers (
+    groupid     integer NOT NULL REFERENCES cameragroups (groupid) ON DELETE CASCADE,
+    camid       integer NOT NULL REFERENCES cameras (camid) ON DELETE CASCADE,
+    PRIMARY KEY (groupid, camid)
+);
+
+-- OutputRelaysDM: the output relays and their last known state ("ON", "OFF").
+CREATE TABLE outputrelays (
+    relayid     integer PRIMARY KEY,
+    relayname   varchar(100) NOT NULL,
+    camid       integer,
+    relaystate  varchar(20)
+);
+
+-- Sequence: the tours.
+CREATE TABLE tours (
+    tourid      integer PRIMARY KEY,
+    tourname    varchar(100) NOT NULL,
+    ispublic    boolean NOT NULL DEFAULT true
+);
+
+-- Bookmarks, DatabaseGrooming: the bookmarks, kept until their expiration time.
+CREATE TABLE bookmarks (
+    bookmarkid     serial PRIMARY KEY,
+    camid          integer NOT NULL,
+    title          varchar(100),
+    annotation     text,
+    bookmarktime   timestamp NOT NULL,
+    querystarttime timestamp NOT NULL,
+    queryendtime   timestamp NOT NULL,
+    userid         integer NOT NULL,
+    expirationtime timestamp NOT NULL
+);
+
+-- GlobalSettings: the site's global settings and the bookmark spans (one row each).
+CREATE TABLE esmglobalsettings (
+    bookmarksretentionperiod integer
+);
+INSERT INTO esmglobalsettings (bookmarksretentionperiod) VALUES (15);
+
+CREATE TABLE bookmarkssettings (
+    usefixedvalues boolean NOT NULL,
+    prebuffertime  integer NOT NULL,
+    postbuffertime integer NOT NULL
+);
+INSERT INTO bookmarkssettings (usefixedvalues, prebuffertime, postbuffertime) VALUES (false, 30, 30);
+
+-- DatabaseGrooming: the investigations, kept until their expiration time.
+CREATE TABLE investigations (
+    investigationid   serial PRIMARY KEY,
+    investigationname varchar(100) NOT NULL,
+    expirationtime    timestamp
+);
+
+-- PrivilegesDM: the privileges, the kinds of security entity (SecurityEntityType) each is
+-- defined for, and the privilege tree.
+CREATE TABLE privileges (
+    privilegeid               uuid PRIMARY KEY,
+    privilegename             varchar(100) NOT NULL,
+    localizationid            varchar(100),
+    descriptionlocalizationid varchar(100)
+);
+
+CREATE TABLE privilegeentitytypes (
+    privilegeid uuid NOT NULL REFERENCES privileges (privilegeid),
+    entitytype  integer NOT NULL,
+    isdefault   boolean NOT NULL DEFAULT false,
+    PRIMARY KEY (privilegeid, entitytype)
+);
+
+CREATE TABLE privilegeassociations (
+    parentid    uuid NOT NULL,
+    childid     uuid NOT NULL,
+    PRIMARY KEY (parentid, childid)
+);
+
+-- VideoFormatDM: the video formats and the one the site uses.
+CREATE TABLE videoformats (
+    formatid    integer PRIMARY KEY,
+    formatname  varchar(50) NOT NULL,
+    iscurrent   boolean NOT NULL DEFAULT false
+);
+INSERT INTO videoformats (formatid, formatname, iscurrent) VALUES (1, 'NTSC', true), (2, 'PAL', false);
+
+-- MediaGatewayDM: the stored settings of the media gateways.
+CREATE TABLE mediagateways (
+    gatewayid             serial PRIMARY KEY,
+    serviceid             varchar(100) NOT NULL UNIQUE,
+    maxtranscodingstreams integer,
+    maxpassthroughstreams integer,
+    maxsystemcpuusage     integer,
+    isactive              boolean NOT NULL DEFAULT true
+);
+
+-- MotionDetectionDM: each camera's motion detection settings and mask under a schedule.
+CREATE TABLE motiondetections (
+    motionid             serial PRIMARY KEY,
+    camid                integer NOT NULL,
+    scheduleid           integer NOT NULL,
+    settime              timestamp NOT NULL,
+    blocksize            integer NOT NULL,
+    sensitivity          integer NOT NULL,
+    consecframes         integer NOT NULL,
+    contiguousblocks     integer NOT NULL,
+    samplerate           integer NOT NULL,
+    mintimebetweenevents integer NOT NULL,
+    coverage             integer NOT NULL,
+    lowerthreshold       integer NOT NULL,
+    provider             varchar(100),
+    vectorlength         integer NOT NULL,
+    customparameters     text,
+    regiontype           integer,
+    regioncount          integer,
+    imagemask            bytea,
+    UNIQUE (camid, scheduleid)
+);
