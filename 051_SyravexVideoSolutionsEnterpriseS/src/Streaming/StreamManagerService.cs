@@ -336,29 +336,24 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common
             return connection;
         }
 
-        /// <summary>The stream controller type of each camera model (name compared case aside).</summary>
-        private static Dictionary<string, Type> LoadModels(string modelsFile)
+        /// <summary>The stream controller type name of each camera model (name compared case aside).</summary>
+        private static Dictionary<string, string> LoadModels(string modelsFile)
         {
-            Dictionary<string, Type> models = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
+            Dictionary<string, string> models = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             XmlDocument document = new XmlDocument();
             document.Load(modelsFile);
             foreach (XmlElement model in document.SelectNodes("/streamingModels/model"))
-            {
-                Type type = Type.GetType(model.GetAttribute("streamController"), false);
-                if (type == null)
-                    s_logger.SystemLogger.Warn(string.Format("Model {0}: stream controller {1} not found.", model.GetAttribute("name"), model.GetAttribute("streamController")));
-                else
-                    models[model.GetAttribute("name")] = type;
-            }
+                models[model.GetAttribute("name")] = model.GetAttribute("streamController");
             return models;
         }
 
         /// <summary>
         /// The sources of the file: each &lt;source id model address port user password
         /// compression [transmission] [maxConnections]&gt; with its &lt;info key value [type]&gt;
-        /// stream consumer settings. A source of an unknown model is left out.
+        /// stream consumer settings. A source of an unknown model, or of a model whose stream
+        /// controller cannot be loaded, is left out.
         /// </summary>
-        private static List<StreamingSourceService> LoadSources(string sourcesFile, Dictionary<string, Type> models)
+        private static List<StreamingSourceService> LoadSources(string sourcesFile, Dictionary<string, string> models)
         {
             List<StreamingSourceService> sources = new List<StreamingSourceService>();
             XmlDocument document = new XmlDocument();
@@ -366,10 +361,11 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common
             foreach (XmlElement source in document.SelectNodes("/streamingSources/source"))
             {
                 string model = source.GetAttribute("model");
-                Type controllerType;
-                if (!models.TryGetValue(model, out controllerType))
+                string controllerName;
+                Type controllerType = models.TryGetValue(model, out controllerName) ? Type.GetType(controllerName, false) : null;
+                if (controllerType == null)
                 {
-                    s_logger.SystemLogger.Error(string.Format("Source {0}: no stream controller for model {1}.", source.GetAttribute("id"), model));
+                    s_logger.SystemLogger.Error(string.Format("Source {0}: no stream controller for model {1} ({2}).", source.GetAttribute("id"), model, controllerName));
                     continue;
                 }
 
@@ -390,6 +386,7 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common
                 if (transmission.Length > 0) config.ForcedTransmissionMode = (ETransmissionMode)Enum.Parse(typeof(ETransmissionMode), transmission, true);
                 string maxConnections = source.GetAttribute("maxConnections");
                 sources.Add(new StreamingSourceService(config, controllerType, maxConnections.Length == 0 ? 1 : int.Parse(maxConnections, CultureInfo.InvariantCulture)));
+                s_logger.SystemLogger.Info(string.Format("Source {0} ({1} at {2}): stream controller {3}.", config.EncoderGuid, model, config.DeviceIp, controllerType.FullName));
             }
             return sources;
         }
