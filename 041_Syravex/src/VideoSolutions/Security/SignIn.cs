@@ -4,19 +4,6 @@ using System.Text;
 
 namespace Syravex.VideoSolutions
 {
-    /// <summary>How the users of a site sign in.</summary>
-    public enum AuthenticationModes
-    {
-        /// <summary>With the site's own user accounts.</summary>
-        Nextiva,
-        /// <summary>With Windows accounts.</summary>
-        Windows,
-        /// <summary>With Windows accounts through Kerberos.</summary>
-        WindowsKerberos,
-        /// <summary>Through a custom sign-in provider.</summary>
-        Custom,
-    }
-
     /// <summary>A user's credentials, as sent to the site's access control service.</summary>
     [Serializable]
     public class SyravexCredential
