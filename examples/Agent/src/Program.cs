@@ -125,8 +125,9 @@ namespace Agent
         }
 
         /// <summary>
-        /// Stops the generators, then the services, in the reverse order of their start, and
-        /// stops answering as the directory service.
+        /// Stops the generators, then the services, in the reverse order of their start, stops
+        /// answering as the directory service and takes back the profile manager and site it gave
+        /// the process.
         /// </summary>
         public void Dispose()
         {
@@ -152,6 +153,8 @@ namespace Agent
                 }
             }
             m_services.Clear();
+            AppDomain.CurrentDomain.SetData("profile.manager", null);
+            AppDomain.CurrentDomain.SetData("site.settings", null);
         }
 
         private void StartService(string profileFile)
