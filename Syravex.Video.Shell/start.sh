@@ -1,11 +1,16 @@
 #!/bin/bash
 # Starts the site-server stand-in (stubs/SiteServer, net.tcp://127.0.0.1:8741/) and the client
-# shell, which logs in to it; the stand-in stops when the client ends. Run from anywhere, on a
-# display (or under Xvfb: xvfb-run -a bash Syravex.Video.Shell/start.sh).
+# shell, which logs in to it; the stand-in stops when the client ends. The stand-in's cameras and
+# camera groups come from the site's database (PostgreSQL on 127.0.0.1:$SYRAVEX_PG_PORT, started
+# for the run when none answers, as for the tests). Run from anywhere, on a display (or under
+# Xvfb: xvfb-run -a bash Syravex.Video.Shell/start.sh).
 set -e
 cd "$(dirname "$0")/.."
 dotnet build stubs/SiteServer/SiteServer.csproj -v q -nologo
 dotnet build Syravex.Video.Shell/Syravex.Video.Shell.csproj -v q -nologo
+source tests/Syravex.Tests/039_DataAccess/postgres.sh
+trap syravex_pg_stop EXIT
+syravex_pg_start
 export MONO_IOMAP=all
 # The client keeps its files (workspaces, layouts) in %ALLUSERSPROFILE%\Review, as on Windows.
 export ALLUSERSPROFILE="${ALLUSERSPROFILE:-$HOME/.syravex}"
@@ -13,7 +18,7 @@ export ALLUSERSPROFILE="${ALLUSERSPROFILE:-$HOME/.syravex}"
 export MONO_ENV_OPTIONS="${MONO_ENV_OPTIONS:--O=-gshared}"
 (cd stubs/SiteServer/bin/Debug/net48 && exec mono SiteServer.exe < /dev/null) &
 server=$!
-trap 'kill $server 2>/dev/null' EXIT
+trap 'kill $server 2>/dev/null; syravex_pg_stop' EXIT
 for i in $(seq 1 100); do
     (exec 3<>/dev/tcp/127.0.0.1/8741) 2>/dev/null && break
     sleep 0.2

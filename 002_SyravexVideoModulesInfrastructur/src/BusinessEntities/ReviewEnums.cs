@@ -144,10 +144,16 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         View = 0x40,
         GrantByLocation = 0x80,
         Run = Execute,
+        Read = View,
     }
 
+    /// <summary>
+    /// Stopped, Play and Pause have the values of the SDK's EPlaybackState (a state is cast from
+    /// it); None is a player with nothing opened.
+    /// </summary>
     public enum ReviewPlaybackStates
     {
+        None = -1,
         Stopped,
         Play,
         Pause,

@@ -9,14 +9,13 @@ using Syravex.VideoSolutions.Business.Server.WCF.DataObjectDCs;
 using Syravex.VideoSolutions.Business.Server.WCF.DataObjectDCs.Extended;
 using Syravex.VideoSolutions.Diagnostics.Auditing;
 using Syravex.VideoSolutions.Domain;
-using Syravex.VideoSolutions.Domain.DataAccess;
-using Syravex.VideoSolutions.Exceptions;
 using Syravex.VideoSolutions.Security;
 using Syravex.VideoSolutions.Security.ACL;
 using Syravex.VideoSolutions.General;
 using Syravex.Video.Data.DataAccess;
 using Syravex.Video.Data.DataAccessInterfaces;
 using Syravex.VideoSolutions.Helpers;
+using Permissions = Syravex.VideoSolutions.Business.Server.WCF.Constants.Permissions;
 
 namespace Syravex.VideoSolutions.Business.Server.Managers.Extended
 {
