@@ -45,7 +45,7 @@ namespace Microsoft.Practices.CompositeUI
         private readonly ServiceCollection m_Services;
         private readonly UIExtensionSiteCollection m_UIExtensionSites;
         private readonly State m_State = new State();
-        private readonly Dictionary<string, object> m_LightItems = new Dictionary<string, object>();
+        private readonly LightItemCollection m_LightItems = new LightItemCollection();
 
         /// <summary>Creates a WorkItem; it is a root until it is added to another's WorkItems.</summary>
         public WorkItem()
@@ -139,7 +139,7 @@ namespace Microsoft.Practices.CompositeUI
         }
 
         /// <summary>Plain named objects kept without being built up.</summary>
-        public Dictionary<string, object> LightItems
+        public LightItemCollection LightItems
         {
             get { return m_LightItems; }
         }
