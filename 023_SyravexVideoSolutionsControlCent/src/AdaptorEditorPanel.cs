@@ -6,7 +6,6 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
     using System.Windows.Forms;
     using Syncfusion.Windows.Forms.Tools;
     using Syravex.VideoSolutions.Collections;
-    using Syravex.VideoSolutions.Common;
     using Syravex.VideoSolutions.ControlCenter.Core;
     using Syravex.VideoSolutions.ControlCenter.Shared;
     using Syravex.VideoSolutions.ControlCenter.UI.Controls;

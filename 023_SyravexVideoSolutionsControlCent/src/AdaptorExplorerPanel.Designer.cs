@@ -7,7 +7,6 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
     using System.ComponentModel;
     using Syncfusion.Windows.Forms.Tools;
     using Syravex.VideoSolutions.Collections;
-    using Syravex.VideoSolutions.Workspaces;
     using Syravex.VideoSolutions.ControlCenter.Core;
     using Syravex.VideoSolutions.ControlCenter.Shared;
     using Syravex.VideoSolutions.ControlCenter.Workspaces;

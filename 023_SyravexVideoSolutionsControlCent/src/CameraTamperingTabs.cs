@@ -2,7 +2,6 @@ using System;
 using Syravex.VideoSolutions.ControlCenter.UI.Framework.Common;
 using Syravex.VideoSolutions.ControlCenter.UI.Controls;
 using Syncfusion.Windows.Forms.Tools;
-using Syravex.VideoSolutions.Server.CenterServices.CentralMgmtService;
 
 namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 {

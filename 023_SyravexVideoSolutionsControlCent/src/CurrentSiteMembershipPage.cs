@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Configuration;
 using Syravex.Logging;
 using Syravex.VideoSolutions.Collections;
-using Syravex.VideoSolutions.Controls;
 using Syravex.VideoSolutions.Diagnostics.Logging;
 using Syravex.VideoSolutions.Helpers.Networking;
 using Syravex.VideoSolutions.Business.Services.Common;

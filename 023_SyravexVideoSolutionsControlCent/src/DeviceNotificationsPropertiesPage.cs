@@ -11,7 +11,6 @@ using Syravex.VideoSolutions.Collections;
 using Syravex.VideoSolutions.ControlCenter.Shared;
 using Syravex.VideoSolutions.ControlCenter.UI.Controls;
 using Syravex.VideoSolutions.ControlCenter.UI.Framework.Common;
-using Syravex.VideoSolutions.ControlCenter.UI.Framework.HelpersAndExtensions;
 using AssemblyStrings = Syravex.VideoSolutions.ControlCenter.Workspaces.AssemblyStrings;
 using Data = Syravex.Video.Data;
 

@@ -16,7 +16,6 @@ using Syravex.VideoSolutions.Diagnostics.Logging;
 
 using Syravex.VideoSolutions.ControlCenter.Core;
 using Syravex.VideoSolutions.ControlCenter.Shared;
-using Syravex.VideoSolutions.ControlCenter.DataAccessLayer;
 using Syravex.VideoSolutions.ControlCenter.UI.Framework.Common;
 using Syravex.VideoSolutions.ControlCenter.UI.Controls;
 using Syravex.VideoSolutions.ControlCenter.Workspaces;

@@ -1,6 +1,5 @@
 using System;
 using Syravex.VideoSolutions.Collections;
-using Syravex.VideoSolutions.Common;
 using Syravex.VideoSolutions.ControlCenter.Core;
 using Syravex.VideoSolutions.ControlCenter.Shared;
 using Syravex.VideoSolutions.ControlCenter.UI.Controls;
@@ -125,7 +124,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 
             string domainName = string.Empty;
             string groupOrUserName = string.Empty;
-            UserManager.GetDomainAndName(text, out domainName, out groupOrUserName);
+            UserManager.GetDomainAndName(text, ref domainName, ref groupOrUserName);
             if (domainName.Length == 0 || groupOrUserName.Length == 0)
                 return false;
 

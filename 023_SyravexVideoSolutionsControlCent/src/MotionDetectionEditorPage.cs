@@ -9,7 +9,6 @@ using Syravex.VideoSolutions.ControlCenter.Shared;
 using Syravex.VideoSolutions.Security;
 using Syravex.Video.Data.DataAccessInterfaces;
 using Syravex.Video.Data.TypedDataSet;
-using Syravex.VideoSolutions.AlarmDataProviding;
 
 namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 {

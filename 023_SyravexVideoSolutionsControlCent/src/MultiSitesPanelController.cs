@@ -8,6 +8,7 @@ using Syravex.Logging;
 using Syravex.Video.Data.TypedDataSet;
 using Syravex.VideoSolutions.Business.Services.Common;
 using Syravex.VideoSolutions.ControlCenter.Core;
+using Syravex.VideoSolutions.ControlCenter.Shared;
 using Syravex.VideoSolutions.ControlCenter.UI.Controls;
 using Syravex.VideoSolutions.ControlCenter.UI.Framework.Common;
 using Syravex.VideoSolutions.Diagnostics.Logging;

@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using Syravex.VideoSolutions.Collections;
 using Syravex.VideoSolutions.ControlCenter.Core;
 using Syravex.VideoSolutions.ControlCenter.UI.Controls;
-using Syravex.VideoSolutions.ControlCenter.UI.Common;
 using Syravex.VideoSolutions.ControlCenter.UI.Framework.Common;
 
 using Syravex.VideoSolutions.Business.Services.Common;

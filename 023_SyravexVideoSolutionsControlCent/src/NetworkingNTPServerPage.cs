@@ -7,7 +7,6 @@ using Syravex.VideoSolutions.ControlCenter.Core;
 using Syravex.VideoSolutions.ControlCenter.Shared;
 using Syravex.VideoSolutions.ControlCenter.Workspaces;
 using Syravex.VideoSolutions.Collections;
-using Syravex.VideoSolutions.Services.Common.Data;
 using Syravex.VideoSolutions.Services.Common;
 using Syravex.VideoSolutions.Business.Services.Common;
 

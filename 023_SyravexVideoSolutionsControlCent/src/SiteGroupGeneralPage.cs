@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Syravex.VideoSolutions.Business.Services.Common;
 using Syravex.VideoSolutions.ControlCenter.Core;
-using Syravex.VideoSolutions.ControlCenter.Dal;
 using Syravex.VideoSolutions.ControlCenter.UI.Controls;
 using Syravex.VideoSolutions.ControlCenter.UI.Framework.Common;
 using Syravex.VideoSolutions.ControlCenter.Workspaces;

@@ -5,9 +5,9 @@ using System.Data;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
+using Syncfusion.Windows.Forms.Tools;
 using Syravex.VideoSolutions.Business.Services.Common;
 using Syravex.VideoSolutions.Collections;
-using Syravex.VideoSolutions.Configuration;
 using Syravex.VideoSolutions.ControlCenter.Core;
 using Syravex.VideoSolutions.ControlCenter.Shared;
 using Syravex.VideoSolutions.ControlCenter.UI.Controls;
@@ -16,7 +16,6 @@ using Syravex.VideoSolutions.ControlCenter.UI.Framework.Common;
 using Syravex.VideoSolutions.ControlCenter.Workspaces;
 using Syravex.VideoSolutions.Diagnostics.Logging;
 using Syravex.VideoSolutions.Services.Common;
-using Syravex.VideoSolutions.UI;
 
 namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 {

@@ -1,7 +1,6 @@
 using System;
 using Syravex.VideoSolutions.ControlCenter.Core;
 using Syravex.VideoSolutions.Diagnostics.Logging;
-using Syravex.VideoSolutions.Diagnostics.Logging.ExceptionHandling;
 
 namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 {
@@ -24,7 +23,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
         }
 
         // justCreated is set if we created an object for the first time
-        public IUserEditor GetEditor(Type objectType, ref bool justCreated)
+        public IUserEditor GetEditor(Type objectType, out bool justCreated)
         {
             IUserEditor editor = null;
             justCreated = false;

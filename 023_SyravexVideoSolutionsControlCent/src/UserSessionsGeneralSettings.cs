@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Syravex.VideoSolutions.ControlCenter.UI.Framework.Common;
 using Syravex.VideoSolutions.ControlCenter.UI.Controls;
-using Syravex.VideoSolutions.Services.Common.Exceptions;
 using Syravex.VideoSolutions.ControlCenter.Shared;
 using Syravex.VideoSolutions.ControlCenter.Workspaces;
 using Syravex.VideoSolutions.Business.Services.Common;

@@ -4,8 +4,6 @@ using System.ComponentModel;
 
 using Syravex.VideoSolutions.ControlCenter.Core;
 using Syravex.VideoSolutions.ControlCenter.UI.Controls;
-using Syravex.VideoSolutions.ControlCenter.UI.Browse;
-using Syravex.VideoSolutions.BusinessLogicLayer;
 using Syravex.VideoSolutions.ControlCenter.Shared;
 using Syravex.VideoSolutions.ControlCenter.UI.Framework.Common;
 using Syravex.VideoSolutions.ControlCenter.Workspaces;

@@ -9,14 +9,10 @@ using System.Net;
 
 using Syravex.VideoSolutions.ControlCenter.UI.Controls;
 using Syravex.VideoSolutions.ControlCenter.Core;
-using Syravex.VideoSolutions.Shared;
 
-using Syravex.VideoSolutions.BusinessLogicLayer;
 using Syravex.VideoSolutions.ControlCenter.Workspaces;
 
-using Syravex.VideoSolutions.ControlCenter.UI.Browse;
 
-using Syravex.VideoSolutions.ControlCenter.Services.Client;
 using Syravex.VideoSolutions.ControlCenter.Shared;
 using Syravex.VideoSolutions.Business.Services.Common;
 

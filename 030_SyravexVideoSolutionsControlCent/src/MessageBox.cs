@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace Syravex.VideoSolutions.ControlCenter.Core
 {
     /// <summary>The control center's message box: shown over the control center's active window.</summary>
-    public static class MessageBox
+    internal static class MessageBox
     {
         /// <summary>Shows the message and returns the button the user chose.</summary>
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)

@@ -19,7 +19,12 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             Tree = 0,
             CurrentSite = 1,
             SiteGroups = 2,
-            UserGroups = 3
+            UserGroups = 3,
+            // The names the Global Settings pages use for the same loads.
+            Configuration = CurrentSite,
+            Sites = Tree,
+            LoadSiteGroups = SiteGroups,
+            GlobalGroups = UserGroups
         }
 
         public class MultiSiteDataEventArgs : EventArgs

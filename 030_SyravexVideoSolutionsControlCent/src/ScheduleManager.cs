@@ -42,7 +42,12 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 		{
 			ShowAll = 0,
 			ShowUsed = 1,
-			ShowNotUsed = 2
+			ShowNotUsed = 2,
+			// The names the Global Settings pages use: the global schedules are all of them.
+			All = ShowAll,
+			GlobalSchedules = ShowAll,
+			Used = ShowUsed,
+			Unused = ShowNotUsed
 		}
 
 		public delegate void ScheduleViewSelectedEventHandler(ScheduleViews scheduleView, DataTable elements);

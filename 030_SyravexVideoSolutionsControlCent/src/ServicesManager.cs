@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
@@ -1013,6 +1014,34 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                     m_logger.Warn("Reading the services' connection states failed: " + e.Message);
                 }
             }, null, DeviceConnectionStatePeriod, DeviceConnectionStatePeriod);
+        }
+
+        #endregion
+
+        #region Global settings
+
+        /// <summary>The throughput the recorders may write, in bits per second (from the database).</summary>
+        public int GetRecordersThroughput()
+        {
+            return int.Parse(VulcanSdkDalManager.Instance.GetGlobalSetting("RecordersThroughput"), CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Sets the throughput the recorders may write, in bits per second.</summary>
+        public void SetRecordersThroughput(int throughput)
+        {
+            VulcanSdkDalManager.Instance.SetGlobalSetting("RecordersThroughput", throughput.ToString(CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>Whether the alarms' notifications are filtered further (enhanced alarm filtering), from the database.</summary>
+        public bool GetAlarmNotificationsFlag()
+        {
+            return bool.Parse(VulcanSdkDalManager.Instance.GetGlobalSetting("AlarmNotificationsFlag"));
+        }
+
+        /// <summary>Sets whether the alarms' notifications are filtered further.</summary>
+        public void SetAlarmNotificationsFlag(bool flag)
+        {
+            VulcanSdkDalManager.Instance.SetGlobalSetting("AlarmNotificationsFlag", flag.ToString(CultureInfo.InvariantCulture));
         }
 
         #endregion

@@ -89,7 +89,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 
         #region Striding
 
-        public void GetStridingParameters(out int strideThreshold, out int strideModeMaxFPS)
+        public void GetStridingParameters(ref int strideThreshold, ref int strideModeMaxFPS)
         {
             // No try/catch here, unlike the video standard calls, so a failure propagates to the
             // caller. A null service, left by a silent lookup failure, throws here.
@@ -101,7 +101,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             m_globalSettingService.SetStridingParameters(strideThreshold, strideModeMaxFPS);
         }
 
-        public void GetStridingParametersHighRes(out int resolutionThreshold, out int strideThresholdHighRes, out int strideModeMaxFPSHighRes)
+        public void GetStridingParametersHighRes(ref int resolutionThreshold, ref int strideThresholdHighRes, ref int strideModeMaxFPSHighRes)
         {
             m_globalSettingService.GetStridingParametersHighRes(out resolutionThreshold, out strideThresholdHighRes, out strideModeMaxFPSHighRes);
         }

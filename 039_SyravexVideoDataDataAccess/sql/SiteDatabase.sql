@@ -353,6 +353,17 @@ CREATE FUNCTION proc_GetRecorderSettings(compid integer)
 CREATE FUNCTION proc_GetGlobalSettings() RETURNS TABLE ("SettingName" varchar, "SettingValue" varchar)
     AS 'SELECT settingname, settingvalue FROM globalsettings' LANGUAGE sql;
 
+-- The Global Settings workspace's settings (PTZ, recording, recorders, alarms) and their values at
+-- installation.
+CREATE FUNCTION proc_SetGlobalSetting(settingname varchar, settingvalue varchar) RETURNS integer AS $$
+    INSERT INTO globalsettings (settingname, settingvalue) VALUES ($1, $2)
+        ON CONFLICT (settingname) DO UPDATE SET settingvalue = EXCLUDED.settingvalue;
+    SELECT 1
+$$ LANGUAGE sql;
+INSERT INTO globalsettings (settingname, settingvalue) VALUES
+    ('PTZLeaseTime', '120'), ('SystemPTZPriority', '10'), ('ManualRecordingTimeout', '60'),
+    ('RecordersThroughput', '819200'), ('AlarmNotificationsFlag', 'False');
+
 CREATE FUNCTION proc_GetEquipmentGroups() RETURNS TABLE ("GroupId" integer, "ParentId" integer, "GroupName" varchar)
     AS 'SELECT groupid, parentid, groupname FROM equipmentgroups ORDER BY groupid' LANGUAGE sql;
 

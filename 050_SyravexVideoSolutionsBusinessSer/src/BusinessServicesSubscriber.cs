@@ -84,7 +84,7 @@ namespace Syravex.VideoSolutions.Business.Services.Common
     /// synchronizations, the NTP settings applied, the devices' status.
     /// </summary>
     public class BusinessServicesSubscriber : BusinessEventsSubscriberBase, IMssDataSynchronizedEvents, IMultisiteEvents,
-        INTPSettingsAppliedEvents, IDeviceStatusEvents
+        INTPSettingsAppliedEvents, IDeviceStatusEvents, IScheduleEvent, ISessionChangedEvents, IPushNotificationSubscriptionEvents
     {
         private static BusinessServicesSubscriber s_instance;
         private static readonly object s_lock = new object();
@@ -106,6 +106,32 @@ namespace Syravex.VideoSolutions.Business.Services.Common
         public event NTPSettingsAppliedEventHandler NTPSettingsAppliedEvent;
         /// <summary>Raised when a device changed state.</summary>
         public event DeviceStatusChangedEventHandler DeviceStatusChangedEvent;
+
+        /// <summary>A coverage (schedule) was added, changed or removed.</summary>
+        public delegate void CoverageModifiedEventHandler(int coverageId);
+        /// <summary>A user session changed.</summary>
+        public delegate void SessionChangeEventHandler(SessionChangedActions action, Guid sessionId, UserSession session);
+        /// <summary>A device subscribed to the push notifications.</summary>
+        public delegate void NotificationSubscriberAddedEventHandler(string token, int userId, string userName, int notificationType);
+        /// <summary>A device's subscription to the push notifications ended.</summary>
+        public delegate void NotificationSubscriberRemovedEventHandler(string token);
+        /// <summary>The count of notifications sent to a device changed.</summary>
+        public delegate void NotificationSubscriberModifiedEventHandler(string token, int notificationCount);
+        /// <summary>The push notification service changed state.</summary>
+        public delegate void NotificationServerStateChangedEventHandler(PushNotificationServerState state);
+
+        /// <summary>Raised when a coverage (schedule) was added, changed or removed.</summary>
+        public event CoverageModifiedEventHandler CoverageModifiedEvent;
+        /// <summary>Raised when a user session changed.</summary>
+        public event SessionChangeEventHandler SessionChangeEvent;
+        /// <summary>Raised when a device subscribed to the push notifications.</summary>
+        public event NotificationSubscriberAddedEventHandler NotificationSubscriberAdded;
+        /// <summary>Raised when a device's subscription ended.</summary>
+        public event NotificationSubscriberRemovedEventHandler NotificationSubscriberRemoved;
+        /// <summary>Raised when the count of notifications sent to a device changed.</summary>
+        public event NotificationSubscriberModifiedEventHandler NotificationSubscriberModified;
+        /// <summary>Raised when the push notification service changed state.</summary>
+        public event NotificationServerStateChangedEventHandler NotificationServerStateChanged;
 
         /// <summary>The subscriber of this client, made and subscribed on first use.</summary>
         public static BusinessServicesSubscriber Instance
@@ -163,6 +189,91 @@ namespace Syravex.VideoSolutions.Business.Services.Common
             DeviceStatusChangedEventHandler handler = DeviceStatusChangedEvent;
             if (handler != null) handler(serviceId, friendlyName, state);
         }
+
+        private void OnCoverageModified(int coverageId)
+        {
+            CoverageModifiedEventHandler handler = CoverageModifiedEvent;
+            if (handler != null) handler(coverageId);
+        }
+
+        /// <inheritdoc/>
+        public void OnCoverageAdded(int coverageId)
+        {
+            OnCoverageModified(coverageId);
+        }
+
+        /// <inheritdoc/>
+        public void OnCoverageChanged(int coverageId)
+        {
+            OnCoverageModified(coverageId);
+        }
+
+        /// <inheritdoc/>
+        public void OnCoverageRemoved(int coverageId)
+        {
+            OnCoverageModified(coverageId);
+        }
+
+        /// <summary>Schedules were given to services; the coverages themselves did not change.</summary>
+        public void OnServiceScheduleAdded(string[] ids)
+        {
+            s_eventsLogger.Debug("Schedules given to services: " + string.Join(", ", ids ?? new string[0]));
+        }
+
+        /// <summary>The schedules of services changed; the coverages themselves did not change.</summary>
+        public void OnServiceScheduleModified(string[] ids)
+        {
+            s_eventsLogger.Debug("Schedules of services changed: " + string.Join(", ", ids ?? new string[0]));
+        }
+
+        /// <summary>Schedules were taken from services; the coverages themselves did not change.</summary>
+        public void OnServiceScheduleDeleted(string[] ids)
+        {
+            s_eventsLogger.Debug("Schedules taken from services: " + string.Join(", ", ids ?? new string[0]));
+        }
+
+        /// <inheritdoc/>
+        public void OnSessionChange(SessionChangedActions action, SessionRemovedReason reason, Guid sessionGuid, UserSession session)
+        {
+            SessionChangeEventHandler handler = SessionChangeEvent;
+            if (handler != null) handler(action, sessionGuid, session);
+        }
+
+        /// <summary>The sessions' timers changed; the client keeps no timers of its own.</summary>
+        public void OnSessionTimersChange(int expirationPeriod, int keepAlivePeriod)
+        {
+            s_eventsLogger.Info(string.Format("The sessions now expire after {0} s and are kept alive every {1} s.", expirationPeriod, keepAlivePeriod));
+        }
+
+        /// <inheritdoc/>
+        public void OnNotificationSubscriberAdded(string token, int userId, string userName, int type)
+        {
+            NotificationSubscriberAddedEventHandler handler = NotificationSubscriberAdded;
+            if (handler != null) handler(token, userId, userName, type);
+        }
+
+        /// <inheritdoc/>
+        public void OnNotificationSubscriberModified(string token, int notificationCount)
+        {
+            NotificationSubscriberModifiedEventHandler handler = NotificationSubscriberModified;
+            if (handler != null) handler(token, notificationCount);
+        }
+
+        /// <inheritdoc/>
+        public void OnNotificationSubscriberRemoved(string token)
+        {
+            NotificationSubscriberRemovedEventHandler handler = NotificationSubscriberRemoved;
+            if (handler != null) handler(token);
+        }
+
+        /// <inheritdoc/>
+        public void OnNotificationServerStateChanged(PushNotificationServerState state)
+        {
+            NotificationServerStateChangedEventHandler handler = NotificationServerStateChanged;
+            if (handler != null) handler(state);
+        }
+
+        private static readonly IExtendedLog s_eventsLogger = GlobalLogManager.GetClassLogger();
     }
 
     /// <summary>

@@ -77,7 +77,7 @@ namespace Syravex.VideoSolutions.Business.Services.Common
         public string ServerName { get; set; }
 
         /// <summary>The server's port.</summary>
-        public int ServerPort { get; set; }
+        public int? ServerPort { get; set; }
 
         /// <summary>The sender's address.</summary>
         public string EmailAddressFrom { get; set; }
@@ -88,19 +88,19 @@ namespace Syravex.VideoSolutions.Business.Services.Common
     public class NTPSettingsBO
     {
         /// <summary>True when the clocks are synchronized.</summary>
-        public bool ServerEnabled { get; set; }
+        public bool? ServerEnabled { get; set; }
 
         /// <summary>The server's name or address.</summary>
         public string ServerName { get; set; }
 
         /// <summary>The server's port.</summary>
-        public int ServerPort { get; set; }
+        public int? ServerPort { get; set; }
 
         /// <summary>The system's time zone.</summary>
         public string TimeZone { get; set; }
 
         /// <summary>The time zones to choose from.</summary>
-        public List<string> TimeZoneList { get; set; }
+        public Dictionary<string, string> TimeZoneList { get; set; }
     }
 
     /// <summary>The multicast addresses and ports the system streams video on.</summary>
@@ -108,13 +108,13 @@ namespace Syravex.VideoSolutions.Business.Services.Common
     public class MulticastSettingsBO
     {
         /// <summary>True when video is multicast.</summary>
-        public bool Enabled { get; set; }
+        public bool? Enabled { get; set; }
 
         /// <summary>The first multicast address.</summary>
         public string StartAddress { get; set; }
 
         /// <summary>The first port.</summary>
-        public int StartPort { get; set; }
+        public int? StartPort { get; set; }
 
         /// <summary>The highest first port allowed.</summary>
         public int? MaxStartPort { get; set; }
@@ -167,6 +167,42 @@ namespace Syravex.VideoSolutions.Business.Services.Common
 
         /// <summary>The general settings (system limits...) named.</summary>
         PropertyBag GetGeneralSettings(StringList settings);
+
+        /// <summary>The camera tampering settings of new cameras.</summary>
+        Syravex.Video.Data.TypedDataSet.CameraTamperingSettingsDS GetCameraTamperingSettings();
+
+        /// <summary>Saves the camera tampering settings of new cameras.</summary>
+        void SetCameraTamperingSettings(Syravex.Video.Data.TypedDataSet.CameraTamperingSettingsDS settings);
+
+        /// <summary>Starts the job that turns tampering detection on for every camera (over their coverage when <paramref name="overrideCoverage"/>); false when it cannot start.</summary>
+        bool EnableTamperingOnAllCameras(bool overrideCoverage);
+
+        /// <summary>Starts the job that turns tampering detection off for every camera; false when it cannot start.</summary>
+        bool DisableTamperingOnAllCameras();
+
+        /// <summary>Starts the job that resets the tampering state of every camera; false when it cannot start.</summary>
+        bool ResetTamperingStateOnAllCameras();
+
+        /// <summary>True while a camera tampering job runs.</summary>
+        bool ApplyingCameraTamperingGlobalSettings();
+
+        /// <summary>Asks the running camera tampering job to stop.</summary>
+        void CancelCameraTamperingGlobalSettings();
+
+        /// <summary>How far the camera tampering job went: the cameras done out of all of them.</summary>
+        void GetCameraTamperingGlobalSettingsJobStatus(ref int progress, ref int maximum);
+
+        /// <summary>The services (cameras) the last camera tampering job failed on.</summary>
+        StringList GetCameraTamperingErrorServicesId();
+
+        /// <summary>The motion detection settings.</summary>
+        Syravex.Video.Data.TypedDataSet.GlobalMotionDetectionSettingsDS GetMotionDetectionSettings();
+
+        /// <summary>Saves the motion detection settings.</summary>
+        void SetMotionDetectionSettings(Syravex.Video.Data.TypedDataSet.GlobalMotionDetectionSettingsDS settings);
+
+        /// <summary>Makes every camera detect motion where <paramref name="motionProvider"/> says (0 on the recorders, otherwise on the devices).</summary>
+        void OverrideMotionDetection(int motionProvider);
     }
 
     /// <summary>The business logic service's equipment (devices).</summary>

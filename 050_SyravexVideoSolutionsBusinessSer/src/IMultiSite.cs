@@ -120,6 +120,47 @@ namespace Syravex.VideoSolutions.Business.Services.Common
         /// The server has no entry for this site (the name the control center uses for <see cref="MssNotFound"/>).
         /// </summary>
         MasterSiteEntryNotFound = MssNotFound,
+
+        /// <summary>The multi-site server's configuration file could not be read.</summary>
+        XmlConfigurationError = 15,
+
+        /// <summary>A synchronization is still going on.</summary>
+        SynchronizationStillInProgress = 16,
+
+        /// <summary>The virtual matrix is still busy with the previous operation.</summary>
+        VxcErrorPreviousOperationInProgress = 17,
+
+        /// <summary>Another error.</summary>
+        GenericError = 18,
+
+        /// <summary>The multi-site server's answer could not be understood.</summary>
+        InvalidResponseFromMultiSiteServer = 19,
+
+        /// <summary>Some sites of the cluster could not be reached.</summary>
+        CannotConnectSomeSlaveSitesInCluster = 20,
+
+        // The names the control center's pages use for the same errors.
+        NoError = Success,
+        SUCCESS = Success,
+        CONNECTIONFAILED = ConnectionFailed,
+        WRONGPASSKEY = WrongPasskey,
+        INCOMPATIBLEVERSIONS = IncompatibleVersions,
+        IncompatibleVersion = IncompatibleVersions,
+        CANNOTUPDATEDATABASE = CannotUpdateDatabase,
+        UpdateFailed = CannotUpdateDatabase,
+        INVALIDPARAMETERS = InvalidParameters,
+        NOTMSSMEMBER = NotMssMember,
+        NotAnMssMember = NotMssMember,
+        NOTFOUND = MssNotFound,
+        OPERATIONREFUSED = RefusedOperation,
+        RELOADED = SiteDeleted,
+        INVALIDSITEID = InvalidSiteId,
+        MONITORIDCLASH = MonitorIdAboveBaseSiteId,
+        MonitorIdGreaterBaseId = MonitorIdAboveBaseSiteId,
+        SITEIDINUSE = SiteIdAlreadyInUse,
+        DuplicateSiteId = SiteIdAlreadyInUse,
+        DuplicateSiteNameOrID = SiteIdAlreadyInUse,
+        SITEVERSIONTOOHIGH = SiteVersionAboveMSSVersion,
     };
 
     /// <summary>

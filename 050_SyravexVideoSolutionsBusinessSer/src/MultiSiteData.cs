@@ -89,6 +89,27 @@ namespace Syravex.VideoSolutions.Business.Services.Common
 
         /// <summary>When the site last synchronized with the server (ticks, UTC).</summary>
         public long LastSyncTime { get; set; }
+
+        private SitePremises m_premises = new SitePremises { Country = string.Empty };
+
+        /// <summary>Where the site is.</summary>
+        public SitePremises Premises
+        {
+            get { return m_premises; }
+            set { m_premises = value; }
+        }
+
+        /// <summary>The site's time zone (its system identifier).</summary>
+        public string Timezone { get; set; }
+
+        /// <summary>What else the site's administrators note about it.</summary>
+        public string CustomInfo { get; set; }
+
+        /// <summary>The version of the site's software (empty when not known).</summary>
+        public string NextivaVersion { get; set; }
+
+        /// <summary>The site's ID in the virtual matrix (-1 for none).</summary>
+        public int VMSiteId { get; set; }
     }
 
     /// <summary>
@@ -97,16 +118,53 @@ namespace Syravex.VideoSolutions.Business.Services.Common
     [Serializable]
     public class SitePremises
     {
+        /// <summary>A place with no position (NaN latitude and longitude).</summary>
+        public SitePremises()
+        {
+            Latitude = double.NaN;
+            Longitude = double.NaN;
+        }
+
+        /// <summary>The street address.</summary>
+        public string Address { get; set; }
+
+        /// <summary>The city.</summary>
+        public string City { get; set; }
+
+        /// <summary>The state or province.</summary>
+        public string State { get; set; }
+
         /// <summary>The country.</summary>
         public string Country { get; set; }
+
+        /// <summary>The postal code.</summary>
+        public string ZipCode { get; set; }
+
+        /// <summary>The latitude in degrees (NaN when not known).</summary>
+        public double Latitude { get; set; }
+
+        /// <summary>The longitude in degrees (NaN when not known).</summary>
+        public double Longitude { get; set; }
+
+        /// <summary>True when the latitude (-90 to 90) and the longitude (-180 to 180) make a position.</summary>
+        public bool IsValidGps()
+        {
+            return !double.IsNaN(Latitude) && !double.IsNaN(Longitude) && Math.Abs(Latitude) <= 90 && Math.Abs(Longitude) <= 180;
+        }
     }
 
     /// <summary>
     /// A site's membership in the multi-site system.
     /// </summary>
     [Serializable]
-    public class SiteMembership
+    public class MultiSiteMembership
     {
+        /// <summary>The multi-site server's port unless another is set.</summary>
+        public const int DefaultPort = 8750;
+
+        /// <summary>How often a site synchronizes unless set otherwise.</summary>
+        public static readonly TimeSpan DefaultSyncInterval = TimeSpan.FromHours(1);
+
         /// <summary>True when the site is to be a member (as last set).</summary>
         public bool IsMember { get; set; }
 
@@ -127,6 +185,15 @@ namespace Syravex.VideoSolutions.Business.Services.Common
 
         /// <summary>When the site last synchronized.</summary>
         public DateTime LastSync { get; set; }
+
+        /// <summary>The multi-site server's address.</summary>
+        public string ServerAddress { get; set; }
+
+        /// <summary>The multi-site server's port (-1 when not set).</summary>
+        public int ServerPort { get; set; } = -1;
+
+        /// <summary>How often the site synchronizes with the server.</summary>
+        public TimeSpan SyncInterval { get; set; }
     }
 
     /// <summary>
@@ -135,21 +202,10 @@ namespace Syravex.VideoSolutions.Business.Services.Common
     [Serializable]
     public class SiteEntity : BasicSiteEntity
     {
-        private SitePremises m_premises = new SitePremises { Country = string.Empty };
-        private SiteMembership m_membership = new SiteMembership();
-
-        /// <summary>The site's ID in the virtual matrix (-1 for none).</summary>
-        public int VMSiteId { get; set; }
-
-        /// <summary>Where the site is.</summary>
-        public SitePremises Premises
-        {
-            get { return m_premises; }
-            set { m_premises = value; }
-        }
+        private MultiSiteMembership m_membership = new MultiSiteMembership();
 
         /// <summary>The site's multi-site membership.</summary>
-        public SiteMembership MultiSiteMembership
+        public MultiSiteMembership MultiSiteMembership
         {
             get { return m_membership; }
             set { m_membership = value; }
@@ -229,6 +285,21 @@ namespace Syravex.VideoSolutions.Business.Services.Common
 
         /// <summary>True for the multi-site administrator.</summary>
         public bool IsAdministratorUser { get; set; }
+
+        /// <summary>The user's first name.</summary>
+        public string FirstName { get; set; }
+
+        /// <summary>The user's last name.</summary>
+        public string LastName { get; set; }
+
+        /// <summary>The user's e-mail address.</summary>
+        public string Email { get; set; }
+
+        /// <summary>Notes on the user.</summary>
+        public string Notes { get; set; }
+
+        /// <summary>The password to set (null: unchanged; never read back).</summary>
+        public string Password { get; set; }
     }
 
     /// <summary>

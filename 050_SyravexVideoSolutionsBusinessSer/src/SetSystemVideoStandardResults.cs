@@ -8,5 +8,6 @@ namespace Syravex.VideoSolutions.Business.Services.Common
         Failed = 0,
         Success = 1,
         OfflineDevices = 2,
+        ServiceSucceeded = Success,
     }
 }

@@ -274,6 +274,30 @@ namespace Syravex.VideoSolutions.ControlCenter.DataAccesslayer
             return VulcanSdkDalManager.Instance.GetScheduleList(filter);
         }
 
+        /// <summary>How long a user keeps the control of a PTZ camera, in seconds (from the database).</summary>
+        public int GetPTZLeaseTime()
+        {
+            return int.Parse(VulcanSdkDalManager.Instance.GetGlobalSetting("PTZLeaseTime"), System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Sets how long a user keeps the control of a PTZ camera, in seconds.</summary>
+        public void SetPTZLeaseTime(int seconds)
+        {
+            VulcanSdkDalManager.Instance.SetGlobalSetting("PTZLeaseTime", seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>The PTZ priority of the system's own commands (from the database).</summary>
+        public int GetSystemPTZPriority()
+        {
+            return int.Parse(VulcanSdkDalManager.Instance.GetGlobalSetting("SystemPTZPriority"), System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Sets the PTZ priority of the system's own commands.</summary>
+        public void SetSystemPTZPriority(int priority)
+        {
+            VulcanSdkDalManager.Instance.SetGlobalSetting("SystemPTZPriority", priority.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        }
+
         /// <summary>The text encrypted with the site's key.</summary>
         public string EncryptString(string text)
         {

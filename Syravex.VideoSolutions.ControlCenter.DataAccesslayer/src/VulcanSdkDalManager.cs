@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
@@ -116,6 +117,34 @@ namespace Syravex.VideoSolutions.ControlCenter.DataAccesslayer
 
         /// <summary>The global recording settings.</summary>
         public GlobalSettingsDS GetGlobalSettings() { return Devices.GetGlobalSettings(); }
+
+        /// <summary>The global setting <paramref name="name"/>; throws when the site has none of that name.</summary>
+        public string GetGlobalSetting(string name)
+        {
+            foreach (GlobalSettingsDS.GlobalSettingsRow row in Devices.GetGlobalSettings().GlobalSettings)
+            {
+                if (string.Equals(row.SettingName, name, StringComparison.OrdinalIgnoreCase))
+                {
+                    return row.IsNull("SettingValue") ? null : row.SettingValue;
+                }
+            }
+            throw new KeyNotFoundException("The site has no global setting " + name + ".");
+        }
+
+        /// <summary>Sets the global setting <paramref name="name"/>.</summary>
+        public void SetGlobalSetting(string name, string value) { Devices.SetGlobalSetting(name, value); }
+
+        /// <summary>How long a manual recording lasts, in minutes.</summary>
+        public int GetManualRecordingTimeout()
+        {
+            return int.Parse(GetGlobalSetting("ManualRecordingTimeout"), CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Sets how long a manual recording lasts, in minutes.</summary>
+        public void SetManualRecordingTimeout(int minutes)
+        {
+            SetGlobalSetting("ManualRecordingTimeout", minutes.ToString(CultureInfo.InvariantCulture));
+        }
 
         /// <summary>The equipment groups.</summary>
         public EquipmentGroupsDS GetEquipmentGroups() { return Devices.GetEquipmentGroups(); }

@@ -124,6 +124,12 @@ namespace Syravex.Video.Data.DataAccess
             return (GlobalSettingsDS)SPCallReaderTypedDataSet(new GlobalSettingsDS(), "proc_GetGlobalSettings");
         }
 
+        /// <summary>Sets the global setting <paramref name="name"/> (adds it when the site has none of that name).</summary>
+        public void SetGlobalSetting(string name, string value)
+        {
+            SPGetScalar("proc_SetGlobalSetting", new SyravexSqlParameter("@settingname", name), new SyravexSqlParameter("@settingvalue", (object)value ?? DBNull.Value));
+        }
+
         /// <summary>The equipment groups.</summary>
         public EquipmentGroupsDS GetEquipmentGroups()
         {

@@ -1871,6 +1871,7 @@ namespace Syravex.Video.Data.TypedDataSet
             {
                 TableName = "CameraTamperingSettings";
                 Columns.Add("DefaultScheduleIdForNewDevices", typeof(int));
+                Columns.Add("DefaultStateForNewDevices", typeof(bool));
             }
 
             /// <summary>The number of rows.</summary>
@@ -1925,6 +1926,79 @@ namespace Syravex.Video.Data.TypedDataSet
             {
                 get { return (int)this["DefaultScheduleIdForNewDevices"]; }
                 set { this["DefaultScheduleIdForNewDevices"] = value; }
+            }
+
+            /// <summary>Whether new cameras start with tampering detection on.</summary>
+            public bool DefaultStateForNewDevices
+            {
+                get { return IsNull("DefaultStateForNewDevices") ? false : (bool)this["DefaultStateForNewDevices"]; }
+                set { this["DefaultStateForNewDevices"] = value; }
+            }
+        }
+    }
+
+    /// <summary>The site's motion detection settings: where motion is detected.</summary>
+    [Serializable]
+    public class GlobalMotionDetectionSettingsDS : DataSet
+    {
+        /// <summary>An empty dataset with its tables.</summary>
+        public GlobalMotionDetectionSettingsDS()
+        {
+            DataSetName = "GlobalMotionDetectionSettingsDS";
+            Tables.Add(new GlobalMotionDetectionSettingsDataTable());
+        }
+
+        /// <summary>The settings (one row).</summary>
+        public GlobalMotionDetectionSettingsDataTable GlobalMotionDetectionSettings
+        {
+            get { return (GlobalMotionDetectionSettingsDataTable)Tables["GlobalMotionDetectionSettings"]; }
+        }
+
+        /// <summary>The settings (one row).</summary>
+        [Serializable]
+        public class GlobalMotionDetectionSettingsDataTable : TypedTableBase<GlobalMotionDetectionSettingsRow>
+        {
+            /// <summary>The table with its columns.</summary>
+            public GlobalMotionDetectionSettingsDataTable()
+            {
+                TableName = "GlobalMotionDetectionSettings";
+                Columns.Add("MotionProvider", typeof(int));
+            }
+
+            /// <summary>The row at <paramref name="index"/>.</summary>
+            public GlobalMotionDetectionSettingsRow this[int index]
+            {
+                get { return (GlobalMotionDetectionSettingsRow)Rows[index]; }
+            }
+
+            protected override Type GetRowType()
+            {
+                return typeof(GlobalMotionDetectionSettingsRow);
+            }
+
+            protected override DataRow NewRowFromBuilder(DataRowBuilder builder)
+            {
+                return new GlobalMotionDetectionSettingsRow(builder);
+            }
+
+            protected override DataTable CreateInstance()
+            {
+                return new GlobalMotionDetectionSettingsDataTable();
+            }
+        }
+
+        /// <summary>A row of the GlobalMotionDetectionSettings table.</summary>
+        public class GlobalMotionDetectionSettingsRow : DataRow
+        {
+            internal GlobalMotionDetectionSettingsRow(DataRowBuilder builder) : base(builder)
+            {
+            }
+
+            /// <summary>Where motion is detected: 0 on the recorders, otherwise on the devices.</summary>
+            public int MotionProvider
+            {
+                get { return (int)this["MotionProvider"]; }
+                set { this["MotionProvider"] = value; }
             }
         }
     }

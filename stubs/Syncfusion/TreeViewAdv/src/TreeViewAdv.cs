@@ -25,6 +25,18 @@ namespace Syncfusion.Windows.Forms.Tools
         ByKeyboard = 2
     }
 
+    /// <summary>How the children of a node are sorted.</summary>
+    public enum TreeNodeAdvSortType
+    {
+        Text = 0,
+        Tag = 1,
+        Custom = 2,
+        /// <summary>No sort key of its own: the children sort in plain text order.</summary>
+        None = 3,
+        /// <summary>The standard order: by text.</summary>
+        Standard = 4
+    }
+
     /// <summary>A node of a TreeViewAdv.</summary>
     public class TreeNodeAdv : Mc.TreeNodeAdv
     {
@@ -40,6 +52,13 @@ namespace Syncfusion.Windows.Forms.Tools
         public new TreeNodeAdvCollection Nodes { get { return (TreeNodeAdvCollection)base.Nodes; } }
         /// <summary>Parent node (the tree's Root for top-level nodes).</summary>
         public new TreeNodeAdv Parent { get { return base.Parent as TreeNodeAdv; } }
+        private TreeNodeAdvSortType m_SortType;
+        /// <summary>How the children are sorted (None and Standard sort them as Text does).</summary>
+        public new TreeNodeAdvSortType SortType
+        {
+            get { return m_SortType; }
+            set { m_SortType = value; base.SortType = value == TreeNodeAdvSortType.None || value == TreeNodeAdvSortType.Standard ? Mc.TreeNodeAdvSortType.Text : (Mc.TreeNodeAdvSortType)(int)value; }
+        }
     }
 
     /// <summary>The children of a node.</summary>
@@ -47,6 +66,8 @@ namespace Syncfusion.Windows.Forms.Tools
     {
         /// <summary>Children of the given node.</summary>
         public TreeNodeAdvCollection(TreeNodeAdv owner) : base(owner) { }
+        /// <summary>A plain list of nodes, which stay where they are.</summary>
+        public TreeNodeAdvCollection() : base(null) { }
         /// <summary>Child at the index.</summary>
         public new TreeNodeAdv this[int index] { get { return (TreeNodeAdv)base[index]; } }
     }

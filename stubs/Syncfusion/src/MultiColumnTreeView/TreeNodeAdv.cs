@@ -367,7 +367,7 @@ namespace Syncfusion.Windows.Forms.Tools.MultiColumnTreeView
         // Sort comparer; the callers set it by reflection under this name.
         private IComparer Comparer;
 
-        /// <summary>Children of the given node.</summary>
+        /// <summary>Children of the given node; without a node (null), a plain list of nodes that stay where they are.</summary>
         public TreeNodeAdvCollection(TreeNodeAdv owner) { m_Owner = owner; }
 
         /// <summary>The node that owns the collection.</summary>
@@ -395,15 +395,18 @@ namespace Syncfusion.Windows.Forms.Tools.MultiColumnTreeView
         private void Attach(int index, TreeNodeAdv node, bool notify)
         {
             if (node == null) throw new ArgumentNullException("node");
-            if (node.Parent != null) node.Parent.Nodes.Detach(node);
-            node.Parent = m_Owner;
+            if (m_Owner != null)
+            {
+                if (node.Parent != null) node.Parent.Nodes.Detach(node);
+                node.Parent = m_Owner;
+            }
             m_List.Insert(Math.Min(Math.Max(index, 0), m_List.Count), node);
             if (notify) Changed();
         }
 
         private void Detach(TreeNodeAdv node)
         {
-            if (m_List.Remove(node))
+            if (m_List.Remove(node) && m_Owner != null)
             {
                 MultiColumnTreeView tv = m_Owner.TreeView;
                 node.Parent = null;
@@ -471,7 +474,7 @@ namespace Syncfusion.Windows.Forms.Tools.MultiColumnTreeView
 
         private void Changed()
         {
-            MultiColumnTreeView tv = m_Owner.TreeView;
+            MultiColumnTreeView tv = m_Owner != null ? m_Owner.TreeView : null;
             if (tv != null) tv.LayoutChanged();
         }
 

@@ -2,6 +2,7 @@
 // WinForms DateTimePicker (which draws and edits the value) with the Calendar settings object the designer
 // code fills, and a BorderStyle/BorderColor it draws itself.
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
@@ -62,8 +63,11 @@ namespace Syncfusion.Windows.Forms.Tools
     }
 
     /// <summary>A DateTimePicker with a settings calendar and a drawn border.</summary>
-    public class DateTimePickerAdv : DateTimePicker
+    public class DateTimePickerAdv : DateTimePicker, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { SuspendLayout(); }
+        void ISupportInitialize.EndInit() { ResumeLayout(true); }
+
         private readonly MonthCalendarAdv m_Calendar = new MonthCalendarAdv();
         private CultureInfo m_Culture = CultureInfo.CurrentCulture;
 

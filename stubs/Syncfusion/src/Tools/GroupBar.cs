@@ -55,8 +55,11 @@ namespace Syncfusion.Windows.Forms.Tools
     }
 
     /// <summary>Outlook-style bar: item headers stacked, the selected item's client fills the rest.</summary>
-    public class GroupBar : Panel
+    public class GroupBar : Panel, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { SuspendLayout(); }
+        void ISupportInitialize.EndInit() { ResumeLayout(true); }
+
         private readonly GroupBarItemCollection m_Items;
         private int m_SelectedItem = -1;
         private int m_Shown = -1;

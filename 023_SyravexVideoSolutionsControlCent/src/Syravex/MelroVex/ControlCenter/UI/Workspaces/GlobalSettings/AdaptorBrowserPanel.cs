@@ -5,17 +5,17 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 
-using Syravex.MelroVex.Diagnostics.Logging;
-using Syravex.MelroVex.ControlCenter.Shared;
-using Syravex.MelroVex.ControlCenter.UI.Framework.Common;
-using Syravex.MelroVex.ControlCenter.UI.Controls;
-using Syravex.MelroVex.ControlCenter.Core;
+using Syravex.VideoSolutions.Diagnostics.Logging;
+using Syravex.VideoSolutions.ControlCenter.Shared;
+using Syravex.VideoSolutions.ControlCenter.UI.Framework.Common;
+using Syravex.VideoSolutions.ControlCenter.UI.Controls;
+using Syravex.VideoSolutions.ControlCenter.Core;
 using Syravex.Video.Data.TypedDataSet;
-using AssemblyStrings = Syravex.MelroVex.ControlCenter.Workspaces.AssemblyStrings;
+using AssemblyStrings = Syravex.VideoSolutions.ControlCenter.Workspaces.AssemblyStrings;
 
 
 
-namespace Syravex.MelroVex.ControlCenter.UI.Workspaces.GlobalSettings
+namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 {
     /// <summary>
     /// Lists the devices under the adaptors picked in the ADAPTORS tree, and reports list picks
@@ -83,15 +83,15 @@ namespace Syravex.MelroVex.ControlCenter.UI.Workspaces.GlobalSettings
         private void InitializeComponent() {
             this.components = new System.ComponentModel.Container();
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(AdaptorBrowserPanel));
-            this.deviceBrowserToolBar = new Syravex.MelroVex.ControlCenter.UI.Controls.ControlCenterXPToolbar();
+            this.deviceBrowserToolBar = new Syravex.VideoSolutions.ControlCenter.UI.Controls.ControlCenterXPToolbar();
             this.parentBarItem1 = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
             this.m_toolBarImageList = new System.Windows.Forms.ImageList(this.components);
             this.barItemIconView = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
             this.barItemListView = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
             this.m_smallIconList = new System.Windows.Forms.ImageList(this.components);
-            this.browserList = new Syravex.MelroVex.ControlCenter.UI.Controls.ControlCenterListView();
+            this.browserList = new Syravex.VideoSolutions.ControlCenter.UI.Controls.ControlCenterListView();
             this.m_largeIconList = new System.Windows.Forms.ImageList(this.components);
-            this.m_gradientLabel = new Syravex.MelroVex.ControlCenter.UI.Controls.ControlCenterGradientTitlePanel();
+            this.m_gradientLabel = new Syravex.VideoSolutions.ControlCenter.UI.Controls.ControlCenterGradientTitlePanel();
             this.SuspendLayout();
             // 
             // deviceBrowserToolBar
@@ -269,7 +269,7 @@ namespace Syravex.MelroVex.ControlCenter.UI.Workspaces.GlobalSettings
                 // The cast throws if the subject is not an AdaptorManager. Each set adds one more
                 // handler, so setting it twice refreshes the list twice per tree change.
                 m_adaptorManager = (AdaptorManager)value;
-                m_adaptorManager.TreeSelectionChangedEvent += new Syravex.MelroVex.ControlCenter.Core.Subject.TreeSelectionChangedEventHandler(m_adaptorManager_TreeSelectionChangedEvent);
+                m_adaptorManager.TreeSelectionChangedEvent += new Syravex.VideoSolutions.ControlCenter.Core.Subject.TreeSelectionChangedEventHandler(m_adaptorManager_TreeSelectionChangedEvent);
             }
         }
         #endregion

@@ -3,13 +3,13 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Syravex.MelroVex.Diagnostics.Logging;
-using Syravex.MelroVex.ControlCenter.Shared;
-using Syravex.MelroVex.ControlCenter.UI.Framework.Common;
-using Syravex.MelroVex.ControlCenter.UI.Controls;
-using Syravex.MelroVex.ControlCenter.Core;
+using Syravex.VideoSolutions.Diagnostics.Logging;
+using Syravex.VideoSolutions.ControlCenter.Shared;
+using Syravex.VideoSolutions.ControlCenter.UI.Framework.Common;
+using Syravex.VideoSolutions.ControlCenter.UI.Controls;
+using Syravex.VideoSolutions.ControlCenter.Core;
 
-namespace Syravex.MelroVex.ControlCenter.UI.Workspaces.GlobalSettings
+namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 {
     /// <summary>
     /// Provides coordination of the pieces that make up the adaptor workspace
@@ -66,7 +66,7 @@ namespace Syravex.MelroVex.ControlCenter.UI.Workspaces.GlobalSettings
             {
                 // A subject of another type leaves this null, and the next line then throws.
                 m_adaptorManager = value as AdaptorManager;
-                ((AdaptorManager)m_adaptorManager).TreeSelectionChangedEvent += new Syravex.MelroVex.ControlCenter.Core.Subject.TreeSelectionChangedEventHandler(m_adaptorManager_TreeSelectionChangedEvent);
+                ((AdaptorManager)m_adaptorManager).TreeSelectionChangedEvent += new Syravex.VideoSolutions.ControlCenter.Core.Subject.TreeSelectionChangedEventHandler(m_adaptorManager_TreeSelectionChangedEvent);
                 ((AdaptorBrowserPanel)this.m_adaptorSplitter.Panel1.Controls[0]).Subject = m_adaptorManager;
                 ((AdaptorEditorPanel)this.m_adaptorSplitter.Panel2.Controls[0]).Subject = m_adaptorManager;
             }
@@ -151,8 +151,8 @@ namespace Syravex.MelroVex.ControlCenter.UI.Workspaces.GlobalSettings
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AdaptorController));
             this.m_adaptorSplitter = new System.Windows.Forms.SplitContainer();
-            this.adaptorBrowserPanel1 = new Syravex.MelroVex.ControlCenter.UI.Workspaces.GlobalSettings.AdaptorBrowserPanel();
-            this.adaptorEditorPanel1 = new Syravex.MelroVex.ControlCenter.UI.Workspaces.GlobalSettings.AdaptorEditorPanel();
+            this.adaptorBrowserPanel1 = new Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings.AdaptorBrowserPanel();
+            this.adaptorEditorPanel1 = new Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings.AdaptorEditorPanel();
             this.m_adaptorSplitter.Panel1.SuspendLayout();
             this.m_adaptorSplitter.Panel2.SuspendLayout();
             this.m_adaptorSplitter.SuspendLayout();

@@ -8,18 +8,18 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 
-using Syravex.MelroVex.Diagnostics.Logging;
-using Syravex.MelroVex.ControlCenter.Workspaces;
-using Syravex.MelroVex.ControlCenter.UI.Controls;
-using Syravex.MelroVex.ControlCenter.Core;
-using Syravex.MelroVex.ControlCenter.Shared;
-using Syravex.MelroVex.ControlCenter.UI.Framework;
-using Syravex.MelroVex.ControlCenter.UI.Framework.Common;
-using Syravex.MelroVex.Services.Common;
-using Syravex.MelroVex.Services.Common.Diagnostics.Logging;
+using Syravex.VideoSolutions.Diagnostics.Logging;
+using Syravex.VideoSolutions.ControlCenter.Workspaces;
+using Syravex.VideoSolutions.ControlCenter.UI.Controls;
+using Syravex.VideoSolutions.ControlCenter.Core;
+using Syravex.VideoSolutions.ControlCenter.Shared;
+using Syravex.VideoSolutions.ControlCenter.UI.Framework;
+using Syravex.VideoSolutions.ControlCenter.UI.Framework.Common;
+using Syravex.VideoSolutions.Services.Common;
+using Syravex.VideoSolutions.Services.Common.Diagnostics.Logging;
 
 
-namespace Syravex.MelroVex.ControlCenter.UI.Workspaces.GlobalSettings
+namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 {
 	/// <summary>
 	/// Editor panel for schedules.
@@ -133,9 +133,9 @@ namespace Syravex.MelroVex.ControlCenter.UI.Workspaces.GlobalSettings
         private void InitializeComponent()
         {
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(ScheduleEditorPanel));
-            this.m_editorTabControl = new Syravex.MelroVex.ControlCenter.UI.Controls.ControlCenterEditorTabControlAdv();
-            this.m_scheduleCoverageTabPage = new Syravex.MelroVex.ControlCenter.UI.Controls.ControlCenterEditorTabPage();
-            this.m_whereUsedTabPage = new Syravex.MelroVex.ControlCenter.UI.Controls.ControlCenterEditorTabPage();
+            this.m_editorTabControl = new Syravex.VideoSolutions.ControlCenter.UI.Controls.ControlCenterEditorTabControlAdv();
+            this.m_scheduleCoverageTabPage = new Syravex.VideoSolutions.ControlCenter.UI.Controls.ControlCenterEditorTabPage();
+            this.m_whereUsedTabPage = new Syravex.VideoSolutions.ControlCenter.UI.Controls.ControlCenterEditorTabPage();
             ((System.ComponentModel.ISupportInitialize)(this.m_editorTabControl)).BeginInit();
             this.SuspendLayout();
             // 
@@ -382,7 +382,7 @@ namespace Syravex.MelroVex.ControlCenter.UI.Workspaces.GlobalSettings
 		private void InitializeComponent()
 		{
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(ScheduleWhereUsedPage));
-			this.lvWhereUsed = new Syravex.MelroVex.ControlCenter.UI.Controls.ControlCenterListView();
+			this.lvWhereUsed = new Syravex.VideoSolutions.ControlCenter.UI.Controls.ControlCenterListView();
 			this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
 			this.columnHeader2 = new System.Windows.Forms.ColumnHeader();
 			this.SuspendLayout();
@@ -453,7 +453,7 @@ namespace Syravex.MelroVex.ControlCenter.UI.Workspaces.GlobalSettings
 
         #region Fields (4) 
 
-	    private Syravex.MelroVex.ControlCenter.UI.Controls.ControlCenterListView lvWhereUsed;
+	    private Syravex.VideoSolutions.ControlCenter.UI.Controls.ControlCenterListView lvWhereUsed;
 	    
 	    private System.Windows.Forms.ColumnHeader columnHeader1;
 	    private System.Windows.Forms.ColumnHeader columnHeader2;
