@@ -36,7 +36,8 @@ namespace Syravex.VideoSolutions.ControlCenter.DataAccesslayer
         /// <summary>
         /// The token the database is reached with. Unless set, it is made from the configuration's
         /// connection string "SiteDatabase" (its provider name is the server type, "PostgreSQL" or
-        /// "SQL Server") for the user the control center is connected as.
+        /// "SQL Server") for the user the control center is connected as; without one, from the
+        /// site's database setting that the site's services read (the registry value DBConnect).
         /// </summary>
         public ISecurityToken Token
         {
@@ -47,12 +48,18 @@ namespace Syravex.VideoSolutions.ControlCenter.DataAccesslayer
                     if (m_token == null)
                     {
                         ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings["SiteDatabase"];
-                        if (settings == null)
+                        if (settings != null)
                         {
-                            throw new ConfigurationErrorsException("The site database is not configured (connection string \"SiteDatabase\").");
+                            m_token = new Token(NextivaSDKConnector.Username, Environment.MachineName, "ControlCenter", Video.Internal.Token.SystemSid,
+                                settings.ConnectionString, string.IsNullOrEmpty(settings.ProviderName) ? "SQL Server" : settings.ProviderName);
                         }
-                        m_token = new Token(NextivaSDKConnector.Username, Environment.MachineName, "ControlCenter", Video.Internal.Token.SystemSid,
-                            settings.ConnectionString, string.IsNullOrEmpty(settings.ProviderName) ? "SQL Server" : settings.ProviderName);
+                        else
+                        {
+                            // The site's database setting, as the site's services read it.
+                            Token site = (Token)Syravex.VideoSolutions.Helpers.Security.GetAuthenticationToken();
+                            m_token = new Token(NextivaSDKConnector.Username, Environment.MachineName, "ControlCenter", Video.Internal.Token.SystemSid,
+                                site.DBConnectionString, site.DatabaseServerType);
+                        }
                     }
                     return m_token;
                 }

@@ -22,7 +22,6 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Framework
 
         private IJob[] m_jobs = new IJob[0];
         private bool m_jobsStarted;
-        private int m_updating;
 
         /// <summary>A workspace, shown by default.</summary>
         public Workspace()
@@ -107,25 +106,6 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Framework
         /// <summary>Carries out a command of the main window.</summary>
         public virtual void DoCommand(string command, object args)
         {
-        }
-
-        /// <summary>Holds the layout while the panels are changed (calls may nest or be left open).</summary>
-        protected void StartUpdatePanels()
-        {
-            if (m_updating++ == 0)
-            {
-                SuspendLayout();
-            }
-        }
-
-        /// <summary>Lays the changed panels out.</summary>
-        protected void EndUpdatePanels()
-        {
-            if (m_updating > 0)
-            {
-                m_updating = 0;
-                ResumeLayout(true);
-            }
         }
     }
 }

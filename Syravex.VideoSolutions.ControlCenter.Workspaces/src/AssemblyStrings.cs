@@ -251,6 +251,10 @@ namespace Syravex.VideoSolutions.ControlCenter.Workspaces
         [DefaultMessage("The changes have not been applied. Apply them now?")]
         MessageString AskToSaveChanges { get; }
 
+        /// <summary>Assignment</summary>
+        [DefaultMessage("Assignment")]
+        MessageString Assignment { get; }
+
         /// <summary>Keyboards</summary>
         [DefaultMessage("Keyboards")]
         MessageString AssignmentPage_KeyboardsName { get; }
@@ -287,24 +291,24 @@ namespace Syravex.VideoSolutions.ControlCenter.Workspaces
         [DefaultMessage("Alarm monitor group")]
         MessageString AlarmMonitorGroup { get; }
 
-        /// <summary>All keyboards node 61</summary>
-        [DefaultMessage("All keyboards node 61")]
+        /// <summary>All Keyboards</summary>
+        [DefaultMessage("All Keyboards")]
         MessageString AllKeyboardsNode_61 { get; }
 
-        /// <summary>All output relays node</summary>
-        [DefaultMessage("All output relays node")]
+        /// <summary>All Output Relays</summary>
+        [DefaultMessage("All Output Relays")]
         MessageString AllOutputRelaysNode { get; }
 
-        /// <summary>All salvos node</summary>
-        [DefaultMessage("All salvos node")]
+        /// <summary>All Salvos</summary>
+        [DefaultMessage("All Salvos")]
         MessageString AllSalvosNode { get; }
 
-        /// <summary>All tours node</summary>
-        [DefaultMessage("All tours node")]
+        /// <summary>All Tours</summary>
+        [DefaultMessage("All Tours")]
         MessageString AllToursNode { get; }
 
-        /// <summary>All users node</summary>
-        [DefaultMessage("All users node")]
+        /// <summary>All Users</summary>
+        [DefaultMessage("All Users")]
         MessageString AllUsersNode { get; }
 
         /// <summary>All video</summary>
@@ -506,6 +510,10 @@ namespace Syravex.VideoSolutions.ControlCenter.Workspaces
         /// <summary>Connection type</summary>
         [DefaultMessage("Connection type")]
         MessageString ConnectionType { get; }
+
+        /// <summary>Control Center</summary>
+        [DefaultMessage("Control Center")]
+        MessageString ControlCenter { get; }
 
         /// <summary>Control center not ready</summary>
         [DefaultMessage("Control center not ready")]
@@ -835,9 +843,17 @@ namespace Syravex.VideoSolutions.ControlCenter.Workspaces
         [DefaultMessage("Logical view node")]
         MessageString LogicalViewNode { get; }
 
+        /// <summary>The user name or the password is not valid.</summary>
+        [DefaultMessage("The user name or the password is not valid.")]
+        MessageString LoginRefused { get; }
+
         /// <summary>Login time</summary>
         [DefaultMessage("Login time")]
         MessageString LoginTime { get; }
+
+        /// <summary>Control Center - Log in</summary>
+        [DefaultMessage("Control Center - Log in")]
+        MessageString LoginTitle { get; }
 
         /// <summary>Logs</summary>
         [DefaultMessage("Logs")]
@@ -878,6 +894,10 @@ namespace Syravex.VideoSolutions.ControlCenter.Workspaces
         /// <summary>MB/s</summary>
         [DefaultMessage("MB/s")]
         MessageString MegabytePerSecond { get; }
+
+        /// <summary>Members</summary>
+        [DefaultMessage("Members")]
+        MessageString Members { get; }
 
         /// <summary>The period must be from {0} minutes to {1} hours.</summary>
         [DefaultMessage("The period must be from {0} minutes to {1} hours.")]
@@ -1099,6 +1119,10 @@ namespace Syravex.VideoSolutions.ControlCenter.Workspaces
         [DefaultMessage("New site group")]
         MessageString NewSiteGroup { get; }
 
+        /// <summary>New user {0}</summary>
+        [DefaultMessage("New user {0}")]
+        MessageString NewUser { get; }
+
         /// <summary>New workstation {0}</summary>
         [DefaultMessage("New workstation {0}")]
         MessageString NewWorkstation { get; }
@@ -1175,6 +1199,10 @@ namespace Syravex.VideoSolutions.ControlCenter.Workspaces
         [DefaultMessage("The password cannot be empty.")]
         MessageString PasswordCannotBeEmpty { get; }
 
+        /// <summary>Password:</summary>
+        [DefaultMessage("Password:")]
+        MessageString PasswordLabel { get; }
+
         /// <summary>The passwords do not match.</summary>
         [DefaultMessage("The passwords do not match.")]
         MessageString PasswordMismatch { get; }
@@ -1202,6 +1230,10 @@ namespace Syravex.VideoSolutions.ControlCenter.Workspaces
         /// <summary>The port must be a whole number.</summary>
         [DefaultMessage("The port must be a whole number.")]
         MessageString PortNotInteger { get; }
+
+        /// <summary>Privileges</summary>
+        [DefaultMessage("Privileges")]
+        MessageString Privileges { get; }
 
         /// <summary>PTZ</summary>
         [DefaultMessage("PTZ")]
@@ -1630,6 +1662,10 @@ namespace Syravex.VideoSolutions.ControlCenter.Workspaces
         /// <summary>User {0}</summary>
         [DefaultMessage("User {0}")]
         MessageString UserEditorTitle { get; }
+
+        /// <summary>User name:</summary>
+        [DefaultMessage("User name:")]
+        MessageString UserNameLabel { get; }
 
         /// <summary>The user {0} could not be removed from {1}.</summary>
         [DefaultMessage("The user {0} could not be removed from {1}.")]

@@ -88,21 +88,26 @@ namespace Syncfusion.Windows.Forms.Tools
         /// <summary>Cursor over item headers.</summary>
         public Cursor GroupBarItemCursor { get; set; }
 
-        /// <summary>The requested item index.</summary>
+        /// <summary>The requested item, counted among the visible items; setting it raises GroupBarItemSelected.</summary>
         public int SelectedItem
         {
             get { return m_SelectedItem; }
-            set { m_SelectedItem = value; ItemsChanged(); }
+            set
+            {
+                m_SelectedItem = value;
+                ItemsChanged();
+                if (GroupBarItemSelected != null) GroupBarItemSelected(this, EventArgs.Empty);
+            }
         }
 
-        /// <summary>The index of the item actually shown (the requested one, or the first visible one).</summary>
+        /// <summary>The index (among all items) of the item actually shown: the requested visible one, or the first visible one.</summary>
         public int SelectedItemIndex { get { return m_Shown; } }
 
         internal void ItemsChanged()
         {
-            int shown = m_SelectedItem >= 0 && m_SelectedItem < m_Items.Count && m_Items[m_SelectedItem].Visible ? m_SelectedItem : -1;
-            for (int i = 0; shown < 0 && i < m_Items.Count; i++) if (m_Items[i].Visible) shown = i;
-            m_Shown = shown;
+            List<int> visible = new List<int>();
+            for (int i = 0; i < m_Items.Count; i++) if (m_Items[i].Visible) visible.Add(i);
+            m_Shown = visible.Count == 0 ? -1 : m_SelectedItem >= 0 && m_SelectedItem < visible.Count ? visible[m_SelectedItem] : visible[0];
             foreach (GroupBarItem item in m_Items)
                 if (item.Client != null)
                 {
@@ -176,8 +181,9 @@ namespace Syncfusion.Windows.Forms.Tools
             base.OnMouseClick(e);
             int index = HeaderAt(e.Location);
             if (index < 0 || index == m_Shown) return;
-            SelectedItem = index;
-            if (GroupBarItemSelected != null) GroupBarItemSelected(this, EventArgs.Empty);
+            int visibleIndex = 0;
+            for (int i = 0; i < index; i++) if (m_Items[i].Visible) visibleIndex++;
+            SelectedItem = visibleIndex;
         }
     }
 
