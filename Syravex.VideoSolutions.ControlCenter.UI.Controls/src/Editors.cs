@@ -297,7 +297,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
     }
 
     /// <summary>
-    /// An editor: a title, the Apply and Cancel commands and the pages it holds. A change on one of
+    /// An editor: a title, the Apply command (and, when shown, Cancel) and the pages it holds. A change on one of
     /// its pages (see <see cref="RegisterToChangedEvents(TabPageAdvCollection)"/>) makes it dirty
     /// and enables the commands; Apply checks every page and the editor
     /// (<see cref="ValidateData"/>), then writes them (<see cref="SaveData"/>); Cancel drops the
@@ -344,7 +344,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
             panelTop.BackColor = Color.FromArgb(223, 226, 243);
 
             m_cancelButton = new Button { Name = "m_cancelButton", Text = AssemblyStrings.UserInterface.Cancel, Width = 80, Enabled = false, Visible = false, Anchor = AnchorStyles.Top | AnchorStyles.Right };
-            m_applyButton = new Button { Name = "m_applyButton", Text = AssemblyStrings.UserInterface.Apply, Width = 80, Enabled = false, Visible = false, Anchor = AnchorStyles.Top | AnchorStyles.Right };
+            m_applyButton = new Button { Name = "m_applyButton", Text = AssemblyStrings.UserInterface.Apply, Width = 80, Enabled = false, Anchor = AnchorStyles.Top | AnchorStyles.Right };
             m_cancelButton.Click += delegate { Cancel(this); };
             m_applyButton.Click += delegate { Apply(this); };
             panelTop.Controls.Add(m_applyButton);

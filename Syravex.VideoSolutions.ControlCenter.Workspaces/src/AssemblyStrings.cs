@@ -671,20 +671,20 @@ namespace Syravex.VideoSolutions.ControlCenter.Workspaces
         [DefaultMessage("Explorer")]
         MessageString Explorer { get; }
 
-        /// <summary>Explorer current site</summary>
-        [DefaultMessage("Explorer current site")]
+        /// <summary>Current Site</summary>
+        [DefaultMessage("Current Site")]
         MessageString ExplorerCurrentSite { get; }
 
-        /// <summary>Explorer site groups</summary>
-        [DefaultMessage("Explorer site groups")]
+        /// <summary>Site Groups</summary>
+        [DefaultMessage("Site Groups")]
         MessageString ExplorerSiteGroups { get; }
 
-        /// <summary>Explorer sites management</summary>
-        [DefaultMessage("Explorer sites management")]
+        /// <summary>Sites Management</summary>
+        [DefaultMessage("Sites Management")]
         MessageString ExplorerSitesManagement { get; }
 
-        /// <summary>Explorer user groups</summary>
-        [DefaultMessage("Explorer user groups")]
+        /// <summary>User Groups</summary>
+        [DefaultMessage("User Groups")]
         MessageString ExplorerUserGroups { get; }
 
         /// <summary>The camera tampering settings could not be applied on these services:</summary>
@@ -1615,8 +1615,8 @@ namespace Syravex.VideoSolutions.ControlCenter.Workspaces
         [DefaultMessage("Tour")]
         MessageString Tour { get; }
 
-        /// <summary>Tree multisite</summary>
-        [DefaultMessage("Tree multisite")]
+        /// <summary>Multi-Site</summary>
+        [DefaultMessage("Multi-Site")]
         MessageString TreeMultisite { get; }
 
         /// <summary>Turn off the push notification service</summary>

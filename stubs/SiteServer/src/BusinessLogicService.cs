@@ -102,8 +102,10 @@ namespace Syravex.Stubs.SiteServer
                 Guid = (string)root.Attribute("Guid"),
                 Name = _data.Name,
                 VMSiteId = (int?)root.Attribute("VMSiteId") ?? 1,
+                Timezone = (string)root.Attribute("Timezone"),
             };
             m_site.Premises.Country = (string)root.Attribute("Country") ?? string.Empty;
+            m_site.Premises.City = (string)root.Attribute("City");
         }
 
         private static object Value(XElement _setting)
@@ -409,13 +411,13 @@ namespace Syravex.Stubs.SiteServer
         {
             lock (m_site)
             {
-                SiteEntity site = new SiteEntity { Guid = m_site.Guid, Name = m_site.Name, VMSiteId = m_site.VMSiteId };
-                site.Premises.Country = m_site.Premises.Country;
+                SiteEntity site = new SiteEntity { Guid = m_site.Guid, VMSiteId = m_site.VMSiteId };
+                CopyDetails(m_site, site);
                 return site;
             }
         }
 
-        /// <summary>Saves the current site's name and premises; a site without a name, or another site, is refused.</summary>
+        /// <summary>Saves the current site's name, premises, time zone and notes; a site without a name, or another site, is refused.</summary>
         public MultiSiteError UpdateCurrentSite(SiteEntity _site)
         {
             if (_site == null || string.IsNullOrWhiteSpace(_site.Name))
@@ -428,11 +430,23 @@ namespace Syravex.Stubs.SiteServer
                 {
                     return MultiSiteError.InvalidSiteId;
                 }
-                m_site.Name = _site.Name;
-                m_site.Premises.Country = _site.Premises.Country;
+                CopyDetails(_site, m_site);
                 m_data.Name = _site.Name;
                 return MultiSiteError.None;
             }
+        }
+
+        /// <summary>Copies the site's name, place, time zone and notes.</summary>
+        private static void CopyDetails(SiteEntity _from, SiteEntity _to)
+        {
+            _to.Name = _from.Name;
+            _to.Timezone = _from.Timezone;
+            _to.CustomInfo = _from.CustomInfo;
+            _to.Premises = new SitePremises
+            {
+                Address = _from.Premises.Address, City = _from.Premises.City, State = _from.Premises.State, Country = _from.Premises.Country,
+                ZipCode = _from.Premises.ZipCode, Latitude = _from.Premises.Latitude, Longitude = _from.Premises.Longitude,
+            };
         }
 
         /// <summary>The text encrypted with the site's key (derived from its unique ID), as base 64.</summary>
