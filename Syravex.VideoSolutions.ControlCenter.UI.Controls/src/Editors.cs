@@ -137,9 +137,17 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
         {
         }
 
-        /// <summary>Shows <paramref name="data"/> on the page.</summary>
+        /// <summary>Shows <paramref name="data"/> on the page: by default, on the pages it holds.</summary>
         public virtual void UpdateData(object data)
         {
+            foreach (Control child in Controls)
+            {
+                ControlCenterEditorPage page = child as ControlCenterEditorPage;
+                if (page != null && !(page is ControlCenterEditor))
+                {
+                    page.UpdateData(data);
+                }
+            }
         }
 
         /// <summary>Shows <paramref name="data"/> again when the page comes to the front.</summary>
@@ -318,6 +326,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
         private bool m_dirty;
         private bool m_updating;
         private object m_data;
+        private bool m_updatingData;
 
         /// <summary>Handles a save or a cancel of the editor.</summary>
         public delegate void EditSavedEventHandler(object o, EventArgs e);
@@ -596,16 +605,46 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
             m_updating = true;
             try
             {
+                UpdateData(data);
                 foreach (ControlCenterEditorPage page in Pages)
                 {
-                    page.UpdateData(data);
                     page.SetPageDirty(false);
                 }
-                UpdateData(data);
             }
             finally
             {
                 m_updating = updating;
+            }
+        }
+
+        /// <summary>
+        /// Shows <paramref name="data"/> on the editor, on the window's thread: an editor that
+        /// shows data itself does so in its override (a call of this base from a subclass ends
+        /// there too); the editor's pages are then given the data.
+        /// </summary>
+        public override void UpdateData(object data)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action<object>(UpdateData), data);
+                return;
+            }
+            if (m_updatingData)
+            {
+                foreach (ControlCenterEditorPage page in Pages)
+                {
+                    page.UpdateData(data);
+                }
+                return;
+            }
+            m_updatingData = true;
+            try
+            {
+                UpdateData(data);
+            }
+            finally
+            {
+                m_updatingData = false;
             }
         }
 

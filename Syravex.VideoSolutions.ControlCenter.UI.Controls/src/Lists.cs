@@ -23,11 +23,9 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
 
         private bool m_pending;
 
-        /// <summary>A detailed list with whole rows selected.</summary>
+        /// <summary>A list whose selection stays shown when it loses the focus.</summary>
         public CommonListView()
         {
-            View = View.Details;
-            FullRowSelect = true;
             HideSelection = false;
         }
 
