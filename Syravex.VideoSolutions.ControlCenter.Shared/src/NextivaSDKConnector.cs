@@ -100,6 +100,8 @@ namespace Syravex.VideoSolutions.ControlCenter.Shared
             clientSite.Login(username, password);
             Site site = Site.Create(new[] { new Uri(directoryServiceEndpoint) });
             site.SiteID = clientSite.Name;
+            // The site's services know the control center's session by the client SDK login's.
+            site.Identity = new Security.SyravexIdentity(username, Business.Extended.Client.SiteSessions.GetSessionId(clientSite), null, true);
             NextivaSDKConnector connector = new NextivaSDKConnector(clientSite, site, username);
             lock (s_lock)
             {

@@ -343,12 +343,10 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
         {
             gradientLabel1 = new ControlCenterGradientTitlePanel();
             gradientLabel1.Name = "gradientLabel1";
-            gradientLabel1.Dock = DockStyle.Top;
             gradientLabel1.OnlyTitle = true;
 
             panelTop = new Panel();
             panelTop.Name = "panelTop";
-            panelTop.Dock = DockStyle.Top;
             panelTop.Height = 32;
             panelTop.BackColor = Color.FromArgb(223, 226, 243);
 
@@ -363,6 +361,28 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
 
             Controls.Add(panelTop);
             Controls.Add(gradientLabel1);
+        }
+
+        /// <summary>The area of the editor's pages: below its title and command bar.</summary>
+        public override Rectangle DisplayRectangle
+        {
+            get
+            {
+                Rectangle area = base.DisplayRectangle;
+                int header = gradientLabel1 == null ? 0 : gradientLabel1.Height + panelTop.Height;
+                return new Rectangle(area.X, area.Y + header, area.Width, Math.Max(0, area.Height - header));
+            }
+        }
+
+        /// <summary>Places the title and the command bar at the top, the pages below them.</summary>
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            if (gradientLabel1 != null)
+            {
+                gradientLabel1.SetBounds(0, 0, ClientSize.Width, gradientLabel1.Height);
+                panelTop.SetBounds(0, gradientLabel1.Height, ClientSize.Width, panelTop.Height);
+            }
+            base.OnLayout(e);
         }
 
         private void PlaceButtons()

@@ -197,6 +197,25 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
             base.OnAfterSelect(e);
         }
 
+        /// <summary>A node the designer gave no name (the designer's nodes come back nameless from their resources here) is known by its text.</summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            NameByText(Nodes);
+            base.OnHandleCreated(e);
+        }
+
+        private static void NameByText(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if (string.IsNullOrEmpty(node.Name))
+                {
+                    node.Name = node.Text;
+                }
+                NameByText(node.Nodes);
+            }
+        }
+
         /// <summary>Forgets the selection when the nodes are cleared.</summary>
         public void ClearSelection()
         {

@@ -22,6 +22,8 @@ namespace Syravex.Stubs.SiteServer
     {
         public static SiteData Data;
         public static readonly ConcurrentDictionary<Guid, string> Open = new ConcurrentDictionary<Guid, string>();
+        /// <summary>When each open session logged in.</summary>
+        public static readonly ConcurrentDictionary<Guid, DateTime> LoggedIn = new ConcurrentDictionary<Guid, DateTime>();
 
         public static FaultException<ClientSDKExceptionNutshell> Fault(int _errorCode, string _message)
         {
@@ -52,6 +54,7 @@ namespace Syravex.Stubs.SiteServer
             }
             m_Session = Guid.NewGuid();
             Sessions.Open[m_Session] = _userName;
+            Sessions.LoggedIn[m_Session] = DateTime.Now;
             Syravex.VideoSolutions.Business.Server.WCF.ContextMapper.OpenSession(new Syravex.VideoSolutions.Business.Server.WCF.SessionIdentity
             {
                 SessionId = m_Session,
@@ -65,7 +68,9 @@ namespace Syravex.Stubs.SiteServer
         public void Logout()
         {
             string ignored;
+            DateTime loggedIn;
             Sessions.Open.TryRemove(m_Session, out ignored);
+            Sessions.LoggedIn.TryRemove(m_Session, out loggedIn);
             Syravex.VideoSolutions.Business.Server.WCF.ContextMapper.CloseSession(m_Session);
         }
 
