@@ -507,10 +507,10 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
 
         #region Pages
 
-        /// <summary>The editor's pages: those registered that are still in it.</summary>
+        /// <summary>The editor's pages: the pages in it that no nested editor holds.</summary>
         private List<ControlCenterEditorPage> Pages
         {
-            get { return m_pages.FindAll(p => p != this && GetEditor(p.Parent) == this); }
+            get { return FindAll<ControlCenterEditorPage>(this).FindAll(p => GetEditor(p.Parent) == this); }
         }
 
         /// <summary>Registers <paramref name="page"/>: its changes make the editor dirty.</summary>

@@ -1,7 +1,8 @@
 // Stand-in for the site's server: its session manager ("AppSessionManager", reached by remoting
 // through the directory, as a service that offers IAppSessionManager): the sessions of the logins
 // the stand-in serves, and the push notification service with the devices subscribed to it (the
-// site data's PushDevice elements).
+// site data's PushDevice elements). Its changes are told to the clients through the stand-in's
+// event service.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,6 +10,7 @@ using System.Xml.Linq;
 using Syravex.Video.Data.DataAccessInterfaces;
 using Syravex.VideoSolutions;
 using Syravex.VideoSolutions.Business.Services.Common;
+using Syravex.VideoSolutions.Services.Common;
 
 namespace Syravex.Stubs.SiteServer
 {
@@ -16,11 +18,16 @@ namespace Syravex.Stubs.SiteServer
     public sealed class AppSessionService : MarshalByRefObject, IAppSessionManager
     {
         private readonly List<PushNotificationData> m_devices = new List<PushNotificationData>();
+        private readonly SiteEventService m_events;
         private bool m_pushRunning;
 
-        /// <summary>The service over the site data's push devices (the push service runs unless the data says otherwise).</summary>
-        public AppSessionService(SiteData _data)
+        /// <summary>
+        /// The service over the site data's push devices (the push service runs unless the data
+        /// says otherwise); its changes are published through <paramref name="_events"/>.
+        /// </summary>
+        public AppSessionService(SiteData _data, SiteEventService _events)
         {
+            m_events = _events;
             XElement push = _data.Root.Element("PushNotifications");
             m_pushRunning = push == null || ((bool?)push.Attribute("Running") ?? true);
             if (push != null)
@@ -76,6 +83,11 @@ namespace Syravex.Stubs.SiteServer
             Sessions.Open.TryRemove(sessionId, out user);
             Sessions.LoggedIn.TryRemove(sessionId, out loggedIn);
             Syravex.VideoSolutions.Business.Server.WCF.ContextMapper.CloseSession(sessionId);
+            if (user != null)
+            {
+                m_events.Publish(typeof(ISessionChangedEvents), "OnSessionChange", SessionChangedActions.Delete, reason, sessionId,
+                    new UserSession { UserName = user, HostName = "127.0.0.1", FriendlyHostName = Environment.MachineName });
+            }
         }
 
         /// <summary>Ends the session; false when there is none.</summary>
@@ -103,8 +115,12 @@ namespace Syravex.Stubs.SiteServer
         {
             lock (m_devices)
             {
-                m_devices.RemoveAll(d => d.Token == data.Token);
+                if (m_devices.RemoveAll(d => d.Token == data.Token) == 0)
+                {
+                    return;
+                }
             }
+            m_events.Publish(typeof(IPushNotificationSubscriptionEvents), "OnNotificationSubscriberRemoved", data.Token);
         }
 
         /// <summary>Whether the push notification service runs.</summary>
@@ -117,12 +133,14 @@ namespace Syravex.Stubs.SiteServer
         public void StartNotificationServer()
         {
             m_pushRunning = true;
+            m_events.Publish(typeof(IPushNotificationSubscriptionEvents), "OnNotificationServerStateChanged", PushNotificationServerState.Running);
         }
 
         /// <summary>Stops the push notification service.</summary>
         public void StopNotificationServer()
         {
             m_pushRunning = false;
+            m_events.Publish(typeof(IPushNotificationSubscriptionEvents), "OnNotificationServerStateChanged", PushNotificationServerState.Stopped);
         }
 
         /// <summary>Refused: the stand-in keeps no administrator sessions.</summary>

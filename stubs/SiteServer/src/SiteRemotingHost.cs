@@ -1,7 +1,7 @@
 // Stand-in for the site's server: the services the control center reaches by .NET remoting, on a
 // tcp channel of 127.0.0.1: the site's directory ("DirectoryService", over the Profile elements of
 // the site data's Directory element), the business logic service ("BusinessLogicService") and the
-// session manager ("AppSessionManager").
+// session manager ("AppSessionManager") and the event service ("EventService").
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -26,12 +26,14 @@ namespace Syravex.Stubs.SiteServer
     public sealed class SiteRemotingHost : IDisposable
     {
         /// <summary>The directory's and the business logic service's IDs.</summary>
-        public const string DirectoryServiceId = "DirectoryService", BusinessLogicServiceId = "BusinessLogicService", AppSessionManagerId = "AppSessionManager";
+        public const string DirectoryServiceId = "DirectoryService", BusinessLogicServiceId = "BusinessLogicService", AppSessionManagerId = "AppSessionManager",
+            EventServiceId = "EventService";
 
         private readonly TcpChannel m_channel;
         private readonly SiteDirectory m_directory;
         private readonly RemoteFacade m_businessLogic;
         private readonly AppSessionService m_sessions;
+        private readonly SiteEventService m_events = new SiteEventService();
 
         /// <summary>Serves <paramref name="_data"/> at tcp://127.0.0.1:<paramref name="_port"/>/.</summary>
         public SiteRemotingHost(int _port, SiteData _data)
@@ -48,8 +50,9 @@ namespace Syravex.Stubs.SiteServer
             ChannelServices.RegisterChannel(m_channel, false);
             RemotingServices.Marshal(m_directory, DirectoryServiceId);
             RemotingServices.Marshal(m_businessLogic, BusinessLogicServiceId);
-            m_sessions = new AppSessionService(_data);
+            m_sessions = new AppSessionService(_data, m_events);
             RemotingServices.Marshal(m_sessions, AppSessionManagerId);
+            RemotingServices.Marshal(m_events, EventServiceId);
         }
 
         /// <summary>The business logic service's answers (what it keeps).</summary>
@@ -61,6 +64,7 @@ namespace Syravex.Stubs.SiteServer
             RemotingServices.Disconnect(m_directory);
             RemotingServices.Disconnect(m_businessLogic);
             RemotingServices.Disconnect(m_sessions);
+            RemotingServices.Disconnect(m_events);
             ChannelServices.UnregisterChannel(m_channel);
         }
     }
@@ -80,6 +84,7 @@ namespace Syravex.Stubs.SiteServer
             m_profiles.Add(new Profile { UniqueId = SiteRemotingHost.BusinessLogicServiceId, Name = SiteRemotingHost.BusinessLogicServiceId, CreationTime = DateTime.Now });
             m_profiles.Add(Profile.Parse("<Profile><UniqueId>" + SiteRemotingHost.AppSessionManagerId + "</UniqueId><Name>" + SiteRemotingHost.AppSessionManagerId
                 + "</Name><Interfaces><Interface name=\"" + typeof(IAppSessionManager).Name + "\" /></Interfaces></Profile>"));
+            m_profiles.Add(new Profile { UniqueId = SiteRemotingHost.EventServiceId, Name = SiteRemotingHost.EventServiceId, CreationTime = DateTime.Now });
             XElement directory = _data.Root.Element("Directory");
             if (directory != null)
             {
