@@ -52,6 +52,12 @@ namespace Syravex.Stubs.SiteServer
             m_Host.AddServiceEndpoint(typeof(Syravex.VideoSolutions.Business.Extended.Client.WCF.IExPrivilegeManagerService), binding, new Uri(baseAddress, "ExPrivilegeManager"));
             m_Host.AddServiceEndpoint(typeof(Syravex.VideoSolutions.Business.Extended.Client.WCF.IExExternalGroupManagerService), binding, new Uri(baseAddress, "ExExternalGroupManager"));
             m_Host.AddServiceEndpoint(typeof(Syravex.VideoSolutions.Business.Extended.Client.WCF.IExNextivaServiceManagerService), binding, new Uri(baseAddress, "ExNextivaServiceManager"));
+            // Each client keeps a session open per service it calls, and a client that ends without
+            // closing them leaves them open: the default of ten sessions would soon stop the site.
+            m_Host.Description.Behaviors.Add(new System.ServiceModel.Description.ServiceThrottlingBehavior
+            {
+                MaxConcurrentSessions = 1000, MaxConcurrentCalls = 1000, MaxConcurrentInstances = 1000,
+            });
             m_Host.Open();
             ClientSDKHelper.Instance.ServiceAddress = baseAddress;
         }
