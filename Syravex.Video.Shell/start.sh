@@ -12,6 +12,8 @@ source tests/Syravex.Tests/039_DataAccess/postgres.sh
 trap syravex_pg_stop EXIT
 syravex_pg_start
 export MONO_IOMAP=all
+# The client keeps its files (workspaces, layouts) in %ALLUSERSPROFILE%\Review, as on Windows.
+export ALLUSERSPROFILE="${ALLUSERSPROFILE:-$HOME/.syravex}"
 # Without generic sharing: Mono on arm64 can crash in its WCF listener loop otherwise.
 export MONO_ENV_OPTIONS="${MONO_ENV_OPTIONS:--O=-gshared}"
 (cd stubs/SiteServer/bin/Debug/net48 && exec mono SiteServer.exe < /dev/null) &

@@ -29,12 +29,31 @@ namespace Syravex.Tests.Shell
     /// the login as operator and the shell application on its UI thread. The tests read and use
     /// its screens through the session; it ends the shell, the domain and the stand-in.
     /// </summary>
-    public sealed class RunningShell : IDisposable
+    public sealed class RunningShell : RunningShell<ShellSession>
+    {
+    }
+
+    /// <summary>
+    /// The running client with the session <typeparamref name="TSession"/> in its domain, its
+    /// files folder (ALLUSERSPROFILE) a new one, or with <see cref="WithFiles"/> the one given.
+    /// </summary>
+    public class RunningShell<TSession> : IDisposable where TSession : ShellSession
     {
         private readonly SiteServerHost m_Server;
         private readonly AppDomain m_Domain;
+        private readonly bool m_OwnFiles;
 
-        public RunningShell()
+        public RunningShell() : this(null)
+        {
+        }
+
+        /// <summary>The running client, with its files in <paramref name="files"/>.</summary>
+        public static RunningShell<TSession> WithFiles(string files)
+        {
+            return new RunningShell<TSession>(files);
+        }
+
+        protected RunningShell(string files)
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -48,12 +67,23 @@ namespace Syravex.Tests.Shell
                 ApplicationBase = directory,
                 ConfigurationFile = Path.Combine(directory, "Syravex.Video.Shell.exe.config"),
             });
-            Session = (ShellSession)m_Domain.CreateInstanceAndUnwrap(typeof(ShellSession).Assembly.FullName, typeof(ShellSession).FullName);
-            Session.Start(endpoint);
+            Session = (TSession)m_Domain.CreateInstanceAndUnwrap(typeof(TSession).Assembly.FullName, typeof(TSession).FullName);
+            m_OwnFiles = files == null;
+            Files = files ?? Path.Combine(Path.GetTempPath(), "syravex-files-" + Guid.NewGuid().ToString("N"));
+            Session.Start(endpoint, Files);
         }
 
         /// <summary>The running shell's screens and services.</summary>
-        public ShellSession Session { get; private set; }
+        public TSession Session { get; private set; }
+
+        /// <summary>The client's files folder (ALLUSERSPROFILE).</summary>
+        public string Files { get; private set; }
+
+        /// <summary>The site stand-in the client is logged in to.</summary>
+        public SiteServerHost Server
+        {
+            get { return m_Server; }
+        }
 
         public void Dispose()
         {
@@ -65,6 +95,8 @@ namespace Syravex.Tests.Shell
             {
                 AppDomain.Unload(m_Domain);
                 m_Server.Dispose();
+                if (m_OwnFiles && Directory.Exists(Files))
+                    Directory.Delete(Files, true);
             }
         }
     }
@@ -76,6 +108,7 @@ namespace Syravex.Tests.Shell
     public class ShellSession : MarshalByRefObject
     {
         private RecordingShell m_App;
+        private string m_Directory;
         private Thread m_Thread;
         private Exception m_Failure;
         private NextivaSite m_Site;
@@ -100,22 +133,48 @@ namespace Syravex.Tests.Shell
             }
         }
 
-        /// <summary>Logs in as operator / operator and runs the shell until its window is shown.</summary>
-        public void Start(string endpoint)
+        /// <summary>
+        /// Logs in as operator / operator and runs the shell until its window is shown, from its
+        /// own folder (as start.sh runs it) and with its files in <paramref name="files"/>.
+        /// </summary>
+        public void Start(string endpoint, string files)
         {
-            SkinLoad.Ensure();
-            m_Site = NextivaSystem.Login(endpoint, "operator", "operator");
-            SecureString password = new SecureString();
-            foreach (char c in "operator")
-                password.AppendChar(c);
-            RecordingShell app = new RecordingShell(m_Site, password);
+            m_Directory = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            Environment.SetEnvironmentVariable("ALLUSERSPROFILE", files);
+            // The shell's thread is this domain's first WinForms thread, as the program's main
+            // thread is: Mono's WindowsFormsSynchronizationContext marshals to the thread that
+            // first used it (the skins' message boxes come on threads of their own, which end).
+            RecordingShell app = null;
+            ManualResetEvent ready = new ManualResetEvent(false), go = new ManualResetEvent(false);
             m_Thread = new Thread(() =>
             {
-                try { app.Run(); }
+                new WindowsFormsSynchronizationContext();
+                ready.Set();
+                go.WaitOne();
+                try
+                {
+                    if (app != null)
+                        app.Run();
+                }
                 catch (Exception ex) { m_Failure = ex; }
             });
             m_Thread.SetApartmentState(ApartmentState.STA);
             m_Thread.Start();
+            ready.WaitOne();
+            try
+            {
+                SkinLoad.Ensure();
+                m_Site = NextivaSystem.Login(endpoint, "operator", "operator");
+                SecureString password = new SecureString();
+                foreach (char c in "operator")
+                    password.AppendChar(c);
+                app = new RecordingShell(m_Site, password);
+            }
+            finally
+            {
+                go.Set();
+            }
             for (int i = 0; i < 600 && m_Failure == null && !(app.Shell != null && app.Shell.IsHandleCreated && app.Shell.Visible); i++)
                 Thread.Sleep(100);
             if (m_Failure != null)
@@ -130,18 +189,36 @@ namespace Syravex.Tests.Shell
                 m_App.Shell.BeginInvoke((MethodInvoker)m_App.Shell.Close);
             bool ended = m_Thread == null || m_Thread.Join(30000);
             NextivaSystem.Logout();
+            Environment.CurrentDirectory = m_Directory;
             if (!ended)
                 throw new TimeoutException("the shell did not close");
         }
 
-        private WorkItem Root
+        /// <summary>The shell's root WorkItem.</summary>
+        protected WorkItem Root
         {
             get { return m_App.RootWorkItem; }
         }
 
-        private T OnUI<T>(Func<T> job)
+        /// <summary>The site the client logged in to.</summary>
+        protected NextivaSite Site
         {
-            return (T)m_App.Shell.Invoke(job);
+            get { return m_Site; }
+        }
+
+        /// <summary>The shell's main window.</summary>
+        protected ShellForm Shell
+        {
+            get { return m_App.Shell; }
+        }
+
+        /// <summary>
+        /// Runs <paramref name="job"/> on the shell's UI thread (posted there: called from this
+        /// domain's other threads, Mono's Invoke can run it in place).
+        /// </summary>
+        protected T OnUI<T>(Func<T> job)
+        {
+            return (T)m_App.Shell.EndInvoke(m_App.Shell.BeginInvoke(job));
         }
 
         /// <summary>
@@ -276,7 +353,8 @@ namespace Syravex.Tests.Shell
             return ReviewHelper.Instance.DateTimeManager.ToLocalTime(utc, m_Site.SiteID);
         }
 
-        private TreeNodeAdv Find(string[] path)
+        /// <summary>The live tree's node at the path of texts (null when there is none).</summary>
+        protected TreeNodeAdv Find(string[] path)
         {
             IEnumerable<TreeNodeAdv> level = Root.Services.Get<ILiveTreeViewService>().Nodes.Cast<TreeNodeAdv>();
             TreeNodeAdv node = null;
@@ -295,7 +373,8 @@ namespace Syravex.Tests.Shell
             return nodes.Select(n => n.Text).OrderBy(t => t).ToArray();
         }
 
-        private static IEnumerable<Control> Controls(Control parent)
+        /// <summary>Every control inside <paramref name="parent"/>.</summary>
+        protected static IEnumerable<Control> Controls(Control parent)
         {
             foreach (Control child in parent.Controls)
             {

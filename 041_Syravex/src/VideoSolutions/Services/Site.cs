@@ -10,7 +10,7 @@ namespace Syravex.VideoSolutions
     /// for it, and the identity the caller was given when it signed in to it.
     /// </summary>
     [Serializable]
-    public class Site
+    public partial class Site
     {
         private readonly ArrayList m_directoryServiceEndpoints = new ArrayList();
 
@@ -87,5 +87,7 @@ namespace Syravex.VideoSolutions
         Windows = 1,
         /// <summary>With a custom authentication provider.</summary>
         Custom = 2,
+        /// <summary>With the users' Windows accounts, through Kerberos.</summary>
+        WindowsKerberos = 3,
     }
 }

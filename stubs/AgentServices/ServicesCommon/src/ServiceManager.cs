@@ -40,6 +40,9 @@ namespace Syravex.MelroVex.Services.Common
             }
             if (publish)
             {
+                // A published service without an address of its own is reached at this agent's.
+                if (profile.Endpoints.GetPrivateEndpoint() == null)
+                    profile.Endpoints.Endpoint = new[] { new Endpoint { destination = AgentInfo.Instance.Endpoint, Type = EndpointType.Private } };
                 ProfileManager.GetInstance().SetProfile(profile);
             }
         }
