@@ -13,6 +13,9 @@ dotnet build Syravex.VideoSolutions.ControlCenter.Shell/Syravex.VideoSolutions.C
 export MONO_IOMAP=all
 # Without generic sharing: Mono on arm64 can crash in its WCF listener loop otherwise.
 export MONO_ENV_OPTIONS="${MONO_ENV_OPTIONS:--O=-gshared}"
+# The site database setting (DBConnect, in Mono's registry files) stays in ~/.syravex/registry, so a
+# control center restarted over a running stand-in reads the same database.
+export MONO_REGISTRY_PATH="${MONO_REGISTRY_PATH:-$HOME/.syravex/registry}"
 answers() { (exec 3<>/dev/tcp/127.0.0.1/$1) 2>/dev/null; }
 server=""
 if ! answers 8741; then
