@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
@@ -35,7 +36,8 @@ namespace Syravex.VideoSolutions.ControlCenter.DataAccesslayer
         /// <summary>
         /// The token the database is reached with. Unless set, it is made from the configuration's
         /// connection string "SiteDatabase" (its provider name is the server type, "PostgreSQL" or
-        /// "SQL Server") for the user the control center is connected as.
+        /// "SQL Server") for the user the control center is connected as; without one, from the
+        /// site's database setting that the site's services read (the registry value DBConnect).
         /// </summary>
         public ISecurityToken Token
         {
@@ -46,12 +48,18 @@ namespace Syravex.VideoSolutions.ControlCenter.DataAccesslayer
                     if (m_token == null)
                     {
                         ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings["SiteDatabase"];
-                        if (settings == null)
+                        if (settings != null)
                         {
-                            throw new ConfigurationErrorsException("The site database is not configured (connection string \"SiteDatabase\").");
+                            m_token = new Token(NextivaSDKConnector.Username, Environment.MachineName, "ControlCenter", Video.Internal.Token.SystemSid,
+                                settings.ConnectionString, string.IsNullOrEmpty(settings.ProviderName) ? "SQL Server" : settings.ProviderName);
                         }
-                        m_token = new Token(NextivaSDKConnector.Username, Environment.MachineName, "ControlCenter", Video.Internal.Token.SystemSid,
-                            settings.ConnectionString, string.IsNullOrEmpty(settings.ProviderName) ? "SQL Server" : settings.ProviderName);
+                        else
+                        {
+                            // The site's database setting, as the site's services read it.
+                            Token site = (Token)Syravex.VideoSolutions.Helpers.Security.GetAuthenticationToken();
+                            m_token = new Token(NextivaSDKConnector.Username, Environment.MachineName, "ControlCenter", Video.Internal.Token.SystemSid,
+                                site.DBConnectionString, site.DatabaseServerType);
+                        }
                     }
                     return m_token;
                 }
@@ -116,6 +124,34 @@ namespace Syravex.VideoSolutions.ControlCenter.DataAccesslayer
 
         /// <summary>The global recording settings.</summary>
         public GlobalSettingsDS GetGlobalSettings() { return Devices.GetGlobalSettings(); }
+
+        /// <summary>The global setting <paramref name="name"/>; throws when the site has none of that name.</summary>
+        public string GetGlobalSetting(string name)
+        {
+            foreach (GlobalSettingsDS.GlobalSettingsRow row in Devices.GetGlobalSettings().GlobalSettings)
+            {
+                if (string.Equals(row.SettingName, name, StringComparison.OrdinalIgnoreCase))
+                {
+                    return row.IsNull("SettingValue") ? null : row.SettingValue;
+                }
+            }
+            throw new KeyNotFoundException("The site has no global setting " + name + ".");
+        }
+
+        /// <summary>Sets the global setting <paramref name="name"/>.</summary>
+        public void SetGlobalSetting(string name, string value) { Devices.SetGlobalSetting(name, value); }
+
+        /// <summary>How long a manual recording lasts, in minutes.</summary>
+        public int GetManualRecordingTimeout()
+        {
+            return int.Parse(GetGlobalSetting("ManualRecordingTimeout"), CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Sets how long a manual recording lasts, in minutes.</summary>
+        public void SetManualRecordingTimeout(int minutes)
+        {
+            SetGlobalSetting("ManualRecordingTimeout", minutes.ToString(CultureInfo.InvariantCulture));
+        }
 
         /// <summary>The equipment groups.</summary>
         public EquipmentGroupsDS GetEquipmentGroups() { return Devices.GetEquipmentGroups(); }
