@@ -299,9 +299,18 @@ namespace Syravex.Tests.Modules_007_018
         /// <summary>Whether no dialog is open any more (after up to 30 seconds).</summary>
         public bool DialogClosed()
         {
-            for (int i = 0; i < 300 && OnUI(() => OpenDialog() != null); i++)
+            for (int i = 0; i < 300 && !OnUI(NoDialog); i++)
                 Thread.Sleep(100);
-            return OnUI(() => OpenDialog() == null);
+            return OnUI(NoDialog);
+        }
+
+        /// <summary>
+        /// Whether no dialog shows and no dialog's own message loop still runs (a window closed
+        /// while one runs does not end the client's loop under Mono).
+        /// </summary>
+        private bool NoDialog()
+        {
+            return OpenDialog() == null && !new System.Diagnostics.StackTrace().GetFrames().Any(f => f.GetMethod().Name == "ShowDialog");
         }
 
         /// <summary>The content of the file of the client's files folder (null when there is none).</summary>
