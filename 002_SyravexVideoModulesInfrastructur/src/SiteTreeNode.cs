@@ -12,7 +12,8 @@ namespace Syravex.Video.Modules.Infrastructure.Interface
 	{
 		Connected,
 		Disconnected,
-		Connecting
+		Connecting,
+		AuthenticationFailed
 	}
 
     /// <summary>

@@ -84,10 +84,10 @@ namespace Syravex.Video.Modules.InvestigationManagement
         /// </summary>
         public void SetSize()
         {
-            int width = _presenter.WorkItem.SmartParts["VideoAttachmentView"].MinimumSize.Width;
+            int width = ((Control)_presenter.WorkItem.SmartParts["VideoAttachmentView"]).MinimumSize.Width;
             // The taller of the type list and the video view wins, so neither is clipped.
             int height = Math.Max(groupBoxAttachmentType.MinimumSize.Height, 
-                                  _presenter.WorkItem.SmartParts["VideoAttachmentView"].MinimumSize.Height);
+                                  ((Control)_presenter.WorkItem.SmartParts["VideoAttachmentView"]).MinimumSize.Height);
             DetailsWorskpace.Size = new System.Drawing.Size(width, height);
 
             // Adds a 10 pixel margin to the right and bottom. Example: workspace at x 237 and 500

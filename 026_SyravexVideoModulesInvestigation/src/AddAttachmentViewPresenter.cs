@@ -11,7 +11,6 @@ using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.UI.WorkSpaces;
 using Syravex.Video.Modules.InvestigationManagement.UIEntities;
-using Syravex.VideoSolutions.Business.Common.Infrastructure;
 
 
 namespace Syravex.Video.Modules.InvestigationManagement

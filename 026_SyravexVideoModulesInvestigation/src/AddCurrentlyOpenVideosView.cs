@@ -11,7 +11,6 @@ using Syravex.Video.Modules.InvestigationManagement.UIEntities;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.UI;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
-using Syravex.Video.Modules.InvestigationManagement.Interface.UI;
 
 namespace Syravex.Video.Modules.InvestigationManagement
 {

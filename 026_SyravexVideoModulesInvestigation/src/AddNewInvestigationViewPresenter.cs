@@ -44,7 +44,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
             else
             {
                 IList<string> authorizedSites = AuthorizationService.GetAllSitesForPrivilege(ReviewPrivilegeTypes.Operations.InvestigationManagement);
-                siteManager.GetAllSiteInformations().ForEach(site =>
+                new List<IReviewSiteInformation>(siteManager.GetAllSiteInformations()).ForEach(site =>
                 {
                     if (authorizedSites.Contains(site.SiteID) && site.IsVersionCompatible)
                         investigationSites.Add(site);

@@ -12,7 +12,6 @@ using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.UI.WorkSpaces;
-using Syravex.Video.Modules.InvestigationManagement.Model;
 
 #endregion
 

@@ -10,10 +10,7 @@ using Syravex.Video.Modules.InvestigationManagement.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
-using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Constants;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
-using Syravex.Video.Modules.Infrastructure.Interface.Enums;
-using Syravex.Video.Modules.Infrastructure.UI.Lib;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using System.IO;
 

@@ -8,11 +8,9 @@ using Microsoft.Practices.ObjectBuilder;
 
 using System.IO;
 using Syravex.Video.Modules.Infrastructure.Interface;
-using Syravex.Video.Modules.Infrastructure.Interface.Enums;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
-using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Constants;
 using Syravex.Video.Modules.InvestigationManagement.Entities;
 using Syravex.Video.Modules.InvestigationManagement.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;

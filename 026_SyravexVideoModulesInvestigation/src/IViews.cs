@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using Microsoft.Practices.CompositeUI.WinForms;
 using System.Windows.Forms;
 using System.Collections.Generic;
@@ -196,5 +196,44 @@ namespace Syravex.Video.Modules.InvestigationManagement
     {
         void InitItemsList(ExtendedListBoxItem[] itemList);
     }
-    #endregion IAddCurrentlyOpenVideosView        
+    #endregion IAddCurrentlyOpenVideosView
+
+    #region Pane views
+    /// <summary>The investigation pane (left main workspace) that holds the mode selector, details and main workspaces.</summary>
+    public interface IInvestigationPane
+    {
+    }
+
+    /// <summary>The "View" mode pane: the sites tree, navigation bar and investigations list.</summary>
+    public interface IInvestigationViewPaneView
+    {
+    }
+
+    /// <summary>The navigation bar above the investigations list.</summary>
+    public interface IInvestigationNavigationBarView
+    {
+    }
+
+    /// <summary>The sites tree of the "View" mode.</summary>
+    public interface IInvestigationSiteTreeView
+    {
+    }
+
+    /// <summary>The list (tree) of the investigations of the selected site.</summary>
+    public interface IInvestigationsTreeView
+    {
+    }
+
+    /// <summary>A tree of the search results (found investigations, or the selected one's content).</summary>
+    public interface IInvestigationSearchResultTreeView
+    {
+    }
+
+    /// <summary>Name and description of the current investigation or attachment.</summary>
+    public interface IInvestigationDetailsView
+    {
+        /// <summary>Shows the name and description; readOnly forbids editing them.</summary>
+        void FillData(string name, string description, bool readOnly);
+    }
+    #endregion Pane views
 }

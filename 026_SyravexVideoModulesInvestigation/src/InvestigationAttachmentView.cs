@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
+using emunType = Syravex.Video.Modules.Infrastructure.UI.Controls.emunType;
 using System.Windows.Forms;
 
 using Microsoft.Practices.CompositeUI;

@@ -14,28 +14,20 @@ using Microsoft.Practices.CompositeUI.WinForms;
 using System.Resources;
 
 using Constants = Syravex.Video.Modules.InvestigationManagement.Constants;
-using UIConstants = Syravex.Video.Modules.Infrastructure.UI.Constants;
 using InfrastructureLibrary = Syravex.Video.Modules.Infrastructure.Library;
 using Infrastructure = Syravex.Video.Modules.Infrastructure.Interface;
-using IECommon = Syravex.Video.Modules.Infrastructure.Interface.Helpers.Common;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.Constants;
-using Syravex.Video.Modules.Infrastructure.Interface.Xml;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 
 using UIEntities = Syravex.Video.Modules.Infrastructure.Interface.UIEntities;
 using Syravex.Video.Modules.Infrastructure.UI;
-using Smart = Syravex.Video.Modules.Infrastructure.Interface.Layouts;
 using Syravex.Video.Modules.InvestigationManagement.UIEntities;
 using BusinessEntities = Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
-using DataAdapter = Syravex.VideoSolutions.Business.Client.DataAdapter;
 using Syncfusion.Windows.Forms.Tools.MultiColumnTreeView;
 using Syravex.Video.Modules.InvestigationManagement.Services;
-using Syravex.Video.Modules.Infrastructure.SmartParts;
-using Syravex.Video.Modules.InvestigationManagement.UIEntities.Dialogs;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
-using Syravex.Video.Modules.Infrastructure.UI.Commands;
 using Syravex.Video.Modules.InvestigationManagement.Entities;
 using Syravex.Video.Modules.Infrastructure.Interface.MultiSite;
 

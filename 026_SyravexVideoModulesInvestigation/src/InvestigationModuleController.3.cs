@@ -15,31 +15,15 @@ using Microsoft.Practices.ObjectBuilder;
 
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
-using Syravex.Video.Modules.Infrastructure.Interface.SettingEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
-using Syravex.Video.Modules.Infrastructure.Interface.DataObjects;
-using Syravex.Video.Modules.Infrastructure.Interface.Events;
-using Syravex.Video.Modules.Infrastructure.Interface.ReportHelpers;
 using Syravex.Video.Modules.Infrastructure.Interface.UI;
 using Syravex.Video.Modules.Infrastructure.Interface.UIEntities;
-using Syravex.Video.Modules.Infrastructure.Library.Events;
-using Syravex.Video.Modules.Infrastructure.Library.BusinessEntities;
-using Syravex.Video.Modules.Infrastructure.Library.ReportHelpers;
 using Syravex.Video.Modules.Infrastructure.Library.Services;
 using Syravex.Video.Modules.Infrastructure.UI;
-using Syravex.Video.Modules.Infrastructure.UI.Events;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
-using Syravex.Video.Modules.Infrastructure.UI.Dialogs;
-using Syravex.Video.Modules.Infrastructure.UI.UIEntities;
 using Syravex.Video.Modules.Infrastructure.UI.WorkSpaces;
-using Syravex.Video.Modules.Infrastructure.UI.ActiveSearcher;
 using Syravex.VideoSolutions.Business.Client;
-using Syravex.VideoSolutions.Business.Managers;
-using Syravex.VideoSolutions.Business.Common.Classes;
-using Syravex.VideoSolutions.Business.Common.Enums;
-using Syravex.VideoSolutions.Business.Common.Packages.Common;
-using Syravex.VideoSolutions.Business.Common.Packages.Football;
 
 
 namespace Syravex.Video.Modules.InvestigationManagement

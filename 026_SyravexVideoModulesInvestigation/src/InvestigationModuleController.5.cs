@@ -21,7 +21,6 @@ using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syravex.Video.Modules.InvestigationManagement.Entities;
 using Syravex.Video.Modules.InvestigationManagement.BusinessEntities;
 using Syravex.Video.Modules.InvestigationManagement.Services;
-using Syravex.Video.Modules.InvestigationManagement.Utilities;
 using Syravex.VideoSolutions.Business.Client;
 
 
@@ -182,7 +181,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
                 // The node stays in the tree in the Disconnected/Error state, and its appearance
                 // is reformatted before the children are cleared so the icon reflects the new
                 // status.
-                node.ConnectionStatus = Interface.SiteConnectionStatus.Disconnected;
+                node.ConnectionStatus = SiteConnectionStatus.Disconnected;
                 node.LoadingStatus = NodeLoadingStatus.Error;
                 m_sitesBuilderService.FormatSiteNodeAppearance(node, node.Data, m_TreeSiteImages);
                 m_InvestigationSitesTreeViewService.ClearChildren(node);

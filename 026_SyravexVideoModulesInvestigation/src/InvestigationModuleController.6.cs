@@ -7,7 +7,6 @@ using Syncfusion.Windows.Forms.Tools.MultiColumnTreeView;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
-using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Language;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.MultiSite;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
-using Infrastructure.Interface;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.SmartParts;
@@ -25,7 +24,6 @@ using Syravex.Video.Modules.Infrastructure.UI;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syravex.Video.Modules.Infrastructure.UI.WorkSpaces;
 using Syravex.VideoSolutions.Business.Client;
-using AttachmentEncodingType = Syravex.VideoSolutions.Business.Client.AttachmentEncodingType;
 using Syravex.VideoSolutions.Business.Common;
 using Syravex.VideoSolutions.Business.Common.Exceptions;
 

@@ -18,9 +18,6 @@ using Syravex.VideoSolutions.Business.Client;
 using Syravex.VideoSolutions.Business.Common;
 using Syravex.Video.Modules.InvestigationManagement.Entities;
 using Syravex.Video.Modules.InvestigationManagement.Services;
-using Syravex.Video.Modules.InvestigationManagement.InvestigationListView;
-using Syravex.Video.Modules.InvestigationManagement.InvestigationSitesTree;
-using Syravex.Video.Modules.InvestigationManagement.InvestigationSearchResultTop;
 
 
 namespace Syravex.Video.Modules.InvestigationManagement

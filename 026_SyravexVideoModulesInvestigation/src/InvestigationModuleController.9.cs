@@ -6,7 +6,6 @@ using Microsoft.Practices.CompositeUI.EventBroker;
 using Syravex.Video.Modules.Infrastructure.Library.Services;
 using System.Security;
 using System.Security.AccessControl;
-using Syravex.Video.Modules.Infrastructure.Interface.Client;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using System.Diagnostics;
@@ -15,24 +14,18 @@ using Syravex.Video.Modules.InvestigationManagement.Services;
 using System.Collections;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.ContentObjects;
 using System.Windows.Forms;
-using Syravex.Video.Modules.Infrastructure.Library.Client;
 using Syravex.Video.Modules.Infrastructure.UI.WorkSpaces;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Syravex.Video.Modules.InvestigationManagement.Entities;
 using System.Reflection;
 using System.Threading;
-using Infrastructure.Interface;
-using Infrastructure.Interface.UI;
 using Syravex.Video.Modules.Infrastructure.UI;
 using Syravex.Video.Modules.Infrastructure.Interface.UI;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syravex.Video.Modules.Infrastructure.Library;
 using Syravex.Video.Modules.InvestigationManagement.BusinessEntities;
-using Syravex.Video.Modules.Infrastructure.Interface.Engines;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
-using Syravex.Video.Modules.Infrastructure.Interface.Entities;
 using Syravex.Video.Modules.Infrastructure.Interface.UIEntities;
-using Infrastructure.Interface.BusinessEntities.Local;
 
 namespace Syravex.Video.Modules.InvestigationManagement
 {
@@ -320,7 +313,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
             try
             {
                 IWorkSpaceService workSpaceService = WorkItem.RootWorkItem.Services.Get<IWorkSpaceService>();
-                List<Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces.IPlayer> activePlayers = workSpaceService.GetOpenedTiles<Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces.IPlayer>();
+                List<Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces.IPlayer> activePlayers = new List<Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces.IPlayer>(workSpaceService.GetOpenedTiles<Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces.IPlayer>());
                 foreach (var player in activePlayers)
                 {
                     // Only players showing file content are handled; other content types are left

@@ -134,7 +134,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
         {
             // A placeholder node is shown until the presenter fills the tree. Search stays
             // disabled until a site is checked.
-            m_SitesTreeDropDown.Tree.Nodes.Add(ReviewLocalizationManager.Instance.LocalizeString("Loading..."));
+            m_SitesTreeDropDown.Tree.Nodes.Add(new NGTreeNode("Loading", ReviewLocalizationManager.Instance.LocalizeString("Loading...")));
             m_SearchButton.Enabled = false;
             // Each expander's full height is stored in Tag before it is collapsed. The collapse
             // handler needs this value to work out how far the container panel must shrink.

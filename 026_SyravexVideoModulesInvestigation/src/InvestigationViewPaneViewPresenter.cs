@@ -7,7 +7,6 @@ using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.InvestigationManagement.BusinessEntities;
-using Syravex.Video.Modules.InvestigationManagement.Contracts;
 
 namespace Syravex.Video.Modules.InvestigationManagement
 {

@@ -1,6 +1,5 @@
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.ObjectBuilder;
-using Syravex.Video.Modules.Infrastructure.Library.Localizer;
 
 
 

@@ -11,7 +11,6 @@ using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.Interface.UIEntities;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
-using Syravex.Video.Modules.Infrastructure.UI.UIEntities;
 using Syravex.VideoSolutions.Business.Client;
 
 namespace Syravex.Video.Modules.InvestigationManagement

@@ -11,14 +11,12 @@ namespace Syravex.Video.Modules.InvestigationManagement
 
     using Syravex.Video.Modules.Infrastructure.Interface;
     using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
-    using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Attachments;
     using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
     using Syravex.Video.Modules.Infrastructure.Interface.Extensions;
     using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
     using Syravex.Video.Modules.Infrastructure.Interface.MultiSite;
     using Syravex.Video.Modules.Infrastructure.Interface.Services;
     using Syravex.Video.Modules.Infrastructure.Interface.UIEntities;
-    using Syravex.Video.Modules.Infrastructure.Library.Views;
     using Syravex.Video.Modules.Infrastructure.UI.Controls;
     using Syravex.Video.Modules.Infrastructure.UI.Controls.NGDropDownTree;
     using Syravex.Video.Modules.Infrastructure.UI.WorkSpaces;
@@ -327,7 +325,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
                 }
 
                 ISitesManagerService siteManagerService = WorkItem.Services.Get<ISitesManagerService>();
-                SiteInformation siteInformation = siteManagerService.GetSiteInformationByResourceID(m_CurrentSiteID);
+                IReviewSiteInformation siteInformation = siteManagerService.GetSiteInformationByResourceID(m_CurrentSiteID);
 
                 //Check if a request across a DST interval has been made.
                 IReviewTimeZoneInformation timeZoneInformation = ReviewHelper.Instance.DateTimeManager.GetWorkstationTimeZone();

@@ -15,6 +15,11 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
 		Tracking,
 		FaceFinder,
         ExportedMedia,
-        Browser
+        Browser,
+        // The investigation module's names for its mode.
+        Investigation = InvestigationManagement,
+        INVESTIGATION = InvestigationManagement,
+        InvestigationManagment = InvestigationManagement,
+        Find = InvestigationManagement
 	}
 }

@@ -45,6 +45,10 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         Added = 0x04,
         Deleted = 0x08,
         Modified = 0x10,
+        // The investigation entities' names: a new object before it is added, and one whose
+        // changes are accepted.
+        Pending = Detached,
+        Accepted = Unchanged,
     }
 
     public enum RecordingStatus
@@ -145,6 +149,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         GrantByLocation = 0x80,
         Run = Execute,
         Read = View,
+        Add = Create,
     }
 
     /// <summary>
@@ -296,6 +301,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
     {
         Ascendant,
         Descendant,
+        Ascending = Ascendant,
     }
 
     /// <summary>
@@ -326,6 +332,13 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         Local,
         DestinationLocalTime,
         ServerLocalTime,
+        // The investigation module's names for the same modes.
+        LocalTimeOfCamera = Camera,
+        ConfiguredSites = Site,
+        Dynamic = Site,
+        CrossZone = Site,
+        ClientSite = Workstation,
+        SystemDefault = Workstation,
     }
 
     public enum ReviewUsbDeviceConnectionModes

@@ -35,7 +35,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
             : base(key, text)
         { }
 
-        public ReviewTreeNode(String key, String[] subItems)
+        public ReviewTreeNode(String key, params String[] subItems)
             : base(key, subItems)
         { }
 

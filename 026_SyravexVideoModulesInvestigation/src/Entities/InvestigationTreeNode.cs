@@ -2,14 +2,12 @@ using System;
 using System.Windows.Forms;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
-using Syravex.Video.Modules.Infrastructure.Library.Helpers;
 using Syravex.Video.Modules.InvestigationManagement.Services;
 using Syravex.Video.Modules.InvestigationManagement.UIEntities;
 using Syravex.Video.Modules.Investigation.Entities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.VideoSolutions.Business.Common;
-using Syravex.Video.Modules.Infrastructure.Library.Controls;
 
 
 namespace Syravex.Video.Modules.InvestigationManagement.Entities

@@ -2,7 +2,6 @@ using Syncfusion.Windows.Forms.Tools;
 
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
-using Syravex.Video.Modules.Infrastructure.Library.Localizer;
 using Interfaces = Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 
 namespace Syravex.Video.Modules.InvestigationManagement.Entities

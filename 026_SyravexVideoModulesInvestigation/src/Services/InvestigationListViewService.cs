@@ -6,16 +6,12 @@ using System.Drawing;
 using Infrastructure = Syravex.Video.Modules.Infrastructure.Interface;
 using Infrastructure_Library = Syravex.Video.Modules.Infrastructure.Library;
 using Syravex.Video.Modules.InvestigationManagement.UIEntities;
-using Syravex.Video.Modules.InvestigationManagement.UIEntities.Dialogs;
 using Microsoft.Practices.CompositeUI.TaskRunner;
 using Constants = Syravex.Video.Modules.InvestigationManagement.Constants;
-using Syravex.Video.Modules.Infrastructure.Interface.Properties;
 using Syravex.Video.Modules.Infrastructure.UI.Properties;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.Commands;
-using Syravex.Video.Modules.Infrastructure.UI.Helpers;
 using EventArgs = System.EventArgs;
-using Syravex.Video.Modules.Infrastructure.Library.Properties;
 using Microsoft.Practices.CompositeUI;
 using VMSCommon = Syravex.VideoSolutions.Business.Common;
 using System.Data;
@@ -24,16 +20,14 @@ using Syravex.VideoSolutions.Business.Common;
 using Syravex.Video.Modules.Infrastructure.Library.Services;
 using Syravex.Video.Modules.Infrastructure.Library;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
-using UIConstants = Syravex.Video.Modules.Infrastructure.UI.Constants;
 using Syncfusion.Windows.Forms.Tools.MultiColumnTreeView;
 using Syravex.Video.Modules.Infrastructure.Interface.Constants;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
-using Syravex.Video.Modules.Infrastructure.Interface.Xml;
 using Syravex.Video.Modules.InvestigationManagement.Entities;
 using Syravex.Video.Modules.InvestigationManagement.Services;
-using Syravex.Video.Modules.Infrastructure.Interface.AsynchronousTask;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
+using Syravex.Video.Modules.Infrastructure.Interface.ApplicationConstants;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.ContentObjects;
 
 namespace Syravex.Video.Modules.InvestigationManagement.Services
@@ -363,7 +357,7 @@ namespace Syravex.Video.Modules.InvestigationManagement.Services
             {
                 // The event goes only to descendants of this work item. A site-group node that is
                 // not a ReviewTreeNode arrives as null.
-                m_WorkItem.EventTopics[Infrastructure.Interface.Constants.EventTopicNames.ListViewInvestigationNodeDoubleClicked]
+                m_WorkItem.EventTopics[Infrastructure.Interface.Constants.EventTopicNames.InvestigationListViewNodeDoubleClicked]
                                               .Fire(this, new Infrastructure.Interface.EventArgs<Infrastructure.Interface.BusinessEntities.ReviewTreeNode>(node as Infrastructure.Interface.BusinessEntities.ReviewTreeNode), m_WorkItem, Microsoft.Practices.CompositeUI.EventBroker.PublicationScope.Descendants);
             }
             else
@@ -438,7 +432,7 @@ namespace Syravex.Video.Modules.InvestigationManagement.Services
                 {
                     foreach (Infrastructure.Interface.BusinessEntities.Interfaces.IReviewAttachment alarmItems in alarmAttachment.Alarm.Attachments)
                     {
-                        list.Add(alarmItems);
+                        list.Add((IDisplayable)alarmItems);
                     }
                 }
 

@@ -581,7 +581,7 @@ namespace Syravex.Video.Modules.InvestigationManagement.Services
 
         public IReviewInvestigation NewInvestigation(string siteID)
         {
-            IReviewInvestigation inv = new ReviewInvestigation();
+            ReviewInvestigation inv = new ReviewInvestigation();
             inv.SiteID = siteID;
             inv.State = RecordState.Added;
             return inv;
@@ -1052,7 +1052,7 @@ namespace Syravex.Video.Modules.InvestigationManagement.Services
             base.AddContext(context.Key, context);
 
             result = dispatcher.Proxy.NewInvestigation();
-            dispatcher.WaitForCompletion();
+            dispatcher.WaitForCompletion(System.Threading.Timeout.Infinite);
 
             return result;
         }

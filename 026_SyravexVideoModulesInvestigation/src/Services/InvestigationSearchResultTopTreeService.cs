@@ -11,7 +11,6 @@ using Syncfusion.Windows.Forms.Tools.MultiColumnTreeView;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
-using Syravex.Video.Modules.Infrastructure.Interface.EventArgs;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.Interface.UIEntities;
@@ -19,9 +18,7 @@ using Syravex.Video.Modules.Infrastructure.Library.Services;
 using Syravex.Video.Modules.Infrastructure.UI;
 using Syravex.Video.Modules.InvestigationManagement.Entities;
 using Syravex.Video.Modules.InvestigationManagement.UIEntities;
-using Syravex.Video.Modules.InvestigationManagement.Views;
 using Syravex.VideoSolutions.Business.Client;
-using Syravex.VideoSolutions.Business.Common.DataTransferObjects;
 
 namespace Syravex.Video.Modules.InvestigationManagement.Services
 {
@@ -160,7 +157,7 @@ namespace Syravex.Video.Modules.InvestigationManagement.Services
                 {
                     foreach (var attachment in alarmAttachment.Alarm.Attachments)
                     {
-                        list.Add(attachment);
+                        list.Add((IDisplayable)attachment);
                     }
                 }
 

@@ -13,20 +13,16 @@ using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.ContentObjects;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
-using Syravex.Video.Modules.Infrastructure.Interface.EventArgs;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.Interface.UIEntities;
 using Syravex.Video.Modules.Infrastructure.Library.Services;
 using Syravex.Video.Modules.Infrastructure.UI;
-using Syravex.Video.Modules.Infrastructure.UI.CommandControls;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syravex.Video.Modules.InvestigationManagement.Entities;
 using Syravex.Video.Modules.InvestigationManagement.Services;
 using Syravex.Video.Modules.InvestigationManagement.UIEntities;
-using Syravex.Video.Modules.InvestigationManagement.Views;
 using Syravex.VideoSolutions.Business.Client;
-using Syravex.VideoSolutions.Business.Common.DataTransferObjects;
 
 namespace Syravex.Video.Modules.InvestigationManagement.Services
 {

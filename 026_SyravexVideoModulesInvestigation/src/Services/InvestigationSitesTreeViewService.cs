@@ -4,14 +4,12 @@ using System.Drawing;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Syravex.Video.Modules.Infrastructure.Library.Services;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
-using Syravex.Video.Modules.InvestigationManagement.WorkItems.Views;
 using System.Windows.Forms;
 using Syravex.Video.Modules.InvestigationManagement.Properties;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syncfusion.Windows.Forms.Tools.MultiColumnTreeView;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.UIEntities;
-using Syravex.Video.Modules.Infrastructure.Library.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.InvestigationManagement.Entities;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
@@ -198,7 +196,7 @@ namespace Syravex.Video.Modules.InvestigationManagement.Services
                 {
                     foreach (IReviewAttachment alarmAttachment in attachment.Alarm.Attachments)
                     {
-                        list.Add(alarmAttachment);
+                        list.Add((IDisplayable)alarmAttachment);
                     }
                 }
 

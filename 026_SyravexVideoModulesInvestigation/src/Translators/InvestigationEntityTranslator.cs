@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
-using Syravex.VideoSolutions.Business.AlarmManager;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Library.EntityTranslators;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;

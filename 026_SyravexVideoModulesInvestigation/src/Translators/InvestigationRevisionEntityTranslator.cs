@@ -1,6 +1,7 @@
 using Syravex.Video.Modules.Infrastructure.Library.EntityTranslators;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
+using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Business=Syravex.VideoSolutions.Business.Common;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 

@@ -1,4 +1,3 @@
-using EntityDataGrid;
 using System;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;

@@ -156,11 +156,15 @@ namespace Syncfusion.Windows.Forms.Tools.MultiColumnTreeView
         /// <summary>Sort key of the children.</summary>
         public TreeNodeAdvSortType SortType { get; set; }
 
-        /// <summary>The first left image, if any.</summary>
+        private Image m_LeftImage;
+
+        /// <summary>The first left image, if any; an image set here is drawn instead.</summary>
         public Image LeftImage
         {
+            set { m_LeftImage = value; Refresh(); }
             get
             {
+                if (m_LeftImage != null) return m_LeftImage;
                 MultiColumnTreeView tv = TreeView;
                 if (tv == null || tv.LeftImageList == null || LeftImageIndices == null || LeftImageIndices.Length == 0) return null;
                 int i = LeftImageIndices[0];

@@ -1,7 +1,6 @@
 using System;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using System.Drawing;
-using EntityDataGrid;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using System.Windows.Forms;

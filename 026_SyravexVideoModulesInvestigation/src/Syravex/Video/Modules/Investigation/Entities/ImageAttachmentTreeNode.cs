@@ -1,5 +1,4 @@
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
-using EntityDataGrid;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using System.Windows.Forms;

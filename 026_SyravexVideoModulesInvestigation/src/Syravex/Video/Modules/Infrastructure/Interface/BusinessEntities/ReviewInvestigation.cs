@@ -8,7 +8,6 @@ using System.Xml.Schema;
 using System.ComponentModel;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
-using Syravex.Video.Modules.Infrastructure.Interface.Search;
 using Syravex.Video.Modules.Infrastructure.Interface.Extensions;
 #endregion
 
