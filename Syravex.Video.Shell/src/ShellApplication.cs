@@ -6,6 +6,7 @@ using Microsoft.Practices.CompositeUI.Commands;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.UIElements;
 using Microsoft.Practices.CompositeUI.WinForms;
+using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.Constants;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
@@ -66,7 +67,10 @@ namespace Syravex.Video.Shell
             RootWorkItem.Services.Add<IExtendedTraceService>(new ExtendedTraceService());
 
             RootWorkItem.Services.Add<IEntityTranslatorService>(new EntityTranslatorService());
-            RootWorkItem.Services.Add<IActionCatalogService>(new ActionCatalogService());
+            ActionCatalogService catalog = new ActionCatalogService();
+            // The modules' tabs switch the application mode through the catalog.
+            catalog.RegisterActionImplementation(ActionNames.ChangeApplicationMode, ChangeApplicationMode);
+            RootWorkItem.Services.Add<IActionCatalogService>(catalog);
             RootWorkItem.Services.Add<IWorkspaceLocatorService>(new WorkspaceLocatorService());
 
             m_SitesService = new SitesManagerService(m_Site);
@@ -89,6 +93,19 @@ namespace Syravex.Video.Shell
             ICommandAdapterMapService adapters = RootWorkItem.Services.Get<ICommandAdapterMapService>(true);
             adapters.Register(typeof(NGToolStripMenuItem), typeof(ExtendedBarControlCommandAdapter));
             adapters.Register(typeof(ExtendedComboBoxItem), typeof(ExtendedComboBoxCommandAdapter));
+        }
+
+        /// <summary>
+        /// The "ChangeApplicationMode" action (its target the new mode): the root state's
+        /// "ApplicationMode" and the ApplicationStateChangedEvent the modules follow.
+        /// </summary>
+        private void ChangeApplicationMode(object caller, object target)
+        {
+            object old = RootWorkItem.State[StateNames.ApplicationMode];
+            ApplicationMode mode = (ApplicationMode)target;
+            RootWorkItem.State[StateNames.ApplicationMode] = mode;
+            RootWorkItem.EventTopics[EventTopicNames.ApplicationStateChangedEvent].Fire(caller,
+                new StateChangedEventArgs<ApplicationMode>(mode, old == null ? ApplicationMode.None : (ApplicationMode)old), RootWorkItem, PublicationScope.Global);
         }
 
         /// <summary>

@@ -121,6 +121,25 @@ namespace Syravex.Stubs.SiteServer
                     Audio = (string)recording.Attribute("Audio"),
                 });
             }
+            foreach (XElement investigation in site.Elements("Investigation"))
+            {
+                string owner = (string)investigation.Attribute("Owner");
+                InvestigationDC saved = new InvestigationDC
+                {
+                    InvestigationID = (int)investigation.Attribute("ID"),
+                    Name = (string)investigation.Attribute("Name"),
+                    Description = (string)investigation.Attribute("Description"),
+                    Privileges = (InvestigationPrivileges)Enum.Parse(typeof(InvestigationPrivileges), (string)investigation.Attribute("Privileges") ?? "Normal"),
+                    OwnerLogin = owner,
+                    OwnerResourceID = data.Users[owner].Value,
+                    CreationTime = (DateTime)investigation.Attribute("Created"),
+                    Attachments = new List<InvestigationAttachmentDC>(),
+                    ChildIDs = new List<int>(),
+                };
+                data.Investigations[saved.InvestigationID] = saved;
+                data.Revisions[saved.InvestigationID] = new List<InvestigationRevisionDC>();
+                data.LastInvestigationResourceID = Math.Max(data.LastInvestigationResourceID, saved.InvestigationID);
+            }
             return data;
         }
 

@@ -74,8 +74,14 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls.NGControls
         protected override void OnHandleCreated(EventArgs e)
         {
             // Empty theme names turn off visual styles for this window so the custom drawing is
-            // not overdrawn.
-            SetWindowTheme(this.Handle, "", "");
+            // not overdrawn. Without the visual styles library (Mono) there are none to turn off.
+            try
+            {
+                SetWindowTheme(this.Handle, "", "");
+            }
+            catch (DllNotFoundException)
+            {
+            }
             base.OnHandleCreated(e);
         }
 
