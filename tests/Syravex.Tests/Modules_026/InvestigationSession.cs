@@ -12,7 +12,11 @@ using Syravex.Video.Modules.Infrastructure.Interface.Constants;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.Infrastructure.Interface.UIEntities;
 using Syravex.Video.Modules.InvestigationManagement;
+using Syravex.Video.Modules.InvestigationManagement.Entities;
 using Syravex.Video.Modules.InvestigationManagement.Services;
+using Syravex.Video.Modules.Infrastructure.UI.Controls;
+using Syravex.VideoSolutions.Business.Client;
+using Syravex.VideoSolutions.Business.Common;
 
 namespace Syravex.Tests.Modules_026
 {
@@ -45,10 +49,192 @@ namespace Syravex.Tests.Modules_026
             return OnUI(() => Root.Services.Get<IInvestigationSitesTreeViewService>().Nodes.Select(n => n.Text).ToArray());
         }
 
-        /// <summary>The texts of the investigations list (the selected site's investigations).</summary>
+        /// <summary>The investigations the sites tree shows under the site.</summary>
         public string[] Investigations()
+        {
+            return OnUI(() => Root.Services.Get<IInvestigationSitesTreeViewService>().Nodes.First().Nodes.Cast<TreeNodeAdv>()
+                .Where(n => n is InvestigationTreeNode).Select(n => n.Text).OrderBy(t => t).ToArray());
+        }
+    
+        /// <summary>
+        /// Presses New (the investigation toolbar's new binder), types the name and description
+        /// into the new investigation window and presses its OK; the text of the message box the
+        /// window then shows (which is closed, with the window), or null when none came.
+        /// </summary>
+        public string NewInvestigation(string name, string description)
+        {
+            Post(() => Controller.WorkItem.Commands["NewInvestigationCommand"].Execute());
+            Control view = WaitFor<AddNewInvestigationView>();
+            OnUI(() =>
+            {
+                view.Controls.Find("txtName", true).Single().Text = name;
+                view.Controls.Find("txtDescription", true).Single().Text = description;
+                Post(() => Click(view.Controls.Find("btnSubmit", true).Single()));
+                return true;
+            });
+            string message = null;
+            for (int i = 0; i < 50 && message == null && !view.IsDisposed; i++)
+            {
+                message = OnUI(() =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is ExtendedMessageBox && f.Visible);
+                    if (box == null)
+                        return null;
+                    string text = string.Join(" ", Controls(box).OfType<Label>().Select(l => l.Text).Where(t => !string.IsNullOrEmpty(t)));
+                    box.Close();
+                    view.FindForm().Close();
+                    return text;
+                });
+                System.Threading.Thread.Sleep(100);
+            }
+            return message;
+        }
+
+        /// <summary>The names of the site's investigations, as the site itself has them.</summary>
+        public string[] OnSite()
+        {
+            IInvestigationManager manager = (IInvestigationManager)Site.GetObject("6DBDC3EF-DD53-4e50-B5D7-7DA310396CE3");
+            return manager.GetAllInvestigations().Cast<IInvestigation>().Select(i => i.Name).OrderBy(n => n).ToArray();
+        }
+
+        /// <summary>The name of the investigation now open (the current one), or null.</summary>
+        public string Current()
+        {
+            return OnUI(() =>
+            {
+                IReviewInvestigation current = Root.State["CurrentInvestigation"] as IReviewInvestigation;
+                return current == null ? null : current.Name;
+            });
+        }
+
+        /// <summary>
+        /// Presses Add Attachment, picks File, gives the file, its title and its note and presses
+        /// Finish.
+        /// </summary>
+        public void AddFileAttachment(string path, string title, string note)
+        {
+            Post(() => Controller.WorkItem.Commands["InvestigationAddAttachmentCommand"].Execute());
+            Control add = WaitFor<AddAttachmentView>();
+            OnUI(() => ((RadioButton)add.Controls.Find("radioButtonFile", true).Single()).Checked = true);
+            Control file = WaitFor<FileAttachmentView>();
+            OnUI(() =>
+            {
+                file.Controls.Find("txtAttachment", true).Single().Text = path;
+                file.Controls.Find("txtTitle", true).Single().Text = title;
+                file.Controls.Find("txtAnnotation", true).Single().Text = note;
+                Post(() => Click(file.Controls.Find("btnFinish", true).Single()));
+                return true;
+            });
+            for (int i = 0; i < 300 && OnUI(() => !add.IsDisposed && add.Visible); i++)
+                System.Threading.Thread.Sleep(100);
+        }
+
+        /// <summary>The texts of the investigations list (the open investigation's attachments when one is open).</summary>
+        public string[] Listed()
         {
             return OnUI(() => Root.Services.Get<IInvestigationListViewService>().Nodes.Select(n => n.Text).OrderBy(t => t).ToArray());
         }
-    }
+
+        /// <summary>Presses Save and gives the comment the save asks for, then OK.</summary>
+        public void Save(string comment)
+        {
+            Post(() => Controller.WorkItem.Commands["SaveInvestigationCommand"].Execute());
+            InvestigationAddCommentView view = WaitFor<InvestigationAddCommentView>();
+            OnUI(() =>
+            {
+                view.Comment = comment;
+                Post(() => Click(view.Controls.Find("OkButton", true).Single()));
+                return true;
+            });
+        }
+
+        /// <summary>
+        /// The site's own record of the investigation: its attachments (name: note, the
+        /// attachment's description) and the
+        /// comments of its saves, oldest first.
+        /// </summary>
+        public string[] OnSite(string name)
+        {
+            IInvestigationManager manager = (IInvestigationManager)Site.GetObject("6DBDC3EF-DD53-4e50-B5D7-7DA310396CE3");
+            IInvestigation investigation = manager.GetAllInvestigations().Cast<IInvestigation>().Single(i => i.Name == name);
+            return investigation.Attachments.Cast<IInvestigationAttachment>()
+                .Select(a => a.Name + ": " + a.Description)
+                .Concat(manager.GetRevisionHistory(investigation).Cast<IInvestigationRevision>().Select(r => "saved: " + r.Annotation))
+                .ToArray();
+        }
+
+        /// <summary>
+        /// Opens the investigation again from the site: refreshes the site in the sites tree, waits
+        /// for the list of the site's investigations and selects the investigation in the tree.
+        /// </summary>
+        public void Open(string name)
+        {
+            OnUI(() =>
+            {
+                IInvestigationSitesTreeViewService tree = Root.Services.Get<IInvestigationSitesTreeViewService>();
+                tree.Select(tree.Nodes.First());
+                Controller.WorkItem.Commands["RefreshSite"].Execute();
+                return true;
+            });
+            for (int i = 0; i < 300 && !OnUI(() => Root.Services.Get<IInvestigationSitesTreeViewService>().SelectedNode is SiteTreeNode
+                && ((SiteTreeNode)Root.Services.Get<IInvestigationSitesTreeViewService>().SelectedNode).LoadingStatus == NodeLoadingStatus.Loaded); i++)
+                System.Threading.Thread.Sleep(100);
+            for (int i = 0; i < 300 && !Listed().Contains(name); i++)
+                System.Threading.Thread.Sleep(100);
+            for (int i = 0; i < 300; i++)
+            {
+                bool selected = OnUI(() =>
+                {
+                    IInvestigationSitesTreeViewService tree = Root.Services.Get<IInvestigationSitesTreeViewService>();
+                    TreeNodeAdv node = tree.Nodes.First().Nodes.Cast<TreeNodeAdv>().FirstOrDefault(n => n.Text == name);
+                    if (node == null)
+                        return false;
+                    tree.Select((NGTreeNode)node);
+                    return true;
+                });
+                if (selected)
+                    return;
+                System.Threading.Thread.Sleep(100);
+            }
+            throw new TimeoutException(name + " is not in the sites tree");
+        }
+
+        /// <summary>Presses Delete and answers OK to the question it asks.</summary>
+        public void Delete()
+        {
+            Post(() => Controller.WorkItem.Commands["InvestigationDeleteCommand"].Execute());
+            ExtendedMessageBox box = WaitFor<ExtendedMessageBox>();
+            OnUI(() =>
+            {
+                box.DialogResult = DialogResult.OK;
+                box.Close();
+                return true;
+            });
+        }
+
+        /// <summary>Runs <paramref name="job"/> on the shell's UI thread without waiting for it (it may open a modal window).</summary>
+        private void Post(Action job)
+        {
+            Shell.BeginInvoke(job);
+        }
+
+        /// <summary>The first visible <typeparamref name="T"/> in an open window (waits up to 30 seconds).</summary>
+        private T WaitFor<T>() where T : Control
+        {
+            for (int i = 0; i < 300; i++)
+            {
+                T found = OnUI(() => Application.OpenForms.Cast<Form>().SelectMany(f => new Control[] { f }.Concat(Controls(f))).OfType<T>().FirstOrDefault(c => c.Visible));
+                if (found != null)
+                    return found;
+                System.Threading.Thread.Sleep(100);
+            }
+            throw new TimeoutException(typeof(T).Name + " did not show");
+        }
+
+        /// <summary>Clicks the control, as the mouse does.</summary>
+        private static void Click(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+        }
+}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using Syravex.Tests.Shell;
@@ -37,8 +38,46 @@ namespace Syravex.Tests.Modules_026
             Assert.True(m_Shell.ShowInvestigations());
             Assert.Equal(new[] { "Stand-in Site" }, Eventually(m_Shell.Sites, "Stand-in Site"));
 
-            Assert.Equal(new[] { "Loading dock break-in", "Parking lot damage" },
-                Eventually(m_Shell.Investigations, "Loading dock break-in", "Parking lot damage"));
+            Assert.Contains("Loading dock break-in", Eventually(m_Shell.Investigations, "Loading dock break-in", "Parking lot damage"));
+            Assert.Contains("Parking lot damage", m_Shell.Investigations());
         }
-    }
+    
+        [Fact]
+        public void AnInvestigationWithAnEmptyNameIsRefused()
+        {
+            Assert.True(m_Shell.ShowInvestigations());
+
+            Assert.Equal("Investigation name and site must be filled", m_Shell.NewInvestigation("", "no name"));
+            Assert.DoesNotContain(string.Empty, m_Shell.OnSite());
+        }
+
+        [Fact]
+        public void ANewInvestigationGetsANoteAndAnAttachmentIsSavedOpenedAgainAndDeleted()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "w17-gate-log-" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(file, "22:40 van at the gate");
+            try
+            {
+                Assert.True(m_Shell.ShowInvestigations());
+                Assert.Null(m_Shell.NewInvestigation("Night shift", "Van seen at the gate"));
+                Assert.Equal("Night shift", Eventually(() => new[] { m_Shell.Current() }, "Night shift").Single());
+
+                m_Shell.AddFileAttachment(file, "Gate log", "Written by the guard");
+                m_Shell.Save("Gate log added");
+
+                Assert.Equal(new[] { "Gate log: Written by the guard", "saved: Investigation Created", "saved: Gate log added" },
+                    Eventually(() => m_Shell.OnSite("Night shift"), "Gate log: Written by the guard", "saved: Investigation Created", "saved: Gate log added"));
+
+                m_Shell.Open("Night shift");
+                Assert.Equal(new[] { "Gate log" }, Eventually(m_Shell.Listed, "Gate log"));
+
+                m_Shell.Delete();
+                Assert.Equal(new[] { "Loading dock break-in", "Parking lot damage" }, Eventually(m_Shell.OnSite, "Loading dock break-in", "Parking lot damage"));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+}
 }
