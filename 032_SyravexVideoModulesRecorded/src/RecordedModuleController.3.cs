@@ -22,6 +22,8 @@ using Syravex.Video.Modules.Recorded.BusinessEntities;
 using Syravex.Video.Modules.Recorded.Interfaces;
 using Syravex.Video.Modules.Services.Interface;
 using NGTreeNode = Syravex.Video.Modules.Infrastructure.Interface.UIEntities.NGTreeNode;
+using CommandNames = Syravex.Video.Modules.Recorded.Constants.CommandNames;
+using EventTopicNames = Syravex.Video.Modules.Recorded.Constants.EventTopicNames;
 
 namespace Syravex.Video.Modules.Recorded
 {

@@ -487,7 +487,7 @@ namespace Syravex.Video.Modules.Recorded
             {
                 if (tile != null && tile.WorkSpaceHost != null && tile.LayoutParent != null)
                 {
-                    WorkSpaceLocation currentWorkSpaceLocation = tile.LayoutParent.ControlLocation;
+                    Cell currentWorkSpaceLocation = tile.LayoutParent.ControlLocation;
                     result = ActionCatalogService.CanExecute(actionString, WorkItem, tile.LayoutParent.ControlLocation.WorkSpaceName, null);
                 }
             }

@@ -83,7 +83,7 @@ namespace Syravex.Video.Modules.Recorded
                             
                             // The reset runs before the cancel, so the dialog stays open with
                             // times that no longer fall in the skipped hour.
-                            m_RecordedQueryTime.ResetBtn.OnClick();
+                            m_RecordedQueryTime.ResetBtn.PerformClick();
                             e.Cancel = true;
                         }
                     }

@@ -8,6 +8,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
 		None,
 		Live,
 		Recorded,
+		Review = Recorded,
 		Alarm,
 		InvestigationManagement,
 		POS,

@@ -322,10 +322,13 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         Workstation,
         Site,
         Camera = Site,
+        Device = Site,
+        Master = Site,
         UTC,
         Local,
         DestinationLocalTime,
         ServerLocalTime,
+        Server = ServerLocalTime,
     }
 
     public enum ReviewUsbDeviceConnectionModes

@@ -86,6 +86,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         valAutoFocus,
         valAutoIris,
         valMenu,
+        QuickQuery,
     }
 
     /// <summary>

@@ -8,6 +8,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UIEntities
     public enum NodeLoadingStatus
     {
         NA, Completed, InProgress, LoadError, HasUnloadedNodes,
-        NotLoaded = NA, Loading = InProgress, Loaded = Completed, Error = LoadError, LoadingError = LoadError
+        NotLoaded = NA, Loading = InProgress, Loaded = Completed, Error = LoadError, LoadingError = LoadError,
+        NotStarted = NA, ExistChildNodes = HasUnloadedNodes
     }
 }

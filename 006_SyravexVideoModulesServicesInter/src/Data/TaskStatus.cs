@@ -54,6 +54,12 @@ namespace Syravex.Video.Modules.Services.Interface.Data
         /// Task was overriden by another one before it finished
         /// </summary>
         [EnumMember]
-        Overriden
+        Overriden,
+
+        /// <summary>
+        /// The recorded module's names for Working and Overriden
+        /// </summary>
+        Started = Working,
+        OverridenBeforeFinished = Overriden
     };
 }

@@ -37,5 +37,10 @@ namespace Syravex.Video.Modules.Services.Interface.Data
         /// </summary>
         [EnumMember]
         Local = 4,
+
+        /// <summary>
+        /// The recorded module's name for the site recorder's time
+        /// </summary>
+        Server = Site,
     }
 }

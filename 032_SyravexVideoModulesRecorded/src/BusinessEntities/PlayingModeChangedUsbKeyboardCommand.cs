@@ -108,7 +108,7 @@ namespace Syravex.Video.Modules.Recorded.BusinessEntities
                 IActionCatalogService actionCatalogService = WorkItem.Services.Get<IActionCatalogService>();
                 if (tile != null && tile.WorkSpaceHost != null && tile.LayoutParent != null)
                 {
-                    ILayoutControlLocation tileLocation = tile.LayoutParent.ControlLocation;
+                    Cell tileLocation = tile.LayoutParent.ControlLocation;
                     return actionCatalogService.CanExecute("EnableQuickQueryItem", WorkItem, tile.LayoutParent.ControlLocation.WorkSpaceName, null);
                 }
                 return true;

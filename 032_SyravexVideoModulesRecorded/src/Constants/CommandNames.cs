@@ -11,5 +11,8 @@ namespace Syravex.Video.Modules.Recorded.Constants
         public const string ShowRecordedPane = "ShowRecordedPane";
         public const string ShowSearchPane = "ShowSearchPane";
         public const string RefreshSiteCommand = "RefreshSiteCommand";
+        public const string QuickQuery = QuickQueryCommand;
+        public const string EnableQuickQueryItem = ActionNames.EnableQuickQueryItem;
+        public const string EnableQuickForwardItem = ActionNames.EnableQuickForwardItem;
     }
 }

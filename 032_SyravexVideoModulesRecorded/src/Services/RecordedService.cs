@@ -6,6 +6,7 @@ using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.ObjectBuilder;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
+using WorkSpaceRelativeMediaContent = Syravex.Video.Modules.Infrastructure.Interface.ApplicationConstants.ExtensionNames;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using schemas.syravex.com._2010._04._12.NextivaWS;
