@@ -149,9 +149,10 @@ namespace Syravex.Video.Modules.Recorded
                     {
                         foreach (KeyValuePair<IDisplayable, DisplaybleExtendedData> pair in args.List)
                         {
-                            // When several items are passed, the last item's cell wins. This cast
-                            // requires every item to have a CellExtension entry.
-                            cell = (Cell)pair.Value["CellExtension"];
+                            // When several items are passed, the last item's cell wins. An item
+                            // displayed without extended data (double-clicked in a list) has none.
+                            if (pair.Value != null && pair.Value["CellExtension"] != null)
+                                cell = (Cell)pair.Value["CellExtension"];
                         }
                     }
                     WorkItem.EventTopics["RecordedDialogClosed"].Fire(m_RecordedDialog, new Infrastructure.Interface.EventArgs<DialogResult, Cell>(dialogResult, cell), WorkItem, PublicationScope.Global);

@@ -6,6 +6,7 @@ using Microsoft.Practices.CompositeUI.Commands;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.UIElements;
 using Microsoft.Practices.CompositeUI.WinForms;
+using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.Constants;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
@@ -130,6 +131,9 @@ namespace Syravex.Video.Shell
             RootWorkItem.UIExtensionSites[UIExtensionSiteNames.ToolBarStrip].Add(
                 ExtendedToolBarMenuItemWrapper.CreateNewHeaderItem(Shell.LayoutHeader, UIExtensionSiteNames.LeayoutOptionsMenuHeader));
 
+            // The mode tabs (Live, Recorded) change the application's mode through the action
+            // catalog: once the modules' conditions allow it, the mode is set and announced.
+            RootWorkItem.Services.Get<IActionCatalogService>().RegisterActionImplementation(ActionNames.ChangeApplicationMode, ChangeApplicationMode);
             // Once the window is up (the modules loaded), the modules start their work: the sites'
             // trees, the keyboards, the services they offer.
             Shell.Shown += delegate
@@ -141,6 +145,20 @@ namespace Syravex.Video.Shell
             {
                 RootWorkItem.EventTopics[EventTopicNames.ApplicationExit].Fire(this, EventArgs.Empty, RootWorkItem, PublicationScope.Global);
             };
+        }
+
+        /// <summary>
+        /// The implementation of the ChangeApplicationMode action: sets the root state's
+        /// ApplicationMode to <paramref name="target"/> and publishes ApplicationStateChangedEvent
+        /// with the new and the former mode.
+        /// </summary>
+        private void ChangeApplicationMode(object caller, object target)
+        {
+            object former = RootWorkItem.State[StateNames.ApplicationMode];
+            ApplicationMode mode = (ApplicationMode)target;
+            RootWorkItem.State[StateNames.ApplicationMode] = mode;
+            RootWorkItem.EventTopics[EventTopicNames.ApplicationStateChangedEvent].Fire(caller,
+                new StateChangedEventArgs<ApplicationMode>(mode, former == null ? ApplicationMode.None : (ApplicationMode)former), RootWorkItem, PublicationScope.Global);
         }
     }
 }

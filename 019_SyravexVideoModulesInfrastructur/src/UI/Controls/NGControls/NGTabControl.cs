@@ -74,8 +74,14 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls.NGControls
         protected override void OnHandleCreated(EventArgs e)
         {
             // Empty theme names turn off visual styles for this window so the custom drawing is
-            // not overdrawn.
-            SetWindowTheme(this.Handle, "", "");
+            // not overdrawn. Where uxtheme is missing (Mono) there are no visual styles to turn off.
+            try
+            {
+                SetWindowTheme(this.Handle, "", "");
+            }
+            catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+            {
+            }
             base.OnHandleCreated(e);
         }
 
