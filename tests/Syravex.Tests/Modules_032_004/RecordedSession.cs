@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Practices.CompositeUI;
+using Syncfusion.Windows.Forms.Tools.MultiColumnTreeView;
+using Syravex.Tests.Modules_007_018;
+using Syravex.Video.Modules.Recorded;
+using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
+using Syravex.Video.Modules.Infrastructure.Interface.Services;
+using Syravex.Video.Modules.Infrastructure.Interface.UIEntities;
+
+namespace Syravex.Tests.Modules_032_004
+{
+    /// <summary>
+    /// The running client's recorded mode (032) and exports (004), as a user works them: the
+    /// Recorded tab, the recorded tree, the video query dialog and the tiles it fills.
+    /// </summary>
+    public class RecordedSession : PlayerSession
+    {
+        /// <summary>Clicks the Recorded tab (the mode changes on the mouse-up).</summary>
+        public string RecordedMode()
+        {
+            return OnUI(() =>
+            {
+                Control tab = Controls(Shell).Single(c => c.GetType().Name == "RecordedTabView");
+                typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(tab, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0) });
+                return Root.State["ApplicationMode"].ToString();
+            });
+        }
+
+        private IRecordedTreeViewService RecordedTreeService
+        {
+            get { return Root.Services.Get<IRecordedTreeViewService>(); }
+        }
+
+        /// <summary>The frame time the camera's tile shows (its playback position).</summary>
+        public DateTime Position(string camera)
+        {
+            return OnUI(() => WorkSpaceTiles().Single(t => t.PlayingItem != null && t.PlayingItem.ContentItem.Name == camera).CurrentFrameTime);
+        }
+
+        private IEnumerable<Syravex.Video.Modules.Infrastructure.Interface.IPlayerTile> WorkSpaceTiles()
+        {
+            return Root.Services.Get<IWorkSpaceService>().GetOpenedTiles<Syravex.Video.Modules.Infrastructure.Interface.IPlayerTile>();
+        }
+
+        /// <summary>The texts of the recent playbacks list.</summary>
+        public string[] RecentPlaybacks()
+        {
+            return OnUI(() => Root.WorkItems["RecordedWorkItem"].Services.Get<Syravex.Video.Modules.Recorded.Interfaces.IRecentPlaybackService>()
+                .Nodes.SelectMany(n => new[] { n }.Concat(n.Nodes.Cast<NGTreeNode>())).Select(n => n.Text).ToArray());
+        }
+
+        /// <summary>
+        /// Asks for the camera's recorded video as a double-click on it in the recorded tree or
+        /// list does (its display event is the recorded one); the query dialog it opens is
+        /// modal, so the request runs after this returns.
+        /// </summary>
+        public void DisplayRecorded(string cameraID)
+        {
+            Shell.BeginInvoke((MethodInvoker)delegate
+            {
+                IReviewCamera camera = Root.Services.Get<ICamerasManagerService>().GetCameraByResourceID(Site.SiteID, cameraID);
+                camera.DisplayEventName = "DisplayRecordedCamera";
+                camera.Display();
+            });
+        }
+
+        /// <summary>Selects the recorded tree's node at the path of texts, as a click on it does.</summary>
+        public void SelectRecorded(params string[] path)
+        {
+            OnUI(() =>
+            {
+                IEnumerable<TreeNodeAdv> level = RecordedTreeService.Nodes.Cast<TreeNodeAdv>();
+                TreeNodeAdv node = null;
+                foreach (string text in path)
+                {
+                    node = level.First(n => n.Text == text);
+                    level = node.Nodes.Cast<TreeNodeAdv>();
+                }
+                RecordedTreeService.Select((NGTreeNode)node);
+                return true;
+            });
+        }
+
+        /// <summary>The texts of the recorded list (the content of the selected node).</summary>
+        public string[] RecordedList()
+        {
+            return OnUI(() => Root.Services.Get<IRecordedListViewService>().Nodes.Select(n => n.Text).OrderBy(t => t).ToArray());
+        }
+
+        private IRecordedQueryTimeView QueryTime()
+        {
+            Form dialog = Application.OpenForms.Cast<Form>().Last(f => f != Shell && f.Visible && f.Modal);
+            return Controls(dialog).OfType<IRecordedQueryTimeView>().Single();
+        }
+
+        /// <summary>
+        /// In the open video query dialog: the start (site time), and the end, given (Manual) or
+        /// as a duration in minutes (null end).
+        /// </summary>
+        public void QueryRange(DateTime start, DateTime? end, int minutes)
+        {
+            Dialog();
+            OnUI(() =>
+            {
+                IRecordedQueryTimeView view = QueryTime();
+                view.SiteTimeZoneBtn.Checked = true;
+                view.StartDateTimePicker.Value = start.Date;
+                view.StartTimePicker.Value = start;
+                if (end.HasValue)
+                {
+                    view.ManualCheckBox.Checked = true;
+                    view.EndDateTimePicker.Value = end.Value.Date;
+                    view.EndTimePicker.Value = end.Value;
+                }
+                else
+                {
+                    view.DurationStopTime.Checked = true;
+                    view.DurationPicker.Value = minutes;
+                }
+                return true;
+            });
+        }
+
+        /// <summary>The texts of the recorded tree's nodes under the node at the path of texts (the top level for none).</summary>
+        public string[] RecordedTree(params string[] path)
+        {
+            return OnUI(() =>
+            {
+                IEnumerable<TreeNodeAdv> level = RecordedTreeService.Nodes.Cast<TreeNodeAdv>();
+                foreach (string text in path)
+                {
+                    TreeNodeAdv node = level.FirstOrDefault(n => n.Text == text);
+                    if (node == null)
+                        return new string[0];
+                    level = node.Nodes.Cast<TreeNodeAdv>();
+                }
+                return level.Select(n => n.Text).OrderBy(t => t).ToArray();
+            });
+        }
+    }
+}

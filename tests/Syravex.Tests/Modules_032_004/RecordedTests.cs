@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+using System.Linq;
+using Syravex.Tests.Modules_007_018;
+using Syravex.Tests.Shell;
+using Xunit;
+
+namespace Syravex.Tests.Modules_032_004
+{
+    /// <summary>
+    /// The recorded mode (032) in the running client, on the site stand-in and the renderer
+    /// stand-in: the recorded tree, the video query dialog, the tile it plays in and the recent
+    /// playbacks. Each test starts its own client.
+    /// </summary>
+    public class RecordedTests
+    {
+        /// <summary>A client started in recorded mode, with its files in <paramref name="files"/> (a new folder for null).</summary>
+        private static RunningShell<RecordedSession> Start(string files)
+        {
+            RunningShell<RecordedSession> shell = files == null ? new RunningShell<RecordedSession>() : RunningShell<RecordedSession>.WithFiles(files);
+            Assert.Equal("Recorded", shell.Session.RecordedMode());
+            return shell;
+        }
+
+        [Fact]
+        public void RecordedTreeListsTheSitesCameras()
+        {
+            using (RunningShell<RecordedSession> shell = Start(null))
+            {
+                Assert.Equal(new[] { "Stand-in Site" }, PlayerTilesTests.Eventually(() => shell.Session.RecordedTree(), "Stand-in Site"));
+                Assert.Equal(new[] { "Cameras" }, PlayerTilesTests.Eventually(() => shell.Session.RecordedTree("Stand-in Site"), "Cameras"));
+            }
+        }
+
+        [Fact]
+        public void ReversedRangeIsRefused()
+        {
+            using (RunningShell<RecordedSession> shell = Start(null))
+            {
+                RecordedSession client = shell.Session;
+                DateTime start = new DateTime(2024, 3, 1, 8, 10, 0);
+                client.DisplayRecorded("101");
+                client.QueryRange(start, start.AddMinutes(-5), 0);
+                client.Press("OK");
+
+                Assert.Equal(new[] { "invalid stop time: stop time must be bigger than start time." }, client.Dialog());
+                client.Press("OK");
+                client.Press("Cancel");
+                Assert.True(client.DialogClosed());
+                Assert.Empty(client.Tiles());
+            }
+        }
+
+        [Fact]
+        public void QueriedRangePlaysInATileAndIsKeptInTheRecentPlaybacks()
+        {
+            string files = Path.Combine(Path.GetTempPath(), "syravex-recent-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                using (RunningShell<RecordedSession> shell = Start(files))
+                {
+                    RecordedSession client = shell.Session;
+                    client.DisplayRecorded("102");
+                    client.QueryRange(new DateTime(2024, 3, 1, 8, 10, 0), null, 10);
+                    client.Press("OK");
+
+                    Assert.True(client.DialogClosed());
+                    Assert.Equal(new[] { "0,0 Parking Recorded Play" }, PlayerTilesTests.Eventually(client.Tiles, "0,0 Parking Recorded Play"));
+                    DateTime first = client.Position("Parking");
+                    Assert.True(PlayerTilesTests.Until(() => client.Position("Parking") > first));
+                    string recent = Path.Combine(files, "Review", "RecentPlayback.xml");
+                    Assert.True(PlayerTilesTests.Until(() => File.Exists(recent) && File.ReadAllText(recent).Contains("Parking")));
+                }
+            }
+            finally
+            {
+                if (Directory.Exists(files))
+                    Directory.Delete(files, true);
+            }
+        }
+    }
+}
