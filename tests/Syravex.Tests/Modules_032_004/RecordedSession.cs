@@ -16,7 +16,7 @@ namespace Syravex.Tests.Modules_032_004
 {
     /// <summary>
     /// The running client's recorded mode (032) and exports (004), as a user works them: the
-    /// Recorded tab, the recorded tree, the video query dialog and the tiles it fills.
+    /// Recorded tab, the video query dialog and the tiles it fills.
     /// </summary>
     public class RecordedSession : PlayerSession
     {
@@ -32,11 +32,6 @@ namespace Syravex.Tests.Modules_032_004
             });
         }
 
-        private IRecordedTreeViewService RecordedTreeService
-        {
-            get { return Root.Services.Get<IRecordedTreeViewService>(); }
-        }
-
         /// <summary>The frame time the camera's tile shows (its playback position).</summary>
         public DateTime Position(string camera)
         {
@@ -46,13 +41,6 @@ namespace Syravex.Tests.Modules_032_004
         private IEnumerable<Syravex.Video.Modules.Infrastructure.Interface.IPlayerTile> WorkSpaceTiles()
         {
             return Root.Services.Get<IWorkSpaceService>().GetOpenedTiles<Syravex.Video.Modules.Infrastructure.Interface.IPlayerTile>();
-        }
-
-        /// <summary>The texts of the recent playbacks list.</summary>
-        public string[] RecentPlaybacks()
-        {
-            return OnUI(() => Root.WorkItems["RecordedWorkItem"].Services.Get<Syravex.Video.Modules.Recorded.Interfaces.IRecentPlaybackService>()
-                .Nodes.SelectMany(n => new[] { n }.Concat(n.Nodes.Cast<NGTreeNode>())).Select(n => n.Text).ToArray());
         }
 
         /// <summary>
@@ -68,29 +56,6 @@ namespace Syravex.Tests.Modules_032_004
                 camera.DisplayEventName = "DisplayRecordedCamera";
                 camera.Display();
             });
-        }
-
-        /// <summary>Selects the recorded tree's node at the path of texts, as a click on it does.</summary>
-        public void SelectRecorded(params string[] path)
-        {
-            OnUI(() =>
-            {
-                IEnumerable<TreeNodeAdv> level = RecordedTreeService.Nodes.Cast<TreeNodeAdv>();
-                TreeNodeAdv node = null;
-                foreach (string text in path)
-                {
-                    node = level.First(n => n.Text == text);
-                    level = node.Nodes.Cast<TreeNodeAdv>();
-                }
-                RecordedTreeService.Select((NGTreeNode)node);
-                return true;
-            });
-        }
-
-        /// <summary>The texts of the recorded list (the content of the selected node).</summary>
-        public string[] RecordedList()
-        {
-            return OnUI(() => Root.Services.Get<IRecordedListViewService>().Nodes.Select(n => n.Text).OrderBy(t => t).ToArray());
         }
 
         private IRecordedQueryTimeView QueryTime()
@@ -124,23 +89,6 @@ namespace Syravex.Tests.Modules_032_004
                     view.DurationPicker.Value = minutes;
                 }
                 return true;
-            });
-        }
-
-        /// <summary>The texts of the recorded tree's nodes under the node at the path of texts (the top level for none).</summary>
-        public string[] RecordedTree(params string[] path)
-        {
-            return OnUI(() =>
-            {
-                IEnumerable<TreeNodeAdv> level = RecordedTreeService.Nodes.Cast<TreeNodeAdv>();
-                foreach (string text in path)
-                {
-                    TreeNodeAdv node = level.FirstOrDefault(n => n.Text == text);
-                    if (node == null)
-                        return new string[0];
-                    level = node.Nodes.Cast<TreeNodeAdv>();
-                }
-                return level.Select(n => n.Text).OrderBy(t => t).ToArray();
             });
         }
     }

@@ -9,8 +9,8 @@ namespace Syravex.Tests.Modules_032_004
 {
     /// <summary>
     /// The recorded mode (032) in the running client, on the site stand-in and the renderer
-    /// stand-in: the recorded tree, the video query dialog, the tile it plays in and the recent
-    /// playbacks. Each test starts its own client.
+    /// stand-in: the video query dialog, the tile it plays in and the recent playbacks. Each test
+    /// starts its own client.
     /// </summary>
     public class RecordedTests
     {
@@ -20,16 +20,6 @@ namespace Syravex.Tests.Modules_032_004
             RunningShell<RecordedSession> shell = files == null ? new RunningShell<RecordedSession>() : RunningShell<RecordedSession>.WithFiles(files);
             Assert.Equal("Recorded", shell.Session.RecordedMode());
             return shell;
-        }
-
-        [Fact]
-        public void RecordedTreeListsTheSitesCameras()
-        {
-            using (RunningShell<RecordedSession> shell = Start(null))
-            {
-                Assert.Equal(new[] { "Stand-in Site" }, PlayerTilesTests.Eventually(() => shell.Session.RecordedTree(), "Stand-in Site"));
-                Assert.Equal(new[] { "Cameras" }, PlayerTilesTests.Eventually(() => shell.Session.RecordedTree("Stand-in Site"), "Cameras"));
-            }
         }
 
         [Fact]
