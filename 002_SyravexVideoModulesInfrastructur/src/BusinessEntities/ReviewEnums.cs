@@ -328,6 +328,8 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         Workstation,
         Site,
         Camera = Site,
+        Device = Site,
+        Master = Site,
         UTC,
         Local,
         DestinationLocalTime,
@@ -339,6 +341,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         CrossZone = Site,
         ClientSite = Workstation,
         SystemDefault = Workstation,
+        Server = ServerLocalTime,
     }
 
     public enum ReviewUsbDeviceConnectionModes

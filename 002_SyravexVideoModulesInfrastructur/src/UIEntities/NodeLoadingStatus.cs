@@ -9,6 +9,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UIEntities
     {
         NA, Completed, InProgress, LoadError, HasUnloadedNodes,
         NotLoaded = NA, Loading = InProgress, Loaded = Completed, Error = LoadError, LoadingError = LoadError,
-        Blank = NA, None = NA
+        Blank = NA, None = NA,
+        NotStarted = NA, ExistChildNodes = HasUnloadedNodes
     }
 }
