@@ -151,6 +151,8 @@ namespace Syravex.Tests.ControlCenter023
                 Application.Run();
             });
             m_thread.SetApartmentState(ApartmentState.STA);
+            // A control center a failed test left open does not keep the test run from ending.
+            m_thread.IsBackground = true;
             m_thread.Start();
             ready.WaitOne();
         }

@@ -40,7 +40,12 @@ namespace Syravex.Tests.Modules_007_018
         /// <summary>Closes every tile of the active workspace (View > Close All Tiles).</summary>
         public void CloseAllTiles()
         {
-            OnUI(() => { WorkSpaces.CloseAllTiles(); return true; });
+            IAsyncResult closing = Shell.BeginInvoke((Func<bool>)(() => { WorkSpaces.CloseAllTiles(); return true; }));
+            // A module's background work for a tile being closed (its relays' load, say) can end
+            // in the module's error box; the clean-up between tests answers it.
+            while (!closing.AsyncWaitHandle.WaitOne(500))
+                OnUI(() => { Form box = OpenDialog(); if (box != null) box.Close(); return true; });
+            Shell.EndInvoke(closing);
         }
 
         /// <summary>

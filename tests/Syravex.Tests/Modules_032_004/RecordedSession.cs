@@ -21,14 +21,14 @@ namespace Syravex.Tests.Modules_032_004
     public class RecordedSession : PlayerSession
     {
         /// <summary>Clicks the Recorded tab (the mode changes on the mouse-up).</summary>
-        public string RecordedMode()
+        public ApplicationMode RecordedMode()
         {
             return OnUI(() =>
             {
                 Control tab = Controls(Shell).Single(c => c.GetType().Name == "RecordedTabView");
                 typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(tab, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0) });
-                return Root.State["ApplicationMode"].ToString();
+                return (ApplicationMode)Root.State["ApplicationMode"];
             });
         }
 

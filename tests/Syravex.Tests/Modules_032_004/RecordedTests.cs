@@ -18,7 +18,7 @@ namespace Syravex.Tests.Modules_032_004
         private static RunningShell<RecordedSession> Start(string files)
         {
             RunningShell<RecordedSession> shell = files == null ? new RunningShell<RecordedSession>() : RunningShell<RecordedSession>.WithFiles(files);
-            Assert.Equal("Recorded", shell.Session.RecordedMode());
+            Assert.Equal(Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.ApplicationMode.Recorded, shell.Session.RecordedMode());
             return shell;
         }
 

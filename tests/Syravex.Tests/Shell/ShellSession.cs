@@ -160,6 +160,8 @@ namespace Syravex.Tests.Shell
                 catch (Exception ex) { m_Failure = ex; }
             });
             m_Thread.SetApartmentState(ApartmentState.STA);
+            // A shell a failed test left open does not keep the test run from ending.
+            m_Thread.IsBackground = true;
             m_Thread.Start();
             ready.WaitOne();
             try
