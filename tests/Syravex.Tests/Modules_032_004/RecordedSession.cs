@@ -21,14 +21,14 @@ namespace Syravex.Tests.Modules_032_004
     public class RecordedSession : PlayerSession
     {
         /// <summary>Clicks the Recorded tab (the mode changes on the mouse-up).</summary>
-        public string RecordedMode()
+        public ApplicationMode RecordedMode()
         {
             return OnUI(() =>
             {
                 Control tab = Controls(Shell).Single(c => c.GetType().Name == "RecordedTabView");
                 typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(tab, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0) });
-                return Root.State["ApplicationMode"].ToString();
+                return (ApplicationMode)Root.State["ApplicationMode"];
             });
         }
 
@@ -56,6 +56,30 @@ namespace Syravex.Tests.Modules_032_004
                 camera.DisplayEventName = "DisplayRecordedCamera";
                 camera.Display();
             });
+        }
+
+        /// <summary>The texts of the recorded tree's nodes under the node at the path of texts (the top level for none).</summary>
+        public string[] RecordedTree(params string[] path)
+        {
+            return OnUI(() =>
+            {
+                IEnumerable<TreeNodeAdv> level = Root.Services.Get<IRecordedTreeViewService>().Nodes.Cast<TreeNodeAdv>();
+                foreach (string text in path)
+                {
+                    TreeNodeAdv node = level.FirstOrDefault(n => n.Text == text);
+                    if (node == null)
+                        return new string[0];
+                    level = node.Nodes.Cast<TreeNodeAdv>();
+                }
+                return level.Select(n => n.Text).OrderBy(t => t).ToArray();
+            });
+        }
+
+        /// <summary>The rows of the recent playbacks list: site and camera columns.</summary>
+        public string[] RecentPlaybacks()
+        {
+            return OnUI(() => Root.WorkItems["RecordedWorkItem"].Services.Get<Syravex.Video.Modules.Recorded.Interfaces.IRecentPlaybackService>()
+                .Nodes.Select(n => n.Text + " " + (n.SubItems.Count > 1 ? n.SubItems[1].Text : "")).ToArray());
         }
 
         private IRecordedQueryTimeView QueryTime()

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Syravex.Tests.Modules_007_018;
 using Syravex.Tests.Shell;
+using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Xunit;
 
 namespace Syravex.Tests.Modules_032_004
@@ -18,8 +19,19 @@ namespace Syravex.Tests.Modules_032_004
         private static RunningShell<RecordedSession> Start(string files)
         {
             RunningShell<RecordedSession> shell = files == null ? new RunningShell<RecordedSession>() : RunningShell<RecordedSession>.WithFiles(files);
-            Assert.Equal("Recorded", shell.Session.RecordedMode());
+            Assert.Equal(ApplicationMode.Recorded, shell.Session.RecordedMode());
             return shell;
+        }
+
+        [Fact]
+        public void RecordedTreeListsTheSitesCameras()
+        {
+            using (RunningShell<RecordedSession> shell = Start(null))
+            {
+                Assert.Equal(new[] { "Stand-in Site" }, PlayerTilesTests.Eventually(() => shell.Session.RecordedTree(), "Stand-in Site"));
+                Assert.Equal(new[] { "All Cameras" }, PlayerTilesTests.Eventually(() => shell.Session.RecordedTree("Stand-in Site"), "All Cameras"));
+                Assert.Equal(new[] { "All Cameras", "Monitors" }, PlayerTilesTests.Eventually(() => shell.Session.Tree("Stand-in Site"), "All Cameras", "Monitors"));
+            }
         }
 
         [Fact]
@@ -42,7 +54,7 @@ namespace Syravex.Tests.Modules_032_004
         }
 
         [Fact]
-        public void QueriedRangePlaysInATileAndIsKeptInTheRecentPlaybacks()
+        public void QueriedRangePlaysInATileAndIsListedInTheRecentPlaybacksAfterARestart()
         {
             string files = Path.Combine(Path.GetTempPath(), "syravex-recent-" + Guid.NewGuid().ToString("N"));
             try
@@ -61,6 +73,8 @@ namespace Syravex.Tests.Modules_032_004
                     string recent = Path.Combine(files, "Review", "RecentPlayback.xml");
                     Assert.True(PlayerTilesTests.Until(() => File.Exists(recent) && File.ReadAllText(recent).Contains("Parking")));
                 }
+                using (RunningShell<RecordedSession> shell = RunningShell<RecordedSession>.WithFiles(files))
+                    Assert.Equal(new[] { "Stand-in Site Parking" }, PlayerTilesTests.Eventually(shell.Session.RecentPlaybacks, "Stand-in Site Parking"));
             }
             finally
             {
