@@ -57,7 +57,7 @@ namespace Syravex.Video.Modules.Recorded
         [CommandHandler("RefreshSite")]
         public void OnRefershSite(object sender, EventArgs args)
         {
-            SiteTreeNode siteTreeViewNode = m_RecordedTreeViewService.SelectedNode as SiteTreeNode;
+            SiteTreeNode siteTreeViewNode = RecordedTreeViewServiceProp.SelectedNode as SiteTreeNode;
             if (siteTreeViewNode != null)
             {
                 WorkItem.EventTopics["RecordedSiteRefresh"].Fire(this, new EventArgs<NGTreeNode>(siteTreeViewNode), WorkItem, PublicationScope.WorkItem);

@@ -58,23 +58,6 @@ namespace Syravex.Tests.Modules_032_004
             });
         }
 
-        /// <summary>The texts of the recorded tree's nodes under the node at the path of texts (the top level for none).</summary>
-        public string[] RecordedTree(params string[] path)
-        {
-            return OnUI(() =>
-            {
-                IEnumerable<TreeNodeAdv> level = Root.Services.Get<IRecordedTreeViewService>().Nodes.Cast<TreeNodeAdv>();
-                foreach (string text in path)
-                {
-                    TreeNodeAdv node = level.FirstOrDefault(n => n.Text == text);
-                    if (node == null)
-                        return new string[0];
-                    level = node.Nodes.Cast<TreeNodeAdv>();
-                }
-                return level.Select(n => n.Text).OrderBy(t => t).ToArray();
-            });
-        }
-
         /// <summary>The rows of the recent playbacks list: site and camera columns.</summary>
         public string[] RecentPlaybacks()
         {

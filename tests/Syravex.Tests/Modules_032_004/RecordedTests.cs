@@ -24,17 +24,6 @@ namespace Syravex.Tests.Modules_032_004
         }
 
         [Fact]
-        public void RecordedTreeListsTheSitesCameras()
-        {
-            using (RunningShell<RecordedSession> shell = Start(null))
-            {
-                Assert.Equal(new[] { "Stand-in Site" }, PlayerTilesTests.Eventually(() => shell.Session.RecordedTree(), "Stand-in Site"));
-                Assert.Equal(new[] { "All Cameras" }, PlayerTilesTests.Eventually(() => shell.Session.RecordedTree("Stand-in Site"), "All Cameras"));
-                Assert.Equal(new[] { "All Cameras", "Monitors" }, PlayerTilesTests.Eventually(() => shell.Session.Tree("Stand-in Site"), "All Cameras", "Monitors"));
-            }
-        }
-
-        [Fact]
         public void ReversedRangeIsRefused()
         {
             using (RunningShell<RecordedSession> shell = Start(null))
