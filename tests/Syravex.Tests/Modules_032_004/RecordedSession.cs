@@ -58,6 +58,13 @@ namespace Syravex.Tests.Modules_032_004
             });
         }
 
+        /// <summary>The rows of the recent playbacks list: site and camera columns.</summary>
+        public string[] RecentPlaybacks()
+        {
+            return OnUI(() => Root.WorkItems["RecordedWorkItem"].Services.Get<Syravex.Video.Modules.Recorded.Interfaces.IRecentPlaybackService>()
+                .Nodes.Select(n => n.Text + " " + (n.SubItems.Count > 1 ? n.SubItems[1].Text : "")).ToArray());
+        }
+
         private IRecordedQueryTimeView QueryTime()
         {
             Form dialog = Application.OpenForms.Cast<Form>().Last(f => f != Shell && f.Visible && f.Modal);
