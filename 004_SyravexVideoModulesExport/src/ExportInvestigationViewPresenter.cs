@@ -2247,8 +2247,16 @@ namespace Syravex.Video.Modules.Export
             {
                 // A GetDriveType result of 5 is DRIVE_CDROM in the Win32 API. Any other type, or a
                 // path with no root, counts as a folder export.
-                int driveType = (int)GetDriveType(root);
-                return (driveType == 5);
+                try
+                {
+                    int driveType = (int)GetDriveType(root);
+                    return (driveType == 5);
+                }
+                catch (TypeLoadException)
+                {
+                    // Under Mono there is no kernel32: the drive's type is read from the system.
+                    return new DriveInfo(root).DriveType == DriveType.CDRom;
+                }
             }
             return false;
         }

@@ -1220,10 +1220,18 @@ namespace Syravex.Video.Modules.Export
 
             if (!string.IsNullOrEmpty(rootPath))
             {
-                int lDriveType = (int)ExportMediaViewPresenter.GetDriveType(rootPath);
-                const int CD_ROM_DRIVE = 5;
-                // Win32 GetDriveType reports optical drives as 5.
-                return lDriveType == CD_ROM_DRIVE;
+                try
+                {
+                    int lDriveType = (int)ExportMediaViewPresenter.GetDriveType(rootPath);
+                    const int CD_ROM_DRIVE = 5;
+                    // Win32 GetDriveType reports optical drives as 5.
+                    return lDriveType == CD_ROM_DRIVE;
+                }
+                catch (TypeLoadException)
+                {
+                    // Under Mono there is no kernel32: the drive's type is read from the system.
+                    return new DriveInfo(rootPath).DriveType == DriveType.CDRom;
+                }
             }
             return false;
         }

@@ -262,8 +262,16 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Helpers
 
             // The native result is cast straight to DriveTypes, so the enum values must match the
             // codes that GetDriveType returns.
-            int retLong = (int)GetDriveType(szDrive);
-            return (DriveTypes)(retLong);
+            try
+            {
+                int retLong = (int)GetDriveType(szDrive);
+                return (DriveTypes)(retLong);
+            }
+            catch (TypeLoadException)
+            {
+                // Under Mono there is no kernel32: the system's drive types carry the same codes.
+                return (DriveTypes)(int)new DriveInfo(Path.GetPathRoot(path)).DriveType;
+            }
         }
         public static void CopyCodecFiles(IReviewVideoExportTask task)
         {

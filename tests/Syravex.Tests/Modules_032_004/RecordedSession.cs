@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.EventBroker;
 using Syncfusion.Windows.Forms.Tools.MultiColumnTreeView;
 using Syravex.Tests.Modules_007_018;
 using Syravex.Video.Modules.Recorded;
@@ -90,6 +91,54 @@ namespace Syravex.Tests.Modules_032_004
                 }
                 return true;
             });
+        }
+            /// <summary>
+        /// Sets the export markers of the camera's tile (as the timeline's markers do) and asks to
+        /// export the tile, as its Export button does.
+        /// </summary>
+        public void ExportTile(string camera, DateTime start, DateTime end)
+        {
+            Shell.BeginInvoke((MethodInvoker)delegate
+            {
+                Syravex.Video.Modules.Infrastructure.Interface.IPlayerTile tile = WorkSpaceTiles().Single(t => t.PlayingItem != null && t.PlayingItem.ContentItem.Name == camera);
+                ((Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces.IPlayer)tile).StartExportMarker = start;
+                ((Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces.IPlayer)tile).EndExportMarker = end;
+                Root.EventTopics["ExportEvent"].Fire(this, new Syravex.Video.Modules.Infrastructure.Interface.EventArgs<Syravex.Video.Modules.Infrastructure.Interface.ITile>(tile), Root, PublicationScope.Global);
+            });
+        }
+
+        /// <summary>The texts of the rows of the pending exports list.</summary>
+        public string[] PendingExports()
+        {
+            return OnUI(() => Root.Services.Get<IPendingExportsTreeViewService>().Nodes.Cast<TreeNodeAdv>().Select(Row).ToArray());
+        }
+
+        /// <summary>The texts of the rows of the export queue (the exports running).</summary>
+        public string[] ExportQueue()
+        {
+            return OnUI(() => Root.Services.Get<IExportQueueService>().Nodes.Cast<TreeNodeAdv>().Select(Row).ToArray());
+        }
+
+        private static string Row(TreeNodeAdv node)
+        {
+            return string.Join(" | ", new[] { node.Text }.Concat(node.SubItems.Cast<TreeNodeAdvSubItem>().Select(s => s.Text)));
+        }
+
+        /// <summary>Starts the pending exports (Start all), gives the folder in the dialog that opens and presses its Start.</summary>
+        public void StartPendingExports(string folder)
+        {
+            Shell.BeginInvoke((MethodInvoker)delegate
+            {
+                Root.EventTopics["StartAllPendingExports"].Fire(this, EventArgs.Empty, Root, PublicationScope.Global);
+            });
+            Dialog();
+            OnUI(() =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().Last(f => f != Shell && f.Visible && f.Modal);
+                Controls(dialog).Single(c => c.Name == "textBoxExportFolderPending").Text = folder;
+                return true;
+            });
+            Press("&Start");
         }
     }
 }
