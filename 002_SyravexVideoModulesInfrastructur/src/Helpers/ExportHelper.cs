@@ -420,7 +420,8 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Helpers
             System.IO.DriveInfo[] driveInfo = System.IO.DriveInfo.GetDrives(); // get all logical drivers in the machine.
             foreach (System.IO.DriveInfo drv in driveInfo) // check if destination is on network drive.
             {
-                if (drv.Name.Substring(0, 2) == strDriveToAccess && drv.DriveType == System.IO.DriveType.Network)
+                // Under Mono a drive's name can be one character ("/"), so its start is compared.
+                if (drv.Name.StartsWith(strDriveToAccess, StringComparison.Ordinal) && drv.DriveType == System.IO.DriveType.Network)
                 {
                     isNetworkDrive = true;
                     break;

@@ -16,8 +16,9 @@ namespace Syravex.Video.Modules.Export.Translators
         }
 
         /// <summary>
-        /// Maps progress and state. Server Completed stays InProgress with ExportStatus
-        /// ExportCompleted, and Aborted maps to task status Completed. States outside the listed
+        /// Maps progress and state. Server Completed, and InProgress (the file ready for the client,
+        /// as the export manager service reads it), stay working with ExportStatus ExportCompleted;
+        /// Aborted, and Succeeded (the file saved), map to task status Completed. States outside the listed
         /// cases leave TaskStatus and ExportStatus at their defaults.
         /// </summary>
         protected override IReviewExportTaskChangedEventArgs ServiceToBusiness(IEntityTranslatorService service, IExportJobStatus value)
@@ -32,6 +33,7 @@ namespace Syravex.Video.Modules.Export.Translators
                     result.TaskStatus = ReviewTaskStatus.Canceling;
                     break;
                 case ExportJobState.Aborted:
+                case ExportJobState.Succeeded:
                     result.TaskStatus = ReviewTaskStatus.Completed;
                     break;
                 case ExportJobState.Failed:
@@ -46,6 +48,7 @@ namespace Syravex.Video.Modules.Export.Translators
                         break;
                     }
                 case ExportJobState.Completed:
+                case ExportJobState.InProgress:
                     result.TaskStatus = ReviewTaskStatus.Working;
                     result.ExportStatus = ReviewExportTaskState.ExportCompleted;
                     break;

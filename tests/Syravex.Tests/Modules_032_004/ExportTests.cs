@@ -9,12 +9,13 @@ namespace Syravex.Tests.Modules_032_004
 {
     /// <summary>
     /// Exports (004) in the running client, on the site stand-in's export service: a recorded
-    /// clip added to the pending exports and started from there.
+    /// clip added to the pending exports, started from there, listed in the export queue while it
+    /// runs and written to the export folder.
     /// </summary>
     public class ExportTests
     {
         [Fact]
-        public void ARecordedClipIsListedInThePendingExportsAndPassesTheExportChecks()
+        public void ARecordedClipGoesThroughThePendingExportsAndTheExportQueueToAFile()
         {
             string folder = Path.Combine(Path.GetTempPath(), "syravex-export-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -35,6 +36,13 @@ namespace Syravex.Tests.Modules_032_004
 
                     // The exports are checked (the range is on the site, the folder a folder) and the dialog closes.
                     Assert.True(client.DialogClosed());
+
+                    // The export runs in the export queue (its file named after the camera) until the site's file is saved.
+                    Assert.Equal(new[] { true }, PlayerTilesTests.Eventually(() => client.ExportQueue().Select(r => r.Split('|')[3].Trim().StartsWith("Export__Parking_")).ToArray(), true));
+                    Assert.Empty(PlayerTilesTests.Eventually(client.ExportQueue));
+                    Assert.Empty(client.PendingExports());
+                    string file = Assert.Single(Directory.GetFiles(folder, "Export__Parking_*.avi"));
+                    Assert.Equal("RIFF", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(file), 0, 4));
                 }
             }
             finally
