@@ -1,0 +1,125 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.EventBroker;
+using Syncfusion.Windows.Forms.Tools.MultiColumnTreeView;
+using Syravex.Tests.Modules_007_018;
+using Syravex.Tests.Modules_026;
+using Syravex.Tests.Shell;
+using Syravex.Video.Modules.Export;
+using Syravex.Video.Modules.Infrastructure.Interface;
+using Syravex.Video.Modules.Infrastructure.Interface.Services;
+using Xunit;
+
+namespace Syravex.Tests.Modules_032_004
+{
+    /// <summary>
+    /// The investigation pane (026) with 004's Burn binder: the open investigation exported
+    /// through the pending exports and the export queue.
+    /// </summary>
+    public class BinderExportSession : InvestigationSession
+    {
+        /// <summary>Presses Burn binder (004's button on the investigation binder tool bar).</summary>
+        public void BurnBinder()
+        {
+            Shell.BeginInvoke((MethodInvoker)delegate
+            {
+                Root.WorkItems.Select(w => w.Value).OfType<ControlledWorkItem<ExportModuleController>>().Single().Commands["ExportBinder"].Execute();
+            });
+        }
+
+        /// <summary>The texts of the rows of the pending exports list.</summary>
+        public string[] PendingExports()
+        {
+            return OnUI(() => Root.Services.Get<IPendingExportsTreeViewService>().Nodes.Cast<TreeNodeAdv>().Select(Row).ToArray());
+        }
+
+        /// <summary>The texts of the rows of the export queue.</summary>
+        public string[] ExportQueue()
+        {
+            return OnUI(() => Root.Services.Get<IExportQueueService>().Nodes.Cast<TreeNodeAdv>().Select(Row).ToArray());
+        }
+
+        private static string Row(TreeNodeAdv node)
+        {
+            return string.Join(" | ", new[] { node.Text }.Concat(node.SubItems.Cast<TreeNodeAdvSubItem>().Select(s => s.Text)));
+        }
+
+        private Form OpenDialog()
+        {
+            return Application.OpenForms.Cast<Form>().LastOrDefault(f => f != Shell && f.Visible && f.Modal);
+        }
+
+        /// <summary>Starts the pending exports (Start all) into the folder and presses Start in the dialog that opens.</summary>
+        public void StartPendingExports(string folder)
+        {
+            Shell.BeginInvoke((MethodInvoker)delegate
+            {
+                Root.EventTopics["StartAllPendingExports"].Fire(this, EventArgs.Empty, Root, PublicationScope.Global);
+            });
+            for (int i = 0; i < 300 && !OnUI(() => OpenDialog() != null); i++)
+                Thread.Sleep(100);
+            OnUI(() =>
+            {
+                Form dialog = OpenDialog();
+                Controls(dialog).Single(c => c.Name == "textBoxExportFolderPending").Text = folder;
+                Button start = Controls(dialog).OfType<Button>().Single(b => b.Text == "&Start" && b.Visible);
+                Shell.BeginInvoke((MethodInvoker)(() => typeof(Button).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(start, new object[] { EventArgs.Empty })));
+                return true;
+            });
+        }
+    }
+
+    /// <summary>
+    /// An investigation (026) exported through 004's Burn binder, on the site stand-in.
+    /// </summary>
+    public class BinderExportTests
+    {
+        [Fact]
+        public void AnInvestigationBinderIsExportedThroughThePendingExportsToItsFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "syravex-binder-" + Guid.NewGuid().ToString("N"));
+            string file = Path.Combine(Path.GetTempPath(), "syravex-gate-log-" + Guid.NewGuid().ToString("N") + ".txt");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(file, "22:40 van at the gate");
+            try
+            {
+                using (RunningShell<BinderExportSession> shell = new RunningShell<BinderExportSession>())
+                {
+                    BinderExportSession client = shell.Session;
+                    Assert.True(client.ShowInvestigations());
+                    Assert.Null(client.NewInvestigation("Gate van", "Van seen at the gate"));
+                    Assert.Equal("Gate van", PlayerTilesTests.Eventually(() => new[] { client.Current() }, "Gate van").Single());
+                    client.AddFileAttachment(file, "Gate log", "Written by the guard");
+                    client.Save("Gate log added");
+                    PlayerTilesTests.Eventually(() => client.OnSite("Gate van"), "Gate log: Written by the guard", "saved: Investigation Created", "saved: Gate log added");
+
+                    // The binder can be exported once the client's investigation holds its attachment.
+                    Assert.Equal(new[] { "Gate log" }, PlayerTilesTests.Eventually(client.Listed, "Gate log"));
+
+                    client.BurnBinder();
+                    Assert.Equal(new[] { "investigation" }, PlayerTilesTests.Eventually(() => client.PendingExports().Select(r => r.Split('|')[4].Trim()).ToArray(), "investigation"));
+                    client.StartPendingExports(folder);
+
+                    // The report and the attachment's file are written, and the export leaves the pending list and the export queue.
+                    Assert.Equal(new[] { ".html", ".txt" }, PlayerTilesTests.Eventually(() => Directory.GetFiles(folder).Select(Path.GetExtension).OrderBy(e => e).ToArray(), ".html", ".txt"));
+                    Assert.Empty(PlayerTilesTests.Eventually(client.ExportQueue));
+                    Assert.Empty(client.PendingExports());
+                    string report = File.ReadAllText(Directory.GetFiles(folder, "*.html").Single());
+                    Assert.Contains("Gate van", report);
+                    Assert.Contains("Written by the guard", report);
+                    Assert.Equal("22:40 van at the gate", File.ReadAllText(Directory.GetFiles(folder, "*.txt").Single()));
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+                File.Delete(file);
+            }
+        }
+    }
+}
