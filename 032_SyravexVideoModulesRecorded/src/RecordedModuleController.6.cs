@@ -411,7 +411,7 @@ namespace Syravex.Video.Modules.Recorded
         {
             // The target is the selected tree node, not the sender, so the menu item and the
             // command both act on the current selection.
-            SiteTreeNode siteNode = m_RecordedTreeViewService.SelectedNode as SiteTreeNode;
+            SiteTreeNode siteNode = RecordedTreeViewServiceProp.SelectedNode as SiteTreeNode;
             if (siteNode != null)
             {
                 string siteID = siteNode.BaseData.SiteID;

@@ -215,14 +215,16 @@ namespace Syravex.Video.Modules.Cameras.Services
             {
                 foreach (var siteId in sites)
                 {
-                    if (m_GroupsCache.ContainsKey(siteId))
+                    // A site is answered from the cache when the cache holds its root group
+                    // ("Cameras"); a site whose root has another name is asked again (the
+                    // translator hands back the groups it cached).
+                    if (m_GroupsCache.ContainsKey(siteId) && m_GroupsCache[siteId].Values.Any(g => g.Name == "Cameras"))
                     {
 
                         foreach (IReviewCameraGroup grp in m_GroupsCache[siteId].Values)
                         {
                             // On a cache hit, only groups named "Cameras" (case-sensitive) are
-                            // returned for the site. A cached site with no such group adds no
-                            // entry to the results.
+                            // returned for the site.
                             if (grp.Name == "Cameras")
                             {
                                 IList<IReviewCameraGroup> groups = new List<IReviewCameraGroup>();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -31,6 +32,80 @@ namespace Syravex.Tests.Modules_032_004
                     .Invoke(tab, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0) });
                 return (ApplicationMode)Root.State["ApplicationMode"];
             });
+        }
+
+        /// <summary>The texts of the recorded tree's nodes under the node at the path of texts (the top level for none).</summary>
+        public string[] RecordedTree(params string[] path)
+        {
+            return OnUI(() =>
+            {
+                TreeNodeAdv node = RecordedNode(path);
+                IEnumerable<TreeNodeAdv> level = path.Length == 0 ? Root.Services.Get<IRecordedTreeViewService>().Nodes.Cast<TreeNodeAdv>()
+                    : node == null ? new TreeNodeAdv[0] : node.Nodes.Cast<TreeNodeAdv>();
+                return level.Select(n => n.Text).OrderBy(t => t).ToArray();
+            });
+        }
+
+        private TreeNodeAdv RecordedNode(string[] path)
+        {
+            TreeNodeAdv node = null;
+            IEnumerable<TreeNodeAdv> level = Root.Services.Get<IRecordedTreeViewService>().Nodes.Cast<TreeNodeAdv>();
+            foreach (string text in path)
+            {
+                node = level.FirstOrDefault(n => n.Text == text);
+                if (node == null)
+                    return null;
+                level = node.Nodes.Cast<TreeNodeAdv>();
+            }
+            return node;
+        }
+
+        /// <summary>Selects the recorded tree's node at the path, as a click on it does.</summary>
+        public void SelectRecorded(params string[] path)
+        {
+            OnUI(() =>
+            {
+                Root.Services.Get<IRecordedTreeViewService>().Select((NGTreeNode)RecordedNode(path));
+                return true;
+            });
+        }
+
+        /// <summary>The texts of the recorded list (the content of the node selected in the recorded tree).</summary>
+        public string[] RecordedList()
+        {
+            return OnUI(() => Root.Services.Get<IRecordedListViewService>().Nodes.Cast<TreeNodeAdv>().Select(n => n.Text).OrderBy(t => t).ToArray());
+        }
+
+        /// <summary>
+        /// Double-clicks the camera in the recorded list (the list's window gets the message) once
+        /// the list shows it where the click lands; the query dialog it opens is modal, so this
+        /// returns as the click is posted.
+        /// </summary>
+        public void DoubleClickInRecordedList(string name)
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                Point point = Point.Empty;
+                TreeNodeAdv node = OnUI(() =>
+                {
+                    TreeNodeAdv shown = Root.Services.Get<IRecordedListViewService>().Nodes.Cast<TreeNodeAdv>().SingleOrDefault(n => n.Text == name);
+                    if (shown == null || shown.Bounds.Height == 0)
+                        return null;
+                    point = new Point(shown.Bounds.X + 5, shown.Bounds.Y + shown.Bounds.Height / 2);
+                    return shown.TreeView.GetNodeAtPoint(point) == shown ? shown : null;
+                });
+                if (node != null)
+                {
+                    Shell.BeginInvoke((MethodInvoker)delegate
+                    {
+                        Message message = Message.Create(node.TreeView.Handle, 515, IntPtr.Zero, (IntPtr)((point.Y << 16) | point.X));
+                        typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(node.TreeView, new object[] { message });
+                    });
+                    return;
+                }
+                Thread.Sleep(100);
+            }
+            throw new InvalidOperationException(name + " is not shown in the recorded list");
         }
 
         /// <summary>The frame time the camera's tile shows (its playback position).</summary>

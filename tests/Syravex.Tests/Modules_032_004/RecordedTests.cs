@@ -24,6 +24,27 @@ namespace Syravex.Tests.Modules_032_004
         }
 
         [Fact]
+        public void RecordedTreeListsTheSiteCamerasAndOneDoubleClickedPlaysInATile()
+        {
+            using (RunningShell<RecordedSession> shell = Start(null))
+            {
+                RecordedSession client = shell.Session;
+                Assert.Equal(new[] { "Inside", "Outside" }, PlayerTilesTests.Eventually(() => client.RecordedTree("Stand-in Site", "All Cameras"), "Inside", "Outside"));
+                client.SelectRecorded("Stand-in Site", "All Cameras");
+                Assert.Equal(new[] { "Entrance", "Inside", "Loading Dock", "Outside", "Parking" },
+                    PlayerTilesTests.Eventually(client.RecordedList, "Entrance", "Inside", "Loading Dock", "Outside", "Parking"));
+
+                client.DoubleClickInRecordedList("Parking");
+                client.QueryRange(new DateTime(2024, 3, 1, 8, 10, 0), null, 10);
+                client.Press("OK");
+                Assert.True(client.DialogClosed());
+                Assert.Equal(new[] { "0,0 Parking Recorded Play" }, PlayerTilesTests.Eventually(client.Tiles, "0,0 Parking Recorded Play"));
+                // The live tree keeps its own groups beside the recorded one.
+                Assert.Equal(new[] { "All Cameras", "Monitors" }, client.Tree("Stand-in Site"));
+            }
+        }
+
+        [Fact]
         public void ReversedRangeIsRefused()
         {
             using (RunningShell<RecordedSession> shell = Start(null))
