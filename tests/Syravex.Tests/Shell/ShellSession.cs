@@ -315,9 +315,10 @@ namespace Syravex.Tests.Shell
             OnUI(() =>
             {
                 Root.WorkItems["LiveWorkItem"].Commands["ShowSearchPane"].Execute();
-                // The recorded pane has a cameras' criteria view of its own, hidden in live mode.
-                Controls(m_App.Shell).Single(c => c.GetType().Name == "CameraSearchView" && c.Visible).Controls.Find("m_CameraNameTextBox", true).Single().Text = name;
-                Control search = Controls(m_App.Shell).Single(c => c.GetType().Name == "LiveSearchView").Controls.Find("m_SearchBtn", true).Single();
+                // The recorded pane has a cameras' criteria view of its own: the live search view's is typed into.
+                Control view = Controls(m_App.Shell).Single(c => c.GetType().Name == "LiveSearchView");
+                Controls(view).Single(c => c.GetType().Name == "CameraSearchView").Controls.Find("m_CameraNameTextBox", true).Single().Text = name;
+                Control search = view.Controls.Find("m_SearchBtn", true).Single();
                 typeof(Button).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(search, new object[] { EventArgs.Empty });
                 return true;
             });
