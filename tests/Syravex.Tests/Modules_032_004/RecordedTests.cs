@@ -29,10 +29,11 @@ namespace Syravex.Tests.Modules_032_004
             using (RunningShell<RecordedSession> shell = Start(null))
             {
                 RecordedSession client = shell.Session;
-                Assert.Equal(new[] { "Inside", "Outside" }, PlayerTilesTests.Eventually(() => client.RecordedTree("Stand-in Site", "All Cameras"), "Inside", "Outside"));
+                Assert.Equal(new[] { "All Cameras" }, PlayerTilesTests.Eventually(() => client.RecordedTree("Stand-in Site"), "All Cameras"));
                 client.SelectRecorded("Stand-in Site", "All Cameras");
                 Assert.Equal(new[] { "Entrance", "Inside", "Loading Dock", "Outside", "Parking" },
                     PlayerTilesTests.Eventually(client.RecordedList, "Entrance", "Inside", "Loading Dock", "Outside", "Parking"));
+                Assert.Equal(new[] { "Inside", "Outside" }, PlayerTilesTests.Eventually(() => client.RecordedTree("Stand-in Site", "All Cameras"), "Inside", "Outside"));
 
                 client.DoubleClickInRecordedList("Parking");
                 client.QueryRange(new DateTime(2024, 3, 1, 8, 10, 0), null, 10);
