@@ -889,9 +889,13 @@ namespace Syravex.Video.Modules.DiscWriter.Services
 			return true;
 		}
 
+		/// <summary>
+		/// A drive the engine did not list as a recorder (no device) is not ready, so a readiness
+		/// check of such a drive answers false, as its callers expect.
+		/// </summary>
 		private bool DriveReady(SolteLin.Burner.Device device)
 		{
-			bool ret = (device.UnitReady == 0);
+			bool ret = (device != null && device.UnitReady == 0);
             ReviewHelper.Instance.WriteToLog(TraceLevel.Info, ("device is ready : " + ret.ToString()));
 			return ret;
 		}
