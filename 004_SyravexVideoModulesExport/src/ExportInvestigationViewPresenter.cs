@@ -2254,8 +2254,16 @@ namespace Syravex.Video.Modules.Export
                 }
                 catch (TypeLoadException)
                 {
-                    // Under Mono there is no kernel32: the drive's type is read from the system.
-                    return new DriveInfo(root).DriveType == DriveType.CDRom;
+                    // Under Mono there is no kernel32: the drive's type is read from the system
+                    // (a drive it does not have is no CD drive).
+                    try
+                    {
+                        return new DriveInfo(root).DriveType == DriveType.CDRom;
+                    }
+                    catch (ArgumentException)
+                    {
+                        return false;
+                    }
                 }
             }
             return false;

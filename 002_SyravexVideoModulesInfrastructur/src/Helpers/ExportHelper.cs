@@ -269,8 +269,16 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Helpers
             }
             catch (TypeLoadException)
             {
-                // Under Mono there is no kernel32: the system's drive types carry the same codes.
-                return (DriveTypes)(int)new DriveInfo(Path.GetPathRoot(path)).DriveType;
+                // Under Mono there is no kernel32: the system's drive types carry the same codes,
+                // and a drive the system does not have has no root directory, as GetDriveType says.
+                try
+                {
+                    return (DriveTypes)(int)new DriveInfo(Path.GetPathRoot(path)).DriveType;
+                }
+                catch (ArgumentException)
+                {
+                    return DriveTypes.Drive_No_Root_Dir;
+                }
             }
         }
         public static void CopyCodecFiles(IReviewVideoExportTask task)
