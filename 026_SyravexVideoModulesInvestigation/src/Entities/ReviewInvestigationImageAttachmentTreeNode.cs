@@ -17,7 +17,7 @@ namespace Syravex.Video.Modules.InvestigationManagement.Entities
         /// constructor.
         /// </summary>
         public ReviewInvestigationImageAttachmentTreeNode(IReviewInvestigationImageAttachment att, InvestigationImageIndex index)
-            : base(((IReviewObject)att).Name, ((IReviewObject)att).Name, ((IReviewObject)((Interfaces.IReviewInvestigationAttachment)att).CreatedBy).Name)
+            : base(((IReviewObject)att).Name, ((IReviewObject)att).Name, ((Interfaces.IReviewInvestigationAttachment)att).CreatedBy.Name)
         {
             m_Data = att;
             Text = ((IReviewObject)att).Name;

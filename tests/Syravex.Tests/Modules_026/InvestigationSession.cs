@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Tools.MultiColumnTreeView;
+using Syravex.Tests.Modules_032_004;
 using Syravex.Tests.Shell;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.ApplicationConstants;
@@ -22,9 +23,10 @@ namespace Syravex.Tests.Modules_026
 {
     /// <summary>
     /// The running client's investigation module (026): each member does on the shell's UI thread
-    /// what a user does in the investigation pane, or reads what it shows.
+    /// what a user does in the investigation pane, or reads what it shows; it plays recorded clips
+    /// as the recorded mode does.
     /// </summary>
-    public class InvestigationSession : ShellSession
+    public class InvestigationSession : RecordedSession
     {
         private InvestigationModuleController Controller
         {
@@ -129,6 +131,72 @@ namespace Syravex.Tests.Modules_026
                 System.Threading.Thread.Sleep(100);
         }
 
+        /// <summary>
+        /// Presses Add Attachment, picks the currently open videos, moves every one listed to the
+        /// right and presses Next; the texts the left list showed. When the attach window is
+        /// still open 30 seconds later, its windows (the media unavailable list over it, say) are
+        /// closed and this throws.
+        /// </summary>
+        public string[] AddOpenClips()
+        {
+            Post(() => Controller.WorkItem.Commands["InvestigationAddAttachmentCommand"].Execute());
+            Control add = WaitFor<AddAttachmentView>();
+            string[] offered = null;
+            Exception failure = null;
+            try
+            {
+                // The window's load shows the video page: the page is picked after it.
+                for (int i = 0; i < 300 && !OnUI(() => add.Created); i++)
+                    System.Threading.Thread.Sleep(100);
+                OnUI(() => ((RadioButton)add.Controls.Find("radioButtonPlayingItem", true).Single()).Checked = true);
+                Control open = WaitFor<AddCurrentlyOpenVideosView>();
+                offered = OnUI(() =>
+                {
+                    ListBox left = (ListBox)open.Controls.Find("LeftVideoList", true).Single();
+                    string[] texts = left.Items.Cast<object>().Select(o => o.ToString()).ToArray();
+                    for (int i = 0; i < left.Items.Count; i++)
+                        left.SetSelected(i, true);
+                    Click(open.Controls.Find("btnAdd", true).Single());
+                    Post(() => Click(open.Controls.Find("btnNext", true).Single()));
+                    return texts;
+                });
+                for (int i = 0; i < 300 && OnUI(() => !add.IsDisposed && add.Visible); i++)
+                    System.Threading.Thread.Sleep(100);
+            }
+            catch (Exception ex)
+            {
+                failure = ex;
+            }
+            if (OnUI(() => !add.IsDisposed && add.Visible))
+                throw new InvalidOperationException("The attach window stayed open; closed: " + string.Join(" / ", CloseDialogs()), failure);
+            if (failure != null)
+                throw new InvalidOperationException("The attach failed", failure);
+            return offered;
+        }
+
+        /// <summary>Closes the open dialogs, the topmost first, until no dialog's loop runs; their titles.</summary>
+        private string[] CloseDialogs()
+        {
+            List<string> closed = new List<string>();
+            for (int i = 0; i < 100; i++)
+            {
+                bool open = OnUI(() =>
+                {
+                    Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != Shell && f.Visible && f.Modal);
+                    if (top != null)
+                    {
+                        closed.Add(top.Text);
+                        top.Close();
+                    }
+                    return top != null || new System.Diagnostics.StackTrace().GetFrames().Any(f => f.GetMethod().Name == "ShowDialog");
+                });
+                if (!open)
+                    break;
+                System.Threading.Thread.Sleep(200);
+            }
+            return closed.ToArray();
+        }
+
         /// <summary>The texts of the investigations list (the open investigation's attachments when one is open).</summary>
         public string[] Listed()
         {
@@ -160,6 +228,19 @@ namespace Syravex.Tests.Modules_026
             return investigation.Attachments.Cast<IInvestigationAttachment>()
                 .Select(a => a.Name + ": " + a.Description)
                 .Concat(manager.GetRevisionHistory(investigation).Cast<IInvestigationRevision>().Select(r => "saved: " + r.Annotation))
+                .ToArray();
+        }
+
+        /// <summary>
+        /// The site's own record of the investigation's clips: camera, start and end, in the site
+        /// time the client shows.
+        /// </summary>
+        public string[] ClipsOnSite(string name)
+        {
+            IInvestigationManager manager = (IInvestigationManager)Site.GetObject("6DBDC3EF-DD53-4e50-B5D7-7DA310396CE3");
+            IInvestigation investigation = manager.GetAllInvestigations().Cast<IInvestigation>().Single(i => i.Name == name);
+            return investigation.Attachments.OfType<IInvestigationVideoAttachment>()
+                .Select(a => a.Camera.Name + " " + SiteTimeShown(a.Start).ToString("yyyy-MM-dd HH:mm") + " - " + SiteTimeShown(a.End).ToString("HH:mm"))
                 .ToArray();
         }
 

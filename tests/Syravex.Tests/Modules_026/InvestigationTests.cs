@@ -52,6 +52,39 @@ namespace Syravex.Tests.Modules_026
         }
 
         [Fact]
+        public void ANewInvestigationIsMadeFromTheOpenRecordedClipSavedAndReadBack()
+        {
+            m_Shell.RecordedMode();
+            m_Shell.DisplayRecorded("102");
+            m_Shell.QueryRange(new DateTime(2024, 3, 1, 8, 10, 0), null, 10);
+            m_Shell.Press("OK");
+            Assert.True(m_Shell.DialogClosed());
+            Assert.Equal(new[] { "0,0 Parking Recorded Play" }, Eventually(m_Shell.Tiles, "0,0 Parking Recorded Play"));
+            try
+            {
+                Assert.True(m_Shell.ShowInvestigations());
+                Assert.Null(m_Shell.NewInvestigation("Van at the gate", "From the parking clip"));
+                Assert.Equal("Van at the gate", Eventually(() => new[] { m_Shell.Current() }, "Van at the gate").Single());
+
+                string[] offered = m_Shell.AddOpenClips();
+                Assert.Equal(new[] { "Parking - 03/01/2024 08:10:00" }, offered);
+                Assert.Equal(offered, Eventually(m_Shell.Listed, offered));
+                m_Shell.Save("Clip added");
+
+                Assert.Equal(new[] { "Parking 2024-03-01 08:10 - 08:20" }, Eventually(() => m_Shell.ClipsOnSite("Van at the gate"), "Parking 2024-03-01 08:10 - 08:20"));
+                Assert.Equal(new[] { "saved: Investigation Created", "saved: Clip added" },
+                    Eventually(() => m_Shell.OnSite("Van at the gate").Where(t => t.StartsWith("saved: ")).ToArray(), "saved: Investigation Created", "saved: Clip added"));
+                m_Shell.Open("Van at the gate");
+                Assert.Equal(offered, Eventually(m_Shell.Listed, offered));
+                m_Shell.Delete();
+            }
+            finally
+            {
+                m_Shell.CloseAllTiles();
+            }
+        }
+
+        [Fact]
         public void ANewInvestigationGetsANoteAndAnAttachmentIsSavedOpenedAgainAndDeleted()
         {
             string file = Path.Combine(Path.GetTempPath(), "w17-gate-log-" + Guid.NewGuid().ToString("N") + ".txt");

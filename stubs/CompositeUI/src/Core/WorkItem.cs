@@ -244,7 +244,17 @@ namespace Microsoft.Practices.CompositeUI
                     m_Built[item] = undo;
                 }
                 if (control != null)
-                    CabBuilder.RegisterChildControls(control, this);
+                {
+                    // The nested workspaces and smart parts leave the WorkItem with the control, so
+                    // a view made again finds its own under their names.
+                    List<Control> added = new List<Control>();
+                    CabBuilder.RegisterChildControls(control, this, added);
+                    foreach (Control child in added)
+                    {
+                        Control nested = child;
+                        undo.Add(delegate { RemoveObject(nested); });
+                    }
+                }
             }
             catch
             {

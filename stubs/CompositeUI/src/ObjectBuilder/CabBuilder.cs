@@ -164,9 +164,9 @@ namespace Microsoft.Practices.CompositeUI.ObjectBuilder
 
         /// <summary>
         /// Adds the nested workspaces (by control name) and [SmartPart] controls of a control to the
-        /// WorkItem, so they are built up too.
+        /// WorkItem, so they are built up too; each one added goes into <paramref name="added"/>.
         /// </summary>
-        internal static void RegisterChildControls(Control control, WorkItem workItem)
+        internal static void RegisterChildControls(Control control, WorkItem workItem, List<Control> added)
         {
             Control[] children = new Control[control.Controls.Count];
             control.Controls.CopyTo(children, 0);
@@ -177,15 +177,17 @@ namespace Microsoft.Practices.CompositeUI.ObjectBuilder
                 if (child is IWorkspace && !String.IsNullOrEmpty(child.Name) && !workItem.Items.Contains(child.Name))
                 {
                     workItem.Workspaces.Add((IWorkspace)child, child.Name);
+                    added.Add(child);
                 }
                 else if (child.GetType().IsDefined(typeof(SmartPartAttribute), true))
                 {
                     string id = String.IsNullOrEmpty(child.Name) || workItem.Items.Contains(child.Name) ? null : child.Name;
                     workItem.SmartParts.Add(child, id);
+                    added.Add(child);
                 }
                 else
                 {
-                    RegisterChildControls(child, workItem);
+                    RegisterChildControls(child, workItem, added);
                 }
             }
         }
