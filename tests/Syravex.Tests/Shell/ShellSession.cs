@@ -257,6 +257,13 @@ namespace Syravex.Tests.Shell
             });
         }
 
+        /// <summary>The mode tabs on the shell's main tool bar from left to right, each as "type left-right".</summary>
+        public string[] ModeTabs()
+        {
+            return OnUI(() => m_App.Shell.MainToolBarContainer.Controls.Cast<Control>().OrderBy(c => c.Left)
+                .Select(c => c.GetType().Name + " " + c.Left + "-" + c.Right).ToArray());
+        }
+
         /// <summary>The texts of the live tree's nodes under the node at the path of texts (the top level for none).</summary>
         public string[] Tree(params string[] path)
         {

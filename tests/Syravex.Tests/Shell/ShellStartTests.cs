@@ -107,6 +107,12 @@ namespace Syravex.Tests.Shell
         }
 
         [Fact]
+        public void ModeTabsLieSideBySideInTheOrderTheModulesAddThem()
+        {
+            Assert.Equal(new[] { "LiveTabView 0-65", "RecordedTabView 65-160", "InvestigationTabView 160-250" }, m_Shell.ModeTabs());
+        }
+
+        [Fact]
         public void LiveTreeShowsTheSiteWithItsCameraGroupsCamerasAndMonitors()
         {
             Assert.Equal(new[] { "Stand-in Site" }, Eventually(() => m_Shell.Tree(), "Stand-in Site"));

@@ -74,7 +74,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
         public void UpdateStateButtonsLocation()
         {
             int x = 0;
-            for (int i = Controls.Count - 1; i >= 0; i--)
+            for (int i = 0; i < Controls.Count; i++)
             {
                 NGStateButton button = Controls[i] as NGStateButton;
                 if (button == null || !button.Visible)
@@ -82,6 +82,17 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
                 button.Location = new Point(x, 0);
                 x += button.Width;
             }
+        }
+
+        /// <summary>
+        /// A button reads as not visible while the bar's form is not shown yet (the modules add
+        /// theirs before), so the bar lays them out again once it is shown.
+        /// </summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible)
+                UpdateStateButtonsLocation();
         }
 
         protected override void OnControlAdded(ControlEventArgs e)
