@@ -147,6 +147,13 @@ namespace Syravex.Tests.Modules_032_004
             return Controls(dialog).OfType<IRecordedQueryTimeView>().Single();
         }
 
+        /// <summary>The size of the open video query dialog's time view (empty when no dialog opens).</summary>
+        public Size QueryTimeSize()
+        {
+            Dialog();
+            return OnUI(() => Application.OpenForms.Cast<Form>().Any(f => f != Shell && f.Visible && f.Modal) ? ((Control)QueryTime()).Size : Size.Empty);
+        }
+
         /// <summary>
         /// In the open video query dialog: the start (site time), and the end, given (Manual) or
         /// as a duration in minutes (null end).

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using Syravex.Tests.Modules_007_018;
@@ -61,6 +62,27 @@ namespace Syravex.Tests.Modules_032_004
                 client.Press("Cancel");
                 Assert.True(client.DialogClosed());
                 Assert.Empty(client.Tiles());
+            }
+        }
+
+        [Fact]
+        public void QueryDialogShowsItsTimeViewAndOpensAgainAfterItClosed()
+        {
+            using (RunningShell<RecordedSession> shell = Start(null))
+            {
+                RecordedSession client = shell.Session;
+                client.DisplayRecorded("102");
+                Size first = client.QueryTimeSize();
+                client.Press("Cancel");
+                Assert.True(client.DialogClosed());
+                Assert.True(first.Height > 0, "the time view is " + first);
+
+                client.DisplayRecorded("102");
+                Assert.NotEqual(Size.Empty, client.QueryTimeSize());
+                client.QueryRange(new DateTime(2024, 3, 1, 8, 10, 0), null, 10);
+                client.Press("OK");
+                Assert.True(client.DialogClosed());
+                Assert.Equal(new[] { "0,0 Parking Recorded Play" }, PlayerTilesTests.Eventually(client.Tiles, "0,0 Parking Recorded Play"));
             }
         }
 

@@ -748,5 +748,19 @@ namespace Syravex.Video.Modules.Infrastructure.UI.WorkSpaces
         }
 
         #endregion Constructors
+
+        #region Protected Methods
+
+        /// <summary>
+        /// Shows the smart part in its window and disposes it when the window closes (a closed
+        /// modal window is only hidden), which also takes it out of its WorkItem.
+        /// </summary>
+        protected override void OnShow(Control smartPart, WindowSmartPartInfo smartPartInfo)
+        {
+            GetOrCreateForm(smartPart).FormClosed += delegate { smartPart.Dispose(); };
+            base.OnShow(smartPart, smartPartInfo);
+        }
+
+        #endregion Protected Methods
     }
 }

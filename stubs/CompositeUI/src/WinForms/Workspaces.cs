@@ -179,13 +179,12 @@ namespace Microsoft.Practices.CompositeUI.WinForms
             smartPart.Show();
         }
 
-        /// <summary>Moves the smart part to the zone the information names, filling it.</summary>
+        /// <summary>Moves the smart part to the zone the information names; the smart part keeps its own size and dock.</summary>
         protected virtual void OnApplySmartPartInfo(Control smartPart, ZoneSmartPartInfo smartPartInfo)
         {
             Control zone = Zone(smartPartInfo.ZoneName);
             if (smartPart.Parent != zone)
                 zone.Controls.Add(smartPart);
-            smartPart.Dock = DockStyle.Fill;
         }
 
         /// <summary>Adds the smart part to its zone.</summary>
