@@ -26,6 +26,8 @@ namespace Syravex.Video.Modules.InvestigationManagement
         public InvestigationAddCommentView()
         {
             Name = "InvestigationAddCommentView";
+            // Wide enough for the sensitive box and both buttons on one row.
+            Size = new System.Drawing.Size(320, 80);
             m_CommentTextBox.Name = "CommentTextBox";
             m_CommentTextBox.Dock = DockStyle.Top;
             m_SensitiveCheckBox.Name = "SensitiveCheckBox";

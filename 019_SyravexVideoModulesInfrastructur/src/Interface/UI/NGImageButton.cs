@@ -187,7 +187,8 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
         }
 
         /// <summary>
-        /// Reads the state images from the selected skin.
+        /// Reads the state images from the selected skin; a button still at its default size takes
+        /// the size of its default image.
         /// </summary>
         public void InitSkin()
         {
@@ -200,6 +201,9 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
             m_HoverImage = SkinManager.Instance.GetImage(m_HoverImageName);
             m_PressedImage = SkinManager.Instance.GetImage(m_PressedImageName);
             m_DisabledImage = SkinManager.Instance.GetImage(m_DisabledImageName);
+            // A button no caller sized takes the size of its default image.
+            if (m_DefaultImage != null && Size == DefaultSize)
+                Size = m_DefaultImage.Size;
             Invalidate();
         }
 

@@ -82,6 +82,8 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
             //The ContextMenuStrip is created up front, so it is never null when the context menu is shown
             //and its item click handlers are attached.
             ContextMenuStrip = new System.Windows.Forms.ContextMenuStrip();
+            // A menu that no handler filled does not open (as .NET does; Mono showed it empty).
+            ContextMenuStrip.Opening += (sender, e) => e.Cancel |= ContextMenuStrip.Items.Count == 0;
         }
 
         #region Event Handlers
