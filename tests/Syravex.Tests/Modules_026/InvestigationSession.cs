@@ -16,6 +16,7 @@ using Syravex.Video.Modules.InvestigationManagement;
 using Syravex.Video.Modules.InvestigationManagement.Entities;
 using Syravex.Video.Modules.InvestigationManagement.Services;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
+using Syravex.Video.Modules.Infrastructure.Interface.UI;
 using Syravex.VideoSolutions.Business.Client;
 using Syravex.VideoSolutions.Business.Common;
 
@@ -42,6 +43,22 @@ namespace Syravex.Tests.Modules_026
                 typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(tab, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
                 return (ApplicationMode)Root.State[StateNames.ApplicationMode] == ApplicationMode.InvestigationManagement;
+            });
+        }
+
+        /// <summary>
+        /// The image buttons of the binder toolbar and the attachment strip that do not lie
+        /// wholly inside the investigation pane (by accessible name or text).
+        /// </summary>
+        public string[] ButtonsOutsideThePane()
+        {
+            return OnUI(() =>
+            {
+                Control pane = (Control)Controller.WorkItem.SmartParts["InvestigationPaneView"];
+                return Controls(Controller.GetUIExtentionStripBar()).Concat(Controls(Controller.GetUIExtentionViewAttachmentStripBar()))
+                    .OfType<NGImageButton>()
+                    .Where(b => !pane.ClientRectangle.Contains(pane.RectangleToClient(b.RectangleToScreen(b.ClientRectangle))))
+                    .Select(b => b.AccessibleName ?? b.Text).ToArray();
             });
         }
 
@@ -211,7 +228,10 @@ namespace Syravex.Tests.Modules_026
             OnUI(() =>
             {
                 view.Comment = comment;
-                Post(() => Click(view.Controls.Find("OkButton", true).Single()));
+                Control ok = view.Controls.Find("OkButton", true).Single();
+                if (!view.ClientRectangle.Contains(view.RectangleToClient(ok.RectangleToScreen(ok.ClientRectangle))))
+                    throw new InvalidOperationException("The save comment window does not show its OK button.");
+                Post(() => Click(ok));
                 return true;
             });
         }

@@ -43,6 +43,14 @@ namespace Syravex.Tests.Modules_026
         }
     
         [Fact]
+        public void TheBinderAndAttachmentButtonsLieInsideThePane()
+        {
+            Assert.True(m_Shell.ShowInvestigations());
+
+            Assert.Empty(m_Shell.ButtonsOutsideThePane());
+        }
+
+        [Fact]
         public void AnInvestigationWithAnEmptyNameIsRefused()
         {
             Assert.True(m_Shell.ShowInvestigations());
