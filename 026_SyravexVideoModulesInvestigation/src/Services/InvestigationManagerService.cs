@@ -602,6 +602,7 @@ namespace Syravex.Video.Modules.InvestigationManagement.Services
             IReviewFile file = rf.File;
             file.Path = path;
             file.Name = filename;
+            rf.FileName = filename;
 
             IUserInformationService uis = WorkItem.Services.Get<IUserInformationService>();
             rf.CreatedBy = new ReviewUserData(String.Empty, uis.UserName);
