@@ -1,12 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI;
-using Microsoft.Practices.CompositeUI.EventBroker;
-using Syncfusion.Windows.Forms.Tools.MultiColumnTreeView;
 using Syravex.Tests.Modules_007_018;
 using Syravex.Tests.Modules_026;
 using Syravex.Tests.Shell;
@@ -29,47 +25,6 @@ namespace Syravex.Tests.Modules_032_004
             Shell.BeginInvoke((MethodInvoker)delegate
             {
                 Root.WorkItems.Select(w => w.Value).OfType<ControlledWorkItem<ExportModuleController>>().Single().Commands["ExportBinder"].Execute();
-            });
-        }
-
-        /// <summary>The texts of the rows of the pending exports list.</summary>
-        public string[] PendingExports()
-        {
-            return OnUI(() => Root.Services.Get<IPendingExportsTreeViewService>().Nodes.Cast<TreeNodeAdv>().Select(Row).ToArray());
-        }
-
-        /// <summary>The texts of the rows of the export queue.</summary>
-        public string[] ExportQueue()
-        {
-            return OnUI(() => Root.Services.Get<IExportQueueService>().Nodes.Cast<TreeNodeAdv>().Select(Row).ToArray());
-        }
-
-        private static string Row(TreeNodeAdv node)
-        {
-            return string.Join(" | ", new[] { node.Text }.Concat(node.SubItems.Cast<TreeNodeAdvSubItem>().Select(s => s.Text)));
-        }
-
-        private Form OpenDialog()
-        {
-            return Application.OpenForms.Cast<Form>().LastOrDefault(f => f != Shell && f.Visible && f.Modal);
-        }
-
-        /// <summary>Starts the pending exports (Start all) into the folder and presses Start in the dialog that opens.</summary>
-        public void StartPendingExports(string folder)
-        {
-            Shell.BeginInvoke((MethodInvoker)delegate
-            {
-                Root.EventTopics["StartAllPendingExports"].Fire(this, EventArgs.Empty, Root, PublicationScope.Global);
-            });
-            for (int i = 0; i < 300 && !OnUI(() => OpenDialog() != null); i++)
-                Thread.Sleep(100);
-            OnUI(() =>
-            {
-                Form dialog = OpenDialog();
-                Controls(dialog).Single(c => c.Name == "textBoxExportFolderPending").Text = folder;
-                Button start = Controls(dialog).OfType<Button>().Single(b => b.Text == "&Start" && b.Visible);
-                Shell.BeginInvoke((MethodInvoker)(() => typeof(Button).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(start, new object[] { EventArgs.Empty })));
-                return true;
             });
         }
     }
