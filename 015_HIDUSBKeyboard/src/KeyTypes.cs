@@ -1,7 +1,10 @@
 namespace HID_USB_Keyboard
 {
     /// <summary>
-    /// Actions a keyboard button can be mapped to; None leaves the button unmapped.
+    /// Actions a keyboard button can be mapped to; None leaves the button unmapped. The val values
+    /// are the PTZ functions; after them come the keypad's keys, whose sequences the client's USB
+    /// keyboard commands read (digits then Camera shows a camera, digits then Enter goes to a
+    /// PTZ preset, the keypad's arrows move the selected tile, its period shows the tiles' numbers).
     /// </summary>
     public enum KeyTypes
     {
@@ -39,6 +42,26 @@ namespace HID_USB_Keyboard
         valAutoFocus,
         valAutoIris,
         valMenu,
+        One,
+        Two,
+        Three,
+        Four,
+        Five,
+        Six,
+        Seven,
+        Eight,
+        Nine,
+        Zero,
+        Camera,
+        Monitor,
+        Site,
+        Enter,
+        Tag,
+        Keypad_4,
+        Keypad_6,
+        Keypad_PageUp,
+        Keypad_PageDown,
+        Keypad_Period,
     }
 
     /// <summary>

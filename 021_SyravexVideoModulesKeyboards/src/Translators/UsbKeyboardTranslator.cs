@@ -150,6 +150,67 @@ namespace Syravex.Video.Modules.Keyboards.Translators
                     case KeyTypes.valMenu:
                         resultList.Add(ReviewUsbKey.valMenu);
                         break;
+                    // The keypad's keys, which the modules' USB keyboard commands read.
+                    case KeyTypes.One:
+                        resultList.Add(ReviewUsbKey.One);
+                        break;
+                    case KeyTypes.Two:
+                        resultList.Add(ReviewUsbKey.Two);
+                        break;
+                    case KeyTypes.Three:
+                        resultList.Add(ReviewUsbKey.Three);
+                        break;
+                    case KeyTypes.Four:
+                        resultList.Add(ReviewUsbKey.Four);
+                        break;
+                    case KeyTypes.Five:
+                        resultList.Add(ReviewUsbKey.Five);
+                        break;
+                    case KeyTypes.Six:
+                        resultList.Add(ReviewUsbKey.Six);
+                        break;
+                    case KeyTypes.Seven:
+                        resultList.Add(ReviewUsbKey.Seven);
+                        break;
+                    case KeyTypes.Eight:
+                        resultList.Add(ReviewUsbKey.Eight);
+                        break;
+                    case KeyTypes.Nine:
+                        resultList.Add(ReviewUsbKey.Nine);
+                        break;
+                    case KeyTypes.Zero:
+                        resultList.Add(ReviewUsbKey.Zero);
+                        break;
+                    case KeyTypes.Camera:
+                        resultList.Add(ReviewUsbKey.Camera);
+                        break;
+                    case KeyTypes.Monitor:
+                        resultList.Add(ReviewUsbKey.Monitor);
+                        break;
+                    case KeyTypes.Site:
+                        resultList.Add(ReviewUsbKey.Site);
+                        break;
+                    case KeyTypes.Enter:
+                        resultList.Add(ReviewUsbKey.Enter);
+                        break;
+                    case KeyTypes.Tag:
+                        resultList.Add(ReviewUsbKey.Tag);
+                        break;
+                    case KeyTypes.Keypad_4:
+                        resultList.Add(ReviewUsbKey.Keypad_4);
+                        break;
+                    case KeyTypes.Keypad_6:
+                        resultList.Add(ReviewUsbKey.Keypad_6);
+                        break;
+                    case KeyTypes.Keypad_PageUp:
+                        resultList.Add(ReviewUsbKey.Keypad_PageUp);
+                        break;
+                    case KeyTypes.Keypad_PageDown:
+                        resultList.Add(ReviewUsbKey.Keypad_PageDown);
+                        break;
+                    case KeyTypes.Keypad_Period:
+                        resultList.Add(ReviewUsbKey.Keypad_Period);
+                        break;
 
                     // A key with no case here is logged and dropped, so the result can be shorter
                     // than the input. A new KeyTypes value needs its own case to reach the

@@ -1,9 +1,29 @@
-// Stand-in for Microsoft.DirectX.DirectInput, written from its one caller, 015's
-// KeyboardConfigurator (a USB keyboard/joystick set-up window). DirectInput is a device layer;
-// this machine has no DirectInput and no joystick, so Manager enumerates no device and a Device
-// cannot be opened. The rest is the surface the caller compiles against.
+// Stand-in for Microsoft.DirectX.DirectInput, written from its callers, 015's KeyboardConfigurator
+// (a USB keyboard/joystick set-up window) and USBKeyboardHandler (which reads the keyboard in the
+// client). DirectInput is a device layer and this machine has no joystick, so the stand-in plays
+// one attached game-control device, a joystick, when the environment variable
+// SYRAVEX_DIRECTINPUT_DEVICE names its state file, for as long as that file exists:
+//
+//     export SYRAVEX_DIRECTINPUT_DEVICE=/tmp/usbkeyboard.state
+//
+// Its product name is "StandInJoystick" and its sub-type 2 (a standard joystick), so the
+// configurator's file for it is "StandInJoystick_Type2.xml". The state file is plain text, read
+// again on each read of the joystick's state, one "name=value" a line ('#' starts a comment):
+//
+//     buttons=3,10     # the pressed buttons, by number from 0 (none: empty or no line)
+//     x=32767          # the X, Y and Z axes' absolute positions (0 when the line is missing)
+//     y=32767
+//     z=32767
+//
+// Write the file whole (a new file renamed over it): a half-written file is read as it stands.
+// With its file removed, or a line that is none of these, the state read fails, as a removed
+// joystick's does.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 
 namespace Microsoft.DirectX.DirectInput
 {
@@ -66,6 +86,9 @@ namespace Microsoft.DirectX.DirectInput
 
         /// <summary>Gets the device's sub-type.</summary>
         public int DeviceSubType { get; internal set; }
+
+        /// <summary>The file the stand-in reads this device's state from.</summary>
+        internal string StateFile { get; set; }
     }
 
     /// <summary>
@@ -73,13 +96,38 @@ namespace Microsoft.DirectX.DirectInput
     /// </summary>
     public static class Manager
     {
+        /// <summary>The environment variable that names the stand-in joystick's state file.</summary>
+        internal const string DeviceVariable = "SYRAVEX_DIRECTINPUT_DEVICE";
+
         /// <summary>
-        /// Lists the devices of the given class. This machine has no DirectInput device, so the
-        /// list is always empty.
+        /// Lists the attached devices of the given class: the stand-in joystick while its state
+        /// file (named by SYRAVEX_DIRECTINPUT_DEVICE) exists, else none.
         /// </summary>
         public static IEnumerable<DeviceInstance> GetDevices(DeviceClass deviceClass, EnumDevicesFlags flags)
         {
-            return new DeviceInstance[0];
+            string stateFile = Environment.GetEnvironmentVariable(DeviceVariable);
+            if (deviceClass != DeviceClass.GameControl || string.IsNullOrEmpty(stateFile) || !File.Exists(stateFile))
+            {
+                return new DeviceInstance[0];
+            }
+            string fullPath = Path.GetFullPath(stateFile);
+            Guid instance;
+            using (MD5 md5 = MD5.Create())
+            {
+                instance = new Guid(md5.ComputeHash(Encoding.UTF8.GetBytes(fullPath)));
+            }
+            return new[]
+            {
+                new DeviceInstance
+                {
+                    InstanceGuid = instance,
+                    InstanceName = "StandInJoystick",
+                    ProductName = "StandInJoystick",
+                    DeviceType = DeviceType.Joystick,
+                    DeviceSubType = 2,
+                    StateFile = fullPath,
+                },
+            };
         }
     }
 
@@ -97,7 +145,55 @@ namespace Microsoft.DirectX.DirectInput
     /// </summary>
     public struct JoystickState
     {
+        /// <summary>Number of buttons a joystick state holds.</summary>
+        private const int ButtonCount = 128;
+
         private byte[] m_Buttons;
+
+        /// <summary>
+        /// Reads a state written as the top of this file describes: pressed buttons read 0x80.
+        /// </summary>
+        /// <exception cref="FormatException">A line is not "name=value" of a known name.</exception>
+        internal static JoystickState Parse(string[] lines)
+        {
+            JoystickState state = new JoystickState();
+            state.m_Buttons = new byte[ButtonCount];
+            foreach (string raw in lines)
+            {
+                string line = raw.Split('#')[0].Trim();
+                if (line.Length == 0)
+                {
+                    continue;
+                }
+                int equals = line.IndexOf('=');
+                if (equals < 0)
+                {
+                    throw new FormatException("Not a joystick state line: " + raw);
+                }
+                string value = line.Substring(equals + 1).Trim();
+                switch (line.Substring(0, equals).Trim().ToLowerInvariant())
+                {
+                    case "x":
+                        state.X = int.Parse(value, CultureInfo.InvariantCulture);
+                        break;
+                    case "y":
+                        state.Y = int.Parse(value, CultureInfo.InvariantCulture);
+                        break;
+                    case "z":
+                        state.Z = int.Parse(value, CultureInfo.InvariantCulture);
+                        break;
+                    case "buttons":
+                        foreach (string button in value.Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                        {
+                            state.m_Buttons[int.Parse(button, CultureInfo.InvariantCulture)] = 0x80;
+                        }
+                        break;
+                    default:
+                        throw new FormatException("Not a joystick state line: " + raw);
+                }
+            }
+            return state;
+        }
 
         /// <summary>Gets the X axis position.</summary>
         public int X { get; internal set; }
@@ -118,8 +214,8 @@ namespace Microsoft.DirectX.DirectInput
     }
 
     /// <summary>
-    /// An opened input device. Opening one looks the instance up among the attached devices; none
-    /// is attached on this machine, so the constructor always refuses.
+    /// An opened input device. Opening one looks the instance up among the attached devices (the
+    /// stand-in joystick, when its state file is named and exists).
     /// </summary>
     public class Device
     {
@@ -189,7 +285,11 @@ namespace Microsoft.DirectX.DirectInput
                 {
                     throw new InvalidOperationException("The device is not acquired.");
                 }
-                return new JoystickState();
+                if (!File.Exists(m_Instance.StateFile))
+                {
+                    throw new InvalidOperationException("The device " + m_Instance.InstanceName + " is no longer attached.");
+                }
+                return JoystickState.Parse(File.ReadAllLines(m_Instance.StateFile));
             }
         }
     }
