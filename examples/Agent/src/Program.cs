@@ -247,7 +247,8 @@ namespace Agent
 
         /// <summary>
         /// Answers as the site's directory service ("DirectoryService" at the agent's endpoint,
-        /// over the services' binary TCP remoting).
+        /// over the services' binary TCP remoting), and as its master agent there; the services it
+        /// hosts are reached at the same endpoint under their unique IDs.
         /// </summary>
         private void PublishDirectory()
         {
@@ -258,7 +259,7 @@ namespace Agent
             BinaryServerFormatterSinkProvider server = new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full };
             m_channel = new TcpChannel(properties, new BinaryClientFormatterSinkProvider(), server);
             ChannelServices.RegisterChannel(m_channel, false);
-            RemotingServices.Marshal(this, DirectoryServiceId, typeof(IDirectoryService));
+            RemotingServices.Marshal(this, DirectoryServiceId);
         }
 
         #region IAgentService
@@ -316,7 +317,8 @@ namespace Agent
         }
 
         /// <summary>
-        /// Hosts the service a generator registers (see <see cref="HostService"/>); false, the
+        /// Hosts the service a generator registers (see <see cref="HostService"/>); a service
+        /// hosted at an address of its own (another process's) is only published. False, the
         /// failure written out, when the profile names no service that can be started.
         /// </summary>
         public bool RegisterService(Profile profile)
@@ -325,6 +327,12 @@ namespace Agent
             {
                 Console.Error.WriteLine("A generator registered a profile that names no service.");
                 return false;
+            }
+            Endpoint endpoint = profile.Endpoints.GetPrivateEndpoint();
+            if (endpoint != null && !string.IsNullOrEmpty(endpoint.destination) && endpoint.destination != m_endpoint)
+            {
+                m_profiles.SetProfile(profile);
+                return true;
             }
             try
             {
