@@ -30,8 +30,11 @@ namespace Syravex.Tests.StreamingService
             throw new DirectoryNotFoundException("examples/Agent is not built");
         }
 
-        /// <summary>Starts Agent.exe in its folder on that vvs.config and waits until it runs its services.</summary>
-        internal static Process StartAgent(string vvsConfig)
+        /// <summary>
+        /// Starts Agent.exe in its folder on that vvs.config (with those environment variables)
+        /// and waits until it runs its services.
+        /// </summary>
+        internal static Process StartAgent(string vvsConfig, params string[] environment)
         {
             var info = new ProcessStartInfo("mono", "Agent.exe " + vvsConfig)
             {
@@ -39,6 +42,7 @@ namespace Syravex.Tests.StreamingService
                 RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
             };
             info.EnvironmentVariables["MONO_IOMAP"] = "all";
+            for (int i = 0; i + 1 < environment.Length; i += 2) info.EnvironmentVariables[environment[i]] = environment[i + 1];
             Process agent = Process.Start(info);
             var running = new ManualResetEvent(false);
             agent.OutputDataReceived += (s, e) => { if (e.Data != null && e.Data.StartsWith("Agent ")) running.Set(); };
