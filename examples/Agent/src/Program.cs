@@ -179,6 +179,11 @@ namespace Agent
                 domain.SetData("site.settings", AppDomain.CurrentDomain.GetData("site.settings"));
                 string[] type = profile.ReferenceType.Split(new[] { ',' }, 2);
                 service = (Service)domain.CreateInstanceAndUnwrap(type[1].Trim(), type[0].Trim());
+                service.Profile = profile;
+                // A service in a domain of its own is reached at that domain's own channel.
+                domain.SetData("hosted.service", service);
+                domain.DoCallBack(PublishInOwnDomain);
+                profile.Endpoints.Endpoint = new[] { new Endpoint { destination = (string)domain.GetData("hosted.endpoint"), Type = EndpointType.Private } };
             }
             else
             {
@@ -189,6 +194,20 @@ namespace Agent
             ServiceManager.Instance.RegisterService(profile, service, true, (Site)AppDomain.CurrentDomain.GetData("site.settings"));
             service.Initialize(Parameters(profile));
             Console.WriteLine("Service {0} ({1}) started.", profile.UniqueId, profile.ReferenceType);
+        }
+
+        /// <summary>
+        /// Runs in a service's own domain: the service ("hosted.service" in the domain's data) is
+        /// reached under its unique ID at the domain's own remoting channel, whose address it
+        /// leaves in the domain's data ("hosted.endpoint").
+        /// </summary>
+        private static void PublishInOwnDomain()
+        {
+            Service service = (Service)AppDomain.CurrentDomain.GetData("hosted.service");
+            Syravex.VideoSolutions.Remoting.RemotingHelper.CreateVvsChannel();
+            TcpChannel channel = (TcpChannel)ChannelServices.GetChannel(Syravex.VideoSolutions.Remoting.RemotingHelper.VvsChannelName);
+            RemotingServices.Marshal(service, service.Profile.UniqueId);
+            AppDomain.CurrentDomain.SetData("hosted.endpoint", new Uri(((ChannelDataStore)channel.ChannelData).ChannelUris[0]).GetLeftPart(UriPartial.Authority) + "/");
         }
 
         private void StartGenerator(string profileFile)
