@@ -179,6 +179,11 @@ namespace Agent
                 domain.SetData("site.settings", AppDomain.CurrentDomain.GetData("site.settings"));
                 string[] type = profile.ReferenceType.Split(new[] { ',' }, 2);
                 service = (Service)domain.CreateInstanceAndUnwrap(type[1].Trim(), type[0].Trim());
+                service.Profile = profile;
+                // A service in a domain of its own is reached at that domain's own channel.
+                domain.SetData("hosted.service", service);
+                domain.DoCallBack(PublishInOwnDomain);
+                profile.Endpoints.Endpoint = new[] { new Endpoint { destination = (string)domain.GetData("hosted.endpoint"), Type = EndpointType.Private } };
             }
             else
             {
@@ -189,6 +194,20 @@ namespace Agent
             ServiceManager.Instance.RegisterService(profile, service, true, (Site)AppDomain.CurrentDomain.GetData("site.settings"));
             service.Initialize(Parameters(profile));
             Console.WriteLine("Service {0} ({1}) started.", profile.UniqueId, profile.ReferenceType);
+        }
+
+        /// <summary>
+        /// Runs in a service's own domain: the service ("hosted.service" in the domain's data) is
+        /// reached under its unique ID at the domain's own remoting channel, whose address it
+        /// leaves in the domain's data ("hosted.endpoint").
+        /// </summary>
+        private static void PublishInOwnDomain()
+        {
+            Service service = (Service)AppDomain.CurrentDomain.GetData("hosted.service");
+            Syravex.VideoSolutions.Remoting.RemotingHelper.CreateVvsChannel();
+            TcpChannel channel = (TcpChannel)ChannelServices.GetChannel(Syravex.VideoSolutions.Remoting.RemotingHelper.VvsChannelName);
+            RemotingServices.Marshal(service, service.Profile.UniqueId);
+            AppDomain.CurrentDomain.SetData("hosted.endpoint", new Uri(((ChannelDataStore)channel.ChannelData).ChannelUris[0]).GetLeftPart(UriPartial.Authority) + "/");
         }
 
         private void StartGenerator(string profileFile)
@@ -247,7 +266,8 @@ namespace Agent
 
         /// <summary>
         /// Answers as the site's directory service ("DirectoryService" at the agent's endpoint,
-        /// over the services' binary TCP remoting).
+        /// over the services' binary TCP remoting), and as its master agent there; the services it
+        /// hosts are reached at the same endpoint under their unique IDs.
         /// </summary>
         private void PublishDirectory()
         {
@@ -258,7 +278,7 @@ namespace Agent
             BinaryServerFormatterSinkProvider server = new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full };
             m_channel = new TcpChannel(properties, new BinaryClientFormatterSinkProvider(), server);
             ChannelServices.RegisterChannel(m_channel, false);
-            RemotingServices.Marshal(this, DirectoryServiceId, typeof(IDirectoryService));
+            RemotingServices.Marshal(this, DirectoryServiceId);
         }
 
         #region IAgentService
@@ -316,7 +336,8 @@ namespace Agent
         }
 
         /// <summary>
-        /// Hosts the service a generator registers (see <see cref="HostService"/>); false, the
+        /// Hosts the service a generator registers (see <see cref="HostService"/>); a service
+        /// hosted at an address of its own (another process's) is only published. False, the
         /// failure written out, when the profile names no service that can be started.
         /// </summary>
         public bool RegisterService(Profile profile)
@@ -325,6 +346,12 @@ namespace Agent
             {
                 Console.Error.WriteLine("A generator registered a profile that names no service.");
                 return false;
+            }
+            Endpoint endpoint = profile.Endpoints.GetPrivateEndpoint();
+            if (endpoint != null && !string.IsNullOrEmpty(endpoint.destination) && endpoint.destination != m_endpoint)
+            {
+                m_profiles.SetProfile(profile);
+                return true;
             }
             try
             {
