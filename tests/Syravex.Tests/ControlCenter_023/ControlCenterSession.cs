@@ -456,6 +456,23 @@ namespace Syravex.Tests.ControlCenter023
             }).Result;
         }
 
+        /// <summary>
+        /// The texts of the labels, buttons, check boxes and boxes shown on the editor's page
+        /// <typeparamref name="TPage"/> (or the open dialog of that type), each with its place on
+        /// the page ("text@x,y").
+        /// </summary>
+        public string[] Texts<TPage>() where TPage : Control
+        {
+            return (string[])Do(() =>
+            {
+                Control page = typeof(Form).IsAssignableFrom(typeof(TPage))
+                    ? Application.OpenForms.OfType<TPage>().Single() : Find<TPage>(m_main).Single(p => p.Visible);
+                return Find<Control>(page).Where(c => c.Visible && (c is Label || c is ButtonBase || c is GroupBox))
+                    .Select(c => { System.Drawing.Point at = page.PointToClient(c.PointToScreen(System.Drawing.Point.Empty)); return c.Text + "@" + at.X + "," + at.Y; })
+                    .ToArray();
+            }).Result;
+        }
+
         /// <summary>Every control of type <typeparamref name="T"/> inside <paramref name="parent"/>.</summary>
         protected static IEnumerable<T> Find<T>(Control parent) where T : Control
         {
