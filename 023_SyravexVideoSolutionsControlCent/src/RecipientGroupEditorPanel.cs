@@ -6,7 +6,7 @@ using Syravex.VideoSolutions.ControlCenter.UI.Framework.Common;
 
 namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 {
-	public partial class RecipientGroupEditorPanel : UMEditorPanel, IUserEditor
+	public partial class RecipientGroupEditorPanel : UMEditorPanel, IUserEditor, IObserver
 	{
         private string m_titleTemplate = Syravex.VideoSolutions.ControlCenter.Workspaces.AssemblyStrings.UserInterface.RecipientGroupEditorTitle;
         private string m_titleNewTemplate = Syravex.VideoSolutions.ControlCenter.Workspaces.AssemblyStrings.UserInterface.NewRecipientGroup;

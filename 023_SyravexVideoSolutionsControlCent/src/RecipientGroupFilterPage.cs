@@ -584,7 +584,8 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 		{
 			int trailingIdx = -1;
 
-			int index = dropList.FindStringExact(value, 0);
+			// From the start of the list: searched from item 0, Mono's search never ends on a list of one item.
+			int index = dropList.FindStringExact(value);
 
 			// Dummy addition in the list so that the updated Text gets displayed if it does not exist
 			// (instead of first one in the list):
