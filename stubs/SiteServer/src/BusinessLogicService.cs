@@ -487,6 +487,36 @@ namespace Syravex.Stubs.SiteServer
             }
         }
 
+        /// <summary>Keeps the workstation in its place (a new one, of ID 0, gets the next ID); returns it as kept.</summary>
+        public WorkstationData Save(WorkstationData _workstation)
+        {
+            lock (m_workstations)
+            {
+                return Keep(m_workstations, _workstation, w => w.Id, (w, id) => w.Id = id);
+            }
+        }
+
+        /// <summary>Keeps the recipient group in its place (a new one, of ID 0, gets the next ID); returns it as kept.</summary>
+        public RecipientGroupData Save(RecipientGroupData _recipientGroup)
+        {
+            lock (m_recipientGroups)
+            {
+                return Keep(m_recipientGroups, _recipientGroup, g => g.Id, (g, id) => g.Id = id);
+            }
+        }
+
+        private static T Keep<T>(List<T> _list, T _item, Func<T, int> _id, Action<T, int> _setId)
+        {
+            if (_id(_item) <= 0)
+                _setId(_item, _list.Select(_id).DefaultIfEmpty().Max() + 1);
+            int index = _list.FindIndex(i => _id(i) == _id(_item));
+            if (index < 0)
+                _list.Add(_item);
+            else
+                _list[index] = _item;
+            return _item;
+        }
+
         /// <summary>The IDs and names of the alarm responses.</summary>
         public List<AlarmResponse> GetAllAlarmResponseNames()
         {

@@ -473,6 +473,27 @@ namespace Syravex.Tests.ControlCenter023
             }).Result;
         }
 
+        /// <summary>Clicks the tab <paramref name="text"/> of the editor shown.</summary>
+        public void SelectEditorTab(string text)
+        {
+            Do(() =>
+            {
+                TabControl tabs = Find<TabControl>(m_main).First(t => t.Visible && t.TabPages.Cast<TabPage>().Any(p => p.Text == text));
+                tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == text);
+                return null;
+            });
+        }
+
+        /// <summary>Presses the named button of the page <typeparamref name="TPage"/> and answers the dialog it opens with its button <paramref name="button"/>; the dialog's title.</summary>
+        public string Press<TPage>(string name, string button) where TPage : Control
+        {
+            return Do(() =>
+            {
+                Click(Find<TPage>(m_main).Single().Controls.Find(name, true).Single());
+                return null;
+            }, form => button).Text;
+        }
+
         /// <summary>Every control of type <typeparamref name="T"/> inside <paramref name="parent"/>.</summary>
         protected static IEnumerable<T> Find<T>(Control parent) where T : Control
         {
