@@ -456,6 +456,44 @@ namespace Syravex.Tests.ControlCenter023
             }).Result;
         }
 
+        /// <summary>
+        /// The texts of the labels, buttons, check boxes and boxes shown on the editor's page
+        /// <typeparamref name="TPage"/> (or the open dialog of that type), each with its place on
+        /// the page ("text@x,y").
+        /// </summary>
+        public string[] Texts<TPage>() where TPage : Control
+        {
+            return (string[])Do(() =>
+            {
+                Control page = typeof(Form).IsAssignableFrom(typeof(TPage))
+                    ? Application.OpenForms.OfType<TPage>().Single() : Find<TPage>(m_main).Single(p => p.Visible);
+                return Find<Control>(page).Where(c => c.Visible && (c is Label || c is ButtonBase || c is GroupBox))
+                    .Select(c => { System.Drawing.Point at = page.PointToClient(c.PointToScreen(System.Drawing.Point.Empty)); return c.Text + "@" + at.X + "," + at.Y; })
+                    .ToArray();
+            }).Result;
+        }
+
+        /// <summary>Clicks the tab <paramref name="text"/> of the editor shown.</summary>
+        public void SelectEditorTab(string text)
+        {
+            Do(() =>
+            {
+                TabControl tabs = Find<TabControl>(m_main).First(t => t.Visible && t.TabPages.Cast<TabPage>().Any(p => p.Text == text));
+                tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == text);
+                return null;
+            });
+        }
+
+        /// <summary>Presses the named button of the page <typeparamref name="TPage"/> and answers the dialog it opens with its button <paramref name="button"/>; the dialog's title.</summary>
+        public string Press<TPage>(string name, string button) where TPage : Control
+        {
+            return Do(() =>
+            {
+                Click(Find<TPage>(m_main).Single().Controls.Find(name, true).Single());
+                return null;
+            }, form => button).Text;
+        }
+
         /// <summary>Every control of type <typeparamref name="T"/> inside <paramref name="parent"/>.</summary>
         protected static IEnumerable<T> Find<T>(Control parent) where T : Control
         {
