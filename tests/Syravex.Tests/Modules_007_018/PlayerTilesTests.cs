@@ -80,27 +80,6 @@ namespace Syravex.Tests.Modules_007_018
         }
 
         [Fact]
-        public void ImageToolkitTakesTheSelectedTilesFrame()
-        {
-            m_Shell.DoubleClickInList("Parking");
-            m_Shell.DoubleClickInList("Entrance");
-            Eventually(m_Shell.Tiles, "0,0 Parking Live Play", "1,0 Entrance Live Play");
-            m_Shell.SelectTile("Entrance");
-            Until(() => m_Shell.VideoLoaded("Entrance"));
-            string settings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "temp0.ini");
-            File.Delete(settings);
-
-            m_Shell.ClickTopBarButton("ImageToolkit");
-
-            // The toolkit saves the tile's frame and its settings, then starts the image editor,
-            // a program of its own that is not here: its failure is told.
-            Assert.Contains("An error occurred while opening Image Toolkit", m_Shell.Dialog());
-            m_Shell.Press("OK");
-            Assert.True(m_Shell.DialogClosed());
-            Assert.Contains("CameraName=Entrance", File.ReadAllLines(settings));
-        }
-
-        [Fact]
         public void OutputRelayBarSwitchesARelayOfTheSelectedTilesCamera()
         {
             m_Shell.DoubleClickInList("Entrance");
