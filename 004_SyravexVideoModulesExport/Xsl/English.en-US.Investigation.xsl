@@ -19,7 +19,9 @@
               <td><xsl:value-of select="i:name" /></td>
               <td><xsl:value-of select="i:StartTime" /></td>
               <td><xsl:value-of select="i:EndTime" /></td>
-              <td><a href="{i:FileName}"><xsl:value-of select="i:FileName" /></a></td>
+              <!-- A clip's row names its exported file in Title (ExportHelper.GetMediaFileName), the others in FileName. -->
+              <xsl:variable name="file" select="i:FileName | self::i:InvestigationVideoAttachment/i:Title" />
+              <td><a href="{$file}"><xsl:value-of select="$file" /></a></td>
             </tr>
           </xsl:for-each>
         </table>

@@ -46,27 +46,34 @@ namespace Syravex.Tests.Modules_032_004
                 using (RunningShell<BinderExportSession> shell = new RunningShell<BinderExportSession>())
                 {
                     BinderExportSession client = shell.Session;
+                    client.RecordedMode();
+                    client.DisplayRecorded("101");
+                    client.QueryRange(new DateTime(2024, 3, 1, 9, 0, 0), null, 10);
+                    client.Press("OK");
+                    PlayerTilesTests.Eventually(client.Tiles, "0,0 Entrance Recorded Play");
                     Assert.True(client.ShowInvestigations());
                     Assert.Null(client.NewInvestigation("Gate van", "Van seen at the gate"));
                     Assert.Equal("Gate van", PlayerTilesTests.Eventually(() => new[] { client.Current() }, "Gate van").Single());
+                    client.AddOpenClips();
                     client.AddFileAttachment(file, "Gate log", "Written by the guard");
                     client.Save("Gate log added");
                     PlayerTilesTests.Eventually(() => client.OnSite("Gate van"), "Gate log: Written by the guard", "saved: Investigation Created", "saved: Gate log added");
 
                     // The binder can be exported once the client's investigation holds its attachment.
-                    Assert.Equal(new[] { "Gate log" }, PlayerTilesTests.Eventually(client.Listed, "Gate log"));
+                    Assert.Equal(new[] { "Entrance - 03/01/2024 09:00:00", "Gate log" }, PlayerTilesTests.Eventually(client.Listed, "Entrance - 03/01/2024 09:00:00", "Gate log"));
 
                     client.BurnBinder();
                     Assert.Equal(new[] { "investigation" }, PlayerTilesTests.Eventually(() => client.PendingExports().Select(r => r.Split('|')[4].Trim()).ToArray(), "investigation"));
                     client.StartPendingExports(folder);
 
-                    // The report and the attachment's file are written, and the export leaves the pending list and the export queue.
-                    Assert.Equal(new[] { ".html", ".txt" }, PlayerTilesTests.Eventually(() => Directory.GetFiles(folder).Select(Path.GetExtension).OrderBy(e => e).ToArray(), ".html", ".txt"));
+                    // The report, the clip and the attachment's file are written, and the export leaves the pending list and the export queue.
+                    Assert.Equal(new[] { ".avi", ".html", ".txt" }, PlayerTilesTests.Eventually(() => Directory.GetFiles(folder).Select(Path.GetExtension).OrderBy(e => e).ToArray(), ".avi", ".html", ".txt"));
                     Assert.Empty(PlayerTilesTests.Eventually(client.ExportQueue));
                     Assert.Empty(client.PendingExports());
                     string report = File.ReadAllText(Directory.GetFiles(folder, "*.html").Single());
                     Assert.Contains("Gate van", report);
                     Assert.Contains("Written by the guard", report);
+                    Assert.Contains("<a href=\"" + Path.GetFileName(Directory.GetFiles(folder, "*.avi").Single()) + "\">", report);
                     Assert.Equal("22:40 van at the gate", File.ReadAllText(Directory.GetFiles(folder, "*.txt").Single()));
                 }
             }
