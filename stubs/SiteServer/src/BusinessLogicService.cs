@@ -382,6 +382,53 @@ namespace Syravex.Stubs.SiteServer
             return bag;
         }
 
+        private readonly SMTPSettingsBO m_smtp = new SMTPSettingsBO();
+        private readonly int[] m_striding = { 1, 4, 120, 1, 4 };
+
+        /// <summary>The mail server.</summary>
+        public SMTPSettingsBO GetSMTPSettings()
+        {
+            lock (m_smtp)
+            {
+                return new SMTPSettingsBO { ServerName = m_smtp.ServerName, ServerPort = m_smtp.ServerPort, EmailAddressFrom = m_smtp.EmailAddressFrom };
+            }
+        }
+
+        /// <summary>Saves the mail server's values the settings carry (the others stay).</summary>
+        public void SetSMTPSettings(SMTPSettingsBO _settings)
+        {
+            lock (m_smtp)
+            {
+                m_smtp.ServerName = _settings.ServerName ?? m_smtp.ServerName;
+                m_smtp.ServerPort = _settings.ServerPort ?? m_smtp.ServerPort;
+                m_smtp.EmailAddressFrom = _settings.EmailAddressFrom ?? m_smtp.EmailAddressFrom;
+            }
+        }
+
+        /// <summary>The playback striding speed and frame rate.</summary>
+        public void GetStridingParameters(out int _strideThreshold, out int _strideModeMaxFPS)
+        {
+            lock (m_striding) { _strideThreshold = m_striding[0]; _strideModeMaxFPS = m_striding[1]; }
+        }
+
+        /// <summary>Sets the playback striding speed and frame rate.</summary>
+        public void SetStridingParameters(int _strideThreshold, int _strideModeMaxFPS)
+        {
+            lock (m_striding) { m_striding[0] = _strideThreshold; m_striding[1] = _strideModeMaxFPS; }
+        }
+
+        /// <summary>The striding of the cameras above the resolution threshold.</summary>
+        public void GetStridingParametersHighRes(out int _resolutionThreshold, out int _strideThresholdHighRes, out int _strideModeMaxFPSHighRes)
+        {
+            lock (m_striding) { _resolutionThreshold = m_striding[2]; _strideThresholdHighRes = m_striding[3]; _strideModeMaxFPSHighRes = m_striding[4]; }
+        }
+
+        /// <summary>Sets the striding of the cameras above the resolution threshold.</summary>
+        public void SetStridingParametersHighRes(int _resolutionThreshold, int _strideThresholdHighRes, int _strideModeMaxFPSHighRes)
+        {
+            lock (m_striding) { m_striding[2] = _resolutionThreshold; m_striding[3] = _strideThresholdHighRes; m_striding[4] = _strideModeMaxFPSHighRes; }
+        }
+
         /// <summary>Writes the message to the audit trail.</summary>
         public void Audit(ExtendedMessageInfo _msg)
         {

@@ -12,8 +12,11 @@ using Syncfusion.Windows.Forms.Grid;
 namespace Syncfusion.Windows.Forms.Tools
 {
     /// <summary>The drop-down calendar settings of a DateTimePickerAdv.</summary>
-    public class MonthCalendarAdv : MonthCalendar
+    public class MonthCalendarAdv : MonthCalendar, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
+
         /// <summary>A calendar with its None and Today buttons.</summary>
         public MonthCalendarAdv()
         {
