@@ -337,14 +337,33 @@ namespace Syravex.Tests.ControlCenter023
             return (string)Do(() => Find<TPage>(m_main).Single().Controls.Find(name, true).Single().Text).Result;
         }
 
-        /// <summary>Presses Apply in the editor shown; the messages it brought up (null for none).</summary>
-        public string Apply()
+        /// <summary>Presses Apply in the editor shown, answering a question with <paramref name="answer"/>; the messages it brought up (null for none).</summary>
+        public string Apply(DialogResult answer = DialogResult.OK)
         {
             return Do(() =>
             {
                 Click(Find<ControlCenterEditor>(m_main).First(e => e.Visible && e.Controls.Find("m_applyButton", true).Length > 0).Controls.Find("m_applyButton", true).Single());
                 return null;
-            }).Text;
+            }, form => answer).Text;
+        }
+
+        /// <summary>Clicks the named control of <typeparamref name="TPage"/> (a check box toggles).</summary>
+        public void Press<TPage>(string name) where TPage : Control
+        {
+            Do(() => { Click(Find<TPage>(m_main).Single().Controls.Find(name, true).Single()); return null; });
+        }
+
+        /// <summary>Add in the coverages list; the new coverage window gets the name and OK.</summary>
+        public void AddSchedule(string name)
+        {
+            Do(() => { Raise(Find<ScheduleBrowserPanel>(m_main).Single(), "btnAdd_Click"); return null; },
+                form => { form.Controls.Find("m_nameTextBox", true).Single().Text = name; return DialogResult.OK; });
+        }
+
+        /// <summary>The texts of the named list of <typeparamref name="TPage"/>.</summary>
+        public string[] ListItems<TPage>(string name) where TPage : Control
+        {
+            return (string[])Do(() => ((ListView)Find<TPage>(m_main).Single().Controls.Find(name, true).Single()).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray()).Result;
         }
 
         /// <summary>Presses Delete in the users explorer and answers the delete-user dialog with its button <paramref name="button"/>; the dialog's message.</summary>
