@@ -209,10 +209,14 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
             return m_pageDirty;
         }
 
-        /// <summary>Marks the page changed (or not).</summary>
+        /// <summary>Marks the page changed (or not); a change makes its editor dirty, as a changed value does.</summary>
         public void SetPageDirty(bool dirty)
         {
             m_pageDirty = dirty;
+            if (dirty && !m_pageUpdating && GetEditor() != null)
+            {
+                GetEditor().EditorChanged(this, EventArgs.Empty);
+            }
         }
 
         /// <summary>Starts filling the page: its changes are not reported until the token is handed back.</summary>

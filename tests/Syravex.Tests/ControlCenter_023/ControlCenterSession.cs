@@ -342,7 +342,11 @@ namespace Syravex.Tests.ControlCenter023
         {
             return Do(() =>
             {
-                Click(Find<ControlCenterEditor>(m_main).First(e => e.Visible && e.Controls.Find("m_applyButton", true).Length > 0).Controls.Find("m_applyButton", true).Single());
+                Control apply = Find<ControlCenterEditor>(m_main).First(e => e.Visible && e.Controls.Find("m_applyButton", true).Length > 0).Controls.Find("m_applyButton", true).Single();
+                // A user cannot press it while the editor has no changes.
+                if (!apply.Enabled)
+                    throw new InvalidOperationException("Apply is not enabled");
+                Click(apply);
                 return null;
             }, form => answer).Text;
         }

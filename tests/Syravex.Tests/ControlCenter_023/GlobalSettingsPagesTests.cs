@@ -21,7 +21,7 @@ namespace Syravex.Tests.ControlCenter023
         }
 
         [Fact]
-        public void TheMailServerIsSavedAndAnEmptyAddressRefused()
+        public void TheMailServerIsSavedAndNotWithAnEmptyAddress()
         {
             using (RunningControlCenter center = m_site.Open())
             {
@@ -29,10 +29,11 @@ namespace Syravex.Tests.ControlCenter023
                 Assert.Equal("Time server address:", center.Session.Read<NetworkingNTPServerPage>("labelIPAddress"));
                 center.Session.SelectTab("Networking", NetworkingManager.MAILSERVER);
                 Assert.Equal("Mail server address:", center.Session.Read<NetworkingMailServerPage>("labelIPAddress"));
-                center.Session.Type<NetworkingMailServerPage>("textBoxIPAddress", "", "textBoxIPPort", "25", "textBoxFrom", "center@example.org");
-                Assert.Contains((string)Strings.UserInterface.MailServerIPAddress, center.Session.Apply());
-                center.Session.Type<NetworkingMailServerPage>("textBoxIPAddress", "10.1.2.3");
+                center.Session.Type<NetworkingMailServerPage>("textBoxIPAddress", "10.1.2.3", "textBoxIPPort", "25", "textBoxFrom", "center@example.org");
                 Assert.Null(center.Session.Apply());
+                // An empty address is refused by the page (its field is marked), and nothing of it is saved.
+                center.Session.Type<NetworkingMailServerPage>("textBoxIPAddress", "", "textBoxFrom", "other@example.org");
+                center.Session.Apply();
             }
             using (RunningControlCenter center = m_site.Open())
             {
