@@ -1,8 +1,9 @@
 // Stand-in for the site's server: the business logic service the control center reaches by
 // remoting ("BusinessLogicService"): the cameras, monitors and devices of the logical and physical
 // trees, the general settings, the audit trail, the current site, the adaptors' settings, the
-// services' connection states and the event manager's workstations, recipient groups and alarm
-// responses, over the site data (its Camera, Group, Monitor, Device, Adaptor, GeneralSetting,
+// services' connection states, the event manager's workstations, recipient groups and alarm
+// responses, and the system's global settings (mail and time servers, multicast, playback striding,
+// video standard, kept while it runs), over the site data (its Camera, Group, Monitor, Device, Adaptor, GeneralSetting,
 // Workstation, RecipientGroup, AlarmResponse elements and the Site's own attributes).
 using System;
 using System.Collections;
@@ -427,6 +428,68 @@ namespace Syravex.Stubs.SiteServer
         public void SetStridingParametersHighRes(int _resolutionThreshold, int _strideThresholdHighRes, int _strideModeMaxFPSHighRes)
         {
             lock (m_striding) { m_striding[2] = _resolutionThreshold; m_striding[3] = _strideThresholdHighRes; m_striding[4] = _strideModeMaxFPSHighRes; }
+        }
+
+        private readonly NTPSettingsBO m_ntp = new NTPSettingsBO();
+        private readonly MulticastSettingsBO m_multicast = new MulticastSettingsBO();
+        private string m_videoStandard;
+
+        /// <summary>The site's video standard (the site data's VideoStandard attribute until one is set).</summary>
+        public string GetSystemVideoStandard()
+        {
+            lock (m_ntp) { return m_videoStandard ?? (string)m_data.Root.Attribute("VideoStandard"); }
+        }
+
+        /// <summary>Sets the site's video standard.</summary>
+        public SetSystemVideoStandardResults SetSystemVideoStandard(string _videoStandard)
+        {
+            lock (m_ntp) { m_videoStandard = _videoStandard; }
+            return SetSystemVideoStandardResults.Success;
+        }
+
+        /// <summary>The time server, the site's time zone (until one is set) and the time zones of this machine.</summary>
+        public NTPSettingsBO GetNTPSettings()
+        {
+            lock (m_ntp)
+            {
+                return new NTPSettingsBO
+                {
+                    ServerEnabled = m_ntp.ServerEnabled, ServerName = m_ntp.ServerName, ServerPort = m_ntp.ServerPort, TimeZone = m_ntp.TimeZone ?? m_site.Timezone,
+                    TimeZoneList = TimeZoneInfo.GetSystemTimeZones().ToDictionary(z => z.Id, z => z.Id),
+                };
+            }
+        }
+
+        /// <summary>Saves the time server's values the settings carry (the others stay).</summary>
+        public void SetNTPSettings(NTPSettingsBO _settings)
+        {
+            lock (m_ntp)
+            {
+                m_ntp.ServerEnabled = _settings.ServerEnabled ?? m_ntp.ServerEnabled;
+                m_ntp.ServerName = _settings.ServerName ?? m_ntp.ServerName;
+                m_ntp.ServerPort = _settings.ServerPort ?? m_ntp.ServerPort;
+                m_ntp.TimeZone = _settings.TimeZone ?? m_ntp.TimeZone;
+            }
+        }
+
+        /// <summary>The multicast settings.</summary>
+        public MulticastSettingsBO GetMulticastSettings()
+        {
+            lock (m_multicast)
+            {
+                return new MulticastSettingsBO { Enabled = m_multicast.Enabled, StartAddress = m_multicast.StartAddress, StartPort = m_multicast.StartPort, MaxStartPort = m_multicast.MaxStartPort };
+            }
+        }
+
+        /// <summary>Saves the multicast values the settings carry (the others stay).</summary>
+        public void SetMulticastSettings(MulticastSettingsBO _settings)
+        {
+            lock (m_multicast)
+            {
+                m_multicast.Enabled = _settings.Enabled ?? m_multicast.Enabled;
+                m_multicast.StartAddress = _settings.StartAddress ?? m_multicast.StartAddress;
+                m_multicast.StartPort = _settings.StartPort ?? m_multicast.StartPort;
+            }
         }
 
         /// <summary>Writes the message to the audit trail.</summary>
