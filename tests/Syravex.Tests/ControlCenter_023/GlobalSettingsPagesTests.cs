@@ -29,7 +29,7 @@ namespace Syravex.Tests.ControlCenter023
                 Assert.Equal("Time server address:", center.Session.Read<NetworkingNTPServerPage>("labelIPAddress"));
                 center.Session.SelectTab("Networking", NetworkingManager.MAILSERVER);
                 Assert.Equal("Mail server address:", center.Session.Read<NetworkingMailServerPage>("labelIPAddress"));
-                center.Session.Type<NetworkingMailServerPage>("textBoxIPAddress", "10.1.2.3", "textBoxIPPort", "25", "textBoxFrom", "center@example.org");
+                center.Session.Type<NetworkingMailServerPage>("textBoxIPAddress", "127.0.0.1", "textBoxIPPort", "25", "textBoxFrom", "center@example.org");
                 Assert.Null(center.Session.Apply());
                 // An empty address is refused by the page (its field is marked), and nothing of it is saved.
                 center.Session.Type<NetworkingMailServerPage>("textBoxIPAddress", "", "textBoxFrom", "other@example.org");
@@ -38,7 +38,7 @@ namespace Syravex.Tests.ControlCenter023
             using (RunningControlCenter center = m_site.Open())
             {
                 center.Session.SelectTab("Networking", NetworkingManager.MAILSERVER);
-                Assert.Equal("10.1.2.3", center.Session.Read<NetworkingMailServerPage>("textBoxIPAddress"));
+                Assert.Equal("127.0.0.1", center.Session.Read<NetworkingMailServerPage>("textBoxIPAddress"));
                 Assert.Equal("center@example.org", center.Session.Read<NetworkingMailServerPage>("textBoxFrom"));
             }
         }
