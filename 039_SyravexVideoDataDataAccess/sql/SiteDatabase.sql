@@ -492,8 +492,16 @@ CREATE TABLE coverageserviceprofiles (
 );
 
 CREATE TABLE cameratamperingsettings (
-    defaultscheduleidfornewdevices integer NOT NULL
+    defaultscheduleidfornewdevices integer NOT NULL,
+    defaultstatefornewdevices      boolean NOT NULL DEFAULT false
 );
+
+-- The built-in coverage (every day, all day) and the camera tampering settings of new cameras under it.
+INSERT INTO scheddescs (scheddesc, isbuiltin) VALUES ('Always', true);
+INSERT INTO scheddetails (detailid, detaildesc, begtime, endtime, sunflg, monflg, tueflg, wedflg, thuflg, friflg, satflg)
+    VALUES (1, 'All day', '2000-01-01 00:00:00', '2000-01-01 23:59:59', true, true, true, true, true, true, true);
+INSERT INTO schedgroups (schedid, detailid) VALUES (1, 1);
+INSERT INTO cameratamperingsettings (defaultscheduleidfornewdevices, defaultstatefornewdevices) VALUES (1, true);
 
 -- Filter: 0 every schedule, 1 those something uses, 2 those nothing uses.
 CREATE FUNCTION proc_GetScheduleDescriptions(filter integer) RETURNS TABLE (schedid integer, scheddesc varchar, isbuiltin boolean) AS $$

@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.IO;
+using System.Runtime.Serialization;
 
 namespace Syravex.Video.Data.TypedDataSet
 {
@@ -1856,6 +1858,12 @@ namespace Syravex.Video.Data.TypedDataSet
             Tables.Add(new CameraTamperingSettingsDataTable());
         }
 
+        /// <summary>The dataset as it crossed the business logic service's remoting: its typed tables, filled with the rows sent.</summary>
+        protected CameraTamperingSettingsDS(SerializationInfo info, StreamingContext context) : this()
+        {
+            ReadXml(new StringReader(info.GetString("XmlDiffGram")), XmlReadMode.DiffGram);
+        }
+
         /// <summary>The settings (one row).</summary>
         public CameraTamperingSettingsDataTable CameraTamperingSettings
         {
@@ -1946,6 +1954,12 @@ namespace Syravex.Video.Data.TypedDataSet
         {
             DataSetName = "GlobalMotionDetectionSettingsDS";
             Tables.Add(new GlobalMotionDetectionSettingsDataTable());
+        }
+
+        /// <summary>The dataset as it crossed the business logic service's remoting: its typed tables, filled with the rows sent.</summary>
+        protected GlobalMotionDetectionSettingsDS(SerializationInfo info, StreamingContext context) : this()
+        {
+            ReadXml(new StringReader(info.GetString("XmlDiffGram")), XmlReadMode.DiffGram);
         }
 
         /// <summary>The settings (one row).</summary>

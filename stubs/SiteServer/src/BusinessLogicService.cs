@@ -1,9 +1,12 @@
 // Stand-in for the site's server: the business logic service the control center reaches by
 // remoting ("BusinessLogicService"): the cameras, monitors and devices of the logical and physical
 // trees, the general settings, the audit trail, the current site, the adaptors' settings, the
-// services' connection states and the event manager's workstations, recipient groups and alarm
-// responses, over the site data (its Camera, Group, Monitor, Device, Adaptor, GeneralSetting,
-// Workstation, RecipientGroup, AlarmResponse elements and the Site's own attributes).
+// services' connection states, the event manager's workstations, recipient groups and alarm
+// responses, and the cameras' tampering and motion detection settings and jobs, over the site data
+// (its Camera, Group, Monitor, Device, Adaptor, GeneralSetting, Workstation, RecipientGroup,
+// AlarmResponse and MotionDetection elements and the Site's own attributes); the camera tampering
+// settings of new cameras are the site database's (cameratamperingsettings), where the control
+// center's schedules read them too.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,7 +14,10 @@ using System.Globalization;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading;
 using System.Xml.Linq;
+using Syravex.Video.Data.DataAccess;
+using Syravex.Video.Data.TypedDataSet;
 using Syravex.VideoSolutions.Business.Services.Common;
 using Syravex.VideoSolutions.Collections;
 using Syravex.VideoSolutions.General;
@@ -39,6 +45,22 @@ namespace Syravex.Stubs.SiteServer
         private readonly List<WorkstationData> m_workstations = new List<WorkstationData>();
         private readonly List<RecipientGroupData> m_recipientGroups = new List<RecipientGroupData>();
         private readonly List<AlarmResponse> m_alarmResponses = new List<AlarmResponse>();
+        private readonly CameraTampering m_tampering = new CameraTampering();
+        private int m_motionProvider;
+        private readonly Dictionary<int, int> m_cameraMotionProviders = new Dictionary<int, int>();
+
+        /// <summary>How long the tampering job takes over one camera (milliseconds).</summary>
+        public int TamperingStepTime = 300;
+
+        /// <summary>Each camera's tampering detection and the job that changes them.</summary>
+        private class CameraTampering
+        {
+            public readonly Dictionary<int, bool> Enabled = new Dictionary<int, bool>();
+            public Thread Job;
+            public bool Cancel;
+            public int Progress, Maximum;
+            public readonly StringList Errors = new StringList();
+        }
 
         /// <summary>The entries written to the audit trail.</summary>
         public readonly List<string> AuditTrail = new List<string>();
@@ -96,6 +118,12 @@ namespace Syravex.Stubs.SiteServer
             foreach (XElement response in root.Elements("AlarmResponse"))
             {
                 m_alarmResponses.Add(new AlarmResponse { ID = (int)response.Attribute("ID"), Name = (string)response.Attribute("Name") });
+            }
+            m_motionProvider = (int?)root.Element("MotionDetection")?.Attribute("Provider") ?? 0;
+            foreach (XElement camera in root.Elements("Camera"))
+            {
+                m_tampering.Enabled[(int)camera.Attribute("ID")] = (bool?)camera.Attribute("Tampering") ?? false;
+                m_cameraMotionProviders[(int)camera.Attribute("ID")] = m_motionProvider;
             }
             m_site = new SiteEntity
             {
@@ -461,6 +489,178 @@ namespace Syravex.Stubs.SiteServer
                 using (ICryptoTransform encryptor = aes.CreateEncryptor())
                 {
                     return Convert.ToBase64String(encryptor.TransformFinalBlock(plain, 0, plain.Length));
+                }
+            }
+        }
+
+        #endregion
+
+        #region ISystemGlobalSettings: camera tampering and motion detection
+
+        /// <summary>The camera tampering settings of new cameras (the site database's row).</summary>
+        public CameraTamperingSettingsDS GetCameraTamperingSettings()
+        {
+            DataAccessBase db = new DataAccessBase(Syravex.VideoSolutions.Helpers.Security.GetAuthenticationToken());
+            return (CameraTamperingSettingsDS)db.CallReader(new CameraTamperingSettingsDS(),
+                "SELECT defaultscheduleidfornewdevices AS \"DefaultScheduleIdForNewDevices\", defaultstatefornewdevices AS \"DefaultStateForNewDevices\" FROM cameratamperingsettings",
+                new ArrayList());
+        }
+
+        /// <summary>Saves the camera tampering settings of new cameras (the first row) in the site database; settings without a row are refused.</summary>
+        public void SetCameraTamperingSettings(CameraTamperingSettingsDS _settings)
+        {
+            if (_settings == null || _settings.CameraTamperingSettings.Count == 0)
+            {
+                throw new ArgumentException("The camera tampering settings have no row.");
+            }
+            DataAccessBase db = new DataAccessBase(Syravex.VideoSolutions.Helpers.Security.GetAuthenticationToken());
+            db.CallWriter("UPDATE cameratamperingsettings SET defaultscheduleidfornewdevices = @schedule, defaultstatefornewdevices = @state", new ArrayList
+            {
+                new SyravexSqlParameter("@schedule", _settings.CameraTamperingSettings[0].DefaultScheduleIdForNewDevices),
+                new SyravexSqlParameter("@state", _settings.CameraTamperingSettings[0].DefaultStateForNewDevices),
+            });
+        }
+
+        /// <summary>Starts the job that turns every camera's tampering detection on; false while another job runs.</summary>
+        public bool EnableTamperingOnAllCameras(bool _overrideCoverage)
+        {
+            return StartTamperingJob(id => m_tampering.Enabled[id] = true);
+        }
+
+        /// <summary>Starts the job that turns every camera's tampering detection off; false while another job runs.</summary>
+        public bool DisableTamperingOnAllCameras()
+        {
+            return StartTamperingJob(id => m_tampering.Enabled[id] = false);
+        }
+
+        /// <summary>Starts the job that resets every camera's tampering state (it keeps its detection); false while another job runs.</summary>
+        public bool ResetTamperingStateOnAllCameras()
+        {
+            return StartTamperingJob(id => { });
+        }
+
+        /// <summary>
+        /// Runs <paramref name="_change"/> on each camera in turn, one step of the job each: a
+        /// camera that is not connected cannot be reached and is listed among the job's errors.
+        /// </summary>
+        private bool StartTamperingJob(Action<int> _change)
+        {
+            lock (m_tampering)
+            {
+                if (m_tampering.Job != null)
+                {
+                    return false;
+                }
+                List<KeyValuePair<int, bool>> cameras;
+                lock (m_data)
+                {
+                    cameras = m_data.Cameras.Select(c => new KeyValuePair<int, bool>(c.CameraID, c.IsConnected)).ToList();
+                }
+                m_tampering.Cancel = false;
+                m_tampering.Progress = 0;
+                m_tampering.Maximum = cameras.Count;
+                m_tampering.Errors.Clear();
+                m_tampering.Job = new Thread(() =>
+                {
+                    foreach (KeyValuePair<int, bool> camera in cameras)
+                    {
+                        Thread.Sleep(TamperingStepTime);
+                        lock (m_tampering)
+                        {
+                            if (m_tampering.Cancel)
+                            {
+                                break;
+                            }
+                            if (camera.Value)
+                            {
+                                _change(camera.Key);
+                            }
+                            else
+                            {
+                                m_tampering.Errors.Add(CameraGuid(camera.Key));
+                            }
+                            m_tampering.Progress++;
+                        }
+                    }
+                    lock (m_tampering)
+                    {
+                        m_tampering.Job = null;
+                    }
+                }) { IsBackground = true };
+                m_tampering.Job.Start();
+                return true;
+            }
+        }
+
+        /// <summary>True while a camera tampering job runs.</summary>
+        public bool ApplyingCameraTamperingGlobalSettings()
+        {
+            lock (m_tampering)
+            {
+                return m_tampering.Job != null;
+            }
+        }
+
+        /// <summary>Stops the running camera tampering job before its next camera.</summary>
+        public void CancelCameraTamperingGlobalSettings()
+        {
+            lock (m_tampering)
+            {
+                m_tampering.Cancel = true;
+            }
+        }
+
+        /// <summary>The cameras the last camera tampering job went through, out of all of them.</summary>
+        public void GetCameraTamperingGlobalSettingsJobStatus(ref int _progress, ref int _maximum)
+        {
+            lock (m_tampering)
+            {
+                _progress = m_tampering.Progress;
+                _maximum = m_tampering.Maximum;
+            }
+        }
+
+        /// <summary>The unique IDs of the cameras the last camera tampering job could not reach.</summary>
+        public StringList GetCameraTamperingErrorServicesId()
+        {
+            lock (m_tampering)
+            {
+                return new StringList(m_tampering.Errors);
+            }
+        }
+
+        /// <summary>Where motion is detected (one row).</summary>
+        public GlobalMotionDetectionSettingsDS GetMotionDetectionSettings()
+        {
+            lock (m_cameraMotionProviders)
+            {
+                GlobalMotionDetectionSettingsDS settings = new GlobalMotionDetectionSettingsDS();
+                settings.GlobalMotionDetectionSettings.Rows.Add(m_motionProvider);
+                return settings;
+            }
+        }
+
+        /// <summary>Saves where motion is detected (the first row); settings without a row are refused.</summary>
+        public void SetMotionDetectionSettings(GlobalMotionDetectionSettingsDS _settings)
+        {
+            if (_settings == null || _settings.GlobalMotionDetectionSettings.Rows.Count == 0)
+            {
+                throw new ArgumentException("The motion detection settings have no row.");
+            }
+            lock (m_cameraMotionProviders)
+            {
+                m_motionProvider = _settings.GlobalMotionDetectionSettings[0].MotionProvider;
+            }
+        }
+
+        /// <summary>Makes every camera detect motion where <paramref name="_motionProvider"/> says (0 on the recorders, otherwise on the devices).</summary>
+        public void OverrideMotionDetection(int _motionProvider)
+        {
+            lock (m_cameraMotionProviders)
+            {
+                foreach (int camera in m_cameraMotionProviders.Keys.ToList())
+                {
+                    m_cameraMotionProviders[camera] = _motionProvider;
                 }
             }
         }

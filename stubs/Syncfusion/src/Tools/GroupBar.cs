@@ -100,8 +100,15 @@ namespace Syncfusion.Windows.Forms.Tools
             }
         }
 
-        /// <summary>The index (among all items) of the item actually shown: the requested visible one, or the first visible one.</summary>
-        public int SelectedItemIndex { get { return m_Shown; } }
+        /// <summary>
+        /// The index (among all items) of the item actually shown: the requested visible one, or the
+        /// first visible one; while no item is visible, the requested item (the bar keeps its
+        /// selection, it only shows nothing).
+        /// </summary>
+        public int SelectedItemIndex
+        {
+            get { return m_Shown >= 0 || m_Items.Count == 0 ? m_Shown : Math.Max(0, Math.Min(m_SelectedItem, m_Items.Count - 1)); }
+        }
 
         internal void ItemsChanged()
         {
