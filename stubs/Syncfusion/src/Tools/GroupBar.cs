@@ -88,15 +88,19 @@ namespace Syncfusion.Windows.Forms.Tools
         /// <summary>Cursor over item headers.</summary>
         public Cursor GroupBarItemCursor { get; set; }
 
-        /// <summary>The requested item, counted among the visible items; setting it raises GroupBarItemSelected.</summary>
+        /// <summary>
+        /// The requested item, counted among the visible items; setting it raises GroupBarItemSelected
+        /// (the new item is then the selected one), and the item's client is shown after.
+        /// </summary>
         public int SelectedItem
         {
             get { return m_SelectedItem; }
             set
             {
                 m_SelectedItem = value;
-                ItemsChanged();
+                m_Shown = ShownItem();
                 if (GroupBarItemSelected != null) GroupBarItemSelected(this, EventArgs.Empty);
+                ItemsChanged();
             }
         }
 
@@ -110,11 +114,17 @@ namespace Syncfusion.Windows.Forms.Tools
             get { return m_Shown >= 0 || m_Items.Count == 0 ? m_Shown : Math.Max(0, Math.Min(m_SelectedItem, m_Items.Count - 1)); }
         }
 
-        internal void ItemsChanged()
+        /// <summary>The index of the item to show: the requested visible one, or the first visible one; -1 for none.</summary>
+        private int ShownItem()
         {
             List<int> visible = new List<int>();
             for (int i = 0; i < m_Items.Count; i++) if (m_Items[i].Visible) visible.Add(i);
-            m_Shown = visible.Count == 0 ? -1 : m_SelectedItem >= 0 && m_SelectedItem < visible.Count ? visible[m_SelectedItem] : visible[0];
+            return visible.Count == 0 ? -1 : m_SelectedItem >= 0 && m_SelectedItem < visible.Count ? visible[m_SelectedItem] : visible[0];
+        }
+
+        internal void ItemsChanged()
+        {
+            m_Shown = ShownItem();
             foreach (GroupBarItem item in m_Items)
                 if (item.Client != null)
                 {
