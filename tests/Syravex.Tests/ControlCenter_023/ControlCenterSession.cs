@@ -231,14 +231,14 @@ namespace Syravex.Tests.ControlCenter023
             control.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { control, EventArgs.Empty });
         }
 
-        /// <summary>Fills the login dialog with operator and the password and presses OK; the message shown, if any.</summary>
-        public Box LogIn(string password)
+        /// <summary>Fills the login dialog with the user (operator by default) and the password and presses OK; the message shown, if any.</summary>
+        public Box LogIn(string password, string user = "operator")
         {
             return Do(() =>
             {
                 using (LoginForm login = new LoginForm(m_sdkEndpoint, m_directoryEndpoint))
                 {
-                    login.Controls.Find("m_userNameTextBox", true).Single().Text = "operator";
+                    login.Controls.Find("m_userNameTextBox", true).Single().Text = user;
                     login.Controls.Find("m_passwordTextBox", true).Single().Text = password;
                     Click(login.Controls.Find("m_okButton", true).Single());
                     return login.DialogResult == DialogResult.OK;
@@ -246,8 +246,8 @@ namespace Syravex.Tests.ControlCenter023
             });
         }
 
-        /// <summary>Opens the main window and waits until the workspace's users are shown.</summary>
-        public void Open()
+        /// <summary>Opens the main window and waits until the workspace's users are shown (when <paramref name="users"/>).</summary>
+        public void Open(bool users = true)
         {
             Do(() =>
             {
@@ -255,8 +255,33 @@ namespace Syravex.Tests.ControlCenter023
                 m_main.Show();
                 return null;
             });
-            for (int i = 0; i < 300 && !UserTree().Contains("All Users"); i++)
+            for (int i = 0; users && i < 300 && !UserTree().Contains("All Users"); i++)
                 Thread.Sleep(100);
+        }
+
+        /// <summary>The texts of the group bar's visible tabs, then the title over the explorer (none for a window without the workspace).</summary>
+        public string[] Explorers()
+        {
+            return (string[])Do(() => Find<ControlCenterGroupBar>(m_main).SelectMany(bar => bar.GroupBarItems.Cast<GroupBarItem>().Where(i => i.Visible).Select(i => i.Text)
+                .Concat(new[] { bar.Parent.Controls.OfType<ControlCenterGradientTitlePanel>().Single().PanelTitle })).ToArray()).Result;
+        }
+
+        /// <summary>The texts of the window's labels.</summary>
+        public string[] Labels()
+        {
+            return (string[])Do(() => Find<Label>(m_main).Select(l => l.Text).ToArray()).Result;
+        }
+
+        /// <summary>Checks the named radio button of the page <typeparamref name="TPage"/>, as a click on it does.</summary>
+        public void Choose<TPage>(string name) where TPage : Control
+        {
+            Do(() => ((RadioButton)Find<TPage>(m_main).Single().Controls.Find(name, true).Single()).Checked = true);
+        }
+
+        /// <summary>Whether the named radio button of the page <typeparamref name="TPage"/> is checked.</summary>
+        public bool Chosen<TPage>(string name) where TPage : Control
+        {
+            return (bool)Do(() => ((RadioButton)Find<TPage>(m_main).Single().Controls.Find(name, true).Single()).Checked).Result;
         }
 
         /// <summary>The window's title, the group bar's selected tab, the type of the explorer it shows and the types in the editor panel.</summary>
