@@ -3,13 +3,15 @@
 // trees, the general settings, the audit trail, the current site, the adaptors' settings, the
 // services' connection states, the event manager's workstations, recipient groups and alarm
 // responses, and the cameras' tampering and motion detection settings and jobs, over the site data
-// (its Camera, Group, Monitor, Device, Adaptor, GeneralSetting, Workstation, RecipientGroup,
-// AlarmResponse and MotionDetection elements and the Site's own attributes); the camera tampering
-// settings of new cameras are the site database's (cameratamperingsettings), where the control
-// center's schedules read them too.
+// and the time server, multicast and media packet QoS settings, over the site data (its Camera,
+// Group, Monitor, Device, Adaptor, GeneralSetting, Workstation, RecipientGroup, AlarmResponse,
+// MotionDetection, TimeServer, Multicast and MediaPacketQoS elements and the Site's own
+// attributes); the camera tampering settings of new cameras and the video standard are the site
+// database's (cameratamperingsettings, videoformats), where the control center reads them too.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.Globalization;
 using System.Linq;
 using System.Security.Cryptography;
@@ -49,13 +51,18 @@ namespace Syravex.Stubs.SiteServer
         private int m_motionProvider;
         private readonly Dictionary<int, int> m_cameraMotionProviders = new Dictionary<int, int>();
 
-        /// <summary>How long the tampering job takes over one camera (milliseconds).</summary>
-        public int TamperingStepTime = 300;
+        private readonly NTPSettingsBO m_timeServer;
+        private readonly MulticastSettingsBO m_multicast;
+        private int m_qosTag;
 
-        /// <summary>Each camera's tampering detection and the job that changes them.</summary>
+        /// <summary>How long the tampering job takes over one camera (milliseconds).</summary>
+        private const int TamperingStepTime = 300;
+
+        /// <summary>Each camera's tampering detection, whether it detected tampering, and the job that changes them.</summary>
         private class CameraTampering
         {
             public readonly Dictionary<int, bool> Enabled = new Dictionary<int, bool>();
+            public readonly Dictionary<int, bool> Tampered = new Dictionary<int, bool>();
             public Thread Job;
             public bool Cancel;
             public int Progress, Maximum;
@@ -123,8 +130,26 @@ namespace Syravex.Stubs.SiteServer
             foreach (XElement camera in root.Elements("Camera"))
             {
                 m_tampering.Enabled[(int)camera.Attribute("ID")] = (bool?)camera.Attribute("Tampering") ?? false;
+                m_tampering.Tampered[(int)camera.Attribute("ID")] = (bool?)camera.Attribute("Tampered") ?? false;
                 m_cameraMotionProviders[(int)camera.Attribute("ID")] = m_motionProvider;
             }
+            XElement timeServer = root.Element("TimeServer");
+            m_timeServer = new NTPSettingsBO
+            {
+                ServerEnabled = (bool?)timeServer?.Attribute("Enabled") ?? false,
+                ServerName = (string)timeServer?.Attribute("Name"),
+                ServerPort = (int?)timeServer?.Attribute("Port"),
+                TimeZone = (string)root.Attribute("Timezone"),
+            };
+            XElement multicast = root.Element("Multicast");
+            m_multicast = new MulticastSettingsBO
+            {
+                Enabled = (bool?)multicast?.Attribute("Enabled") ?? false,
+                StartAddress = (string)multicast?.Attribute("StartAddress"),
+                StartPort = (int?)multicast?.Attribute("StartPort"),
+                MaxStartPort = (int?)multicast?.Attribute("MaxStartPort"),
+            };
+            m_qosTag = (int?)root.Element("MediaPacketQoS")?.Attribute("Tag") ?? 0;
             m_site = new SiteEntity
             {
                 Guid = (string)root.Attribute("Guid"),
@@ -536,7 +561,7 @@ namespace Syravex.Stubs.SiteServer
         /// <summary>Starts the job that resets every camera's tampering state (it keeps its detection); false while another job runs.</summary>
         public bool ResetTamperingStateOnAllCameras()
         {
-            return StartTamperingJob(id => { });
+            return StartTamperingJob(id => m_tampering.Tampered[id] = false);
         }
 
         /// <summary>
@@ -662,6 +687,105 @@ namespace Syravex.Stubs.SiteServer
                 {
                     m_cameraMotionProviders[camera] = _motionProvider;
                 }
+            }
+        }
+
+        #endregion
+
+        #region ISystemGlobalSettings: video standard, time server, multicast, media packet QoS
+
+        /// <summary>The video standard (the site database's current video format).</summary>
+        public string GetSystemVideoStandard()
+        {
+            DataAccessBase db = new DataAccessBase(Syravex.VideoSolutions.Helpers.Security.GetAuthenticationToken());
+            DataSet formats = db.CallReader(new DataSet(), "SELECT formatname FROM videoformats WHERE iscurrent", new ArrayList());
+            return formats.Tables[0].Rows.Count == 0 ? string.Empty : (string)formats.Tables[0].Rows[0][0];
+        }
+
+        /// <summary>
+        /// Makes the video format of that name the current one: Failed for a format the site does
+        /// not have; OfflineDevices when a device is offline (it takes the change when it is back).
+        /// </summary>
+        public SetSystemVideoStandardResults SetSystemVideoStandard(string _videoStandard)
+        {
+            DataAccessBase db = new DataAccessBase(Syravex.VideoSolutions.Helpers.Security.GetAuthenticationToken());
+            DataSet formats = db.CallReader(new DataSet(), "SELECT formatid FROM videoformats WHERE formatname = @name",
+                new ArrayList { new SyravexSqlParameter("@name", _videoStandard ?? string.Empty) });
+            if (formats.Tables[0].Rows.Count == 0)
+            {
+                return SetSystemVideoStandardResults.Failed;
+            }
+            db.CallWriter("UPDATE videoformats SET iscurrent = (formatname = @name)", new ArrayList { new SyravexSqlParameter("@name", _videoStandard) });
+            lock (m_states)
+            {
+                return m_devices.Any(d => m_states[d.Guid] != EConnectionState.Online) ? SetSystemVideoStandardResults.OfflineDevices : SetSystemVideoStandardResults.Success;
+            }
+        }
+
+        /// <summary>The time server and the system's time zone, with the time zones to choose from.</summary>
+        public NTPSettingsBO GetNTPSettings()
+        {
+            lock (m_timeServer)
+            {
+                return new NTPSettingsBO
+                {
+                    ServerEnabled = m_timeServer.ServerEnabled, ServerName = m_timeServer.ServerName, ServerPort = m_timeServer.ServerPort, TimeZone = m_timeServer.TimeZone,
+                    TimeZoneList = TimeZoneInfo.GetSystemTimeZones().Select(z => z.Id).Concat(new[] { m_timeServer.TimeZone }).Where(z => z != null).Distinct().ToDictionary(z => z, z => z),
+                };
+            }
+        }
+
+        /// <summary>Saves the time server's values the settings carry (the others stay).</summary>
+        public void SetNTPSettings(NTPSettingsBO _settings)
+        {
+            lock (m_timeServer)
+            {
+                m_timeServer.ServerEnabled = _settings.ServerEnabled ?? m_timeServer.ServerEnabled;
+                m_timeServer.ServerName = _settings.ServerName ?? m_timeServer.ServerName;
+                m_timeServer.ServerPort = _settings.ServerPort ?? m_timeServer.ServerPort;
+                m_timeServer.TimeZone = _settings.TimeZone ?? m_timeServer.TimeZone;
+            }
+        }
+
+        /// <summary>The multicast settings.</summary>
+        public MulticastSettingsBO GetMulticastSettings()
+        {
+            lock (m_multicast)
+            {
+                return new MulticastSettingsBO { Enabled = m_multicast.Enabled, StartAddress = m_multicast.StartAddress, StartPort = m_multicast.StartPort, MaxStartPort = m_multicast.MaxStartPort };
+            }
+        }
+
+        /// <summary>Saves the multicast values the settings carry (the others stay); a first port above the highest allowed is refused.</summary>
+        public void SetMulticastSettings(MulticastSettingsBO _settings)
+        {
+            lock (m_multicast)
+            {
+                if (_settings.StartPort > m_multicast.MaxStartPort)
+                {
+                    throw new ArgumentException("The first multicast port is above " + m_multicast.MaxStartPort + ".");
+                }
+                m_multicast.Enabled = _settings.Enabled ?? m_multicast.Enabled;
+                m_multicast.StartAddress = _settings.StartAddress ?? m_multicast.StartAddress;
+                m_multicast.StartPort = _settings.StartPort ?? m_multicast.StartPort;
+            }
+        }
+
+        /// <summary>The QoS tag of the media packets.</summary>
+        public int GetMediaPacketQoSTag()
+        {
+            lock (m_multicast)
+            {
+                return m_qosTag;
+            }
+        }
+
+        /// <summary>Sets the QoS tag of the media packets.</summary>
+        public void SetMediaPacketQoSTag(int _tag)
+        {
+            lock (m_multicast)
+            {
+                m_qosTag = _tag;
             }
         }
 

@@ -81,7 +81,8 @@ namespace Syravex.Stubs.SiteServer
         public SiteDirectory(SiteData _data, string _endpoint)
         {
             m_profiles.Add(new Profile { UniqueId = SiteRemotingHost.DirectoryServiceId, Name = SiteRemotingHost.DirectoryServiceId, CreationTime = DateTime.Now });
-            m_profiles.Add(new Profile { UniqueId = SiteRemotingHost.BusinessLogicServiceId, Name = SiteRemotingHost.BusinessLogicServiceId, CreationTime = DateTime.Now });
+            m_profiles.Add(Profile.Parse("<Profile><UniqueId>" + SiteRemotingHost.BusinessLogicServiceId + "</UniqueId><Name>" + SiteRemotingHost.BusinessLogicServiceId
+                + "</Name><Interfaces><Interface name=\"" + typeof(ISystemGlobalSettings).Name + "\" /></Interfaces></Profile>"));
             m_profiles.Add(Profile.Parse("<Profile><UniqueId>" + SiteRemotingHost.AppSessionManagerId + "</UniqueId><Name>" + SiteRemotingHost.AppSessionManagerId
                 + "</Name><Interfaces><Interface name=\"" + typeof(IAppSessionManager).Name + "\" /></Interfaces></Profile>"));
             m_profiles.Add(new Profile { UniqueId = SiteRemotingHost.EventServiceId, Name = SiteRemotingHost.EventServiceId, CreationTime = DateTime.Now });
