@@ -272,6 +272,16 @@ namespace Syravex.Tests.ControlCenter023
             return (string[])Do(() => Find<Label>(m_main).Select(l => l.Text).ToArray()).Result;
         }
 
+        /// <summary>Presses the named button of the page <typeparamref name="TPage"/> and answers the question it asks with <paramref name="answer"/>; the question.</summary>
+        public string Press<TPage>(string name, DialogResult answer) where TPage : Control
+        {
+            return Do(() =>
+            {
+                Click(Find<TPage>(m_main).Single().Controls.Find(name, true).Single());
+                return null;
+            }, form => answer).Text;
+        }
+
         /// <summary>Checks the named radio button of the page <typeparamref name="TPage"/>, as a click on it does.</summary>
         public void Choose<TPage>(string name) where TPage : Control
         {

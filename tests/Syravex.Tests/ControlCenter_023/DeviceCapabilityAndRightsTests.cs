@@ -46,6 +46,26 @@ namespace Syravex.Tests.ControlCenter023
         }
 
         [Fact]
+        public void TurningTamperingDetectionOnForAllCamerasListsTheCameraThatIsNotConnected()
+        {
+            using (RunningControlCenter center = m_site.Open())
+            {
+                center.Session.SelectTab("Device Capability");
+                Assert.Equal((string)Strings.UserInterface.BeforeApplyingCTGlobalSettings,
+                    center.Session.Press<CameraTamperingGeneralEditorPage>("buttonEnableCTOnAllDevices", System.Windows.Forms.DialogResult.Yes));
+                string failed = string.Empty;
+                for (int i = 0; i < 100 && failed.Length == 0; i++)
+                {
+                    System.Threading.Thread.Sleep(100);
+                    failed = center.Session.Read<CameraTamperingGeneralEditorPage>("tbExtraInformations");
+                }
+                Assert.Contains((string)Strings.UserInterface.FailedToApplyCTSettingsOnServices, failed);
+                Assert.Contains("CA3E0000-0000-0000-0000-000000000103", failed);
+                Assert.DoesNotContain("CA3E0000-0000-0000-0000-000000000101", failed);
+            }
+        }
+
+        [Fact]
         public void AGuardWithoutAdministrationRightsLogsInToAWindowWithoutExplorers()
         {
             using (RunningControlCenter center = m_site.Start())
