@@ -2,8 +2,8 @@
 // remoting ("BusinessLogicService"): the cameras, monitors and devices of the logical and physical
 // trees, the general settings, the audit trail, the current site, the adaptors' settings, the
 // services' connection states, the event manager's workstations, recipient groups and alarm
-// responses, and the cameras' tampering and motion detection settings and jobs, over the site data
-// and the time server, multicast and media packet QoS settings, over the site data (its Camera,
+// responses, the cameras' tampering and motion detection settings and jobs, and the time server,
+// multicast and media packet QoS settings, over the site data (its Camera,
 // Group, Monitor, Device, Adaptor, GeneralSetting, Workstation, RecipientGroup, AlarmResponse,
 // MotionDetection, TimeServer, Multicast and MediaPacketQoS elements and the Site's own
 // attributes); the camera tampering settings of new cameras and the video standard are the site
@@ -58,11 +58,12 @@ namespace Syravex.Stubs.SiteServer
         /// <summary>How long the tampering job takes over one camera (milliseconds).</summary>
         private const int TamperingStepTime = 300;
 
-        /// <summary>Each camera's tampering detection, whether it detected tampering, and the job that changes them.</summary>
+        /// <summary>Each camera's tampering detection, whether it detected tampering, the coverage (schedule) it runs on, and the job that changes them.</summary>
         private class CameraTampering
         {
             public readonly Dictionary<int, bool> Enabled = new Dictionary<int, bool>();
             public readonly Dictionary<int, bool> Tampered = new Dictionary<int, bool>();
+            public readonly Dictionary<int, int> Coverage = new Dictionary<int, int>();
             public Thread Job;
             public bool Cancel;
             public int Progress, Maximum;
@@ -546,10 +547,23 @@ namespace Syravex.Stubs.SiteServer
             });
         }
 
-        /// <summary>Starts the job that turns every camera's tampering detection on; false while another job runs.</summary>
+        /// <summary>
+        /// Starts the job that turns every camera's tampering detection on, under the default
+        /// coverage of new cameras for a camera that has none or when <paramref name="_overrideCoverage"/>;
+        /// false while another job runs.
+        /// </summary>
         public bool EnableTamperingOnAllCameras(bool _overrideCoverage)
         {
-            return StartTamperingJob(id => m_tampering.Enabled[id] = true);
+            CameraTamperingSettingsDS settings = GetCameraTamperingSettings();
+            int coverage = settings.CameraTamperingSettings.Count == 0 ? -1 : settings.CameraTamperingSettings[0].DefaultScheduleIdForNewDevices;
+            return StartTamperingJob(id =>
+            {
+                m_tampering.Enabled[id] = true;
+                if (_overrideCoverage || !m_tampering.Coverage.ContainsKey(id))
+                {
+                    m_tampering.Coverage[id] = coverage;
+                }
+            });
         }
 
         /// <summary>Starts the job that turns every camera's tampering detection off; false while another job runs.</summary>
