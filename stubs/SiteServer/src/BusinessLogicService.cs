@@ -2,17 +2,24 @@
 // remoting ("BusinessLogicService"): the cameras, monitors and devices of the logical and physical
 // trees, the general settings, the audit trail, the current site, the adaptors' settings, the
 // services' connection states, the event manager's workstations, recipient groups and alarm
-// responses, and the system's global settings (mail and time servers, multicast, playback striding,
-// video standard, kept while it runs), over the site data (its Camera, Group, Monitor, Device, Adaptor, GeneralSetting,
-// Workstation, RecipientGroup, AlarmResponse elements and the Site's own attributes).
+// responses, the cameras' tampering and motion detection settings and jobs, and the mail and time
+// servers, multicast, playback striding and media packet QoS settings, over the site data (its Camera,
+// Group, Monitor, Device, Adaptor, GeneralSetting, Workstation, RecipientGroup, AlarmResponse,
+// MotionDetection, TimeServer, Multicast and MediaPacketQoS elements and the Site's own
+// attributes); the camera tampering settings of new cameras and the video standard are the site
+// database's (cameratamperingsettings, videoformats), where the control center reads them too.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.Globalization;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading;
 using System.Xml.Linq;
+using Syravex.Video.Data.DataAccess;
+using Syravex.Video.Data.TypedDataSet;
 using Syravex.VideoSolutions.Business.Services.Common;
 using Syravex.VideoSolutions.Collections;
 using Syravex.VideoSolutions.General;
@@ -40,6 +47,28 @@ namespace Syravex.Stubs.SiteServer
         private readonly List<WorkstationData> m_workstations = new List<WorkstationData>();
         private readonly List<RecipientGroupData> m_recipientGroups = new List<RecipientGroupData>();
         private readonly List<AlarmResponse> m_alarmResponses = new List<AlarmResponse>();
+        private readonly CameraTampering m_tampering = new CameraTampering();
+        private int m_motionProvider;
+        private readonly Dictionary<int, int> m_cameraMotionProviders = new Dictionary<int, int>();
+
+        private readonly NTPSettingsBO m_timeServer;
+        private readonly MulticastSettingsBO m_multicast;
+        private int m_qosTag;
+
+        /// <summary>How long the tampering job takes over one camera (milliseconds).</summary>
+        private const int TamperingStepTime = 300;
+
+        /// <summary>Each camera's tampering detection, whether it detected tampering, the coverage (schedule) it runs on, and the job that changes them.</summary>
+        private class CameraTampering
+        {
+            public readonly Dictionary<int, bool> Enabled = new Dictionary<int, bool>();
+            public readonly Dictionary<int, bool> Tampered = new Dictionary<int, bool>();
+            public readonly Dictionary<int, int> Coverage = new Dictionary<int, int>();
+            public Thread Job;
+            public bool Cancel;
+            public int Progress, Maximum;
+            public readonly StringList Errors = new StringList();
+        }
 
         /// <summary>The entries written to the audit trail.</summary>
         public readonly List<string> AuditTrail = new List<string>();
@@ -98,6 +127,30 @@ namespace Syravex.Stubs.SiteServer
             {
                 m_alarmResponses.Add(new AlarmResponse { ID = (int)response.Attribute("ID"), Name = (string)response.Attribute("Name") });
             }
+            m_motionProvider = (int?)root.Element("MotionDetection")?.Attribute("Provider") ?? 0;
+            foreach (XElement camera in root.Elements("Camera"))
+            {
+                m_tampering.Enabled[(int)camera.Attribute("ID")] = (bool?)camera.Attribute("Tampering") ?? false;
+                m_tampering.Tampered[(int)camera.Attribute("ID")] = (bool?)camera.Attribute("Tampered") ?? false;
+                m_cameraMotionProviders[(int)camera.Attribute("ID")] = m_motionProvider;
+            }
+            XElement timeServer = root.Element("TimeServer");
+            m_timeServer = new NTPSettingsBO
+            {
+                ServerEnabled = (bool?)timeServer?.Attribute("Enabled") ?? false,
+                ServerName = (string)timeServer?.Attribute("Name"),
+                ServerPort = (int?)timeServer?.Attribute("Port"),
+                TimeZone = (string)root.Attribute("Timezone"),
+            };
+            XElement multicast = root.Element("Multicast");
+            m_multicast = new MulticastSettingsBO
+            {
+                Enabled = (bool?)multicast?.Attribute("Enabled") ?? false,
+                StartAddress = (string)multicast?.Attribute("StartAddress"),
+                StartPort = (int?)multicast?.Attribute("StartPort"),
+                MaxStartPort = (int?)multicast?.Attribute("MaxStartPort"),
+            };
+            m_qosTag = (int?)root.Element("MediaPacketQoS")?.Attribute("Tag") ?? 0;
             m_site = new SiteEntity
             {
                 Guid = (string)root.Attribute("Guid"),
@@ -430,68 +483,6 @@ namespace Syravex.Stubs.SiteServer
             lock (m_striding) { m_striding[2] = _resolutionThreshold; m_striding[3] = _strideThresholdHighRes; m_striding[4] = _strideModeMaxFPSHighRes; }
         }
 
-        private readonly NTPSettingsBO m_ntp = new NTPSettingsBO();
-        private readonly MulticastSettingsBO m_multicast = new MulticastSettingsBO();
-        private string m_videoStandard;
-
-        /// <summary>The site's video standard (the site data's VideoStandard attribute until one is set).</summary>
-        public string GetSystemVideoStandard()
-        {
-            lock (m_ntp) { return m_videoStandard ?? (string)m_data.Root.Attribute("VideoStandard"); }
-        }
-
-        /// <summary>Sets the site's video standard.</summary>
-        public SetSystemVideoStandardResults SetSystemVideoStandard(string _videoStandard)
-        {
-            lock (m_ntp) { m_videoStandard = _videoStandard; }
-            return SetSystemVideoStandardResults.Success;
-        }
-
-        /// <summary>The time server, the site's time zone (until one is set) and the time zones of this machine.</summary>
-        public NTPSettingsBO GetNTPSettings()
-        {
-            lock (m_ntp)
-            {
-                return new NTPSettingsBO
-                {
-                    ServerEnabled = m_ntp.ServerEnabled, ServerName = m_ntp.ServerName, ServerPort = m_ntp.ServerPort, TimeZone = m_ntp.TimeZone ?? m_site.Timezone,
-                    TimeZoneList = TimeZoneInfo.GetSystemTimeZones().ToDictionary(z => z.Id, z => z.Id),
-                };
-            }
-        }
-
-        /// <summary>Saves the time server's values the settings carry (the others stay).</summary>
-        public void SetNTPSettings(NTPSettingsBO _settings)
-        {
-            lock (m_ntp)
-            {
-                m_ntp.ServerEnabled = _settings.ServerEnabled ?? m_ntp.ServerEnabled;
-                m_ntp.ServerName = _settings.ServerName ?? m_ntp.ServerName;
-                m_ntp.ServerPort = _settings.ServerPort ?? m_ntp.ServerPort;
-                m_ntp.TimeZone = _settings.TimeZone ?? m_ntp.TimeZone;
-            }
-        }
-
-        /// <summary>The multicast settings.</summary>
-        public MulticastSettingsBO GetMulticastSettings()
-        {
-            lock (m_multicast)
-            {
-                return new MulticastSettingsBO { Enabled = m_multicast.Enabled, StartAddress = m_multicast.StartAddress, StartPort = m_multicast.StartPort, MaxStartPort = m_multicast.MaxStartPort };
-            }
-        }
-
-        /// <summary>Saves the multicast values the settings carry (the others stay).</summary>
-        public void SetMulticastSettings(MulticastSettingsBO _settings)
-        {
-            lock (m_multicast)
-            {
-                m_multicast.Enabled = _settings.Enabled ?? m_multicast.Enabled;
-                m_multicast.StartAddress = _settings.StartAddress ?? m_multicast.StartAddress;
-                m_multicast.StartPort = _settings.StartPort ?? m_multicast.StartPort;
-            }
-        }
-
         /// <summary>Writes the message to the audit trail.</summary>
         public void Audit(ExtendedMessageInfo _msg)
         {
@@ -572,6 +563,290 @@ namespace Syravex.Stubs.SiteServer
                 {
                     return Convert.ToBase64String(encryptor.TransformFinalBlock(plain, 0, plain.Length));
                 }
+            }
+        }
+
+        #endregion
+
+        #region ISystemGlobalSettings: camera tampering and motion detection
+
+        /// <summary>The camera tampering settings of new cameras (the site database's row).</summary>
+        public CameraTamperingSettingsDS GetCameraTamperingSettings()
+        {
+            DataAccessBase db = new DataAccessBase(Syravex.VideoSolutions.Helpers.Security.GetAuthenticationToken());
+            return (CameraTamperingSettingsDS)db.CallReader(new CameraTamperingSettingsDS(),
+                "SELECT defaultscheduleidfornewdevices AS \"DefaultScheduleIdForNewDevices\", defaultstatefornewdevices AS \"DefaultStateForNewDevices\" FROM cameratamperingsettings",
+                new ArrayList());
+        }
+
+        /// <summary>Saves the camera tampering settings of new cameras (the first row) in the site database; settings without a row are refused.</summary>
+        public void SetCameraTamperingSettings(CameraTamperingSettingsDS _settings)
+        {
+            if (_settings == null || _settings.CameraTamperingSettings.Count == 0)
+            {
+                throw new ArgumentException("The camera tampering settings have no row.");
+            }
+            DataAccessBase db = new DataAccessBase(Syravex.VideoSolutions.Helpers.Security.GetAuthenticationToken());
+            db.CallWriter("UPDATE cameratamperingsettings SET defaultscheduleidfornewdevices = @schedule, defaultstatefornewdevices = @state", new ArrayList
+            {
+                new SyravexSqlParameter("@schedule", _settings.CameraTamperingSettings[0].DefaultScheduleIdForNewDevices),
+                new SyravexSqlParameter("@state", _settings.CameraTamperingSettings[0].DefaultStateForNewDevices),
+            });
+        }
+
+        /// <summary>
+        /// Starts the job that turns every camera's tampering detection on, under the default
+        /// coverage of new cameras for a camera that has none or when <paramref name="_overrideCoverage"/>;
+        /// false while another job runs.
+        /// </summary>
+        public bool EnableTamperingOnAllCameras(bool _overrideCoverage)
+        {
+            CameraTamperingSettingsDS settings = GetCameraTamperingSettings();
+            int coverage = settings.CameraTamperingSettings.Count == 0 ? -1 : settings.CameraTamperingSettings[0].DefaultScheduleIdForNewDevices;
+            return StartTamperingJob(id =>
+            {
+                m_tampering.Enabled[id] = true;
+                if (_overrideCoverage || !m_tampering.Coverage.ContainsKey(id))
+                {
+                    m_tampering.Coverage[id] = coverage;
+                }
+            });
+        }
+
+        /// <summary>Starts the job that turns every camera's tampering detection off; false while another job runs.</summary>
+        public bool DisableTamperingOnAllCameras()
+        {
+            return StartTamperingJob(id => m_tampering.Enabled[id] = false);
+        }
+
+        /// <summary>Starts the job that resets every camera's tampering state (it keeps its detection); false while another job runs.</summary>
+        public bool ResetTamperingStateOnAllCameras()
+        {
+            return StartTamperingJob(id => m_tampering.Tampered[id] = false);
+        }
+
+        /// <summary>
+        /// Runs <paramref name="_change"/> on each camera in turn, one step of the job each: a
+        /// camera that is not connected cannot be reached and is listed among the job's errors.
+        /// </summary>
+        private bool StartTamperingJob(Action<int> _change)
+        {
+            lock (m_tampering)
+            {
+                if (m_tampering.Job != null)
+                {
+                    return false;
+                }
+                List<KeyValuePair<int, bool>> cameras;
+                lock (m_data)
+                {
+                    cameras = m_data.Cameras.Select(c => new KeyValuePair<int, bool>(c.CameraID, c.IsConnected)).ToList();
+                }
+                m_tampering.Cancel = false;
+                m_tampering.Progress = 0;
+                m_tampering.Maximum = cameras.Count;
+                m_tampering.Errors.Clear();
+                m_tampering.Job = new Thread(() =>
+                {
+                    foreach (KeyValuePair<int, bool> camera in cameras)
+                    {
+                        Thread.Sleep(TamperingStepTime);
+                        lock (m_tampering)
+                        {
+                            if (m_tampering.Cancel)
+                            {
+                                break;
+                            }
+                            if (camera.Value)
+                            {
+                                _change(camera.Key);
+                            }
+                            else
+                            {
+                                m_tampering.Errors.Add(CameraGuid(camera.Key));
+                            }
+                            m_tampering.Progress++;
+                        }
+                    }
+                    lock (m_tampering)
+                    {
+                        m_tampering.Job = null;
+                    }
+                }) { IsBackground = true };
+                m_tampering.Job.Start();
+                return true;
+            }
+        }
+
+        /// <summary>True while a camera tampering job runs.</summary>
+        public bool ApplyingCameraTamperingGlobalSettings()
+        {
+            lock (m_tampering)
+            {
+                return m_tampering.Job != null;
+            }
+        }
+
+        /// <summary>Stops the running camera tampering job before its next camera.</summary>
+        public void CancelCameraTamperingGlobalSettings()
+        {
+            lock (m_tampering)
+            {
+                m_tampering.Cancel = true;
+            }
+        }
+
+        /// <summary>The cameras the last camera tampering job went through, out of all of them.</summary>
+        public void GetCameraTamperingGlobalSettingsJobStatus(ref int _progress, ref int _maximum)
+        {
+            lock (m_tampering)
+            {
+                _progress = m_tampering.Progress;
+                _maximum = m_tampering.Maximum;
+            }
+        }
+
+        /// <summary>The unique IDs of the cameras the last camera tampering job could not reach.</summary>
+        public StringList GetCameraTamperingErrorServicesId()
+        {
+            lock (m_tampering)
+            {
+                return new StringList(m_tampering.Errors);
+            }
+        }
+
+        /// <summary>Where motion is detected (one row).</summary>
+        public GlobalMotionDetectionSettingsDS GetMotionDetectionSettings()
+        {
+            lock (m_cameraMotionProviders)
+            {
+                GlobalMotionDetectionSettingsDS settings = new GlobalMotionDetectionSettingsDS();
+                settings.GlobalMotionDetectionSettings.Rows.Add(m_motionProvider);
+                return settings;
+            }
+        }
+
+        /// <summary>Saves where motion is detected (the first row); settings without a row are refused.</summary>
+        public void SetMotionDetectionSettings(GlobalMotionDetectionSettingsDS _settings)
+        {
+            if (_settings == null || _settings.GlobalMotionDetectionSettings.Rows.Count == 0)
+            {
+                throw new ArgumentException("The motion detection settings have no row.");
+            }
+            lock (m_cameraMotionProviders)
+            {
+                m_motionProvider = _settings.GlobalMotionDetectionSettings[0].MotionProvider;
+            }
+        }
+
+        /// <summary>Makes every camera detect motion where <paramref name="_motionProvider"/> says (0 on the recorders, otherwise on the devices).</summary>
+        public void OverrideMotionDetection(int _motionProvider)
+        {
+            lock (m_cameraMotionProviders)
+            {
+                foreach (int camera in m_cameraMotionProviders.Keys.ToList())
+                {
+                    m_cameraMotionProviders[camera] = _motionProvider;
+                }
+            }
+        }
+
+        #endregion
+
+        #region ISystemGlobalSettings: video standard, time server, multicast, media packet QoS
+
+        /// <summary>The video standard (the site database's current video format).</summary>
+        public string GetSystemVideoStandard()
+        {
+            DataAccessBase db = new DataAccessBase(Syravex.VideoSolutions.Helpers.Security.GetAuthenticationToken());
+            DataSet formats = db.CallReader(new DataSet(), "SELECT formatname FROM videoformats WHERE iscurrent", new ArrayList());
+            return formats.Tables[0].Rows.Count == 0 ? string.Empty : (string)formats.Tables[0].Rows[0][0];
+        }
+
+        /// <summary>
+        /// Makes the video format of that name the current one: Failed for a format the site does
+        /// not have; OfflineDevices when a device is offline (it takes the change when it is back).
+        /// </summary>
+        public SetSystemVideoStandardResults SetSystemVideoStandard(string _videoStandard)
+        {
+            DataAccessBase db = new DataAccessBase(Syravex.VideoSolutions.Helpers.Security.GetAuthenticationToken());
+            DataSet formats = db.CallReader(new DataSet(), "SELECT formatid FROM videoformats WHERE formatname = @name",
+                new ArrayList { new SyravexSqlParameter("@name", _videoStandard ?? string.Empty) });
+            if (formats.Tables[0].Rows.Count == 0)
+            {
+                return SetSystemVideoStandardResults.Failed;
+            }
+            db.CallWriter("UPDATE videoformats SET iscurrent = (formatname = @name)", new ArrayList { new SyravexSqlParameter("@name", _videoStandard) });
+            lock (m_states)
+            {
+                return m_devices.Any(d => m_states[d.Guid] != EConnectionState.Online) ? SetSystemVideoStandardResults.OfflineDevices : SetSystemVideoStandardResults.Success;
+            }
+        }
+
+        /// <summary>The time server and the system's time zone, with the time zones to choose from.</summary>
+        public NTPSettingsBO GetNTPSettings()
+        {
+            lock (m_timeServer)
+            {
+                return new NTPSettingsBO
+                {
+                    ServerEnabled = m_timeServer.ServerEnabled, ServerName = m_timeServer.ServerName, ServerPort = m_timeServer.ServerPort, TimeZone = m_timeServer.TimeZone,
+                    TimeZoneList = TimeZoneInfo.GetSystemTimeZones().Select(z => z.Id).Concat(new[] { m_timeServer.TimeZone }).Where(z => z != null).Distinct().ToDictionary(z => z, z => z),
+                };
+            }
+        }
+
+        /// <summary>Saves the time server's values the settings carry (the others stay).</summary>
+        public void SetNTPSettings(NTPSettingsBO _settings)
+        {
+            lock (m_timeServer)
+            {
+                m_timeServer.ServerEnabled = _settings.ServerEnabled ?? m_timeServer.ServerEnabled;
+                m_timeServer.ServerName = _settings.ServerName ?? m_timeServer.ServerName;
+                m_timeServer.ServerPort = _settings.ServerPort ?? m_timeServer.ServerPort;
+                m_timeServer.TimeZone = _settings.TimeZone ?? m_timeServer.TimeZone;
+            }
+        }
+
+        /// <summary>The multicast settings.</summary>
+        public MulticastSettingsBO GetMulticastSettings()
+        {
+            lock (m_multicast)
+            {
+                return new MulticastSettingsBO { Enabled = m_multicast.Enabled, StartAddress = m_multicast.StartAddress, StartPort = m_multicast.StartPort, MaxStartPort = m_multicast.MaxStartPort };
+            }
+        }
+
+        /// <summary>Saves the multicast values the settings carry (the others stay); a first port above the highest allowed is refused.</summary>
+        public void SetMulticastSettings(MulticastSettingsBO _settings)
+        {
+            lock (m_multicast)
+            {
+                if (_settings.StartPort > m_multicast.MaxStartPort)
+                {
+                    throw new ArgumentException("The first multicast port is above " + m_multicast.MaxStartPort + ".");
+                }
+                m_multicast.Enabled = _settings.Enabled ?? m_multicast.Enabled;
+                m_multicast.StartAddress = _settings.StartAddress ?? m_multicast.StartAddress;
+                m_multicast.StartPort = _settings.StartPort ?? m_multicast.StartPort;
+            }
+        }
+
+        /// <summary>The QoS tag of the media packets.</summary>
+        public int GetMediaPacketQoSTag()
+        {
+            lock (m_multicast)
+            {
+                return m_qosTag;
+            }
+        }
+
+        /// <summary>Sets the QoS tag of the media packets.</summary>
+        public void SetMediaPacketQoSTag(int _tag)
+        {
+            lock (m_multicast)
+            {
+                m_qosTag = _tag;
             }
         }
 
