@@ -753,10 +753,18 @@ namespace Syravex.Video.Modules.Infrastructure.UI.WorkSpaces
 
         /// <summary>
         /// Shows the smart part in its window and disposes it when the window closes (a closed
-        /// modal window is only hidden), which also takes it out of its WorkItem.
+        /// modal window is only hidden), which also takes it out of its WorkItem. A modal window's
+        /// smart part is disposed once its dialog returned: under Mono a button's DialogResult
+        /// closes the window before the button's own click handlers run.
         /// </summary>
         protected override void OnShow(Control smartPart, WindowSmartPartInfo smartPartInfo)
         {
+            if (smartPartInfo.Modal)
+            {
+                base.OnShow(smartPart, smartPartInfo);
+                smartPart.Dispose();
+                return;
+            }
             GetOrCreateForm(smartPart).FormClosed += delegate { smartPart.Dispose(); };
             base.OnShow(smartPart, smartPartInfo);
         }
