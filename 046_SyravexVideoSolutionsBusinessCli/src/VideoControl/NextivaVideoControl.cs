@@ -712,6 +712,18 @@ namespace Syravex.VideoSolutions.Business.Client
         }
 
         /// <summary>
+        /// Handles the mouse message <paramref name="m"/> that the overlay let through, at the
+        /// point under it.
+        /// </summary>
+        internal void TakeOverlayMouse(Control overlay, System.Windows.Forms.Message m)
+        {
+            int position = unchecked((int)m.LParam.ToInt64());
+            Point point = PointToClient(overlay.PointToScreen(new Point((short)position, (short)(position >> 16))));
+            System.Windows.Forms.Message own = System.Windows.Forms.Message.Create(Handle, m.Msg, m.WParam, (IntPtr)((point.Y << 16) | (point.X & 0xFFFF)));
+            WndProc(ref own);
+        }
+
+        /// <summary>
         /// Takes the overlay whose window is <paramref name="overlayWindowHandle"/> off the video.
         /// </summary>
         public void RemoveOverlayControl(IntPtr overlayWindowHandle)

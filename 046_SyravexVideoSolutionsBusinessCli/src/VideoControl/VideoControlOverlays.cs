@@ -279,6 +279,8 @@ namespace Syravex.VideoSolutions.Business.Client
     {
         private const int WM_NCHITTEST = 0x0084;
         private const int HTTRANSPARENT = -1;
+        private const int WM_MOUSEMOVE = 0x0200;
+        private const int WM_MBUTTONDBLCLK = 0x0209;
 
         /// <summary>For the designer.</summary>
         public NextivaVideoControlOverlay()
@@ -310,6 +312,13 @@ namespace Syravex.VideoSolutions.Business.Client
             if (m.Msg == WM_NCHITTEST && !HitTest(ref m))
             {
                 m.Result = (IntPtr)HTTRANSPARENT;
+                return;
+            }
+            // Under Mono the window system gives the mouse to the overlay's own window without
+            // asking WM_NCHITTEST: a button or move the overlay does not claim goes on to the video.
+            if (m.Msg >= WM_MOUSEMOVE && m.Msg <= WM_MBUTTONDBLCLK && VideoControl != null && !HitTest(ref m))
+            {
+                VideoControl.TakeOverlayMouse(this, m);
                 return;
             }
             base.WndProc(ref m);

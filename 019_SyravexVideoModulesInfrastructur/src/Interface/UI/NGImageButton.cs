@@ -207,6 +207,15 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
             Invalidate();
         }
 
+        /// <summary>
+        /// An image button prefers its own size (a tool strip's control host sizes itself by it;
+        /// under Mono a user control without child controls prefers no size at all).
+        /// </summary>
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            return Size;
+        }
+
         #endregion
 
         #region Mouse
