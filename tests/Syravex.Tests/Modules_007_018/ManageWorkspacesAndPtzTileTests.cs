@@ -181,8 +181,9 @@ namespace Syravex.Tests.Modules_007_018
             m_Shell.LeftClickTile("Parking");
             Assert.True(PlayerTilesTests.Until(m_Shell.PtzBarVisible));
 
-            foreach (string button in new[] { "PTZ Lock", "Camera Menu", "PTZ Patterns", "Auxiliary" })
-                Assert.Equal(button, m_Shell.PtzBarButtonAt(button, false));
+            // The bar lays out its buttons once it shows.
+            foreach (string button in new[] { "PTZ Lock", "Camera Menu", "PTZ Presets", "PTZ Patterns", "Auxiliary" })
+                Assert.True(PlayerTilesTests.Until(() => m_Shell.PtzBarButtonAt(button, false) == button), button + " is not where its image is");
             Assert.Equal("PTZ Presets", m_Shell.PtzBarButtonAt("PTZ Presets", true));
             Assert.Contains("Lot", m_Shell.PresetsMenu());
             m_Shell.ChoosePreset("Lot");
