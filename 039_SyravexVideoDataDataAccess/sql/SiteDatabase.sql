@@ -521,8 +521,8 @@ CREATE FUNCTION proc_GetScheduleGroups() RETURNS TABLE (schedid integer, detaili
 CREATE FUNCTION proc_GetScheduleById(schedid integer) RETURNS TABLE (schedid integer, scheddesc varchar)
     AS 'SELECT schedid, scheddesc FROM scheddescs WHERE schedid = $1' LANGUAGE sql;
 
-CREATE FUNCTION proc_GetScheduleDetailsById(schedid integer) RETURNS TABLE (schedid integer, detailid integer, starttime timestamp, endtime timestamp,
-        sunday boolean, monday boolean, tuesday boolean, wednesday boolean, thursday boolean, friday boolean, saturday boolean) AS $$
+CREATE FUNCTION proc_GetScheduleDetailsById(schedid integer) RETURNS TABLE (schedid integer, detailid integer, begtime timestamp, endtime timestamp,
+        sunflg boolean, monflg boolean, tueflg boolean, wedflg boolean, thuflg boolean, friflg boolean, satflg boolean) AS $$
     SELECT g.schedid, d.detailid, d.begtime, d.endtime, d.sunflg, d.monflg, d.tueflg, d.wedflg, d.thuflg, d.friflg, d.satflg
     FROM schedgroups g JOIN scheddetails d ON d.detailid = g.detailid WHERE g.schedid = $1 ORDER BY d.begtime
 $$ LANGUAGE sql;

@@ -295,10 +295,12 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
         /// <summary>Scroll the day when it is longer than the control (kept).</summary>
         public bool UseScrollbar { get; set; }
 
-        /// <summary>Shows the segment from <paramref name="start"/> to <paramref name="end"/> (times of day).</summary>
+        /// <summary>Shows the segment from <paramref name="start"/> to <paramref name="end"/> (times of day); it becomes the selection.</summary>
         public void AddTimeSegment(DateTime start, DateTime end)
         {
             m_segments.Add(new KeyValuePair<DateTime, DateTime>(start, end));
+            StartTime = start;
+            Span = end - start;
             Invalidate();
         }
 

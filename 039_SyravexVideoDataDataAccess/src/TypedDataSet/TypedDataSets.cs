@@ -1526,15 +1526,15 @@ namespace Syravex.Video.Data.TypedDataSet
                 TableName = "scheddetails_schedgroups";
                 Columns.Add("schedid", typeof(int));
                 Columns.Add("detailid", typeof(int));
-                Columns.Add("starttime", typeof(DateTime));
+                Columns.Add("begtime", typeof(DateTime));
                 Columns.Add("endtime", typeof(DateTime));
-                Columns.Add("sunday", typeof(bool));
-                Columns.Add("monday", typeof(bool));
-                Columns.Add("tuesday", typeof(bool));
-                Columns.Add("wednesday", typeof(bool));
-                Columns.Add("thursday", typeof(bool));
-                Columns.Add("friday", typeof(bool));
-                Columns.Add("saturday", typeof(bool));
+                Columns.Add("sunflg", typeof(bool));
+                Columns.Add("monflg", typeof(bool));
+                Columns.Add("tueflg", typeof(bool));
+                Columns.Add("wedflg", typeof(bool));
+                Columns.Add("thuflg", typeof(bool));
+                Columns.Add("friflg", typeof(bool));
+                Columns.Add("satflg", typeof(bool));
             }
 
             /// <summary>The number of rows.</summary>
@@ -1601,8 +1601,8 @@ namespace Syravex.Video.Data.TypedDataSet
             /// <summary>When the range starts (time of day).</summary>
             public DateTime starttime
             {
-                get { return (DateTime)this["starttime"]; }
-                set { this["starttime"] = value; }
+                get { return (DateTime)this["begtime"]; }
+                set { this["begtime"] = value; }
             }
 
             /// <summary>When the range ends (time of day).</summary>
@@ -1615,50 +1615,50 @@ namespace Syravex.Video.Data.TypedDataSet
             /// <summary>True when the range applies on Sundays.</summary>
             public bool sunday
             {
-                get { return (bool)this["sunday"]; }
-                set { this["sunday"] = value; }
+                get { return (bool)this["sunflg"]; }
+                set { this["sunflg"] = value; }
             }
 
             /// <summary>True when the range applies on Mondays.</summary>
             public bool monday
             {
-                get { return (bool)this["monday"]; }
-                set { this["monday"] = value; }
+                get { return (bool)this["monflg"]; }
+                set { this["monflg"] = value; }
             }
 
             /// <summary>True when the range applies on Tuesdays.</summary>
             public bool tuesday
             {
-                get { return (bool)this["tuesday"]; }
-                set { this["tuesday"] = value; }
+                get { return (bool)this["tueflg"]; }
+                set { this["tueflg"] = value; }
             }
 
             /// <summary>True when the range applies on Wednesdays.</summary>
             public bool wednesday
             {
-                get { return (bool)this["wednesday"]; }
-                set { this["wednesday"] = value; }
+                get { return (bool)this["wedflg"]; }
+                set { this["wedflg"] = value; }
             }
 
             /// <summary>True when the range applies on Thursdays.</summary>
             public bool thursday
             {
-                get { return (bool)this["thursday"]; }
-                set { this["thursday"] = value; }
+                get { return (bool)this["thuflg"]; }
+                set { this["thuflg"] = value; }
             }
 
             /// <summary>True when the range applies on Fridays.</summary>
             public bool friday
             {
-                get { return (bool)this["friday"]; }
-                set { this["friday"] = value; }
+                get { return (bool)this["friflg"]; }
+                set { this["friflg"] = value; }
             }
 
             /// <summary>True when the range applies on Saturdays.</summary>
             public bool saturday
             {
-                get { return (bool)this["saturday"]; }
-                set { this["saturday"] = value; }
+                get { return (bool)this["satflg"]; }
+                set { this["satflg"] = value; }
             }
         }
     }

@@ -28,7 +28,7 @@ namespace Syravex.Tests.ControlCenter023
                 center.Session.SelectTab("Device Capability");
                 Assert.True(center.Session.Ticked<CameraTamperingGeneralEditorPage>("checkEnableCTOnNewDevices"));
                 Assert.Equal("Always", center.Session.Read<CameraTamperingGeneralEditorPage>("cbDefaultCoverage"));
-                center.Session.Tick<CameraTamperingGeneralEditorPage>("checkEnableCTOnNewDevices", false);
+                center.Session.Press<CameraTamperingGeneralEditorPage>("checkEnableCTOnNewDevices");
                 Assert.Null(center.Session.Apply());
 
                 center.Session.SelectTab("Device Capability", "Motion Detection");
