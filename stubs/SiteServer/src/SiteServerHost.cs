@@ -30,7 +30,10 @@ namespace Syravex.Stubs.SiteServer
                     camera.IsRecording ? CameraRecStatus.Recording : CameraRecStatus.Idle, camera.IsConnected);
             }
             Uri baseAddress = new Uri(_endpoint.EndsWith("/") ? _endpoint : _endpoint + "/");
-            NetTcpBinding binding = new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = int.MaxValue, ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max };
+            NetTcpBinding tcp = new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = int.MaxValue, ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max };
+            // Sessions close between the listener's accepting turns (see GuardedTcpListener).
+            System.ServiceModel.Channels.CustomBinding binding = new System.ServiceModel.Channels.CustomBinding(tcp);
+            binding.Elements.Insert(binding.Elements.Count - 1, new GuardedTcpBindingElement());
             m_Host = new ServiceHost(typeof(SiteService));
             m_Host.AddServiceEndpoint(typeof(ILoginManagerService), binding, new Uri(baseAddress, "LoginManager"));
             m_Host.AddServiceEndpoint(typeof(IMonitorManagerService), binding, new Uri(baseAddress, "MonitorManager"));

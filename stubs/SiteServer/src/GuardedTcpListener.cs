@@ -1,0 +1,406 @@
+// Stand-in for the site's server: the net.tcp listener its host serves through. Mono's net.tcp
+// listener, once it has taken a new connection, walks its open session channels without a lock (to
+// skip a client it already serves); a session channel that closes on another thread meanwhile (its
+// socket disposed, or taken out of the walked list) makes that walk throw, and the connection it
+// took is dropped unanswered: its client waits for the answer to its preamble until the socket is
+// collected and reset. Here Mono's listener accepts in short turns, and a session channel closes
+// only between two turns.
+using System;
+using System.Diagnostics;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Syravex.Stubs.SiteServer
+{
+    /// <summary>
+    /// Put before a binding's net.tcp transport: its session channels close only while its
+    /// listener is not accepting.
+    /// </summary>
+    internal sealed class GuardedTcpBindingElement : BindingElement
+    {
+        /// <summary>
+        /// A copy of this element.
+        /// </summary>
+        public override BindingElement Clone()
+        {
+            return new GuardedTcpBindingElement();
+        }
+
+        /// <summary>
+        /// The transport's property.
+        /// </summary>
+        public override T GetProperty<T>(BindingContext context)
+        {
+            return context.GetInnerProperty<T>();
+        }
+
+        /// <summary>
+        /// Session channels only, when the transport listens for them.
+        /// </summary>
+        public override bool CanBuildChannelListener<TChannel>(BindingContext context)
+        {
+            return typeof(TChannel) == typeof(IDuplexSessionChannel) && context.CanBuildInnerChannelListener<TChannel>();
+        }
+
+        /// <summary>
+        /// The transport's listener, guarded.
+        /// </summary>
+        public override IChannelListener<TChannel> BuildChannelListener<TChannel>(BindingContext context)
+        {
+            return (IChannelListener<TChannel>)(object)new GuardedTcpListener(context.BuildInnerChannelListener<IDuplexSessionChannel>(), context.Binding);
+        }
+    }
+
+    /// <summary>
+    /// Accepts through the transport's listener in turns of a tenth of a second; a channel it gave
+    /// closes between two turns, and the next turn waits for the closes under way.
+    /// </summary>
+    internal sealed class GuardedTcpListener : ChannelListenerBase<IDuplexSessionChannel>
+    {
+        private static readonly TimeSpan s_Turn = TimeSpan.FromMilliseconds(100);
+
+        private readonly IChannelListener<IDuplexSessionChannel> m_Inner;
+        private readonly object m_Gate = new object();
+        private bool m_Accepting;
+        private int m_Closing;
+
+        public GuardedTcpListener(IChannelListener<IDuplexSessionChannel> _inner, IDefaultCommunicationTimeouts _timeouts)
+            : base(_timeouts)
+        {
+            m_Inner = _inner;
+        }
+
+        /// <summary>
+        /// The address the transport listens at.
+        /// </summary>
+        public override Uri Uri
+        {
+            get { return m_Inner.Uri; }
+        }
+
+        /// <summary>
+        /// The transport listener's property.
+        /// </summary>
+        public override T GetProperty<T>()
+        {
+            return m_Inner.GetProperty<T>();
+        }
+
+        /// <summary>
+        /// Runs <paramref name="_close"/> (a channel's close or abort) between two accepting turns.
+        /// </summary>
+        internal void CloseBetweenTurns(Action _close)
+        {
+            lock (m_Gate)
+            {
+                m_Closing++;
+                while (m_Accepting)
+                {
+                    Monitor.Wait(m_Gate);
+                }
+            }
+            try
+            {
+                _close();
+            }
+            finally
+            {
+                lock (m_Gate)
+                {
+                    m_Closing--;
+                    Monitor.PulseAll(m_Gate);
+                }
+            }
+        }
+
+        protected override IDuplexSessionChannel OnAcceptChannel(TimeSpan timeout)
+        {
+            Stopwatch waited = Stopwatch.StartNew();
+            while (m_Inner.State == CommunicationState.Opened)
+            {
+                lock (m_Gate)
+                {
+                    while (m_Closing > 0)
+                    {
+                        Monitor.Wait(m_Gate);
+                    }
+                    m_Accepting = true;
+                }
+                IDuplexSessionChannel channel;
+                try
+                {
+                    channel = m_Inner.AcceptChannel(s_Turn < timeout - waited.Elapsed ? s_Turn : timeout - waited.Elapsed);
+                }
+                finally
+                {
+                    lock (m_Gate)
+                    {
+                        m_Accepting = false;
+                        Monitor.PulseAll(m_Gate);
+                    }
+                }
+                if (channel != null)
+                {
+                    return new GuardedTcpChannel(this, channel);
+                }
+                if (waited.Elapsed >= timeout)
+                {
+                    break;
+                }
+            }
+            return null;
+        }
+
+        protected override IAsyncResult OnBeginAcceptChannel(TimeSpan timeout, AsyncCallback callback, object state)
+        {
+            return Run(() => OnAcceptChannel(timeout), callback, state);
+        }
+
+        protected override IDuplexSessionChannel OnEndAcceptChannel(IAsyncResult result)
+        {
+            return ((Task<IDuplexSessionChannel>)result).GetAwaiter().GetResult();
+        }
+
+        protected override bool OnWaitForChannel(TimeSpan timeout)
+        {
+            return m_Inner.WaitForChannel(timeout);
+        }
+
+        protected override IAsyncResult OnBeginWaitForChannel(TimeSpan timeout, AsyncCallback callback, object state)
+        {
+            return Run(() => OnWaitForChannel(timeout), callback, state);
+        }
+
+        protected override bool OnEndWaitForChannel(IAsyncResult result)
+        {
+            return ((Task<bool>)result).GetAwaiter().GetResult();
+        }
+
+        protected override void OnOpen(TimeSpan timeout)
+        {
+            m_Inner.Open(timeout);
+        }
+
+        protected override IAsyncResult OnBeginOpen(TimeSpan timeout, AsyncCallback callback, object state)
+        {
+            return Run(() => { OnOpen(timeout); return true; }, callback, state);
+        }
+
+        protected override void OnEndOpen(IAsyncResult result)
+        {
+            ((Task<bool>)result).GetAwaiter().GetResult();
+        }
+
+        protected override void OnClose(TimeSpan timeout)
+        {
+            m_Inner.Close(timeout);
+        }
+
+        protected override IAsyncResult OnBeginClose(TimeSpan timeout, AsyncCallback callback, object state)
+        {
+            return Run(() => { OnClose(timeout); return true; }, callback, state);
+        }
+
+        protected override void OnEndClose(IAsyncResult result)
+        {
+            ((Task<bool>)result).GetAwaiter().GetResult();
+        }
+
+        protected override void OnAbort()
+        {
+            m_Inner.Abort();
+        }
+
+        /// <summary>
+        /// Runs <paramref name="_work"/> on the thread pool; the task is the call's IAsyncResult.
+        /// </summary>
+        internal static IAsyncResult Run<T>(Func<T> _work, AsyncCallback _callback, object _state)
+        {
+            Task<T> task = Task.Factory.StartNew(state => _work(), _state);
+            if (_callback != null)
+            {
+                task.ContinueWith(done => _callback(done));
+            }
+            return task;
+        }
+    }
+
+    /// <summary>
+    /// A session channel of the transport, closed between its listener's accepting turns.
+    /// </summary>
+    internal sealed class GuardedTcpChannel : ChannelBase, IDuplexSessionChannel
+    {
+        private readonly GuardedTcpListener m_Listener;
+        private readonly IDuplexSessionChannel m_Inner;
+
+        public GuardedTcpChannel(GuardedTcpListener _listener, IDuplexSessionChannel _inner)
+            : base(_listener)
+        {
+            m_Listener = _listener;
+            m_Inner = _inner;
+        }
+
+        /// <summary>The transport channel's session.</summary>
+        public IDuplexSession Session
+        {
+            get { return m_Inner.Session; }
+        }
+
+        /// <summary>The transport channel's local address.</summary>
+        public EndpointAddress LocalAddress
+        {
+            get { return m_Inner.LocalAddress; }
+        }
+
+        /// <summary>The transport channel's remote address.</summary>
+        public EndpointAddress RemoteAddress
+        {
+            get { return m_Inner.RemoteAddress; }
+        }
+
+        /// <summary>The transport channel's via.</summary>
+        public Uri Via
+        {
+            get { return m_Inner.Via; }
+        }
+
+        /// <summary>The transport channel's property.</summary>
+        public override T GetProperty<T>()
+        {
+            return m_Inner.GetProperty<T>();
+        }
+
+        /// <summary>Receives from the transport channel.</summary>
+        public Message Receive()
+        {
+            return m_Inner.Receive();
+        }
+
+        /// <summary>Receives from the transport channel.</summary>
+        public Message Receive(TimeSpan timeout)
+        {
+            return m_Inner.Receive(timeout);
+        }
+
+        /// <summary>Receives from the transport channel.</summary>
+        public IAsyncResult BeginReceive(AsyncCallback callback, object state)
+        {
+            return m_Inner.BeginReceive(callback, state);
+        }
+
+        /// <summary>Receives from the transport channel.</summary>
+        public IAsyncResult BeginReceive(TimeSpan timeout, AsyncCallback callback, object state)
+        {
+            return m_Inner.BeginReceive(timeout, callback, state);
+        }
+
+        /// <summary>Receives from the transport channel.</summary>
+        public Message EndReceive(IAsyncResult result)
+        {
+            return m_Inner.EndReceive(result);
+        }
+
+        /// <summary>Receives from the transport channel.</summary>
+        public bool TryReceive(TimeSpan timeout, out Message message)
+        {
+            return m_Inner.TryReceive(timeout, out message);
+        }
+
+        /// <summary>Receives from the transport channel.</summary>
+        public IAsyncResult BeginTryReceive(TimeSpan timeout, AsyncCallback callback, object state)
+        {
+            return m_Inner.BeginTryReceive(timeout, callback, state);
+        }
+
+        /// <summary>Receives from the transport channel.</summary>
+        public bool EndTryReceive(IAsyncResult result, out Message message)
+        {
+            return m_Inner.EndTryReceive(result, out message);
+        }
+
+        /// <summary>Waits for the transport channel's next message.</summary>
+        public bool WaitForMessage(TimeSpan timeout)
+        {
+            return m_Inner.WaitForMessage(timeout);
+        }
+
+        /// <summary>Waits for the transport channel's next message.</summary>
+        public IAsyncResult BeginWaitForMessage(TimeSpan timeout, AsyncCallback callback, object state)
+        {
+            return m_Inner.BeginWaitForMessage(timeout, callback, state);
+        }
+
+        /// <summary>Waits for the transport channel's next message.</summary>
+        public bool EndWaitForMessage(IAsyncResult result)
+        {
+            return m_Inner.EndWaitForMessage(result);
+        }
+
+        /// <summary>Sends on the transport channel.</summary>
+        public void Send(Message message)
+        {
+            m_Inner.Send(message);
+        }
+
+        /// <summary>Sends on the transport channel.</summary>
+        public void Send(Message message, TimeSpan timeout)
+        {
+            m_Inner.Send(message, timeout);
+        }
+
+        /// <summary>Sends on the transport channel.</summary>
+        public IAsyncResult BeginSend(Message message, AsyncCallback callback, object state)
+        {
+            return m_Inner.BeginSend(message, callback, state);
+        }
+
+        /// <summary>Sends on the transport channel.</summary>
+        public IAsyncResult BeginSend(Message message, TimeSpan timeout, AsyncCallback callback, object state)
+        {
+            return m_Inner.BeginSend(message, timeout, callback, state);
+        }
+
+        /// <summary>Sends on the transport channel.</summary>
+        public void EndSend(IAsyncResult result)
+        {
+            m_Inner.EndSend(result);
+        }
+
+        protected override void OnOpen(TimeSpan timeout)
+        {
+            m_Inner.Open(timeout);
+        }
+
+        protected override IAsyncResult OnBeginOpen(TimeSpan timeout, AsyncCallback callback, object state)
+        {
+            return m_Inner.BeginOpen(timeout, callback, state);
+        }
+
+        protected override void OnEndOpen(IAsyncResult result)
+        {
+            m_Inner.EndOpen(result);
+        }
+
+        protected override void OnClose(TimeSpan timeout)
+        {
+            m_Listener.CloseBetweenTurns(() => m_Inner.Close(timeout));
+        }
+
+        protected override IAsyncResult OnBeginClose(TimeSpan timeout, AsyncCallback callback, object state)
+        {
+            return GuardedTcpListener.Run(() => { OnClose(timeout); return true; }, callback, state);
+        }
+
+        protected override void OnEndClose(IAsyncResult result)
+        {
+            ((Task<bool>)result).GetAwaiter().GetResult();
+        }
+
+        protected override void OnAbort()
+        {
+            m_Listener.CloseBetweenTurns(m_Inner.Abort);
+        }
+    }
+}
