@@ -282,7 +282,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
             // 
             resources.ApplyResources(this.label3, "label3");
             this.label3.BackColor = System.Drawing.Color.Transparent;
-            this.label3.ForeColor = System.Drawing.SystemColors.ActiveCaptionText;
+            this.label3.ForeColor = System.Drawing.SystemColors.ControlText;
             this.label3.Name = "label3";
             // 
             // label5
@@ -295,7 +295,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
             // 
             resources.ApplyResources(this.label6, "label6");
             this.label6.BackColor = System.Drawing.Color.Transparent;
-            this.label6.ForeColor = System.Drawing.SystemColors.ActiveCaptionText;
+            this.label6.ForeColor = System.Drawing.SystemColors.ControlText;
             this.label6.Name = "label6";
             // 
             // label13

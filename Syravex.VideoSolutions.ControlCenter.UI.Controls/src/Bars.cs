@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
@@ -169,12 +168,13 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
             {
                 return;
             }
+            bool changed = m_track.Value != value || m_number.Value != value;
             m_syncing = true;
             m_track.Value = value;
             m_number.Value = value;
             m_syncing = false;
             EventHandler handler = ValueChanged;
-            if (handler != null) handler(this, EventArgs.Empty);
+            if (changed && handler != null) handler(this, EventArgs.Empty);
         }
 
         /// <summary>The least value.</summary>
@@ -250,8 +250,8 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
     }
 
     /// <summary>
-    /// One day, on which time segments are shown (<see cref="AddTimeSegment"/>) and a time span is
-    /// selected by dragging the mouse (<see cref="TimeSelectionChanged"/>).
+    /// One day, whose time range (its selection) is shown, set by <see cref="AddTimeSegment"/> or
+    /// by dragging the mouse (<see cref="TimeSelectionChanged"/>).
     /// </summary>
     public class TimeSelector : Control
     {
@@ -261,8 +261,9 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
         /// <summary>Raised when the user selected a span.</summary>
         public event TimeSelectionChangedHandler TimeSelectionChanged;
 
-        private readonly List<KeyValuePair<DateTime, DateTime>> m_segments = new List<KeyValuePair<DateTime, DateTime>>();
         private bool m_selected;
+        private DateTime m_startTime;
+        private TimeSpan m_span;
         private int m_dragStart = -1;
 
         /// <summary>An empty day.</summary>
@@ -279,12 +280,12 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
         /// <summary>Whether the day is the one highlighted.</summary>
         public bool Selected { get { return m_selected; } set { m_selected = value; Invalidate(); } }
         /// <summary>The start of the current selection.</summary>
-        public DateTime StartTime { get; set; }
+        public DateTime StartTime { get { return m_startTime; } set { m_startTime = value; Invalidate(); } }
         /// <summary>The length of the current selection.</summary>
-        public TimeSpan Span { get; set; }
-        /// <summary>The colour of the segments.</summary>
+        public TimeSpan Span { get { return m_span; } set { m_span = value; Invalidate(); } }
+        /// <summary>The colour of the range.</summary>
         public Color SelectionColor { get; set; }
-        /// <summary>The opacity of the segments (0 to 255).</summary>
+        /// <summary>The opacity of the range (0 to 255).</summary>
         public int SelectionTransparency { get; set; }
         /// <summary>The colour of the hour ticks.</summary>
         public Color TickColor { get; set; }
@@ -295,20 +296,18 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
         /// <summary>Scroll the day when it is longer than the control (kept).</summary>
         public bool UseScrollbar { get; set; }
 
-        /// <summary>Shows the segment from <paramref name="start"/> to <paramref name="end"/> (times of day); it becomes the selection.</summary>
+        /// <summary>Shows the range from <paramref name="start"/> to <paramref name="end"/> (times of day); it becomes the selection.</summary>
         public void AddTimeSegment(DateTime start, DateTime end)
         {
-            m_segments.Add(new KeyValuePair<DateTime, DateTime>(start, end));
             StartTime = start;
             Span = end - start;
-            Invalidate();
         }
 
-        /// <summary>Removes the segments.</summary>
+        /// <summary>Removes the range: an empty selection at midnight today.</summary>
         public void Clear()
         {
-            m_segments.Clear();
-            Invalidate();
+            StartTime = DateTime.Today;
+            Span = TimeSpan.Zero;
         }
 
         private int X(TimeSpan time)
@@ -321,11 +320,11 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
             return TimeSpan.FromMinutes(Math.Max(0, Math.Min(1440, Math.Round(1440.0 * x / Math.Max(1, Width - 1) / 15) * 15)));
         }
 
-        /// <summary>Draws the hours and the segments.</summary>
+        /// <summary>Draws the hours and the range (on a darker day when highlighted).</summary>
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics g = e.Graphics;
-            g.Clear(m_selected ? ControlPaint.Light(HeaderBackColor) : BackColor);
+            g.Clear(m_selected ? ControlPaint.Dark(BackColor) : BackColor);
             using (Pen tick = new Pen(TickColor))
             {
                 for (int h = 0; h <= 24; h++)
@@ -334,13 +333,12 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
                     g.DrawLine(tick, x, Height - (h % 6 == 0 ? 8 : 4), x, Height);
                 }
             }
-            using (SolidBrush brush = new SolidBrush(Color.FromArgb(Math.Max(0, Math.Min(255, SelectionTransparency)), SelectionColor)))
+            if (m_span > TimeSpan.Zero)
             {
-                foreach (KeyValuePair<DateTime, DateTime> segment in m_segments)
+                using (SolidBrush brush = new SolidBrush(Color.FromArgb(Math.Max(0, Math.Min(255, SelectionTransparency)), SelectionColor)))
                 {
-                    TimeSpan end = segment.Value.Date > segment.Key.Date ? TimeSpan.FromDays(1) : segment.Value.TimeOfDay;
-                    int x1 = X(segment.Key.TimeOfDay), x2 = X(end);
-                    g.FillRectangle(brush, x1, 2, Math.Max(1, x2 - x1), Height - 4);
+                    int x1 = X(m_startTime.TimeOfDay);
+                    g.FillRectangle(brush, x1, 2, Math.Max(1, X(m_startTime.TimeOfDay + m_span) - x1), Height - 4);
                 }
             }
             g.DrawRectangle(SystemPens.ControlDark, 0, 0, Width - 1, Height - 1);

@@ -109,7 +109,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
             foreach (TreeNode node in nodes)
             {
                 node.BackColor = selected ? SystemColors.Highlight : Color.Empty;
-                node.ForeColor = selected ? SystemColors.HighlightText : Color.Empty;
+                node.ForeColor = selected && node != SelectedNode ? SystemColors.HighlightText : Color.Empty;
             }
         }
 

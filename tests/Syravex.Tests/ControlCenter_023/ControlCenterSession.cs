@@ -334,14 +334,14 @@ namespace Syravex.Tests.ControlCenter023
             return node;
         }
 
-        /// <summary>Selects the users explorer's node at the path, as a click on it does; the editor then shows it.</summary>
-        public void SelectUser(params string[] path)
+        /// <summary>Selects the users explorer's node at the path, as a click on it does; the editor then shows it. The question asked first, if any (answered OK).</summary>
+        public string SelectUser(params string[] path)
         {
-            Do(() =>
+            return Do(() =>
             {
                 Users().SelectedNode = UserNode(path);
                 return null;
-            });
+            }).Text;
         }
 
         /// <summary>Add > New user in the users explorer.</summary>
@@ -550,6 +550,71 @@ namespace Syravex.Tests.ControlCenter023
                 Click(Find<TPage>(m_main).Single().Controls.Find(name, true).Single());
                 return null;
             }, form => button).Text;
+        }
+
+        /// <summary>
+        /// The text colour and the colour behind it (ARGB) of the named control of <typeparamref name="TPage"/>
+        /// (behind a transparent one, its parent's); of a tree, its selected node's while the tree has no
+        /// focus (the node's own text colour, else the tree's, on the control colour).
+        /// </summary>
+        public int[] Colours<TPage>(string name) where TPage : Control
+        {
+            return (int[])Do(() =>
+            {
+                Control control = Find<TPage>(m_main).Single().Controls.Find(name, true).Single(), back = control;
+                TreeView tree = control as TreeView;
+                if (tree != null)
+                    return new[] { (tree.SelectedNode.ForeColor.IsEmpty ? tree.ForeColor : tree.SelectedNode.ForeColor).ToArgb(), System.Drawing.SystemColors.Control.ToArgb() };
+                while (back.BackColor.A == 0)
+                    back = back.Parent;
+                return new[] { control.ForeColor.ToArgb(), back.BackColor.ToArgb() };
+            }).Result;
+        }
+
+        private TimeSelector Day(string day)
+        {
+            return (TimeSelector)Find<ScheduleCoveragePage>(m_main).Single().Controls.Find("timeSelector" + day, true).Single();
+        }
+
+        /// <summary>Drags the mouse over the coverage page's bar of <paramref name="day"/> from one hour to another.</summary>
+        public void Drag(string day, int fromHour, int toHour)
+        {
+            Do(() =>
+            {
+                TimeSelector bar = Day(day);
+                foreach (object[] mouse in new[] { new object[] { "OnMouseDown", fromHour }, new object[] { "OnMouseUp", toHour } })
+                    typeof(Control).GetMethod((string)mouse[0], BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(bar, new object[] { new MouseEventArgs(MouseButtons.Left, 1, (bar.Width - 1) * (int)mouse[1] / 24, 5, 0) });
+                return null;
+            });
+        }
+
+        /// <summary>The colour (ARGB) the coverage page's bar of <paramref name="day"/> is painted with at <paramref name="hour"/>.</summary>
+        public int Painted(string day, int hour)
+        {
+            return (int)Do(() =>
+            {
+                TimeSelector bar = Day(day);
+                using (System.Drawing.Bitmap image = new System.Drawing.Bitmap(bar.Width, bar.Height))
+                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(image))
+                {
+                    typeof(Control).GetMethod("OnPaint", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(bar, new object[] { new PaintEventArgs(g, bar.ClientRectangle) });
+                    return image.GetPixel((bar.Width - 1) * hour / 24, 4).ToArgb();
+                }
+            }).Result;
+        }
+
+        /// <summary>The coverage page's range of each day, Sunday first ("hh:mm-hh:mm", empty for none).</summary>
+        public string[] Ranges()
+        {
+            return (string[])Do(() => new[] { "Sunday", "Monday", "Tuesday", "Wednesday", "Thursday", "Friday", "Saturday" }.Select(Day)
+                .Select(d => d.Span > TimeSpan.Zero ? d.StartTime.ToString("HH:mm") + "-" + (d.StartTime + d.Span).ToString("HH:mm") : "").ToArray()).Result;
+        }
+
+        /// <summary>Selects the item <paramref name="text"/> of the named list of <typeparamref name="TPage"/>, as a click on it does.</summary>
+        public void SelectItem<TPage>(string name, string text) where TPage : Control
+        {
+            Do(() => ((ListView)Find<TPage>(m_main).Single().Controls.Find(name, true).Single()).Items.Cast<ListViewItem>().Single(i => i.Text == text).Selected = true);
         }
 
         /// <summary>Every control of type <typeparamref name="T"/> inside <paramref name="parent"/>.</summary>

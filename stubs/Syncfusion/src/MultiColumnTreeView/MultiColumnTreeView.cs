@@ -190,7 +190,7 @@ namespace Syncfusion.Windows.Forms.Tools.MultiColumnTreeView
         public BrushInfo SelectedNodeBackground { get; set; }
         /// <summary>Selection background without focus.</summary>
         public BrushInfo InactiveSelectedNodeBackground { get; set; }
-        /// <summary>Text colour of selected nodes.</summary>
+        /// <summary>Text colour of selected nodes while focused (without focus: the node's own).</summary>
         public Color SelectedNodeForeColor { get; set; }
         /// <summary>Background of the column header.</summary>
         public BrushInfo ColumnsHeaderBackground { get; set; }
@@ -585,7 +585,7 @@ namespace Syncfusion.Windows.Forms.Tools.MultiColumnTreeView
                 }
                 if (!pe.HandledText)
                 {
-                    Color c = !node.Enabled ? SystemColors.GrayText : selected && (Focused || !HideSelection) ? SelectedNodeForeColor : node.TextColor;
+                    Color c = !node.Enabled ? SystemColors.GrayText : selected && Focused ? SelectedNodeForeColor : node.TextColor;
                     Rectangle tr = node.TextBounds;
                     if (HasColumns) tr.Width = Math.Max(0, m_Columns[0].Bounds.Right - tr.X);
                     TextRenderer.DrawText(g, node.Text, node.Font, tr, c,
