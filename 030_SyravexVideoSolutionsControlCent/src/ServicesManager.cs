@@ -16,6 +16,8 @@ using Syravex.VideoSolutions.General;
 using Syravex.VideoSolutions.Resources;
 using DataObject = Syravex.VideoSolutions.Business.Services.Common.DataObject;
 using ICamera = Syravex.VideoSolutions.Business.Services.Common.ICamera;
+using IOutputRelay = Syravex.VideoSolutions.Business.Common.IOutputRelay;
+using IOutputRelayManager = Syravex.VideoSolutions.Business.Common.IOutputRelayManager;
 using IMonitor = Syravex.VideoSolutions.Business.Services.Common.IMonitor;
 
 namespace Syravex.VideoSolutions.ControlCenter.Core
@@ -39,6 +41,9 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 
         /// <summary>The category of a unit's video outputs in the directory.</summary>
         public const string VideoOutputCategory = "10336915-1F9E-4dfb-A2DD-4147C0C259BA";
+
+        /// <summary>The client SDK's output relay manager.</summary>
+        private const string OutputRelayManagerId = "EAC3113F-A401-42b9-8989-9FF61DF30BC9";
 
         private const int DeviceConnectionStatePeriod = 10000;
 
@@ -705,8 +710,21 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                     node.Type = (int)type;
                     node.IsGroup = false;
                     unit.AddChild(node);
+                    if (type == DeviceType.VideoChannel)
+                        AddOutputRelays(node);
                 }
             }
+        }
+
+        /// <summary>Adds under the video input's node the output relays of its camera, as the site's output relay manager lists them.</summary>
+        private void AddOutputRelays(DataNode videoInput)
+        {
+            DataObject camera = m_cameraCacheList.GetDataObject(videoInput.NodeGUID);
+            if (camera == null)
+                return;
+            IOutputRelayManager relays = (IOutputRelayManager)NextivaSDKConnector.ClientSDKSite.GetObject(OutputRelayManagerId);
+            foreach (IOutputRelay relay in relays.GetOutputRelaysByCameraID(int.Parse(camera.ID)))
+                videoInput.AddChild(new DataNode { NodeID = relay.ResourceID, NodeName = relay.Name, Type = DataNode.NodeType.OutputRelay });
         }
 
         /// <summary>The directory's profiles of the services, by unique ID (those the directory has).</summary>

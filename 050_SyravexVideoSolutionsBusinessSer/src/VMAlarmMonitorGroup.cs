@@ -43,5 +43,11 @@ namespace Syravex.VideoSolutions.Business.Services.Common
             get { return m_monitors; }
             set { m_monitors = value; }
         }
+
+        /// <summary>The group's name, as lists show it.</summary>
+        public override string ToString()
+        {
+            return Name;
+        }
     }
 }

@@ -33,11 +33,19 @@ namespace Syravex.VideoSolutions.ControlCenter.Core.Tasks
             DualRecordingManager.Instance.Initialize();
             ServicesManager.GetInstance().LoadBusinessLogicServiceStatusListFromServerCache(true);
             DeviceManager.Instance.LoadScreensData();
-            DeviceManager.Instance.InitalizeLogicalTree(DeviceManager.LOGICAL);
+            DeviceManager.Instance.LoadLogicalTree(DeviceManager.LOGICAL);
 
             CameraController.Instance.FetchCameras();
             MonitorController.Instance.FetchMonitors();
             EquipmentController.Instance.FetchEquipments();
+            // The physical tree (with the cameras' output relays) and the tours and salvos, which
+            // the privileges' components are made of.
+            DeviceManager.Instance.LoadPhysicalTree(DeviceManager.PHYSICAL, false);
+            if (VirtualMatrixConnector.GetInstance().LoadVMConfiguration())
+            {
+                VirtualMatrixManager.GetInstance().Initialize(VirtualMatrixManager.TOURS);
+                VirtualMatrixManager.GetInstance().Initialize(VirtualMatrixManager.SALVO);
+            }
             Syravex.VideoSolutions.ControlCenter.Core.DeviceDiscoveryManager.Instance.LoadAllNewDevicesAsync();
             Syravex.VideoSolutions.ControlCenter.Core.RecorderController.Instance.StartFetchRecordersTask();
             Syravex.VideoSolutions.ControlCenter.Core.RecorderController.Instance.StartFetchUnAssignedRecordersTask();

@@ -2,11 +2,14 @@
 // remoting ("BusinessLogicService"): the cameras, monitors and devices of the logical and physical
 // trees, the general settings, the audit trail, the current site, the adaptors' settings, the
 // services' connection states, the event manager's workstations, recipient groups and alarm
-// responses, the cameras' tampering and motion detection settings and jobs, and the mail and time
-// servers, multicast, playback striding and media packet QoS settings, over the site data (its Camera,
+// responses, scenarios and alarm monitor groups, the cameras' tampering and motion detection
+// settings, states and jobs, the recorders, the new devices, and the mail and time servers,
+// multicast, playback striding and media packet QoS settings, the virtual matrix's numbers of the
+// tours and salvos, over the site data (its Camera,
 // Group, Monitor, Device, Adaptor, GeneralSetting, Workstation, RecipientGroup, AlarmResponse,
-// MotionDetection, TimeServer, Multicast and MediaPacketQoS elements and the Site's own
-// attributes); the camera tampering settings of new cameras and the video standard are the site
+// MonitorGroup, Screen, Scenario, AlarmMonitorGroup, RecorderGroup, NewDevice, Tour, Salvo, MotionDetection, TimeServer, Multicast and
+// MediaPacketQoS elements and the Site's own attributes); the recorders (recorders, camerarecorders),
+// the camera tampering settings of new cameras and the video standard are the site
 // database's (cameratamperingsettings, videoformats), where the control center reads them too.
 using System;
 using System.Collections;
@@ -22,7 +25,9 @@ using Syravex.Video.Data.DataAccess;
 using Syravex.Video.Data.TypedDataSet;
 using Syravex.VideoSolutions.Business.Services.Common;
 using Syravex.VideoSolutions.Collections;
+using Syravex.VideoSolutions.Enterprise.Services.Common;
 using Syravex.VideoSolutions.General;
+using Syravex.VideoSolutions.Property;
 using Syravex.VideoSolutions.Resources;
 using CameraGroupDC = Syravex.VideoSolutions.Business.Client.WCF.DataObjectDCs.CameraGroupDC;
 
@@ -30,7 +35,7 @@ namespace Syravex.Stubs.SiteServer
 {
     /// <summary>
     /// The business logic service's answers. The logical tree's nodes: the cameras' root is node 2
-    /// and the monitors' root node 3; a camera group of the site data is node 1000 + its ID.
+    /// and the monitors' root node 3; a camera or monitor group of the site data is node 1000 + its ID.
     /// </summary>
     public class BusinessLogicService
     {
@@ -345,22 +350,67 @@ namespace Syravex.Stubs.SiteServer
             }
         }
 
+        /// <summary>Each camera's tampering state (Tampered or Normal), by its unique ID.</summary>
+        public Hashtable GetCamerasTamperingState()
+        {
+            lock (m_tampering)
+            {
+                Hashtable states = new Hashtable();
+                foreach (KeyValuePair<int, bool> camera in m_tampering.Tampered)
+                {
+                    states[CameraGuid(camera.Key)] = camera.Value ? StandardPropertyValues.CameraTampering.AlarmStatus.Tampered : StandardPropertyValues.CameraTampering.AlarmStatus.Normal;
+                }
+                return states;
+            }
+        }
+
         #endregion
 
         #region IMonitor, IEquipment
 
-        /// <summary>The monitors (they are all in the monitors' root).</summary>
+        /// <summary>The monitor groups (the site data's MonitorGroup elements, in the monitors' root; node 1000 + their ID) and the monitors in them.</summary>
         public DataObject[] GetMonitorGroup(string _groupID)
         {
             lock (m_data)
             {
-                return m_data.Monitors.Select(m =>
+                List<XElement> groups = m_data.Root.Elements("MonitorGroup").ToList();
+                List<DataObject> objects = groups.Select(g =>
                 {
-                    DataObject item = new DataObject { ID = m.MonitorID.ToString(CultureInfo.InvariantCulture), Name = m.Name, GUID = MonitorGuid(m.MonitorID) };
+                    DataObject item = new DataObject { IsGroup = true, ID = GroupNode((int)g.Attribute("ID")), Name = (string)g.Attribute("Name") };
                     item.ParentIDList.Add(MonitorsRoot.ToString(CultureInfo.InvariantCulture));
                     return item;
-                }).Where(o => string.IsNullOrEmpty(_groupID) || o.ParentIDList.Contains(_groupID)).ToArray();
+                }).ToList();
+                objects.AddRange(m_data.Monitors.Select(m =>
+                {
+                    DataObject item = new DataObject { ID = m.MonitorID.ToString(CultureInfo.InvariantCulture), Name = m.Name, GUID = MonitorGuid(m.MonitorID) };
+                    item.ParentIDList.AddRange(groups.Where(g => ((string)g.Attribute("Monitors")).Split(' ').Contains(item.ID)).Select(g => GroupNode((int)g.Attribute("ID"))).ToList());
+                    return item;
+                }));
+                return objects.Where(o => string.IsNullOrEmpty(_groupID) || o.ParentIDList.Contains(_groupID)).ToArray();
             }
+        }
+
+        /// <summary>The screens (the site data's Screen elements: the video output that shows each and its monitors).</summary>
+        public PropertyBag GetScreensList()
+        {
+            PropertyBag screens = new PropertyBag();
+            foreach (XElement screen in m_data.Root.Elements("Screen"))
+            {
+                PropertyBag monitors = new PropertyBag();
+                foreach (string monitor in ((string)screen.Attribute("Monitors")).Split(' '))
+                {
+                    PropertyBag item = new PropertyBag();
+                    item.Add("MonitorID", int.Parse(monitor));
+                    monitors.Add(monitor, item);
+                }
+                PropertyBag info = new PropertyBag();
+                info.Add("ScreenID", (int)screen.Attribute("ID"));
+                info.Add("ScreenName", (string)screen.Attribute("Name"));
+                info.Add("VideoOutputGuid", (Guid)screen.Attribute("VideoOutput"));
+                info.Add("Monitors", monitors);
+                screens.Add((string)screen.Attribute("ID"), info);
+            }
+            return screens;
         }
 
         /// <summary>The devices, with the equipment groups they are in.</summary>
@@ -416,6 +466,85 @@ namespace Syravex.Stubs.SiteServer
                 Device device = m_devices.FirstOrDefault(d => d.ID == _deviceId);
                 return device != null && device.Groups.Remove(_groupId.ToString(CultureInfo.InvariantCulture));
             }
+        }
+
+        /// <summary>The alarm monitor groups (the site data's AlarmMonitorGroup elements) with their monitors.</summary>
+        public List<VMAlarmMonitorGroup> GetAlarmMonitorGroups()
+        {
+            lock (m_data)
+            {
+                return m_data.Root.Elements("AlarmMonitorGroup").Select(g =>
+                {
+                    VMAlarmMonitorGroup group = new VMAlarmMonitorGroup((int)g.Attribute("ID"), (string)g.Attribute("Name"), (string)g.Attribute("Description"), 0);
+                    List<string> monitors = ((string)g.Attribute("Monitors") ?? string.Empty).Split(' ').ToList();
+                    group.Monitors.AddRange(m_data.Monitors.Where(m => monitors.Contains(m.MonitorID.ToString(CultureInfo.InvariantCulture)))
+                        .Select(m => new VMMonitorInfo { DbId = m.MonitorID, Name = m.Name }));
+                    return group;
+                }).ToList();
+            }
+        }
+
+        #endregion
+
+        #region IBusinessLogicDal: recorders, new devices
+
+        private static DataTable Query(string _sql)
+        {
+            DataAccessBase db = new DataAccessBase(Syravex.VideoSolutions.Helpers.Security.GetAuthenticationToken());
+            return db.CallReader(new DataSet(), _sql, new ArrayList()).Tables[0];
+        }
+
+        /// <summary>The recorders' dual recording groups (the site data's RecorderGroup elements): the recorders of each.</summary>
+        public Dictionary<int, int[]> GetAllRecorderGroups()
+        {
+            return m_data.Root.Elements("RecorderGroup").ToDictionary(g => (int)g.Attribute("ID"),
+                g => ((string)g.Attribute("Recorders")).Split(' ').Select(int.Parse).ToArray());
+        }
+
+        /// <summary>The site database's recorders, with their dual recording group and the cameras a recorder may take.</summary>
+        public List<RecorderInfo> GetRecorders()
+        {
+            Dictionary<int, int[]> groups = GetAllRecorderGroups();
+            return Query("SELECT recid, recname FROM recorders ORDER BY recid").Rows.Cast<DataRow>().Select(r => new RecorderInfo
+            {
+                RecorderId = (int)r[0], Name = (string)r[1], MaxCameras = (int)m_generalSettings["MaxCamerasPerRecorder"],
+                GroupId = groups.Where(g => g.Value.Contains((int)r[0])).Select(g => (int?)g.Key).FirstOrDefault(),
+            }).ToList();
+        }
+
+        /// <summary>The cameras with the recorders that record them (the site database's camerarecorders).</summary>
+        public List<CameraRecorderInfo> GetCameras()
+        {
+            DataRow[] assignments = Query("SELECT camid, recid FROM camerarecorders").Rows.Cast<DataRow>().ToArray();
+            lock (m_data)
+            {
+                return m_data.Cameras.Select(c => new CameraRecorderInfo
+                {
+                    CameraId = c.CameraID, CameraGuid = new Guid(CameraGuid(c.CameraID)), Name = c.Name,
+                    RecorderIds = assignments.Where(a => (int)a[0] == c.CameraID).Select(a => (int)a[1]).ToList(),
+                }).ToList();
+            }
+        }
+
+        /// <summary>The firmware of the devices (the Device elements' Firmware and RecommendedFirmware), by their unique IDs.</summary>
+        public Hashtable GetDevicesFirmwareVersions()
+        {
+            Hashtable versions = new Hashtable();
+            foreach (XElement device in m_data.Root.Elements("Device"))
+            {
+                string firmware = (string)device.Attribute("Firmware"), recommended = (string)device.Attribute("RecommendedFirmware") ?? firmware;
+                versions[(string)device.Attribute("Guid")] = new FirmwareInfo(firmware, firmware != recommended, false, recommended);
+            }
+            return versions;
+        }
+
+        /// <summary>The devices discovered and not yet added (the site data's NewDevice elements).</summary>
+        public List<DeviceMetaDataSlim> GetNewDevicesMetaData()
+        {
+            return m_data.Root.Elements("NewDevice").Select(d => new DeviceMetaDataSlim(new DiscoveryInfoSlim
+            {
+                DiscoveryUniqueID = (string)d.Attribute("DiscoveryUniqueId"), IPAddress = (string)d.Attribute("IPAddress"), AdaptorGeneratorId = (string)d.Attribute("Adaptor"),
+            }) { Device = { FriendlyName = (string)d.Attribute("Name") } }).ToList();
         }
 
         #endregion
@@ -909,6 +1038,41 @@ namespace Syravex.Stubs.SiteServer
             {
                 return m_alarmResponses.ToList();
             }
+        }
+
+        /// <summary>The scenarios (the site data's Scenario elements) that run on the schedule.</summary>
+        public List<Scenario> GetScheduleUsage(int _scheduleId)
+        {
+            return m_data.Root.Elements("Scenario").Where(e => ((string)e.Attribute("Schedules")).Split(' ').Contains(_scheduleId.ToString(CultureInfo.InvariantCulture)))
+                .Select(e => new Scenario { ID = (int)e.Attribute("ID"), Name = (string)e.Attribute("Name"), IsActive = (bool)e.Attribute("Active") }).ToList();
+        }
+
+        #endregion
+
+        #region IVirtualMatrixConnectorManager
+
+        /// <summary>The virtual matrix configuration: the matrix numbers of the site's tours and salvos (their IDs) by their database IDs.</summary>
+        public PropertyBag GetVMConfiguration()
+        {
+            PropertyBag configuration = new PropertyBag();
+            configuration.Add("SequencesBag", MatrixNumbers("Tour", "Sequence"));
+            configuration.Add("SalvosBag", MatrixNumbers("Salvo", "Salvo"));
+            PropertyBag global = new PropertyBag();
+            global.Add("VirtualMatrixConfiguration", configuration);
+            return global;
+        }
+
+        private PropertyBag MatrixNumbers(string _element, string _prefix)
+        {
+            PropertyBag numbers = new PropertyBag();
+            foreach (XElement item in m_data.Root.Elements(_element))
+            {
+                PropertyBag number = new PropertyBag();
+                number.Add(_prefix + "Internal", (int)item.Attribute("ID"));
+                number.Add(_prefix + "Assignable", (int)item.Attribute("ID"));
+                numbers.Add((string)item.Attribute("ID"), number);
+            }
+            return numbers;
         }
 
         #endregion

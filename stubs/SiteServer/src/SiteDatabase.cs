@@ -1,8 +1,9 @@
 // Stand-in for the site's server: the site's database holds what the server's own managers read
-// (users and their privileges, cameras, camera groups); the stand-in writes its data file's
+// (users and their privileges, cameras, camera groups, tours, salvos, maps); the stand-in writes its data file's
 // share of it there when it starts.
 using System;
 using System.Collections;
+using System.Xml.Linq;
 using Syravex.Video.Data.DataAccess;
 using Syravex.VideoSolutions.Business.Client.WCF.DataObjectDCs;
 using Syravex.VideoSolutions.Security.ACL;
@@ -10,7 +11,7 @@ using Syravex.VideoSolutions.Security.ACL;
 namespace Syravex.Stubs.SiteServer
 {
     /// <summary>
-    /// Replaces the users, privileges, cameras and camera groups of the site's database (the
+    /// Replaces the users, privileges, cameras, camera groups, tours, salvos and maps of the site's database (the
     /// services' connection setting) with those of the data file.
     /// </summary>
     internal static class SiteDatabase
@@ -20,7 +21,7 @@ namespace Syravex.Stubs.SiteServer
             DataAccessBase db = new DataAccessBase(Syravex.VideoSolutions.Helpers.Security.GetAuthenticationToken());
             using (TransactionContext context = db.BeginTransactionContext())
             {
-                foreach (string table in new[] { "aclprivilegepermissions", "cameragroupmembers", "cameragroups", "cameras", "users" })
+                foreach (string table in new[] { "aclprivilegepermissions", "cameragroupmembers", "cameragroups", "cameras", "users", "toursteps", "tours", "salvoitems", "salvos", "maps" })
                 {
                     db.CallWriter("DELETE FROM " + table, null);
                 }
@@ -48,6 +49,31 @@ namespace Syravex.Stubs.SiteServer
                     {
                         Write(db, "INSERT INTO cameragroupmembers (groupid, camid) VALUES (@groupid, @camid)", "@groupid", group.GroupID, "@camid", camera);
                     }
+                }
+                foreach (XElement tour in _data.Root.Elements("Tour"))
+                {
+                    Write(db, "INSERT INTO tours (tourid, tourname, defaultdwelltime) VALUES (@tourid, @tourname, @dwelltime)",
+                        "@tourid", (int)tour.Attribute("ID"), "@tourname", (string)tour.Attribute("Name"), "@dwelltime", (int)tour.Attribute("Dwell"));
+                    int order = 0;
+                    foreach (int camera in _data.Tours[(int)tour.Attribute("ID")])
+                    {
+                        Write(db, "INSERT INTO toursteps (tourid, sequenceorder, cameraid, dwelltime) VALUES (@tourid, @order, @cameraid, @dwelltime)",
+                            "@tourid", (int)tour.Attribute("ID"), "@order", ++order, "@cameraid", camera, "@dwelltime", (int)tour.Attribute("Dwell"));
+                    }
+                }
+                foreach (XElement salvo in _data.Root.Elements("Salvo"))
+                {
+                    Write(db, "INSERT INTO salvos (id, salvoname) VALUES (@id, @name)", "@id", (int)salvo.Attribute("ID"), "@name", (string)salvo.Attribute("Name"));
+                    foreach (string monitor in ((string)salvo.Attribute("Monitors")).Split(' '))
+                    {
+                        Write(db, "INSERT INTO salvoitems (salvoid, monitorid, tourid) VALUES (@salvoid, @monitorid, @tourid)",
+                            "@salvoid", (int)salvo.Attribute("ID"), "@monitorid", int.Parse(monitor), "@tourid", (int)salvo.Attribute("Tour"));
+                    }
+                }
+                foreach (XElement map in _data.Root.Elements("Map"))
+                {
+                    Write(db, "INSERT INTO maps (imgname, building, toplevel) VALUES (@name, @building, @toplevel)",
+                        "@name", (string)map.Attribute("Name"), "@building", (string)map.Attribute("Building"), "@toplevel", (bool)map.Attribute("TopLevel"));
                 }
                 context.Completed = true;
             }

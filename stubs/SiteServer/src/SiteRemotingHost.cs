@@ -43,7 +43,8 @@ namespace Syravex.Stubs.SiteServer
             m_directory = new SiteDirectory(_data, endpoint);
             m_businessLogic = RemoteFacade.Create(BusinessLogic, typeof(IService), typeof(ICamera), typeof(IMonitor), typeof(IEquipment),
                 typeof(ISystemGlobalSettings), typeof(IAuditor), typeof(IBusinessLogic), typeof(IMultisiteManagement),
-                typeof(IBusinessLogicDal), typeof(IAdaptorService), typeof(IEventManager));
+                typeof(IBusinessLogicDal), typeof(IAdaptorService), typeof(IEventManager), typeof(IVirtualMatrixConnectorManager),
+                typeof(IScreen));
 
             Hashtable properties = new Hashtable { { "name", "site-stand-in-" + _port }, { "port", _port }, { "bindTo", "127.0.0.1" } };
             m_channel = new TcpChannel(properties, null, new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full });

@@ -423,14 +423,38 @@ namespace Syravex.Tests.ControlCenter023
                 GroupEditorAssignmentPage page = Find<GroupEditorAssignmentPage>(m_main).Single();
                 ((RadioButton)page.Controls.Find("m_allRadioButton", true).Single()).Checked = true;
                 TreeViewAdv tree = (TreeViewAdv)page.Controls.Find("m_membersTreeView", true).Single();
-                TreeNodeAdv member = tree.Nodes.Cast<TreeNodeAdv>().SelectMany(n => n.Nodes.Cast<TreeNodeAdv>()).Single(n => n.Text == name);
-                // A click on the node's check box.
-                Type type = tree.GetType();
-                while (type.GetMethod("ToggleCheck", BindingFlags.Instance | BindingFlags.NonPublic) == null)
-                    type = type.BaseType;
-                type.GetMethod("ToggleCheck", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { member });
+                ToggleCheck(tree, tree.Nodes.Cast<TreeNodeAdv>().SelectMany(n => n.Nodes.Cast<TreeNodeAdv>()).Single(n => n.Text == name));
                 return null;
             });
+        }
+
+        /// <summary>A click on the node's check box.</summary>
+        private static void ToggleCheck(TreeViewAdv tree, TreeNodeAdv node)
+        {
+            Type type = tree.GetType();
+            while (type.GetMethod("ToggleCheck", BindingFlags.Instance | BindingFlags.NonPublic) == null)
+                type = type.BaseType;
+            type.GetMethod("ToggleCheck", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { node });
+        }
+
+        /// <summary>
+        /// In the selected group's Privileges page, selects the privilege <paramref name="privilege"/> and ticks its first
+        /// component <paramref name="tick"/>, if given; the components listed, in tree order, a ticked one as "+name".
+        /// </summary>
+        public string[] Privilege(string privilege, string tick = null)
+        {
+            return (string[])Do(() =>
+            {
+                GroupEditorPrivilegesPage page = Find<GroupEditorPrivilegesPage>(m_main).Single();
+                TreeView privileges = Find<TreeView>(page).Single();
+                privileges.SelectedNode = privileges.Nodes.Cast<TreeNode>().Single(n => n.Text == privilege);
+                TreeViewAdv tree = Find<TreeViewAdv>(page).Single();
+                Func<System.Collections.IEnumerable, IEnumerable<TreeNodeAdv>> all = null;
+                all = nodes => nodes.Cast<TreeNodeAdv>().SelectMany(n => new[] { n }.Concat(all(n.Nodes)));
+                if (tick != null)
+                    ToggleCheck(tree, all(tree.Nodes).First(n => n.Text == tick));
+                return all(tree.Nodes).Select(n => (n.Checked ? "+" : string.Empty) + n.Text).ToArray();
+            }).Result;
         }
 
         /// <summary>Clicks the group bar's tab <paramref name="text"/> and then the node <paramref name="node"/> of its explorer, if any.</summary>

@@ -60,8 +60,8 @@ namespace Syravex.Tests.ControlCenter023
                     failed = center.Session.Read<CameraTamperingGeneralEditorPage>("tbExtraInformations");
                 }
                 Assert.Contains((string)Strings.UserInterface.FailedToApplyCTSettingsOnServices, failed);
-                Assert.Contains("CA3E0000-0000-0000-0000-000000000103", failed);
-                Assert.DoesNotContain("CA3E0000-0000-0000-0000-000000000101", failed);
+                Assert.Contains("Loading Dock", failed);
+                Assert.DoesNotContain("Entrance", failed);
             }
         }
 
