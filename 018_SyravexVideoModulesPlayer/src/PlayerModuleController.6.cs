@@ -158,6 +158,10 @@ namespace Syravex.Video.Modules.Player
                         // can be taken out of it after the others are aligned.
                         string oldSyncGroupName = playerTileView.SyncGroupName;
 
+                        // The leader goes in at index 0 so that it comes first in the list handed
+                        // to the waiting list; a live leader is moved onto its recording as the
+                        // others are.
+                        createSyncGroupView.Presenter.Players.Insert(0, playerTileView);
                         foreach (IPlayer player in createSyncGroupView.Presenter.Players)
                         {
                             // Each picked player that is live, or whose range differs from the
@@ -197,9 +201,6 @@ namespace Syravex.Video.Modules.Player
                             player.ContinuousPlayback = playerTileView.ContinuousPlayback;
                         }
 
-                        // The leader goes in at index 0 so that it comes first in the list handed
-                        // to the waiting list.
-                        createSyncGroupView.Presenter.Players.Insert(0, playerTileView);
                         if (!string.IsNullOrEmpty(oldSyncGroupName))
                             SynchronizationManagerService.RemovePlayerFromGroup(playerTileView);
 

@@ -45,6 +45,7 @@ namespace Syravex.VideoSolutions.Business.Client
         private ToolTip m_ToolTip;
         private readonly System.Windows.Forms.Timer m_FrameTimer;
         private DateTime m_LastFrameTime;
+        private PointF? m_DragFrom;
 
         /// <summary>Raised when a frame is displayed.</summary>
         public event FrameDisplayedEventHandler FrameDisplayed;
@@ -70,7 +71,7 @@ namespace Syravex.VideoSolutions.Business.Client
         {
             m_OwnControl = new SyncMediaControl(m_VideoControlId);
             m_Overlay = new VideoControlOverlay(this);
-            m_PtzOverlay = new VideoControlPtzOverlay();
+            m_PtzOverlay = new VideoControlPtzOverlay(this);
             m_PlaybarOverlay = new VideoControlPlaybarOverlay(this);
             m_TourController = new VideoControlTourController(this);
             Attach(m_OwnControl);
@@ -348,6 +349,12 @@ namespace Syravex.VideoSolutions.Business.Client
             get { return m_Source; }
         }
 
+        /// <summary>The content playing, for the title bar (null when none).</summary>
+        internal MediaContent Content
+        {
+            get { return m_Content; }
+        }
+
         private BaseMediaControl Loaded()
         {
             if (m_Source == null)
@@ -451,6 +458,7 @@ namespace Syravex.VideoSolutions.Business.Client
             if (position != m_LastFrameTime)
             {
                 m_LastFrameTime = position;
+                Invalidate();
                 FrameDisplayed?.Invoke(this, new FrameDisplayedEventArgs(position));
             }
         }
@@ -567,7 +575,8 @@ namespace Syravex.VideoSolutions.Business.Client
         }
 
         /// <summary>
-        /// The part of the video shown, as fractions of the frame (0,0,1,1 when not zoomed).
+        /// The part of the video shown, as fractions of the frame (0,0,1,1 when not zoomed); the
+        /// renderer shows it.
         /// </summary>
         public RectangleF ZoomRectangle
         {
@@ -575,6 +584,13 @@ namespace Syravex.VideoSolutions.Business.Client
             set
             {
                 m_ZoomRectangle = RectangleF.Intersect(value, new RectangleF(0, 0, 1, 1));
+                if (m_Source != null)
+                {
+                    foreach (IVideoStream stream in m_Source.Streams.OfType<IVideoStream>())
+                    {
+                        stream.ZoomRect = m_ZoomRectangle;
+                    }
+                }
                 Invalidate();
             }
         }
@@ -667,6 +683,7 @@ namespace Syravex.VideoSolutions.Business.Client
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
+            m_PlaybarOverlay.Paint(e.Graphics, ClientRectangle);
             string text = m_Overlay.Text;
             if (!string.IsNullOrEmpty(text))
             {
@@ -676,16 +693,52 @@ namespace Syravex.VideoSolutions.Business.Client
         }
 
         /// <summary>
-        /// With NextivaVideoControlPreferences.MouseWheelControlsPosition, the wheel moves a recording
+        /// With digital PTZ driven by the mouse, a wheel notch forward magnifies the picture 1.25
+        /// times about the mouse (back: the other way). Else, with
+        /// NextivaVideoControlPreferences.MouseWheelControlsPosition, the wheel moves a recording
         /// by SpinningMouseWheelScale seconds a notch.
         /// </summary>
         protected override void OnMouseWheel(MouseEventArgs e)
         {
             base.OnMouseWheel(e);
-            if (NextivaVideoControlPreferences.MouseWheelControlsPosition && m_Source != null && m_Source.Seekable)
+            DigitalPtzManager digital = m_PtzOverlay.EnableMousePtzControl ? m_PtzOverlay.Digital : null;
+            if (digital != null)
+            {
+                digital.ZoomAt(MapClientToVideo(e.Location), Math.Pow(1.25, e.Delta / 120.0));
+            }
+            else if (NextivaVideoControlPreferences.MouseWheelControlsPosition && m_Source != null && m_Source.Seekable)
             {
                 double seconds = e.Delta / 120.0 * NextivaVideoControlPreferences.SpinningMouseWheelScale;
                 Seek(AbsolutePosition.AddSeconds(seconds));
+            }
+        }
+
+        /// <summary>
+        /// With digital PTZ driven by the mouse, a click takes the focus (the wheel goes to the
+        /// focused control) and the left button grabs the picture for a drag.
+        /// </summary>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            if (m_PtzOverlay.EnableMousePtzControl && m_PtzOverlay.Digital != null)
+            {
+                Focus();
+            }
+            m_DragFrom = e.Button == MouseButtons.Left ? MapClientToVideo(e.Location) : (PointF?)null;
+        }
+
+        /// <summary>
+        /// With digital PTZ driven by the mouse, a drag with the left button moves the picture
+        /// with the mouse: the point grabbed stays under it.
+        /// </summary>
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            DigitalPtzManager digital = m_PtzOverlay.EnableMousePtzControl ? m_PtzOverlay.Digital : null;
+            if (digital != null && m_DragFrom.HasValue && e.Button == MouseButtons.Left)
+            {
+                PointF to = MapClientToVideo(e.Location);
+                digital.Shift(m_DragFrom.Value.X - to.X, m_DragFrom.Value.Y - to.Y);
             }
         }
 
@@ -809,6 +862,7 @@ namespace Syravex.VideoSolutions.Business.Client
             if (disposing)
             {
                 Close();
+                m_PtzOverlay.EnableDigitalPtz = false;
                 JoinControl(null);
                 Detach(m_OwnControl);
                 m_OwnControl.Dispose();

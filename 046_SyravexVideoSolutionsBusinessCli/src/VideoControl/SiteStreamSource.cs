@@ -1,7 +1,7 @@
 // Stand-in for the media core's native network source (the COM source that pulls a camera's live
 // stream or recorded clips from the site's streamers). It describes the stream the site named (live
 // from now on, or the recorded span of the clips the site found) to the player; it delivers no
-// frames, and the player renders through the DirectShow stand-in.
+// frames, and the player renders through the renderer stand-in (stubs/DirectShow).
 using System;
 using Syravex.MediaCoreLib;
 
@@ -23,6 +23,8 @@ namespace Syravex.VideoSolutions.Business.Client
             m_Live = _live;
             Video = _video;
             Audio = _audio;
+            // Played on Media Foundation, or on DirectShow where the machine has no Media Foundation.
+            MediaFrameworkType = VmsMediaFrameworkType.MediaFoundation;
         }
 
         /// <summary>A camera's live stream, from now on.</summary>

@@ -79,19 +79,57 @@ namespace Syravex.VideoSolutions.Business.Client
 
     /// <summary>
     /// The video control's PTZ overlay: the PTZ manager of the camera shown and how the mouse
-    /// drives it.
+    /// drives it. With digital PTZ on, the manager is the digital one, which moves the part of the
+    /// picture shown; off again, the whole picture shows.
     /// </summary>
     internal sealed class VideoControlPtzOverlay : INextivaVideoControlPtzOverlay
     {
+        private readonly NextivaVideoControl m_Control;
         private string m_ViewType;
+        private IPtzManager m_PtzManager;
+        private DigitalPtzManager m_Digital;
 
-        public IPtzManager PtzManager { get; set; }
+        public VideoControlPtzOverlay(NextivaVideoControl _control)
+        {
+            m_Control = _control;
+        }
+
+        /// <summary>The camera's PTZ manager, or the digital one while digital PTZ is on.</summary>
+        public IPtzManager PtzManager
+        {
+            get { return m_Digital ?? m_PtzManager; }
+            set { m_PtzManager = value; }
+        }
+
+        /// <summary>The digital PTZ manager while digital PTZ is on, else null.</summary>
+        internal DigitalPtzManager Digital
+        {
+            get { return m_Digital; }
+        }
 
         public bool ShowHud { get; set; }
 
         public bool EnableMousePtzControl { get; set; }
 
-        public bool EnableDigitalPtz { get; set; }
+        public bool EnableDigitalPtz
+        {
+            get { return m_Digital != null; }
+            set
+            {
+                if (value == (m_Digital != null))
+                {
+                    return;
+                }
+                if (value)
+                {
+                    m_Digital = new DigitalPtzManager(m_Control);
+                    return;
+                }
+                m_Digital.Close();
+                m_Digital = null;
+                m_Control.ZoomRectangle = new RectangleF(0, 0, 1, 1);
+            }
+        }
 
         [Obsolete("Client applications should use the ThreeSixtyLensViewType property instead")]
         public ImmervisionLensViewModes ImmervisionLensViewMode { get; set; }
@@ -121,7 +159,9 @@ namespace Syravex.VideoSolutions.Business.Client
     }
 
     /// <summary>
-    /// The video control's play bar: markers, loop, time display and skin.
+    /// The video control's play bar: markers, loop, time display and skin. It paints, in its
+    /// plainest form, the title bar (what plays) at the top and the position's date and time at
+    /// the bottom.
     /// </summary>
     internal sealed class VideoControlPlaybarOverlay : INextivaVideoControlPlaybarOverlay
     {
@@ -132,6 +172,7 @@ namespace Syravex.VideoSolutions.Business.Client
         {
             m_Control = _control;
             DateTimeFormat = "G";
+            DisplayTitleBar = true;
             Skin = new NextivaVideoControlDarkSkin();
             StartMarkerTime = DateTime.MinValue;
             EndMarkerTime = DateTime.MinValue;
@@ -202,6 +243,53 @@ namespace Syravex.VideoSolutions.Business.Client
             StartMarkerTime = DateTime.MinValue;
             EndMarkerTime = DateTime.MinValue;
             Loop = false;
+        }
+
+        /// <summary>
+        /// Paints the title bar with <see cref="Title"/>, or else the camera's name (and its site's
+        /// when <see cref="DisplaySiteName"/>) or with <see cref="DisplayFileName"/> the clip file's
+        /// name; and, while the play bar shows (or <see cref="AlwaysDisplayDateTime"/>), the
+        /// position in <see cref="DateTimeFormat"/>. The SDK's times are the site's local time,
+        /// which it takes as this workstation's, so both time zone modes show that clock.
+        /// </summary>
+        internal void Paint(Graphics _graphics, Rectangle _bounds)
+        {
+            Managers.MediaContent content = m_Control.Content;
+            if (content == null)
+            {
+                return;
+            }
+            string title = m_Title;
+            if (string.IsNullOrEmpty(title) && content.Camera != null)
+            {
+                NextivaSite site = content.Camera.NextivaSite as NextivaSite;
+                title = content.Camera.Name + (DisplaySiteName && site != null ? " - " + site.Name : "");
+            }
+            else if (string.IsNullOrEmpty(title) && DisplayFileName && content.Clips != null)
+            {
+                title = System.IO.Path.GetFileName(content.Clips[0].FileName);
+            }
+            if (DisplayTitleBar && !string.IsNullOrEmpty(title))
+            {
+                Bar(_graphics, new Rectangle(_bounds.X, _bounds.Y, _bounds.Width, Skin.CameraNameFont.Height + 4),
+                    Active ? NextivaVideoControlSkinBrushTypes.ActiveTitleBar : NextivaVideoControlSkinBrushTypes.InactiveTitleBar, title, Skin.CameraNameFont);
+            }
+            if (AlwaysDisplayDateTime || PlaybarMode == PlaybarModes.Always && PlaybarAutohideMode == PlaybarAutohide.Off)
+            {
+                int height = Skin.DateTimeFont.Height + 4;
+                Bar(_graphics, new Rectangle(_bounds.X, _bounds.Bottom - height, _bounds.Width, height), NextivaVideoControlSkinBrushTypes.TransportBar,
+                    m_Control.AbsolutePosition.ToString(DateTimeFormat), Skin.DateTimeFont);
+            }
+        }
+
+        private void Bar(Graphics _graphics, Rectangle _bar, NextivaVideoControlSkinBrushTypes _type, string _text, Font _font)
+        {
+            using (Brush back = Skin.GetBrush(_type, _bar))
+            using (Brush text = Skin.GetBrush(NextivaVideoControlSkinBrushTypes.CameraName, _bar))
+            {
+                _graphics.FillRectangle(back, _bar);
+                _graphics.DrawString(_text, _font, text, _bar.X + 2, _bar.Y + 2);
+            }
         }
     }
 

@@ -403,6 +403,8 @@ namespace SyravexMediaFoundationPlayer
     {
         private readonly object m_videoLock = new object();
         private RectangleF m_sourceRect = new RectangleF(0, 0, 1, 1);
+        private static readonly Syravex.VideoSolutions.Diagnostics.Logging.IExtendedLog s_log =
+            Syravex.VideoSolutions.Diagnostics.Logging.GlobalLogManager.GetLogger("Syravex.DirectShow.MediaPlayer");
         private Rectangle m_destination;
 
         public MediaPlayer(int videoControlId)
@@ -474,11 +476,12 @@ namespace SyravexMediaFoundationPlayer
         /// <summary>Size of the last overlay set.</summary>
         public Size OverlaySize { get; private set; }
 
-        /// <summary>The part of the video shown (normalised, 0..1).</summary>
+        /// <summary>The part of the video shown (normalised, 0..1); kept and logged, as nothing is drawn.</summary>
         public bool SetVideoPosition(RectangleF source)
         {
             lock (m_videoLock)
                 m_sourceRect = source;
+            s_log.Info("Media Foundation player " + GetVideoControlId() + " shows the part " + source + " of the video");
             return true;
         }
 

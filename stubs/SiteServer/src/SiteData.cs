@@ -121,6 +121,14 @@ namespace Syravex.Stubs.SiteServer
                     Audio = (string)recording.Attribute("Audio"),
                 });
             }
+            // The recorder records each camera set to record from the moment it starts, beside the
+            // data file's recordings.
+            DateTime started = DateTime.Now;
+            foreach (CameraDC camera in data.Cameras.Where(c => c.IsRecording))
+            {
+                string clip = "Recorder1/" + camera.CameraID + "/" + started.ToString("yyyyMMdd-HHmmss", CultureInfo.InvariantCulture);
+                data.Recordings.Add(new Recording { CameraID = camera.CameraID, Start = started, Running = true, Video = clip + ".vid", Audio = camera.HasAudio ? clip + ".aud" : null });
+            }
             foreach (XElement investigation in site.Elements("Investigation"))
             {
                 string owner = (string)investigation.Attribute("Owner");
@@ -219,12 +227,21 @@ namespace Syravex.Stubs.SiteServer
     }
 
     /// <summary>
-    /// A recorded span of a camera and where its video and audio clips are.
+    /// A recorded span of a camera and where its video and audio clips are. A recording still
+    /// running reaches up to now.
     /// </summary>
     internal class Recording
     {
         public int CameraID;
-        public DateTime Start, End;
+        public DateTime Start;
         public string Video, Audio;
+        public bool Running;
+        private DateTime m_End;
+
+        public DateTime End
+        {
+            get { return Running ? DateTime.Now : m_End; }
+            set { m_End = value; }
+        }
     }
 }

@@ -193,7 +193,8 @@ namespace Syravex.Tests.BusinessClient
                 Assert.True(done.WaitOne(10000));
                 Assert.Same(content, called.AsyncState);
                 IRecordingsRange recorded = content.EndGetAvailableRecordingsRange(range);
-                Assert.Equal(new DateTime(2024, 3, 1, 18, 0, 0), recorded.RecentClipEndTime);
+                // The recorder still records the camera: its recordings reach up to now.
+                Assert.InRange(recorded.RecentClipEndTime, DateTime.Now.AddMinutes(-1), DateTime.Now);
             }
             IAsyncResult none = content.BeginGetAvailableRecordingsRange(cameras.GetCameraByName("Loading Dock"), null, null);
             ClientSDKException error = Assert.Throws<ClientSDKException>(() => content.EndGetAvailableRecordingsRange(none));

@@ -18,7 +18,7 @@ namespace Syravex.Tests.BusinessClient
     /// The video control playing a site's camera through the player, and export jobs run by the
     /// site stand-in, through the SDK.
     /// </summary>
-    public class VideoControlAndExportTests : IDisposable
+    public partial class VideoControlAndExportTests : IDisposable
     {
         private const string CameraManagerID = "730FFF56-0FD7-4AA1-BAC4-32C58E599DDE";
         private const string MediaContentManagerID = "DF5B068A-DDB5-4495-92AF-8BB8382E8F75";

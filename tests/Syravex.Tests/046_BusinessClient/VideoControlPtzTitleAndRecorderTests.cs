@@ -1,0 +1,94 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Threading;
+using Syravex.MediaPlayer;
+using Syravex.VideoSolutions.Business.Client;
+using Syravex.VideoSolutions.Business.Common;
+using Xunit;
+
+namespace Syravex.Tests.BusinessClient
+{
+    /// <summary>
+    /// The video control's digital PTZ and title bar, and the site stand-in recorder's running
+    /// recording, through the SDK.
+    /// </summary>
+    public partial class VideoControlAndExportTests
+    {
+        private IMediaContentManager Contents
+        {
+            get { return (IMediaContentManager)m_Site.GetObject(MediaContentManagerID); }
+        }
+
+        [Fact]
+        public void DigitalPtzZoomsAndPansThePartTheRendererShowsAndStopRestoresTheWholePicture()
+        {
+            using (NextivaVideoControl control = new NextivaVideoControl())
+            {
+                control.Open(Contents.GetLive(m_Cameras.GetCameraByResourceID("101")));
+                Assert.Null(control.PtzOverlay.PtzManager);
+                control.PtzOverlay.EnableDigitalPtz = true;
+                IPtzCommandManager commands = control.PtzOverlay.PtzManager.Commands;
+                commands.Zoom(100);
+                Thread.Sleep(500);
+                commands.PanTiltZoom(100, 0, 0);
+                Thread.Sleep(200);
+                commands.StopAll();
+                RectangleF shown = control.ZoomRectangle;
+                Assert.InRange(shown.Width, 0.5f, 0.9f);
+                Assert.True(shown.X > (1 - shown.Width) / 2);
+                Assert.Equal(shown, control.Source.Streams.OfType<IVideoStream>().Single().VideoPresenter.ZoomRect);
+
+                control.PtzOverlay.EnableDigitalPtz = false;
+                Assert.Null(control.PtzOverlay.PtzManager);
+                Assert.Equal(new RectangleF(0, 0, 1, 1), control.Source.Streams.OfType<IVideoStream>().Single().VideoPresenter.ZoomRect);
+            }
+        }
+
+        [Fact]
+        public void TitleBarShowsWhatPlaysAndThePositionAsTheyAreSet()
+        {
+            using (NextivaVideoControl control = new NextivaVideoControl { Size = new Size(320, 240) })
+            {
+                control.Open(Contents.GetLive(m_Cameras.GetCameraByResourceID("101")));
+                control.PlaybarOverlay.Skin.CameraNameColor = Color.Red;
+                control.PlaybarOverlay.PlaybarMode = PlaybarModes.Always;
+                Assert.Equal(new[] { true, true }, RedIn(control));
+                control.PlaybarOverlay.DisplayTitleBar = false;
+                control.PlaybarOverlay.PlaybarMode = PlaybarModes.Autohide;
+                Assert.Equal(new[] { false, false }, RedIn(control));
+                control.PlaybarOverlay.AlwaysDisplayDateTime = true;
+                Assert.Equal(new[] { false, true }, RedIn(control));
+            }
+        }
+
+        [Fact]
+        public void RecorderServesTheLastMinuteOfARecordingCameraAndItsPlayersSync()
+        {
+            ICamera entrance = m_Cameras.GetCameraByResourceID("101");
+            DateTime now = DateTime.Now;
+            using (NextivaVideoControl first = new NextivaVideoControl())
+            using (NextivaVideoControl second = new NextivaVideoControl())
+            using (NextivaVideoControlSyncGroup group = new NextivaVideoControlSyncGroup())
+            {
+                first.Open(Contents.GetRecorded(entrance, now.AddMinutes(-1), now));
+                second.Open(Contents.GetRecorded(entrance, now.AddMinutes(-1), now));
+                Assert.Equal(PlayerMode.PlaybackMode, first.PlayerMode);
+                group.Add(first);
+                group.Add(second);
+                Assert.Equal(2, group.Count);
+            }
+        }
+
+        /// <summary>Whether the title bar (top rows) and the time (bottom rows) hold the name colour.</summary>
+        private static bool[] RedIn(NextivaVideoControl _control)
+        {
+            using (Bitmap picture = new Bitmap(_control.Width, _control.Height))
+            {
+                _control.DrawToBitmap(picture, new Rectangle(0, 0, picture.Width, picture.Height));
+                return new[] { 0, picture.Height - 16 }.Select(top => Enumerable.Range(top, 16).Any(
+                    y => Enumerable.Range(0, picture.Width).Any(x => picture.GetPixel(x, y).ToArgb() == Color.Red.ToArgb()))).ToArray();
+            }
+        }
+    }
+}
