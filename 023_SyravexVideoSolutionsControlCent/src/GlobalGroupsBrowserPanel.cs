@@ -736,8 +736,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
             bool valid = m_skipValidation || SiteEditor.ValidateAndPreserveData();
             if (valid)
             {
-                // This reads SelectedNodes before the new selection takes effect. The editor is
-                // shown what is selected at that moment, and more than one node shows the
+                // SelectedNodes already holds the new selection; more than one node shows the
                 // no-multiple-edit message instead of an entity.
                 if (m_globalGroupsTreeView.SelectedNodes.Count != 1)
                 {

@@ -198,7 +198,11 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
             // nodes instead of duplicating them.
             if (treeControl.Nodes.Count > 0)
             {
+                // No node is chosen while the nodes are cleared (Mono moves the selection from
+                // node to node as it removes them, .NET raises no AfterSelect then).
+                treeControl.AfterSelect -= MultiSitesTreeView_AfterSelect;
                 treeControl.Nodes.Clear();
+                treeControl.AfterSelect += MultiSitesTreeView_AfterSelect;
             }
 
             // Only two levels are copied: the root's children and their direct children. Deeper

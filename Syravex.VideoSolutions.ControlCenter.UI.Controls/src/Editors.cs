@@ -607,10 +607,10 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
             InitializeData(this, data);
         }
 
-        /// <summary>Shows <paramref name="data"/> on the editor and its pages; the editor is then clean.</summary>
+        /// <summary>Shows <paramref name="data"/> on the pages in <paramref name="sender"/> (a part of the editor; the editor itself: on it and all its pages); the editor is then clean.</summary>
         public void InitializeData(object sender, object data)
         {
-            Fill(data);
+            Fill(data, sender as Control ?? this);
             EditorDirty = false;
             DataObsolete = false;
         }
@@ -618,19 +618,27 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
         /// <summary>Shows <paramref name="data"/> (new, not saved yet) on the editor and its pages; the editor is then dirty.</summary>
         public void InitializeDirtyData(object data)
         {
-            Fill(data);
+            Fill(data, this);
             EditorDirty = true;
         }
 
-        private void Fill(object data)
+        private void Fill(object data, Control pagesRoot)
         {
             m_data = data;
             bool updating = m_updating;
             m_updating = true;
             try
             {
-                UpdateData(data);
-                foreach (ControlCenterEditorPage page in Pages)
+                List<ControlCenterEditorPage> pages = pagesRoot == this ? Pages : FindAll<ControlCenterEditorPage>(pagesRoot);
+                if (pagesRoot == this)
+                {
+                    UpdateData(data);
+                }
+                else
+                {
+                    pages.ForEach(p => p.UpdateData(data));
+                }
+                foreach (ControlCenterEditorPage page in pages)
                 {
                     page.SetPageDirty(false);
                 }

@@ -153,9 +153,10 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
             }
         }
 
-        /// <summary>Keeps the selection list with the node selected: Ctrl toggles a node, Shift adds a run, else the node alone.</summary>
-        protected override void OnAfterSelect(TreeViewEventArgs e)
+        /// <summary>Keeps the selection list with the node to be selected (as the handlers see it; a cancelled selection keeps the list): Ctrl toggles a node, Shift adds a run, else the node alone.</summary>
+        protected override void OnBeforeSelect(TreeViewCancelEventArgs e)
         {
+            ArrayList previous = m_selected;
             if (e.Node != null)
             {
                 Keys modifiers = ModifierKeys;
@@ -194,10 +195,14 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
                 m_selected = selection;
                 Paint(m_selected, true);
             }
-            base.OnAfterSelect(e);
+            base.OnBeforeSelect(e);
+            if (e.Cancel)
+            {
+                SelectedNodes = previous;
+            }
         }
 
-        /// <summary>A node the designer gave no name (the designer's nodes come back nameless from their resources here) is known by its text.</summary>
+        /// <summary>A node the designer gave no name (the designer's nodes come back nameless from their resources here) is known by its text; a node the code made with its data (a tag) keeps its name.</summary>
         protected override void OnHandleCreated(EventArgs e)
         {
             NameByText(Nodes);
@@ -208,7 +213,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
         {
             foreach (TreeNode node in nodes)
             {
-                if (string.IsNullOrEmpty(node.Name))
+                if (string.IsNullOrEmpty(node.Name) && node.Tag == null)
                 {
                     node.Name = node.Text;
                 }

@@ -1095,12 +1095,12 @@ namespace Syravex.VideoSolutions.ControlCenter.Workspaces
         [DefaultMessage("New")]
         MessageString NewEntity { get; }
 
-        /// <summary>New global group</summary>
-        [DefaultMessage("New global group")]
+        /// <summary>New global group {0}</summary>
+        [DefaultMessage("New global group {0}")]
         MessageString NewGlobalGroup { get; }
 
-        /// <summary>New global user</summary>
-        [DefaultMessage("New global user")]
+        /// <summary>New global user {0}</summary>
+        [DefaultMessage("New global user {0}")]
         MessageString NewGlobalUser { get; }
 
         /// <summary>New group {0}</summary>
@@ -1115,8 +1115,8 @@ namespace Syravex.VideoSolutions.ControlCenter.Workspaces
         [DefaultMessage("New recipient group {0}")]
         MessageString NewRecipientGroup { get; }
 
-        /// <summary>New site group</summary>
-        [DefaultMessage("New site group")]
+        /// <summary>New site group {0}</summary>
+        [DefaultMessage("New site group {0}")]
         MessageString NewSiteGroup { get; }
 
         /// <summary>New user {0}</summary>

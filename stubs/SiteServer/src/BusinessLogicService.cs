@@ -32,7 +32,7 @@ namespace Syravex.Stubs.SiteServer
     /// The business logic service's answers. The logical tree's nodes: the cameras' root is node 2
     /// and the monitors' root node 3; a camera group of the site data is node 1000 + its ID.
     /// </summary>
-    public class BusinessLogicService
+    public partial class BusinessLogicService
     {
         private const int CamerasRoot = 2;
         private const int MonitorsRoot = 3;
@@ -512,13 +512,13 @@ namespace Syravex.Stubs.SiteServer
         {
             lock (m_site)
             {
-                SiteEntity site = new SiteEntity { Guid = m_site.Guid, VMSiteId = m_site.VMSiteId };
+                SiteEntity site = new SiteEntity { Guid = m_site.Guid, VMSiteId = m_site.VMSiteId, MultiSiteMembership = MultiSiteServer.Copy(m_site.MultiSiteMembership) };
                 CopyDetails(m_site, site);
                 return site;
             }
         }
 
-        /// <summary>Saves the current site's name, premises, time zone and notes; a site without a name, or another site, is refused.</summary>
+        /// <summary>Saves the current site's name, premises, time zone, notes, virtual matrix ID and membership settings; a site without a name, or another site, is refused.</summary>
         public MultiSiteError UpdateCurrentSite(SiteEntity _site)
         {
             if (_site == null || string.IsNullOrWhiteSpace(_site.Name))
@@ -532,13 +532,14 @@ namespace Syravex.Stubs.SiteServer
                     return MultiSiteError.InvalidSiteId;
                 }
                 CopyDetails(_site, m_site);
+                KeepMembership(_site);
                 m_data.Name = _site.Name;
                 return MultiSiteError.None;
             }
         }
 
         /// <summary>Copies the site's name, place, time zone and notes.</summary>
-        private static void CopyDetails(SiteEntity _from, SiteEntity _to)
+        private static void CopyDetails(BasicSiteEntity _from, BasicSiteEntity _to)
         {
             _to.Name = _from.Name;
             _to.Timezone = _from.Timezone;

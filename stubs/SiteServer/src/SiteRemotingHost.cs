@@ -39,7 +39,7 @@ namespace Syravex.Stubs.SiteServer
         public SiteRemotingHost(int _port, SiteData _data)
         {
             string endpoint = "tcp://127.0.0.1:" + _port + "/";
-            BusinessLogic = new BusinessLogicService(_data);
+            BusinessLogic = new BusinessLogicService(_data) { Events = m_events };
             m_directory = new SiteDirectory(_data, endpoint);
             m_businessLogic = RemoteFacade.Create(BusinessLogic, typeof(IService), typeof(ICamera), typeof(IMonitor), typeof(IEquipment),
                 typeof(ISystemGlobalSettings), typeof(IAuditor), typeof(IBusinessLogic), typeof(IMultisiteManagement),

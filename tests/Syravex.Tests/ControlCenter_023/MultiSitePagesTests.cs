@@ -1,0 +1,30 @@
+using Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings;
+using Xunit;
+using Strings = Syravex.VideoSolutions.ControlCenter.Workspaces.AssemblyStrings;
+
+namespace Syravex.Tests.ControlCenter023
+{
+    /// <summary>The multi-site explorer's membership page from the control center's start.</summary>
+    public class MultiSitePagesTests : IClassFixture<ControlCenterSite>
+    {
+        private readonly ControlCenterSite m_site;
+
+        public MultiSitePagesTests(ControlCenterSite site)
+        {
+            m_site = site;
+        }
+
+        [Fact]
+        public void AJoinWithAnEmptyPasskeyIsRefused()
+        {
+            using (RunningControlCenter center = m_site.Open())
+            {
+                center.Session.SelectTab("Multi-Site");
+                center.Session.SelectEditorTab("Membership");
+                center.Session.Tick<CurrentSiteMembershipPage>("m_multiSiteCheckBox", true);
+                center.Session.Type<CurrentSiteMembershipPage>("m_multiSiteServerTextBox", "127.0.0.1");
+                Assert.Equal((string)Strings.UserInterface.PasskeyNotEmpty, center.Session.Apply());
+            }
+        }
+    }
+}
