@@ -104,12 +104,12 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
             }
         }
 
-        private void Paint(IEnumerable nodes, bool selected)
+        private void Paint(IEnumerable nodes, bool selected, TreeNode current = null)
         {
             foreach (TreeNode node in nodes)
             {
                 node.BackColor = selected ? SystemColors.Highlight : Color.Empty;
-                node.ForeColor = selected && node != SelectedNode ? SystemColors.HighlightText : Color.Empty;
+                node.ForeColor = selected && node != (current ?? SelectedNode) ? SystemColors.HighlightText : Color.Empty;
             }
         }
 
@@ -193,7 +193,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Controls
                 }
                 Paint(m_selected, false);
                 m_selected = selection;
-                Paint(m_selected, true);
+                Paint(m_selected, true, e.Node);
             }
             base.OnBeforeSelect(e);
             if (e.Cancel)
