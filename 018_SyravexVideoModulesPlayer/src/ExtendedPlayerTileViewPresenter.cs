@@ -406,8 +406,8 @@ namespace Syravex.Video.Modules.Player
         }
 
         /// <summary>
-        /// Moves the tile into a window of its own, titled with its content's name; the tile
-        /// remembers its cell and layout to return to.
+        /// Moves the tile into a window of its own, titled with its content's name, with its tool
+        /// bar as View > Show Tile Toolbar sets it; the tile remembers its cell and layout to return to.
         /// </summary>
         public void TearOff()
         {
@@ -421,7 +421,7 @@ namespace Syravex.Video.Modules.Player
             }
             View.Layout = m_WorkSpaceHost.CurrentWorkSpaceLayout;
             string title = PlayingItem != null && PlayingItem.ContentItem != null ? PlayingItem.ContentItem.Name : String.Empty;
-            WorkSpaceService.TearOffTile(View, new TileTearOffDisplayInfo(title, false, false));
+            WorkSpaceService.TearOffTile(View, new TileTearOffDisplayInfo(title, (bool)WorkItem.RootWorkItem.State["ShowTileToolBar"], false));
             View.ReturnToTileControl(true);
         }
 

@@ -562,18 +562,17 @@ namespace Syravex.Video.Modules.Ptz
                 if (playerTile != null)
                 {
                     IReviewCamera camera = GetCameraFromPlayer(playerTile);
-                    // Cleanup when a tile returns runs only for PTZ cameras, so a button added to
-                    // a non-PTZ tile is not removed on this path.
+                    // The bar is only for PTZ cameras; the PTZ button is on every torn-off tile.
                     if (camera != null && camera.IsPTZ)
                     {
                         //close the ptz bar and hide it.
                         CloseTearOffPTZBar(playerTile);
                         // remove the ptz bar.
                         RemoveTearOffPtzToolBar(playerTile);
-                        // remove PTZ button from tile.
-                        RemoveTearOffPtzButtonReturned(playerTile);
                         RemovePtzLockOverlay(playerTile);
                     }
+                    // remove PTZ button from tile.
+                    RemoveTearOffPtzButtonReturned(playerTile);
                 }
             }
             catch (Exception ex)

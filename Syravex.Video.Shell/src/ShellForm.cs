@@ -1,4 +1,6 @@
 using System.Windows.Forms;
+using Microsoft.Practices.CompositeUI.EventBroker;
+using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syravex.Video.Modules.Infrastructure.UI.Controls.NGControls;
 
@@ -18,6 +20,15 @@ namespace Syravex.Video.Shell
         public ShellForm()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// View > Show Tile Toolbar: shows or hides the tiles' top bar.
+        /// </summary>
+        [EventSubscription("ToogleTileToolBarEvent", ThreadOption.UserInterface)]
+        public void OnToogleTileToolBar(object sender, EventArgs<bool> e)
+        {
+            m_TileTopBar.Visible = e.Data;
         }
 
         /// <summary>The main tool strip (the MainToolbar site).</summary>

@@ -230,6 +230,10 @@ namespace Syravex.Video.Modules.Infrastructure.Interface
                 {
                     m_TopPanel.Selected = false;
                 }
+                // The context menu's shortcuts act on the selected tile only (a torn-off tile keeps
+                // its own, in its own window).
+                IWorkspaceTile tile = this as IWorkspaceTile;
+                m_ContextMenu.Enabled = this == newTile || (tile != null && tile.IsTearOff);
             }
             catch (Exception ex)
             {                
@@ -239,6 +243,19 @@ namespace Syravex.Video.Modules.Infrastructure.Interface
         }
 
         
+
+        /// <summary>
+        /// View > Show Tile Toolbar: a torn-off tile shows or hides its tool bar.
+        /// </summary>
+        [EventSubscription("ToogleTileToolBarEvent", ThreadOption.UserInterface)]
+        public void OnToogleTileToolBar(object sender, EventArgs<bool> e)
+        {
+            IWorkspaceTile tile = this as IWorkspaceTile;
+            if (tile != null && tile.IsTearOff)
+            {
+                m_TopBar.Visible = ShowVideoToolBars;
+            }
+        }
 
         #region Private Methods
 
@@ -566,6 +583,9 @@ namespace Syravex.Video.Modules.Infrastructure.Interface
             if (!this.m_WorkItem.RootWorkItem.UIExtensionSites.Contains("TileTopBar" + this.m_ID))
             {
                 this.m_WorkItem.RootWorkItem.UIExtensionSites.RegisterSite("TileTopBar" + this.m_ID , this.m_TopBar);
+                // The tile's own Tools menu, which the modules fill on a torn-off tile; it is not
+                // added through the site, so their removals (found by this header name) leave it.
+                this.m_TopBar.Add(ExtendedToolBarMenuItemWrapper.CreateNewHeaderItem(new Button() { Text = ReviewLocalizationManager.Instance.LocalizeString("Tools") }, "Tools" + this.m_ID));
             }
             if (!this.m_WorkItem.RootWorkItem.UIExtensionSites.Contains("TileTopBarChild" + this.m_ID))
             {

@@ -349,12 +349,18 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
             m_ContextMenuStripIsShown = false;
         }
 
-        //Handles the context menu item clicked event
+        //Handles the context menu item clicked event; an item that names an event fires it with the
+        //selected node, as a tile's menu does with its tile
         private void OnContextMenuItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
             if (e.ClickedItem != null)
             {
                 FireContextMenuItemClicked(e.ClickedItem);
+                IEventMenuItem eventMenu = e.ClickedItem as IEventMenuItem;
+                if (eventMenu != null && !string.IsNullOrEmpty(eventMenu.EventName))
+                {
+                    ReviewHelper.Instance.WorkItem.EventTopics[eventMenu.EventName].Fire(e.ClickedItem, new EventArgs<NGTreeNode>(SelectedNode as NGTreeNode), ReviewHelper.Instance.WorkItem, Microsoft.Practices.CompositeUI.EventBroker.PublicationScope.Global);
+                }
             }
         }
 
