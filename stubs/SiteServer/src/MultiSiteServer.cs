@@ -14,6 +14,7 @@ using System.Net;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using Syravex.VideoSolutions.Business.Services.Common;
+using Syravex.VideoSolutions.Helpers;
 
 namespace Syravex.Stubs.SiteServer
 {
@@ -96,6 +97,7 @@ namespace Syravex.Stubs.SiteServer
                     return MultiSiteError.MssNotFound;
                 }
                 _site.SiteGroupId = ((BasicSiteEntity)m_data[index]).SiteGroupId;
+                _site.LastSyncTime = DateTime.UtcNow.ToBinary();
                 m_data[index] = _site;
                 _changesApplied = !m_synchronized.TryGetValue(_site.Guid, out DateTime last) || last < m_changed;
                 m_synchronized[_site.Guid] = DateTime.UtcNow;
@@ -221,7 +223,7 @@ namespace Syravex.Stubs.SiteServer
         /// <summary>The site as the multi-site server knows it.</summary>
         private BasicSiteEntity MultiSiteEntry()
         {
-            BasicSiteEntity entry = new BasicSiteEntity { Guid = m_site.Guid, VMSiteId = m_site.VMSiteId };
+            BasicSiteEntity entry = new BasicSiteEntity { Guid = m_site.Guid, VMSiteId = m_site.VMSiteId, NextivaVersion = VersionHelper.GetCurrentNextivaVersion().ToString() };
             CopyDetails(m_site, entry);
             return entry;
         }
