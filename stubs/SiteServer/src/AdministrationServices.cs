@@ -48,6 +48,7 @@ namespace Syravex.Stubs.SiteServer
                     FirstName = (string)user.Attribute("FirstName"),
                     LastName = (string)user.Attribute("LastName"),
                     IsAdministratorUser = (bool?)user.Attribute("IsAdministrator") ?? false,
+                    CreationTime = (DateTime?)user.Attribute("Created"),
                 });
             }
             foreach (XElement keyboard in _data.Root.Elements("Keyboard"))
@@ -62,6 +63,7 @@ namespace Syravex.Stubs.SiteServer
                     Name = (string)group.Attribute("Name"),
                     Notes = (string)group.Attribute("Notes"),
                     IsAdministratorsGroup = (bool?)group.Attribute("IsAdministrators") ?? false,
+                    CreationTime = (DateTime?)group.Attribute("Created"),
                     Members = Words(group, "Users").Select(id => new ExMemberDC { ResourceID = id, Type = SecurityObjectTypes.User })
                         .Concat(Words(group, "Keyboards").Select(id => new ExMemberDC { ResourceID = id, Type = SecurityObjectTypes.Keyboard })).ToList(),
                     Permissions = group.Elements("Permission").Select(p => new ExPermissionDC
