@@ -89,6 +89,7 @@ namespace Syravex.Tests.ControlCenterCore
             Assert.InRange(manager.GetCurrentSite(true).MultiSiteMembership.LastSync, before, DateTime.UtcNow);
             Assert.Equal(MultiSiteError.None, manager.LoadSiteGroupData());
             Assert.Equal(-1L, manager.QuerySites().Single().LastSyncTime);
+            Assert.NotEmpty(manager.QuerySites().Single().NextivaVersion);
         }
     }
 }
