@@ -30,6 +30,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
             Controls.Add(tabControl);
             Controls.SetChildIndex(tabControl, 0);
             Name = "GlobalGroupEditorPanel";
+            Title = "Global group {0}";
             ResumeLayout(false);
         }
     }
