@@ -491,7 +491,9 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 
         public override void UpdateView()
         {
-            m_currentEditor.RefreshActivePage();
+            // A tree loaded before any entity is selected leaves no editor to refresh.
+            if (m_currentEditor != null)
+                m_currentEditor.RefreshActivePage();
         }
 
         #region Designer generated code
