@@ -457,6 +457,28 @@ namespace Syravex.Tests.ControlCenter023
             }).Result;
         }
 
+        /// <summary>Selects the node at the path of texts in the named tree of <typeparamref name="TPage"/>, as a click on it does.</summary>
+        public void SelectNode<TPage>(string name, params string[] path) where TPage : Control
+        {
+            Do(() =>
+            {
+                TreeView tree = (TreeView)Find<TPage>(m_main).Single().Controls.Find(name, true).Single();
+                TreeNodeCollection nodes = tree.Nodes;
+                foreach (string text in path)
+                {
+                    tree.SelectedNode = nodes.Cast<TreeNode>().Single(n => n.Text == text);
+                    nodes = tree.SelectedNode.Nodes;
+                }
+                return null;
+            });
+        }
+
+        /// <summary>Calls the handler <paramref name="handler"/> of the page <typeparamref name="TPage"/>, as the click it handles does.</summary>
+        public void Handle<TPage>(string handler) where TPage : Control
+        {
+            Do(() => { Raise(Find<TPage>(m_main).Single(), handler); return null; });
+        }
+
         /// <summary>Clicks the group bar's tab <paramref name="text"/> and then the node <paramref name="node"/> of its explorer, if any.</summary>
         public void SelectTab(string text, string node = null)
         {
@@ -579,13 +601,17 @@ namespace Syravex.Tests.ControlCenter023
         /// <summary>
         /// The text colour and the colour behind it (ARGB) of the named control of <typeparamref name="TPage"/>
         /// (behind a transparent one, its parent's); of a tree, its selected node's while the tree has no
-        /// focus (the node's own text colour, else the tree's, on the control colour).
+        /// focus (the node's own text colour, else the tree's, on the control colour); of a tool bar, its
+        /// first item's on the lower colour of its background.
         /// </summary>
         public int[] Colours<TPage>(string name) where TPage : Control
         {
             return (int[])Do(() =>
             {
                 Control control = Find<TPage>(m_main).Single().Controls.Find(name, true).Single(), back = control;
+                Syncfusion.Windows.Forms.Tools.XPMenus.XPToolBar bar = control as Syncfusion.Windows.Forms.Tools.XPMenus.XPToolBar;
+                if (bar != null)
+                    return new[] { Find<ToolStrip>(bar).Single().Items[0].ForeColor.ToArgb(), bar.BackgroundColor.GradientColors.Last().ToArgb() };
                 TreeView tree = control as TreeView;
                 if (tree != null)
                     return new[] { (tree.SelectedNode.ForeColor.IsEmpty ? tree.ForeColor : tree.SelectedNode.ForeColor).ToArgb(), System.Drawing.SystemColors.Control.ToArgb() };
