@@ -6,7 +6,7 @@ using Xunit;
 namespace Syravex.Tests.ControlCenter023
 {
     /// <summary>
-    /// A group's Parameters tab, the readable selected node and box titles, and the coverage
+    /// A group's Parameters tab, the readable selected node, box titles and tool bar texts, and the coverage
     /// editor's day bars, from the control center's start.
     /// </summary>
     public class ParametersAndCoverageTests : IClassFixture<ControlCenterSite>
@@ -30,15 +30,16 @@ namespace Syravex.Tests.ControlCenter023
         }
 
         [Fact]
-        public void TheSelectedNodeAndTheParametersBoxTitlesAreReadable()
+        public void TheSelectedNodeTheParametersBoxTitlesAndTheToolBarTextsAreReadable()
         {
             using (RunningControlCenter center = m_site.Open())
             {
                 center.Session.SelectUser("Administrators");
                 center.Session.SelectEditorTab("Parameters");
-                int[][] shown = { center.Session.Colours<GroupEditorParametersPage>("label6"), center.Session.Colours<GroupEditorParametersPage>("label3"), null };
+                int[][] shown = { center.Session.Colours<GroupEditorParametersPage>("label6"), center.Session.Colours<GroupEditorParametersPage>("label3"), null, null };
                 center.Session.SelectTab("Profiles", ProfilesExplorerPanel.COVERAGEPROFILES);
                 shown[2] = center.Session.Colours<ProfilesExplorerPanel>("profilesTreeView");
+                shown[3] = center.Session.Colours<ScheduleBrowserPanel>("scheduleBrowserToolBar");
                 foreach (int[] colours in shown)
                     Assert.True(Math.Abs(Color.FromArgb(colours[0]).GetBrightness() - Color.FromArgb(colours[1]).GetBrightness()) > 0.4f);
             }

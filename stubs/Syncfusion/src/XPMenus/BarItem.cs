@@ -225,6 +225,8 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
             m_Strip.Dock = DockStyle.Fill;
             m_Strip.GripStyle = ToolStripGripStyle.Hidden;
             m_Strip.Renderer = new BrushRenderer(this);
+            // The items' texts are drawn in the style's text colour, whatever the bar's ForeColor.
+            m_Strip.ForeColor = SystemColors.ControlText;
             Controls.Add(m_Strip);
             Height = 25;
         }
@@ -243,8 +245,6 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
             set { m_Background = value; m_Strip.Invalidate(); }
         }
 
-        /// <summary>Keeps the strip's font and colours in step.</summary>
-        protected override void OnForeColorChanged(EventArgs e) { m_Strip.ForeColor = ForeColor; base.OnForeColorChanged(e); }
         /// <summary>Keeps the strip's font in step.</summary>
         protected override void OnFontChanged(EventArgs e) { m_Strip.Font = Font; base.OnFontChanged(e); }
 
