@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Syravex.Video.Modules.Infrastructure.Interface;
+using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syravex.Video.Modules.Infrastructure.UI.Controls.NGControls;
 
@@ -15,11 +16,14 @@ namespace Syravex.Video.Shell
     public partial class ShellForm : Form
     {
         /// <summary>
-        /// Creates the main window.
+        /// Creates the main window. The keys its menus take no shortcut for go to the modules'
+        /// hotkeys (View > Show Tile Toolbar's F4, ...), as a torn-off tile's window hands them on.
         /// </summary>
         public ShellForm()
         {
             InitializeComponent();
+            KeyPreview = true;
+            KeyDown += delegate(object sender, KeyEventArgs e) { e.Handled = ReviewHelper.Instance.HandleHotKey(e); };
         }
 
         /// <summary>

@@ -71,6 +71,8 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
             : base(text, image, handler, (Keys)shortcut)
         {
             InitializeComponent();
+            // Mono's base constructor drops the shortcut keys: they are given again here.
+            ShortcutKeys = (Keys)shortcut;
 
             AccessibleName = "NGToolStripMenuItem";
         }
