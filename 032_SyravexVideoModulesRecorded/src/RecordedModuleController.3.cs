@@ -310,7 +310,7 @@ namespace Syravex.Video.Modules.Recorded
 			mnu.Enabled = (player.PlayMode == ContentType.Live);
 		}
 
-		private ExtendedToolStripMenuItem AddMenuItem(IPlayer player, String menuName, string eventName, string img, bool addToTools)
+		private ExtendedToolStripMenuItem AddMenuItem(IPlayer player, String menuName, string eventName, string img, bool addToTools, Keys shortcutKeys = Keys.None)
 		{
 			IWorkspaceTile tearOff = player as IWorkspaceTile;
 
@@ -324,6 +324,8 @@ namespace Syravex.Video.Modules.Recorded
 				if (!String.IsNullOrEmpty(img))
 					retVal.Image = SkinManager.Instance.GetImage(img);
 				retVal.EventName = eventName;
+				// Given before the item joins the menu: Mono takes a menu item's shortcut only then.
+				retVal.ShortcutKeys = shortcutKeys;
 				WorkItem.RootWorkItem.LightItems.Add(menuName + tearOff.TileID, retVal);
 			}
 			else
@@ -375,12 +377,11 @@ namespace Syravex.Video.Modules.Recorded
 			try
 			{
 				IWorkspaceTile tearOff = player as IWorkspaceTile;
-				var quickQuery = AddMenuItem(player, ContextMenuNames.QuickQuery, EventTopicNames.QuickQueryEvent, "QuickQuery.png", false);
-			    bool isCommandValid = CanExecuteAction(tearOff, CommandNames.EnableQuickQueryItem);
                 // The quick query menu item shows the configured shortcut, while quick forward and
                 // quick backward only display "]" and "["; those keys are handled in
                 // OnKeyRequested.
-                quickQuery.ShortcutKeys = ShortCutHelper.GetShortcutKeyForContextMenu(CommandNames.QuickQuery); 
+				var quickQuery = AddMenuItem(player, ContextMenuNames.QuickQuery, EventTopicNames.QuickQueryEvent, "QuickQuery.png", false, ShortCutHelper.GetShortcutKeyForContextMenu(CommandNames.QuickQuery));
+			    bool isCommandValid = CanExecuteAction(tearOff, CommandNames.EnableQuickQueryItem);
 				quickQuery.Enabled = (player.PlayMode == ContentType.Live) && isCommandValid;
 				var qForward = AddMenuItem(player, ContextMenuNames.QuickForward, EventTopicNames.QuickForwardEvent, null, true);
                 qForward.ShortcutKeyDisplayString = "]";
