@@ -18,7 +18,7 @@ namespace Syravex.Tests.Modules_007_018
 {
     /// <summary>
     /// The running client's tiles as a user works them: torn off and returned, the Show Tile
-    /// Toolbar switch, a tile shortcut, the monitors' menus, a recorded playback's log.
+    /// Toolbar switch and its F4, the tiles' shortcuts, the monitors' menus, a recorded playback's log.
     /// </summary>
     public class TileToolsSession : PlayerSession
     {
@@ -81,6 +81,17 @@ namespace Syravex.Tests.Modules_007_018
             {
                 Message key = Message.Create(Shell.Handle, 0x100, (IntPtr)letter, IntPtr.Zero);
                 typeof(Form).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Shell, new object[] { key, Keys.Control | letter });
+            });
+        }
+
+        /// <summary>Presses the key (no modifier) on the main window's tool strip: the window's menu shortcuts first, then the key message.</summary>
+        public void PressKey(Keys key)
+        {
+            Shell.BeginInvoke((MethodInvoker)delegate
+            {
+                Message down = Message.Create(Shell.ToolBarStrip.Handle, 0x100, (IntPtr)key, IntPtr.Zero);
+                if (!Shell.ToolBarStrip.PreProcessMessage(ref down))
+                    typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Shell.ToolBarStrip, new object[] { down });
             });
         }
 
@@ -158,6 +169,27 @@ namespace Syravex.Tests.Modules_007_018
             Assert.True(PlayerTilesTests.Until(m_Shell.TileTopBarShown));
             Assert.Equal("True", m_Shell.TornOffBar("Parking")[0]);
             m_Shell.Return("Parking");
+        }
+
+        [Fact]
+        public void F4HidesAndShowsTheTilesToolBar()
+        {
+            m_Shell.PressKey(Keys.F4);
+            Assert.True(PlayerTilesTests.Until(() => !m_Shell.TileTopBarShown()));
+
+            m_Shell.PressKey(Keys.F4);
+            Assert.True(PlayerTilesTests.Until(m_Shell.TileTopBarShown));
+        }
+
+        [Fact]
+        public void CtrlQPlaysTheSelectedLiveTilesLastMinutes()
+        {
+            m_Shell.SelectTile("Parking");
+            PlayerTilesTests.Until(() => m_Shell.VideoLoaded("Parking"));
+
+            m_Shell.PressCtrl(Keys.Q);
+
+            Assert.Equal(new[] { "0,0 Entrance Live Play", "1,0 Parking Recorded Play" }, PlayerTilesTests.Eventually(m_Shell.Tiles, "0,0 Entrance Live Play", "1,0 Parking Recorded Play"));
         }
 
         [Fact]
