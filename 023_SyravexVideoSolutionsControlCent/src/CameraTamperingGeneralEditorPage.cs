@@ -225,6 +225,12 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 
         private void BusinessServicesSubscriber_CoverageModifiedEvent(int coverageId)
         {
+            // The site's event arrives on another thread; the combo is refilled on the UI thread.
+            if (InvokeRequired)
+            {
+                BeginInvoke(new BusinessServicesSubscriber.CoverageModifiedEventHandler(BusinessServicesSubscriber_CoverageModifiedEvent), coverageId);
+                return;
+            }
             // Set page temporarily to not sensitive to changed events, so events coming from
             // the update will not lead to EditorPage updating
             UpdateToken updatingPage = SetPageUpdating();

@@ -63,6 +63,13 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 
         private void Instance_NotificationServerStateChanged(Services.Common.PushNotificationServerState state)
         {
+            // The site's events arrive on another thread; the list and the tool bar are changed
+            // on the UI thread, which paints them (the same holds for the handlers below).
+            if (InvokeRequired)
+            {
+                BeginInvoke(new BusinessServicesSubscriber.NotificationServerStateChangedEventHandler(Instance_NotificationServerStateChanged), state);
+                return;
+            }
             if (state == Syravex.VideoSolutions.Services.Common.PushNotificationServerState.Running)
             {
                 m_devicesList.Enabled = true;
@@ -96,6 +103,11 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
         /// </summary>
         private void Instance_NotificationSubscriberAdded(string token, int userId, string userName, int notificationType)
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new BusinessServicesSubscriber.NotificationSubscriberAddedEventHandler(Instance_NotificationSubscriberAdded), token, userId, userName, notificationType);
+                return;
+            }
             var device = new Data.DataAccessInterfaces.PushNotificationData
             {
                 Token = token, 
@@ -114,6 +126,11 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
         /// </summary>
         private void Instance_NotificationSubscriberRemoved(string token)
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new BusinessServicesSubscriber.NotificationSubscriberRemovedEventHandler(Instance_NotificationSubscriberRemoved), token);
+                return;
+            }
             // Removing inside the foreach is safe only because the loop breaks right after the
             // removal.
             foreach (ListViewItem item in m_devicesList.Items)
@@ -134,6 +151,11 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
         /// </summary>
         private void Instance_NotificationSubscriberModified(string token, int notificationCount)
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new BusinessServicesSubscriber.NotificationSubscriberModifiedEventHandler(Instance_NotificationSubscriberModified), token, notificationCount);
+                return;
+            }
             foreach (ListViewItem item in m_devicesList.Items)
             {
                 var device = (Data.DataAccessInterfaces.PushNotificationData)item.Tag;
@@ -151,9 +173,17 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (components != null))
+            if (disposing)
             {
-                components.Dispose();
+                // A closed page no longer follows the site's events.
+                BusinessServicesSubscriber.Instance.NotificationSubscriberAdded -= Instance_NotificationSubscriberAdded;
+                BusinessServicesSubscriber.Instance.NotificationSubscriberRemoved -= Instance_NotificationSubscriberRemoved;
+                BusinessServicesSubscriber.Instance.NotificationSubscriberModified -= Instance_NotificationSubscriberModified;
+                BusinessServicesSubscriber.Instance.NotificationServerStateChanged -= Instance_NotificationServerStateChanged;
+                if (components != null)
+                {
+                    components.Dispose();
+                }
             }
             base.Dispose(disposing);
         }

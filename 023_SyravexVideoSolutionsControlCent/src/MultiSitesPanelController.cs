@@ -378,9 +378,9 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 
                     m_logger.Warn("Multisite Manager could not synchronize the MSS data.");
 
-                    // Pass the Active Site for error messages.
-                    MultiSiteErrorMsg.ShowErrorMessage(this, err,
-                        activeSite);
+                    // Pass the Active Site for error messages; the message is shown on the UI
+                    // thread, as this runs on the synchronization thread.
+                    BeginInvoke((MethodInvoker)delegate { MultiSiteErrorMsg.ShowErrorMessage(this, err, activeSite); });
                 }
             }
 

@@ -436,6 +436,13 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 
 		private void m_multiSitesManager_EntityChanged(Object entity)
 		{
+			// A synchronization run on a worker thread reports the current site; the tree is
+			// changed on the UI thread.
+			if (InvokeRequired)
+			{
+				BeginInvoke(new MultiSitesManager.EntityChangedEventHandler(m_multiSitesManager_EntityChanged), entity);
+				return;
+			}
 			if (entity is SiteGroupEntity || entity is BasicSiteEntity)
 			{
 				// Update any node that has the same entity

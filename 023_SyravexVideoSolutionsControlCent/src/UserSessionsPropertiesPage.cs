@@ -372,6 +372,13 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 
         void Instance_SessionChangeEvent(SessionChangedActions action, Guid sessionId, UserSession session)
         {
+            // The site's events arrive on another thread; the list is changed on the UI thread,
+            // which paints it.
+            if (InvokeRequired)
+            {
+                BeginInvoke(new BusinessServicesSubscriber.SessionChangeEventHandler(Instance_SessionChangeEvent), action, sessionId, session);
+                return;
+            }
             // New rows are appended unsorted, so a sorted view stays out of order until the next
             // column click.
             if (action == SessionChangedActions.New)

@@ -12,6 +12,7 @@ using Syravex.Stubs.SiteServer;
 using Syravex.VideoSolutions.ControlCenter.Shared;
 using Syravex.VideoSolutions.ControlCenter.Shell;
 using Syravex.VideoSolutions.ControlCenter.UI.Controls;
+using Syravex.VideoSolutions.ControlCenter.UI.Framework;
 using Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings;
 
 namespace Syravex.Tests.ControlCenter023
@@ -246,7 +247,10 @@ namespace Syravex.Tests.ControlCenter023
             });
         }
 
-        /// <summary>Opens the main window and waits until the workspace's users are shown (when <paramref name="users"/>).</summary>
+        /// <summary>
+        /// Opens the main window and waits until the workspace's users are shown and its first job
+        /// (the trees the pages list: devices, relays, tours...) has ended (when <paramref name="users"/>).
+        /// </summary>
         public void Open(bool users = true)
         {
             Do(() =>
@@ -256,6 +260,8 @@ namespace Syravex.Tests.ControlCenter023
                 return null;
             });
             for (int i = 0; users && i < 300 && !UserTree().Contains("All Users"); i++)
+                Thread.Sleep(100);
+            for (int i = 0; users && i < 300 && (bool)Do(() => Find<Workspace>(m_main).Single().JobsRunning).Result; i++)
                 Thread.Sleep(100);
         }
 
