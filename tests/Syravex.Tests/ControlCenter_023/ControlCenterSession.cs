@@ -545,6 +545,23 @@ namespace Syravex.Tests.ControlCenter023
         }
 
         /// <summary>
+        /// The site reports a device <paramref name="user"/> subscribed, from a thread of its own, while the UI thread
+        /// waits for that report to be handed over; the count of devices the page lists before and just after.
+        /// </summary>
+        public int[] DeviceAddedBySite(string user)
+        {
+            return (int[])Do(() =>
+            {
+                ListView devices = Find<ListView>(Find<DeviceNotificationsPropertiesPage>(m_main).Single()).Single();
+                int before = devices.Items.Count;
+                Thread site = new Thread(() => Syravex.VideoSolutions.Business.Services.Common.BusinessServicesSubscriber.Instance.OnNotificationSubscriberAdded("token-" + user, 9, user, 0));
+                site.Start();
+                site.Join();
+                return new[] { before, devices.Items.Count };
+            }).Result;
+        }
+
+        /// <summary>
         /// The texts of the labels, buttons, check boxes and boxes shown on the editor's page
         /// <typeparamref name="TPage"/> (or the open dialog of that type), each with its place on
         /// the page ("text@x,y").

@@ -141,6 +141,18 @@ namespace Syravex.Tests.ControlCenter023
         }
 
         [Fact]
+        public void ADeviceTheSiteReportsFromItsOwnThreadIsListedByTheUIThread()
+        {
+            using (RunningControlCenter center = m_site.Open())
+            {
+                center.Session.SelectTab("Sessions", "Push Notifications");
+                int[] counts = center.Session.DeviceAddedBySite("visitor");
+                Assert.Equal(counts[0], counts[1]);
+                Assert.Contains("Apple/visitor", center.Session.PushNotifications());
+            }
+        }
+
+        [Fact]
         public void EmptyRequiredFieldsAndATakenUserNameAreRefusedAndNothingIsSaved()
         {
             using (RunningControlCenter center = m_site.Open())
