@@ -448,6 +448,8 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
         {
             if( disposing )
             {
+                // A closed page no longer follows the site's events.
+                BusinessServicesSubscriber.Instance.CoverageModifiedEvent -= new BusinessServicesSubscriber.CoverageModifiedEventHandler(BusinessServicesSubscriber_CoverageModifiedEvent);
                 if(components != null)
                 {
                     components.Dispose();

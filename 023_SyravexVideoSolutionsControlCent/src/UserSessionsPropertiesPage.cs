@@ -69,9 +69,14 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            if (disposing && components != null)
+            if (disposing)
             {
-                components.Dispose();
+                // A closed page no longer follows the site's events.
+                BusinessServicesSubscriber.Instance.SessionChangeEvent -= new BusinessServicesSubscriber.SessionChangeEventHandler(Instance_SessionChangeEvent);
+                if (components != null)
+                {
+                    components.Dispose();
+                }
             }
             base.Dispose(disposing);
         }
