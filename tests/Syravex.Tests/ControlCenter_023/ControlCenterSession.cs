@@ -12,6 +12,7 @@ using Syravex.Stubs.SiteServer;
 using Syravex.VideoSolutions.ControlCenter.Shared;
 using Syravex.VideoSolutions.ControlCenter.Shell;
 using Syravex.VideoSolutions.ControlCenter.UI.Controls;
+using Syravex.VideoSolutions.ControlCenter.UI.Framework;
 using Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings;
 
 namespace Syravex.Tests.ControlCenter023
@@ -246,7 +247,10 @@ namespace Syravex.Tests.ControlCenter023
             });
         }
 
-        /// <summary>Opens the main window and waits until the workspace's users are shown (when <paramref name="users"/>).</summary>
+        /// <summary>
+        /// Opens the main window and waits until the workspace's users are shown and its first job
+        /// (the trees the pages list: devices, relays, tours...) has ended (when <paramref name="users"/>).
+        /// </summary>
         public void Open(bool users = true)
         {
             Do(() =>
@@ -256,6 +260,8 @@ namespace Syravex.Tests.ControlCenter023
                 return null;
             });
             for (int i = 0; users && i < 300 && !UserTree().Contains("All Users"); i++)
+                Thread.Sleep(100);
+            for (int i = 0; users && i < 300 && (bool)Do(() => Find<Workspace>(m_main).Single().JobsRunning).Result; i++)
                 Thread.Sleep(100);
         }
 
@@ -557,6 +563,23 @@ namespace Syravex.Tests.ControlCenter023
                 object button = page.GetType().GetField("m_turnOnOffNotifsButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
                 return devices.Items.Cast<ListViewItem>().Select(i => i.Text + "/" + i.SubItems[1].Text)
                     .Concat(new[] { (string)button.GetType().GetProperty("Tooltip").GetValue(button, null) }).ToArray();
+            }).Result;
+        }
+
+        /// <summary>
+        /// The site reports a device <paramref name="user"/> subscribed, from a thread of its own, while the UI thread
+        /// waits for that report to be handed over; the count of devices the page lists before and just after.
+        /// </summary>
+        public int[] DeviceAddedBySite(string user)
+        {
+            return (int[])Do(() =>
+            {
+                ListView devices = Find<ListView>(Find<DeviceNotificationsPropertiesPage>(m_main).Single()).Single();
+                int before = devices.Items.Count;
+                Thread site = new Thread(() => Syravex.VideoSolutions.Business.Services.Common.BusinessServicesSubscriber.Instance.OnNotificationSubscriberAdded("token-" + user, 9, user, 0));
+                site.Start();
+                site.Join();
+                return new[] { before, devices.Items.Count };
             }).Result;
         }
 
