@@ -370,7 +370,8 @@ namespace Syravex.VideoSolutions.Business.Client
 
         /// <summary>
         /// Plays under <paramref name="_control"/> (a sync group's), or under the control's own
-        /// player control when null.
+        /// player control when null. A control that plays joins a group that does not play yet
+        /// by starting it, so the group plays on.
         /// </summary>
         internal void JoinControl(BaseMediaControl _control)
         {
@@ -383,12 +384,17 @@ namespace Syravex.VideoSolutions.Business.Client
             {
                 throw new ClientSDKException(NextivaVideoControlErrors.CannotSynchronizeError, "Live video cannot be synchronized.", null);
             }
+            bool playing = m_Source != null && PlaybackState == EPlaybackState.Play;
             Detach(m_MediaControl);
             if (m_Source != null)
             {
                 m_Source.Control = target;
             }
             Attach(target);
+            if (_control != null && playing && target.State != VMPControlState.Started)
+            {
+                target.Play();
+            }
         }
 
         private void Attach(BaseMediaControl _control)

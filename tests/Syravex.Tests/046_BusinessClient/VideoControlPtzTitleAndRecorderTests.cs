@@ -80,6 +80,29 @@ namespace Syravex.Tests.BusinessClient
             }
         }
 
+        [Fact]
+        public void PlayingControlsJoinedToASyncGroupPlayOnTogether()
+        {
+            DateTime start = new DateTime(2024, 3, 1, 8, 0, 0);
+            using (NextivaVideoControl first = new NextivaVideoControl())
+            using (NextivaVideoControl second = new NextivaVideoControl())
+            using (NextivaVideoControlSyncGroup group = new NextivaVideoControlSyncGroup())
+            {
+                first.Open(Contents.GetRecorded(m_Cameras.GetCameraByResourceID("101"), start, start.AddHours(1)));
+                second.Open(Contents.GetRecorded(m_Cameras.GetCameraByResourceID("102"), start, start.AddHours(1)));
+                first.Play();
+                second.Play();
+                group.Add(first);
+                group.Add(second);
+
+                DateTime joined = second.AbsolutePosition;
+                for (int i = 0; i < 50 && second.AbsolutePosition < joined.AddSeconds(1); i++)
+                    Thread.Sleep(100);
+                Assert.Equal(EPlaybackState.Play, first.PlaybackState);
+                Assert.True(second.AbsolutePosition >= joined.AddSeconds(1));
+            }
+        }
+
         /// <summary>Whether the title bar (top rows) and the time (bottom rows) hold the name colour.</summary>
         private static bool[] RedIn(NextivaVideoControl _control)
         {
