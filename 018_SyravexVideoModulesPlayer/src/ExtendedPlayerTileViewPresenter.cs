@@ -138,10 +138,19 @@ namespace Syravex.Video.Modules.Player
             }
         }
 
-        /// <summary>Plays the camera's live video in the tile.</summary>
+        /// <summary>
+        /// Plays the camera's live video in the tile; a tile of a sync group leaves it first, as
+        /// live video plays on its own.
+        /// </summary>
         public void PlayLive(IReviewLiveMediaContent mediaContnet)
         {
             BeforeNewContent();
+            if (!String.IsNullOrEmpty(m_SyncGroupName))
+            {
+                IPlayerSynchronizationManagerService synchronization = WorkItem.RootWorkItem.Services.Get<IPlayerSynchronizationManagerService>();
+                synchronization.RemovePlayerFromGroup(View);
+                synchronization.FireSynchronizationItemsChanged();
+            }
             ResolveCamera(mediaContnet);
             m_Player.PlayLive(mediaContnet);
         }

@@ -155,6 +155,22 @@ namespace Syravex.Tests.Modules_007_018
             });
         }
 
+        /// <summary>Queues the cameras' tiles as a new sync group, as the player's sync menus do.</summary>
+        public void Synchronize(params string[] cameras)
+        {
+            OnUI(() =>
+            {
+                Root.Services.Get<IPlayerSynchronizationManagerService>().AddToWaitingList(cameras.Select(c => (IPlayer)Tile(c)).ToList());
+                return true;
+            });
+        }
+
+        /// <summary>The sync group of the camera's tile and the time it shows.</summary>
+        public Tuple<string, DateTime> SyncGroupAndTime(string camera)
+        {
+            return OnUI(() => Tuple.Create(Tile(camera).SyncGroupName, Tile(camera).CurrentFrameTime));
+        }
+
         private Control TopBarButton(Func<NGImageButton, bool> which)
         {
             return Controls(Shell.TileTopBar).OfType<NGImageButton>().Single(which);

@@ -113,6 +113,27 @@ namespace Syravex.Tests.Modules_007_018
             Assert.Equal(new[] { "0,0 Entrance Live Play" }, Eventually(m_Shell.Tiles, "0,0 Entrance Live Play"));
         }
 
+        [Fact]
+        public void PlayLiveTakesATileOutOfItsSyncGroupToShowItsLiveTime()
+        {
+            m_Shell.DoubleClickInList("Entrance");
+            m_Shell.DoubleClickInList("Parking");
+            Eventually(m_Shell.Tiles, "0,0 Entrance Live Play", "1,0 Parking Live Play");
+            DateTime start = new DateTime(2024, 3, 1, 8, 0, 0);
+            m_Shell.PlayRecorded("Entrance", start, start.AddHours(1));
+            m_Shell.PlayRecorded("Parking", start, start.AddHours(1));
+            Eventually(m_Shell.Tiles, "0,0 Entrance Recorded Play", "1,0 Parking Recorded Play");
+            m_Shell.Synchronize("Entrance", "Parking");
+            Assert.True(Until(() => !string.IsNullOrEmpty(m_Shell.SyncGroupAndTime("Parking").Item1)));
+            m_Shell.SelectTile("Parking");
+
+            m_Shell.ClickMenu(true, "Tools", "Play Live");
+
+            Assert.Equal(new[] { "0,0 Entrance Recorded Play", "1,0 Parking Live Play" }, Eventually(m_Shell.Tiles, "0,0 Entrance Recorded Play", "1,0 Parking Live Play"));
+            Assert.True(Until(() => string.IsNullOrEmpty(m_Shell.SyncGroupAndTime("Parking").Item1)
+                && Math.Abs((m_Shell.SyncGroupAndTime("Parking").Item2 - DateTime.Now).TotalSeconds) < 5));
+        }
+
         /// <summary>
         /// The Services module's hosted DisplayLive shows the site's camera in a free panel; a
         /// camera the site does not know gets no task and no tile.
