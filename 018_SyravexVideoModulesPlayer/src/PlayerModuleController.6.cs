@@ -157,6 +157,8 @@ namespace Syravex.Video.Modules.Player
                         // The name is captured before the loop so that a player already in a group
                         // can be taken out of it after the others are aligned.
                         string oldSyncGroupName = playerTileView.SyncGroupName;
+                        // A live leader's group plays its recordings on, as the live video went on.
+                        bool continuousPlayback = playerTileView.ContinuousPlayback || playerTileView.PlayMode == ContentType.Live;
 
                         // The leader goes in at index 0 so that it comes first in the list handed
                         // to the waiting list; a live leader is moved onto its recording as the
@@ -181,11 +183,11 @@ namespace Syravex.Video.Modules.Player
                                     // recording shows the same view.
                                     if (playingPlayableMediaContent != null && playingPlayableMediaContent.DigitalPreset != null)
                                     {
-                                        playingMediaContent = new ReviewRecordedMediaContent(playingPlayableMediaContent.DigitalPreset, playerTileView.StartTime, playerTileView.EndTime, DateTime.MinValue, ReviewHelper.Instance.DateTimeManager.TimeZoneMode, playerTileView.ContinuousPlayback);
+                                        playingMediaContent = new ReviewRecordedMediaContent(playingPlayableMediaContent.DigitalPreset, playerTileView.StartTime, playerTileView.EndTime, DateTime.MinValue, ReviewHelper.Instance.DateTimeManager.TimeZoneMode, continuousPlayback);
                                     }
                                     else
                                     {
-                                        playingMediaContent = new ReviewRecordedMediaContent(camera, playerTileView.StartTime, playerTileView.EndTime, playerTileView.ContinuousPlayback);
+                                        playingMediaContent = new ReviewRecordedMediaContent(camera, playerTileView.StartTime, playerTileView.EndTime, continuousPlayback);
                                     }
 
                                     player.PlayRecorded(playingMediaContent);
@@ -196,9 +198,9 @@ namespace Syravex.Video.Modules.Player
                                 }
                             }
 
-                            // Continuous playback is copied to every picked player, even one whose
+                            // Continuous playback is set on every picked player, even one whose
                             // range did not need changing.
-                            player.ContinuousPlayback = playerTileView.ContinuousPlayback;
+                            player.ContinuousPlayback = continuousPlayback;
                         }
 
                         if (!string.IsNullOrEmpty(oldSyncGroupName))

@@ -271,6 +271,8 @@ namespace Syravex.Video.Modules.Player {
         ClearExportMarkers();
 
         PlayingItem = mediaContnet;
+        // The recording plays on past its range when its content asks for it.
+        this.View.Player.ContinuousPlayback = mediaContnet.ContinuousPlayback;
 
         IMediaContentManager contentManager = GetContentManager();
         IReviewCamera camera = mediaContnet.ContentItem as IReviewCamera;

@@ -117,17 +117,12 @@ namespace Syravex.VideoSolutions.Business.Client
                 }
                 else if (content.Camera != null)
                 {
-                    IContentManager contents = (IContentManager)content.Camera.NextivaSite.GetObject(ContentManagerID);
-                    IClipRequest request = contents.NewClipRequest(content.Camera);
-                    request.StartTime = content.Start.Value;
-                    request.EndTime = content.End ?? content.Start.Value;
-                    IClipContent clips = contents.GetClips(request);
-                    if (string.IsNullOrEmpty(clips.Video))
+                    stream = Recorded(content);
+                    if (stream == null)
                     {
                         RaiseMessage(NextivaVideoControlMessageType.Error, ClientSDKErrors.NoClipsFound, "No clips found.");
                         return;
                     }
-                    stream = SiteStreamSource.Recorded(request.StartTime, request.EndTime, clips.Video, clips.Audio);
                     mode = PlayerMode.PlaybackMode;
                 }
                 else if (content.Clips != null && content.Clips.Length > 0)
@@ -164,6 +159,37 @@ namespace Syravex.VideoSolutions.Business.Client
             }
             NewFrameSize?.Invoke(this, new NewFrameSizeEventArgs(NominalVideoWidth, NominalVideoHeight));
             Opened?.Invoke(this, new OpenedEventArgs());
+        }
+
+        /// <summary>The clips the site finds of the content's camera over its range (null: none).</summary>
+        private static SiteStreamSource Recorded(MediaContent _content)
+        {
+            IContentManager contents = (IContentManager)_content.Camera.NextivaSite.GetObject(ContentManagerID);
+            IClipRequest request = contents.NewClipRequest(_content.Camera);
+            request.StartTime = _content.Start.Value;
+            request.EndTime = _content.End ?? _content.Start.Value;
+            IClipContent clips = contents.GetClips(request);
+            return string.IsNullOrEmpty(clips.Video) ? null : SiteStreamSource.Recorded(request.StartTime, request.EndTime, clips.Video, clips.Audio);
+        }
+
+        /// <summary>
+        /// Continuous playback: the recording's range reaches on to now. The recording over the
+        /// longer range takes the place of the one playing, under the same player control and at
+        /// <paramref name="_position"/>, so it plays on and no content is opened anew.
+        /// </summary>
+        private void ReachOnToNow(DateTime _position)
+        {
+            MediaContent content = new MediaContent { Site = m_Content.Site, Camera = m_Content.Camera, Start = m_Content.Start, End = DateTime.Now };
+            SiteStreamSource stream = Recorded(content);
+            IMediaSource source = MediaSourceFactory.CreateMediaSource(new MediaSourceCreationData(stream, m_VideoControlId), null, m_VideoControlId);
+            source.Load(ExecutionMode.Sync);
+            m_Source.Control = null;
+            m_Source.Unload(ExecutionMode.Sync);
+            source.Control = m_MediaControl;
+            m_Source = source;
+            m_Stream = stream;
+            m_Content = content;
+            Seek(_position);
         }
 
         /// <inheritdoc/>
@@ -306,7 +332,12 @@ namespace Syravex.VideoSolutions.Business.Client
             get { return ToPlaybackState(m_MediaControl.State) ?? EPlaybackState.Stop; }
         }
 
-        /// <summary>True when a recording plays on past its range.</summary>
+        /// <summary>
+        /// True when a recording plays on past its range: while it plays, once the position has
+        /// passed NextivaVideoControlPreferences.ContinuousPlaybackRangeChangePercentage of the
+        /// range and the recording has gone on past the range's end by more than is left to play,
+        /// the range's end moves on to now.
+        /// </summary>
         public bool ContinuousPlayback { get; set; }
 
         /// <summary>Sets the loop markers: playback goes back to <paramref name="start"/> at <paramref name="end"/>.</summary>
@@ -452,7 +483,8 @@ namespace Syravex.VideoSolutions.Business.Client
 
         /// <summary>
         /// While the media plays, each time its position moved on, the frame at the new position
-        /// counts as displayed.
+        /// counts as displayed, and a continuous playback's range reaches on when it is due
+        /// (<see cref="ContinuousPlayback"/>).
         /// </summary>
         private void FrameTimer_Tick(object sender, EventArgs e)
         {
@@ -466,6 +498,13 @@ namespace Syravex.VideoSolutions.Business.Client
                 m_LastFrameTime = position;
                 Invalidate();
                 FrameDisplayed?.Invoke(this, new FrameDisplayedEventArgs(position));
+                DateTime start = Start;
+                DateTime end = End;
+                if (ContinuousPlayback && m_PlayerMode == PlayerMode.PlaybackMode && DateTime.Now - end > end - position
+                    && position >= start.AddTicks((long)((end - start).Ticks * NextivaVideoControlPreferences.ContinuousPlaybackRangeChangePercentage / 100)))
+                {
+                    ReachOnToNow(position);
+                }
             }
         }
 

@@ -137,7 +137,7 @@ namespace Syravex.VideoSolutions.Business.Client
         /// <summary>True when the video follows the play bar while its position is dragged.</summary>
         public static bool SeekWhileChangingPosition { get; set; }
 
-        /// <summary>How much (percent of the range) a continuous playback's range moves at a time.</summary>
+        /// <summary>How far (percent of the range) a continuous playback plays before its range's end moves on to now.</summary>
         public static double ContinuousPlaybackRangeChangePercentage { get; set; }
     }
 

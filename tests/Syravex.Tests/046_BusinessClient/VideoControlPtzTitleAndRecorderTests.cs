@@ -103,6 +103,36 @@ namespace Syravex.Tests.BusinessClient
             }
         }
 
+        [Fact]
+        public void ContinuousControlsOfASyncGroupPlayOnPastTheirRangeWithoutOpeningAgain()
+        {
+            DateTime end = DateTime.Now;
+            using (NextivaVideoControl first = new NextivaVideoControl())
+            using (NextivaVideoControl second = new NextivaVideoControl())
+            using (NextivaVideoControlSyncGroup group = new NextivaVideoControlSyncGroup())
+            {
+                first.Open(Contents.GetRecorded(m_Cameras.GetCameraByResourceID("101"), end.AddSeconds(-1), end));
+                second.Open(Contents.GetRecorded(m_Cameras.GetCameraByResourceID("102"), end.AddSeconds(-1), end));
+                int opened = 0;
+                first.Opened += (s, e) => opened++;
+                second.Opened += (s, e) => opened++;
+                first.ContinuousPlayback = second.ContinuousPlayback = true;
+                first.Play();
+                group.Add(first);
+                group.Add(second);
+
+                for (int i = 0; i < 100 && (first.AbsolutePosition < end.AddSeconds(3) || second.End < end.AddSeconds(3)); i++)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+                Assert.True(first.AbsolutePosition >= end.AddSeconds(3));
+                Assert.True(second.End >= end.AddSeconds(3));
+                Assert.Equal(EPlaybackState.Play, second.PlaybackState);
+                Assert.Equal(0, opened);
+            }
+        }
+
         /// <summary>Whether the title bar (top rows) and the time (bottom rows) hold the name colour.</summary>
         private static bool[] RedIn(NextivaVideoControl _control)
         {
