@@ -181,7 +181,9 @@ namespace Syravex.Video.Modules.InvestigationManagement
             {
                 List<IReviewUserData> users = usersHandler.EndInvoke(res);
 
-                View.Users = users;
+                // The view is filled on the UI thread: until its own handle is made it cannot tell
+                // that this pool thread is another one, while its combo box may already have one.
+                ReviewHelper.Instance.UISyncContextControl.BeginInvoke(new GenericEventHandler(delegate { View.Users = users; }));
             }
             catch (Exception ex)
             {
