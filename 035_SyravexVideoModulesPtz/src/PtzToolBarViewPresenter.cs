@@ -1614,10 +1614,11 @@ namespace Syravex.Video.Modules.Ptz
         /// </summary>
         private void UpdatePatterns(IList<IReviewPattern> patterns)
         {
-            if (View.CmbPatterns.InvokeRequired)
+            // Told by the shell: the button of a bar not shown yet has no handle, while its menu may.
+            if (ReviewHelper.Instance.UISyncContextControl.InvokeRequired)
             {
                 GenericEventHandler<IList<IReviewPattern>> d = new GenericEventHandler<IList<IReviewPattern>>(UpdatePatterns);
-                View.CmbPatterns.BeginInvoke(d, patterns);
+                ReviewHelper.Instance.UISyncContextControl.BeginInvoke(d, patterns);
             }
             else
             {
@@ -1698,10 +1699,11 @@ namespace Syravex.Video.Modules.Ptz
         /// </summary>
         private void UpdatePresets(IList<IReviewPreset> presets)
         {
-            if (View.CmbPresets.InvokeRequired)
+            // Told by the shell: the button of a bar not shown yet has no handle, while its menu may.
+            if (ReviewHelper.Instance.UISyncContextControl.InvokeRequired)
             {
                 GenericEventHandler<IList<IReviewPreset>> d = new GenericEventHandler<IList<IReviewPreset>>(UpdatePresets);
-                View.CmbPresets.BeginInvoke(d, presets);
+                ReviewHelper.Instance.UISyncContextControl.BeginInvoke(d, presets);
             }
             else
             {
