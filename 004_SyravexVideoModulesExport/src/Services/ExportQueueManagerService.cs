@@ -188,11 +188,13 @@ namespace Syravex.Video.Modules.Export.Services
 			try
 			{
 				// Unlike UpdateText, Insert uses the blocking Invoke, so the node is in Nodes by
-				// the time a background caller continues.
-				if (m_Tree.InvokeRequired)
+				// the time a background caller continues. The shell tells another thread even
+				// while the tree, in a tab not shown yet, has no handle (the tab's flash starts
+				// its timers on this thread).
+				if (ReviewHelper.Instance.UISyncContextControl.InvokeRequired)
 				{
 					GenericEventHandler<NGTreeNode, NGTreeNode, int> method = new GenericEventHandler<NGTreeNode, NGTreeNode, int>(this.Insert);
-					m_Tree.Invoke(method, new object[] { parent, child, index });
+					ReviewHelper.Instance.UISyncContextControl.Invoke(method, new object[] { parent, child, index });
 				}
 				else
 				{

@@ -642,17 +642,18 @@ namespace Syravex.Video.Modules.Export.Services
         }
 
         /// <summary>
-        /// Marshals to the UI thread. A node already in the tree is logged and skipped. Each real
+        /// Marshals to the UI thread (told by the shell: the tree, in a tab not shown yet, may
+        /// have no handle). A node already in the tree is logged and skipped. Each real
         /// add flashes the tab DodgerBlue, while Init first flashed it LightBlue.
         /// </summary>
         public override void Insert(NGTreeNode parent, NGTreeNode child, int index)
         {
             try
             {
-                if (m_Tree.InvokeRequired)
+                if (ReviewHelper.Instance.UISyncContextControl.InvokeRequired)
                 {
                     GenericEventHandler<NGTreeNode, NGTreeNode, int> evt = Insert;
-                    m_Tree.BeginInvoke(evt, new object[] { parent, child, index });
+                    ReviewHelper.Instance.UISyncContextControl.BeginInvoke(evt, new object[] { parent, child, index });
                 }
                 else
                 {
