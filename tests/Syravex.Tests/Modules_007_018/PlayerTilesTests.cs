@@ -132,8 +132,8 @@ namespace Syravex.Tests.Modules_007_018
                 Assert.NotNull(task);
                 Assert.Equal(new[] { "0,0 Parking Live Play" }, Eventually(m_Shell.Tiles, "0,0 Parking Live Play"));
 
+                // A camera the site does not have is refused before anything is shown or posted.
                 Assert.Null(service.DisplayLive(new CameraID { ResourceID = "999", SiteResourceID = site }));
-                Thread.Sleep(2000);
                 Assert.Equal(new[] { "0,0 Parking Live Play" }, m_Shell.Tiles());
 
                 // A service login hides the client's error messages; the other tests want them.
@@ -186,8 +186,8 @@ namespace Syravex.Tests.Modules_007_018
                     Assert.Equal(new[] { "Lobby" }, shell.Dialog());
                     shell.Enter("Lobby");
                     shell.Press("Delete");
-                    Thread.Sleep(1000);
-                    Assert.Contains("Are you sure you want to delete current workspace?", shell.Dialog());
+                    // The question opens over Manage Workspaces, which Dialog finds open already.
+                    Assert.True(PlayerTilesTests.Until(() => shell.Dialog().Contains("Are you sure you want to delete current workspace?")));
                     shell.Press("Yes");
                     Assert.True(PlayerTilesTests.Until(() => !shell.ClientFile("WorkSpaces.xml").Contains("Lobby")));
                     shell.Press("Cancel");

@@ -64,8 +64,7 @@ namespace Syravex.Tests.ClientModules
                     Assert.Contains("CameraName=Entrance", File.ReadAllLines(settings));
                     Assert.Contains("temp0.ini", File.ReadAllText("/proc/" + editors[0] + "/cmdline"));
                     Assert.True(client.DialogClosed());
-                    Thread.Sleep(5000);
-                    Assert.False(Process.GetProcessById(editors[0]).HasExited);
+                    Assert.False(Process.GetProcessById(editors[0]).WaitForExit(5000));
                 }
                 finally
                 {
