@@ -230,6 +230,11 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Helpers
                         dirsecurity.AddAccessRule(filesecurity);
                         System.IO.Directory.SetAccessControl(m_LogDir, dirsecurity);
                     }
+                    catch (PlatformNotSupportedException)
+                    {
+                        // Where access rules are not supported (Mono), the folder is made without them.
+                        System.IO.Directory.CreateDirectory(m_LogDir);
+                    }
                     catch (UnauthorizedAccessException)
                     {
                         MessageBox.Show(ReviewLocalizationManager.Instance.LocalizeString("Unable to run Review. Please run Review from a writable drive."), "Review", MessageBoxButtons.OK, MessageBoxIcon.Hand);
