@@ -93,7 +93,10 @@ namespace Syravex.Tests.Detector
         {
             DataRow adapter = m_cache[new WMITableKey("Win32_NetworkAdapter")].Rows.Cast<DataRow>()
                 .First(a => a["PhysicalAdapter"].ToString() == "True" && a["MACAddress"] != DBNull.Value);
+            // Both configuration queries, as the handler reads them: in a network namespace the
+            // host's adapters are still listed, without their addresses (an empty entry gives no item).
             DataRow config = m_cache[new WMITableKey("Win32_NetworkAdapterConfiguration", "IPEnabled=TRUE")].Rows.Cast<DataRow>()
+                .Concat(m_cache[new WMITableKey("Win32_NetworkAdapterConfiguration", "IPEnabled=FALSE")].Rows.Cast<DataRow>())
                 .Single(c => c["MACAddress"].ToString() == adapter["MACAddress"].ToString());
             string settingId = config["SettingID"].ToString();
             string pnpId = adapter["PNPDeviceID"].ToString();
@@ -112,13 +115,14 @@ namespace Syravex.Tests.Detector
             Assert.Equal("1", Value(items, "Network", "Number of NIC's"));
             Assert.Equal("Local Area Connection", Value(items, "NIC1", "Connection Name"));
             Assert.Equal(adapter["MACAddress"].ToString(), Value(items, "NIC1", "MAC Address"));
-            string[] addresses = config["IPAddress"].ToString().Split(';');
-            Assert.Equal(addresses[0], Value(items, "NIC1", "IPAddress0"));
+            string[] addresses = config["IPAddress"].ToString().Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(addresses.FirstOrDefault(), items.SingleOrDefault(i => i.Section == "NIC1" && i.Parameter == "IPAddress0")?.Value);
             Assert.Equal(addresses.Length, items.Count(i => i.Section == "NIC1" && i.Parameter.StartsWith("IPAddress")));
-            Assert.Equal(config["DefaultIPGateway"].ToString(), Value(items, "NIC1", "Default Gateway0"));
+            string gateway = config["DefaultIPGateway"].ToString();
+            Assert.Equal(gateway.Length == 0 ? null : gateway, items.SingleOrDefault(i => i.Section == "NIC1" && i.Parameter == "Default Gateway0")?.Value);
             Assert.Equal("2", Value(items, "NIC1", "Active"));
             Assert.Equal("1", Value(items, "NIC1", "Network ID"));
-            Assert.Equal((config["DHCPEnabled"].ToString() == "False").ToString(), Value(items, "Network", "Active NIC with Static IP"));
+            Assert.Equal((addresses.Length > 0 && config["DHCPEnabled"].ToString() == "False").ToString(), Value(items, "Network", "Active NIC with Static IP"));
         }
 
         [Fact]
