@@ -206,11 +206,12 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 
         private void m_manager_MssDataSynchronized(DateTime when, bool changesApplied, MultiSiteError error)
         {
-            // Same marshalling as DataInitialized; the sync status is shown on the membership page
-            // only if it exists.
+            // Posted to the UI thread without waiting for it (the site's event thread would wait
+            // forever once the window's thread has ended); the sync status is shown on the
+            // membership page only if it exists.
             if (this.InvokeRequired)
             {
-                Invoke(new BusinessServicesSubscriber.MssDataSynchronizedEventHandler(m_manager_MssDataSynchronized),
+                BeginInvoke(new BusinessServicesSubscriber.MssDataSynchronizedEventHandler(m_manager_MssDataSynchronized),
                     new object[] { when, changesApplied, error });
             }
             else

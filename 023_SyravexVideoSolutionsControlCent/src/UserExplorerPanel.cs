@@ -281,7 +281,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
             {
                 if (InvokeRequired)
                 {
-                    Invoke(new UserManager.OnEntityCreated(m_userManager_EntityCreated), new object[] { entity });
+                    BeginInvoke(new UserManager.OnEntityCreated(m_userManager_EntityCreated), new object[] { entity });
                     return;
                 }
 
@@ -426,7 +426,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
             {
                 if (InvokeRequired)
                 {
-                    Invoke(new UserManager.OnEntityChanged(m_userManager_EntityChanged), new object[] { entity });
+                    BeginInvoke(new UserManager.OnEntityChanged(m_userManager_EntityChanged), new object[] { entity });
                     return;
                 }
 
