@@ -3,10 +3,17 @@
 // skip a client it already serves); a session channel that closes on another thread meanwhile (its
 // socket disposed, or taken out of the walked list) makes that walk throw, and the connection it
 // took is dropped unanswered: its client waits for the answer to its preamble until the socket is
-// collected and reset. Here Mono's listener accepts in short turns, and a session channel closes
-// only between two turns.
+// collected and reset. Here Mono's listener is asked for a channel only once a connection has come,
+// and a session channel closes only while it is not being asked.
+// Mono's listener also wakes the first waiting accept of its list for each connection it takes, in
+// two steps without a lock, while an accept whose wait times out takes itself out of that list: the
+// wake then throws on a pool thread and ends the process. A handle of this listener's own stays first
+// in that list; it takes the wake-ups, and Mono's own waits are not needed.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Net.Sockets;
+using System.Reflection;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Threading;
@@ -54,14 +61,17 @@ namespace Syravex.Stubs.SiteServer
     }
 
     /// <summary>
-    /// Accepts through the transport's listener in turns of a tenth of a second; a channel it gave
-    /// closes between two turns, and the next turn waits for the closes under way.
+    /// Accepts through the transport's listener once a connection has come (looked for each tenth of
+    /// a second, and at once when one is taken); a channel it gave closes between two accepts, and the
+    /// next accept waits for the closes under way.
     /// </summary>
     internal sealed class GuardedTcpListener : ChannelListenerBase<IDuplexSessionChannel>
     {
         private static readonly TimeSpan s_Turn = TimeSpan.FromMilliseconds(100);
 
         private readonly IChannelListener<IDuplexSessionChannel> m_Inner;
+        private readonly ManualResetEvent m_Arrived = new ManualResetEvent(false);
+        private readonly Queue<TcpClient> m_Arrivals;
         private readonly object m_Gate = new object();
         private bool m_Accepting;
         private int m_Closing;
@@ -70,6 +80,10 @@ namespace Syravex.Stubs.SiteServer
             : base(_timeouts)
         {
             m_Inner = _inner;
+            // Mono's listener: the connections it has taken, and its list of waiting accepts.
+            const BindingFlags field = BindingFlags.Instance | BindingFlags.NonPublic;
+            m_Arrivals = (Queue<TcpClient>)_inner.GetType().GetField("accepted_clients", field)?.GetValue(_inner);
+            ((SynchronizedCollection<ManualResetEvent>)_inner.GetType().GetField("accept_handles", field)?.GetValue(_inner))?.Add(m_Arrived);
         }
 
         /// <summary>
@@ -120,6 +134,16 @@ namespace Syravex.Stubs.SiteServer
             Stopwatch waited = Stopwatch.StartNew();
             while (m_Inner.State == CommunicationState.Opened)
             {
+                m_Arrived.Reset();
+                if (m_Arrivals != null && m_Arrivals.Count == 0)
+                {
+                    m_Arrived.WaitOne(s_Turn < timeout - waited.Elapsed ? s_Turn : timeout - waited.Elapsed);
+                    if (waited.Elapsed >= timeout)
+                    {
+                        break;
+                    }
+                    continue;
+                }
                 lock (m_Gate)
                 {
                     while (m_Closing > 0)

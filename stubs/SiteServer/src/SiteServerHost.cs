@@ -31,7 +31,7 @@ namespace Syravex.Stubs.SiteServer
             }
             Uri baseAddress = new Uri(_endpoint.EndsWith("/") ? _endpoint : _endpoint + "/");
             NetTcpBinding tcp = new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = int.MaxValue, ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max };
-            // Sessions close between the listener's accepting turns (see GuardedTcpListener).
+            // Sessions close while the listener is not accepting (see GuardedTcpListener).
             System.ServiceModel.Channels.CustomBinding binding = new System.ServiceModel.Channels.CustomBinding(tcp);
             binding.Elements.Insert(binding.Elements.Count - 1, new GuardedTcpBindingElement());
             m_Host = new ServiceHost(typeof(SiteService));

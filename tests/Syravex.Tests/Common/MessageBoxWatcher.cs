@@ -39,7 +39,8 @@ namespace Syravex.Tests.Common
             while (box.Caption == null && thread.IsAlive && DateTime.Now < until)
             {
                 Thread.Sleep(100);
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible);
+                // A form is visible before its window is made, and Invoke runs on this thread until then.
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.InvokeRequired);
                 if (form == null)
                     continue;
                 form.Invoke((MethodInvoker)delegate

@@ -192,7 +192,8 @@ namespace Syravex.Tests.ControlCenter023
             while (!done && DateTime.Now < until)
             {
                 Thread.Sleep(100);
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != m_main && f != m_host && f.Visible);
+                // A form is visible before its window is made, and Invoke runs on this thread until then.
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != m_main && f != m_host && f.Visible && f.InvokeRequired);
                 if (form == null)
                     continue;
                 form.Invoke((MethodInvoker)delegate
