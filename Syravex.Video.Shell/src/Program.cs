@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Syravex.VideoSolutions.Business.Client;
 
@@ -12,12 +13,23 @@ namespace Syravex.Video.Shell
     internal static class Program
     {
         /// <summary>
+        /// Tells Xlib that more than one thread calls it; Mono's WinForms does (its finalizer thread
+        /// frees the off-screen buffers of controls that were not disposed). Called before any window.
+        /// </summary>
+        [DllImport("libX11.so.6")]
+        private static extern int XInitThreads();
+
+        /// <summary>
         /// Shows the login dialog; once it logs in, runs the shell until its window closes, then
         /// logs out. Cancelling the login ends the program.
         /// </summary>
         [STAThread]
         private static void Main()
         {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                XInitThreads();
+            }
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
