@@ -69,5 +69,7 @@ done
 echo "mstest: $mstest_passed passed, $mstest_failed failed, $mstest_skipped skipped"
 [ "$mstest_status" -eq 0 ] || [ "$status" -ne 0 ] || status=$mstest_status
 xunit_passed=$(( ${total:-0} - ${failed:-0} - ${errors:-0} - ${skipped:-0} ))
+# The failed tests and their first lines again, last, where a short tail of this output shows them.
+grep -A 4 -E "\[FAIL\]" "$log" || true
 echo "all: $((xunit_passed + mstest_passed)) passed, $(( ${failed:-0} + ${errors:-0} + mstest_failed )) failed, $(( ${skipped:-0} + mstest_skipped )) skipped"
 exit "$status"

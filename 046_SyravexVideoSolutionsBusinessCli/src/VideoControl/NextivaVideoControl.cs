@@ -175,21 +175,22 @@ namespace Syravex.VideoSolutions.Business.Client
         /// <summary>
         /// Continuous playback: the recording's range reaches on to now. The recording over the
         /// longer range takes the place of the one playing, under the same player control and at
-        /// <paramref name="_position"/>, so it plays on and no content is opened anew.
+        /// the position that one has reached, so it plays on and no content is opened anew.
         /// </summary>
-        private void ReachOnToNow(DateTime _position)
+        private void ReachOnToNow()
         {
             MediaContent content = new MediaContent { Site = m_Content.Site, Camera = m_Content.Camera, Start = m_Content.Start, End = DateTime.Now };
             SiteStreamSource stream = Recorded(content);
             IMediaSource source = MediaSourceFactory.CreateMediaSource(new MediaSourceCreationData(stream, m_VideoControlId), null, m_VideoControlId);
             source.Load(ExecutionMode.Sync);
+            DateTime position = AbsolutePosition;
             m_Source.Control = null;
             m_Source.Unload(ExecutionMode.Sync);
             source.Control = m_MediaControl;
             m_Source = source;
             m_Stream = stream;
             m_Content = content;
-            Seek(_position);
+            Seek(position);
         }
 
         /// <inheritdoc/>
@@ -503,7 +504,7 @@ namespace Syravex.VideoSolutions.Business.Client
                 if (ContinuousPlayback && m_PlayerMode == PlayerMode.PlaybackMode && DateTime.Now - end > end - position
                     && position >= start.AddTicks((long)((end - start).Ticks * NextivaVideoControlPreferences.ContinuousPlaybackRangeChangePercentage / 100)))
                 {
-                    ReachOnToNow(position);
+                    ReachOnToNow();
                 }
             }
         }
