@@ -10,16 +10,31 @@ namespace Syravex.Tests.Detector
 {
     /// <summary>
     /// Starts this machine's sshd (Debian's openssh-server) on port 22 when none listens, and makes
-    /// a throwaway account with a fresh password; both are taken away afterwards.
+    /// a throwaway account with a fresh password; both are taken away afterwards. Test runs
+    /// alongside on this machine (each in its own network namespace) share its accounts and the
+    /// detector's folder in /tmp, so one run at a time holds the target (a lock on a file in /tmp).
     /// </summary>
     public sealed class SshTarget : IDisposable
     {
         public const string User = "sxdetect";
         public readonly string Password = Guid.NewGuid().ToString("N");
         private readonly Process m_sshd;
+        private readonly FileStream m_machineLock = new FileStream(Path.Combine(Path.GetTempPath(), "sxdetect.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
 
         public SshTarget()
         {
+            for (bool locked = false; !locked;)
+            {
+                try
+                {
+                    m_machineLock.Lock(0, 1);
+                    locked = true;
+                }
+                catch (IOException)
+                {
+                    Thread.Sleep(200);
+                }
+            }
             if (!Listening())
             {
                 Assert.True(File.Exists("/usr/sbin/sshd"), "sshd is missing: apt-get install -y openssh-server");
@@ -40,6 +55,7 @@ namespace Syravex.Tests.Detector
             Run("userdel", "-r -f " + User);
             if (m_sshd != null && !m_sshd.HasExited)
                 m_sshd.Kill();
+            m_machineLock.Dispose();
         }
 
         private static bool Listening()
