@@ -106,6 +106,10 @@ namespace Syravex.Tests.BusinessClient
         [Fact]
         public void ContinuousControlsOfASyncGroupPlayOnPastTheirRangeWithoutOpeningAgain()
         {
+            // Mono ticks a Windows Forms timer (the controls' frame timer) only when it is started on
+            // a thread that has its message queue; one started before is never attached to it. This
+            // thread makes its queue first, as the program's UI thread has.
+            System.Windows.Forms.Application.DoEvents();
             DateTime end = DateTime.Now;
             using (NextivaVideoControl first = new NextivaVideoControl())
             using (NextivaVideoControl second = new NextivaVideoControl())
