@@ -224,7 +224,7 @@ namespace Syravex.VideoSolutions.Business.Client.MultiSite
             ResultAvailableEventHandler resultAvailable = OnResultAvailable;
             if (resultAvailable != null)
             {
-                resultAvailable(this, new ResultAvailableEventArgs(_index));
+                Report(() => resultAvailable(this, new ResultAvailableEventArgs(_index)));
             }
             if (Interlocked.Decrement(ref m_Pending) == 0)
             {
@@ -238,7 +238,23 @@ namespace Syravex.VideoSolutions.Business.Client.MultiSite
             OperationCompletedEventHandler completed = OnOperationCompleted;
             if (completed != null)
             {
-                completed(this, new OperationCompletedEventArgs(m_Cancelled));
+                Report(() => completed(this, new OperationCompletedEventArgs(m_Cancelled)));
+            }
+        }
+
+        /// <summary>
+        /// Runs a subscriber on the worker thread. The subscribers log their own failures and
+        /// rethrow them; one that fails (e.g. its work item closed while the site answered) neither
+        /// ends the process from a worker thread nor keeps the operation from completing.
+        /// </summary>
+        private static void Report(Action _subscribers)
+        {
+            try
+            {
+                _subscribers();
+            }
+            catch (Exception)
+            {
             }
         }
 

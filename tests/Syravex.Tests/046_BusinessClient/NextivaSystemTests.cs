@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using Syravex.Stubs.SiteServer;
 using Syravex.VideoSolutions.Business.Client;
 using Syravex.VideoSolutions.Business.Client.MultiSite;
@@ -64,6 +65,20 @@ namespace Syravex.Tests.BusinessClient
             ICameraGroup outside = root.ChildrenGroups.Cast<ICameraGroup>().First();
             Assert.Equal(new[] { "Parking", "Loading Dock" }, outside.Cameras.Cast<ICamera>().Select(c => c.Name));
             Assert.Equal("All Cameras", outside.Parent.Name);
+        }
+
+        [Fact]
+        public void ASubscriberThatFailsOnAResultDoesNotKeepTheOperationFromCompleting()
+        {
+            MultiSiteHelper helper = (MultiSiteHelper)NextivaSystem.Login(m_Endpoint, "operator", "operator").MultiSiteHelper;
+            ExecutionDispatcher<ICameraGroupManager> dispatcher =
+                helper.CreateExecutionDispatcher<ICameraGroupManager>(new[] { helper.LoginSiteID }, MultiSiteExecutionMode.MultiThreading);
+            ManualResetEvent completed = new ManualResetEvent(false);
+            dispatcher.OnResultAvailable += (s, e) => { throw new NullReferenceException(); };
+            dispatcher.OnOperationCompleted += (s, e) => completed.Set();
+            dispatcher.Proxy.GetRootCameraGroups();
+            Assert.True(completed.WaitOne(20000));
+            Assert.Null(dispatcher.GetResult(0).Exception);
         }
 
         [Fact]
