@@ -9,6 +9,16 @@
 // two steps without a lock, while an accept whose wait times out takes itself out of that list: the
 // wake then throws on a pool thread and ends the process. A handle of this listener's own stays first
 // in that list; it takes the wake-ups, and Mono's own waits are not needed.
+// The service host opens each channel it is given before it asks for the next, and the open waits
+// for the client's preamble: a client connects when its channel is made and sends the preamble only
+// when the channel opens, so one made and not yet opened held up every later connection (a login, a
+// call on a new channel) until it opened or its socket was closed. A channel taken here is given on
+// only once its client has sent something.
+// Mono's session channels of one listener also share its binary encoder, and a send sets the
+// encoder's writer session (the strings sent so far on its channel) unlocked for the time it writes:
+// two replies written at once on two channels could each take the other's session, and a client then
+// read ids its session never had ("XmlDictionaryString ID 16 not defined"). Each channel here writes
+// through an encoder of its own.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -56,30 +66,35 @@ namespace Syravex.Stubs.SiteServer
         /// </summary>
         public override IChannelListener<TChannel> BuildChannelListener<TChannel>(BindingContext context)
         {
-            return (IChannelListener<TChannel>)(object)new GuardedTcpListener(context.BuildInnerChannelListener<IDuplexSessionChannel>(), context.Binding);
+            return (IChannelListener<TChannel>)(object)new GuardedTcpListener(context.BuildInnerChannelListener<IDuplexSessionChannel>(), context.Binding,
+                context.Binding.Elements.Find<MessageEncodingBindingElement>());
         }
     }
 
     /// <summary>
     /// Accepts through the transport's listener once a connection has come (looked for each tenth of
-    /// a second, and at once when one is taken); a channel it gave closes between two accepts, and the
-    /// next accept waits for the closes under way.
+    /// a second, and at once when one is taken), and gives on a channel once its client has spoken; a
+    /// channel it gave closes between two accepts, and the next accept waits for the closes under way.
     /// </summary>
     internal sealed class GuardedTcpListener : ChannelListenerBase<IDuplexSessionChannel>
     {
         private static readonly TimeSpan s_Turn = TimeSpan.FromMilliseconds(100);
+        private static readonly TimeSpan s_Listen = TimeSpan.FromMilliseconds(10);
 
         private readonly IChannelListener<IDuplexSessionChannel> m_Inner;
+        private readonly MessageEncodingBindingElement m_Encoding;
         private readonly ManualResetEvent m_Arrived = new ManualResetEvent(false);
         private readonly Queue<TcpClient> m_Arrivals;
+        private readonly List<IDuplexSessionChannel> m_Silent = new List<IDuplexSessionChannel>();
         private readonly object m_Gate = new object();
         private bool m_Accepting;
         private int m_Closing;
 
-        public GuardedTcpListener(IChannelListener<IDuplexSessionChannel> _inner, IDefaultCommunicationTimeouts _timeouts)
+        public GuardedTcpListener(IChannelListener<IDuplexSessionChannel> _inner, IDefaultCommunicationTimeouts _timeouts, MessageEncodingBindingElement _encoding)
             : base(_timeouts)
         {
             m_Inner = _inner;
+            m_Encoding = _encoding;
             // Mono's listener: the connections it has taken, and its list of waiting accepts.
             const BindingFlags field = BindingFlags.Instance | BindingFlags.NonPublic;
             m_Arrivals = (Queue<TcpClient>)_inner.GetType().GetField("accepted_clients", field)?.GetValue(_inner);
@@ -100,6 +115,16 @@ namespace Syravex.Stubs.SiteServer
         public override T GetProperty<T>()
         {
             return m_Inner.GetProperty<T>();
+        }
+
+        /// <summary>
+        /// Gives the opened transport channel <paramref name="_channel"/> a session encoder of its own.
+        /// </summary>
+        internal void OwnEncoder(IDuplexSessionChannel _channel)
+        {
+            const BindingFlags field = BindingFlags.Instance | BindingFlags.NonPublic;
+            object frame = _channel.GetType().GetField("frame", field)?.GetValue(_channel);
+            frame?.GetType().GetProperty("Encoder").SetValue(frame, m_Encoding.CreateMessageEncoderFactory().CreateSessionEncoder());
         }
 
         /// <summary>
@@ -134,10 +159,16 @@ namespace Syravex.Stubs.SiteServer
             Stopwatch waited = Stopwatch.StartNew();
             while (m_Inner.State == CommunicationState.Opened)
             {
+                IDuplexSessionChannel spoken = TakeSpoken();
+                if (spoken != null)
+                {
+                    return new GuardedTcpChannel(this, spoken);
+                }
                 m_Arrived.Reset();
                 if (m_Arrivals != null && m_Arrivals.Count == 0)
                 {
-                    m_Arrived.WaitOne(s_Turn < timeout - waited.Elapsed ? s_Turn : timeout - waited.Elapsed);
+                    TimeSpan turn = m_Silent.Count > 0 ? s_Listen : s_Turn;
+                    m_Arrived.WaitOne(turn < timeout - waited.Elapsed ? turn : timeout - waited.Elapsed);
                     if (waited.Elapsed >= timeout)
                     {
                         break;
@@ -167,7 +198,11 @@ namespace Syravex.Stubs.SiteServer
                 }
                 if (channel != null)
                 {
-                    return new GuardedTcpChannel(this, channel);
+                    lock (m_Silent)
+                    {
+                        m_Silent.Add(channel);
+                    }
+                    continue;
                 }
                 if (waited.Elapsed >= timeout)
                 {
@@ -175,6 +210,31 @@ namespace Syravex.Stubs.SiteServer
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// Takes out of the channels taken and not yet given on the first whose client has sent
+        /// something (or ended), and those closed meanwhile; null when none has.
+        /// </summary>
+        private IDuplexSessionChannel TakeSpoken()
+        {
+            lock (m_Silent)
+            {
+                for (int i = 0; i < m_Silent.Count; i++)
+                {
+                    IDuplexSessionChannel channel = m_Silent[i];
+                    Socket socket = ((TcpClient)channel.GetType().GetProperty("TcpClient", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(channel))?.Client;
+                    if (channel.State != CommunicationState.Created || socket == null || socket.Poll(0, SelectMode.SelectRead))
+                    {
+                        m_Silent.RemoveAt(i--);
+                        if (channel.State == CommunicationState.Created && socket != null)
+                        {
+                            return channel;
+                        }
+                    }
+                }
+                return null;
+            }
         }
 
         protected override IAsyncResult OnBeginAcceptChannel(TimeSpan timeout, AsyncCallback callback, object state)
@@ -219,6 +279,7 @@ namespace Syravex.Stubs.SiteServer
 
         protected override void OnClose(TimeSpan timeout)
         {
+            AbortSilent();
             m_Inner.Close(timeout);
         }
 
@@ -234,7 +295,25 @@ namespace Syravex.Stubs.SiteServer
 
         protected override void OnAbort()
         {
+            AbortSilent();
             m_Inner.Abort();
+        }
+
+        /// <summary>
+        /// Aborts the channels taken whose clients have not spoken.
+        /// </summary>
+        private void AbortSilent()
+        {
+            IDuplexSessionChannel[] silent;
+            lock (m_Silent)
+            {
+                silent = m_Silent.ToArray();
+                m_Silent.Clear();
+            }
+            foreach (IDuplexSessionChannel channel in silent)
+            {
+                CloseBetweenTurns(channel.Abort);
+            }
         }
 
         /// <summary>
@@ -395,6 +474,7 @@ namespace Syravex.Stubs.SiteServer
         protected override void OnOpen(TimeSpan timeout)
         {
             m_Inner.Open(timeout);
+            m_Listener.OwnEncoder(m_Inner);
         }
 
         protected override IAsyncResult OnBeginOpen(TimeSpan timeout, AsyncCallback callback, object state)
@@ -405,6 +485,7 @@ namespace Syravex.Stubs.SiteServer
         protected override void OnEndOpen(IAsyncResult result)
         {
             m_Inner.EndOpen(result);
+            m_Listener.OwnEncoder(m_Inner);
         }
 
         protected override void OnClose(TimeSpan timeout)

@@ -3,9 +3,11 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.ServiceModel;
 using System.Threading;
 using Syravex.Stubs.SiteServer;
 using Syravex.VideoSolutions.Business.Client;
+using Syravex.VideoSolutions.Business.Client.WCF.Interfaces.Managers;
 using Syravex.VideoSolutions.Business.Client.MultiSite;
 using Syravex.VideoSolutions.Business.Common;
 using Syravex.VideoSolutions.Business.Common.Exceptions;
@@ -79,6 +81,27 @@ namespace Syravex.Tests.BusinessClient
             dispatcher.Proxy.GetRootCameraGroups();
             Assert.True(completed.WaitOne(20000));
             Assert.Null(dispatcher.GetResult(0).Exception);
+        }
+
+        [Fact]
+        public void ACallIsAnsweredWhileAnotherChannelToTheSiteIsMadeAndNotYetOpened()
+        {
+            NextivaSite site = NextivaSystem.Login(m_Endpoint, "operator", "operator");
+            // A channel connects when it is made, and sends its preamble when it opens.
+            ICommunicationObject made = (ICommunicationObject)site.CreateChannel<ILoginManagerService>(NextivaSite.LoginServiceName);
+            try
+            {
+                MultiSiteHelper helper = (MultiSiteHelper)site.MultiSiteHelper;
+                ExecutionDispatcher<ICameraGroupManager> dispatcher =
+                    helper.CreateExecutionDispatcher<ICameraGroupManager>(new[] { helper.LoginSiteID }, MultiSiteExecutionMode.MultiThreading);
+                dispatcher.Proxy.GetRootCameraGroups();
+                Assert.True(dispatcher.WaitForCompletion(20000));
+                Assert.Null(dispatcher.GetResult(0).Exception);
+            }
+            finally
+            {
+                made.Abort();
+            }
         }
 
         [Fact]

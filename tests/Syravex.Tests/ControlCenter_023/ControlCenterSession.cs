@@ -79,7 +79,10 @@ namespace Syravex.Tests.ControlCenter023
         }
     }
 
-    /// <summary>The control center in a domain of its own; disposing it closes it and unloads the domain.</summary>
+    /// <summary>
+    /// The control center in a domain of its own; disposing it closes it. The domain stays loaded
+    /// until the test run ends: Mono's domain unload now and then crashed the test process.
+    /// </summary>
     public sealed class RunningControlCenter : IDisposable
     {
         private readonly AppDomain m_domain;
@@ -100,14 +103,7 @@ namespace Syravex.Tests.ControlCenter023
 
         public void Dispose()
         {
-            try
-            {
-                Session.Stop();
-            }
-            finally
-            {
-                AppDomain.Unload(m_domain);
-            }
+            Session.Stop();
         }
     }
 

@@ -240,16 +240,11 @@ namespace Syravex.Tests.ClientModules
                 ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
                 ConfigurationFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ReviewServices.config"),
             };
+            // The domain stays loaded until the test run ends: Mono's domain unload now and then
+            // crashed the test process.
             AppDomain domain = AppDomain.CreateDomain("ReviewServices", null, setup);
-            try
-            {
-                ServicesRun run = (ServicesRun)domain.CreateInstanceAndUnwrap(typeof(ServicesRun).Assembly.FullName, typeof(ServicesRun).FullName);
-                Assert.Equal("Login,Logout;True", run.Run());
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
+            ServicesRun run = (ServicesRun)domain.CreateInstanceAndUnwrap(typeof(ServicesRun).Assembly.FullName, typeof(ServicesRun).FullName);
+            Assert.Equal("Login,Logout;True", run.Run());
         }
     }
 }

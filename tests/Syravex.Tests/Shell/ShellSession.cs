@@ -27,7 +27,7 @@ namespace Syravex.Tests.Shell
     /// The client as its program starts it, run for the shell tests: the site stand-in on a free
     /// port, and in an application domain configured with the program's own configuration file,
     /// the login as operator and the shell application on its UI thread. The tests read and use
-    /// its screens through the session; it ends the shell, the domain and the stand-in.
+    /// its screens through the session; it ends the shell and the stand-in (the domain stays loaded).
     /// </summary>
     public sealed class RunningShell : RunningShell<ShellSession>
     {
@@ -93,7 +93,8 @@ namespace Syravex.Tests.Shell
             }
             finally
             {
-                AppDomain.Unload(m_Domain);
+                // The domain stays loaded until the test run ends: Mono's domain unload now and
+                // then crashed the test process.
                 m_Server.Dispose();
                 if (m_OwnFiles && Directory.Exists(Files))
                     Directory.Delete(Files, true);
