@@ -368,7 +368,7 @@ namespace DetectorLibrary.DetectorHandlers
                             if (connectionName != string.Empty)
                             {
                                 // IpAddress holds the value from the last matched row, not from a
-                                // particular NIC. The static-IP test below depends on this.
+                                // particular NIC. The static-IP test below reads each NIC's own address.
                                 IpAddress = winNetConfigRow["IPAddress"].ToString();
                             // If a second row with the same MAC address is found, this Add throws
                             // and that row's data is dropped by the catch below.
@@ -449,7 +449,7 @@ namespace DetectorLibrary.DetectorHandlers
                             // and NIC3 gets 1.
                             result.Add(new ParamItem("NIC" + nicIndex, "Network ID", (nicCount + 1 - int.Parse(nicIndex.ToString())).ToString()));
                             //check if on static IP
-                            if ((IpAddress != string.Empty) && (dhcp.ToLower(CultureInfo.InvariantCulture) == "false") && (NetConnectionStatus == "2"))
+                            if ((configurationParams[settingId + "IPAddress"].ToString() != string.Empty) && (dhcp.ToLower(CultureInfo.InvariantCulture) == "false") && (NetConnectionStatus == "2"))
                                 isStatic = true;
                             result.Add(new ParamItem("Network", "Active NIC with Static IP", isStatic.ToString()));
                         }
