@@ -309,9 +309,9 @@ namespace DetectorLibrary.DetectorHandlers
             // The ParamItem created on the line above is discarded and replaced by this result.
             localId = ExtractSingleRowParam("OtherWindowsAdj", "LanguageID", dtOperatingSystem, "OSLanguage");
             paramsList.Add(localId);
-            // The indexer returns null for a language ID not in the table, so calling ToString on
-            // it throws, and so does a null Value.
-            paramsList.Add(new ParamItem("OtherWindowsAdj", "Language", GetLanguages()[localId.Value.ToString()].ToString()));
+            // The indexer returns null for a language ID not in the table, and a null Value is
+            // looked up as an empty key; both give an empty language string.
+            paramsList.Add(new ParamItem("OtherWindowsAdj", "Language", Convert.ToString(GetLanguages()[Convert.ToString((object)localId.Value)])));
             paramsList.Add(ExtractSingleRowParam("OtherWindowsAdj", "Locale", dtOperatingSystem, "Locale"));
             paramsList.Add(ExtractSingleRowParam("OtherWindowsAdj", "SerialNumber", dtOperatingSystem, "SerialNumber"));
             paramsList.Add(ExtractSingleRowParam("OtherWindowsAdj", "Total Virtual Memory Size", dtOperatingSystem, "TotalVirtualMemorySize"));
@@ -483,10 +483,10 @@ namespace DetectorLibrary.DetectorHandlers
                 DataTable dtTimeZone = cache[TimeZoneClass];
                 foreach (DataRow dr in dtTimeZone.Rows)
                 {
-                    // The value from WMI goes into the parameter name position and the literal
-                    // label goes into the value position, the reverse of the other handlers.
-                    paramsList.Add(new ParamItem("TimeZone", dr["Bias"].ToString(), "Bias"));
-                    paramsList.Add(new ParamItem("TimeZone", dr["DaylightBias"].ToString(), "DaylightBias"));
+                    // The literal label goes into the parameter name position and the value from
+                    // WMI goes into the value position, as in the other handlers.
+                    paramsList.Add(new ParamItem("TimeZone", "Bias", dr["Bias"].ToString()));
+                    paramsList.Add(new ParamItem("TimeZone", "DaylightBias", dr["DaylightBias"].ToString()));
                 }
                 return paramsList;
                 
