@@ -47,10 +47,13 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Conten
             {
                 // ContentItem must implement IDisplayable, because the cast throws otherwise. The
                 // map supplies its own display event name.
-                m_SerializedContent.DisplayEventName = ((IDisplayable)ContentItem).DisplayEventName;
-                m_SerializedContent.ResourceID = ContentItem.ResourceID;
-                m_SerializedContent.Name = ContentItem.Name;
-                m_SerializedContent.SiteID = ContentItem.SiteID;
+                if (ContentItem != null)
+                {
+                    m_SerializedContent.DisplayEventName = ((IDisplayable)ContentItem).DisplayEventName;
+                    m_SerializedContent.ResourceID = ContentItem.ResourceID;
+                    m_SerializedContent.Name = ContentItem.Name;
+                    m_SerializedContent.SiteID = ContentItem.SiteID;
+                }
 
                 // The site endpoint is resolved only while it is empty, and lookup errors are
                 // logged rather than thrown.
@@ -59,7 +62,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Conten
                     try
                     {
                         ISitesManagerService siteManager = ReviewHelper.Instance.WorkItem.Services.Get<ISitesManagerService>();
-                        IReviewSiteInformation site = siteManager.GetSiteInformationByResourceID(ContentItem.SiteID);
+                        IReviewSiteInformation site = siteManager.GetSiteInformationByResourceID(m_SerializedContent.SiteID);
                         if (site != null)
                         {
                             m_SerializedContent.SiteEndpoint = site.LoginEndpoint;
