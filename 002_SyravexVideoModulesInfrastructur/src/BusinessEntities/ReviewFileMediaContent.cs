@@ -68,7 +68,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
             {
                 Syravex.Video.Modules.Services.Interface.Data.FileMediaContentInfo data =
                     new Syravex.Video.Modules.Services.Interface.Data.FileMediaContentInfo();
-                data.ResourceID = data.ResourceID;
+                data.ResourceID = this.ResourceId.ToString();
                 data.ContentItem = null;
                 return data;
             }
