@@ -32,7 +32,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
             get
             {
                 ContentInfo FileContentInfo = new FileMediaContentInfo();
-                FileContentInfo.ResourceID = FileContentInfo.ResourceID;
+                FileContentInfo.ResourceID = m_ResourceId.ToString();
                 FileContentInfo.ContentItem = null;
                 return FileContentInfo;
             }
