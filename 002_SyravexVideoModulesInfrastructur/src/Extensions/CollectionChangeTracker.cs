@@ -38,6 +38,10 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Extensions
             // bypass tracking and never subscribe to item events.
             m_Items = list;
             m_TrackChanges = trackChanges;
+            foreach (T item in m_Items)
+            {
+                item.PropertyChanged += new PropertyChangedEventHandler(OnNotifyPropertyChanged);
+            }
         }
 
         /// <summary>
@@ -180,8 +184,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Extensions
         /// </summary>
         public bool HasChanges
         {
-            // Only the tracking paths and AcceptChanges set this; direct edits through the indexer
-            // do not.
+            // Only the tracking paths and AcceptChanges set this.
             get
             {
                 return m_HasChanges;
@@ -233,12 +236,16 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Extensions
             }
 
 
-            if (m_DeletedItems == null)
+            bool wasAdded = m_AddedItems != null && m_AddedItems.Contains(item);
+            if (!wasAdded && m_DeletedItems == null)
             {
                 m_DeletedItems = new List<T>();
             }
 
-            m_DeletedItems.Add(item);
+            if (!wasAdded)
+            {
+                m_DeletedItems.Add(item);
+            }
             // Unsubscribing stops later edits to the removed item from showing up as
             // modifications.
             item.PropertyChanged -= new PropertyChangedEventHandler(OnNotifyPropertyChanged);
@@ -340,11 +347,13 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Extensions
             {
                 return m_Items[index];
             }
-            // Replacing an item here does no tracking and no event subscription for either the old
-            // or the new item.
+            // Replacing an item here records the old one as deleted and the new one as added.
             set
             {
+                T oldItem = m_Items[index];
                 m_Items[index] = value;
+                UpdateDeletedItems(oldItem);
+                UpdateAddedItems(value);
             }
         }
 
@@ -361,12 +370,11 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Extensions
 
         public void Clear()
         {
-            // Removing by a rising index skips every other item, and it bypasses tracking; the
-            // Clear that follows empties the list anyway, with nothing recorded as deleted and no
-            // handlers detached.
-            for (int i = 0; i < m_Items.Count; i++)
+            // Removing from the end keeps indices valid and records each item through RemoveAt;
+            // the Clear that follows leaves nothing further to remove.
+            for (int i = m_Items.Count - 1; i >= 0; i--)
             {
-                m_Items.RemoveAt(i);
+                RemoveAt(i);
             }            
             m_Items.Clear();
         }
