@@ -449,8 +449,9 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Helpers
                         // away. Any failure means no access. The destination must end with a
                         // backslash. If the icon or the folder is missing, no probe is made and
                         // true is returned.
-                        File.Copy(autoRunfilePath, destination + "autorun.ico");
-                        File.Delete(destination + "autorun.ico");
+                        string probePath = destination + Path.GetRandomFileName();
+                        File.Copy(autoRunfilePath, probePath);
+                        File.Delete(probePath);
                     }
                     return true;
                 }
@@ -496,12 +497,12 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Helpers
         }
         public static bool RegistryAlreadyUpdatedForNonAdminBurn()
         {
-            // Nothing here is caught. A missing key or value makes ToString throw a
-            // NullReferenceException that reaches the caller.
+            // Nothing here is caught. A missing key makes GetValue throw a
+            // NullReferenceException that reaches the caller. A missing value reads as empty.
             RegistryKey CDRoms = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion\\Winlogon", false);
-            string cdromsValue = CDRoms.GetValue("allocatecdroms").ToString();
+            string cdromsValue = System.Convert.ToString(CDRoms.GetValue("allocatecdroms"));
             RegistryKey DisableRemovable = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion\\Winlogon", false);
-            string disableRemovableValue = DisableRemovable.GetValue("allocatedasd").ToString();
+            string disableRemovableValue = System.Convert.ToString(DisableRemovable.GetValue("allocatedasd"));
 
             // Both values must match exactly, as the strings "1" and "2" that
             // UpdateRegistryKeysForNonAdminBurn writes.
