@@ -344,7 +344,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Helpers
             {
                 return json1;
             }
-            return json1.Substring(0, json1.Length - 1) + "," + json2.Substring(1, json2.Length - 1);
+            return json1.Substring(0, json1.Length - 1) + (json1.Substring(0, json1.Length - 1).Trim() == "{" ? "" : ",") + json2.Substring(1, json2.Length - 1);
         }
 
         public float Dpix { get { return m_Dpix; } }
