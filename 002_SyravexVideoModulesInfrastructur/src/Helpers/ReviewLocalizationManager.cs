@@ -253,7 +253,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Helpers
             {
                 // Lowercase language and uppercase region only; "FR-fr" gives no region, and the
                 // second pattern then picks up "fr".
-                Regex langRegionRxpr = new Regex(@"([a-z][a-z])-([A-Z][A-Z])");
+                Regex langRegionRxpr = new Regex(@"\b([a-z][a-z])(?:-[A-Z][a-z]{3})?-([A-Z][A-Z])\b");
                 Regex languageRxpt = new Regex(@"([a-z][a-z])");
 
                 Match regResult = langRegionRxpr.Match(strToParse);
@@ -444,8 +444,10 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Helpers
 
                 reader.Close();
 
+                m_controlsDictionary.Clear();
+
                 // Duplicate keys are logged and skipped, so the first entry wins; the dictionary
-                // is never cleared, so entries from an earlier load remain.
+                // is cleared first, so entries from an earlier load do not remain.
                 foreach (LocalizedControlParams localItem in m_list)
                 {
                     try
