@@ -37,10 +37,10 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UIEntities
         {
             get
             {
-                if (m_node != null)
+                if (m_node != null && m_node.Parent != null)
                 {
                     // Reads the library's non-public AccesibleObject property by that exact
-                    // spelling. For a root node, Parent may be null, which makes this throw.
+                    // spelling. For a root node, Parent may be null, and null is returned.
                     var parent = (TreeNodeAdvAccessibleObject)m_node.Parent.GetType().GetProperty("AccesibleObject", 
                         BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(m_node.Parent,null);
                     return parent;
