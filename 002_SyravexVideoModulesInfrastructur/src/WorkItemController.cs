@@ -55,7 +55,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface
 
         /// <summary>
         /// Reuses the view with this id if the work item holds one. Otherwise it adds a new one,
-        /// which is not registered under viewId.
+        /// which is registered under viewId.
         /// </summary>
         protected virtual TView ShowViewInWorkspace<TView>(string viewId, string workspaceName)
         {
@@ -67,7 +67,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface
             }
             else
             {
-                view = WorkItem.SmartParts.AddNew<TView>();
+                view = WorkItem.SmartParts.AddNew<TView>(viewId);
             }
             WorkItem.Workspaces[workspaceName].Show( view);
             return view;
