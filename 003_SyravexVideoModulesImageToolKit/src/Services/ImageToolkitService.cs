@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Syravex.Video.Modules.Infrastructure.UI;
 using Microsoft.Practices.ObjectBuilder;
 using Microsoft.Practices.CompositeUI.ObjectBuilder;
@@ -35,14 +36,28 @@ namespace Syravex.Video.Modules.ImageToolKit.Services
         #region PUBLIC
         public void ShowImageToolKit(IPlayer player)
         {
-            // The controller is reached through the root work item, not the injected one. The root
-            // must be a ControlledWorkItem of this module's controller, or the cast yields null.
-            ControlledWorkItem<ImageToolKitModuleController> rootWorkItem = m_WorkItem.RootWorkItem as ControlledWorkItem<ImageToolKitModuleController>;
-            // A null result from the cast makes this call throw. The player is passed on
+            // The controller is reached through the module's ControlledWorkItem, looked up from the
+            // root work item (the root itself or one of its child work items).
+            ControlledWorkItem<ImageToolKitModuleController> rootWorkItem = FindModuleWorkItem();
+            // A null result from the lookup makes this call throw. The player is passed on
             // unchanged.
             rootWorkItem.Controller.ShowImageToolKit(player);
         }
         #endregion PUBLIC
+
+        #region PRIVATE
+        private ControlledWorkItem<ImageToolKitModuleController> FindModuleWorkItem()
+        {
+            WorkItem root = m_WorkItem.RootWorkItem;
+            ControlledWorkItem<ImageToolKitModuleController> found = root as ControlledWorkItem<ImageToolKitModuleController>;
+            if (found != null)
+                return found;
+            foreach (KeyValuePair<string, WorkItem> child in root.WorkItems)
+                if (child.Value is ControlledWorkItem<ImageToolKitModuleController>)
+                    return (ControlledWorkItem<ImageToolKitModuleController>)child.Value;
+            return null;
+        }
+        #endregion PRIVATE
 
         #endregion METHODS
     }
