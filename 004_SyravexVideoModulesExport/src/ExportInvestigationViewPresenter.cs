@@ -75,6 +75,7 @@ namespace Syravex.Video.Modules.Export
         private bool? m_ExportPandingQueueEnabled = null;
         private bool m_IsExportInvStarted = false;
         private bool m_isOnMainInvExport = false;
+        private bool m_SaveIsMainExport = true;
 
         public override void OnViewReady()
         {
@@ -486,6 +487,8 @@ namespace Syravex.Video.Modules.Export
                 if (exportInvestigationInfo.Investigation != null && exportInvestigationInfo.Investigation.HasChanges)
                 {
                     CurrentExportInvestigation = exportInvestigationInfo;
+                    m_SaveIsMainExport = isMainExport;
+                    m_IsExportInvStarted = false;
                     SaveInvestigationBeforeExport(exportInvestigationInfo);
                     // it will fire OnInvestigationSaveCompletedEvent
                 }
@@ -546,7 +549,8 @@ namespace Syravex.Video.Modules.Export
                     CurrentExportInvestigation.Investigation = args.Data;
                 }
 
-                StartMainExportInvestigation(CurrentExportInvestigation, true);
+                m_IsExportInvStarted = true;
+                StartMainExportInvestigation(CurrentExportInvestigation, m_SaveIsMainExport);
             }
             catch (ReviewException ex)
             {
@@ -834,8 +838,6 @@ namespace Syravex.Video.Modules.Export
 
                 // For a local disc or folder problem, this lets CancelExport close the dialog
                 // without asking for confirmation.
-                CloseDialogWithNoQuestions = true; // will be set only if local export
-
                 if (!DiscWriterManagerService.CheckValidityOfDevice(info.Destination))
                 {
                     // Substring(0, 2) takes the drive part of the destination, for example "E:"
@@ -850,6 +852,7 @@ namespace Syravex.Video.Modules.Export
                     errorMessage = ReviewLocalizationManager.Instance.LocalizeString("Please insert a new writable media into device") + " " + CurrentExportInvestigation.Destination.Substring(0, 2);
                     isValid = false;
                 }
+                CloseDialogWithNoQuestions = !isValid; // will be set only if local export
             }
             else if (!ExportHelper.HasAccessToDirectory(info.Destination))
             {
@@ -1082,7 +1085,7 @@ namespace Syravex.Video.Modules.Export
                     ExportHelper.CopyAutoRunFiles(exportJob);
                     ExportHelper.CopyCodecFiles(exportJob);
                     ReviewHelper.Instance.WriteToLog(System.Diagnostics.TraceLevel.Verbose, "Export - OnExportFileCompleted, CameraInfo.Count = 0");
-                    ExportComplete(mainExport);
+                    ExportComplete(false);
                     return;
                 }
                 else if (CurrentExportInvestigation.CameraInfo.Count > 0)
@@ -2431,15 +2434,24 @@ namespace Syravex.Video.Modules.Export
             // being at index 0.
             locations.Add(new DiscWriterFile(m_TopFolderToBurn, "\\"));
 
-            // This reads the options of the last clip task, so a video task must exist before this
-            // runs.
-            if ((m_CurrentExportTask.Options & ReviewExportOptions.ExportReviewMSI) == ReviewExportOptions.ExportReviewMSI)
+            // This reads the options of the last clip task. When no clip task exists, the current
+            // investigation's settings are used instead.
+            IReviewVideoExportTask lastTask = m_CurrentExportTask;
+            if (lastTask == null)
             {
-                locations.Add(new DiscWriterFile(m_CurrentExportTask.TempDestination, "\\"));
+                lastTask = new ReviewVideoExportTask();
+                lastTask.Destination = CurrentExportInvestigation.Destination;
+                lastTask.IsCDorDVD = CurrentExportInvestigation.IsCDorDVD;
+                lastTask.TempDestination = CurrentExportInvestigation.TempDestination;
+                lastTask.Options = CurrentExportInvestigation.ReviewExportOptions;
+            }
+            if ((lastTask.Options & ReviewExportOptions.ExportReviewMSI) == ReviewExportOptions.ExportReviewMSI)
+            {
+                locations.Add(new DiscWriterFile(lastTask.TempDestination, "\\"));
                 ReviewHelper.Instance.WriteToLog(System.Diagnostics.TraceLevel.Info, "Adding Review files to burn to disc");
                 // The review image files are added only when no "Review" folder already exists at
                 // the destination.
-                if (!Directory.Exists(m_CurrentExportTask.Destination + "Review"))
+                if (!Directory.Exists(lastTask.Destination + "Review"))
                 {
                     IReviewExportService expService = WorkItem.Services.Get<IReviewExportService>();
                     List<DiscWriterFile> reviewFiles = expService.GetReviewExportDiscImage();
@@ -2451,7 +2463,7 @@ namespace Syravex.Video.Modules.Export
             }
             else
             {
-                locations.Add(new DiscWriterFile(m_CurrentExportTask.TempDestination, "\\"));
+                locations.Add(new DiscWriterFile(lastTask.TempDestination, "\\"));
             }
             var codecs = ExportHelper.GetCodecLocalFilePath(View.ExportCodecsSelected, View.ExportAutoRunSelected);
             foreach (var codec in codecs)
