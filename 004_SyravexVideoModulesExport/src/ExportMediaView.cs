@@ -179,6 +179,7 @@ namespace Syravex.Video.Modules.Export
             progressBarProgress.Minimum = 0;
             progressBarProgress.Maximum = 100;
             GlobalizeText();
+            this.HelpRequested -= new HelpEventHandler(ExportMediaView_HelpRequested);
             this.HelpRequested += new HelpEventHandler(ExportMediaView_HelpRequested);
             SizeChanged += new EventHandler(ExportMediaView_SizeChanged);
 
