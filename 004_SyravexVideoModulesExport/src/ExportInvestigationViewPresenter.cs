@@ -2487,12 +2487,15 @@ namespace Syravex.Video.Modules.Export
 
         internal string CheckEnoughSpace()
         {
+            bool locked = false;
             try
             {
                 // The device is locked only for the space check and then unlocked. Any error is
                 // reported as "Video is unavailable".
                 m_DiscWriterManagerService.LockDevice(m_DiscWriteTask.Destination);
+                locked = true;
                 string result = DiscWriterManagerService.CheckEnoughSpace(m_DiscWriteTask);
+                locked = false;
                 m_DiscWriterManagerService.UnLockDevice(m_DiscWriteTask.Destination);
 
                 return result;
@@ -2500,6 +2503,10 @@ namespace Syravex.Video.Modules.Export
             catch (Exception ex)
             {
                 ReviewHelper.Instance.WriteToLog(System.Diagnostics.TraceLevel.Error, ex.ToString());
+                if (locked)
+                {
+                    m_DiscWriterManagerService.UnLockDevice(m_DiscWriteTask.Destination);
+                }
                 return ReviewLocalizationManager.Instance.LocalizeString("Video is unavailable");
             }
         }

@@ -867,8 +867,8 @@ namespace Syravex.Video.Modules.Export
 
                     if (shouldOverrideExportVideInfo)
                     {
-                        // Posted to the UI thread, so the options may not yet be set when the task
-                        // is created below.
+                        // Run on the UI thread and waited for, so the options are set before the
+                        // task is created below.
                         SetReviewExportOptions(info);
                     }
                     View.SetProgressStatusOnly(ReviewLocalizationManager.Instance.LocalizeString("Checking video availability"));
@@ -995,7 +995,7 @@ namespace Syravex.Video.Modules.Export
             if (ReviewHelper.Instance.UISyncContextControl.InvokeRequired)
             {
                 GenericEventHandler<IExportVideoInfo> d = SetReviewExportOptions;
-                ReviewHelper.Instance.UISyncContextControl.BeginInvoke(d, new object[] { info });
+                ReviewHelper.Instance.UISyncContextControl.Invoke(d, new object[] { info });
                 return;
             }
 
@@ -1399,17 +1399,24 @@ namespace Syravex.Video.Modules.Export
 
         internal string CheckEnoughSpace()
         {
+            bool locked = false;
             try
             {
                 // The device is locked only for the duration of the space query, then released.
                 m_DiscWriterManagerService.LockDevice(m_Task.Destination);
+                locked = true;
                 string enoughSpaceMsg = DiscWriterManagerService.CheckEnoughSpace(m_DiscWriteTask);
+                locked = false;
                 m_DiscWriterManagerService.UnLockDevice(m_Task.Destination);
                 return enoughSpaceMsg;
             }
             catch (Exception exc)
             {
                 ReviewHelper.Instance.WriteToLog(System.Diagnostics.TraceLevel.Error, exc.ToString());
+                if (locked)
+                {
+                    m_DiscWriterManagerService.UnLockDevice(m_Task.Destination);
+                }
                 // Any failure returns a non-empty message, which callers can treat as a failed
                 // check.
                 return ReviewLocalizationManager.Instance.LocalizeString("Video is unavailable");
