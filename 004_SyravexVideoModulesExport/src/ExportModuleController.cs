@@ -1227,9 +1227,9 @@ namespace Syravex.Video.Modules.Export
                     else if (player.PlayingItem is IReviewLiveMediaContent || player.PlayingItem is IReviewRecordedMediaContent)
                     {
                         IReviewCamera camera = ((IReviewContent)player.PlayingItem).ContentItem as IReviewCamera;
-                        // For a player tile with live or recorded content, a camera that is not a
-                        // camera type makes this throw, and the catch ends the whole export-all.
-                        if (HasExportPrivilege(camera.SiteID))
+                        // For a player tile with live or recorded content, an item that is not a
+                        // camera is skipped.
+                        if (camera != null && HasExportPrivilege(camera.SiteID))
                         {
                             tilesToExport.Add(player);
                         }
@@ -1262,6 +1262,10 @@ namespace Syravex.Video.Modules.Export
                     if (player != null)
                     {
                         ExportVideoInfo videoInfo = CreateExportVideoInfoParam(player);
+                        if (videoInfo == null)
+                        {
+                            continue;
+                        }
                         AddDefaultExportInformationToExport(videoInfo);
                         // Collection runs on a thread-pool thread through the BeginInvoke below,
                         // so m_AllTasksNeededToBeValidated is a synchronized list shared with the
@@ -1300,6 +1304,10 @@ namespace Syravex.Video.Modules.Export
                             CreateExportViewTask((NGTreeNode)null, viewArgs.Data2, exportInfo, false);
                         }
                     }
+                }
+                else
+                {
+                    WorkItem.EventTopics["AllValidationTasksCompleted"].Fire(this, new EventArgs<string>(string.Empty), WorkItem, PublicationScope.Global);
                 }
             }
             catch (Exception ex)
@@ -1450,7 +1458,7 @@ namespace Syravex.Video.Modules.Export
             ExportVideoInfo info = CreateExportVideoInfoParam(player);
             // With the pending queue off, a dialog opens at once. With it on, the request is only
             // added to the pending list and nothing exports until the user starts it.
-            if (!ExportPandingQueueEnabled)
+            if (!ExportPandingQueueEnabled && info != null)
             {
                 ExtendedWindowSmartPartInfo smartPartInfo = CreateExportViewSmartPart(info);
                 view = CreateExportView(info, smartPartInfo);
