@@ -1033,6 +1033,8 @@ namespace Syravex.Video.Modules.Export.Services
                     case ExportJobState.Succeeded:
                         ReviewHelper.Instance.WriteToLog(TraceLevel.Verbose, "Inside ExportManager_ExportJobStatus. setting folder to: " + reviewVideoExportTask.Destination);
                         ExportHelper.Folder = reviewVideoExportTask.Destination;
+                        try
+                        {
                         ExportHelper.CreateStandardAvi(reviewVideoExportTask);
                         ExportHelper.AddPanamorphInfoToFile(reviewVideoExportTask);
                         // Disc exports get no player, codec or autorun files in Destination. They
@@ -1082,6 +1084,12 @@ namespace Syravex.Video.Modules.Export.Services
                             {
                                 svc.CopyHTMLValidateTool(reviewVideoExportTask.TempDestination);
                             }
+                        }
+                        }
+                        catch (Exception postException)
+                        {
+                            ReviewHelper.Instance.WriteToLog(TraceLevel.Error, postException.ToString());
+                            exportFailed = postException;
                         }
                         // The job is forgotten before dequeuing, so the m_ExportTasks.Count == 0
                         // gate lets the next pending export start.
@@ -1438,11 +1446,11 @@ namespace Syravex.Video.Modules.Export.Services
                 fileName = fileName.Replace("\\", "").Replace("/", "").Replace(":", "").Replace("*", "").Replace("?", "").Replace("<", "").Replace(">", "").Replace("|", "");
 
                 // These cultures need characters outside ISO-8859-1, so the file is written as
-                // UTF-16. This branch always writes to Destination, for disc exports as well.
+                // UTF-16. Disc exports write to the staging folder, as in the other branch.
                 if ((culture == "ja-JP") || (culture == "ko-KR") || (culture == "zh-CN") || (culture == "ru-RU"))
                 {
-                    XmlTextWriter writer = new XmlTextWriter(exportInvestigationInfo.Destination + fileName, new UnicodeEncoding());
-                    docName = exportInvestigationInfo.Destination + fileName;
+                    docName = (exportInvestigationInfo.IsCDorDVD ? exportInvestigationInfo.TempDestination : exportInvestigationInfo.Destination) + fileName;
+                    XmlTextWriter writer = new XmlTextWriter(docName, new UnicodeEncoding());
                     xsl.Transform(docXPath, writer);
                     writer.Close();
                 }
@@ -1661,8 +1669,7 @@ namespace Syravex.Video.Modules.Export.Services
 
         /// <summary>
         /// Adds a video row only when a file with this exact title was exported. The displayed
-        /// times use the current ReviewSite and camera time-zone mode; the siteId argument does not
-        /// affect them.
+        /// times use the given siteId and camera time-zone mode.
         /// </summary>
         private void WriteInvestigationVideo(ExportInvestigationInfo exportInvestigationInfo, XmlDocument doc, XmlNode node, DateTime start, DateTime end, string siteId, string description, string videoTitle, string createdBy)
         {
@@ -1672,10 +1679,10 @@ namespace Syravex.Video.Modules.Export.Services
             }
             XmlElement ele = doc.CreateElement("InvestigationVideoAttachment");
             XmlElement attach1 = doc.CreateElement("StartTime");
-            attach1.InnerText = ReviewHelper.Instance.DateTimeManager.ToLocalTime(start,ReviewSite.SiteID,ReviewTimeZoneMode.Camera).ToString("o");
+            attach1.InnerText = ReviewHelper.Instance.DateTimeManager.ToLocalTime(start,siteId,ReviewTimeZoneMode.Camera).ToString("o");
 
             XmlElement attach2 = doc.CreateElement("EndTime");
-            attach2.InnerText = ReviewHelper.Instance.DateTimeManager.ToLocalTime(end, ReviewSite.SiteID, ReviewTimeZoneMode.Camera).ToString("o");
+            attach2.InnerText = ReviewHelper.Instance.DateTimeManager.ToLocalTime(end, siteId, ReviewTimeZoneMode.Camera).ToString("o");
 
             XmlElement attach3 = doc.CreateElement("Annotation");
             attach3.InnerText = description;
@@ -1879,8 +1886,8 @@ namespace Syravex.Video.Modules.Export.Services
         }
 
         /// <summary>
-        /// Checks whether the unstarted task is still pending and logs the result, then tries to
-        /// start the next export.
+        /// Removes the unstarted task from the pending queue if present and logs the result, then
+        /// tries to start the next export.
         /// </summary>
         private void RemoveJobFromPendingJobs(IReviewVideoExportTask task)
         {
@@ -1895,7 +1902,7 @@ namespace Syravex.Video.Modules.Export.Services
                         {
                             if (this.m_PendingExports.Contains(task))
                             {
-                                bool success = this.m_PendingExports.Contains(task);
+                                bool success = this.m_PendingExports.Remove(task);
                                 ReviewHelper.Instance.WriteToLog(TraceLevel.Info, $"RemoveJobFromPendingJobs m_PendingExports.Removing Task success:{success}");
                             }
                             else
