@@ -588,8 +588,6 @@ namespace Syravex.Video.Modules.Export.Services
 				else if (m_CDBurnOwner == view)
 				{
 					ReviewHelper.Instance.WriteToLog(TraceLevel.Error, "Trying to start the same job... Ignoring.... This shouldn't happen!!!");
-					GenericEventHandler<IReviewExport> method = new GenericEventHandler<IReviewExport>(this.StartProcess);
-					method.BeginInvoke(view, null, null);
 				}
 				else
 				{
