@@ -199,10 +199,10 @@ namespace Syravex.Video.Modules.Export.Services
                     else if (node.Name == "File")
                     {
 
-                        // A "File" with child nodes takes every file in p except the names listed
+                        // A "File" with child elements takes every file in p except the names listed
                         // in its "Exclude" children. The exclusion names are matched exactly and
                         // case-sensitively on the file name only.
-                        if (node.HasChildNodes)
+                        if (node.SelectSingleNode("*") != null)
                         {
                             List<string> excludeFiles = new List<string>();
                             foreach (XmlNode childNode in node.ChildNodes)
@@ -226,7 +226,7 @@ namespace Syravex.Video.Modules.Export.Services
                         }
                         else
                         {
-                            // A "File" without children treats its text as a search pattern in p,
+                            // A "File" without child elements treats its text as a search pattern in p,
                             // such as "*.dll". Subdirectories are not searched.
                             string[] files = Directory.GetFiles(p, node.InnerText);
                             for (int i = 0; i < files.Length; i++)
