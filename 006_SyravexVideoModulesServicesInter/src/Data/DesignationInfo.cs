@@ -43,6 +43,7 @@ namespace Syravex.Video.Modules.Services.Interface.Data
         public DesignationState State { get; set; }
     }
 
+    [DataContract(Namespace = "http://schemas.syravex.com/ReviewTypes/")]
     public class DesignationFailedStateInfo :DesignationStateInfo
     {
         public DesignationFailedStateInfo()
