@@ -6,10 +6,10 @@ namespace Syravex.Video.Modules.Services.Interface.Data
     /// <summary>
     /// Change event for a task; the listed event kinds can be sent where this type is declared.
     /// </summary>
-    [ServiceKnownType(typeof(TaskResultEventInfo))]
-    [ServiceKnownType(typeof(TaskFailedEventInfo))]
-    [ServiceKnownType(typeof(MultiSiteTaskChangedEventInfo))]
-    [ServiceKnownType(typeof(MultiSiteTaskCompletedEventInfo))]
+    [KnownType(typeof(TaskResultEventInfo))]
+    [KnownType(typeof(TaskFailedEventInfo))]
+    [KnownType(typeof(MultiSiteTaskChangedEventInfo))]
+    [KnownType(typeof(MultiSiteTaskCompletedEventInfo))]
     [DataContract(Namespace = "http://schemas.syravex.com/ReviewTypes/")]
     public class TaskChangedEventInfo
     {
