@@ -49,6 +49,7 @@ namespace Syravex.Video.Modules.Services.Interface.Data
         public TrackingState State { get; set; }
     }
 
+    [DataContract(Namespace = "http://schemas.syravex.com/ReviewTypes/")]
     public class TrackingFailedStateInfo: TrackingStateInfo
     {
         [DataMember]
