@@ -311,12 +311,17 @@ namespace Syravex.Video.Modules.WorkSpace
                     // the next site.
                     this.SiteManagerService.ConnectToSite(siteId);
                 }
+                else
+                {
+                    ConnectToSites();
+                }
                 
             }
             catch (Exception ex)
             {
                 ReviewHelper.Instance.WriteToLog(System.Diagnostics.TraceLevel.Error, ex.ToString());
                 ExtendedMessageBox.ShowMessage(LoginConstants.LoginErrorText, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                ConnectToSites();
             }
   
         }
