@@ -368,12 +368,13 @@ namespace Syravex.Video.Modules.WorkSpace
             return toRet;
         }
         /// <summary>
-        /// Equal when cell counts and merged blocks match position by position; because
+        /// Equal when rows, columns, cell counts and merged blocks match position by position; because
         /// ManageMergedCells scans row by row, the same grid always yields the same order.
         /// </summary>
         private bool CompareMatrix(WorkSpaceConfig w1, WorkSpaceConfig w2)
         {
             if (w1.VirtualCellCount == w2.VirtualCellCount && w1.TotalCellCount == w2.TotalCellCount &&
+                w1.LayoutRows == w2.LayoutRows && w1.LayoutColumns == w2.LayoutColumns &&
                 w1.MergedCells.Count == w2.MergedCells.Count)
             {
 
