@@ -480,6 +480,7 @@ namespace Syravex.Video.Modules.WorkSpace
                 m_MarkedIcon = icon;
                 CalculateShiftLocation();
                 m_DrawImage = (icon != null);
+                m_Timer.Stop();
                 if (animate)
                 {
                     m_Counter = 1;
