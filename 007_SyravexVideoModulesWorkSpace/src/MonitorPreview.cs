@@ -56,7 +56,7 @@ namespace Syravex.Video.Modules.WorkSpace
             try
             {
                 // Get location for preview
-                Point p = PointToScreen(Location);
+                Point p = PointToScreen(Point.Empty);
                 ControlledWorkItem<WorkspaceModuleController> ctrl = _presenter.WorkItem.RootWorkItem.WorkItems["WorkspaceWorkItem"] as ControlledWorkItem<WorkspaceModuleController>;
                 ctrl.Controller.ShowTabPreview(p,false);
 
