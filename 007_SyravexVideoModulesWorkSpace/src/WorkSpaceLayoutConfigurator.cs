@@ -77,7 +77,7 @@ namespace Syravex.Video.Modules.WorkSpace
         }
         void WorkSpaceLayoutConfigurator_MouseMove(object sender, MouseEventArgs e)
         {
-            if (e.Button != MouseButtons.Left)
+            if (e.Button != MouseButtons.Left || arr == null)
             {
                 return;
             }
@@ -327,9 +327,17 @@ namespace Syravex.Video.Modules.WorkSpace
                 {
                     arr[item.Y][item.X] = item.Value;
                 }
-                // Each restored cell adds one back, which matches the single decrement made for it
+                // Each restored block adds one back, which matches the single decrement made for it
                 // in Merge.
-                m_TotalCellCount = m_TotalCellCount + prevMerge.Count;
+                int restoredBlocks = 0;
+                for (int k = 0; k < prevMerge.Count; k++)
+                {
+                    if (prevMerge.FindIndex(c => c.Value == prevMerge[k].Value) == k)
+                    {
+                        restoredBlocks++;
+                    }
+                }
+                m_TotalCellCount = m_TotalCellCount + restoredBlocks;
             }
             Invalidate();
         }
@@ -348,7 +356,10 @@ namespace Syravex.Video.Modules.WorkSpace
                             // cell count only cover cells that actually change.
                             if (arr[i][j] != m_MarkedCells[0])
                             {
-                                m_TotalCellCount--;
+                                if (!mergesCell.Exists(c => c.Value == arr[i][j]))
+                                {
+                                    m_TotalCellCount--;
+                                }
                                 MergedCell merCell = new MergedCell();
                                 merCell.X = j;
                                 merCell.Y = i;
