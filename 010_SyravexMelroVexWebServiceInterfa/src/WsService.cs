@@ -121,7 +121,7 @@ namespace Syravex.MelroVex.WebServiceInterface
             s_logger.SystemLogger.Audit("Syravex.MelroVex.WebServiceInterface Intializing...");
 
             // The hosts are opened one after another inside a single try. If one fails, the hosts
-            // opened before it stay open and the later ones are never created.
+            // created before it are closed and the later ones are never created.
             try
             {
                 // create base service
@@ -241,15 +241,16 @@ namespace Syravex.MelroVex.WebServiceInterface
             }
             catch (Exception ex)
             {
-                // The failure is published and logged, and the method returns without rethrowing,
-                // so the caller is not told that startup failed.
+                // The failure is published and logged, the hosts are closed, and the exception is
+                // rethrown so the caller is told that startup failed.
                 ExceptionManager.PublishNow(ex);
                 s_logger.SystemLogger.Error("Exception caught on Intialize WebServiceInterface");
                 if (ex.Message != null)
                     s_logger.SystemLogger.Error(ex.Message);
                 if (ex.Source != null)
                     s_logger.SystemLogger.Error(ex.Source);
-                return;
+                CloseHosts();
+                throw;
             }
             // This is reached only when every host opened without an exception.
             s_logger.SystemLogger.Debug("Syravex.MelroVex.WebServiceInterface Intialization Complete");
@@ -270,11 +271,39 @@ namespace Syravex.MelroVex.WebServiceInterface
             return true;
         }
 
+        private static void CloseHost(ServiceHost host)
+        {
+            if (host == null)
+                return;
+            try
+            {
+                if (host.State == CommunicationState.Opened)
+                    host.Close();
+                else
+                    host.Abort();
+            }
+            catch (Exception)
+            {
+                host.Abort();
+            }
+        }
+
+        private void CloseHosts()
+        {
+            CloseHost(m_hostSystemEventing); m_hostSystemEventing = null;
+            CloseHost(m_hostEventing); m_hostEventing = null;
+            CloseHost(m_hostDiagnostics); m_hostDiagnostics = null;
+            CloseHost(m_hostDeviceManagement); m_hostDeviceManagement = null;
+            CloseHost(m_hostMediaManagement); m_hostMediaManagement = null;
+            CloseHost(m_hostConfiguration); m_hostConfiguration = null;
+            CloseHost(m_host); m_host = null;
+        }
+
         #region IDisposable Members
 
         /// <summary>
         /// The flag makes repeated calls a no-op here, and the base class is always called, even if
-        /// an exception occurs. None of the service hosts are closed in this method.
+        /// an exception occurs. The service hosts are closed when disposing.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
@@ -286,6 +315,7 @@ namespace Syravex.MelroVex.WebServiceInterface
                     if (disposing)
                     {
                         // dispose of managed resources
+                        CloseHosts();
                     }
                 }
             }
