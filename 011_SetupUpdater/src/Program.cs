@@ -93,6 +93,10 @@ namespace SetupUpdater {
                     setup_xp.StartInfo = infoXP;
                     setup_xp.Start();
                     setup_xp.WaitForExit();
+                    if (setup.ExitCode != 0 || setup_xp.ExitCode != 0) {
+                        WriteToLog("Setup failed for ip: " + ip + " exit codes: " + setup.ExitCode + ", " + setup_xp.ExitCode);
+                        continue;
+                    }
                     //Copy the file to the directory
                     CopyFile(ip);
                     WriteToLog("File is updated for ip: " + ip);
