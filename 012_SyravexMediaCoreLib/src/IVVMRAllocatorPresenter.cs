@@ -13,7 +13,7 @@ namespace Syravex.MediaCoreLib {
   [ComConversionLoss]
   public interface IVVMRAllocatorPresenter {
     [MethodImpl(MethodImplOptions.InternalCall)]
-    void InitializeTargetWindow([In] [ComAliasName("Syravex.MediaCoreLib.ULONG_PTR")] uint dwUserID, [In] [ComAliasName("Syravex.MediaCoreLib.wireHWND")] ref _RemotableHandle window);
+    void InitializeTargetWindow([In] [ComAliasName("Syravex.MediaCoreLib.ULONG_PTR")] UIntPtr dwUserID, [In] [ComAliasName("Syravex.MediaCoreLib.wireHWND")] ref _RemotableHandle window);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
     void RegisterOverlayClient([In] [MarshalAs(UnmanagedType.Interface)] IVVMRAllocatorPresenterOverlayClient pOverlayClient);
@@ -36,13 +36,13 @@ namespace Syravex.MediaCoreLib {
     /// cookie.
     /// </summary>
     [MethodImpl(MethodImplOptions.InternalCall)]
-    void GetAndLockOverlay([In] [Out] ref tagRECT pRect, [MarshalAs(UnmanagedType.U4), Out] out uint pStride, [MarshalAs(UnmanagedType.I4), Out] out int pFormat, [MarshalAs(UnmanagedType.I4), Out] out int ppData, [MarshalAs(UnmanagedType.U4), Out] [ComAliasName("Syravex.MediaCoreLib.ULONG_PTR")] out uint pCookie);
+    void GetAndLockOverlay([In] [Out] ref tagRECT pRect, [MarshalAs(UnmanagedType.U4), Out] out uint pStride, [MarshalAs(UnmanagedType.I4), Out] out int pFormat, [MarshalAs(UnmanagedType.I4), Out] out int ppData, [Out] [ComAliasName("Syravex.MediaCoreLib.ULONG_PTR")] out UIntPtr pCookie);
 
     /// <summary>
     /// Takes the cookie from GetAndLockOverlay.
     /// </summary>
     [MethodImpl(MethodImplOptions.InternalCall)]
-    void UpdateAndReleaseOverlay([In] [ComAliasName("Syravex.MediaCoreLib.ULONG_PTR")] uint cookie);
+    void UpdateAndReleaseOverlay([In] [ComAliasName("Syravex.MediaCoreLib.ULONG_PTR")] UIntPtr cookie);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
     void RepaintVideo();

@@ -16,7 +16,7 @@ namespace Syravex.MediaCoreLib {
     /// format.
     /// </summary>
     [MethodImpl(MethodImplOptions.InternalCall)]
-    void Redraw([In] tagRECT rect, [In] uint stride, [In] int format, [In] [ComAliasName("Syravex.MediaCoreLib.ULONG_PTR")] uint pData);
+    void Redraw([In] tagRECT rect, [In] uint stride, [In] int format, [In] [ComAliasName("Syravex.MediaCoreLib.ULONG_PTR")] UIntPtr pData);
 
   }
 

@@ -575,9 +575,9 @@ namespace Syravex.MediaCoreLib
 		/// operation.
 		/// </summary>
 		[MethodImplAttribute(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		void BeginStepFrames([In] int frameCount, [ComAliasName("Syravex.MediaCoreLib.ULONG_PTR")] out uint pCookie);
+		void BeginStepFrames([In] int frameCount, [ComAliasName("Syravex.MediaCoreLib.ULONG_PTR")] out UIntPtr pCookie);
 		[MethodImplAttribute(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		void EndStepFrames([In, ComAliasName("Syravex.MediaCoreLib.ULONG_PTR")] uint cookie);
+		void EndStepFrames([In, ComAliasName("Syravex.MediaCoreLib.ULONG_PTR")] UIntPtr cookie);
 	}
 
 	/// <summary>
