@@ -23,15 +23,14 @@ namespace Syravex.Video.Modules.Cameras.BusinessEntities
 
         public int Compare(string x, string y)
         {
-            // The x checks run first, so two names with the same prefix compare as -1 both ways
-            // and their relative order is not stable; null names throw.
-            if (x.ToLower().StartsWith(ALL_CAMERAS_GROUP_NAME))
+            // Two names with the same prefix fall through to string order; null names throw.
+            if (x.ToLower().StartsWith(ALL_CAMERAS_GROUP_NAME) && !y.ToLower().StartsWith(ALL_CAMERAS_GROUP_NAME))
                 return -1;
-            else if (y.ToLower().StartsWith(ALL_CAMERAS_GROUP_NAME))
+            else if (y.ToLower().StartsWith(ALL_CAMERAS_GROUP_NAME) && !x.ToLower().StartsWith(ALL_CAMERAS_GROUP_NAME))
                 return 1;
-            else if (x.ToLower().StartsWith(CAMERAS_GROUP_BY_RECORDER))
+            else if (x.ToLower().StartsWith(CAMERAS_GROUP_BY_RECORDER) && !y.ToLower().StartsWith(CAMERAS_GROUP_BY_RECORDER))
                 return -1;
-            else if (y.ToLower().StartsWith(CAMERAS_GROUP_BY_RECORDER))
+            else if (y.ToLower().StartsWith(CAMERAS_GROUP_BY_RECORDER) && !x.ToLower().StartsWith(CAMERAS_GROUP_BY_RECORDER))
                 return 1;
 
             return String.Compare(x, y);
