@@ -460,7 +460,8 @@ namespace Syravex.Video.Modules.Cameras
 
 				context.TreeNode.LoadingStatus = NodeLoadingStatus.Error;
 
-				SetErrorCameraGroupNode(context.TreeNode, RecordedTreeService, m_RecordedTreeCameraImages);
+				GenericEventHandler<CameraGroupTreeNode, ITreeViewService, CameraImageIndex> errorHandler = new GenericEventHandler<CameraGroupTreeNode, ITreeViewService, CameraImageIndex>(SetErrorCameraGroupNode);
+				ReviewHelper.Instance.UISyncContextControl.BeginInvoke(errorHandler, context.TreeNode, LiveTreeService, m_LiveTreeCameraImages);
 
 				context.TreeNode.LoadingStatus = NodeLoadingStatus.Error;
 			}
@@ -578,7 +579,8 @@ namespace Syravex.Video.Modules.Cameras
 						if (tmpSiteNode == null || tmpSiteNode.ConnectionStatus != SiteConnectionStatus.Disconnected)
 						{
 							ShowErrorMessage();
-							AddRootCameraGroupErrorNode(tmpResult.SiteID, LiveTreeService, m_LiveTreeCameraImages);
+							GenericEventHandler<string, ITreeViewService, CameraImageIndex> errorHandler = new GenericEventHandler<string, ITreeViewService, CameraImageIndex>(AddRootCameraGroupErrorNode);
+							ReviewHelper.Instance.UISyncContextControl.BeginInvoke(errorHandler, tmpResult.SiteID, LiveTreeService, m_LiveTreeCameraImages);
 						}
                     }
                     else
@@ -952,7 +954,8 @@ namespace Syravex.Video.Modules.Cameras
 
 				context.TreeNode.LoadingStatus = NodeLoadingStatus.Error;
 
-				SetErrorCameraGroupNode(context.TreeNode, LiveTreeService, m_LiveTreeCameraImages);
+				GenericEventHandler<CameraGroupTreeNode, ITreeViewService, CameraImageIndex> errorHandler = new GenericEventHandler<CameraGroupTreeNode, ITreeViewService, CameraImageIndex>(SetErrorCameraGroupNode);
+				ReviewHelper.Instance.UISyncContextControl.BeginInvoke(errorHandler, context.TreeNode, RecordedTreeService, m_RecordedTreeCameraImages);
 
 				context.TreeNode.LoadingStatus = NodeLoadingStatus.Error;
 			}
@@ -990,7 +993,8 @@ namespace Syravex.Video.Modules.Cameras
 						if (tmpSiteNode == null || tmpSiteNode.ConnectionStatus != SiteConnectionStatus.Disconnected)
 						{
 							ShowErrorMessage();
-							AddRootCameraGroupErrorNode(tmpResult.SiteID, RecordedTreeService, m_RecordedTreeCameraImages);
+							GenericEventHandler<string, ITreeViewService, CameraImageIndex> errorHandler = new GenericEventHandler<string, ITreeViewService, CameraImageIndex>(AddRootCameraGroupErrorNode);
+							ReviewHelper.Instance.UISyncContextControl.BeginInvoke(errorHandler, tmpResult.SiteID, RecordedTreeService, m_RecordedTreeCameraImages);
 						}
                     }
                     else
