@@ -102,6 +102,10 @@ namespace Syravex.Video.Modules.Cameras.Services
                 // The sender is passed through as a string; a sender of another type becomes null.
                 IReviewCamera camera = camerasManager.GetCameraByResourceID(sender as string, e.CameraResourceID);
                 ReviewCamera reviewCamera = camera as ReviewCamera;
+                if (reviewCamera == null)
+                {
+                    return;
+                }
                 // The back-end state is mapped to the local enum by name, so both enums must share
                 // member names or Enum.Parse throws.
                 reviewCamera.ConnectionState = (Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.ConnectionState)Enum.Parse(typeof(Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.ConnectionState), e.ConnectionState.ToString());
