@@ -133,9 +133,13 @@ namespace Syravex.Video.Modules.Cameras.Services
                 ICameraManager cameraManager = GetCameraManager(siteID);
 
                 // ContainsSiteID does not check that the site is Ready, so cameraManager can still
-                // be null here. A repeated login for the same site subscribes the handler again,
-                // and each change is then reported twice.
-                cameraManager.CameraChanged += OnCameraChanged;
+                // be null here. The handler is detached first, so a repeated login for the same
+                // site does not subscribe it twice.
+                if (cameraManager != null)
+                {
+                    cameraManager.CameraChanged -= OnCameraChanged;
+                    cameraManager.CameraChanged += OnCameraChanged;
+                }
             }
         }
         #endregion
@@ -376,11 +380,19 @@ namespace Syravex.Video.Modules.Cameras.Services
                         // If another request is already loading this site, wait until its result
                         // handler signals. After that, the site should be in the cache and can be
                         // served from it.
-                        if (m_CameraGroupOperationEvents.ContainsKey(siteID))
+                        AutoResetEvent pendingEvent = null;
+                        lock (m_CameraGroupOperationEvents)
+                        {
+                            if (m_CameraGroupOperationEvents.ContainsKey(siteID))
+                            {
+                                pendingEvent = m_CameraGroupOperationEvents[siteID];
+                            }
+                        }
+                        if (pendingEvent != null)
                         {
                             // WaitOne is called while lock (this) is held. The result handler must
                             // not take that lock, or the two would deadlock.
-                            m_CameraGroupOperationEvents[siteID].WaitOne();
+                            pendingEvent.WaitOne();
                         }
 
                         if (m_GroupsCache.ContainsKey(siteID))
@@ -504,12 +516,20 @@ namespace Syravex.Video.Modules.Cameras.Services
             context.AddResult(resultGroup);
 
             //signal async call about resulted siteId which has been resulted
-            if (m_CameraGroupOperationEvents.ContainsKey(siteId))
+            ReleaseCameraGroupOperationEvent(siteId);
+        }
+
+        private void ReleaseCameraGroupOperationEvent(string siteId)
+        {
+            lock (m_CameraGroupOperationEvents)
             {
-                // Set releases one waiter, since this is an AutoResetEvent. The entry is then
-                // removed, so a second thread waiting on the same site stays blocked.
-                m_CameraGroupOperationEvents[siteId].Set();
-                m_CameraGroupOperationEvents.Remove(siteId);
+                if (m_CameraGroupOperationEvents.ContainsKey(siteId))
+                {
+                    // Set releases one waiter, since this is an AutoResetEvent. The entry is then
+                    // removed, so a second thread waiting on the same site stays blocked.
+                    m_CameraGroupOperationEvents[siteId].Set();
+                    m_CameraGroupOperationEvents.Remove(siteId);
+                }
             }
         }
 
@@ -522,6 +542,12 @@ namespace Syravex.Video.Modules.Cameras.Services
             // dispatcher do not reach a context that is no longer registered.
             context.Dispatcher.OnOperationCompleted -= GetRootCameraGroupsOperationCompleted;
             context.Dispatcher.OnResultAvailable -= GetRootCameraGroupsResultAvailable;
+
+            // Sites that never reported a result are released here, so waiting requests go on.
+            foreach (string siteID in context.Sites)
+            {
+                ReleaseCameraGroupOperationEvent(siteID);
+            }
 
             this.RemoveContext(context.Key);
             MultiSiteOperationCompletedEventArgs completedArgs = new MultiSiteOperationCompletedEventArgs(e.IsCancelled, context);
@@ -688,15 +714,15 @@ namespace Syravex.Video.Modules.Cameras.Services
             ExecutionDispatcher<ICameraManager> dispatcher = sender as ExecutionDispatcher<ICameraManager>;
             MultiSiteOperationContext context = this.GetContext(dispatcher.GetHashCode().ToString()) as MultiSiteOperationContext;
 
-            // Synchronous contexts keep their handlers and stay registered. Cleanup for them
-            // happens only on the wait path, where just OnWaitCompleted is detached.
+            // Every context is detached from the dispatcher and unregistered here. Synchronous
+            // contexts detach OnWaitCompleted on the wait path.
+            context.Dispatcher.OnResultAvailable -= GetCamerasResultAvailable;
+            context.Dispatcher.OnOperationCompleted -= GetCamerasOperationCompleted;
+            RemoveContext(context.Key);
             if (context.Synchronous == false)
             {
-                context.Dispatcher.OnResultAvailable -= GetCamerasResultAvailable;
-                context.Dispatcher.OnOperationCompleted -= GetCamerasOperationCompleted;
                 context.OnWaitCompleted -= GetCamerasWaitCompleted;
 
-                RemoveContext(context.Key);
                 MultiSiteOperationCompletedEventArgs completedArgs = new MultiSiteOperationCompletedEventArgs(e.IsCancelled, context);
                 context.FireOperationCompleted(context, completedArgs);
             }
@@ -977,9 +1003,11 @@ namespace Syravex.Video.Modules.Cameras.Services
             if (result.Exception == null && result.Result != null)
             {
                 ICamera camera = result.Result as ICamera;
-                // There is no type check here. A non-ICamera result passes null into
-                // GetReviewCamera, which dereferences it.
-                reviewCamera = GetReviewCamera(camera);
+                // A result that is not an ICamera is reported as a null camera for that site.
+                if (camera != null)
+                {
+                    reviewCamera = GetReviewCamera(camera);
+                }
             }
             string siteId = m_MultiSiteManager.GetSiteID(result.Instance.NextivaSite);
             MultiSiteExecutionResult mresult = new MultiSiteExecutionResult(reviewCamera, siteId, result.Exception);
@@ -1067,13 +1095,13 @@ namespace Syravex.Video.Modules.Cameras.Services
             m_GetCamerasCount.Stop();
             ReviewHelper.Instance.WriteToLog(System.Diagnostics.TraceLevel.Error, "GetCamerasCount took: " + m_GetCamerasCount.ElapsedMilliseconds.ToString());
 
+            context.Dispatcher.OnResultAvailable -= GetCamerasCountResultAvailable;
+            context.Dispatcher.OnOperationCompleted -= GetCamerasCountOperationCompleted;
+            RemoveContext(context.Key);
             if (context.Synchronous == false)
             {
-                context.Dispatcher.OnResultAvailable -= GetCamerasCountResultAvailable;
-                context.Dispatcher.OnOperationCompleted -= GetCamerasCountOperationCompleted;
                 context.OnWaitCompleted -= GetCamerasCountWaitCompleted;
 
-                RemoveContext(context.Key);
                 MultiSiteOperationCompletedEventArgs completedArgs = new MultiSiteOperationCompletedEventArgs(e.IsCancelled, context);
                 context.FireOperationCompleted(context, completedArgs);
             }
