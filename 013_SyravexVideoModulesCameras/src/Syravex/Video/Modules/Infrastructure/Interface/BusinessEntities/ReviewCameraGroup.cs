@@ -42,9 +42,9 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         {
             get
             {
-                // Throws NullReferenceException until the cameras have been loaded, because
+                // Returns false until the cameras have been loaded, because
                 // m_Cameras stays null until then.
-                return m_Cameras.HasChanges;
+                return m_Cameras != null && m_Cameras.HasChanges;
             }
         }
 
@@ -198,7 +198,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
                     Parent = Translator.Translate<IReviewCameraGroup>(parent);
                 }
 
-                return Parent;
+                return m_Parent;
             }
             catch (Exception ex)
             {
@@ -404,9 +404,9 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         {
             get
             {
-                // Enumerating throws if the cameras have not been loaded, because this reads the
-                // field and not the lazy property.
-                foreach (IReviewCamera camera in m_Cameras)
+                // Enumerating loads the cameras on first use, because this reads the
+                // lazy property.
+                foreach (IReviewCamera camera in Cameras)
                 {
                     yield return camera;
                 }
