@@ -25,13 +25,14 @@ namespace Syravex.Video.Modules.Cameras.Translators
         }
 
         /// <summary>
-        /// The site ID is not copied back, so a round trip leaves SiteID at its default, and
-        /// Equals, which compares SiteID, may then differ from the original.
+        /// The site ID is copied back from SiteResourceID, so a round trip keeps SiteID, and
+        /// Equals, which compares SiteID, matches the original.
         /// </summary>
         protected override IReviewCamera ServiceToBusiness(IEntityTranslatorService service, CameraBasicInfo value)
         {
             return new ReviewCamera()
             {
+                SiteID = value.SiteResourceID,
                 ResourceID = value.ResourceID,
                 Name = value.Name,
                 HasAudioAssociated = value.IsAudio,
