@@ -202,7 +202,7 @@ namespace Syravex.Video.Modules.Timeline.Controls
             m_outofrange = this.GetTemplateChild(ElementOutOfRange) as Panel;
             m_outofrange.MouseUp += new MouseButtonEventHandler(m_outofrange_MouseUp);
 
-            m_playheadControl = this.GetTemplateChild(ElementPlayheadControl) as Control;
+            m_playheadControl = this.GetTemplateChild(ElementPlayheadControl) as FrameworkElement;
             m_leftMarker = this.GetTemplateChild(ElementLeftMarker) as Border;
             m_rightMarker = this.GetTemplateChild(ElementRightMarker) as Border;
 
