@@ -162,6 +162,7 @@ namespace Syravex.Video.Modules.Timeline
             // Clearing the shared container before refilling it drops the previous skin's
             // dictionaries, so the outgoing skin does not linger.
             skinsReourcesDictionaries.Clear();
+            skinsReourcesDictionaries.MergedDictionaries.Clear();
 
             foreach (ResourceDictionary skinResources in SkinManager.Instance.MergedDictionaries)
             {
