@@ -33,12 +33,28 @@ namespace Syravex.Video.Modules.Timeline.ViewModel
 
         public MouseWheelBehavior()
         {
-            // Subscribes in the constructor to a process-wide filter; the subscription is never
-            // removed, so the filter keeps every instance alive.
+            // The process-wide filter is subscribed to only while the associated element is loaded,
+            // so the filter does not keep closed views alive.
+        }
+
+        protected override void OnAttached()
+        {
+            AssociatedObject.Loaded += AssociatedObject_Loaded;
+            AssociatedObject.Unloaded += AssociatedObject_Unloaded;
+            if (AssociatedObject.IsLoaded)
+                AssociatedObject_Loaded(AssociatedObject, null);
+        }
+
+        private void AssociatedObject_Loaded(object sender, RoutedEventArgs e)
+        {
+            GlobalWheelMouseFilter.Instance.MouseWheel -= Instance_MouseWheel;
             GlobalWheelMouseFilter.Instance.MouseWheel += Instance_MouseWheel;
         }
 
-        protected override void OnAttached() { ; }
+        private void AssociatedObject_Unloaded(object sender, RoutedEventArgs e)
+        {
+            GlobalWheelMouseFilter.Instance.MouseWheel -= Instance_MouseWheel;
+        }
 
         private void Instance_MouseWheel(object sender, forms.HandledMouseEventArgs e)
         {
