@@ -471,9 +471,9 @@ namespace Syravex.Video.Modules.Timeline.ViewModel
         {
             // Range results can arrive off the UI thread, and the property setters raise bound
             // change notifications, so the work is marshalled before touching state.
-            if (!Dispatcher.CurrentDispatcher.CheckAccess())
+            if (!m_availableRangeUpdater.Dispatcher.CheckAccess())
             {
-                Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() => OnGotAvailableRecordingsRange(ar)));
+                m_availableRangeUpdater.Dispatcher.BeginInvoke(new Action(() => OnGotAvailableRecordingsRange(ar)));
                 return;
             }
             try
@@ -496,7 +496,7 @@ namespace Syravex.Video.Modules.Timeline.ViewModel
                     var startTime = ToLocal(reviewMediaContent.StartTime);
                     if(startTime<newRange.StartTime)
                     {
-                        newRange = new DateTimeRange(startTime, ToLocal(newRange.EndTime));
+                        newRange = new DateTimeRange(startTime, newRange.EndTime);
                     }
                 }
                 
