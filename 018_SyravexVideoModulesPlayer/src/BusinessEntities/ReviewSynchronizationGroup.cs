@@ -12,8 +12,8 @@ namespace Syravex.Video.Modules.Player.BusinessEntities
 {
     /// <summary>
     /// Adds a NextivaVideoControlSyncGroup on top of the base list; the inner video controls go
-    /// into that group while the tiles stay in Players, and Count, IsReadOnly and enumeration read
-    /// the inner group.
+    /// into that group while the tiles stay in Players; Count and IsReadOnly read the inner group,
+    /// and enumeration yields the tiles in Players.
     /// </summary>
     public class ReviewSynchronizationGroup : SynchronizationGroup, System.Collections.Generic.ICollection<IPlayer>, IReviewSynchronizationGroup
     {
@@ -234,8 +234,8 @@ namespace Syravex.Video.Modules.Player.BusinessEntities
 
         public System.Collections.Generic.IEnumerator<IPlayer> GetEnumerator()
         {
-            // Yields the inner video controls cast to IPlayer, not the tiles held in Players.
-            foreach (INextivaVideoControl player in m_SyncGroup)
+            // Yields the tiles held in Players.
+            foreach (IExtendedPlayerTileView player in Players)
             {
                 IPlayer currPlayer = (IPlayer)player;
                 yield return currPlayer;
