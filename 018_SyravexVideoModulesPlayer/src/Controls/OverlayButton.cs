@@ -77,7 +77,7 @@ namespace Syravex.Video.Modules.Player.Controls
             m_BackBrush = new SolidBrush(Color.FromArgb(128, Color.White));
             m_NormalImage = normal as Bitmap;
             // The normal image is only made transparent when aligned right; otherwise it must
-            // already be a Bitmap, or it becomes null and OnPaint will fail.
+            // already be a Bitmap, or it becomes null and the normal state draws no image.
             if (m_AllignToRight)
             {
                 m_NormalImage = SetImageTransparency(normal);
@@ -301,7 +301,7 @@ namespace Syravex.Video.Modules.Player.Controls
                 {
                     if (m_MouseOn && m_HooverImage != null)
                         e.Graphics.DrawImage(m_HooverImage, m_ImageBounds, 0, 0, m_HooverImage.Width, m_HooverImage.Height, System.Drawing.GraphicsUnit.Pixel, m_imageAttr);
-                    else
+                    else if (m_NormalImage != null)
                         e.Graphics.DrawImage(m_NormalImage, m_ImageBounds, 0, 0, m_NormalImage.Width, m_NormalImage.Height, System.Drawing.GraphicsUnit.Pixel, m_imageAttr);
                 }
             }
