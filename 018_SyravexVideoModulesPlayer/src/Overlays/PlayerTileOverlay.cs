@@ -90,8 +90,8 @@ namespace Syravex.Video.Modules.Player.Overlays
         }
 
         /// <summary>
-        /// base.OnSizeChanged is not called here, so the SizeChanged event is not raised for this
-        /// overlay.
+        /// Passes the new size to the buttons, then calls base.OnSizeChanged so the SizeChanged
+        /// event is raised for this overlay.
         /// </summary>
         protected override void OnSizeChanged(EventArgs e)
         {
@@ -103,6 +103,7 @@ namespace Syravex.Video.Modules.Player.Overlays
                 m_CloseButton.InvokeSizeChanged(Size);
                 m_VideoIcon.InvokeSizeChanged(Size);
             }
+            base.OnSizeChanged(e);
         }
 
         /// <summary>
