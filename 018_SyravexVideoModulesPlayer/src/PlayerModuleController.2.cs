@@ -436,8 +436,8 @@ namespace Syravex.Video.Modules.Player
 
             IAuthorizationManagerService sessionAuthManger = WorkItem.RootWorkItem.Services.Get<IAuthorizationManagerService>();
 
-            // This expects player.PlayingItem to be set when the tear-off is created.
-            IReviewCamera camera = player.PlayingItem.ContentItem as IReviewCamera;
+            // A tile with nothing playing has no camera.
+            IReviewCamera camera = player.PlayingItem != null ? player.PlayingItem.ContentItem as IReviewCamera : null;
             bool hasPtzPermission = false;
             if (camera != null)
             {
