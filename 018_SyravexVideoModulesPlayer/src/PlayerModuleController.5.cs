@@ -515,8 +515,10 @@ namespace Syravex.Video.Modules.Player
                     if (WorkItem.RootWorkItem.LightItems.ContainsKey("Set Frame AdvanceTools" + selectedPlayer.TileID))
                     {
                         ToolStripMenuItem item2 = WorkItem.RootWorkItem.LightItems["Single FrameTools" + selectedPlayer.TileID] as ToolStripMenuItem;
+                        if (selectedPlayer.SelectedContextMenuFrameAdvanceMenuItem != null)
+                            selectedPlayer.SelectedContextMenuFrameAdvanceMenuItem.Checked = false;
                         item2.Checked = true;
-                        selectedPlayer.SelectedContextMenuFrameAdvanceMenuItem.Checked = false;
+                        selectedPlayer.SelectedContextMenuFrameAdvanceMenuItem = item2;
                     }
                 }
             }
