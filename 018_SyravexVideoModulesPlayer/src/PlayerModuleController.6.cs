@@ -72,6 +72,8 @@ namespace Syravex.Video.Modules.Player
                         selectedPlayer.SelectedContextMenuFrameAdvanceMenuItem.Checked = false;
 
                     // When the command carries no arguments, toolStripMenuItem is still null here.
+                    if (toolStripMenuItem == null)
+                        return;
                     string selectedMenuName = toolStripMenuItem.Text.Trim();
 
                     // The key is the item text, then "Tools", then the tile ID, so each player
