@@ -597,8 +597,8 @@ namespace Syravex.Video.Modules.Player.Services
                 }
 
                 if ((pIt.PlayMode == ContentType.Live) ||
-                    (pIt.StartTime < pIt.StartTime) ||
-                    (pIt.EndTime > pIt.EndTime))
+                    (pIt.StartTime < pTile.StartTime) ||
+                    (pIt.EndTime > pTile.EndTime))
                 {
                     IReviewCamera camera = (pIt.PlayingItem as IReviewContent).ContentItem as IReviewCamera;
                     // The tile is switched to recorded video of its own camera over the master's
