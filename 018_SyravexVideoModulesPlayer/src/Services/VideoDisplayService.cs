@@ -74,11 +74,13 @@ namespace Syravex.Video.Modules.Player.Services
                 int i = 0;
                 foreach (DisplayInfo display in info)
                 {
-                    // The loop stops as soon as every free panel has been used, even if later
-                    // entries carry their own Cell. For example, 3 entries without cells and 2
-                    // free panels give 2 tasks, and the third entry is never displayed.
-                    if (i == availablePanels.Count)
-                        break;
+                    // Once every free panel has been used, entries without a Cell get a null task,
+                    // while entries that carry their own Cell are still displayed.
+                    if (i == availablePanels.Count && display != null && display.Cell == null)
+                    {
+                        tasks.Add(null);
+                        continue;
+                    }
 
                     DisplayTaskInfo task = null;
                     if (display != null)
@@ -184,6 +186,8 @@ namespace Syravex.Video.Modules.Player.Services
                     eventName = "DisplayRecordedCamera";
 
                     videoCam = camManagerService.GetCameraByResourceID(camera.SiteResourceID, camera.ResourceID);
+                    if (videoCam == null)
+                        return null;
                     // Start, end, seek and continuous-playback settings are written onto the
                     // camera object that Display uses.
                     videoCam.Start = recordedInfo.StartTime;

@@ -155,10 +155,13 @@ namespace Syravex.Video.Modules.Live.Services
             int k = 0;
             foreach (DisplayLiveInfo item in info)
             {
-                // Stops at the first request that finds no free panel left; later requests get no
-                // task, even those that already carry a cell.
-                if (k == availablePanels.Count)
-                    break;
+                // Once no free panel is left, requests without a cell get a null task, while
+                // requests that carry a cell are still displayed.
+                if (k == availablePanels.Count && item.Cell == null)
+                {
+                    tasks.Add(null);
+                    continue;
+                }
                 // Only requests without a cell consume a free panel; requests with an explicit
                 // cell keep it.
                 if (item.Cell == null)

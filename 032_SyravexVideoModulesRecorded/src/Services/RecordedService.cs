@@ -184,14 +184,15 @@ namespace Syravex.Video.Modules.Recorded.Services
             int index = 0;
             foreach (DisplayRecordedInfo displayInfo in info)
             {
-                // Stops at the first entry once the free panels run out, even if that entry names
-                // its own cell, so the result can be shorter than the input. The index only moves
-                // for entries without a cell. For example, 3 requests with 1 free panel where the
-                // first has a cell: the first uses its own cell and the second takes the panel.
-                // The loop then stops, and only 2 results come back.
-                if (index == panels.Count)
+                // Once the free panels run out, entries without a cell get a null result, while
+                // entries that name their own cell are still displayed. The index only moves for
+                // entries without a cell. For example, 3 requests with 1 free panel where the
+                // first has a cell: the first uses its own cell, the second takes the panel and
+                // the third gets null.
+                if (index == panels.Count && displayInfo.Cell == null)
                 {
-                    break;
+                    tasks.Add(null);
+                    continue;
                 }
 
                 if (displayInfo.Cell == null)
