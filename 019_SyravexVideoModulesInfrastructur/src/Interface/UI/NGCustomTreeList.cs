@@ -154,10 +154,10 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
 
             base.EndEdit(cancel);
 
-            // On cancel, the saved text is written back. If the edit was cancelled, SelectedNode
-            // is assumed to be non-null here.
+            // On cancel, the saved text is written back to the node that was being edited. If the
+            // edit was cancelled, _LastSelectedNode is assumed to be non-null here.
             if(cancel && !string.IsNullOrEmpty(_SelectedNodeLastTextValue) && !_ScrollingWhileEditing) {
-                SelectedNode.Text = _SelectedNodeLastTextValue;
+                _LastSelectedNode.Text = _SelectedNodeLastTextValue;
                 _SelectedNodeLastTextValue = string.Empty;
                 _LastSelectedNode = null;
             }
@@ -597,7 +597,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
                 int diffhere = Columns[columnNumber].Width - m_MinColumnSize;
                 int subdiff = ResizeOthers(columnNumber + 1, diff - diffhere);
                 int totaldiff = diffhere + subdiff;
-                Columns[columnNumber].Width -= totaldiff;
+                Columns[columnNumber].Width -= diffhere;
                 return totaldiff;
             }
             else {
@@ -1041,7 +1041,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
 
             }
 
-            Point pt1 = new System.Drawing.Point((int)LOWORD((int)m.LParam), (int)HIWORD((int)m.LParam));
+            Point pt1 = new System.Drawing.Point((int)LOWORD(unchecked((int)m.LParam.ToInt64())), (int)HIWORD(unchecked((int)m.LParam.ToInt64())));
             pt1 = PointToClient(pt1);
             if(downdraw) {
                 if(m.Msg == 0x0A0) {//WM_NCMOUSEMOVE
@@ -1565,12 +1565,15 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
 
         #region NGCustomTreeList components
         protected override void Dispose(bool disposing) {
+            if(disposing) {
+                SkinManager.Instance.SkinChanged -= new EventHandler(Instance_SkinChanged);
+            }
             if(disposing && (components != null)) {
                 components.Dispose();
             }
-            // base.Dispose is called with false, so the base class does not release its own
+            // base.Dispose is called with disposing, so the base class also releases its own
             // managed resources here.
-            base.Dispose(false);
+            base.Dispose(disposing);
         }
 
         private void InitializeComponent() {
