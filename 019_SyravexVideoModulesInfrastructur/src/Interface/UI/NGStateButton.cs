@@ -364,8 +364,8 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
             }
 
             // m_SelectedButton is static and shared by every instance. It is only read and
-            // replaced here and is never set when it is null, so the old button is unpressed only
-            // after some button has been stored in it.
+            // replaced here. The first release stores this button, and a later release on another
+            // button unpresses the old one.
             if (m_SelectedButton != null)
             {
                 if (m_SelectedButton != this)
@@ -373,6 +373,10 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
                     m_SelectedButton.UnPress();
                     m_SelectedButton = this;
                 }
+            }
+            else
+            {
+                m_SelectedButton = this;
             }
         }
 
@@ -546,7 +550,10 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
 
         private void NGStateButton_LocationChanged(object sender, EventArgs e)
         {
-            SetShape();
+            if (Parent != null)
+            {
+                SetShape();
+            }
         }
 
         private void CalculateSize()
@@ -646,6 +653,9 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
                 }
                 // The gradient height comes from the first region point's Y, the left edge height,
                 // so the vertical blend spans the top of the button down to that edge.
+                if (m_Brush != null) m_Brush.Dispose();
+                if (m_HoverBrush != null) m_HoverBrush.Dispose();
+                if (m_PressedBrush != null) m_PressedBrush.Dispose();
                 m_Brush = new LinearGradientBrush(new Rectangle(0, 0, Width, (int)m_RegionPoints[0].Y), Color.Empty, Color.Empty, LinearGradientMode.Vertical);
                 m_HoverBrush = new LinearGradientBrush(new Rectangle(0, 0, Width, (int)m_RegionPoints[0].Y), Color.Empty, Color.Empty, LinearGradientMode.Vertical);
                 m_PressedBrush = new LinearGradientBrush(new Rectangle(0, 0, Width, (int)m_RegionPoints[0].Y), Color.Empty, Color.Empty, LinearGradientMode.Vertical);
@@ -655,7 +665,9 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
                 {
                     GraphicsPath path = new GraphicsPath();
                     path.AddPolygon(m_RegionPoints);
+                    if (m_FlashBrush != null) m_FlashBrush.Dispose();
                     m_FlashBrush = new LinearGradientBrush(path.GetBounds(), Color.Empty, Color.Empty, LinearGradientMode.Vertical);
+                    path.Dispose();
                     m_FlashingBlend = new ColorBlend();
                     Color[] colorList = new Color[] { Color.Red, Color.White, Color.Red };
                     float[] positionList = new float[3];
@@ -874,6 +886,14 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
         /// </summary>
         protected override void Dispose( bool disposing )
         {
+            if (disposing)
+            {
+                SkinManager.Instance.SkinChanged -= new EventHandler(Instance_SkinChanged);
+                if (m_SelectedButton == this)
+                {
+                    m_SelectedButton = null;
+                }
+            }
             if( disposing && (components != null) )
             {
                 components.Dispose();
