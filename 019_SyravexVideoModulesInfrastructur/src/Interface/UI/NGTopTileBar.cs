@@ -18,7 +18,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
 
         #region Members
         private bool m_ShowTitle;
-        private bool m_ShowClose;
+        private bool m_ShowClose = true;
         private bool m_ShowTearOn;
         private bool m_ShowTearOff;
         private bool m_ShowPin;
@@ -99,9 +99,8 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
         {
             if (this.Visible)
             {
-                // Showing the bar always shows the close button again, even when ShowClose was set
-                // to false earlier.
-                m_CloseButton.Visible = true;
+                // Showing the bar restores the close button to the state set by ShowClose.
+                m_CloseButton.Visible = m_ShowClose;
             }
         }
 
@@ -125,7 +124,11 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
                 }
 
                 // A Graphics object is created on every call here to measure the text height.
-                float titleY = this.Height / 2 - this.CreateGraphics().MeasureString(m_TitleLabel.Text, m_TitleLabel.Font).Height / 2;
+                float titleY;
+                using (Graphics g = this.CreateGraphics())
+                {
+                    titleY = this.Height / 2 - g.MeasureString(m_TitleLabel.Text, m_TitleLabel.Font).Height / 2;
+                }
 
                 float allowedXPosition = this.Width;
                 // The width limit is taken from the leftmost visible button: pin, else tear-off,
