@@ -119,6 +119,10 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                SkinManager.Instance.SkinChanged -= new EventHandler(Instance_SkinChanged);
+            }
             if (disposing && components != null)
             {
                 components.Dispose();

@@ -56,8 +56,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
             // creates.
             Init();
             InitSkin();
-            // The handler is never removed here, so the skin manager keeps this splitter
-            // referenced for as long as it keeps the handler.
+            // The handler is removed in Dispose.
             SkinManager.Instance.SkinChanged += new EventHandler(Instance_SkinChanged);
             // Ends with no border; the border is drawn instead with the skin's border pen in
             // OnPain.
@@ -180,6 +179,14 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
             this.Refresh();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                SkinManager.Instance.SkinChanged -= new EventHandler(Instance_SkinChanged);
+            }
+            base.Dispose(disposing);
+        }
 
     }
 }
