@@ -207,6 +207,11 @@ namespace Syravex.Video.Modules.Infrastructure
         {
             this.DialogResult = m_ChildForm.DialogResult;
 
+            if (m_DisplayingInModalMode && !e.Cancel && this.DialogResult == DialogResult.None)
+            {
+                this.DialogResult = DialogResult.Cancel;
+            }
+
             if (!m_DisplayingInModalMode)
             {
                 this.Dispose();
