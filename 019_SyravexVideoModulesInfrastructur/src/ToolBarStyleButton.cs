@@ -22,7 +22,7 @@ namespace Syravex.Video.Modules.Infrastructure
         private Shortcut                                  m_Shortcut       = Shortcut.None;
         /// <summary>
         /// Shared for every shortcut this button has been given; assigning the same non-None
-        /// shortcut twice throws on the duplicate key.
+        /// shortcut twice keeps a single entry for it.
         /// </summary>
         private System.Collections.Generic.Dictionary<Shortcut, ToolBarStyleButton>
                                                           m_ShortcutKeyCollection = new System.Collections.Generic.Dictionary<System.Windows.Forms.Shortcut,ToolBarStyleButton>();
@@ -68,7 +68,7 @@ namespace Syravex.Video.Modules.Infrastructure
         {
             if(this.Shortcut!= (Shortcut)(0))
             {
-                m_ShortcutKeyCollection.Add(this.Shortcut,this);
+                m_ShortcutKeyCollection[this.Shortcut] = this;
             }
         }
 
@@ -374,7 +374,7 @@ namespace Syravex.Video.Modules.Infrastructure
             set
             {
                 m_Shortcut = value;
-                // Each assignment adds to the map, so setting it again to the same value throws.
+                // Each assignment records the shortcut in the map; setting the same value again replaces its entry.
                 this.AddShortcut();
             }
         }
