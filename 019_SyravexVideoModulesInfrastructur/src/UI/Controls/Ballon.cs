@@ -168,9 +168,9 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
         {
             if (StatusClicked != null)
             {
-                // This indexes the list before the bounds check below, so with no messages it
-                // throws instead of passing null.
-                BalloonItem item = m_Messages[m_CurrentMessageIndex];
+                // With no messages, or with the index past the end, the handler is called with a
+                // null item.
+                BalloonItem item = null;
                 if (m_Messages != null && m_Messages.Count != 0 && m_CurrentMessageIndex < m_Messages.Count)
                 {
                     item = m_Messages[m_CurrentMessageIndex];
