@@ -153,18 +153,14 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
 			// The handler is only attached through GetInfo, so this returns the existing record.
 			BalloonErrorInfo info = GetInfo(_TextBox);
 			string regexPattern = info.ExcludedCharacters;
-			// ExcludedCharacters is used as a regex pattern for the check, but the loop below
-			// removes each of its characters literally. With "[<>]", a match removes '[', '<', '>'
-			// and ']'.
+			// ExcludedCharacters is used as a regex pattern for both the check and the removal.
+			// With "[<>]", a match removes '<' and '>'.
 			if (regexPattern != null && Regex.IsMatch(_TextBox.Text, regexPattern))
 			{
-				foreach (char _Char in regexPattern)
-				{
-					// Each assignment to Text raises TextChanged again, and that nested call may
-					// hide the balloon. ShowBalloon therefore runs after all the removals, so the
-					// balloon stays visible.
-					_TextBox.Text = _TextBox.Text.Replace(_Char.ToString(), "");
-				}
+				// Assigning Text raises TextChanged again, and that nested call may hide the
+				// balloon. ShowBalloon therefore runs after the removal, so the balloon stays
+				// visible.
+				_TextBox.Text = Regex.Replace(_TextBox.Text, regexPattern, "");
 				// move the caret to the end of the textbox.
 				_TextBox.SelectionStart = _TextBox.Text.Length;
 				// ensure the caret is visible
