@@ -106,10 +106,11 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
                 }
             }
 
-            // Runs after the switch and flips the flag the switch just set, so the dots end up
-            // showing the opposite of currentSplitterMode; with no ControlToHide only the dots
-            // flip.
-            m_SpltterDots.Collapsed = !m_SpltterDots.Collapsed;
+            else
+            {
+                // With no ControlToHide only the dots flip.
+                m_SpltterDots.Collapsed = !m_SpltterDots.Collapsed;
+            }
 
             if (ClickedToHideControl != null)
             {
@@ -122,9 +123,8 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
         }
         private void OnPain(object sender, PaintEventArgs e)
         {
-            // Draws through a new Graphics from CreateGraphics rather than e.Graphics, and that
-            // Graphics is not disposed here.
-            Graphics gfx = this.CreateGraphics();
+            // Draws through the Graphics supplied with the paint event.
+            Graphics gfx = e.Graphics;
             Rectangle rRectangle = ClientRectangle;
             gfx.FillRectangle(m_Brush, rRectangle);
             // Width - 1 and Height - 1 keep the right and bottom border lines inside the client
