@@ -7,10 +7,10 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 
-        private static System.Collections.Generic.Dictionary<PropertyItem, System.Collections.Generic.List<PropertyItem>> m_PropertyItemsList = new System.Collections.Generic.Dictionary<PropertyItem, System.Collections.Generic.List<PropertyItem>>();
-        private static System.Collections.Generic.SortedDictionary<string, PropertyItem> m_SortedPropertyItemsList = new System.Collections.Generic.SortedDictionary<string, PropertyItem>();
+        private System.Collections.Generic.Dictionary<PropertyItem, System.Collections.Generic.List<PropertyItem>> m_PropertyItemsList = new System.Collections.Generic.Dictionary<PropertyItem, System.Collections.Generic.List<PropertyItem>>();
+        private System.Collections.Generic.SortedDictionary<string, PropertyItem> m_SortedPropertyItemsList = new System.Collections.Generic.SortedDictionary<string, PropertyItem>();
 
-        private static System.Collections.Generic.Dictionary<string, PropertyItem> m_HeaderItemsList = new System.Collections.Generic.Dictionary<string, PropertyItem>();         
+        private System.Collections.Generic.Dictionary<string, PropertyItem> m_HeaderItemsList = new System.Collections.Generic.Dictionary<string, PropertyItem>();         
 
         /// <summary> 
         /// Clean up any resources being used.

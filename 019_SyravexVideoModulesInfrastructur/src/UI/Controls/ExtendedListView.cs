@@ -79,8 +79,8 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
             m_ListBox.Hide();
             m_Button.Hide();
         }
-        private static int m_TempItemSizeCount = 0;
-        private static int m_ItemSizeCount = 0;
+        private int m_TempItemSizeCount = 0;
+        private int m_ItemSizeCount = 0;
         private PropertyItem m_HoverItem = null;
         private int m_BestSplitterLocation = 0;
         private Graphics m_Gp;
