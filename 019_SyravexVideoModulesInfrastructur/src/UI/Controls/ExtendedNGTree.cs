@@ -492,7 +492,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
             // The point is the cell's top-left corner, in the same coordinates GetSubItemAtPoint
             // uses for mouse clicks.
             int colXCoord = GetColXCoord(col);
-            int rowYCoord = GetRowYCoord(node.Index);
+            int rowYCoord = node.Bounds.Y;
             TreeNodeAdvSubItem subNode = GetSubItemAtPoint(colXCoord, rowYCoord);
 
             if (subNode == null)
