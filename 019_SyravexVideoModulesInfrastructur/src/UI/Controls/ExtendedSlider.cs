@@ -38,9 +38,9 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
             set
             {
                 m_Slider.Minimum = value;
-                // Only Minimum rewrites the text box; it shows the new minimum even if Value
-                // differs.
-                UpdateTextBox(value.ToString());
+                // Only Minimum rewrites the text box; it shows the slider value, which the slider
+                // keeps within the new minimum.
+                UpdateTextBox(m_Slider.Value.ToString());
             }
         }
 
@@ -132,6 +132,10 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
                     e.Cancel = true;
                     UpdateTextBox(m_Slider.Minimum.ToString());
                 }
+                else if (Convert.ToInt32(m_TextBox.Text) < m_Slider.Minimum)
+                {
+                    UpdateTextBox(m_Slider.Value.ToString());
+                }
             }
             catch (Exception ex)
             {
@@ -161,10 +165,15 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
         {
             try
             {
-                // Runs on every keystroke. Out-of-range text is replaced by the current slider
+                // Runs on every keystroke. Text above the maximum is replaced by the current slider
                 // value; in 0-100, typing 150 restores the old value.
                 int val = Convert.ToInt32(m_TextBox.Text);
-                if (val < m_Slider.Minimum || m_Slider.Maximum < val)
+                if (val < m_Slider.Minimum)
+                {
+                    // May be the first digits of a longer number; checked when leaving the box.
+                    return;
+                }
+                if (m_Slider.Maximum < val)
                 {
                     // Setting the text re-enters this handler, but now with a valid value.
                     UpdateTextBox(m_Slider.Value.ToString());
