@@ -151,17 +151,18 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
             Point tmpLocation = Point.Empty;
             Point currLocation = m_Controls[removedControlIndex].Location;
 
-            // Each later control takes the previous one's location, closing the gap. For X 0, 50,
-            // 120, removing the first moves the others to 0 and 50.
+            // Each later control is re-packed after the previous one by its width and the space,
+            // closing the gap. Removing the first moves the second to its X.
             for (int i = removedControlIndex; i < m_Controls.Count; i++)
             {
                 if (i < m_Controls.Count - 1)
                 {
                     tmpLocation = m_Controls[i + 1].Location; // List(i+1) is the Next locatation
                     m_Controls[i + 1].Location = currLocation; //we set the next control on the current location
-                    currLocation = tmpLocation; // we set the new current location
+                    currLocation = new Point(currLocation.X + m_Controls[i + 1].Width + m_Space, tmpLocation.Y); // we set the new current location
                 }
             }
+            m_NextX = currLocation.X;
             m_Controls.Remove(e.Control);
         }
 
