@@ -236,8 +236,10 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
             // Rebuilds the header's item list in one pass. Each item goes at its registered index
             // when that is smaller than the current list length, otherwise it is appended, so
             // unregistered items keep their relative order after the registered ones.
-            foreach (NGToolStripMenuItem item in element.Menu.Items)
+            foreach (ToolStripItem item in element.Menu.Items)
             {
+                if (item is ToolStripSeparator)
+                    continue;
                 position = newList.Count;
                 //see if order is specified
                 if (m_OrderedLists.ContainsKey(headerName))
@@ -274,6 +276,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
             m_Items.Clear();
             m_ItemsbyHeader.Clear();
             m_OrderedLists.Clear();
+            m_ShortcutKeyCollection.Clear();
             Controls.Clear();
             base.ClearAll();
         }
