@@ -121,7 +121,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
 
         public string ToolTip
         {
-            get { return this.toolTip.ToolTipTitle; }
+            get { return this.toolTip == null ? null : this.toolTip.GetToolTip(this.CmBox); }
             set
             {
                 // The tooltip is created on first assignment. The text is attached to the combo
