@@ -201,8 +201,8 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls.NGControls
                     Rectangle tabRect = GetTabRect(i);
                     if (ShouldFlashTab(((Control)TabPages[i]).Text))
                     {
-                        // The tab being drawn is matched to a page by its X position only.
-                        if (tabRect.X == eventArgs.Bounds.X)
+                        // The tab being drawn is matched to a page by its position along the tab strip.
+                        if ((Alignment == TabAlignment.Left || Alignment == TabAlignment.Right) ? tabRect.Y == eventArgs.Bounds.Y : tabRect.X == eventArgs.Bounds.X)
                         {
                             foundFlash = true;
                             flashColor = m_FlashedTabsColor.ContainsKey(((Control)TabPages[i]).Text) ? m_FlashedTabsColor[((Control)TabPages[i]).Text] : Color.Red;
