@@ -346,6 +346,8 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
 
     protected override void Dispose(bool disposing)
     {
+      if (disposing)
+        SkinManager.Instance.SkinChanged -= new EventHandler(Instance_SkinChanged);
       if (disposing && components != null)
         components.Dispose();
       base.Dispose(disposing);

@@ -12,6 +12,10 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Syravex.Video.Modules.Infrastructure.Interface.UI.SkinManager.Instance.SkinChanged -= new System.EventHandler(Instance_SkinChanged);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

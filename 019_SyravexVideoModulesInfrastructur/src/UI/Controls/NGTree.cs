@@ -209,6 +209,15 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
             InitSkin();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                SkinManager.Instance.SkinChanged -= Instance_SkinChanged;
+            }
+            base.Dispose(disposing);
+        }
+
         public void InitSkins()
         {
             InitSkin();

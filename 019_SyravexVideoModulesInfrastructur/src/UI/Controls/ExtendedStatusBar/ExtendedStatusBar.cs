@@ -23,7 +23,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls.ExtendedStatusBar
             InitializeComponent();
             Init();
             InitSkin();
-            // Subscribed to a singleton; this handler is never removed in the code shown.
+            // Subscribed to a singleton; the handler is removed in Dispose.
             SkinManager.Instance.SkinChanged += new EventHandler(Instance_SkinChanged);
             this.SizeChanged += new EventHandler(ExtendedStatusBar_SizeChanged);
         }
@@ -132,6 +132,10 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls.ExtendedStatusBar
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                SkinManager.Instance.SkinChanged -= new EventHandler(Instance_SkinChanged);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

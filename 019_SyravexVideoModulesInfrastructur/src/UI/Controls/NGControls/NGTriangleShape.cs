@@ -333,6 +333,10 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls.NGControls
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                SkinManager.Instance.SkinChanged -= new EventHandler(Instance_SkinChanged);
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
