@@ -147,6 +147,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
             cmb.Location = new Point(SPACE, m_NextY);
             cmb.DropDown += new EventHandler(Cmb_DropDown);
             cmb.KeyDown += new KeyEventHandler(Cmb_KeyDown);
+            cmb.MouseWheel += new MouseEventHandler(Cmb_MouseWheel);
             cmb.DropDownClosed += new EventHandler(Cmb_DropDownClosed);
 
             panel1.Controls.Add(cmb);
@@ -170,6 +171,16 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
             if (!cmb.DroppedDown)
             {
                 e.SuppressKeyPress = true;
+            }
+        }
+
+        private void Cmb_MouseWheel(object sender, MouseEventArgs e)
+        {
+            ComboBox cmb = sender as ComboBox;
+            HandledMouseEventArgs args = e as HandledMouseEventArgs;
+            if (!cmb.DroppedDown && args != null)
+            {
+                args.Handled = true;
             }
         }
 
