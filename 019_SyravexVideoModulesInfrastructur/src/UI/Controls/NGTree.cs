@@ -318,8 +318,9 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
                 if (clickedNode.ContextMenuStrip != null)
                 {
                     // Per-node menus get no ItemClicked or Closed handlers here, so
-                    // m_ContextMenuStripIsShown stays true after such a menu closes.
+                    // m_ContextMenuStripIsShown is cleared right after showing such a menu.
                     clickedNode.ContextMenuStrip.Show(this, e.X, e.Y);
+                    m_ContextMenuStripIsShown = false;
                 }
                 else if (ContextMenuStrip.Items.Count > 0)
                 {
@@ -487,6 +488,11 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
                 // A lone loading placeholder at top level is dropped before real items arrive.
                 if (Nodes.Count == 1 && Nodes[0] is NGLoadingTreeNode)
                 {
+                    if (Nodes[0] == m_LoadingItem)
+                    {
+                        m_LoadingItem.ActiveLoadingAnimation = false;
+                        m_LoadingItem = null;
+                    }
                     RemoveLoadingNode(Nodes[0] as NGLoadingTreeNode);
                     Nodes.Remove(Nodes[0]);
                 }
@@ -646,9 +652,9 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
 
             if (node.Nodes != null && node.Nodes.Count > 0)
             {
-                foreach (NGTreeNode child in node.Nodes)
+                foreach (TreeNodeAdv child in node.Nodes)
                 {
-                    RemoveLoadingNodes(child);
+                    RemoveLoadingNodes(child as NGTreeNode);
                 }
             }
 
@@ -708,6 +714,11 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
                 {
                     if (Nodes.Count == 1 && Nodes[0] is NGLoadingTreeNode)
                     {
+                        if (Nodes[0] == m_LoadingItem)
+                        {
+                            m_LoadingItem.ActiveLoadingAnimation = false;
+                            m_LoadingItem = null;
+                        }
                         RemoveLoadingNode(Nodes[0] as NGLoadingTreeNode);
                         Nodes.Remove(Nodes[0]);
                     }
@@ -871,8 +882,8 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
                 }
             }
 
-            // The cast in this foreach throws if any child is not an NGTreeNode.
-            foreach(NGTreeNode child in node.Nodes)
+            // Children that are not NGTreeNode are walked but never added to the results.
+            foreach(TreeNodeAdv child in node.Nodes)
             {
                 FindNodesByKeys(keys, child, found);
             }
@@ -1061,10 +1072,9 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
 
         private int GetRowOrderIndex(string nodeName)
         {
-            // This tests the count of visible Nodes, but the search runs over m_Data. When the
-            // filter hides every row, Nodes may still hold rows' worth of data. When Nodes is
-            // empty and m_Data is not, the method falls through to append.
-            if (this.m_OrderedList != null && Nodes.Count > 0 && this.m_OrderedList.Contains(nodeName))
+            // This tests the count of rows in m_Data, which the search runs over. When m_Data is
+            // empty, the method falls through to append.
+            if (this.m_OrderedList != null && m_Data.Rows.Count > 0 && this.m_OrderedList.Contains(nodeName))
             {
                 int index = this.m_OrderedList.IndexOf(nodeName);
                 int lastIndex = m_Data.Rows.Count - 1;
@@ -1076,11 +1086,11 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
                     index <= this.m_OrderedList.IndexOf((string)lastRow["Name"])))
                 {
                     lastIndex--;
-                    // When the walk passes the first row, lastRow is still row 0, so IndexOf gives
-                    // 0 and the result is 1, not 0. The new row then goes after the first row even
-                    // when it should come before it.
+                    // When the walk passes the first row, lastRow becomes null, so IndexOf gives
+                    // -1 and the new row goes first (index 0).
                     if (lastIndex < 0)
                     {
+                        lastRow = null;
                         break;
                     }
                     lastRow = m_Data.Rows[lastIndex];
@@ -1121,9 +1131,9 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
                     }
                 }
 
-                // Same walk as GetRowOrderIndex, over nodes and not table rows. It stops on the
-                // first node, so a name that should lead is placed after that first node (index
-                // 1).
+                // Same walk as GetRowOrderIndex, over nodes and not table rows. When it passes the
+                // first node, lastNode becomes null, so a name that should lead is placed first
+                // (index 0).
                 while (lastNode != null && (this.m_OrderedList.Contains(lastNode.Text) &&
                     index <= this.m_OrderedList.IndexOf(lastNode.Text)))
                 {
@@ -1133,6 +1143,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
                     }
                     else
                     {
+                        lastNode = null;
                         break;
                     }
                 }
