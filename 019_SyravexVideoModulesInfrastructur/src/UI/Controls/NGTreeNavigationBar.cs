@@ -55,8 +55,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
             m_Images = new Dictionary<int, string>();
 
             // Skinning is only hooked up at runtime, so the designer never touches SkinManager.
-            // The handler stays subscribed for the life of the singleton, which keeps this control
-            // reachable.
+            // The handler is removed again in Dispose.
             if (LicenseManager.UsageMode == LicenseUsageMode.Runtime)
             {
                 InitSkin();
@@ -105,6 +104,15 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
         void Instance_SkinChanged(object sender, EventArgs e)
         {
             InitSkin();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                SkinManager.Instance.SkinChanged -= new EventHandler(Instance_SkinChanged);
+            }
+            base.Dispose(disposing);
         }
 
         /// <summary>

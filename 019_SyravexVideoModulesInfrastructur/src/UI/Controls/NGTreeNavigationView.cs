@@ -210,6 +210,10 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
             {
                 components.Dispose();
             }
+            if (disposing && m_UpButtton != null)
+            {
+                SkinManager.Instance.SkinChanged -= new EventHandler(Instance_SkinChanged);
+            }
             base.Dispose(disposing);
         }
 
