@@ -219,12 +219,11 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
 		}
 
 		/// <summary>
-		/// The getter returns ToolTipTitle, which the setter never writes, so it does not read back
-		/// the text that was set.
+		/// The getter reads back the text that was set on the left button.
 		/// </summary>
 		public string ToolTipUp
 		{
-			get { return toolTip.ToolTipTitle; }
+			get { return toolTip.GetToolTip(this.LeftButton); }
 			set
 			{
 				// A tooltip created here is not added to components, so Dispose does not release
@@ -240,7 +239,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
 
 		public string ToolTipDown
 		{
-			get { return toolTip.ToolTipTitle; }
+			get { return toolTip.GetToolTip(this.RightButton); }
 			set
 			{
 				if (toolTip == null)
