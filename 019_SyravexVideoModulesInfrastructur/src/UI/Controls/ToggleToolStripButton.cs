@@ -466,7 +466,8 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
         {
             // Any change to either list, such as its images or transparent colour, rebuilds the
             // region and size.
-            SetButtonRegion();
+            if (imageListPressed != null && imageListUnpressed != null)
+                SetButtonRegion();
             Invalidate();
         }
         #endregion
