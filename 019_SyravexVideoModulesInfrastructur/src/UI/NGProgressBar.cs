@@ -47,9 +47,9 @@ namespace Syravex.Video.Modules.Infrastructure.UI
 
         void UserControl1_SizeChanged(object sender, EventArgs e)
         {
-            // Only the width is checked; a zero height still reaches the LinearGradientBrush
-            // constructor.
-            if(Width > 0)
+            // Both dimensions are checked; the LinearGradientBrush constructor rejects an empty
+            // rectangle.
+            if(Width > 0 && ClientRectangle.Height > 0)
             {
                 m_Brush = new LinearGradientBrush(ClientRectangle, Color.Empty, Color.Empty, LinearGradientMode.Vertical);
                 m_Brush.InterpolationColors = m_Blend;
