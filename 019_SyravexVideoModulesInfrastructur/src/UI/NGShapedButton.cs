@@ -271,7 +271,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI
                 {
                     // Centres the text horizontally; x is clamped to at least 2 so long text does
                     // not start under the left border.
-                    float x = (this.Width / 2f) - ((this.CreateGraphics().MeasureString(m_ButtonText, this.Font).Width) / 2);
+                    float x = (this.Width / 2f) - ((g.MeasureString(m_ButtonText, this.Font).Width) / 2);
                     x = x < 2 ? 2 : x;
                     // Pressed text moves 1 pixel right and down to match the sunken look.
                     if (this.m_State != NGButtonState.Pressed)
