@@ -105,7 +105,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Helpers
             try
             {
                 Module[] modules = System.Reflection.Assembly.GetExecutingAssembly().GetModules(false);
-                System.Diagnostics.FileVersionInfo VersionInfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(modules[0].Name);
+                System.Diagnostics.FileVersionInfo VersionInfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(modules[0].FullyQualifiedName);
                 return string.Format("Assembly: {0}\tAssembly Version: {1} ", modules[0].FullyQualifiedName, VersionInfo.FileVersion);
             }
             catch (Exception)

@@ -55,7 +55,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Splash
         {
             // Get main module
             Module[] modules = Assembly.GetEntryAssembly().GetModules(false);
-            FileVersionInfo fileVersion = FileVersionInfo.GetVersionInfo(modules[0].Name);
+            FileVersionInfo fileVersion = FileVersionInfo.GetVersionInfo(modules[0].FullyQualifiedName);
             m_Version = String.Format("{0} {1}.{2}, {3} = {4}",
                 ReviewLocalizationManager.Instance.LocalizeString("Version"),
                 fileVersion.FileMajorPart,fileVersion.FileMinorPart,
