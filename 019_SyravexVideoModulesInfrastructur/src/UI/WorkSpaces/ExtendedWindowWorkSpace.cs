@@ -667,11 +667,11 @@ namespace Syravex.Video.Modules.Infrastructure.UI.WorkSpaces
             SetWindowLocation(form, smartPartInfo);
 
             ExtendedWindowSmartPartInfo info = smartPartInfo as ExtendedWindowSmartPartInfo;
-            // The owner passed to the constructor must be a Form for this cast.
-            if (info != null && ownerForm != null)
+            // The border style applies to the part's own window.
+            if (info != null)
             {
 
-                ((Form)ownerForm).FormBorderStyle = info.FormBorderStyle;
+                form.FormBorderStyle = info.FormBorderStyle;
 
             }
         }
