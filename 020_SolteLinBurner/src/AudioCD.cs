@@ -344,6 +344,7 @@ namespace SolteLin.Burner
             {
                 CDSession retVal = new CDSession();
                 retVal.CopyFromNative(nativeCDSession);
+                NativeAPI.CDSession_release(nativeCDSession);
                 return retVal;
             }
             else
