@@ -115,9 +115,10 @@ namespace SolteLin.Burner {
         
         internal static Engine FromNative(IntPtr nativeEngine) {
             if(nativeEngine == IntPtr.Zero) return null;
-            // The default constructor also creates a native engine, and that handle is overwritten
-            // here without being released.
+            // The default constructor also creates a native engine, which is released here before
+            // its handle is replaced.
             Engine engine = new Engine();
+            NativeAPI.Engine_release(engine.NativeRef);
             engine.NativeRef = nativeEngine;
             return engine;
         }            
