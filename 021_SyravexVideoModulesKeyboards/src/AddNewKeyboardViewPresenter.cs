@@ -16,16 +16,16 @@ namespace Syravex.Video.Modules.Keyboards
 
         public void DisplayKeyboard()
         {
-            // Images are picked by list position: positions 0 and 1 show ImageList.Images[0] and
+            // Images are picked by keyboard name: "Axis 295" and "Dranetia 300" show ImageList.Images[0] and
             // [1]. This matches the order FillListOfKeyboards adds names and the designer's image
-            // keys. Any other index, including -1 for no selection, leaves the current picture.
+            // keys. Any other item, including no selection, leaves the current picture.
             if (View.ListSupportedKeyboards.Items != null && View.ListSupportedKeyboards.Items.Count != 0)
             {
-                if (View.ListSupportedKeyboards.SelectedIndex == 0)
+                if ("Axis 295".Equals(View.ListSupportedKeyboards.SelectedItem))
                 {
                     View.PictureKeyboard.Image = View.ImageList.Images[0];
                 }
-                else if (View.ListSupportedKeyboards.SelectedIndex == 1)
+                else if ("Dranetia 300".Equals(View.ListSupportedKeyboards.SelectedItem))
                 {
                     View.PictureKeyboard.Image = View.ImageList.Images[1];
                 }
