@@ -112,16 +112,19 @@ namespace Syravex.Video.Modules.Keyboards
             // 
             // colAxis
             // 
+            this.colAxis.DataPropertyName = "Column1";
             this.colAxis.HeaderText = "Axis";
             this.colAxis.Name = "colAxis";
             // 
             // colCommand
             // 
+            this.colCommand.DataPropertyName = "Column2";
             this.colCommand.HeaderText = "Command";
             this.colCommand.Name = "colCommand";
             // 
             // colInvert
             // 
+            this.colInvert.DataPropertyName = "Column3";
             this.colInvert.HeaderText = "Invert";
             this.colInvert.Name = "colInvert";
             // 
