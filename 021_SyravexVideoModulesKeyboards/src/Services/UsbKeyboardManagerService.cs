@@ -67,10 +67,9 @@ namespace Syravex.Video.Modules.Keyboards.Services
             {
                 if (Directory.Exists(pathToConfigFile))
                 {
-                     // GetDirectoryName on an existing folder path returns its parent unless the
-                     // path ends with a separator, so callers should pass the path in the form
-                     // they intend to be trimmed.
-                     m_PathToConfigFile = Path.GetDirectoryName(pathToConfigFile);
+                     // The existing folder path is stored as given, with or without a trailing
+                     // separator.
+                     m_PathToConfigFile = pathToConfigFile;
                 }
             }
             catch (Exception ex)
