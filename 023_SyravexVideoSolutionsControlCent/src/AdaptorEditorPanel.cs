@@ -210,7 +210,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 
             // Only adaptors whose bag has the AutoDiscoveryFrequencyInSec setting are checked;
             // every other adaptor passes validation unchanged.
-            if (propertyBag.ContainsKey(AutoDiscoveryFrequencyInSec))
+            if (propertyBag != null && propertyBag.ContainsKey(AutoDiscoveryFrequencyInSec))
             {
                 PropertyDef autodPropertyDef = propertyBag.GetPropertyDef(AutoDiscoveryFrequencyInSec);
                 if (autodPropertyDef != null)
@@ -244,7 +244,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
         {
             try
             {
-                if (this.m_selectedNode != null)
+                if (this.m_selectedNode != null && this.m_propertyBagEditor.SelectedObject != null)
                 {
                     PropertyBag pb = (PropertyBag)this.m_propertyBagEditor.SelectedObject;
 
