@@ -60,8 +60,8 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
         }
 
         /// <summary>
-        /// A failed save is logged as a warning and swallowed. e.Cancel is left untouched, so the
-        /// save proceeds as if it succeeded.
+        /// A failed save is logged as a warning and e.Cancel is set, so the save does not
+        /// proceed as if it succeeded.
         /// </summary>
         public override void SaveData(object sender, System.ComponentModel.CancelEventArgs e)
         {
@@ -73,6 +73,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
             catch (Exception exc)
             {
                 m_logger.Warn("Cannot SaveData", exc);
+                e.Cancel = true;
             }
         }
         #endregion
