@@ -35,8 +35,8 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 
 		#region Methods
         /// <summary>
-        /// The timezone combo is not wired here, so changing only the timezone does not raise
-        /// Page_Changed.
+        /// The timezone combo is wired here too, so changing only the timezone raises
+        /// Page_Changed, and SaveData stores the chosen timezone.
         /// </summary>
         public override void RegisterToChangedEvents()
         {
@@ -50,6 +50,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
             m_siteLatitudeTextBox.TextChanged += IControlCenter_Changed;
             m_siteLongitudeTextBox.TextChanged += IControlCenter_Changed;
             m_siteInfoTextBox.TextChanged += IControlCenter_Changed;
+            m_timezoneComboBox.SelectedIndexChanged += IControlCenter_Changed;
             
         }
 
@@ -163,6 +164,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 				m_siteEntity.Premises.Latitude = m_siteLatitudeTextBox.Latitude;
 				m_siteEntity.Premises.Longitude = m_siteLongitudeTextBox.Longitude;
 				m_siteEntity.CustomInfo = m_siteInfoTextBox.Text.Trim();
+				m_siteEntity.Timezone = m_timezoneComboBox.ListBox.SelectedItem != null ? (string)m_timezoneComboBox.ListBox.SelectedItem : m_siteEntity.Timezone;
 			}
         }
 
