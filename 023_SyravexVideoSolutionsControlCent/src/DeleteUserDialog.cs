@@ -277,6 +277,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
         // The exception is published here and not rethrown.
         string message = AssemblyStrings.UserInterface.UserNotDeleted.Format(m_user.Name, m_userParent.Name);
         UIExceptionManager.PublishNow(this, ex, message, Syravex.Logging.spi.Level.ERROR);
+        DialogResult = DialogResult.Cancel;
       }
     }//m_OkButton_Click
 
