@@ -229,7 +229,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
         private void UpdateCurrentView()
         {
             // check if the user control is deferring the refresh of the page if so update it.
-            Control currentControl = m_currentTab.Client;
+            Control currentControl = m_currentTab != null ? m_currentTab.Client : null;
             // Explorer panels that defer refresh are updated only now, when they become visible
             // again.
             if (currentControl is IDeferRefresh)
