@@ -34,8 +34,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
             GroupSecurityEntity group = SecurityEditorHelper.GetGroup(GetEditor());
             if (group != null)
             {
-                // The name is trimmed here but SaveData stores the untrimmed text, so surrounding
-                // spaces pass validation and are saved.
+                // The name is trimmed here, and SaveData stores the same trimmed text.
                 string name = m_groupNameTextBox.Text.Trim();
 
                 if (name.Length == 0)
@@ -72,7 +71,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
             GroupSecurityEntity group = SecurityEditorHelper.GetGroup(GetEditor());
             if (group != null)
             {
-                group.Name = m_groupNameTextBox.Text;
+                group.Name = m_groupNameTextBox.Text.Trim();
                 group.Notes = m_notesTextBox.Text;
             }
             else

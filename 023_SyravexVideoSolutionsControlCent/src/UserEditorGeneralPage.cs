@@ -59,7 +59,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
             if (null != user)
             {
 
-                // The name is trimmed only for these checks, so a name of spaces alone is reported
+                // The name is trimmed for these checks and on save, so a name of spaces alone is reported
                 // as missing.
                 string username = m_userNameTextBox.Text.Trim();
 
@@ -149,7 +149,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
                 {
                     user.Password = m_passwordTextBox.Text;
                 }
-                user.Username = m_userNameTextBox.Text;
+                user.Username = m_userNameTextBox.Text.Trim();
                 user.PhoneNumber = m_phoneTextBox.Text;
             }
             else
