@@ -522,9 +522,12 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
                 m_resultsListView.EnsureVisible(m_resultsListView.Items.Count - 1);
             }
 
-            // Reached after success and after failure alike, so the run always resumes after this
-            // test.
-            timer1.Enabled = true;
+            // Reached after success and after failure alike, so a run that is still going resumes
+            // after this test.
+            if (button1.Text == "Stop")
+            {
+                timer1.Enabled = true;
+            }
         }
 
         /// <summary>
