@@ -123,6 +123,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
             else
             {
                 // With no settings, the page falls back to unicast with empty fields.
+                m_multicastSettings = new MulticastSettingsBO();
                 checkBoxMulticast.Checked = false;
                 textbox_multicastAddress.Text = string.Empty;
                 textBoxMulticastPort.Text = string.Empty;
@@ -156,12 +157,14 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
                 dataWasChanged = true;
 			}
 
-            // Convert.ToInt32 needs a numeric port text here. Validation has already checked the
-            // port only when multicast is checked.
-            if (!m_multicastSettings.StartPort.HasValue && textBoxMulticastPort.Text != string.Empty ||
-                (m_multicastSettings.StartPort.HasValue && m_multicastSettings.StartPort.Value != Convert.ToInt32(textBoxMulticastPort.Text)))
+            // A port text that is not a number is not saved here. Validation has already checked
+            // the port only when multicast is checked.
+            int enteredPort;
+            bool portIsNumber = Int32.TryParse(textBoxMulticastPort.Text, out enteredPort);
+            if (!m_multicastSettings.StartPort.HasValue && portIsNumber ||
+                (m_multicastSettings.StartPort.HasValue && portIsNumber && m_multicastSettings.StartPort.Value != enteredPort))
 			{
-				m_multicastSettings.StartPort = tempMulticastSettingsBO.StartPort = Convert.ToInt32(textBoxMulticastPort.Text);
+				m_multicastSettings.StartPort = tempMulticastSettingsBO.StartPort = enteredPort;
                 dataWasChanged = true;
 			}
 
