@@ -111,6 +111,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
             }
             else
             {
+                m_smtpSettings = new SMTPSettingsBO();
                 textBoxIPAddress.Text = String.Empty;
                 textBoxIPPort.Text = String.Empty;
                 textBoxFrom.Text = String.Empty;
@@ -136,9 +137,9 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
                     m_smtpSettings.ServerName = newSmtpSettings.ServerName = textBoxIPAddress.Text;
                     hasChanges = true;
                 }
-                // If the stored port has a value and the box is empty, Convert.ToInt32 of the
-                // empty string throws. Digits beyond the int range throw an OverflowException.
-                if (m_smtpSettings.ServerPort == null && textBoxIPPort.Text != String.Empty || (m_smtpSettings.ServerPort.HasValue && m_smtpSettings.ServerPort.Value != Convert.ToInt32(textBoxIPPort.Text)))
+                // An emptied box leaves a stored port unchanged. Digits beyond the int range
+                // throw an OverflowException.
+                if (m_smtpSettings.ServerPort == null && textBoxIPPort.Text != String.Empty || (m_smtpSettings.ServerPort.HasValue && textBoxIPPort.Text != String.Empty && m_smtpSettings.ServerPort.Value != Convert.ToInt32(textBoxIPPort.Text)))
                 {
                     m_smtpSettings.ServerPort = newSmtpSettings.ServerPort = Convert.ToInt32(textBoxIPPort.Text);
                     hasChanges = true;

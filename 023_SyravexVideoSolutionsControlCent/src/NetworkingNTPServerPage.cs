@@ -340,6 +340,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
                 textBoxIPPort.Text = m_ntpSettings.ServerPort.HasValue ? m_ntpSettings.ServerPort.Value.ToString() : string.Empty;
                 checkIPEnable.Checked = m_ntpSettings.ServerEnabled ?? false;
 
+                cbTimeZone.Items.Clear();
                 if (m_ntpSettings.TimeZoneList != null)
                 {
                     // Only the values of TimeZoneList are shown, and they are shown sorted,
@@ -371,6 +372,10 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
             {
                 bool isChanged = false;
                 NTPSettingsBO ntpSetting = new NTPSettingsBO();
+                if (m_ntpSettings == null)
+                {
+                    m_ntpSettings = new NTPSettingsBO();
+                }
                 // A missing stored flag counts as off, so only a checked box counts as a change.
                 if ((m_ntpSettings.ServerEnabled == null && checkIPEnable.Checked) || (m_ntpSettings.ServerEnabled != null && m_ntpSettings.ServerEnabled.Value != checkIPEnable.Checked))
                 {
@@ -385,7 +390,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
                 }
                 // The stored port is compared as a number, so "0080" against a stored 80 is not a
                 // change.
-                if ((m_ntpSettings.ServerPort == null && textBoxIPPort.Text != string.Empty) || (m_ntpSettings.ServerPort != null && m_ntpSettings.ServerPort.Value != Convert.ToInt32(textBoxIPPort.Text)))
+                if ((m_ntpSettings.ServerPort == null && textBoxIPPort.Text != string.Empty) || (m_ntpSettings.ServerPort != null && textBoxIPPort.Text != string.Empty && m_ntpSettings.ServerPort.Value != Convert.ToInt32(textBoxIPPort.Text)))
                 {
                     ntpSetting.ServerPort = Convert.ToInt32(textBoxIPPort.Text);
                     isChanged = true;
