@@ -119,6 +119,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
             catch (Exception ex)
             {
                 m_logger.Warn("Cannot SaveData", ex);
+                e.Cancel = true;
             }
         }
 
