@@ -30,6 +30,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 
 		private int m_sortColumn = -1;
 		private int m_prevColIndex = -1;
+		private bool m_restoringSelection = false;
 
 		string m_nbFiltersLabelTemplate;
 
@@ -848,9 +849,35 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 		private void m_browserList_ListViewSelectionChangedEvent()
 		{
 			// validate current filter
+			// A restored selection is reported again once the list settles; the filter being
+			// edited is still shown then, so there is nothing to transfer or load.
+			if (m_restoringSelection || (m_browserList.SelectedItems.Count == 1 && m_browserList.SelectedItems[0] == m_lastEditedFilterItem))
+				return;
+
 			System.ComponentModel.CancelEventArgs CancelArgs = new System.ComponentModel.CancelEventArgs(false);
 			RecipientGroupFilter lastEditedFilter = LastEditedFilter;
 			TransferData(lastEditedFilter, CancelArgs);
+
+			if (CancelArgs.Cancel && m_lastEditedFilterItem != null)
+			{
+				// Keep the filter being edited selected so that its pending edits are kept.
+				if (!(m_browserList.SelectedItems.Count == 1 && m_browserList.SelectedItems[0] == m_lastEditedFilterItem))
+				{
+					m_restoringSelection = true;
+					try
+					{
+						m_browserList.SelectedItems.Clear();
+						m_lastEditedFilterItem.Selected = true;
+						m_lastEditedFilterItem.Focused = true;
+					}
+					finally
+					{
+						m_restoringSelection = false;
+					}
+				}
+				UpdateButtonsState();
+				return;
+			}
 
 			UpdateToken token = new UpdateToken(GetEditor());
 			token.IsUpdating(true);
