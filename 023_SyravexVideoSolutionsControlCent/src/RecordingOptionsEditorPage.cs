@@ -98,9 +98,10 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
             }
             catch (Exception ex)
             {
-                // A failed save is only logged. The event args are not cancelled, so the caller
-                // continues as if the save succeeded.
+                // A failed save is logged and the event args are cancelled, so the caller
+                // does not treat the save as successful.
                 m_logger.Warn("Cannot SaveData for Manual Recording Timeout", ex);
+                e.Cancel = true;
             }
         }
         #endregion
