@@ -576,7 +576,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 
 			//select the previous in the panel
 			TreeNode prev = (m_siteGroupsTreeView.SelectedNodes[0] as TreeNode).PrevNode;
-			if (prev == null) prev = m_siteGroupsTreeView.SelectedNodes[0] as TreeNode; 
+			if (prev == null) prev = (m_siteGroupsTreeView.SelectedNodes[0] as TreeNode).Parent; 
 			// erase form content
 			SiteEditor.EditData(string.Empty);
 			
