@@ -223,6 +223,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
                 // Cleared only after success, so a failed apply keeps the pending change for the
                 // next save.
                 m_videoStandardsPage.ShouldUpdateVideoStandard = false;
+                GetAndBindData();
             }
             else
             {
