@@ -1161,10 +1161,10 @@ namespace Syravex.Video.Modules.Monitors
                     }
                     else
                     {
-                        // An existing node is marked Loaded and its appearance and image are
-                        // refreshed.
+                        // An existing node is marked Loaded when monitors were given, otherwise
+                        // NotLoaded, and its appearance and image are refreshed.
                         monitorGroupNode.Monitors = monitors;
-                        monitorGroupNode.LoadingStatus = NodeLoadingStatus.Loaded;
+                        monitorGroupNode.LoadingStatus = monitors != null ? NodeLoadingStatus.Loaded : NodeLoadingStatus.NotLoaded;
                         TreeBuilderService.FormatMonitorGroupNodeAppearance(monitorGroupNode, m_TreeImagesIdx);
                         treeViewService.UpdateNodeImage(monitorGroupNode);
                     }
@@ -1790,7 +1790,7 @@ namespace Syravex.Video.Modules.Monitors
 
         private bool IsRecorded(IReviewCamera camera)
         {
-            // The flag must hold a bool; it is cleared to null when the dialog is shown, and the
+            // The flag must hold a bool; it is cleared to false when the dialog is shown, and the
             // cast would throw on null. A missing key counts as live.
             return camera.ExtensionData != null && camera.ExtensionData.ContainsKey("isRecorded") && (bool)camera.ExtensionData["isRecorded"];
         }
@@ -1801,7 +1801,7 @@ namespace Syravex.Video.Modules.Monitors
             {
                 // The flag is reset and the target monitors are kept on the camera.
                 // OnRecordedDialogClosing reads them back when the dialog is confirmed.
-                camera.ExtensionData["isRecorded"] = null;
+                camera.ExtensionData["isRecorded"] = false;
                 List<IReviewCamera> cameraList = new List<IReviewCamera>();
                 cameraList.Add(camera);
                 camera.ExtensionData["Monitors"] = monitors;
