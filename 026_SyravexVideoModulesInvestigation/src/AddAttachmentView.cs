@@ -92,7 +92,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
 
             // Adds a 10 pixel margin to the right and bottom. Example: workspace at x 237 and 500
             // wide gives width 747; the group box at y 16 and 314 high gives height 340.
-            this.Size = new System.Drawing.Size(DetailsWorskpace.Right + 10, groupBoxAttachmentType.Bottom + 10);
+            this.Size = new System.Drawing.Size(DetailsWorskpace.Right + 10, Math.Max(groupBoxAttachmentType.Bottom, DetailsWorskpace.Bottom) + 10);
             // Each call adds another subscription.
             groupBoxAttachmentType.SizeChanged += groupBoxAttachmentType_SizeChanged;
         }
