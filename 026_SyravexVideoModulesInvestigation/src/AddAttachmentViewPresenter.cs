@@ -175,6 +175,8 @@ namespace Syravex.Video.Modules.InvestigationManagement
                     {
                         // Attachments already in an investigation supply only their camera here.
                         IReviewVideoAttachment videoAttch = player.PlayingItem as IReviewVideoAttachment;
+                        mc = null;
+                        dtAttch = new DateTime();
                         camera = videoAttch.Camera;
                     }
                     else
