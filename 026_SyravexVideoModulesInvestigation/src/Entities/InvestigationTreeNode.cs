@@ -213,10 +213,10 @@ namespace Syravex.Video.Modules.InvestigationManagement.Entities
             if (!isChildInvestigation)
             {
                 // Only top-level nodes add child nodes. The children are built with
-                // isChildInvestigation false, so they also expand their own children.
+                // isChildInvestigation true, so they do not expand their own children.
                 foreach (IReviewInvestigation childInvestigation in inv.ChildrenInvestigations)
                 {
-                    InvestigationTreeNode childNode = new InvestigationTreeNode(childInvestigation, index, siteSubItem, false);
+                    InvestigationTreeNode childNode = new InvestigationTreeNode(childInvestigation, index, siteSubItem, true);
                     Nodes.Add(childNode);
                 }
             }
