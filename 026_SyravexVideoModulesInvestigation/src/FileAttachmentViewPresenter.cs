@@ -164,8 +164,10 @@ namespace Syravex.Video.Modules.InvestigationManagement
             }
             catch (Exception ex)
             {
-                // Any failure is only logged; the code below still closes or clears the view.
+                // Any failure is logged and reported; the view stays open with its data.
                 ReviewHelper.Instance.WriteToLog(System.Diagnostics.TraceLevel.Error, ex.ToString());
+                ExtendedMessageBox.ShowMessage(ReviewLocalizationManager.Instance.LocalizeString("The file could not be attached."), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
             }
 
             // Finish sets the parent form's DialogResult, which closes a modal dialog; Add resets
