@@ -150,7 +150,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
                     IReviewInvestigation currentInvestigation = this.WorkItem.RootWorkItem.State["CurrentInvestigation"] as IReviewInvestigation;
                     FileInfo info = new FileInfo(m_ImagePath);
                     //Add to the CurrentInvestigation too
-                    IReviewInvestigationImageAttachment iria = m_InvServ.NewInvestigationImageAttachment(info.Name, strDescription, (Image)this.pictureBox1.Image.Clone(), info.FullName, info.Name, currentInvestigation.SiteID);
+                    IReviewInvestigationImageAttachment iria = m_InvServ.NewInvestigationImageAttachment(strTitle, strDescription, (Image)this.pictureBox1.Image.Clone(), info.FullName, info.Name, currentInvestigation.SiteID);
                     // Added before the event fires so subscribers see it in the investigation's
                     // list.
                     currentInvestigation.InvestigationAttachments.Add(iria);
