@@ -344,7 +344,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
 
             foreach (var item in investigations)
             {
-                if (!IsInvestigationContainsInList(CurrentInvestigation.ChildrenInvestigations, item))
+                if (CurrentInvestigation.ChildrenInvestigations == null || !IsInvestigationContainsInList(CurrentInvestigation.ChildrenInvestigations, item))
                 {
                     filterResults.Add(item);
                 }
