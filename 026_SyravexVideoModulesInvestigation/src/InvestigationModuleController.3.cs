@@ -219,8 +219,11 @@ namespace Syravex.Video.Modules.InvestigationManagement
         [CommandHandler("SaveInvestigationCommand")]
         public void OnSaveInvestigation(object sender, EventArgs e)
         {            
-            // CurrentInvestigation is used here without a null check, unlike in the add-attachment
-            // handler.
+            // Stops here when no investigation is selected, before the privilege check reads its
+            // SiteID.
+            if (this.CurrentInvestigation == null)
+                return;
+
             if (!ActionCatalog.CanExecute("PriviligeInvestigationManagement", WorkItem, this.CurrentInvestigation.SiteID, null)) 
                 return;
 
