@@ -37,8 +37,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
             {
                 IReviewInvestigationAttachment att = CurrentAttachment as IReviewInvestigationAttachment;
                 // The privilege check is made against the site of the current investigation, and
-                // it guards only the attachment branch. Sub-investigation removal below is not
-                // checked.
+                // sub-investigation removal below makes the same check.
                 if (!ActionCatalog.CanExecute("PriviligeInvestigationManagement", WorkItem, this.CurrentInvestigation.SiteID, null)) return;
 
                 // The item is removed from the model first, then from both trees that may display
@@ -68,6 +67,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
                 // Any item that is not an attachment is assumed to be an investigation. If the
                 // cast fails and yields null, reading UniquID throws.
                 IReviewInvestigation investigation = CurrentAttachment as IReviewInvestigation;
+                if (!ActionCatalog.CanExecute("PriviligeInvestigationManagement", WorkItem, this.CurrentInvestigation.SiteID, null)) return;
                 CurrentInvestigation.ChildrenInvestigations.Remove(investigation);
                 NGTreeNode nodeToRemove = m_InvestigationListViewService.GetNodeByKey(investigation.UniquID.ToString());
                 if (nodeToRemove != null)
