@@ -337,6 +337,16 @@ namespace Syravex.Video.Modules.InvestigationManagement
                 return;
             }
 
+            // Contexts from an earlier search are detached and released so their results and
+            // completions no longer reach this controller.
+            foreach (IMultiSiteOperationContext oldContext in m_InvestigationSearchOpeartionContexts)
+            {
+                oldContext.OnResultAvailable -= new MultiSiteResultAvailableEventHandler(SearchInvestigationResultAvailable);
+                oldContext.OnOperationCompleted -= new MultiSiteOperationCompletedEventHandler(SearchInvestigationOperationCompleted);
+                oldContext.Dispose();
+            }
+            m_InvestigationSearchOpeartionContexts.Clear();
+
             // Reset before any context starts so no flag from an earlier search leaks into this
             // one.
             m_SearchHasData = false;
