@@ -165,12 +165,17 @@ namespace Syravex.Video.Modules.InvestigationManagement
             }
 
             // The new case is stored as current before the permission check. Without the privilege
-            // it stays current, but no change event fires and the toolbar is left as it was.
+            // it stays current, but no change event fires and the edit buttons are disabled.
             WorkItem.RootWorkItem.State["CurrentInvestigation"] = newInvestigation;
 
             if (newInvestigation != null &&
                 !ActionCatalog.CanExecute("PriviligeInvestigationManagement", this.WorkItem, newInvestigation.SiteID, null))
             {
+                m_CanEditInvestigation = InvestigationUserEditPrivileges.CanNotEdit;
+                SetSaveDeleteAttachEnabled(false);
+                m_toolBarItemDeleteBinder.Enabled = false;
+                m_toolBarItemRevision.Enabled = false;
+                this.SaveButton.Enabled = false;
                 return;
             }
 
