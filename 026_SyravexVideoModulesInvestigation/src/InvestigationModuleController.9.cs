@@ -121,9 +121,12 @@ namespace Syravex.Video.Modules.InvestigationManagement
                     startLocalTime = ReviewHelper.Instance.DateTimeManager.ToLocalTime(startTime, selectedCam.SiteID, ReviewTimeZoneMode.LocalTimeOfCamera);
                     endLocalTime = ReviewHelper.Instance.DateTimeManager.ToLocalTime(endTime, selectedCam.SiteID, ReviewTimeZoneMode.LocalTimeOfCamera);
                 }
-                // If the playing item is none of the three handled kinds, selectedCam stays null
-                // and the time values are whatever the previous player in the loop left, so each
-                // new kind of content needs its own branch above.
+                else
+                {
+                    continue;
+                }
+                // If the playing item is none of the three handled kinds, the player is skipped,
+                // so each new kind of content needs its own branch above.
                 clipAvailable = cmService.IsClipAvailable(selectedCam, startTime, endTime);
                 if (!clipAvailable)
                 {
@@ -264,13 +267,6 @@ namespace Syravex.Video.Modules.InvestigationManagement
         [EventSubscription("ApplicationClosing", Thread = ThreadOption.UserInterface)]
         public void OnApplicationClosing(object sender, FormClosingEventArgs e)
         {
-            // The count is read once before the loop, so exactly the files queued at that moment
-            // are dequeued and deleted.
-            for (int i = 0, iLength = tempFileQueue.Count; i < iLength; i++)
-            {
-                string path = tempFileQueue.Dequeue();
-                DeleteInvestigationFileAttachmentfromtemp(path);
-            }
             try
             {
                 if (CurrentInvestigation != null)
@@ -297,13 +293,23 @@ namespace Syravex.Video.Modules.InvestigationManagement
                             m_CloseApplicationOnSaveComplete = false;
                         }
                     }
-                // Runs for every answer, including Yes and Cancel, so file content opened in
-                // players is released even when closing is cancelled.
-                FreeOpenedInvestigationContent();
            }
             catch (Exception orgEx)
             {
                 ReviewHelper.Instance.WriteToLog(TraceLevel.Error, orgEx.ToString());
+            }
+            if (!e.Cancel)
+            {
+                // File content opened in players is released only when the application really
+                // closes.
+                FreeOpenedInvestigationContent();
+                // The count is read once before the loop, so exactly the files queued at that moment
+                // are dequeued and deleted.
+                for (int i = 0, iLength = tempFileQueue.Count; i < iLength; i++)
+                {
+                    string path = tempFileQueue.Dequeue();
+                    DeleteInvestigationFileAttachmentfromtemp(path);
+                }
             }
 
         }
