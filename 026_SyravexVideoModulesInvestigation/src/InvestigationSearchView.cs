@@ -1025,6 +1025,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
             this.m_ToTimePicker.ShowUpDown = true;
             this.m_ToTimePicker.Size = new System.Drawing.Size(80, 20);
             this.m_ToTimePicker.TabIndex = 105;
+            this.m_ToTimePicker.ValueChanged += new System.EventHandler(this.m_ToTimePicker_ValueChanged);
             // 
             // m_FromTimePicker
             // 
@@ -1035,6 +1036,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
             this.m_FromTimePicker.ShowUpDown = true;
             this.m_FromTimePicker.Size = new System.Drawing.Size(82, 20);
             this.m_FromTimePicker.TabIndex = 104;
+            this.m_FromTimePicker.ValueChanged += new System.EventHandler(this.m_FromTimePicker_ValueChanged);
             // 
             // m_ContainerPanel
             // 
