@@ -15,6 +15,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
 		{
 			if (disposing)
 			{
+				Syravex.Video.Modules.Infrastructure.Interface.UI.SkinManager.Instance.SkinChanged -= new System.EventHandler(Instance_SkinChanged);
 				if (_presenter != null)
 				{
 					_presenter.Dispose();

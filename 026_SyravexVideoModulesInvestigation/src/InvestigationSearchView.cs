@@ -617,6 +617,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
         {
             if (disposing)
             {
+                SkinManager.Instance.SkinChanged -= new EventHandler(Instance_SkinChanged);
                 // The view owns its presenter and disposes it along with the designer components.
                 if (_presenter != null)
                     _presenter.Dispose();

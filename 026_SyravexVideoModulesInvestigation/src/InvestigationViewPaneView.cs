@@ -35,8 +35,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
             InvestigationViewPaneViewCenterWorkspace.Name = "InvestigationViewPaneViewCenterWorkspace";
             InvestigationViewPaneViewCenterWorkspace.AccessibleName = "InvestigationViewPaneViewCenterWorkspace";
             InitSkin();
-            // The handler stays attached to the singleton, so it keeps this control reachable
-            // after disposal.
+            // The handler is detached from the singleton again in Dispose.
             SkinManager.Instance.SkinChanged += new EventHandler(Instance_SkinChanged);
 
         }
@@ -81,6 +80,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
         {
             if (disposing)
             {
+                SkinManager.Instance.SkinChanged -= new EventHandler(Instance_SkinChanged);
                 if (_presenter != null) { _presenter.Dispose(); }
                 if (components != null) { components.Dispose(); }
             }
