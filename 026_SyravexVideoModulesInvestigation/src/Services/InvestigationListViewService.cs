@@ -397,15 +397,14 @@ namespace Syravex.Video.Modules.InvestigationManagement.Services
 
             ReviewInvestigationReceiptAttachmentTreeNode tmpReceiptAttachmentTreeNode = node as ReviewInvestigationReceiptAttachmentTreeNode;
             ReviewInvestigationFaceCropAttachmentTreeNode tmpfaceCropTreeNode = node as ReviewInvestigationFaceCropAttachmentTreeNode;
-            // This check is separate from the receipt chain below, so a face crop node falls into
-            // the final else and base.Add runs twice for it.
+            // A face crop node adds its own item and is handled only here.
             if (tmpfaceCropTreeNode!=null)
             {
                 list.Add(tmpfaceCropTreeNode.Data);
                 base.Add(node, list);
             }
 
-            if (tmpReceiptAttachmentTreeNode != null)
+            else if (tmpReceiptAttachmentTreeNode != null)
             {
                 list.Add(tmpReceiptAttachmentTreeNode.Data);
                 base.Add(node, list);
