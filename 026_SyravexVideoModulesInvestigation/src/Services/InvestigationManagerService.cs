@@ -558,12 +558,20 @@ namespace Syravex.Video.Modules.InvestigationManagement.Services
 
 				foreach (ExecutionResult<IInvestigationManager> er in results)
 				{
-                    IReviewInvestigationRevision result = null;
+                    List<IReviewInvestigationRevision> result = new List<IReviewInvestigationRevision>();
 
 					if ((er.Exception == null) && (er.Result != null))
 					{
-                        IInvestigationRevision dataObject = er.Result as IInvestigationRevision;
-						result = Translator.Translate<IReviewInvestigationRevision>(dataObject);
+                        DataObjectCollection dataObjectCollection = er.Result as DataObjectCollection;
+                        foreach (IInvestigationRevision dataObject in dataObjectCollection)
+						{
+							var translation = Translator.Translate<IReviewInvestigationRevision>(dataObject);
+							if (translation != null)
+							{
+								translation.Annotation = ReviewLocalizationManager.Instance.LocalizeString(translation.Annotation);
+								result.Add(translation);
+							}
+						}
 					}
 
 					var siteId = m_MultiSiteManager.GetSiteID(er.Instance.NextivaSite);
