@@ -19,8 +19,8 @@ namespace Syravex.Video.Modules.InvestigationManagement.Translators
     {
         protected override IInvestigation BusinessToService(IEntityTranslatorService service, IReviewInvestigation value)
         {
-            // Any exception is logged and swallowed, so callers may get null or a partly updated
-            // object back and no error.
+            // Any exception is logged and passed on to the caller, so a partly updated object is
+            // never returned as if the translation succeeded.
             IInvestigation serviceInvestigation = null;
 
             try
@@ -124,6 +124,7 @@ namespace Syravex.Video.Modules.InvestigationManagement.Translators
             catch (Exception ex)
             {
                 ReviewHelper.Instance.WriteToLog(System.Diagnostics.TraceLevel.Error, ex.ToString());
+                throw;
             }
 
             return serviceInvestigation;
