@@ -147,9 +147,9 @@ namespace Syravex.Video.Modules.InvestigationManagement
         private void Tree_BeforeExpand(object sender, Syncfusion.Windows.Forms.Tools.MultiColumnTreeView.TreeViewAdvCancelableNodeEventArgs e)
         {
             ReviewGroupTreeNode<IReviewCameraGroup> node = e.Node as ReviewGroupTreeNode<IReviewCameraGroup>;
-            // Nodes[0] is read without a count check, so this assumes every group node has at
-            // least one child, either the placeholder or real children.
-            if (node != null && node.Nodes[0] is NGLoadingTreeNode)
+            // A group node with no children has nothing to load, so only a node whose first
+            // child is the placeholder is filled here.
+            if (node != null && node.Nodes.Count > 0 && node.Nodes[0] is NGLoadingTreeNode)
             {
                 IReviewCameraGroup group = node.Data;
                 if (group != null)
@@ -215,7 +215,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
                         // so it is expanded first instead of checking its children. Expanding
                         // triggers the on-demand load, and Add stays disabled until the next check
                         // change recounts the checked nodes.
-                        if (!node.Expanded)
+                        if (!node.Expanded && node.Nodes.Count > 0 && node.Nodes[0] is NGLoadingTreeNode)
                         {
                             this.btnVideoAdd.Enabled = false;
                             node.Expanded = true;
@@ -639,7 +639,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
 
         /// <summary>
         /// Duration mode uses the computed stopTime, and manual mode uses the end time picker.
-        /// Exceptions from the presenter are only logged, so callers never see a failure from here.
+        /// Exceptions from the presenter are logged and then passed on to the caller.
         /// </summary>
         private void AddVideoAttachments()
         {
@@ -653,6 +653,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
             catch (Exception ex)
             {
                 ReviewHelper.Instance.WriteToClientLog(System.Diagnostics.TraceLevel.Error, ex.ToString());
+                throw;
             }
         }
         public void ClearSelectedCameras()

@@ -391,6 +391,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
             catch (Exception exc)
             {
                 ReviewHelper.Instance.WriteToClientLog(TraceLevel.Error, exc.ToString());
+                throw;
             }
         }
 
