@@ -437,8 +437,14 @@ namespace Syravex.Video.Modules.InvestigationManagement
             catch (Exception)
             {
                 m_canClose = true;
-                ExtendedMessageBox.ShowMessage(ReviewLocalizationManager.Instance.LocalizeString("An error occurred while adding video attachment."),
-                       MessageBoxButtons.OK, MessageBoxIcon.Error);
+                (View as VideoAttachmentView).BeginInvoke((MethodInvoker)delegate
+                {
+                    View.ShowLoadingLabel(false);
+                    View.FinishButton.Enabled = true;
+                    WorkItem.EventTopics["InvestigationVideoFilesSearched"].Fire(this, new Syravex.Video.Modules.Infrastructure.Interface.EventArgs<bool>(true), WorkItem, PublicationScope.WorkItem);
+                    ExtendedMessageBox.ShowMessage(ReviewLocalizationManager.Instance.LocalizeString("An error occurred while adding video attachment."),
+                           MessageBoxButtons.OK, MessageBoxIcon.Error);
+                });
             }
         }
 
