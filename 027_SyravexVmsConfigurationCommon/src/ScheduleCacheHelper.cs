@@ -183,10 +183,12 @@ namespace Syravex.Vms.Configuration.Common
     public void OnCoverageChanged(int coverageId) {
       // Get DB objects and update cache
       List<RecordingScheduleDetailsDTO> recordingScheduleCoverageDetails = null;
+      bool queryFailed = false;
       try {
         recordingScheduleCoverageDetails = SchedulesQuery.GetScheduleDetails(Security.GetAuthenticationToken(), coverageId);
       } catch (Exception ex) {
         m_logger.SystemLogger.Error("ScheduleCacheHelper - Error in OnCoverageChanged getting schedules from DB", ex);
+        queryFailed = true;
       }
 
       // No rows after a change is read as the coverage being gone, so it is dropped from the
@@ -205,7 +207,7 @@ namespace Syravex.Vms.Configuration.Common
         } finally {
           m_schedulesWriteLock.ExitWriteLock();
         }
-      } else { // means it was deleted
+      } else if (!queryFailed) { // means it was deleted
         try {
           m_schedulesWriteLock.EnterWriteLock();
           s_allLvmRecordSchedulesCoverages.Remove(coverageId);
