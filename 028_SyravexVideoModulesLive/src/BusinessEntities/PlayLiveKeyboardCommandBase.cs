@@ -98,15 +98,24 @@ namespace Syravex.Video.Modules.Live.BusinessEntities
             return defaultValue;
         }
 
+        private string GetGroupDigits(Group group, string defaultValue)
+        {
+            if (!group.Success)
+                return defaultValue;
+            MatchCollection mc = Regex.Matches(group.Value, "[0-9]+");
+            return mc.Count > 0 ? mc[mc.Count - 1].Value : defaultValue;
+        }
+
         public bool Execute(string parameter)
         {
             try
             {
                 // With no site given, the login site is used, so "5Camera" plays camera 5 of the
                 // current site.
-                string siteID = GetParamValue(parameter, ReviewUsbKey.Site.ToString(), LoginSite.SiteInformation.VirtualMatrixSiteID);
-                string displayID = GetParamValue(parameter, ReviewUsbKey.Monitor.ToString(), "");
-                string cameraID = GetParamValue(parameter, ReviewUsbKey.Camera.ToString(), "");
+                Match match = GetRegExpression().Match(parameter ?? string.Empty);
+                string siteID = match.Success ? GetGroupDigits(match.Groups[1], LoginSite.SiteInformation.VirtualMatrixSiteID) : GetParamValue(parameter, ReviewUsbKey.Site.ToString(), LoginSite.SiteInformation.VirtualMatrixSiteID);
+                string displayID = match.Success ? GetGroupDigits(match.Groups[3], "") : GetParamValue(parameter, ReviewUsbKey.Monitor.ToString(), "");
+                string cameraID = match.Success ? GetGroupDigits(match.Groups[2], "") : GetParamValue(parameter, ReviewUsbKey.Camera.ToString(), "");
 
                 //check if only should use work space when tile ID is visible
                 IWorkSpaceService workSpaceService = m_WorkItem.Services.Get<IWorkSpaceService>();
