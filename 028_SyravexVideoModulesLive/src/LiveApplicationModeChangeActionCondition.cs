@@ -37,6 +37,8 @@ namespace Syravex.Video.Modules.Live
                     if (siteService.SiteCount > 1)
                         return true;
                     IReviewSite selectedSite = m_WorkItem.RootWorkItem.State["Site"] as IReviewSite;
+                    if (selectedSite == null)
+                        return false;
                     // With a single site, entering live mode needs the "PriviligeLive" right on
                     // the selected site.
                     return ActionCatalogService.CanExecute("PriviligeLive", m_WorkItem, selectedSite.SiteID, null);

@@ -44,7 +44,7 @@ namespace Syravex.Video.Modules.Recorded
         /// Here the target object is a mode.
         /// </param>
         /// <returns>
-        /// The function returns "false" only if the recorded privilege check fails.
+        /// The function returns "false" only if no login site is known or the recorded privilege check fails.
         /// Otherwise the function returns "true".
         /// </returns>
         public bool CanExecute(string action, WorkItem context, object caller, object target)
@@ -67,8 +67,8 @@ namespace Syravex.Video.Modules.Recorded
                         if (sitesService.SiteCount > 1)
                             return true;
                         IReviewSite loginSite = m_WorkItem.RootWorkItem.State["Site"] as IReviewSite;
-                        // Assumes the login site is in root state; if it is null, reading SiteID
-                        // throws.
+                        if (loginSite == null)
+                            return false;
                         return ActionCatalogService.CanExecute("PriviligeRecorded", m_WorkItem, loginSite.SiteID, null);
                     }
                 }
