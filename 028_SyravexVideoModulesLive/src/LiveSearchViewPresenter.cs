@@ -78,6 +78,7 @@ namespace Syravex.Video.Modules.Live
             if (nodes.Length == 1)
             {
                 nodes[0].Checked = true;
+                View.FillSitesTree(nodes);
                 View.AllowSiteSelection(false);
             }
             else
@@ -89,19 +90,18 @@ namespace Syravex.Video.Modules.Live
         public void AddSite(IReviewSiteInformation site)
         {
             ISitesTreeBuilderService builder = WorkItem.Services.Get<ISitesTreeBuilderService>();
-            // Nodes for the new site are built before selection is re-evaluated, and are added
-            // afterwards.
+            // Nodes for the new site are built and added before selection is re-evaluated.
             NGTreeNode[] nodes = builder.GetSiteNodes(new List<IReviewSiteInformation> { site }, m_SitesImages, true);
-            SetAllowSiteSelection();
             View.AddSitesToTree(nodes);
+            SetAllowSiteSelection();
         }
 
         public void RemoveSite(string siteId)
         {
             // Selection is re-evaluated from the connected sites as they stand at the time of the
             // call.
-            SetAllowSiteSelection();
             View.RemoveSiteFromTree(siteId);
+            SetAllowSiteSelection();
         }
 
         /// <summary>
