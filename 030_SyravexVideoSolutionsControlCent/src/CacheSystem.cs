@@ -356,17 +356,16 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 			if (dataObj != null)
 			{
 				m_dataObjectIndex.Remove(objectId.ToString());
-				// Only one secondary index is cleaned up. When the object has a DataGUID, only
-				// that entry is removed. Otherwise only the GUID entry is removed.
+				// Both secondary indexes are cleaned up: the DataGUID entry when the object has
+				// one, and the GUID entry.
 				if (!string.IsNullOrEmpty(dataObj.DataGUID))
 				{
 					if(m_dataObjectDataGUIDIndex.Contains(dataObj.DataGUID))
 					{
 						m_dataObjectDataGUIDIndex.Remove(dataObj.DataGUID);
-						return;
 					}
 				}
-				else if(m_dataObjectGUIDIndex.Contains(dataObj.GUID))
+				if(!string.IsNullOrEmpty(dataObj.GUID) && m_dataObjectGUIDIndex.Contains(dataObj.GUID))
 				{
 					m_dataObjectGUIDIndex.Remove(dataObj.GUID);
 				}
