@@ -74,13 +74,12 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 		{
 			get { return m_cameras; }
 			set {
-				// Handlers run while the lock is held; a handler that sets Cameras again from
-				// another thread can block.
+				// Handlers run after the lock is released.
 				lock (m_lock) 
 				{
 					m_cameras = value;
-					FireStateChangedEvent(ControllerStates.Cameras);
 				}
+				FireStateChangedEvent(ControllerStates.Cameras);
 			}
 		}
 
@@ -103,15 +102,17 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 			{
 				StateChangedEventArgs eventArgs = new StateChangedEventArgs(state);
 
-				// Only the target of the last handler in the invocation list is checked, so every
-				// handler runs on that target's thread.
-				ISynchronizeInvoke target = tmpDelegate.Target as ISynchronizeInvoke;
+				// Each handler in the invocation list runs on the thread of its own target.
 				try
 				{
-					if (target != null && target.InvokeRequired == true)
-						target.Invoke(tmpDelegate, new object[] {this, eventArgs});
-					else
-						tmpDelegate(this, eventArgs);
+					foreach (StateChangedEventHandler handler in tmpDelegate.GetInvocationList())
+					{
+						ISynchronizeInvoke target = handler.Target as ISynchronizeInvoke;
+						if (target != null && target.InvokeRequired == true)
+							target.Invoke(handler, new object[] {this, eventArgs});
+						else
+							handler(this, eventArgs);
+					}
 				}
 				catch (Exception e)
 				{

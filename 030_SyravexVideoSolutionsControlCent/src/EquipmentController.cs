@@ -115,15 +115,18 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 			{
 				StateChangedEventArgs eventArgs = new StateChangedEventArgs(state);
 
-				ISynchronizeInvoke target = tmpDelegate.Target as ISynchronizeInvoke;
 				try
 				{
 					// Exceptions from handlers are swallowed without logging, and later handlers
-					// in the list do not run.
-					if (target != null && target.InvokeRequired == true)
-						target.Invoke(tmpDelegate, new object[] {this, eventArgs});
-					else
-						tmpDelegate(this, eventArgs);
+					// in the list do not run. Each handler runs on the thread of its own target.
+					foreach (StateChangedEventHandler handler in tmpDelegate.GetInvocationList())
+					{
+						ISynchronizeInvoke target = handler.Target as ISynchronizeInvoke;
+						if (target != null && target.InvokeRequired == true)
+							target.Invoke(handler, new object[] {this, eventArgs});
+						else
+							handler(this, eventArgs);
+					}
 				}
 				catch (Exception)
 				{}
