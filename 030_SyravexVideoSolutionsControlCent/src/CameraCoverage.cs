@@ -318,6 +318,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                         m_esmBehaviour = (m_behaviour.Id == RecordingBehaviour.Continuous)
                             ? ESMBehavioursList[(int)ESMBehaviour.AllVideo]
                             : ESMBehavioursList[(int)ESMBehaviour.EventVideoOnly];
+                        rec.ESM = m_esmBehaviour.Id;
                         IsBehaviourConfigurationVisible = true;
                     }
                 }
