@@ -435,31 +435,35 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                     // Convert.ToInt32 throws on a non-numeric NodeID, unlike the TryParse used for
                     // the online recorder tree.
                     int recorderId = Convert.ToInt32(recorderNode.NodeID);
-                    if (!recorderToCamerasTable.ContainsKey(recorderId))
+                    StringList cameraGuids = recorderToCamerasTable[recorderId] as StringList;
+                    if (cameraGuids == null)
                     {
-                        StringList cameraGuids = new StringList();
+                        cameraGuids = new StringList();
                         recorderToCamerasTable.Add(recorderId, cameraGuids);
+                    }
 
-                        // The node's Tag can hold a backup recorder. The backup is given the same
-                        // camera GUIDs, so those cameras count as assigned to both recorders.
-                        DataNode backupNode = recorderNode.Tag as DataNode;
-                        StringList cameraGuidsBackup = null;
-                        if (backupNode != null)
+                    // The node's Tag can hold a backup recorder. The backup is given the same
+                    // camera GUIDs, so those cameras count as assigned to both recorders.
+                    DataNode backupNode = recorderNode.Tag as DataNode;
+                    StringList cameraGuidsBackup = null;
+                    if (backupNode != null)
+                    {
+                        int backupRecorderId = Convert.ToInt32(backupNode.NodeID);
+                        // A backup ID that is already a key shares the existing camera list.
+                        cameraGuidsBackup = recorderToCamerasTable[backupRecorderId] as StringList;
+                        if (cameraGuidsBackup == null)
                         {
-                            int backupRecorderId = Convert.ToInt32(backupNode.NodeID);
                             cameraGuidsBackup = new StringList();
-                            // Hashtable.Add throws if the backup ID is already a key, for example
-                            // when it also appears as a primary recorder earlier in the loop.
                             recorderToCamerasTable.Add(backupRecorderId, cameraGuidsBackup);
                         }
+                    }
 
-                        foreach (DataNode cameraNode in recorderNode.Childs)
+                    foreach (DataNode cameraNode in recorderNode.Childs)
+                    {
+                        cameraGuids.Add(cameraNode.NodeGUID);
+                        if (cameraGuidsBackup != null)
                         {
-                            cameraGuids.Add(cameraNode.NodeGUID);
-                            if (cameraGuidsBackup != null)
-                            {
-                                cameraGuidsBackup.Add(cameraNode.NodeGUID);
-                            }
+                            cameraGuidsBackup.Add(cameraNode.NodeGUID);
                         }
                     }
 
