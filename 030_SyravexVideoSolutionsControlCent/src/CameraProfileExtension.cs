@@ -160,7 +160,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                     // Only the first schedule in dictionary enumeration order is examined. It
                     // returns its continuous settings if present, otherwise its event settings,
                     // which may be null, even when later schedules hold streams.
-                    if (r.ContinuousVideoSettings != null)
+                    if (r.ContinuousVideoSettings != null && (r.ContinuousVideoSettings.ConfiguredValues != null || r.ContinuousVideoSettings.Encoder != null || r.ContinuousVideoSettings.VideoProfile != null))
                     {
                         return r.ContinuousVideoSettings;
                     }
