@@ -600,10 +600,10 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 
             if (cameraProfile.ProfileLiveSettings)
             {
-                if (cameraProfile.ProfileLiveSettings)
+                if (cameraProfile.LiveStreamInfo != null)
                 {
                     // A separate live stream needs its own encoder, so a capture mode with fewer
-                    // than two encoders cannot take a profile that sets live values.
+                    // than two encoders cannot take a profile that sets a separate live stream.
                     if (captureMode.Encoders.Count < 2)
                     {
                         return VideoSettingTypes.LiveSameAs;
