@@ -1663,9 +1663,9 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 				else
 				{
 					m_logger.Warn("Cannot remove node from adaptors or providers table for newly discovered device (ID = " + discoveryUniqueId);
+					removedFromAdaptors = false;
 				}
-				// The removal event fires when the main table removal succeeded, or when both
-				// group removals succeeded but the main removal was skipped.
+				// The removal event fires only when the main table removal succeeded.
 				if (removedFromAdaptors)
 				{
 					OnNewDeviceRemoved(found);
