@@ -3320,10 +3320,10 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                                         //no model in device name, use ip 
                                         string ip = deviceNode.NodeIPAddress;
                                         // Once no model word is left, the IP address is used
-                                        // instead. The loop keeps going until the name fits. If
-                                        // even that form is longer than 60, the same string is
-                                        // built again on every pass and the loop never ends.
+                                        // instead. This is the last form tried, so the loop stops
+                                        // here even if that form is still longer than 60.
                                         newName = type + " " + "(" + ip + ")" + "_" + uniqueName + " " + "i" + ConvertToString(videoInput, 2);
+                                        break;
                                     }
                                 }
 
