@@ -335,20 +335,32 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                 if (succeeded)
                 {
                     int[] recorders;
-                    // The cache is read and changed here without taking the m_dualRecordingGroups
-                    // or m_boRecorders locks that the other members hold around these
-                    // dictionaries.
-                    bool removed = m_dualRecordingGroups.TryGetValue(dualGroupID.Value, out recorders);
+                    bool removed;
+                    // The cache is read and changed under the m_dualRecordingGroups and
+                    // m_boRecorders locks, in the same order as the other members.
+                    lock (m_dualRecordingGroups)
+                    {
+                        removed = m_dualRecordingGroups.TryGetValue(dualGroupID.Value, out recorders);
+                        if (removed)
+                        {
+                            // Remove from the cache
+                            m_dualRecordingGroups.Remove(dualGroupID.Value);
+                            if (recorders != null)
+                            {
+                                lock (m_boRecorders)
+                                {
+                                    // Recorders missing from the cache are skipped.
+                                    foreach (int recorderID in recorders)
+                                    {
+                                        if (m_boRecorders.ContainsKey(recorderID))
+                                            m_boRecorders[recorderID].GroupID = null;
+                                    }
+                                }
+                            }
+                        }
+                    }
                     if (removed)
                     {
-                        // Remove from the cache
-                        m_dualRecordingGroups.Remove(dualGroupID.Value);
-                        m_boRecorders[recorders[0]].GroupID = null;
-                        // Both ids are looked up directly in the indexer, so a group whose
-                        // recorder is not in the cache throws KeyNotFoundException and ends up in
-                        // the catch, which returns false even though the server already split the
-                        // pair.
-                        m_boRecorders[recorders[1]].GroupID = null;
                         
                         // Redo the camera assignments
                         CameraManager.Instance.RefreshCameraToRecorderAssignments();
@@ -406,9 +418,15 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                 if (dualGroupID.HasValue)
                 {
                     // Update the cache
-                    m_dualRecordingGroups.Add((int)dualGroupID, new int[] { recorderId1, recorderId2 });
-                    m_boRecorders[recorderId1].GroupID = dualGroupID;
-                    m_boRecorders[recorderId2].GroupID = dualGroupID;
+                    lock (m_dualRecordingGroups)
+                    {
+                        m_dualRecordingGroups[(int)dualGroupID] = new int[] { recorderId1, recorderId2 };
+                        lock (m_boRecorders)
+                        {
+                            m_boRecorders[recorderId1].GroupID = dualGroupID;
+                            m_boRecorders[recorderId2].GroupID = dualGroupID;
+                        }
+                    }
 
                     // Redo the camera assignments
                     CameraManager.Instance.RefreshCameraToRecorderAssignments();
@@ -495,8 +513,9 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             // combined.
             if (m_isInitialized)
             {
-                // The recorders lock is taken before the groups lock here, which is the reverse of
-                // the order in GetDualRecordingGroupsFromDB.
+                // The groups lock is taken before the recorders lock here, in the same order as
+                // GetDualRecordingGroupsFromDB.
+                lock (m_dualRecordingGroups)
                 lock (m_boRecorders)
                 {
                     if (m_boRecorders.ContainsKey(recorderID))
