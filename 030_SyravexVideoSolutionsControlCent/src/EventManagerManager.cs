@@ -1424,9 +1424,8 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                 }
                 catch (Exception exception)
                 {
-                    // The format string has a {0} placeholder but gets an empty argument array, so
-                    // string.Format throws FormatException inside this catch block.
-                    m_logger.Error(string.Format("Cannot complete notification of Scenarios Modified ({0}) in EventManager manager.", new object[] { }), exception);
+                    // The exception message fills the {0} placeholder.
+                    m_logger.Error(string.Format("Cannot complete notification of Scenarios Modified ({0}) in EventManager manager.", exception.Message), exception);
                 }
             }
         }
@@ -1441,9 +1440,8 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                 }
                 catch (Exception exception)
                 {
-                    // The same empty argument array means string.Format throws here as well,
-                    // inside this catch block.
-                    m_logger.Error(string.Format("Cannot complete notification of EVent Types Modified ({0}) in EventManager manager.", new object[] { }), exception);
+                    // The exception message fills the {0} placeholder.
+                    m_logger.Error(string.Format("Cannot complete notification of EVent Types Modified ({0}) in EventManager manager.", exception.Message), exception);
                 }
             }
         }
