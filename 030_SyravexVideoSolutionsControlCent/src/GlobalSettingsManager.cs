@@ -41,8 +41,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 
         /// <summary>
         /// Each step runs in order inside one try, so an exception leaves every later field null.
-        /// The instance is still created and cached, and the exception is only published, not
-        /// rethrown.
+        /// The exception is published and then rethrown, so the instance is not cached.
         /// </summary>
         private GlobalSettingsManager()
         {
@@ -66,13 +65,14 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             {
                 Console.WriteLine(ex1.Message);
                 UIExceptionManager.PublishNow(this, ex1, ex1.Message, Syravex.Logging.spi.Level.DEBUG);
+                throw;
             }
         }
       
 
         /// <summary>
         /// The instance is created on the first call, and every later call returns that same
-        /// object. If its constructor failed partway, the half-filled instance is what gets reused.
+        /// object. If its constructor fails, nothing is cached and the next call tries again.
         /// </summary>
         public static GlobalSettingsManager GetInstance()
         {
