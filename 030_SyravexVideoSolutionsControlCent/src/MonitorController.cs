@@ -61,13 +61,13 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 		{
 			get { return m_monitors; }
 			set { 
-				// Listeners are notified inside the lock, so a handler that sets Monitors again
-				// from another thread can deadlock.
+				// Listeners are notified outside the lock, so a handler that sets Monitors again
+				// from another thread cannot deadlock.
 				lock (m_lock) 
 				{
 					m_monitors = value;
-					FireStateChangedEvent(ControllerStates.Monitors);
 				}
+				FireStateChangedEvent(ControllerStates.Monitors);
 			}
 		}
 
@@ -88,18 +88,23 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 			{
 				StateChangedEventArgs eventArgs = new StateChangedEventArgs(state);
 
-				// The marshalling thread is chosen from the last handler's target only.
-				ISynchronizeInvoke target = tmpDelegate.Target as ISynchronizeInvoke;
-				try
+				// The marshalling thread is chosen from each handler's own target.
+				foreach (StateChangedEventHandler handler in tmpDelegate.GetInvocationList())
 				{
-					// Handler exceptions are silently dropped; the following handlers are skipped.
-					if (target != null && target.InvokeRequired == true)
-						target.Invoke(tmpDelegate, new object[] {this, eventArgs});
-					else
-						tmpDelegate(this, eventArgs);
+					ISynchronizeInvoke target = handler.Target as ISynchronizeInvoke;
+					try
+					{
+						// Handler exceptions are traced; the following handlers still run.
+						if (target != null && target.InvokeRequired == true)
+							target.Invoke(handler, new object[] {this, eventArgs});
+						else
+							handler(this, eventArgs);
+					}
+					catch (Exception ex)
+					{
+						global::System.Diagnostics.Trace.WriteLine(ex.ToString());
+					}
 				}
-				catch (Exception)
-				{}
 			}
 		}
 
