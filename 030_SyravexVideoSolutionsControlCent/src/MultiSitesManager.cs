@@ -304,6 +304,10 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             catch (Exception ex)
             {
                 m_logger.Error("Could not update current site information in Multisite server.", ex);
+                if (error == MultiSiteError.None)
+                {
+                    error = MultiSiteError.CommunicationError;
+                }
             }
 
             if (passkey != null)
@@ -590,7 +594,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
         {
             if (DoesGlobalGroupContainsAUser(group.Id))
             {
-                m_logger.Warn(string.Format("Cannot delete group '{0}' (#{1}) because it contains at least one user", group.Name));
+                m_logger.Warn(string.Format("Cannot delete group '{0}' (#{1}) because it contains at least one user", group.Name, group.Id));
                 return false;
             }
 
@@ -1594,7 +1598,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                     {
                         if (membership.GlobalGroupId == groupId)
                         {
-                            globalUserFound = false;
+                            globalUserFound = true;
                             break;
                         }
                     }
