@@ -455,14 +455,14 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 
         /// <summary>
         /// Merges permissions from all groups without duplicates, relying on the equality of
-        /// Permission. Returns null when no group grants anything. GetGroups returns null without a
-        /// manager, which makes the loop throw.
+        /// Permission. Returns null when no group grants anything, which includes the case where
+        /// GetGroups returns null without a manager.
         /// </summary>
         public virtual PermissionContainer GetPermissions(Privilege privilege)
         {
             Dictionary<Permission, Permission> permissionMap = new Dictionary<Permission, Permission>();
 
-            foreach (GroupSecurityEntity group in GetGroups())
+            foreach (GroupSecurityEntity group in GetGroups() ?? new List<GroupSecurityEntity>())
             {
                 // Component privileges are asked per privilege. Any other privilege uses the
                 // group's full permission set.
@@ -503,7 +503,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 
             // GetGroups returns null without a manager, so groups must be checked for null before
             // Count.
-            if (groups.Count > 0)
+            if (groups != null && groups.Count > 0)
             {
                 bool firstValue = true;
                 foreach (GroupSecurityEntity group in groups)
@@ -536,8 +536,13 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                     }
                 }
 
-                // Returns true whenever there are groups, even if none defines the parameter. The
-                // result is then 0 to Int32.MaxValue instead of the caller's defaults.
+                // Returns false when no group defines the parameter, so the caller's defaults are
+                // kept.
+                if (firstValue)
+                {
+                    return false;
+                }
+
                 minValue = absoluteMin;
                 maxValue = absoluteMax;
 
