@@ -331,6 +331,10 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             System.Text.StringBuilder sb = new System.Text.StringBuilder(this.RemoteAlarmNames.Count + m_alarms.Count);
             foreach(NextivaAlarmResponse alarm in m_alarms)
             {
+                if(alarm.IsRemoteAlarm)
+                {
+                    continue;
+                }
                 if(sb.Length > 0)
                 {
                     sb.Append(", ");
@@ -402,6 +406,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             foreach(string s in unrecognized.Values)
             {
                 this.RemoteAlarmNames.Add(s);
+                m_alarms.Add(new NextivaAlarmResponse(m_data.Id, s, true));
             }
             return true;
         }
