@@ -98,13 +98,13 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             get { return m_Recorders; }
             set
             {
-                // Notification happens inside the lock, so every setter waits while listeners run,
-                // including any Invoke to the UI thread.
+                // Notification happens after the lock is released, so setters do not wait while
+                // listeners run, including any Invoke to the UI thread.
                 lock(m_lock)
                 {
                     m_Recorders = value;
-                    FireStateChangedEvent(ControllerStates.Recorders);
                 }
+                FireStateChangedEvent(ControllerStates.Recorders);
             }
         }
 
@@ -120,8 +120,8 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                 lock (m_lock)
                 {
                     m_UnAssignedRecorders = value;
-                    FireStateChangedEvent(ControllerStates.UnAssignedRecorders);
                 }
+                FireStateChangedEvent(ControllerStates.UnAssignedRecorders);
             }
         }
 
@@ -157,18 +157,21 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 			{
 				StateChangedEventArgs eventArgs = new StateChangedEventArgs(state);
 
-				// Invoke blocks until the UI thread runs the handler; if the UI thread waits on
-				// m_lock at that moment, both threads stall.
-				ISynchronizeInvoke target = tmpDelegate.Target as ISynchronizeInvoke;
-				try
+				// Invoke blocks until the UI thread runs the handler, so it is called outside
+				// m_lock.
+				foreach (StateChangedEventHandler handler in tmpDelegate.GetInvocationList())
 				{
-					if (target != null && target.InvokeRequired == true)
-						target.Invoke(tmpDelegate, new object[] {this, eventArgs});
-					else
-						tmpDelegate(this, eventArgs);
+					ISynchronizeInvoke target = handler.Target as ISynchronizeInvoke;
+					try
+					{
+						if (target != null && target.InvokeRequired == true)
+							target.Invoke(handler, new object[] {this, eventArgs});
+						else
+							handler(this, eventArgs);
+					}
+					catch (Exception)
+					{}
 				}
-				catch (Exception)
-				{}
 			}
 		}
 
