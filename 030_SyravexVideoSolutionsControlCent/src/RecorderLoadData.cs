@@ -161,7 +161,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                     }
                     else
                     {
-                        nRecAlarm = MAX - PercentEventRecording;
+                        nRecAlarm = PercentEventRecording;
                     }
                     // Blends the two rates by PercentEventRecording. Example: 1000 and 3000 at 25%
                     // give 2000*25/100 + 1000 = 1500.
