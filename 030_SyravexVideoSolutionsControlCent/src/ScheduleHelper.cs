@@ -93,18 +93,18 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                                             if (conflict == CommonHelper.ConflictType.NameConflict)
                                             {
                                                 // A schedule matching on several days or details is
-                                                // listed once. SortedList.Add throws if two
-                                                // different schedules share the same description.
+                                                // listed once. A schedule whose description is
+                                                // already listed is keyed with its id as well.
                                                 if (!conflictingCoverages.ContainsValue(schedDesc.schedid))
                                                 {
-                                                    conflictingCoverages.Add(schedDesc.scheddesc, schedDesc.schedid);
+                                                    conflictingCoverages.Add(conflictingCoverages.ContainsKey(schedDesc.scheddesc) ? schedDesc.scheddesc + " (" + schedDesc.schedid + ")" : schedDesc.scheddesc, schedDesc.schedid);
                                                 }
                                             }
                                             else if (conflict == CommonHelper.ConflictType.OldName)
                                             {
                                                 // Old-name conflicts are gathered locally but never
                                                 // returned to the caller.
-                                                if (!oldCoverages.ContainsValue(schedDesc.schedid))
+                                                if (!oldCoverages.ContainsValue(schedDesc.schedid) && !oldCoverages.ContainsKey(schedDesc.scheddesc))
                                                 {
                                                     oldCoverages.Add(schedDesc.scheddesc, schedDesc.schedid);
                                                 }
