@@ -436,7 +436,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 			try
 			{
 				m_logger.Debug("Refresh()");
-				ScheduleListDS ds = General.Instance.GetScheduleList();
+				ScheduleListDS ds = BusinessLogicDalManager.Instance.GetScheduleList((ScheduleDetailsFilter)m_SelectedView);
 				if (ScheduleViewSelectedEvent != null)
 				{
 					ScheduleViewSelectedEvent(m_SelectedView, ds.scheddescs);
@@ -754,9 +754,9 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 			{
 				pw.Stop();
 			}
-			// This is also reached after an exception has been published, so callers get true both
-			// on success and on failure; only an overlap gives false.
-			return true;
+			// This is reached after an exception has been published, so callers get false on
+			// failure as well as on an overlap.
+			return false;
 		}
 
 		private void NotifyRecorderAdaptorsOfConfigurationChange()
