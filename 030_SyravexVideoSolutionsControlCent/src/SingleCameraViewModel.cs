@@ -536,10 +536,11 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             {
                 if ((m_data.LiveSameAs == false))
                 {
-                    // This live path has no null check on the FrameRate result, unlike the
-                    // recorded path. The "#.##" format drops trailing zeros: 25.0 shows "25", 12.5
+                    // A missing FrameRate result gives an empty string, as on the recorded
+                    // path. The "#.##" format drops trailing zeros: 25.0 shows "25", 12.5
                     // shows "12.5" and 7.125 shows "7.13". A rate of 0 gives an empty string.
-                    return m_data.FrameRate(true, true, 0).FrameRate.ToString("#.##");
+                    FrameRateInfo liveFrameRateInfo = m_data.FrameRate(true, true, 0);
+                    return (liveFrameRateInfo != null) ? liveFrameRateInfo.FrameRate.ToString("#.##") : string.Empty;
                 }
                 else
                 {
@@ -629,9 +630,9 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             {
                 if ((m_data.LiveSameAs == false))
                 {
-                    // LiveStreamInfo itself is not null-checked here, unlike
+                    // LiveStreamInfo itself is null-checked here, as in
                     // LiveCompressionIsProfiled.
-                    if ((m_data.LiveStreamInfo.VideoProfile != null) && (m_data.LiveStreamInfo.VideoProfile.StreamConfiguration != null))
+                    if ((m_data.LiveStreamInfo != null) && (m_data.LiveStreamInfo.VideoProfile != null) && (m_data.LiveStreamInfo.VideoProfile.StreamConfiguration != null))
                     {
                         return m_data.LiveStreamInfo.VideoProfile.StreamConfiguration.FrameRate != null;
                     }
