@@ -151,12 +151,12 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
         
         if (!m_values.ContainsKey(PrivilegeParameterTypes.PtzControl.PriorityLevel.UniqueID))
         {
-          ParameterValue parameter = Manager.GenerateParameterValue(PrivilegeParameterTypes.PtzControl.PriorityLevel.UniqueID, 2);
+          ParameterValue parameter = (Manager ?? UserManager.Instance).GenerateParameterValue(PrivilegeParameterTypes.PtzControl.PriorityLevel.UniqueID, 2);
           m_values.Add(parameter.PrivilegeParameterID, parameter);
 
-          // The default is also added to the SDK collection, so the cache and the SDK object hold
-          // the same entries.
-          parameters.Add(parameter.SDKValue);
+          // The default is also added to the SDK collection, when there is one, so the cache and the
+          // SDK object hold the same entries.
+          if (parameters != null) parameters.Add(parameter.SDKValue);
         }
 
         if (!m_values.ContainsKey(PrivilegeParameterTypes.RemoteViewingAccess.MaximumBandwidth.UniqueID))
@@ -167,15 +167,15 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
           ParameterValue parameter = (Manager ?? UserManager.Instance).GenerateParameterValue(PrivilegeParameterTypes.RemoteViewingAccess.MaximumBandwidth.UniqueID, defaultValue);
           m_values.Add(parameter.PrivilegeParameterID, parameter);
 
-          parameters.Add(parameter.SDKValue);
+          if (parameters != null) parameters.Add(parameter.SDKValue);
         }
 
         if (!m_values.ContainsKey(PrivilegeParameterTypes.RemoteViewingAccess.Priority.UniqueID))
         {
-          ParameterValue parameter = Manager.GenerateParameterValue(PrivilegeParameterTypes.RemoteViewingAccess.Priority.UniqueID, 2);
+          ParameterValue parameter = (Manager ?? UserManager.Instance).GenerateParameterValue(PrivilegeParameterTypes.RemoteViewingAccess.Priority.UniqueID, 2);
           m_values.Add(parameter.PrivilegeParameterID, parameter);
 
-          parameters.Add(parameter.SDKValue);
+          if (parameters != null) parameters.Add(parameter.SDKValue);
         }
       }
     }
@@ -226,7 +226,9 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
       m_parametersChanged = true;
       if (m_values.ContainsKey(parameterId))
       {
-        m_values[parameterId].Value = value;
+        // The cached entry is replaced rather than changed, so the SDK object keeps its value until
+        // Commit, and Reset discards the edit.
+        m_values[parameterId] = (Manager ?? UserManager.Instance).GenerateParameterValue(parameterId, value);
         return true;
       }
 
@@ -325,13 +327,14 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
     }
 
     /// <summary>
-    /// Dropping the caches makes the next access reload members and permissions from the SDK and
-    /// clears every change flag.
+    /// Dropping the caches makes the next access reload members, permissions and parameters from the
+    /// SDK and clears every change flag.
     /// </summary>
     public override void Reset()
     {
       m_members = null;
       m_permissions = null;
+      m_values = null;
 
       IsModified = false;
       ArePermissionsModified = false;
@@ -421,7 +424,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
       {
         return false;
       }
-      return (m_sdkGroup != null && m_sdkGroup.AssociatedExternalGroups.Count > 0);
+      return (m_sdkGroup != null && m_sdkGroup.AssociatedExternalGroups != null && m_sdkGroup.AssociatedExternalGroups.Count > 0);
 
     }
 
