@@ -63,35 +63,35 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 
     public bool FullAccess
     {
-      // Any right counts as full access on read, but setting the property always grants Full, even
-      // when false is assigned.
+      // Any right counts as full access on read; setting true grants Full and false removes all
+      // rights.
       get { return m_rights != Permissions.None; }
-      set { m_rights = Permissions.Full; }
+      set { m_rights = value ? Permissions.Full : Permissions.None; }
     }
 
     public bool CanRead
     {
       get { return (m_rights & Permissions.Read) == Permissions.Read; }
-      // These setters only add their flag; assigning false does not clear it.
-      set { m_rights = m_rights | Permissions.Read; }
+      // These setters add their flag on true and clear it on false.
+      set { m_rights = value ? (m_rights | Permissions.Read) : (m_rights & ~Permissions.Read); }
     }
 
     public bool CanWrite
     {
       get { return (m_rights & Permissions.Write) == Permissions.Write; }
-      set { m_rights = m_rights | Permissions.Write; }
+      set { m_rights = value ? (m_rights | Permissions.Write) : (m_rights & ~Permissions.Write); }
     }
 
     public bool CanCreate
     {
       get { return (m_rights & Permissions.Create) == Permissions.Create; }
-      set { m_rights = m_rights | Permissions.Create; }
+      set { m_rights = value ? (m_rights | Permissions.Create) : (m_rights & ~Permissions.Create); }
     }
 
     public bool CanDelete
     {
       get { return (m_rights & Permissions.Delete) == Permissions.Delete; }
-      set { m_rights = m_rights | Permissions.Delete; }
+      set { m_rights = value ? (m_rights | Permissions.Delete) : (m_rights & ~Permissions.Delete); }
     }
 
     public string PrivilegeId
