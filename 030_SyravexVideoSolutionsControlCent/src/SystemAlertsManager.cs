@@ -203,7 +203,8 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             // stored.
             if ((OnAlertCountModified != null) && (newAlert.IncreaseCount != 0))
             {
-                m_activeAlerts += newAlert.IncreaseCount;
+                if (m_activeAlerts != -1)
+                    m_activeAlerts += newAlert.IncreaseCount;
                 OnAlertCountModified();
             }
         }
@@ -302,7 +303,8 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             // As with added alerts, m_activeAlerts only moves while a count listener is attached.
             if ((OnAlertCountModified != null) && (count != 0))
             {
-                m_activeAlerts += count;
+                if (m_activeAlerts != -1)
+                    m_activeAlerts += count;
                 OnAlertCountModified();
             }
         }
