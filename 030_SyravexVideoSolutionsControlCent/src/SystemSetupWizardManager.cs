@@ -251,6 +251,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 
             #endregion
             #region GetRecorderViewChanges
+            GetDualRecordingGroupsChanges();
             GetRecorderToEsmAssignmentChanges(initialRecorderToEsmAssignments);
             GetRecorderLocationsChanges();
             #endregion
