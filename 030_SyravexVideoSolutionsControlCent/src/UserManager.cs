@@ -633,13 +633,27 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 					DataObjectCollection sdkGroups = LoadGroups(ref dataProvider.AllSecurityGroups);
 					Node<Privilege> groupPrivileges = LoadPrivileges(typeof(GroupSecurityEntity));
 					Node<Privilege> keyboardPrivileges = LoadPrivileges(typeof(KeyboardSecurityEntity));
-					LoadWorkstations(ref dataProvider.AllWorkstations);
+					try
+					{
+						LoadWorkstations(ref dataProvider.AllWorkstations);
+					}
+					catch (Exception ex)
+					{
+						m_logger.Error("Cannot load all the Workstations.", ex);
+					}
 					LoadAlarmResponses(ref dataProvider.AllAlarmScenarios);
 					LoadSites(ref dataProvider.AllSites);
 					LoadAlarmMonitorGroups(ref dataProvider.AllAlarmMonitorGroups);
 
 					Dictionary<int, RecipientGroupEntity> recipientGroups = new Dictionary<int, RecipientGroupEntity>();
-					LoadRecipientGroups(ref recipientGroups, dataProvider);
+					try
+					{
+						LoadRecipientGroups(ref recipientGroups, dataProvider);
+					}
+					catch (Exception ex)
+					{
+						m_logger.Error("Cannot load all the Recipient Groups.", ex);
+					}
 
 					// Success only reflects the Client SDK collections and the two privilege
 					// trees. Workstations, alarm responses, sites, monitor groups and recipient
@@ -3051,6 +3065,10 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 			{
 				// This also loads synchronously when no user list has been fetched yet.
 				LoadData();
+			}
+			if (sdkUsers == null)
+			{
+				return null;
 			}
 			foreach (IExUser sdkUser in sdkUsers)
 			{
