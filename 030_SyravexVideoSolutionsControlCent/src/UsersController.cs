@@ -109,14 +109,14 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             }
             set
             {
-                // The event fires inside the lock, so a handler that waits on another thread
-                // calling a setter here can deadlock.
+                // The event fires after the lock is released, so a handler may wait on another
+                // thread calling a setter here.
                 lock (m_lock)
                 {
                     m_currentUserName = value;
-                    // Fires on every assignment, even when the value is unchanged.
-                    FireStateChangedEvent(ControllerStates.CurrentUserName);
                  }
+                // Fires on every assignment, even when the value is unchanged.
+                FireStateChangedEvent(ControllerStates.CurrentUserName);
             }
         }
 
@@ -134,8 +134,8 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                 lock (m_lock)
                 {
                     m_currentSiteName = value;
-                    FireStateChangedEvent(ControllerStates.CurrentSiteName);
                 }
+                FireStateChangedEvent(ControllerStates.CurrentSiteName);
             }
         }
 
@@ -153,8 +153,8 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                 lock (m_lock)
                 {
                     m_currentLogDate = value;
-                    FireStateChangedEvent(ControllerStates.CurrentLogDate);
                 }
+                FireStateChangedEvent(ControllerStates.CurrentLogDate);
             }
         }
         #region Task APIs
@@ -186,19 +186,22 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 
                 // Send the event in a safe manner - i.e. through SynchronizationManager if
                 // possible.
-                System.ComponentModel.ISynchronizeInvoke synchronizer =
-                    handler.Target as System.ComponentModel.ISynchronizeInvoke;
+                foreach (StateChangedEventHandler single in handler.GetInvocationList())
+                {
+                    System.ComponentModel.ISynchronizeInvoke synchronizer =
+                        single.Target as System.ComponentModel.ISynchronizeInvoke;
 
-                try
-                {
-                    if (synchronizer != null && synchronizer.InvokeRequired)
-                        synchronizer.Invoke(handler, new object[] { this, e });
-                    else
-                        handler(this, e);
-                }
-                catch (Exception)
-                {
-                    // No action - currently ignore all errors here (instead of crashing)
+                    try
+                    {
+                        if (synchronizer != null && synchronizer.InvokeRequired)
+                            synchronizer.Invoke(single, new object[] { this, e });
+                        else
+                            single(this, e);
+                    }
+                    catch (Exception)
+                    {
+                        // No action - currently ignore all errors here (instead of crashing)
+                    }
                 }
             }
         }
