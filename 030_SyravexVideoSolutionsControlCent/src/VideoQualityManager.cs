@@ -1393,8 +1393,8 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 
         public CameraProfile SaveCameraProfile( CameraProfile cameraProfile )
         {
-            // A new profile saved through this overload reads its sample model and flavor from the
-            // group cache entry with ID -1.
+            // A new profile saved through this overload finds no group cache entry with ID -1, so
+            // its sample model and flavor are left as they are.
             return SaveCameraProfile( cameraProfile, -1 );
         }
 
@@ -1436,12 +1436,16 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             if( isNew )
             {
                 // For a new profile, the sample model and flavor come from the group cache entry
-                // for cameraIdToExclude. That camera must be in the group cache, or the indexer
-                // throws.
+                // for cameraIdToExclude. If that camera is not in the group cache, they are left
+                // as they are.
                 cameraProfile.Id = cameraProfileResult.Id;
                 //-- add to list of already fetched cameras profiles
-                cameraProfile.SampleFlavorInfoID = m_camerasForGroupsCache[cameraIdToExclude].Data.Flavor;
-                cameraProfile.SampleModelInfoID = m_camerasForGroupsCache[cameraIdToExclude].Data.Model;
+                SingleCameraViewModel sampleCamera;
+                if( m_camerasForGroupsCache.TryGetValue( cameraIdToExclude, out sampleCamera ) )
+                {
+                    cameraProfile.SampleFlavorInfoID = sampleCamera.Data.Flavor;
+                    cameraProfile.SampleModelInfoID = sampleCamera.Data.Model;
+                }
                 // The passed profile, now carrying the server ID, is what gets cached.
                 CameraProfiles.Add( cameraProfileResult.Id, cameraProfile );
                 RaiseOnCameraProfilesChanged();
