@@ -232,9 +232,13 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             else
             {
                 m_logger.Error("m_ptzTranslatorService is nullin GetPtzProtocols");
+                if (m_ptzProtocolsList == null)
+                {
+                    m_ptzProtocolsList = new ArrayList();
+                }
             }
             // If the translator service is missing, this returns the previous call's list. On the
-            // first call the field is still null and ToArray throws.
+            // first call the list is empty.
             return (string[])m_ptzProtocolsList.ToArray(typeof(string));
         }
 
@@ -253,9 +257,13 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             else
             {
                 m_logger.Error("m_ptzTranslatorService is null");
+                if (m_keyboardProtocolsList == null)
+                {
+                    m_keyboardProtocolsList = new ArrayList();
+                }
             }
-            // The same as for PTZ protocols: a missing service reuses the last list, or throws if
-            // none was ever built.
+            // The same as for PTZ protocols: a missing service reuses the last list, which is
+            // empty on the first call.
             return (string[])m_keyboardProtocolsList.ToArray(typeof(string));
         }
 
@@ -1155,6 +1163,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                 // The first returned sequence becomes current. An empty result makes this index
                 // throw.
                 m_currentSequence = newSequenceList[0];
+                m_osdConfigChangeOnly = false;
             }
         }
 
@@ -1209,6 +1218,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                 // The tour is already gone from the database at this point. If ApplyChanges
                 // returns false or throws, the database and the matrix configuration disagree
                 // until the next successful save.
+                m_osdConfigChangeOnly = false;
                 result = ApplyChanges(false);
 
                 if (result)
@@ -1327,7 +1337,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                 vmcService.SetSalvosInfos(value, m_VMConfigurationPropertyBag, out newSalvoList, out m_VMConfigurationPropertyBag);
 
                 m_salvoList = new ArrayList(newSalvoList);
-                // The first returned salvo becomes current, and an empty result throws. Unlike the
+                // The first returned salvo becomes current, and an empty result throws. Like the
                 // sequences setter, this one also clears the OSD-only flag.
                 m_currentSalvo = newSalvoList[0];
                 m_osdConfigChangeOnly = false;
@@ -1368,6 +1378,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 
                     // The salvo rows are already deleted in the database. A failure here is caught
                     // below and reported as false, while the database deletion stands.
+                    m_osdConfigChangeOnly = false;
                     result = ApplyChanges(false);
                     if (result)
                     {
@@ -1590,6 +1601,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                     screensBag.Add("ScreenBag", vmScreen);
                 }
                 m_VMConfigurationPropertyBag.Add("ScreensBag", screensBag);
+                m_osdConfigChangeOnly = false;
             }
         }
 
