@@ -26,6 +26,9 @@ namespace Syravex.Video.Modules.OutputRelays
         #region Member Variables
 
         private List<IReviewOutputRelay> m_outputRelays = new List<IReviewOutputRelay>();
+        private readonly object m_outputRelaysLock = new object();
+        private IReviewCamera m_requestedCamera = null;
+        private IReviewCamera m_loadedCamera = null;
         private IOutputRelayService m_outputRelayService = null;
         private NGImageButton m_toggleOutputRelaysButton;
         private ToggleOutputRelaysToolbarView m_outputRelaysToolbarView;
@@ -110,7 +113,7 @@ namespace Syravex.Video.Modules.OutputRelays
                 // When the click brings no tile arguments, the cast yields null and the selected
                 // tile from the workspace service is used.
                 IPlayer player = GetPlayerFromEventArgs(args as EventArgs<ITile>);
-                if (player != null)
+                if (player != null && player.PlayingItem != null)
                 {
                     // Only camera content opens the window; other content does nothing.
                     IReviewCamera camera = player.PlayingItem.ContentItem as IReviewCamera;
@@ -163,6 +166,7 @@ namespace Syravex.Video.Modules.OutputRelays
                 // Disabled first so it stays off for non-live tiles, other content, or a camera
                 // with no relays.
                 m_toggleOutputRelaysButton.Enabled = false;
+                lock (m_outputRelaysLock) { m_requestedCamera = null; }
                 if (e != null)
                 {
                     IPlayer tile = e.NewTile as IPlayer;
@@ -173,6 +177,7 @@ namespace Syravex.Video.Modules.OutputRelays
                         {
                             // Loading runs in the background; the button is enabled only after
                             // relays are found.
+                            lock (m_outputRelaysLock) { m_requestedCamera = camera; }
                             CheckHasOutputRelaysAsync(camera);
                         }
                     }
@@ -203,7 +208,15 @@ namespace Syravex.Video.Modules.OutputRelays
         private void LoadSupportedOutputRelays(IReviewCamera camera)
         {
             // Replaces the whole list, which the next opened window is given.
-            m_outputRelays = OutputRelayService.GetOutputRelaysFromCamera(camera);
+            List<IReviewOutputRelay> relays = OutputRelayService.GetOutputRelaysFromCamera(camera);
+            lock (m_outputRelaysLock)
+            {
+                if (camera == m_requestedCamera)
+                {
+                    m_outputRelays = relays;
+                    m_loadedCamera = camera;
+                }
+            }
         }
 
         /// <summary>
@@ -242,7 +255,13 @@ namespace Syravex.Video.Modules.OutputRelays
             }
             else
             {
-                m_toggleOutputRelaysButton.Enabled = true;
+                lock (m_outputRelaysLock)
+                {
+                    if (m_requestedCamera != null && m_loadedCamera == m_requestedCamera && m_outputRelays.Count > 0)
+                    {
+                        m_toggleOutputRelaysButton.Enabled = true;
+                    }
+                }
             }
 
         }
