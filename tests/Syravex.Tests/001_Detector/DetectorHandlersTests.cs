@@ -170,13 +170,35 @@ namespace Syravex.Tests.Detector
             Assert.Equal("1031", Value(items, "OtherWindowsAdj", "LanguageID"));
             Assert.Equal("German Germany", Value(items, "OtherWindowsAdj", "Language"));
             DataRow zone = m_cache["Win32_TimeZone"].Rows[0];
-            Assert.Contains(items, i => i.Section == "TimeZone" && i.Parameter == zone["Bias"].ToString() && i.Value == "Bias");
+            Assert.Equal(zone["Bias"].ToString(), Value(items, "TimeZone", "Bias"));
+            Assert.Equal(zone["DaylightBias"].ToString(), Value(items, "TimeZone", "DaylightBias"));
             Assert.Matches("^[0-9a-f]{12}$", Value(items, "WindowsAdj", "SAVTimeStamp"));
             Assert.Equal("Yes", Value(items, "WindowsAdj", "DayLightSaving"));
             Assert.Equal("N/A", Value(items, "WindowsAdj", "IISWEB"));
             Assert.Equal("Per Sever", Value(items, "WindowsAdj", "LicenseMode"));
             Assert.Equal("False", Value(items, "Operating System", "Genuine"));
             Assert.Equal(Environment.GetEnvironmentVariable("PATH"), Value(items, "Environment", "PATH"));
+        }
+
+        [Fact]
+        public void WindowsAdj_reports_the_system_with_an_empty_language_for_a_language_id_not_in_its_table()
+        {
+            string lcAll = Environment.GetEnvironmentVariable("LC_ALL");
+            Environment.SetEnvironmentVariable("LC_ALL", "cy_GB.UTF-8");
+            List<ParamItem> items;
+            try
+            {
+                items = new WindowsAdj(m_cache, m_wmi).ExtractParameters();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("LC_ALL", lcAll);
+            }
+
+            DataRow os = m_cache["Win32_OperatingSystem"].Rows[0];
+            Assert.Equal(os["Caption"] + " SP 0", Value(items, "WindowsAdj", "Operating System"));
+            Assert.Equal("1106", Value(items, "OtherWindowsAdj", "LanguageID"));
+            Assert.Equal(string.Empty, Value(items, "OtherWindowsAdj", "Language"));
         }
 
         [Fact]

@@ -7,6 +7,8 @@ using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.CompositeUI.UIElements;
 using SharpLibrary.WinControls;
+using Syncfusion.Windows.Forms.Tools.MultiColumnTreeView;
+using Syravex.Video.Modules.Infrastructure.Interface.UI;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 using Syravex.Video.Modules.Infrastructure.UI.UIExtensions;
 using Syravex.Video.Modules.Infrastructure.UI.WorkSpaces;
@@ -23,8 +25,7 @@ namespace Syravex.Tests.InfrastructureUI
         /// The test window opens and its property grid shows the two headers and six items its
         /// Load adds, one 16 pixel row each. Clicking item 4 leaves item 6 (selected when the grid
         /// first paints) its value; clicking item 5 shows its drop-down button, whose losing the
-        /// focus leaves the window open. Collapsing a header hides its three rows. (The grid keeps
-        /// its items in static fields: one window a run.)
+        /// focus leaves the window open. Collapsing a header hides its three rows.
         /// </summary>
         [Fact]
         public void TestWindowShowsItsPropertyGrid()
@@ -40,7 +41,7 @@ namespace Syravex.Tests.InfrastructureUI
                 grid.Refresh();
                 MethodInfo mouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
                 mouseDown.Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 40, 3 * 16 + 8, 0) });
-                object items = typeof(ExtendedListView).GetField("m_SortedPropertyItemsList", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                object items = typeof(ExtendedListView).GetField("m_SortedPropertyItemsList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(grid);
                 Assert.Equal("None", ((SortedDictionary<string, PropertyItem>)items)["item 6"].SelectedValue);
 
                 mouseDown.Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 40, 2 * 16 + 8, 0) });
@@ -51,6 +52,52 @@ namespace Syravex.Tests.InfrastructureUI
 
                 form.Controls.OfType<Button>().Single(b => b.Text == "button1").PerformClick();
                 Assert.Equal(5 * 16 + 1, grid.Height);
+            }
+        }
+
+        /// <summary>
+        /// Two lists on one screen each keep their own headers and items and are sized by their
+        /// own rows (header and item: two 16 pixel rows).
+        /// </summary>
+        [Fact]
+        public void TwoListsKeepTheirOwnRows()
+        {
+            using (ExtendedListView first = new ExtendedListView())
+            using (ExtendedListView second = new ExtendedListView())
+            {
+                first.AddHeaderItem("Video", "Video", null);
+                first.AddItem("Video", "Quality", null, "High", "", null);
+                second.AddHeaderItem("Video", "Video", null);
+                second.AddItem("Video", "Quality", null, "Low", "", null);
+
+                Assert.Equal(2 * 16 + 1, first.Height);
+                Assert.Equal(2 * 16 + 1, second.Height);
+            }
+        }
+
+        /// <summary>
+        /// An edit cancelled because the user clicked another node gives the edited node its text
+        /// back and leaves the newly selected node as it was.
+        /// </summary>
+        [Fact]
+        public void CancelledEditRestoresTheEditedNode()
+        {
+            SkinLoad.Ensure();
+            using (NGCustomTreeList tree = new NGCustomTreeList())
+            {
+                TreeNodeAdv north = new TreeNodeAdv("North");
+                TreeNodeAdv south = new TreeNodeAdv("South");
+                tree.Nodes.Add(north);
+                tree.Nodes.Add(south);
+                tree.LabelEdit = true;
+                tree.SelectedNode = north;
+                tree.BeginEdit();
+
+                tree.SelectedNode = south;
+                tree.EndEdit(true);
+
+                Assert.Equal("North", north.Text);
+                Assert.Equal("South", south.Text);
             }
         }
 
@@ -81,6 +128,28 @@ namespace Syravex.Tests.InfrastructureUI
         }
 
         /// <summary>
+        /// A file name box that excludes the characters of a character class loses only those:
+        /// the brackets and digits of "clip[1]" stay, the typed '<' goes.
+        /// </summary>
+        [Fact]
+        public void ExcludedCharactersRemoveOnlyTheMatchedOnes()
+        {
+            using (Form form = new Form())
+            using (BalloonErrorProvider provider = new BalloonErrorProvider())
+            {
+                TextBox fileName = new TextBox();
+                form.Controls.Add(fileName);
+                form.Show();
+                provider.SetError(fileName, "A file name cannot contain any of: # @ / \\ : * ? < > | \"");
+                provider.SetExcludedCharacters(fileName, "[#@/\\\\:*?<>|\"]");
+
+                fileName.Text = "clip[1]<";
+
+                Assert.Equal("clip[1]", fileName.Text);
+            }
+        }
+
+        /// <summary>
         /// A combo box registered as a UI extension site gets its items through the combo adapter,
         /// and removing the extension takes the item out again.
         /// </summary>
@@ -100,6 +169,32 @@ namespace Syravex.Tests.InfrastructureUI
 
             root.UIExtensionSites["Layouts"].Remove(item);
             Assert.Empty(combo.Items);
+        }
+
+        /// <summary>
+        /// A header's order registered again once its menu holds a separator (put there by the
+        /// first order) reorders the items.
+        /// </summary>
+        [Fact]
+        public void MenuOrderRegisteredAgainReordersAMenuWithASeparator()
+        {
+            SkinLoad.Ensure();
+            using (ExtendedToolBarStrip strip = new ExtendedToolBarStrip())
+            {
+                ExtendedToolStripBarItemCollection site = new ExtendedToolStripBarItemCollection(strip);
+                IUIElementAdapter adapter = site;
+                ExtendedToolBarMenuItemWrapper header = ExtendedToolBarMenuItemWrapper.CreateNewHeaderItem(new Button(), "View");
+                adapter.Add(header);
+                site.OrderMenuItems("View", "Open", "-", "Save");
+                NGToolStripMenuItemCollection items = new NGToolStripMenuItemCollection();
+                items.Add(new NGToolStripMenuItem("Open"));
+                items.Add(new NGToolStripMenuItem("Save"));
+                adapter.Add(ExtendedToolBarMenuItemWrapper.CreateNewChildItem(items, "View"));
+                Assert.Equal(new[] { "Open", "-", "Save" }, header.Menu.Items.Cast<ToolStripItem>().Select(i => i is ToolStripSeparator ? "-" : i.Text).ToArray());
+
+                site.OrderMenuItems("View", "Save", "Open");
+                Assert.Equal(new[] { "Save", "Open" }, header.Menu.Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray());
+            }
         }
     }
 }

@@ -177,4 +177,53 @@ namespace Syravex.Tests.InfrastructureUI
             }
         }
     }
+
+    public class NGTreeTests
+    {
+        private static string[] Names(NGTree tree)
+        {
+            return tree.Nodes.Cast<NGTreeNode>().Select(n => n.Text).ToArray();
+        }
+
+        /// <summary>
+        /// A name the order list puts before every node already in the tree is added first, with
+        /// and without the buffer.
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void OrderedNameThatLeadsIsAddedFirst(bool useBuffer)
+        {
+            SkinLoad.Ensure();
+            using (NGTree tree = new NGTree())
+            {
+                tree.UseBuffer = useBuffer;
+                tree.OrderItems(new List<string> { "East", "West", "North" });
+                tree.Add(null, new NGTreeNode("s2", "West"));
+                tree.Add(null, new NGTreeNode("s3", "North"));
+                tree.Add(null, new NGTreeNode("s1", "East"));
+                Assert.Equal(new[] { "East", "West", "North" }, Names(tree));
+            }
+        }
+
+        /// <summary>
+        /// Items that arrive while the loading item shows replace it, and a filter set afterwards
+        /// applies to them.
+        /// </summary>
+        [Fact]
+        public void FilterAppliesToItemsThatReplacedTheLoadingItem()
+        {
+            SkinLoad.Ensure();
+            using (NGTree tree = new NGTree())
+            {
+                tree.UseBuffer = true;
+                tree.ShowLoadingItem("Loading...");
+                tree.Add(null, new NGTreeNode[] { new NGTreeNode("s1", "East"), new NGTreeNode("s2", "West") });
+                Assert.Equal(new[] { "East", "West" }, Names(tree));
+
+                tree.SetFilter("We");
+                Assert.Equal(new[] { "West" }, Names(tree));
+            }
+        }
+    }
 }

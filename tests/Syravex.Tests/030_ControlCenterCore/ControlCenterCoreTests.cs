@@ -96,6 +96,33 @@ namespace Syravex.Tests.ControlCenterCore
             Assert.Equal((string)Syravex.VideoSolutions.ControlCenter.Workspaces.AssemblyStrings.UserInterface.NameAlreadyUsed, refused.Message);
         }
 
+        [Fact]
+        public void CancellingAGroupsParameterEditKeepsTheLoadedValue()
+        {
+            UserManager users = UserManager.Instance;
+            Load(users);
+            GroupSecurityEntity guards = users.GetAllSecurityGroups().Values.Single(g => g.Name == "Guards");
+            string bandwidth = Syravex.VideoSolutions.Business.Common.PrivilegeParameterTypes.RemoteViewingAccess.MaximumBandwidth.UniqueID;
+            int min = 0, max = 0;
+            Assert.True(guards.GetParameterValue(bandwidth, ref min, ref max));
+            Assert.Equal(1024, min);
+
+            Assert.True(guards.SetParameterValue(bandwidth, 2048));
+            guards.Reset();
+            Assert.True(guards.GetParameterValue(bandwidth, ref min, ref max));
+            Assert.Equal(1024, min);
+            Assert.False(guards.IsModified);
+        }
+
+        [Fact]
+        public void AnAlarmNameNoAlarmMatchesIsKeptAsARemoteAlarm()
+        {
+            RecipientGroupFilter filter = new RecipientGroupFilter(null, "Night");
+            Assert.True(filter.ParseAlarmNames("North gate", new System.Collections.Generic.Dictionary<int, NextivaAlarmResponse>()));
+            filter.MirrorData();
+            Assert.Equal("North gate", filter.FormatAlarmNames());
+        }
+
         /// <summary>Loads the users and groups again from the site, as the workspace does.</summary>
         private static void Load(UserManager users)
         {

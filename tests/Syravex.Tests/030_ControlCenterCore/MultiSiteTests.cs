@@ -77,6 +77,19 @@ namespace Syravex.Tests.ControlCenterCore
         }
 
         [Fact]
+        public void AGlobalGroupThatHoldsAUserIsNotDeleted()
+        {
+            MultiSitesManager manager = Joined();
+            GlobalGroupEntity supervisors = manager.CreateGlobalGroup();
+            Assert.True(manager.Rename(supervisors, "Supervisors"));
+            Assert.True(manager.Rename(manager.CreateGlobalUser(supervisors), "bob"));
+
+            Assert.False(manager.Delete(supervisors));
+            Assert.Contains(manager.QueryGlobalGroups(), g => g.Name == "Supervisors");
+            Assert.Equal(new[] { "bob" }, manager.QueryChildUsers(supervisors).Select(u => u.LoginName));
+        }
+
+        [Fact]
         public void SynchronizingSetsTheSitesSyncTimeAndItsStatus()
         {
             MultiSitesManager manager = Joined();

@@ -85,6 +85,29 @@ namespace Syravex.Tests.ServerParts
             Assert.Throws<ActionNotSupportedException>(() => Call<global::IService, SystemInfo>(m_addresses[0], s => s.GetSystemInformation()));
         }
 
+        [Fact]
+        public void WsService_TellsItsCallerWhenItsAddressesAreAlreadyInUse()
+        {
+            // The running agent holds the addresses of WsService.config; a second WsService on
+            // the same settings cannot open its hosts.
+            AppDomain domain = AppDomain.CreateDomain("WsService-second", null, new AppDomainSetup
+            {
+                ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
+                ConfigurationFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WsService.config")
+            });
+            try
+            {
+                var service = (Syravex.MelroVex.WebServiceInterface.WsService)domain.CreateInstanceAndUnwrap(
+                    "Syravex.MelroVex.WebServiceInterface", "Syravex.MelroVex.WebServiceInterface.WsService");
+                Assert.ThrowsAny<Exception>(() => service.Initialize(new Hashtable()));
+                service.Dispose();
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
         private static TResult Call<TContract, TResult>(string address, Func<TContract, TResult> call)
         {
             ChannelFactory<TContract> factory = new ChannelFactory<TContract>(new BasicHttpBinding(), address);

@@ -44,6 +44,24 @@ namespace Syravex.Tests.ControlCenter023
         }
 
         [Fact]
+        public void AnEmptiedTimeServerPortLeavesThePortAndTheRestIsSaved()
+        {
+            using (RunningControlCenter center = m_site.Open())
+            {
+                center.Session.SelectTab("Networking", NetworkingManager.TIMESYNCHRONIZATION);
+                Assert.Equal("123", center.Session.Read<NetworkingNTPServerPage>("textBoxIPPort"));
+                center.Session.Type<NetworkingNTPServerPage>("textBoxIPAddress", "10.0.0.5", "textBoxIPPort", "");
+                Assert.Null(center.Session.Apply());
+            }
+            using (RunningControlCenter center = m_site.Open())
+            {
+                center.Session.SelectTab("Networking", NetworkingManager.TIMESYNCHRONIZATION);
+                Assert.Equal("10.0.0.5", center.Session.Read<NetworkingNTPServerPage>("textBoxIPAddress"));
+                Assert.Equal("123", center.Session.Read<NetworkingNTPServerPage>("textBoxIPPort"));
+            }
+        }
+
+        [Fact]
         public void ANewScheduleIsSavedAndAnEmptyNameRefused()
         {
             using (RunningControlCenter center = m_site.Open())

@@ -101,6 +101,36 @@ namespace Syravex.Tests.ControlCenter023
         }
 
         [Fact]
+        public void AChangedTimeZoneAloneIsSaved()
+        {
+            using (RunningControlCenter center = m_site.Open())
+            {
+                center.Session.SelectTab("Multi-Site");
+                Assert.Equal("America/Toronto", center.Session.Read<CurrentSiteGeneralPage>("m_timezoneComboBox"));
+                center.Session.Type<CurrentSiteGeneralPage>("m_timezoneComboBox", "Europe/Paris");
+                Assert.Null(center.Session.Apply());
+            }
+            using (RunningControlCenter center = m_site.Open())
+            {
+                center.Session.SelectTab("Multi-Site");
+                Assert.Equal("Europe/Paris", center.Session.Read<CurrentSiteGeneralPage>("m_timezoneComboBox"));
+            }
+        }
+
+        [Fact]
+        public void AGroupNameIsSavedWithoutTheSpacesAroundIt()
+        {
+            using (RunningControlCenter center = m_site.Open())
+            {
+                center.Session.SelectUser("Guards");
+                center.Session.Type<GroupEditorGeneralPage>("m_groupNameTextBox", "Guards ");
+                Assert.Null(center.Session.Apply());
+            }
+            using (RunningControlCenter center = m_site.Open())
+                Assert.Contains("Guards", center.Session.UserTree());
+        }
+
+        [Fact]
         public void AnAdaptorsSettingsShowAndAreSaved()
         {
             using (RunningControlCenter center = m_site.Open())

@@ -165,6 +165,37 @@ namespace Syravex.Tests.Modules_007_018
                 factory.Abort();
             }
         }
+
+        /// <summary>
+        /// The hosted DisplayVideo gives a recorded entry for a camera the site does not know a
+        /// null task, as DisplayLive does, and shows nothing.
+        /// </summary>
+        [Fact]
+        public void DisplayVideoGivesAnUnknownRecordedCameraANullTask()
+        {
+            ChannelFactory<IReviewApplicationService> factory = new ChannelFactory<IReviewApplicationService>(
+                new NetTcpBinding(SecurityMode.None), new EndpointAddress("net.tcp://127.0.0.1:8742/ReviewApplication"));
+            try
+            {
+                IReviewApplicationService service = factory.CreateChannel();
+                service.Login("operator", "operator");
+                string site = service.GetLoginSite().ResourceID;
+                DateTime start = new DateTime(2024, 3, 1, 8, 0, 0);
+
+                DisplayTaskInfo[] tasks = service.DisplayVideo(new DisplayInfo[] {
+                    new DisplayRecordedInfo(new CellInfo(0, 0, null), new CameraID { ResourceID = "999", SiteResourceID = site }, start, start.AddHours(1)) },
+                    new ReviewWorkspaceID { ResourceID = "Workspace" });
+
+                Assert.Equal(new DisplayTaskInfo[] { null }, tasks);
+                Assert.Empty(m_Shell.Tiles());
+
+                service.SetShowErrorMessages(true);
+            }
+            finally
+            {
+                factory.Abort();
+            }
+        }
     }
 
     /// <summary>
@@ -219,6 +250,57 @@ namespace Syravex.Tests.Modules_007_018
             {
                 if (Directory.Exists(files))
                     Directory.Delete(files, true);
+            }
+        }
+    }
+}
+
+namespace Syravex.Tests.Modules_007_018
+{
+    using System.Drawing;
+    using System.Windows.Forms;
+    using Syravex.Video.Modules.WorkSpace;
+
+    /// <summary>
+    /// The layout editor's grid (007): cells dragged over with the left button and merged with
+    /// the Space key, as a user merges them.
+    /// </summary>
+    public class LayoutGridTests
+    {
+        private class Grid : WorkSpaceLayoutConfigurator
+        {
+            /// <summary>Drags with the left button from one point to the other, then presses Space.</summary>
+            public void DragAndMerge(Point from, Point to)
+            {
+                OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, from.X, from.Y, 0));
+                OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, to.X, to.Y, 0));
+                OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, to.X, to.Y, 0));
+                Message key = new Message();
+                ProcessCmdKey(ref key, Keys.Space);
+            }
+
+            /// <summary>Presses Ctrl+Z (undo the last merge).</summary>
+            public void Undo()
+            {
+                Message key = new Message();
+                ProcessCmdKey(ref key, Keys.Control | Keys.Z);
+            }
+        }
+
+        [Fact]
+        public void AMergedRowMergedWithTheRowAboveLeavesOneCellAndUndoRestoresThree()
+        {
+            using (Grid grid = new Grid())
+            {
+                grid.Init(2, 2);
+                grid.MergeCell(1, 0, 1, 2);
+                Assert.Equal(3, grid.TotalCellCount);
+
+                grid.DragAndMerge(new Point(2, 2), new Point(grid.Width - 3, grid.Height - 3));
+
+                Assert.Equal(1, grid.TotalCellCount);
+                grid.Undo();
+                Assert.Equal(3, grid.TotalCellCount);
             }
         }
     }

@@ -145,6 +145,21 @@ namespace Syravex.Tests.ClientModules
         }
 
         /// <summary>
+        /// The output relays button of a tile that plays nothing opens no window and raises no
+        /// error.
+        /// </summary>
+        [Fact]
+        public void OutputRelaysCommandOnATileThatPlaysNothingDoesNothing()
+        {
+            WorkItem root = LoadModule("Syravex.Video.Modules.OutputRelays.dll", null);
+            WorkItem controller = root.WorkItems.Select(w => w.Value).Single(w => w.Commands.Contains("ToggleOutputRelayCommand"));
+            Syravex.Video.Modules.Infrastructure.Interface.IPlayerTile tile = new Syravex.Tests.Modules3.RootServiceDouble<Syravex.Video.Modules.Infrastructure.Interface.IPlayerTile>().Service;
+
+            Assert.Null(Record.Exception(() => controller.Commands["ToggleOutputRelayCommand"].Execute(
+                new Syravex.Video.Modules.Infrastructure.Interface.EventArgs<Syravex.Video.Modules.Infrastructure.Interface.ITile>(tile))));
+        }
+
+        /// <summary>
         /// Runs the Services module in an application domain whose configuration file is the one
         /// the module ships (ReviewServices.config), as in a program configured with it.
         /// </summary>

@@ -149,6 +149,30 @@ namespace Syravex.Tests.Modules_026
         }
 
         /// <summary>
+        /// Presses Add Attachment, picks Picture, loads the image file as its browse button does,
+        /// types the title and the note and presses Finish.
+        /// </summary>
+        public void AddImageAttachment(string path, string title, string note)
+        {
+            Post(() => Controller.WorkItem.Commands["InvestigationAddAttachmentCommand"].Execute());
+            Control add = WaitFor<AddAttachmentView>();
+            for (int i = 0; i < 300 && !OnUI(() => add.Created); i++)
+                System.Threading.Thread.Sleep(100);
+            OnUI(() => ((RadioButton)add.Controls.Find("radioButtonPicture", true).Single()).Checked = true);
+            ImageAttachmentView image = WaitFor<ImageAttachmentView>();
+            OnUI(() =>
+            {
+                image.Presenter.LoadImage(path);
+                image.Controls.Find("txtTitle", true).Single().Text = title;
+                image.Controls.Find("txtDescription", true).Single().Text = note;
+                Post(() => Click(image.Controls.Find("btnFinish", true).Single()));
+                return true;
+            });
+            for (int i = 0; i < 300 && OnUI(() => !add.IsDisposed && add.Visible); i++)
+                System.Threading.Thread.Sleep(100);
+        }
+
+        /// <summary>
         /// Presses Add Attachment, picks the currently open videos, moves every one listed to the
         /// right and presses Next; the texts the left list showed. When the attach window is
         /// still open 30 seconds later, its windows (the media unavailable list over it, say) are

@@ -120,5 +120,32 @@ namespace Syravex.Tests.Modules_026
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void AnImageAttachmentKeepsTheTitleTyped()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "w17-gate-" + Guid.NewGuid().ToString("N") + ".bmp");
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(8, 8))
+                bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Bmp);
+            try
+            {
+                Assert.True(m_Shell.ShowInvestigations());
+                Assert.Null(m_Shell.NewInvestigation("Gate snapshot", "Picture of the gate"));
+                Assert.Equal("Gate snapshot", Eventually(() => new[] { m_Shell.Current() }, "Gate snapshot").Single());
+
+                m_Shell.AddImageAttachment(file, "Van at the gate", "Taken by the guard");
+                Assert.Equal(new[] { "Van at the gate" }, Eventually(m_Shell.Listed, "Van at the gate"));
+                m_Shell.Save("Picture added");
+
+                Assert.Contains("Van at the gate: Taken by the guard",
+                    Eventually(() => m_Shell.OnSite("Gate snapshot").Take(1).ToArray(), "Van at the gate: Taken by the guard"));
+                m_Shell.Open("Gate snapshot");
+                m_Shell.Delete();
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
 }
 }
