@@ -36,6 +36,7 @@ namespace Syravex.Video.Modules.OutputRelays.Services
 
             List<IReviewOutputRelay> outputs = new List<IReviewOutputRelay>();
             IOutputRelayManager outputRelayManager = GetOutputRelayManager(camera.SiteID);
+            if (outputRelayManager == null) return outputs;
             // Camera resource IDs must parse as integers, or int.Parse throws FormatException.
             DataObjectCollection  objRelays = outputRelayManager.GetOutputRelaysByCameraID(int.Parse(camera.ResourceID));
             foreach (IOutputRelay extOutpoutRelay in objRelays)
@@ -54,7 +55,8 @@ namespace Syravex.Video.Modules.OutputRelays.Services
 
         /// <summary>
         /// Copies the client state into the site object and saves it; with no site object nothing
-        /// is saved, and true is returned either way.
+        /// is saved and true is returned; with the site unknown or not online nothing is saved and
+        /// false is returned.
         /// </summary>
         public bool SetOutputRelayState(IReviewOutputRelay outputRelay)
         {
@@ -71,6 +73,7 @@ namespace Syravex.Video.Modules.OutputRelays.Services
                     updatedRelay.State = OutputRelayStates.Off;
                 }
                 IOutputRelayManager outputRelayManager = GetOutputRelayManager(outputRelay.SiteID);
+                if (outputRelayManager == null) return false;
                 outputRelayManager.UpdateOutputRelay(updatedRelay);
             }
             return true;
