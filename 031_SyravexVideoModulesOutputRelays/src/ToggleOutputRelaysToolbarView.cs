@@ -72,9 +72,9 @@ namespace Syravex.Video.Modules.OutputRelays
         }
 
         /// <summary>
-        /// The relay object in the row's Tag gets the new state before the service call and keeps
-        /// it even if the call returns false, so the buttons follow the requested state while the
-        /// State column keeps the old text.
+        /// The relay object in the row's Tag gets the new state before the service call and gets
+        /// its previous state back if the call returns false, so the buttons and the State column
+        /// keep showing the state the relay still has.
         /// </summary>
         private void SetOutputRelay(Boolean state)
         {
@@ -83,6 +83,7 @@ namespace Syravex.Video.Modules.OutputRelays
             if (m_outputRelayListView.SelectedItems.Count > 0)
             {
                 IReviewOutputRelay outputRelay = (IReviewOutputRelay)m_outputRelayListView.SelectedItems[0].Tag;
+                Boolean previousState = outputRelay.State;
                 outputRelay.State = state;
                 if (_presenter.SetOutputRelay(outputRelay))
                 {
@@ -98,6 +99,10 @@ namespace Syravex.Video.Modules.OutputRelays
                         m_outputRelayListView.SelectedItems[0].SubItems[1].Text = 
                             ReviewLocalizationManager.Instance.LocalizeString("output relay closed");
                     }                    
+                }
+                else
+                {
+                    outputRelay.State = previousState;
                 }
                 EnableDisableButtons();
             }
