@@ -155,7 +155,7 @@ namespace Syravex.Video.Modules.Recorded
 
 
 
-            if (currentMediaContent.DigitalPreset == null)
+            if (currentMediaContent == null || currentMediaContent.DigitalPreset == null)
             {
                 // When switching from live, segments without video are always allowed.
                 mediaToOpen = new ReviewRecordedMediaContent(openCamera, start, end, seekTime, ReviewHelper.Instance.DateTimeManager.TimeZoneMode, true);
