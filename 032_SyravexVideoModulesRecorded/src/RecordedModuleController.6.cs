@@ -89,9 +89,9 @@ namespace Syravex.Video.Modules.Recorded
                     }
                 }
 
-                // Save runs for any result other than a cancel, including results other than OK,
+                // Save runs only for an OK result,
                 // and only after every check has had the chance to set Cancel.
-                if (e.Cancel == false)
+                if (e.Cancel == false && e.DialogResult == DialogResult.OK)
                 {
                     m_RecordedQueryTime.Presenter.Save(isAmbiguous);
                 }
