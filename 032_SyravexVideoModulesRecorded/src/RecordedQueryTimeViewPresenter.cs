@@ -82,6 +82,8 @@ namespace Syravex.Video.Modules.Recorded
                 WorkItem.RootWorkItem.State["RecordedTimeZoneMode"] = m_TimeZoneMode;
                 // This writes into the shared store entry, so the reset is kept for the site after
                 // the view closes.
+                if (!s_ConfigurationStore.ContainsKey(m_CurrentSiteID))
+                    s_ConfigurationStore.Add(m_CurrentSiteID, new RecordedTimeViewInformation());
                 RecordedTimeViewInformation info    = s_ConfigurationStore[m_CurrentSiteID];
                 info.StopDateTime                   = SitesService.GetSiteSystemTime(m_CurrentSiteID);
                 info.StartDateTime                  = info.StopDateTime.Subtract(TimeSpan.FromMinutes(5));
@@ -105,6 +107,8 @@ namespace Syravex.Video.Modules.Recorded
             {
                 m_TimeZoneMode = ReviewTimeZoneMode.Site;
                 WorkItem.RootWorkItem.State["RecordedTimeZoneMode"] = m_TimeZoneMode;
+                if (!s_ConfigurationStore.ContainsKey(m_CurrentSiteID))
+                    s_ConfigurationStore.Add(m_CurrentSiteID, new RecordedTimeViewInformation());
                 RecordedTimeViewInformation info = s_ConfigurationStore[m_CurrentSiteID];
                 info.StopDateTime = SitesService.GetSiteSystemTime(m_CurrentSiteID);
                 info.StartDateTime = info.StopDateTime.Subtract(TimeSpan.FromMinutes(5));
