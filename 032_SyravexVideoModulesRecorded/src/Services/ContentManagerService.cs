@@ -133,6 +133,11 @@ namespace Syravex.Video.Modules.Recorded.Services
 
             IContentManager contentManager = GetContentManager(camera.SiteID);
 
+            if (contentManager == null)
+            {
+                return null;
+            }
+
             return contentManager.BeginGetAvailableRecordingsRange(nextivaCamera, asyncCallback, contentManager);
         }
 
