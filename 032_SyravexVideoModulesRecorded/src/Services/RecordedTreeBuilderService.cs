@@ -60,7 +60,7 @@ namespace Syravex.Video.Modules.Recorded.Services
             // Only recorded content carries a digital preset. An empty or null preset ID leaves
             // DigitalPresetID unset on the row data.
             IReviewRecordedMediaContent ircMedia = content as IReviewRecordedMediaContent;
-            if(!string.IsNullOrEmpty(ircMedia.DigitalPresetID))
+            if(ircMedia != null && !string.IsNullOrEmpty(ircMedia.DigitalPresetID))
             {
                 data.DigitalPresetID = ircMedia.DigitalPresetID;
             }
