@@ -217,15 +217,15 @@ namespace Syravex.Vms.Security
             ver = new System.Version(0, 0, 0, 0);
 
             char[] sep = new char[] { '_' };
-            string[] adaptorPathTokens = adaptorPath.Split(sep, StringSplitOptions.RemoveEmptyEntries);
-            if (adaptorPathTokens.Length != 2)
+            string[] adaptorPathTokens = Path.GetFileName(adaptorPath).Split(sep, StringSplitOptions.RemoveEmptyEntries);
+            if (adaptorPathTokens.Length < 2)
             {
                 return false;
             }
 
             try
             {
-                ver = new System.Version(adaptorPathTokens[1]);
+                ver = new System.Version(adaptorPathTokens[adaptorPathTokens.Length - 1]);
                 return true;
             }
             catch (Exception)
@@ -400,8 +400,8 @@ namespace Syravex.Vms.Security
                     {
                         m_isResource = true;
                         // Assumes the third part is the culture. A resources name with fewer than
-                        // three parts throws IndexOutOfRangeException here.
-                        m_culture = m_tokens[2];
+                        // three parts gets an empty culture.
+                        m_culture = m_tokens.Length > (int)AssemblyTokens.Culture ? m_tokens[(int)AssemblyTokens.Culture] : string.Empty;
                         string[] cultureTokens = m_culture.Split(new char[] { '=' });
                         if (cultureTokens.Length == 2)
                         {
