@@ -163,7 +163,7 @@ namespace Syravex.VideoSolutions.Services.ContentManager.Common
                 {
                     //Find hdrl list
                     WindowsMMInterface.MMCKINFO hdrlListInfo = new WindowsMMInterface.MMCKINFO();
-                    hdrlListInfo.ckid = AviFileHandler.mmioStringToFOURCC("hdrl", 0);
+                    hdrlListInfo.fccType = AviFileHandler.mmioStringToFOURCC("hdrl", 0);
                     result = WindowsMMInterface.mmioDescend(handle, ref hdrlListInfo, ref riffChunkInfo, WindowsMMInterface.MMIO_FINDLIST);
                     if (result == 0)
                     {
