@@ -139,7 +139,7 @@ namespace Syravex.Video.Modules.Ptz
                     {
                         IReviewCamera eventCamera = ((IReviewLiveMediaContent)tileAsPlayer.PlayingItem).ContentItem as IReviewCamera;
                         // eventCamera is null when the live item is not a camera.
-                        if (eventCamera.ResourceID == camera.ResourceID)
+                        if (eventCamera != null && eventCamera.ResourceID == camera.ResourceID)
                         {
                             UpdatePtzLockState(status, tileAsPlayer, GetPtzButtonFromTearOff(tileAsPlayer), GetPtzBarFromTearOff(tileAsPlayer), true, true);
                         }

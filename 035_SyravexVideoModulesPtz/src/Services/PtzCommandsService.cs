@@ -1127,7 +1127,7 @@ namespace Syravex.Video.Modules.Ptz.Services
 
                     // If more than one open live tile shows the camera, the last one in the
                     // enumeration is selected.
-                    if (camera.ResourceID == serviceCamera.ResourceID && camera.SiteID == serviceCamera.SiteResourceID)
+                    if (camera != null && camera.ResourceID == serviceCamera.ResourceID && camera.SiteID == serviceCamera.SiteResourceID)
                         foundTile = tile;
                 }
             }
