@@ -140,8 +140,24 @@ namespace Syravex.Video.Modules.Ptz
             };
             // The timer callback runs on a thread-pool thread, so the change is marshalled
             // synchronously to the UI thread. Invoke throws if the control's handle has not been
-            // created or has been destroyed.
-            this.Invoke(hideDelegate);
+            // created or has been destroyed; then only the flag is cleared.
+            if (!this.IsHandleCreated || this.IsDisposed)
+            {
+                m_ShowOverlay = false;
+                return;
+            }
+            try
+            {
+                this.Invoke(hideDelegate);
+            }
+            catch (ObjectDisposedException)
+            {
+                m_ShowOverlay = false;
+            }
+            catch (InvalidOperationException)
+            {
+                m_ShowOverlay = false;
+            }
         }
 
         /// <summary>
