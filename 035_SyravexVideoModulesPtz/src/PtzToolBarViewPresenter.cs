@@ -136,16 +136,10 @@ namespace Syravex.Video.Modules.Ptz
             try
             {
                 // The pattern check can be slow, because it asks the camera for its pattern count.
-                // It runs on a pool thread, so m_IsPatternsSupported is written later, from that
-                // thread. Code that reads the flag right after this method returns on the UI
-                // thread sees the value it held at that moment.
-                GenericEventHandler asyncPatternsCapabilitiesDelegate = delegate()
-                {
-                    CheckPatternsSupport();
-                };
-                // No completion callback is passed, so EndInvoke is never called.
-                // CheckPatternsSupport therefore catches every exception itself.
-                asyncPatternsCapabilitiesDelegate.BeginInvoke(null, null);
+                // It runs on the calling thread, so m_IsPatternsSupported is set before this
+                // method returns and code that reads the flag afterwards sees the probe result.
+                // CheckPatternsSupport catches every exception itself.
+                CheckPatternsSupport();
 
                 // A null service counts as "not supported", so a missing menu service disables the
                 // menu instead of throwing.
@@ -184,8 +178,7 @@ namespace Syravex.Video.Modules.Ptz
             }
             catch (Exception ex)
             {
-                // Any failure while probing turns every optional feature off, including patterns,
-                // whose own probe may still be running on the pool thread.
+                // Any failure while probing turns every optional feature off, including patterns.
                 m_IsPatternsSupported = false;
                 m_IsMenuSupported = false;
                 m_IsPresetSupported = false;
@@ -312,8 +305,7 @@ namespace Syravex.Video.Modules.Ptz
                         ((m_CommandsCapabilities & ReviewPtzCommandsCapabilities.IRISCLOSE) ==
                         ReviewPtzCommandsCapabilities.IRISCLOSE));
 
-                    // These read the cached feature flags. The pattern flag may still be false
-                    // here if the background probe has not finished yet.
+                    // These read the cached feature flags.
                     View.CmbPatterns.Enabled = m_IsPatternsSupported;
                     View.PatternBtn.Enabled = m_IsPatternsSupported;
 
@@ -586,7 +578,7 @@ namespace Syravex.Video.Modules.Ptz
                 {
                     View.FocusButton.MinusButton.Enabled = View.FocusButton.PlusButton.Enabled = supportManualFoucs;
                 }
-                View.FocusButton.MinusButton.Enabled = View.FocusButton.PlusButton.Enabled = true;
+                View.FocusButton.MinusButton.Enabled = View.FocusButton.PlusButton.Enabled = View.FocusButton.PlusButton.Enabled && bEnable;
                 View.PtzLockBtn.Enabled = bEnable;
                 // The iris control follows bEnable only when the camera has an iris capability.
                 // Otherwise it stays disabled whatever bEnable is.
