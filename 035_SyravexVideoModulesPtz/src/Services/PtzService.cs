@@ -39,11 +39,12 @@ namespace Syravex.Video.Modules.Ptz.Services
 
         private MultiSiteHelper                                         m_MultiSiteManager;
         private ExecutionDispatcher<ICameraManager>                     m_Dispatcher;
+        private SynchronizedDictionary<ExecutionDispatcher<ICameraManager>, IReviewCamera> m_PendingPtzCameras = new SynchronizedDictionary<ExecutionDispatcher<ICameraManager>, IReviewCamera>();
 
         /// <summary>
-        /// Only one asynchronous creation is tracked at a time. Starting a second one before the
-        /// first completes overwrites this camera and the dispatcher, so the first result is stored
-        /// under the second camera.
+        /// Only the latest asynchronous creation is held here and in m_Dispatcher. Starting a second
+        /// one before the first completes overwrites this camera and the dispatcher; each
+        /// dispatcher's own camera is kept in m_PendingPtzCameras.
         /// </summary>
         private IReviewCamera                                           m_CurrentPtzCamera		    = null;
 
@@ -137,11 +138,11 @@ namespace Syravex.Video.Modules.Ptz.Services
                 }
                 else
                 {
-                    if (m_Dispatcher != null)
+                    if (m_Dispatcher != null && new CameraComparer().Equals(m_CurrentPtzCamera, camera))
                     {
                         // No manager exists yet, so this cancels a creation that may still be
-                        // running. Its dispatcher is the one stored in m_Dispatcher, which may
-                        // belong to another camera.
+                        // running. Its dispatcher is the one stored in m_Dispatcher, and it
+                        // belongs to this camera.
                         CancelPtzCameraManagerCreation();
                     }
                 }
@@ -365,6 +366,7 @@ namespace Syravex.Video.Modules.Ptz.Services
             // The handler unsubscribes and disposes in its finally block. A cancelled dispatcher
             // that never completes is set to null without being disposed.
             m_Dispatcher.OnOperationCompleted   += new OperationCompletedEventHandler(OnGetPtzManagerOperationCompleted);
+            m_PendingPtzCameras[m_Dispatcher]   = camera;
             // This call starts the operation. Its result arrives in
             // OnGetPtzManagerOperationCompleted, not here.
             m_Dispatcher.Proxy.GetPtzManager(nextivaCamera);
@@ -394,15 +396,16 @@ namespace Syravex.Video.Modules.Ptz.Services
                     else
                     {
                         IPtzManager manager                 = result.Result as IPtzManager;
+                        IReviewCamera ptzCamera             = m_PendingPtzCameras[dispatcher];
 
                         // Skips the add if another path already registered this camera. In that
                         // case the new manager is dropped and no created event is raised.
-                        if (!PtzManagers.ContainsKey(m_CurrentPtzCamera))
+                        if (!PtzManagers.ContainsKey(ptzCamera))
                         {
-                            ReviewHelper.Instance.WriteToLog(TraceLevel.Verbose, "Adding PTZManager to dictionary. camera = " + m_CurrentPtzCamera.Name);
+                            ReviewHelper.Instance.WriteToLog(TraceLevel.Verbose, "Adding PTZManager to dictionary. camera = " + ptzCamera.Name);
                             // test the camera again - another thread can add it at the moment.
-                            PtzManagers.Add(m_CurrentPtzCamera, manager);
-                            OnPtzCameraManagerCreated(m_CurrentPtzCamera);
+                            PtzManagers.Add(ptzCamera, manager);
+                            OnPtzCameraManagerCreated(ptzCamera);
                         }
                     }
                 }
@@ -416,11 +419,13 @@ namespace Syravex.Video.Modules.Ptz.Services
             }
             finally
             {
-                // Acts on m_Dispatcher rather than the sender. If a cancel has already set the
-                // field to null, this throws.
-                m_Dispatcher.OnOperationCompleted   -= new OperationCompletedEventHandler(OnGetPtzManagerOperationCompleted);
-                m_Dispatcher.Dispose();
-                m_Dispatcher                        = null;
+                // Acts on the sender. The field is cleared only when it still holds the sender.
+                ExecutionDispatcher<ICameraManager> completed = sender as ExecutionDispatcher<ICameraManager>;
+                completed.OnOperationCompleted      -= new OperationCompletedEventHandler(OnGetPtzManagerOperationCompleted);
+                completed.Dispose();
+                m_PendingPtzCameras.Remove(completed);
+                if (m_Dispatcher == completed)
+                    m_Dispatcher                    = null;
             }
         }//eof func
 
