@@ -49,20 +49,19 @@ namespace Syravex.Video.Modules.Ptz.Services
 
             try
             {
-                // The dispatcher and helper are stored in fields, so concurrent calls on one
-                // instance overwrite each other's dispatcher.
-                m_MultiSiteManager = m_WorkItem.RootWorkItem.State["MultiSiteManager"] as MultiSiteHelper;
+                // The dispatcher and helper are held in locals, so each call uses its own dispatcher.
+                MultiSiteHelper multiSiteManager = m_WorkItem.RootWorkItem.State["MultiSiteManager"] as MultiSiteHelper;
                 ReviewHelper.Instance.WriteToLog(TraceLevel.Verbose, "PTZ - GetPtzCameraManager");
                 // The dispatcher is scoped to the camera's own site, using a single connection.
-                m_Dispatcher = m_MultiSiteManager.CreateExecutionDispatcher<ICameraManager>(new string[] { camera.SiteID }, MultiSiteExecutionMode.SingleConnection);
+                ExecutionDispatcher<ICameraManager> dispatcher = multiSiteManager.CreateExecutionDispatcher<ICameraManager>(new string[] { camera.SiteID }, MultiSiteExecutionMode.SingleConnection);
 
                 IEntityTranslatorService svcEntity = ReviewHelper.Instance.WorkItem.Services.Get<IEntityTranslatorService>();
                 ICamera cameraOM = svcEntity.Translate<ICamera>(camera);
-                m_Dispatcher.Proxy.GetPtzManager(cameraOM);
+                dispatcher.Proxy.GetPtzManager(cameraOM);
                 // Waits for the remote call with a 3000 timeout. GetResult(0) reads the result for
                 // the only site requested.
-                m_Dispatcher.WaitForCompletion(3000);
-                IPtzManager ret = m_Dispatcher.GetResult(0).Result as IPtzManager;
+                dispatcher.WaitForCompletion(3000);
+                IPtzManager ret = dispatcher.GetResult(0).Result as IPtzManager;
 
                 if (ret == null)
                 {
@@ -83,9 +82,6 @@ namespace Syravex.Video.Modules.Ptz.Services
                 return null;
             }
         }
-
-		private MultiSiteHelper m_MultiSiteManager;
-		private ExecutionDispatcher<ICameraManager> m_Dispatcher;
 
 		#endregion
 
