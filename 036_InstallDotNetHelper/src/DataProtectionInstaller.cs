@@ -37,13 +37,13 @@ namespace InstallDotNetHelper
         public string GetPassPhrase()
         {
             string returnValue = string.Empty;
-            // The parent key is opened read-only. The child key below is opened writable, so
-            // reading the passphrase needs write access to that key.
+            // The parent key is opened read-only. The child key below is also opened read-only, so
+            // reading the passphrase needs only read access to that key.
             using (RegistryKey SyravexReg = Registry.LocalMachine.OpenSubKey(@"Software\" + SyravexKey, false))
             {
                 if (SyravexReg != null)
                 {
-                    using (RegistryKey NextvaReg = SyravexReg.OpenSubKey(DranenorKey, true))
+                    using (RegistryKey NextvaReg = SyravexReg.OpenSubKey(DranenorKey, false))
                     {
                         if (NextvaReg != null)
                         {
