@@ -51,7 +51,7 @@ namespace InstallDotNetHelper
             SID_NAME_USE sidUse;
 
             // S-1-5-32-544
-            byte[] sid = new byte[14] {1,2,0,0,0,0,0,5,32,0,0,0,32,2};
+            byte[] sid = new byte[16] {1,2,0,0,0,0,0,5,32,0,0,0,32,2,0,0};
 
             int err = NO_ERROR;
             // The first call starts with default-capacity buffers. On ERROR_INSUFFICIENT_BUFFER
