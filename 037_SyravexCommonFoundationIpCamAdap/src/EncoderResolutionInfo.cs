@@ -99,10 +99,9 @@ namespace Syravex.CommonFoundation.IpCamAdaptorCfg
         {
             unchecked
             {
-                // FrameRates.GetHashCode depends on the array's identity, so two equal objects
-                // with separate arrays usually hash differently. Keep this in mind before using
-                // these as dictionary keys.
-                return (ResolutionID.GetHashCode()*397 ^ Resolution.GetHashCode())*397 ^ FrameRates.GetHashCode();
+                // Only the number of frame rates is hashed, since Equals ignores order and
+                // multiplicity of the values and requires the counts to match.
+                return (ResolutionID.GetHashCode()*397 ^ Resolution.GetHashCode())*397 ^ FrameRates.Length;
             }
         }
     }
