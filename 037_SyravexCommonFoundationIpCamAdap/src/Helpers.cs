@@ -69,6 +69,10 @@ namespace Syravex.CommonFoundation.IpCamAdaptorCfg
             {
                 return VideoCompressionMode.MJPEG;
             }
+            if (ToString(VideoCompressionMode.PCM_9_6MSec) == compressionModeAsString)
+            {
+                return VideoCompressionMode.PCM_9_6MSec;
+            }
             if (ToString(VideoCompressionMode.PCM_9_6KBitsSec_Multicast).Contains(compressionModeAsString))
             {
                 return VideoCompressionMode.PCM_9_6KBitsSec_Multicast;
