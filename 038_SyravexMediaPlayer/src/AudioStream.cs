@@ -168,10 +168,9 @@ namespace Syravex.MediaPlayer
             // Reads 0 when the stream has no media source.
             double res = 0;
             InternalMediaSource mediaSource = m_mediaSource;
-            if (mediaSource != null)
+            if (mediaSource != null && mediaSource.MediaFrameworkServiceProvider != null && mediaSource.MediaFrameworkServiceProvider.PlayerBufferFullnessService != null)
             {
-                // Only the source is null-checked here; the service provider and fullness service
-                // are used directly.
+                // The source, service provider and fullness service are all null-checked here.
                 res = mediaSource.MediaFrameworkServiceProvider.PlayerBufferFullnessService.CalcAudioBufferFullness();
             }
             return res;
