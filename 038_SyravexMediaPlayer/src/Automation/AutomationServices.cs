@@ -2,6 +2,7 @@ using System;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.InteropServices;
 using System.Security;
+using System.Threading;
 
 namespace Syravex.MediaPlayer.Automation
 {
@@ -17,8 +18,8 @@ namespace Syravex.MediaPlayer.Automation
         public DateTime? TransactionStart { get; internal set; }
         public DateTime? CurrentPosition { get; internal set; }
         /// <summary>
-        /// Count of open AutomationTransaction scopes sharing this state. Only the first open sets
-        /// the thread-local copy, and only the last close clears it.
+        /// Count of open AutomationTransaction scopes sharing this state. Each open sets the
+        /// current thread's copy, and each close restores that thread's previous copy.
         /// </summary>
         internal int Usage = 0;
 
@@ -129,11 +130,12 @@ namespace Syravex.MediaPlayer.Automation
 
     /// <summary>
     /// Scope that makes a state the current thread's non-persistent state for its lifetime. Nested
-    /// scopes on the same state share one registration through Usage.
+    /// scopes on the same state are counted through Usage.
     /// </summary>
     public class AutomationTransaction : IDisposable
     {
         private PersistentAutomationState m_state;
+        private PersistentAutomationState m_previous;
 
         public AutomationTransaction(PersistentAutomationState state)
         {
@@ -149,8 +151,9 @@ namespace Syravex.MediaPlayer.Automation
                 if (!m_state.TransactionStart.HasValue)
                     m_state.TransactionStart = DateTime.Now;
 
-                if (m_state.Usage++ == 0)
-                    AutomationServices.SetNonPersistentState(m_state);
+                m_previous = AutomationServices.GetNonPersistentState();
+                Interlocked.Increment(ref m_state.Usage);
+                AutomationServices.SetNonPersistentState(m_state);
             }
         }
 
@@ -172,11 +175,12 @@ namespace Syravex.MediaPlayer.Automation
                 // For example, two nested scopes count Usage up 0→1→2. The inner Dispose brings it
                 // to 1 and keeps the state. The outer Dispose brings it to 0 and clears the
                 // thread-local state.
-                if (--m_state.Usage == 0)
+                if (Interlocked.Decrement(ref m_state.Usage) == 0)
                 {
                     m_state = null;
                     AutomationServices.ClearNonPersistentState();
                 }
+                AutomationServices.SetNonPersistentState(m_previous);
             }
         }
     }
