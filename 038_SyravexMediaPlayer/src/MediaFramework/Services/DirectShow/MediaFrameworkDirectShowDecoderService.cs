@@ -73,9 +73,14 @@ namespace Syravex.MediaPlayer.MediaFramework.Services.DirectShow
                 try
                 {
                     vvsMediaDecoder = GetPlugin<IVVSMediaDecoder>();
-                    // The returned interface is the same COM object that the finally block
-                    // releases before the caller gets it.
-                    return vvsMediaDecoder as IVMSPerformance;
+                    // The returned interface is the same COM object, so it is handed to the
+                    // caller unreleased; the finally block releases it only when not returned.
+                    IVMSPerformance performance = vvsMediaDecoder as IVMSPerformance;
+                    if (performance != null)
+                    {
+                        vvsMediaDecoder = null;
+                    }
+                    return performance;
                 }
                 catch (Exception ex)
                 {
