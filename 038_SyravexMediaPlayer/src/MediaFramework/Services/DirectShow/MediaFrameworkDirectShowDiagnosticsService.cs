@@ -376,8 +376,8 @@ namespace Syravex.MediaPlayer.MediaFramework.Services.DirectShow
         #region Members
         private void m_onDistroyEvent(int iParam1, long lParam2)
         {
-            // Unsubscribes first so the handler runs at most once, then drops the cached IQualProp
-            // so QualProp refetches it from a new graph.
+            // Unsubscribes first so the handler runs once per cached IQualProp, then drops it so
+            // QualProp refetches it from a new graph and subscribes again.
             m_graphService.OnDistroyEvent -= m_onDistroyEvent;
             if (m_qualProp != null)
             {
@@ -398,7 +398,16 @@ namespace Syravex.MediaPlayer.MediaFramework.Services.DirectShow
             {
                 // Fetched lazily and cached. A null result is not cached, so the fetch is retried
                 // on the next read.
-                return m_qualProp ?? (m_qualProp = GetPlugin< IQualProp>());
+                if (m_qualProp == null)
+                {
+                    m_qualProp = GetPlugin< IQualProp>();
+                    if (m_qualProp != null)
+                    {
+                        m_graphService.OnDistroyEvent -= m_onDistroyEvent;
+                        m_graphService.OnDistroyEvent += m_onDistroyEvent;
+                    }
+                }
+                return m_qualProp;
             }
         }
 
