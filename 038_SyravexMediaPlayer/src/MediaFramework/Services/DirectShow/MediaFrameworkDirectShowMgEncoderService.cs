@@ -453,7 +453,10 @@ namespace Syravex.MediaPlayer.MediaFramework.Services.DirectShow
 				try
 				{
 					encoder = GetPlugin<IVVSMediaEncoderStats>();
-					return encoder as IVMSPerformance;
+					var performance = encoder as IVMSPerformance;
+					// The returned reference stays alive for the caller, so it is not released here.
+					if (performance != null) encoder = null;
+					return performance;
 				}
 				catch (Exception ex)
 				{
@@ -471,7 +474,7 @@ namespace Syravex.MediaPlayer.MediaFramework.Services.DirectShow
 		/// <summary>
 		/// Returns default(T), which is null for the interface types used here, when there is no
 		/// graph service. Each call fetches a fresh reference from the graph, which is why every
-		/// member releases what it gets.
+		/// member releases what it gets, except what Performance hands to the caller.
 		/// </summary>
 		T GetPlugin<T>()
 		{
