@@ -20,6 +20,7 @@ namespace Syravex.MediaPlayer
         #endregion
         protected AsyncInvoker m_AsyncInvoker;
         protected bool m_bIsAsyncInvokerOwner;
+        private AsyncInvoker m_ownedAsyncInvoker;
         #region Properties
 
         private readonly int m_videoControlId;
@@ -91,6 +92,7 @@ namespace Syravex.MediaPlayer
                 m_AsyncInvoker = new AsyncInvoker(this as IAsyncInvokerCallback,m_videoControlId);
                 m_AsyncInvoker.InvokeError += new AsyncInvoker.InvokeErrorDelegate(m_AsyncInvoker_InvokeError);
                 m_bIsAsyncInvokerOwner = true;
+                m_ownedAsyncInvoker = m_AsyncInvoker;
             }
             else
             {
@@ -133,10 +135,14 @@ namespace Syravex.MediaPlayer
         /// </summary>
         protected virtual void OnDispose()
         {
-            if (m_bIsAsyncInvokerOwner && m_AsyncInvoker != null)
+            if (m_bIsAsyncInvokerOwner && m_ownedAsyncInvoker != null)
             {
-                Unload( ExecutionMode.Sync );
-                m_AsyncInvoker.Dispose();
+                if (m_AsyncInvoker != null)
+                {
+                    Unload( ExecutionMode.Sync );
+                }
+                m_ownedAsyncInvoker.Dispose();
+                m_ownedAsyncInvoker = null;
             }
         }
         #endregion
