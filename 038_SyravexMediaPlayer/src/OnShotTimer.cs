@@ -176,6 +176,7 @@ namespace Syravex.MediaPlayer
                     // Clamped to zero, so an overdue action fires at once instead of getting a
                     // negative due time.
                     long delayToResume = Math.Max(0, m_actionWaitTime - m_timePassedBeforePause);
+                    m_lastRequest = DateTime.Now.AddMilliseconds(-m_timePassedBeforePause);
                     EtwLogger.EtwLog(c_etwSourceId, c_etwResumeEventId, -1, (uint)GetHashCode(), delayToResume, 0L);
                     m_timer.Change(delayToResume, 0);
                 }
@@ -215,10 +216,12 @@ namespace Syravex.MediaPlayer
 
         public void control_Error(IMediaControl sender, IMediaSource source, Exception e)
         {
-            // An error only unsubscribes without resuming, so the pause taken in DeferPreroll
-            // stays in place.
+            // An error unsubscribes and releases the pause taken in DeferPreroll.
             if (sender != null)
+            {
                 Unregister(sender);
+                Resume();
+            }
         }
 
 
