@@ -129,7 +129,7 @@ namespace Syravex.Logging
                 // The prefix becomes part of the format string, so a brace in the prefix is read
                 // as a placeholder. For example, a prefix of "[{0}] " with args ("x") yields "[x]
                 // " before the message.
-                m_log.Debug(string.Format(Prefix + message, args));
+                m_log.Debug(args != null && args.Length == 0 ? Prefix + message : string.Format(Prefix + message, args));
             }
         }
 
@@ -153,7 +153,7 @@ namespace Syravex.Logging
             {
                 // Formats like the other params overloads; a format error throws here instead of
                 // being logged.
-                m_log.Warn(string.Format(Prefix + message, args));
+                m_log.Warn(args != null && args.Length == 0 ? Prefix + message : string.Format(Prefix + message, args));
             }
         }
 
@@ -186,7 +186,7 @@ namespace Syravex.Logging
         {
             if (m_log.IsInfoEnabled)
             {
-                m_log.Info(string.Format(Prefix + message, args));
+                m_log.Info(args != null && args.Length == 0 ? Prefix + message : string.Format(Prefix + message, args));
             }
         }
 
@@ -230,7 +230,7 @@ namespace Syravex.Logging
         {
             if (m_log.IsErrorEnabled)
             {
-                m_log.Error(string.Format(Prefix + message, args));
+                m_log.Error(args != null && args.Length == 0 ? Prefix + message : string.Format(Prefix + message, args));
             }
         }
 
@@ -252,7 +252,7 @@ namespace Syravex.Logging
         {
             if (m_log.IsFatalEnabled)
             {
-                m_log.Fatal(string.Format(Prefix + message, args));
+                m_log.Fatal(args != null && args.Length == 0 ? Prefix + message : string.Format(Prefix + message, args));
             }
         }
 
