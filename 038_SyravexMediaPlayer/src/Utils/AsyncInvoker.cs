@@ -411,9 +411,12 @@ namespace Syravex.MediaPlayer.Utils
             // before it has finished.
             ev.release();
             // Dispose here calls Shutdown, which returns at once if shutdown was already flagged;
-            // so on that path, only an invoker not yet shut down is disposed.
+            // the flag is raised first, because a full shutdown run on the loop thread would wait on itself.
             if (bDispose)
+            {
+                m_bShutdown = true;
                 Dispose();
+            }
         }
 
         public void FlushTaskQueue(TransactionCounter tc, bool bDontDispose)
