@@ -73,9 +73,9 @@ namespace Syravex.MediaPlayer.Utils
             EtwLogger.EtwLog((ushort)Diagnostics.Modules.UTIL, (uint)Diagnostics.AppEvents.TransactionCounter_SincreatedWithMode, videoControlId, ContextId, 0, 0);
             m_bDirection = m;
             m_waitCount = count;
-            // The initial state follows the mode: signalled only for SetOnZeroCounts with a zero
+            // The initial state follows the mode: for SetOnZeroCounts signalled only with a zero
             // count; in ResetOnZeroCounts mode a zero count always starts reset.
-            m_event = new ManualResetEvent((byte)m_bDirection == 0 && count == 0);
+            m_event = new ManualResetEvent(((byte)m_bDirection == 0) == (count == 0));
         }
 
         public TransactionCounter(Mode m, int videoControlId)
@@ -131,10 +131,13 @@ namespace Syravex.MediaPlayer.Utils
                     // Only the 0 to 1 transition flips the event, so further addrefs while work is
                     // pending do not touch the handle. Example in SetOnZeroCounts: 0 to 1 resets,
                     // 1 to 2 does nothing.
-                    if ((byte)m_bDirection == 0)
-                        waitHandle.Reset();
-                    else
-                        waitHandle.Set();
+                    lock (waitHandle)
+                    {
+                        if (((byte)m_bDirection == 0) == (Count == 0))
+                            waitHandle.Set();
+                        else
+                            waitHandle.Reset();
+                    }
                 }
             }
 
@@ -168,10 +171,13 @@ namespace Syravex.MediaPlayer.Utils
                 EventWaitHandle waitHandle = Interlocked.CompareExchange<EventWaitHandle>(ref m_event, null, null);
                 if (waitHandle != null)
                 {
-                    if ((byte)m_bDirection == 0)
-                        waitHandle.Set();
-                    else
-                        waitHandle.Reset();
+                    lock (waitHandle)
+                    {
+                        if (((byte)m_bDirection == 0) == (Count == 0))
+                            waitHandle.Set();
+                        else
+                            waitHandle.Reset();
+                    }
                 }
             }
 
