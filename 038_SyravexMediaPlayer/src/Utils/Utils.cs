@@ -57,9 +57,9 @@ namespace Syravex.MediaPlayer.Utils
                 binaryFormatter.Serialize(memStream, o);
                 rep = Convert.ToBase64String(memStream.ToArray(), Base64FormattingOptions.None);
             }
-            catch (Exception err)
+            catch (Exception)
             {
-                rep = err.Message;
+                throw;
             }
 
             return rep;
