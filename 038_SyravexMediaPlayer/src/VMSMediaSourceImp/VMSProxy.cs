@@ -161,7 +161,7 @@ namespace Syravex.MediaPlayer.VMSMediaSourceImp
                 {
                     // Assigning the same object again is a no-op, which avoids unadvising and then
                     // re-advising the same sink.
-                    if (System.Collections.Comparer.Default.Compare(m_ProxyObject, value) == 0)
+                    if (object.Equals(m_ProxyObject, value))
                         return;
 
                     // The sink must be unhooked from the old object before the field changes,
