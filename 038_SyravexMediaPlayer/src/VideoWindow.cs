@@ -1000,7 +1000,7 @@ internal class VideoStreamPointMapper : IVideoStreamPointMapper
             {
                 foreach (IVideoStream stream in m_ConnectedVideoStreams)
                 {
-                    if (stream.VideoPresenter.VideoBounds.IntersectsWith(rect))
+                    if (stream.VideoPresenter != null && stream.VideoPresenter.VideoBounds.IntersectsWith(rect))
                         videoStreams.Add(new VideoStreamPointMapper(stream, ptsClient));
                 }
             }
