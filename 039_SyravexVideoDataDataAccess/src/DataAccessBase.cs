@@ -493,13 +493,14 @@ namespace Syravex.Video.Data.DataAccess
         {
             Session session = OpenSession();
 
-            // The context is built before the transaction begins. When beginning fails, null is
-            // returned, and the using statements in callers then skip Dispose.
+            // The context is built before the transaction begins. When beginning fails, the
+            // session reference is released and an exception is thrown.
             TransactionContext context = new TransactionContext(session);
 
             if (!this.InternalBeginTransaction(session))
             {
-                return null;
+                this.CloseSession();
+                throw new ApplicationException("Cannot begin a transaction.");
             }
 
             return context;
@@ -870,6 +871,7 @@ namespace Syravex.Video.Data.DataAccess
         public long CallUpdate(String sSPName, IList sqlparaps)
         {
             long result;
+            bool pending = false;
 
             try
             {
@@ -877,18 +879,22 @@ namespace Syravex.Video.Data.DataAccess
                 // TransactionContext. The catch must roll back, otherwise the transaction
                 // reference taken above would never be released.
                 this.BeginTransaction();
+                pending = true;
 
                 Session session = this.GetCurrentSession();
 
                 result = this.SPCallInsert(session.DatabaseConnection, session.Transaction, sSPName, CommandType.Text, sqlparaps);
 
+                pending = false;
                 this.EndTransaction(true);
             }
             catch (Exception)
             {
-                // If EndTransaction(true) itself throws, this runs a second EndTransaction on the
-                // same reference.
-                this.EndTransaction(false);
+                // Only a transaction that was begun and not yet ended is rolled back here.
+                if (pending)
+                {
+                    this.EndTransaction(false);
+                }
                 throw;
             }
 
