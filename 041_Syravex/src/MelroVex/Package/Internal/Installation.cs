@@ -123,6 +123,7 @@ namespace Syravex.MelroVex.Package.Internal
 				napFile = new FileStream(Path.Combine(destination.FullName, Path.GetFileName(packageFile.Name)), FileMode.Create, FileAccess.ReadWrite);
 				StreamHelper.CopyStream(packageFile, napFile);
 				napFile.Flush();
+				napFile.Seek(0, SeekOrigin.Begin);
 
 				packageFileUnpack = new UnpackStream(napFile);
 
@@ -211,6 +212,7 @@ namespace Syravex.MelroVex.Package.Internal
 			catch (Exception ex)
 			{
 				ExceptionManager.PublishNow(ex);
+				throw;
 			}
 			finally
 			{
