@@ -704,13 +704,16 @@ namespace Syravex.VideoSolutions
             DebugCounter counter = new DebugCounter();
             counter.Start();
 
-            // Read and created without a lock, so two first callers may each store a new table and
-            // one table is lost.
-            Hashtable cache = (Hashtable)AppDomain.CurrentDomain.GetData("profile.cache");
-            if (cache == null)
+            // Read and created under a lock, so concurrent first callers share a single table.
+            Hashtable cache;
+            lock (s_profileCacheLock)
             {
-                cache = new Hashtable();
-                AppDomain.CurrentDomain.SetData("profile.cache", cache);
+                cache = (Hashtable)AppDomain.CurrentDomain.GetData("profile.cache");
+                if (cache == null)
+                {
+                    cache = new Hashtable();
+                    AppDomain.CurrentDomain.SetData("profile.cache", cache);
+                }
             }
 
             // see if we already have a cached instance of the profile
@@ -766,7 +769,8 @@ namespace Syravex.VideoSolutions
                     // Stored under the returned profile's UniqueId, which may differ from the
                     // requested id, so later lookups by that id hit the cache.
                     uniqueSiteKey = GetMultiSiteUniqueKey(profile.UniqueId, site);
-                    cache[uniqueSiteKey] = profile;
+                    lock (cache.SyncRoot)
+                        cache[uniqueSiteKey] = profile;
                 }
                 globaProfileTest.Append("ServiceId : " + serviceId + " not in sync -- Time to execute : ");
             }
@@ -873,6 +877,8 @@ namespace Syravex.VideoSolutions
         /// </summary>
         private static readonly Dictionary<string, IDirectoryService> s_directoryServiceCache = new Dictionary<string, IDirectoryService>();
         private static readonly object s_directoryServiceLock = new object();
+
+        private static readonly object s_profileCacheLock = new object();
 
         private static IExtendedLog s_logger = GlobalLogManager.GetClassLogger();
 
