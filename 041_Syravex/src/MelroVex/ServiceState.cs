@@ -115,8 +115,10 @@ namespace Syravex.VideoSolutions
                     if (profileManager == null) return false;
 
                     // The reloaded profile replaces this state's Profile even if the second
-                    // attempt fails. A manager miss gives null, which then makes GetService throw.
-                    Profile = profileManager[Profile.UniqueId];
+                    // attempt fails. A manager miss leaves the Profile as it was and returns false.
+                    var refreshedProfile = profileManager[Profile.UniqueId];
+                    if (refreshedProfile == null) return false;
+                    Profile = refreshedProfile;
                     // this could be the local profile manager cache so could still be stale. However the ServiceFactory applies the same function to try to refresh the profile later on.
 
                     service = (IService)ServiceFactory.GetService(typeof(IService), Profile, m_site);
