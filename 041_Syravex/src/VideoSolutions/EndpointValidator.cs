@@ -419,6 +419,7 @@ namespace Syravex.VideoSolutions
         catch (WebException e)
         {
           ExceptionManager.PublishNow(e);
+          if (e.Response != null) e.Response.Close();
           isAlive = false;
         }
 
