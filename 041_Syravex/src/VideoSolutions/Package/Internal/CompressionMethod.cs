@@ -12,7 +12,7 @@ namespace Syravex.VideoSolutions.Package.Internal
         /// <summary>Deflate64</summary>
         Deflate64 = 9,
         /// <summary>BZip2</summary>
-        BZip2 = 11,
+        BZip2 = 12,
         /// <summary>WinZipAES</summary>
         WinZipAES = 99,
     }
