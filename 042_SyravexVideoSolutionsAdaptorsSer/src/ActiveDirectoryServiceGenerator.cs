@@ -55,6 +55,7 @@ namespace Syravex.VideoSolutions.Adaptors.Services.ActiveDirectory {
 				strError = "Unable to create a service representative profile from the file {0}.";
 				strError = String.Format(strError, profileFile);
 				s_logger.SystemLogger.Error(strError);
+				return false;
 			}
 
 			profileFromRepository = m_profileManager.GetProfile(profileFromTempate.UniqueId);
@@ -67,8 +68,12 @@ namespace Syravex.VideoSolutions.Adaptors.Services.ActiveDirectory {
 			}
 			else {
 				// Merging yields the repository profile only when versions match; otherwise it
-				// gives null, and that null is what gets registered.
+				// gives null, and nothing is registered.
 				m_serviceRepresentativeProfile = MergeProfiles(profileFromTempate, profileFromRepository);
+				if (m_serviceRepresentativeProfile == null) {
+					s_logger.SystemLogger.Error(String.Format("The stored service representative profile version differs from the file {0}.", profileFile));
+					return false;
+				}
 			}
 
 			result = m_agentService.RegisterService(m_serviceRepresentativeProfile);
@@ -79,7 +84,10 @@ namespace Syravex.VideoSolutions.Adaptors.Services.ActiveDirectory {
 		public override bool Stop() {
 			// Unregisters the same profile instance that Start registered, so Start must run
 			// first.
-			m_agentService.UnregisterService(m_serviceRepresentativeProfile, true, false);
+			if (m_serviceRepresentativeProfile != null) {
+				m_agentService.UnregisterService(m_serviceRepresentativeProfile, true, false);
+				m_serviceRepresentativeProfile = null;
+			}
 			return true;
 		}
 
