@@ -119,10 +119,10 @@ namespace Syravex.VideoSolutions.Adaptors.Services.Vsip.VsipProtocol
                 {
                     case VsipMessageIds.VulcanStreamerRequest:
                         {
-                            uint reserved = Convert.ToUInt32(IPAddress.HostToNetworkOrder(m_reader.ReadInt32()));
-                            ushort httpPort = Convert.ToUInt16(IPAddress.HostToNetworkOrder(m_reader.ReadInt16()));
-                            ushort clientId = Convert.ToUInt16(IPAddress.HostToNetworkOrder(m_reader.ReadInt16()));
-                            ushort unknown2 = Convert.ToUInt16(IPAddress.HostToNetworkOrder(m_reader.ReadInt16()));
+                            uint reserved = unchecked((uint)IPAddress.HostToNetworkOrder(m_reader.ReadInt32()));
+                            ushort httpPort = unchecked((ushort)IPAddress.HostToNetworkOrder(m_reader.ReadInt16()));
+                            ushort clientId = unchecked((ushort)IPAddress.HostToNetworkOrder(m_reader.ReadInt16()));
+                            ushort unknown2 = unchecked((ushort)IPAddress.HostToNetworkOrder(m_reader.ReadInt16()));
 
                             msg.m_unknown.SetAvailableLength(m_streamLength - 10 - 7);
                             m_reader.Read(msg.m_unknown.Data, 0, m_streamLength - 10 - 7);
@@ -139,7 +139,7 @@ namespace Syravex.VideoSolutions.Adaptors.Services.Vsip.VsipProtocol
 
                     case VsipMessageIds.VulcanStreamerData:
                         {
-                            uint vulcanStreamerRequestId = Convert.ToUInt32(IPAddress.HostToNetworkOrder(m_reader.ReadInt32()));
+                            uint vulcanStreamerRequestId = unchecked((uint)IPAddress.HostToNetworkOrder(m_reader.ReadInt32()));
 
                             // We have to convert the bytes in order to have little endian format.
 
@@ -148,7 +148,7 @@ namespace Syravex.VideoSolutions.Adaptors.Services.Vsip.VsipProtocol
 
                             float responseTime = BitConverter.ToSingle(m_buffer.Data, 0);
                             int unknown2 = IPAddress.HostToNetworkOrder(m_reader.ReadInt32());
-                            ushort unknown3 = Convert.ToUInt16(IPAddress.HostToNetworkOrder(m_reader.ReadInt16()));
+                            ushort unknown3 = unchecked((ushort)IPAddress.HostToNetworkOrder(m_reader.ReadInt16()));
                             byte unknown4 = m_reader.ReadByte();
                             byte unknown5 = m_reader.ReadByte();
 
@@ -205,7 +205,7 @@ namespace Syravex.VideoSolutions.Adaptors.Services.Vsip.VsipProtocol
 
 			BofAttributes attr = new BofAttributes();
 
-			FieldInfo[] fields = type.GetFields();
+			FieldInfo[] fields = type.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly);
 
 			foreach (FieldInfo field in fields)
 			{
@@ -444,6 +444,11 @@ namespace Syravex.VideoSolutions.Adaptors.Services.Vsip.VsipProtocol
 				catch (Exception)
 				{
 				}
+			}
+
+			if (length > m_streamLength - m_length)
+			{
+				throw new VsipProtocolException("Error unserializing byte array.");
 			}
 
 			if (length > 0)
