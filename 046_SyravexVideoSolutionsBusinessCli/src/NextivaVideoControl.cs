@@ -236,7 +236,7 @@ namespace Syravex.VideoSolutions.Business.Client
     Syravex.VideoSolutions.Business.Common.IDigitalPtzPosition DigitalPtzPosition { [return: MarshalAs(UnmanagedType.Interface)] get; [return: MarshalAs(UnmanagedType.Interface)] set; }
 
     [DispId(124)]
-    string DigitalPresetName { [return: MarshalAs(UnmanagedType.Interface)] get; [return: MarshalAs(UnmanagedType.Interface) ] set; }
+    string DigitalPresetName { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
 
     [DispId(125)]
     [ComVisible(true)]
