@@ -8,7 +8,7 @@ namespace Syravex.VideoSolutions.Business.Client.WCF.Interfaces.Managers
 	/// contract or messages will not be dispatched.
 	/// </summary>
 	[ServiceContract(Namespace = "CSDK_WCF", SessionMode = SessionMode.Required)]
-	internal interface ILogicalCategoryManagerService
+	internal interface ILogicalCategoryManagerService : ISessionService
 	{
 		/// <summary>
 		/// IsInitiating false means this cannot open the session; another contract operation must
