@@ -72,6 +72,11 @@ namespace Syravex.VideoSolutions.Business.Server
             {
                 foreach (BookmarkDS.BookmarkRow bookmarkRow in bookmarkDS.Bookmark.Rows)
                 {
+                    if (!HasBookmarkPermissions(bookmarkRow.CameraID))
+                    {
+                        continue;
+                    }
+
                     BookmarkBasicInformationDC _BookmarkBasicInformationDC = new BookmarkBasicInformationDC();
                     _BookmarkBasicInformationDC.ObjectID = bookmarkRow.BookmarkID;
                     _BookmarkBasicInformationDC.Name = bookmarkRow.Title;
