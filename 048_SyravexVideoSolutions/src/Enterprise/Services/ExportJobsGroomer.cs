@@ -62,11 +62,6 @@ namespace Syravex.VideoSolutions.Enterprise.Services
         private const string ATTR_VALUE = "value";
         private const string OLDER_THAN = "OlderThanNumberOfMinutes";
         private static IExtendedLog m_logger = GlobalLogManager.GetLogger(typeof(ExportJobsGroomer));
-        /// <summary>
-        /// Captured once when the type is first used; folders written before this moment are
-        /// treated as left over from before the current process started.
-        /// </summary>
-        private static readonly DateTime s_bootTimeUtc = DateTime.UtcNow;
         private long m_totalExportJobsGroomed;
         /// <summary>
         /// Default kept only when both the ini lookup and the registry fallback leave it untouched;
@@ -267,10 +262,9 @@ namespace Syravex.VideoSolutions.Enterprise.Services
                             try
                             {
                                 DateTime lastWriteTime = Directory.GetLastWriteTime(folder);
-                                // Deleted if written before this process started or older than the
-                                // span; the age test uses local time and the boot test UTC, each
-                                // against a matching clock.
-                                if ((lastWriteTime.ToUniversalTime() < s_bootTimeUtc) || ((DateTime.Now - lastWriteTime) > span))
+                                // Deleted only if older than the span; the age test uses local
+                                // time against a matching clock.
+                                if ((DateTime.Now - lastWriteTime) > span)
                                 {
                                     m_logger.SystemLogger.Debug("Deleting out-of-date exported folder: " + folder);
                                     // Recursive delete; a failure on one folder is logged and the
