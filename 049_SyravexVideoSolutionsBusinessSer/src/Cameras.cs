@@ -175,13 +175,12 @@ namespace Syravex.VideoSolutions.Business.Services
                             if (!camListRow.IsencoderGUIDNull())
                             {
                                 // GetEncoderServicePropertyBag returns null when no service is
-                                // found, so pb.ContainsKey then throws; the catch below publishes
-                                // it and the partly built bag is returned.
+                                // found; then no bag is added for this encoder.
                                 PropertyBag pb = GetEncoderServicePropertyBag(camListRow.encoderGUID, null);
 
                                 // Resolution is dropped from both encoder bags, so clients never
                                 // get it through GetCamera.
-                                if (pb.ContainsKey((string)StandardProperties.VideoEncoder.VideoEncoder_VideoResolution))
+                                if (pb != null && pb.ContainsKey((string)StandardProperties.VideoEncoder.VideoEncoder_VideoResolution))
                                 {
                                     pb.Remove((string)StandardProperties.VideoEncoder.VideoEncoder_VideoResolution);
                                 }
@@ -189,11 +188,11 @@ namespace Syravex.VideoSolutions.Business.Services
                                 // With a separate live encoder this one carries only recording;
                                 // otherwise one encoder serves both streams and its bag takes the
                                 // combined name.
-                                if (!camListRow.IsliveEncoderGUIDNull())
+                                if (pb != null && !camListRow.IsliveEncoderGUIDNull())
                                 {
                                     retVal.Add(m_encoderBagRecorded, pb);   //Rename this bag so client can differentiate them
                                 }
-                                else
+                                else if (pb != null)
                                 {
                                     retVal.Add(m_encoderBagRecordedAndLive, pb);
                                 }
@@ -202,27 +201,27 @@ namespace Syravex.VideoSolutions.Business.Services
                             //Live Video Encoder
                             if (!camListRow.IsliveEncoderGUIDNull())
                             {                                
-                                // Same null-bag exposure as the recording encoder above.
+                                // As above, a null bag means no bag is added for this encoder.
                                 PropertyBag pb = GetEncoderServicePropertyBag(camListRow.liveEncoderGUID, null);
 
-                                if (pb.ContainsKey((string)StandardProperties.VideoEncoder.VideoEncoder_VideoResolution))
+                                if (pb != null && pb.ContainsKey((string)StandardProperties.VideoEncoder.VideoEncoder_VideoResolution))
                                 {
                                     pb.Remove((string)StandardProperties.VideoEncoder.VideoEncoder_VideoResolution);
                                 }
 
-                                retVal.Add(m_encoderBagLive, pb);   //Rename this bag so client can differentiate them
+                                if (pb != null)
+                                {
+                                    retVal.Add(m_encoderBagLive, pb);   //Rename this bag so client can differentiate them
+                                }
                             }
                             
                             if (retVal != null)
                             {
-                                // Profiles are looked up by upper-case GUID text. The encoder GUID
-                                // is read here even when the encoder column is null; that throws
-                                // and is caught below, leaving a bag with no category properties.
-                                retVal.Profile = pm[camListRow.encoderGUID.ToString().ToUpper()];
-                                // videoInputProfile may be null. IsVsipDevice and GetPtzProperties
-                                // check for that, but the motion detection call reads
-                                // videoInputProfile.UniqueId directly, and a null profile throws
-                                // into the catch below.
+                                // Profiles are looked up by upper-case GUID text. A camera with no
+                                // recording encoder gets no profile.
+                                retVal.Profile = camListRow.IsencoderGUIDNull() ? null : pm[camListRow.encoderGUID.ToString().ToUpper()];
+                                // videoInputProfile may be null. IsVsipDevice, GetPtzProperties
+                                // and the motion detection call all check for that.
                                 Profile videoInputProfile = pm[camListRow.VideoInputUniqueId.ToString().ToUpperInvariant()];
 
                                 // Must run before GetPtzProperties, which chooses its protocol
@@ -233,7 +232,8 @@ namespace Syravex.VideoSolutions.Business.Services
                                 GetCameraTamperingProperties(ref retVal, videoInputId);
 
 								//MotionDetection
-								GetMotionDetectionProperties(ref retVal, videoInputProfile.UniqueId);
+								if (videoInputProfile != null)
+									GetMotionDetectionProperties(ref retVal, videoInputProfile.UniqueId);
 	
 
                                 //PTZ
