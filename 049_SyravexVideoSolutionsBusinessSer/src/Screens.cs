@@ -599,8 +599,12 @@ namespace Syravex.VideoSolutions.Business.Services
                 m_logger.SystemLogger.Info(String.Format("AddScreen: {0} - {1}", screenName, videoOutputGuid));
                 screenInfo.DBKey = screenDM.AddScreen(screenInfo.Name, videoOutputGuid);
                 // A negative DBKey from the data layer means the insert failed. A successful add
-                // does not trigger a matrix update here.
+                // refreshes the matrix, except during a batch.
                 result = (screenInfo.DBKey >= 0);
+                if (result)
+                {
+                    UpdateVMScreens();
+                }
             }
             catch (Exception ex)
             {
