@@ -456,9 +456,10 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common.Helpers
 
         private void Connect(bool synchronised, bool reregisterService)
         {
-            // Callbacks signal m_ChannelConnection only while this is true. Only
-            // WaitForChannelConnect clears it, so after an unsynchronised connect it stays true.
-            m_WaitingForEvent = true;
+            // Callbacks signal m_ChannelConnection only while this is true. It is set only for a
+            // synchronised connect, and WaitForChannelConnect clears it.
+            m_WaitingForEvent = synchronised;
+            m_ChannelConnection.Reset();
 
             RegisterService();
 
