@@ -425,8 +425,11 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common
                     if (pli != null)
                     {
                         m_pinLeaseInfoDictionary.Remove(uniqueID);
-                        pli.CurrentTicker.Dispose();
                     }
+                }
+                if (pli != null)
+                {
+                    pli.CurrentTicker.Dispose();
                 }
             }
             else
@@ -703,6 +706,7 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common
                         {
                             // This runs in finally so leases and timers are released even if
                             // Disconnect throws.
+                            var tickers = new ArrayList();
                             lock (m_pinLeaseInfoDictionary.SyncRoot)
                             {
                                 foreach (PinLeaseInfo pinLeaseInfo in m_pinLeaseInfoDictionary.Values)
@@ -718,10 +722,15 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common
                                         ExceptionManager.PublishNow(ex);
                                     }
 
-                                    pinLeaseInfo.CurrentTicker.Dispose();
+                                    tickers.Add(pinLeaseInfo.CurrentTicker);
                                 }
 
                                 m_pinLeaseInfoDictionary.Clear();
+                            }
+
+                            foreach (SyravexTimer ticker in tickers)
+                            {
+                                ticker.Dispose();
                             }
 
                             // The events are set to null here, so the wait and signal methods must
