@@ -46,6 +46,10 @@ namespace Syravex.MelroVex.Media
         {
             IAsyncResult ar = obj as IAsyncResult;
             AsyncHelper helper = ar.AsyncState as AsyncHelper;
+            if (helper != null)
+            {
+                helper.AsyncResult = ar;
+            }
             if (helper != null && helper.AsyncCallback != null)
             {
                 helper.AsyncCallback(helper);
