@@ -52,7 +52,7 @@ namespace Syravex.MelroVex.Media
                     if (item.EndTime >= _startTime && item.StartTime <= _endTime)
                     {
                         nCount++;
-                        sb.AppendFormat("<Clip FileName='{0}' ", item.FileName);
+                        sb.AppendFormat("<Clip FileName='{0}' ", System.Security.SecurityElement.Escape(item.FileName));
                         // Reading Length throws FileNotFoundException if the clip file is missing.
                         System.IO.FileInfo fi = new System.IO.FileInfo(item.FileName);
                         // The file time is turned into Unix seconds: 100 ns ticks / 10^7 give
@@ -64,7 +64,7 @@ namespace Syravex.MelroVex.Media
                 else
                 { 
                     nCount++;
-                    sb.AppendFormat("<Clip FileName='{0}' />", item.FileName);
+                    sb.AppendFormat("<Clip FileName='{0}' />", System.Security.SecurityElement.Escape(item.FileName));
                 }
             }
             // No matching clips gives an empty string, not an empty MediaData document.
