@@ -21,7 +21,7 @@ namespace Syravex.Vms.CameraAdaptors.Axis.StreamConsumer
 		/// {0} takes a chain of groups; each is written with CGI_SETTING_GROUP and a trailing
 		/// comma.
 		/// </summary>
-		public static readonly string ADMIN_CGI_SETTING_MULTI = "axis-cgi/admin/param.cgi?action=list{0}";
+		public static readonly string ADMIN_CGI_SETTING_MULTI = "axis-cgi/admin/param.cgi?action=list&group={0}";
 		/// <summary>
 		/// Each formatted group ends in a comma, so a joined list also ends in a trailing comma.
 		/// </summary>
