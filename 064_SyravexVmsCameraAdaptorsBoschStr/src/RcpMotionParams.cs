@@ -47,8 +47,8 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer.Rcp
         public void Load(byte[] data, string modelId)
         {
             Data = data;
-            Sensitivity = BitConverter.ToUInt16(data, SENSITIVITY_OFFSET);
-            MinObjectSize = BitConverter.ToUInt16(data, MINOBJECTSIZE_OFFSET);
+            Sensitivity = (ushort)IPAddress.NetworkToHostOrder(BitConverter.ToInt16(data, SENSITIVITY_OFFSET));
+            MinObjectSize = (ushort)IPAddress.NetworkToHostOrder(BitConverter.ToInt16(data, MINOBJECTSIZE_OFFSET));
             MaskSizeX = data[BOSCH_REGION_SIZE_X_OFFSET];
             MaskSizeY = data[BOSCH_REGION_SIZE_Y_OFFSET];
             // These model ids get a two-cell bottom margin; all others get one cell on each side.
@@ -89,7 +89,7 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer.Rcp
                 // layout the device expects.
                 Array.Copy(BitConverter.GetBytes(IPAddress.NetworkToHostOrder((short)Sensitivity)), 0, ret, SENSITIVITY_OFFSET, 2);
                 Array.Copy(BitConverter.GetBytes(IPAddress.NetworkToHostOrder(ComputeMinObjectSize())), 0, ret, MINOBJECTSIZE_OFFSET, 2);
-                Array.Copy(mask, 0, ret, MOTION_MASK_OFFSET, mask.Length);
+                Array.Copy(mask, 0, ret, MOTION_MASK_OFFSET, MaskByteCount);
                 Array.Copy(this.Data, l, ret, l, this.Data.Length - l);
             }
             catch (System.Exception ex)
@@ -154,7 +154,7 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer.Rcp
                 c++;
             }
             // One byte per bit is allocated; only the first bytes are filled by CopyTo and only
-            // MaskByteCount of them are later kept by the tail copy.
+            // MaskByteCount of them are later copied into the payload.
             byte[] ret = new byte[MaskSizeX * MaskSizeY + 4];
             mask.CopyTo(ret, 0);
             ret = FormatBytes(ret);
