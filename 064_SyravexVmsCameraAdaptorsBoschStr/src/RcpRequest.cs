@@ -63,7 +63,7 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer.Rcp
             }
             if (!string.IsNullOrEmpty(Idstring))
             {
-                ret.AppendFormat("&idstring={0}", Idstring);
+                ret.AppendFormat("&idstring={0}", System.Uri.EscapeDataString(Idstring));
             }
 
             // A null or empty payload sends no payload parameter at all, whatever the type.
@@ -78,7 +78,7 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer.Rcp
                         break;
                     case RcpType.P_UNICODE:
                     case RcpType.P_STRING:
-                        ret.AppendFormat("&payload={0}", m_payload.ReadString());
+                        ret.AppendFormat("&payload={0}", System.Uri.EscapeDataString(m_payload.ReadString()));
                         break;
                     case RcpType.F_FLAG:
                     case RcpType.T_OCTET:
