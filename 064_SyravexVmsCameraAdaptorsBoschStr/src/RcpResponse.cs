@@ -45,7 +45,7 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer.Rcp
                 // optional len.
                 reader.ReadToFollowing("result");
                 reader.ReadStartElement("result");
-                while (reader.NodeType != XmlNodeType.Element)
+                while (reader.NodeType != XmlNodeType.Element && !reader.EOF)
                     reader.Read();
 
                 // read response here
@@ -61,7 +61,7 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer.Rcp
                 }
 
                 // read the elements
-                while (reader.NodeType != XmlNodeType.Element)
+                while (reader.NodeType != XmlNodeType.Element && !reader.EOF)
                     reader.Read();
 
                 // The result element name picks the branch, ignoring case. An unknown name makes
@@ -74,7 +74,7 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer.Rcp
                         Error = (RcpErrorCodes)Convert.ToInt32(reader.ReadElementContentAsString(), 16);
                         break;
                     case ResultType.Dec:
-                        Output.WriteUInt((uint)(reader.ReadElementContentAsInt()));
+                        Output.WriteUInt((uint)(reader.ReadElementContentAsLong()));
                         break;
                     case ResultType.Hex:
                         Output.WriteUInt(Convert.ToUInt32(reader.ReadElementContentAsString(), 16));
