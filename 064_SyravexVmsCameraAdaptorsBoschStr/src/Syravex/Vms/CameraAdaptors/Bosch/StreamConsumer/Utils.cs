@@ -757,9 +757,9 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer
             RcpResponse rcpResponse;
             bool success = client.SendRequest(new RcpRequest(RcpOpCodes.H264EncoderOperationMode, RcpDirection.READ, RcpType.P_OCTET, bosch_encoder), out rcpResponse);
             // An error reply to a request that was sent means the camera lacks this operation
-            // mode, so the default streams are left alone. A send that failed does not take this
-            // path.
-            if (success && rcpResponse.isError())
+            // mode, so the default streams are left alone. A send that brought back no response
+            // also returns here.
+            if (rcpResponse == null || (success && rcpResponse.isError()))
             {
                 client.ComHelper.Logger.LogWarning(client.ComHelper.AdaptorName, () => { return string.Format(@"[{0}]: OperationMode not supported, not setting default streams", client.IpAddress); });
                 return;
