@@ -188,10 +188,12 @@ namespace Syravex.Vms.CameraAdaptors.Mobotix.StreamConsumer
             if (key.Length > 0 && htmlMessage.Length > 0)
             {
                 // Appending '=' makes the match land on a "key=" assignment, so the value starts
-                // right after it. Only the first occurrence in the reply is used.
+                // right after it. The first occurrence that is not the tail of a longer key is used.
                 string iK = key + "=";
 
                 int keyIndex = htmlMessage.IndexOf(iK);
+                while (keyIndex > 0 && (char.IsLetterOrDigit(htmlMessage[keyIndex - 1]) || htmlMessage[keyIndex - 1] == '_'))
+                    keyIndex = htmlMessage.IndexOf(iK, keyIndex + 1);
 
                 if (keyIndex >= 0)
                 {
