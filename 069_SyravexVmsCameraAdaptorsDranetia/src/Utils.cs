@@ -748,10 +748,10 @@ namespace Syravex.Vms.CameraAdaptors.Dranetia.StreamConsumer
                 if (supDualEncoding && supResolutionsList.Any())
                 {
                     Resolution tempRes;
-                    // The out parameter order is (min, max). Passing secondEncMinRes as maxRes
+                    // The out parameter order is (min, max). Passing secondEncMinRes as minRes
                     // makes it receive the smallest resolution. Example: from 640x480 and 320x240,
                     // it gets 320x240.
-                    GetMinMaxResolution(supResolutionsList, out tempRes, out secondEncMinRes);
+                    GetMinMaxResolution(supResolutionsList, out secondEncMinRes, out tempRes);
                 }
 
                 List<EncoderResolutionInfo> encoderSecondaryResolutionInfo = null;
