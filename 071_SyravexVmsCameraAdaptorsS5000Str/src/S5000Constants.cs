@@ -182,8 +182,8 @@ namespace Syravex.Vms.CameraAdaptors.S5000.StreamConsumer
       new S5KResolution(704,576,  30, 24, 37, 86.28, 10,S5KResolution.Standard.PAL),   
       new S5KResolution(704,240,  30, 24, 37, 35.95, 10,S5KResolution.Standard.NTSC),
       new S5KResolution(704,288,  30, 24, 37, 43.14, 10,S5KResolution.Standard.PAL),
-      new S5KResolution(720,480,  30, 24, 37, 43.14, 10,S5KResolution.Standard.NTSC),
-      new S5KResolution(720,576,  30, 24, 37, 43.14, 10,S5KResolution.Standard.PAL) };
+      new S5KResolution(720,480,  30, 24, 37, 73.53, 10,S5KResolution.Standard.NTSC),
+      new S5KResolution(720,576,  30, 24, 37, 88.24, 10,S5KResolution.Standard.PAL) };
     #region Time Zone
     /// <summary>
     /// The value defined for GMT +13 zone in Camera
