@@ -40,6 +40,7 @@ namespace Syravex.Vms.CameraAdaptors.S5000.StreamConsumer
         private string m_authenCode;
         private byte[] m_waitToSend;
         private bool m_nextivaResponded;
+        private int m_masterReadPending;
         private readonly object m_stoppedLock = new object();
         /// <summary>
         /// Volatile and also locked, so the timer and the read callbacks see Stop or Dispose
@@ -267,6 +268,10 @@ namespace Syravex.Vms.CameraAdaptors.S5000.StreamConsumer
                     return;
                 }
                 Logger.LogDebug(this.AdaptorName, () => msg);
+                if (m_uartMode == S5000Constants.SERIAL_PORT_HALF_DUPLEX_SLAVE)
+                {
+                    m_nextivaResponded = false;
+                }
                 NextivaSerialPortStreamConsumer.SendSerialPortDataToNextiva(rxBuffer);
 
                 // Half-duplex slave: after forwarding a frame, this thread waits up to
@@ -276,7 +281,6 @@ namespace Syravex.Vms.CameraAdaptors.S5000.StreamConsumer
                 {
                     m_loopStartTime = DateTime.Now;
                     var timeouted = false;
-                    m_nextivaResponded = false;
                     while (!m_nextivaResponded)
                     {
                         if ((DateTime.Now - m_loopStartTime).TotalMilliseconds > m_receiveTimeout)
@@ -300,27 +304,31 @@ namespace Syravex.Vms.CameraAdaptors.S5000.StreamConsumer
                             return;
                         }
                     }
-                    // The pending reply is cleared even after a timeout, so a late reply is
-                    // consumed by the next received frame.
+                    // The pending reply is cleared even after a timeout, and a late reply is
+                    // discarded when the next frame is received.
                     m_nextivaResponded = false;
                 }
                 else
                 {
-                    // In master mode each send issues exactly one read, so the read loop is not
+                    // In master mode reads are issued only after sends, so the read loop is not
                     // continued here.
                     if (m_uartMode == S5000Constants.SERIAL_PORT_HALF_DUPLEX_MASTER)
                     {
                         return;
                     }
-                    // Chains the next read. For slave mode this line is reached only on a timeout
-                    // or a successful reply, because a failed reply returns earlier.
-                    m_serialPortHelper.DownloadSockStream.BeginRead(m_buffer, 0, m_buffer.Length, SerialPortDataReceivedCallback, m_serialPortHelper.DownloadSockStream);
                 }
+                // Chains the next read. For slave mode this line is reached only on a timeout
+                // or a successful reply, because a failed reply returns earlier.
+                m_serialPortHelper.DownloadSockStream.BeginRead(m_buffer, 0, m_buffer.Length, SerialPortDataReceivedCallback, m_serialPortHelper.DownloadSockStream);
             }
             catch (Exception exc)
             {
                 m_serialPortHelper.StartReconnection();
                 Logger.LogWarning(this.AdaptorName, () => "[" + m_ipAddress + "]S5000SerialPortStreamConsumer-SerialPortDataReceived_callback: Exception: \r\n" + exc);
+            }
+            finally
+            {
+                Interlocked.Exchange(ref m_masterReadPending, 0);
             }
             
         }
@@ -407,9 +415,17 @@ namespace Syravex.Vms.CameraAdaptors.S5000.StreamConsumer
                         // This sets ReceiveTimeout on the socket, but BeginRead is asynchronous,
                         // so the timeout may not limit how long this read waits.
                         m_serialPortHelper.DownloadSocket.ReceiveTimeout = m_receiveTimeout;
-                        if (m_serialPortHelper.DownloadSockStream.CanRead)
+                        if (m_serialPortHelper.DownloadSockStream.CanRead && Interlocked.CompareExchange(ref m_masterReadPending, 1, 0) == 0)
                         {
-                            m_serialPortHelper.DownloadSockStream.BeginRead(m_buffer, 0, m_buffer.Length, SerialPortDataReceivedCallback, m_serialPortHelper.DownloadSockStream);
+                            try
+                            {
+                                m_serialPortHelper.DownloadSockStream.BeginRead(m_buffer, 0, m_buffer.Length, SerialPortDataReceivedCallback, m_serialPortHelper.DownloadSockStream);
+                            }
+                            catch
+                            {
+                                Interlocked.Exchange(ref m_masterReadPending, 0);
+                                throw;
+                            }
                         }
                     }
                 }
