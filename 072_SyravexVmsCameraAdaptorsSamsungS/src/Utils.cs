@@ -1671,7 +1671,7 @@ namespace Syravex.Vms.CameraAdaptors.Samsung.StreamConsumer
 				// A frame rate of 0 leaves the divisor at 1, so the table value is used unscaled.
 				if (frameRate > 0)
 				{
-					frameRateDiv = themisFrameRate / frameRate;
+					frameRateDiv = Math.Max(1u, themisFrameRate / frameRate);
 				}
 
                 if (compressionMode == CompressionModeEnum.H264)
@@ -1733,7 +1733,7 @@ namespace Syravex.Vms.CameraAdaptors.Samsung.StreamConsumer
 
 				if (frameRate > 0)
 				{
-					frameRateDiv = themisFrameRate / frameRate;
+					frameRateDiv = Math.Max(1u, themisFrameRate / frameRate);
 				}
 
                 if (compressionMode == CompressionModeEnum.H264)
