@@ -143,7 +143,7 @@ namespace Syravex.Vms.CommonBusinessLayer
                                     record.StopRecording(recorderDictionary[recId], EventPriority.Normal);
                                 }
                             }
-                            catch (ExecutionProtectionException ex)
+                            catch (Exception ex)
                             {
                                 BusinessLayer.SystemLogger.Warn(string.Format("Unable to start event recording on recorder {0}: {1}", recId, ex.Message));
                             }
