@@ -172,7 +172,8 @@ namespace Syravex.Video.Modules.Recorded.Services
 
         /// <summary>
         /// Fills cells for requests that lack one, then displays each request in order. Results are
-        /// in input order, and null marks a camera that could not be found.
+        /// in input order, and null marks a camera that could not be found or a request that found
+        /// no free panel.
         /// </summary>
         public DisplayRecordedTaskInfo[] DisplayRecordedMultipleByWorkspace(DisplayRecordedInfo[] info, ReviewWorkspaceID workspaceID)
         {
