@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Threading;
+using Syravex.Logging;
 using Syravex.MediaCoreLib;
 using Syravex.MediaPlayer;
 using Syravex.MediaPlayer.Exceptions;
@@ -112,6 +113,14 @@ namespace Syravex.Tests.MediaPlayer
         }
 
         [Fact]
+        public void DisposingALoadedSourceUnloadsIt()
+        {
+            IMediaSource source = OpenSource(false);
+            ((IDisposable)source).Dispose();
+            Assert.Equal(MediaStatus.None, source.Status);
+        }
+
+        [Fact]
         public void TourMovesToItsNextItemAfterTheDwellTime()
         {
             CreateMediaSourceDelgate create = (data, user) => MediaSourceFactory.CreateMediaSource(data[0], null, 1);
@@ -138,6 +147,36 @@ namespace Syravex.Tests.MediaPlayer
                 Assert.NotSame(first, shown);
                 Assert.Equal(MediaStatus.None, first.Status);
                 Assert.Equal(MediaStatus.Loaded, shown.Status);
+            }
+            finally
+            {
+                tour.Unload(ExecutionMode.Sync);
+            }
+        }
+
+        [Fact]
+        public void TourPausedTwiceKeepsTheRestOfItsDwellTime()
+        {
+            CreateMediaSourceDelgate create = (data, user) => MediaSourceFactory.CreateMediaSource(data[0], null, 1);
+            TourMediaSourceItem[] items =
+            {
+                new TourMediaSourceItem(new[] { new MediaSourceCreationData(new NativeSource(false), 1) }, create, "first", TimeSpan.FromSeconds(1)),
+                new TourMediaSourceItem(new[] { new MediaSourceCreationData(new NativeSource(false), 1) }, create, "second", TimeSpan.FromMinutes(1)),
+            };
+            IMediaSource tour = TourMediaSourceFactory.CreateTourMediaSource(items, null, ExecutionMode.Sync, 1);
+            try
+            {
+                tour.Load(ExecutionMode.Sync);
+                ITourMediaSource control = (ITourMediaSource)tour;
+                IMediaSource first = control.MediaSource;
+                control.Pause();
+                Thread.Sleep(1500);
+                control.Resume();
+                control.Pause();
+                control.Resume();
+
+                Thread.Sleep(300);
+                Assert.Same(first, control.MediaSource);
             }
             finally
             {
@@ -208,6 +247,16 @@ namespace Syravex.Tests.MediaPlayer
                 source.Unload(ExecutionMode.Sync);
                 control.Dispose();
             }
+        }
+
+        [Fact]
+        public void PlainLogMessageWithBracesIsWrittenWithoutFormatting()
+        {
+            // The DirectShow control's Stop logs a failed graph stop as one plain string holding
+            // "{0}" and the exception's text; the log call must not throw out of Stop's catch.
+            ExtendedLogWrapper log = new ExtendedLogWrapper("NMI_MediaSource", string.Empty);
+            Assert.True(log.IsWarnEnabled);
+            Assert.Null(Record.Exception(() => log.Warn(" MediaFrameworkDirectShowControlService.Stop. m_graph.Stop() threw an exception: {0}" + new InvalidOperationException("graph {stop}"))));
         }
     }
 }

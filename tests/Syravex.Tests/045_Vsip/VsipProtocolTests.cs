@@ -46,6 +46,22 @@ namespace Syravex.Tests.Vsip
         }
 
         [Fact]
+        public void StreamerRequestsWithHighPortAndIdAreReadBack()
+        {
+            MemoryStream stream = new MemoryStream();
+            VsipMessage request = new VsipMessage();
+            request.m_vulcanStreamerRequest = new VsipVulcanStreamerRequest(0, 49152, 40000, 50000, string.Empty);
+            request.Write(stream, VsipMessageIds.VulcanStreamerRequest, 1);
+            stream.Position = 0;
+
+            VsipMessage read = VsipMessage.Receive(stream);
+
+            Assert.Equal((ushort)49152, read.m_vulcanStreamerRequest.HttpPort);
+            Assert.Equal((ushort)40000, read.m_vulcanStreamerRequest.ClientId);
+            Assert.Equal((ushort)50000, read.m_vulcanStreamerRequest.Unknown2);
+        }
+
+        [Fact]
         public void MessagesOutsideTheLayoutAreRefused()
         {
             // A type the reader has no layout for, and a message that ends before its length.

@@ -66,5 +66,44 @@ namespace Syravex.Tests.BusinessServer
             Assert.Contains("Groomer Export job Groomer loaded.", written);
             Assert.DoesNotContain("Could not initialise Export Groomer", written);
         }
+
+        [Fact]
+        public void GroomerAfterARestart_KeepsAnExportFolderWrittenBeforeItStarted_ThatIsYoungerThanItsSetting()
+        {
+            string agentFolder = AgentStreamingTests.AgentFolder();
+            var ini = new IniFile(Path.Combine(agentFolder, "..", "..", "PlaybackServer", "PlaybackServer.ini"));
+            string exports = Path.GetFullPath(Path.Combine(agentFolder,
+                Path.Combine(ini.IniReadStringValue("Export", "VirtualDirectory"), ini.IniReadStringValue("Export", "ExportFileMergeDirectory"))));
+            string config = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "w33-groomer-" + Guid.NewGuid().ToString("N"))).FullName;
+            File.WriteAllText(Path.Combine(config, "vvs.config"),
+                "<agent unique.id='Agent_1'><services><wellknown profileFilename='Grooming.xml' /><adaptors /></services></agent>");
+            File.WriteAllText(Path.Combine(config, "Grooming.xml"),
+                "<Profile><UniqueId>GroomingManagerService</UniqueId><Name>GroomingManagerService</Name>" +
+                "<ReferenceType>Syravex.VideoSolutions.Enterprise.Services.GroomingManagerService, Syravex.VideoSolutions.Enterprise.Services</ReferenceType>" +
+                "<Initialization><param name='GroomingInterval' type='System.Int32'>1</param><param name='ConfiguredGroomers'>" +
+                "&lt;ConfiguredGroomers&gt;&lt;ExportJobs&gt;&lt;Property name='OlderThanNumberOfMinutes' value='60' /&gt;&lt;/ExportJobs&gt;&lt;/ConfiguredGroomers&gt;" +
+                "</param></Initialization></Profile>");
+
+            // An export made ten minutes ago, before the service (re)started.
+            string recent = Path.Combine(exports, "before-restart-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(recent);
+            Directory.SetLastWriteTime(recent, DateTime.Now.AddMinutes(-10));
+            Process agent = AgentStreamingTests.StartAgent(Path.Combine(config, "vvs.config"), "MONO_REGISTRY_PATH", config);
+            string old = Path.Combine(exports, "old-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                Directory.CreateDirectory(old);
+                Directory.SetLastWriteTime(old, DateTime.Now.AddMinutes(-90));
+                for (int i = 0; i < 100 && Directory.Exists(old); i++) Thread.Sleep(100);
+                Assert.False(Directory.Exists(old), "the groomer did not run");
+                Assert.True(Directory.Exists(recent), "the export folder made before the restart was removed");
+            }
+            finally
+            {
+                AgentStreamingTests.StopAgent(agent);
+                if (Directory.Exists(recent)) Directory.Delete(recent, true);
+                Directory.Delete(config, true);
+            }
+        }
     }
 }

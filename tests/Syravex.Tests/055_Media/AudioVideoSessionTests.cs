@@ -73,5 +73,17 @@ namespace Syravex.Tests.Media
             var none = new AudioVideoSession { AudioClips = new List<MediaContentClipInfo> { outside } };
             Assert.Equal(string.Empty, none.GetClipList(start, start.AddHours(1), false));
         }
+
+        [Fact]
+        public void ClipListKeepsFileNamesWithQuotesAndAmpersands()
+        {
+            var session = new AudioVideoSession { VideoClips = new List<MediaContentClipInfo> { new MediaContentClipInfo("Lobby & O'Neil.avi") } };
+            var start = new DateTime(2020, 1, 1, 10, 0, 0, DateTimeKind.Utc);
+
+            var doc = new System.Xml.XmlDocument();
+            doc.LoadXml(session.GetClipList(start, start.AddHours(1), true));
+
+            Assert.Equal("Lobby & O'Neil.avi", doc.GetElementsByTagName("Clip")[0].Attributes["FileName"].Value);
+        }
     }
 }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using CameraStandIn;
 using Syravex.CommonFoundation.MediaCommon;
@@ -13,6 +15,7 @@ using Syravex.Vms.ServiceSDK.Common;
 using Syravex.Vms.Streaming.Common;
 using Xunit;
 using MobotixUtils = Syravex.Vms.CameraAdaptors.Mobotix.StreamConsumer.Utils;
+using S5000 = Syravex.Vms.CameraAdaptors.S5000.StreamConsumer;
 
 namespace Syravex.Tests.Streaming
 {
@@ -115,6 +118,71 @@ namespace Syravex.Tests.Streaming
                 Assert.Equal(new[] { "simple", "surround", "panorama" }, MobotixUtils.GetPossibleDisplayModes(helper));
                 Assert.Contains("/control/control?list&section=general", http.Requests);
             }
+        }
+
+        [Fact]
+        public void S5000SerialPortHalfDuplexSlave_AnswersEachDeviceFrameAndKeepsReading()
+        {
+            var tunnel = new TcpListener(IPAddress.Loopback, 0);
+            tunnel.Start();
+            try
+            {
+                var info = new Dictionary<string, object>
+                {
+                    { S5000.S5000Constants.UART_MODE_KEY, S5000.S5000Constants.SERIAL_PORT_HALF_DUPLEX_SLAVE },
+                    { S5000.S5000Constants.UART_RECEIVE_TIMEOUT_KEY, 2000 },
+                };
+                IStreamController controller = Create(new S5000.S5000SerialPortStreamController(), ((IPEndPoint)tunnel.LocalEndpoint).Port, ECompression.Unknown, info);
+                var frames = new List<byte>();
+                // The server answers each frame at once, from within the frame's delivery.
+                controller.SerialDataConsumer.SerialDataReceived += e => { lock (frames) frames.Add(e.Data[0]); controller.SerialDataConsumer.SendData(new byte[] { 0xA0, e.Data[0] }); };
+                controller.Start();
+
+                using (TcpClient download = Accept(tunnel))
+                {
+                    NetworkStream get = download.GetStream();
+                    get.ReadTimeout = 5000;
+                    while (ReadLine(get) != "") { }
+                    get.Write(Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\n\r\n"), 0, 19);
+                    using (TcpClient upload = Accept(tunnel))
+                    {
+                        NetworkStream post = upload.GetStream();
+                        post.ReadTimeout = 5000;
+                        while (ReadLine(post) != "") { }
+                        post.Write(Encoding.ASCII.GetBytes("http tunnel accept"), 0, 18);
+
+                        for (byte frame = 1; frame <= 2; frame++)
+                        {
+                            get.Write(new[] { frame }, 0, 1);
+                            var answer = new byte[2];
+                            Assert.Equal(1, post.Read(answer, 0, 1));
+                            Assert.Equal(1, post.Read(answer, 1, 1));
+                            Assert.Equal(new byte[] { 0xA0, frame }, answer);
+                        }
+                        lock (frames) Assert.Equal(new byte[] { 1, 2 }, frames);
+                        controller.Close();
+                    }
+                }
+            }
+            finally
+            {
+                tunnel.Stop();
+            }
+        }
+
+        private static TcpClient Accept(TcpListener listener)
+        {
+            var accepted = listener.AcceptTcpClientAsync();
+            Assert.True(accepted.Wait(TimeSpan.FromSeconds(10)), "the adaptor did not open its tunnel");
+            return accepted.Result;
+        }
+
+        private static string ReadLine(NetworkStream stream)
+        {
+            var line = new StringBuilder();
+            int b;
+            while ((b = stream.ReadByte()) >= 0 && b != '\n') line.Append((char)b);
+            return line.ToString().TrimEnd('\r');
         }
     }
 }

@@ -181,6 +181,17 @@ namespace Syravex.Tests.Modules_032_004
                 return true;
             });
         }
+        /// <summary>The start the open video query dialog shows (its date and time pickers).</summary>
+        public DateTime QueryStart()
+        {
+            Dialog();
+            return OnUI(() =>
+            {
+                IRecordedQueryTimeView view = QueryTime();
+                return view.StartDateTimePicker.Value.Date + view.StartTimePicker.Value.TimeOfDay;
+            });
+        }
+
             /// <summary>
         /// Sets the export markers of the camera's tile (as the timeline's markers do) and asks to
         /// export the tile, as its Export button does.

@@ -87,6 +87,26 @@ namespace Syravex.Tests.Modules_032_004
         }
 
         [Fact]
+        public void RangeEditedAndCancelledIsNotShownAgain()
+        {
+            using (RunningShell<RecordedSession> shell = Start(null))
+            {
+                RecordedSession client = shell.Session;
+                DateTime start = new DateTime(2024, 3, 1, 8, 10, 0);
+                client.DisplayRecorded("102");
+                client.QueryRange(start, null, 10);
+                client.Press("Cancel");
+                Assert.True(client.DialogClosed());
+
+                client.DisplayRecorded("102");
+                DateTime shown = client.QueryStart();
+                client.Press("Cancel");
+                Assert.True(client.DialogClosed());
+                Assert.NotEqual(start, shown);
+            }
+        }
+
+        [Fact]
         public void QueriedRangePlaysInATileAndIsListedInTheRecentPlaybacksAfterARestart()
         {
             string files = Path.Combine(Path.GetTempPath(), "syravex-recent-" + Guid.NewGuid().ToString("N"));
