@@ -15,15 +15,20 @@ namespace Syravex.Tests.BusinessServer
     /// </summary>
     public class ExportGroomerTests
     {
-        [Fact]
-        public void GroomerInTheAgent_RemovesAnExportFolderOlderThanItsSetting_AndKeepsANewOne()
+        /// <summary>The export folder the playback server's settings name, beside the agent.</summary>
+        private static string ExportsFolder(string agentFolder)
         {
-            string agentFolder = AgentStreamingTests.AgentFolder();
             var ini = new IniFile(Path.Combine(agentFolder, "..", "..", "PlaybackServer", "PlaybackServer.ini"));
-            string exports = Path.GetFullPath(Path.Combine(agentFolder,
+            return Path.GetFullPath(Path.Combine(agentFolder,
                 Path.Combine(ini.IniReadStringValue("Export", "VirtualDirectory"), ini.IniReadStringValue("Export", "ExportFileMergeDirectory"))));
+        }
 
-            // The grooming service alone, grooming every second, export folders kept an hour.
+        /// <summary>
+        /// A configuration folder for the grooming service alone, grooming every second, export
+        /// folders kept an hour.
+        /// </summary>
+        private static string GroomingConfig()
+        {
             string config = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "w33-groomer-" + Guid.NewGuid().ToString("N"))).FullName;
             File.WriteAllText(Path.Combine(config, "vvs.config"),
                 "<agent unique.id='Agent_1'><services><wellknown profileFilename='Grooming.xml' /><adaptors /></services></agent>");
@@ -33,6 +38,15 @@ namespace Syravex.Tests.BusinessServer
                 "<Initialization><param name='GroomingInterval' type='System.Int32'>1</param><param name='ConfiguredGroomers'>" +
                 "&lt;ConfiguredGroomers&gt;&lt;ExportJobs&gt;&lt;Property name='OlderThanNumberOfMinutes' value='60' /&gt;&lt;/ExportJobs&gt;&lt;/ConfiguredGroomers&gt;" +
                 "</param></Initialization></Profile>");
+            return config;
+        }
+
+        [Fact]
+        public void GroomerInTheAgent_RemovesAnExportFolderOlderThanItsSetting_AndKeepsANewOne()
+        {
+            string agentFolder = AgentStreamingTests.AgentFolder();
+            string exports = ExportsFolder(agentFolder);
+            string config = GroomingConfig();
             string log = Path.Combine(agentFolder, "Agent.log");
             long logStart = File.Exists(log) ? new FileInfo(log).Length : 0;
 
@@ -71,18 +85,8 @@ namespace Syravex.Tests.BusinessServer
         public void GroomerAfterARestart_KeepsAnExportFolderWrittenBeforeItStarted_ThatIsYoungerThanItsSetting()
         {
             string agentFolder = AgentStreamingTests.AgentFolder();
-            var ini = new IniFile(Path.Combine(agentFolder, "..", "..", "PlaybackServer", "PlaybackServer.ini"));
-            string exports = Path.GetFullPath(Path.Combine(agentFolder,
-                Path.Combine(ini.IniReadStringValue("Export", "VirtualDirectory"), ini.IniReadStringValue("Export", "ExportFileMergeDirectory"))));
-            string config = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "w33-groomer-" + Guid.NewGuid().ToString("N"))).FullName;
-            File.WriteAllText(Path.Combine(config, "vvs.config"),
-                "<agent unique.id='Agent_1'><services><wellknown profileFilename='Grooming.xml' /><adaptors /></services></agent>");
-            File.WriteAllText(Path.Combine(config, "Grooming.xml"),
-                "<Profile><UniqueId>GroomingManagerService</UniqueId><Name>GroomingManagerService</Name>" +
-                "<ReferenceType>Syravex.VideoSolutions.Enterprise.Services.GroomingManagerService, Syravex.VideoSolutions.Enterprise.Services</ReferenceType>" +
-                "<Initialization><param name='GroomingInterval' type='System.Int32'>1</param><param name='ConfiguredGroomers'>" +
-                "&lt;ConfiguredGroomers&gt;&lt;ExportJobs&gt;&lt;Property name='OlderThanNumberOfMinutes' value='60' /&gt;&lt;/ExportJobs&gt;&lt;/ConfiguredGroomers&gt;" +
-                "</param></Initialization></Profile>");
+            string exports = ExportsFolder(agentFolder);
+            string config = GroomingConfig();
 
             // An export made ten minutes ago, before the service (re)started.
             string recent = Path.Combine(exports, "before-restart-" + Guid.NewGuid().ToString("N"));
