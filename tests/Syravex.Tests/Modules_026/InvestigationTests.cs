@@ -85,6 +85,7 @@ namespace Syravex.Tests.Modules_026
                 m_Shell.Open("Van at the gate");
                 Assert.Equal(offered, Eventually(m_Shell.Listed, offered));
                 m_Shell.Delete();
+                Assert.Equal(new[] { "Loading dock break-in", "Parking lot damage" }, Eventually(m_Shell.OnSite, "Loading dock break-in", "Parking lot damage"));
             }
             finally
             {
@@ -141,6 +142,7 @@ namespace Syravex.Tests.Modules_026
                     Eventually(() => m_Shell.OnSite("Gate snapshot").Take(1).ToArray(), "Van at the gate: Taken by the guard"));
                 m_Shell.Open("Gate snapshot");
                 m_Shell.Delete();
+                Assert.Equal(new[] { "Loading dock break-in", "Parking lot damage" }, Eventually(m_Shell.OnSite, "Loading dock break-in", "Parking lot damage"));
             }
             finally
             {
