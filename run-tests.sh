@@ -34,10 +34,10 @@ fi
 # machine, and need two local non-loopback addresses (given to lo there). A test that needs
 # TypeMock's profiler is reported by the stand-in as not run (skipped), with the reason.
 mstest_parts=(
-  029_Syravex/bin/Debug/net48/Syravex.VideoSolutions.General.IntegrationTests.exe
-  054_SyravexVideoSolutionsMediaServic/bin/Debug/net48/Syravex.VideoSolutions.Media.Services.UnitTests.exe
-  076_SyravexVmsDeviceManagementAutoDi/bin/Debug/net48/Syravex.Vms.DeviceManagement.AutoDiscovery.UnitTests.exe
-  080_SyravexVmsStreamingManagementUT/bin/Debug/net48/Syravex.Vms.Streaming.Management.UT.exe
+  Syravex.VideoSolutions.General.IntegrationTests/bin/Debug/net48/Syravex.VideoSolutions.General.IntegrationTests.exe
+  Syravex.VideoSolutions.Media.Services.UnitTests/bin/Debug/net48/Syravex.VideoSolutions.Media.Services.UnitTests.exe
+  Syravex.Vms.DeviceManagement.AutoDiscovery.UnitTests/bin/Debug/net48/Syravex.Vms.DeviceManagement.AutoDiscovery.UnitTests.exe
+  Syravex.Vms.Streaming.Management.UT/bin/Debug/net48/Syravex.Vms.Streaming.Management.UT.exe
 )
 # Left out: ProcessExitWatcherIntegrationTest (2 tests) starts notepad.exe and waits for
 # Process.WaitForInputIdle, which Mono does not implement (always false).

@@ -35,7 +35,7 @@ syravex_pg_start() {
   printf '<values>\n<value name="DBConnect" type="string">Host=127.0.0.1;Port=%s;Database=syravex;Username=postgres</value>\n</values>\n' \
     "$SYRAVEX_PG_PORT" > "$MONO_REGISTRY_PATH/LocalMachine/software/syravex/nextiva/values.xml"
   "${psql[@]}" -d postgres -c "DROP DATABASE IF EXISTS syravex WITH (FORCE)" -c "CREATE DATABASE syravex" &&
-    "${psql[@]}" -d syravex -f 039_SyravexVideoDataDataAccess/sql/SiteDatabase.sql >/dev/null
+    "${psql[@]}" -d syravex -f Syravex.Video.Data.DataAccess/sql/SiteDatabase.sql >/dev/null
 }
 
 syravex_pg_stop() {
