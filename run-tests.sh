@@ -11,7 +11,7 @@ export MONO_ENV_OPTIONS="${MONO_ENV_OPTIONS:--O=-gshared}"
 log=$(mktemp /tmp/syravex-tests.XXXXXX.log)
 # The site database (PostgreSQL) for the data access tests, on port $SYRAVEX_PG_PORT (default
 # 5432); a server started for the run is stopped when it ends.
-source tests/Syravex.Tests/039_DataAccess/postgres.sh
+source tests/Syravex.Tests/DataAccess/postgres.sh
 trap syravex_pg_stop EXIT
 syravex_pg_start || echo "The site database could not be prepared; its tests will fail." >&2
 set +e

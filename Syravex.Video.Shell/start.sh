@@ -18,7 +18,7 @@ export MONO_ENV_OPTIONS="${MONO_ENV_OPTIONS:--O=-gshared}"
 export MONO_REGISTRY_PATH="${MONO_REGISTRY_PATH:-$HOME/.syravex/registry}"
 answers() { (exec 3<>/dev/tcp/127.0.0.1/$1) 2>/dev/null; }
 if ! answers 8741; then
-    source tests/Syravex.Tests/039_DataAccess/postgres.sh
+    source tests/Syravex.Tests/DataAccess/postgres.sh
     trap syravex_pg_stop EXIT
     syravex_pg_start
     (cd stubs/SiteServer/bin/Debug/net48 && exec mono SiteServer.exe < /dev/null) &

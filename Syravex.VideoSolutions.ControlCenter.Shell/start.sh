@@ -19,7 +19,7 @@ export MONO_REGISTRY_PATH="${MONO_REGISTRY_PATH:-$HOME/.syravex/registry}"
 answers() { (exec 3<>/dev/tcp/127.0.0.1/$1) 2>/dev/null; }
 server=""
 if ! answers 8741; then
-    source tests/Syravex.Tests/039_DataAccess/postgres.sh
+    source tests/Syravex.Tests/DataAccess/postgres.sh
     syravex_pg_start
     (cd stubs/SiteServer/bin/Debug/net48 && exec mono SiteServer.exe < /dev/null) &
     server=$!

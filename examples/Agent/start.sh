@@ -9,7 +9,7 @@ set -e
 cd "$(dirname "$0")/../.."
 dotnet build examples/Agent/Agent.csproj -v q -nologo
 dotnet build stubs/ADBridge/ADBridgeService.csproj -v q -nologo
-source tests/Syravex.Tests/039_DataAccess/postgres.sh
+source tests/Syravex.Tests/DataAccess/postgres.sh
 adbridge_pid=""
 trap '[ -z "$adbridge_pid" ] || kill "$adbridge_pid"; syravex_pg_stop' EXIT
 syravex_pg_start

@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Practices.CompositeUI.EventBroker;
+using Syravex.Tests.WorkSpaceAndPlayer;
+using Syravex.Tests.RecordedAndExport;
+using Syravex.Tests.Shell;
+using Syravex.Video.Modules.Infrastructure.Interface.Services;
+using Xunit;
+
+namespace Syravex.Tests.DiscWriter
+{
+    /// <summary>
+    /// Writing to disc in the running client: 004's export dialogs ask 022's disc writer for a
+    /// recorder, which asks 020's burning engine; this machine has none.
+    /// </summary>
+    public class DiscWriterTests
+    {
+        [Fact]
+        public void TheExportToDiscFindsNoRecorderOffersTheFolderAndRefusesADrive()
+        {
+            // The user's preference: exports go to the disc by default (the program's settings file).
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Syravex.Video.Shell.exe.config");
+            string settings = File.ReadAllText(file);
+            File.WriteAllText(file, settings.Replace("<appSettings>", "<appSettings><add key=\"DefaultCDExportPath\" value=\"True\" />"));
+            try
+            {
+                using (RunningShell<DiscSession> shell = new RunningShell<DiscSession>())
+                {
+                    DiscSession client = shell.Session;
+                    client.RecordedMode();
+                    client.DisplayRecorded("102");
+                    client.QueryRange(new DateTime(2024, 3, 1, 8, 10, 0), null, 10);
+                    client.Press("OK");
+                    PlayerTilesTests.Eventually(client.Tiles, "0,0 Parking Recorded Play");
+                    client.ExportTile("Parking", new DateTime(2024, 3, 1, 8, 10, 0), new DateTime(2024, 3, 1, 8, 12, 0));
+                    PlayerTilesTests.Eventually(() => client.PendingExports().Select(r => r.Split('|')[4].Trim()).ToArray(), "video");
+
+                    // No recorder is found, so the dialog offers the export folder, not a drive.
+                    string folder = client.OpenPendingExports();
+                    client.Press("Cancel");
+                    Assert.True(client.DialogClosed());
+                    Assert.EndsWith("\\Review\\ExportedMedia\\", folder);
+
+                    // A drive given anyway is no recorder and not ready (the checks behind "Device D:
+                    // doesn't support burning" and "Please insert a new writable media into device D:").
+                    Assert.Equal(new[] { false, false }, client.DriveChecks("D:\\"));
+                }
+            }
+            finally
+            {
+                File.WriteAllText(file, settings);
+            }
+        }
+    }
+
+    /// <summary>The recorded session with the pending exports' dialog and the disc writer's checks.</summary>
+    public class DiscSession : RecordedSession
+    {
+        /// <summary>Starts the pending exports (Start all) and gives the folder the dialog offers.</summary>
+        public string OpenPendingExports()
+        {
+            Shell.BeginInvoke((MethodInvoker)delegate
+            {
+                Root.EventTopics["StartAllPendingExports"].Fire(this, EventArgs.Empty, Root, PublicationScope.Global);
+            });
+            Dialog();
+            return OnUI(() => Controls(Application.OpenForms.Cast<Form>().Last(f => f != Shell && f.Visible && f.Modal))
+                .Single(c => c.Name == "textBoxExportFolderPending").Text);
+        }
+
+        /// <summary>The disc writer's answers for the drive: valid (a recorder), ready (writable media in it).</summary>
+        public bool[] DriveChecks(string drive)
+        {
+            IDiscWriterManagerService writer = Root.Services.Get<IDiscWriterManagerService>();
+            return new[] { writer.CheckValidityOfDevice(drive), writer.CheckReadinessOfDevice(drive) };
+        }
+    }
+}

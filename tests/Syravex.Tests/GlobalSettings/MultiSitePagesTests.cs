@@ -1,0 +1,61 @@
+using Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings;
+using Xunit;
+using Strings = Syravex.VideoSolutions.ControlCenter.Workspaces.AssemblyStrings;
+
+namespace Syravex.Tests.GlobalSettings
+{
+    /// <summary>The multi-site explorer's membership page from the control center's start.</summary>
+    public class MultiSitePagesTests : IClassFixture<ControlCenterSite>
+    {
+        private readonly ControlCenterSite m_site;
+
+        public MultiSitePagesTests(ControlCenterSite site)
+        {
+            m_site = site;
+        }
+
+        [Fact]
+        public void AJoinWithAnEmptyPasskeyIsRefused()
+        {
+            using (RunningControlCenter center = m_site.Open())
+            {
+                center.Session.SelectTab("Multi-Site");
+                center.Session.SelectEditorTab("Membership");
+                center.Session.Tick<CurrentSiteMembershipPage>("m_multiSiteCheckBox", true);
+                center.Session.Type<CurrentSiteMembershipPage>("m_multiSiteServerTextBox", "127.0.0.1");
+                Assert.Equal((string)Strings.UserInterface.PasskeyNotEmpty, center.Session.Apply());
+            }
+        }
+    }
+
+    /// <summary>A member site's Synchronization tab in the site groups, from the control center's start.</summary>
+    public class SiteSynchroPageTests : IClassFixture<ControlCenterSite>
+    {
+        private readonly ControlCenterSite m_site;
+
+        public SiteSynchroPageTests(ControlCenterSite site)
+        {
+            m_site = site;
+        }
+
+        [Fact]
+        public void ASiteNotSynchronizedSinceTheLastChangeShowsItsLastSynchronizationOnce()
+        {
+            using (RunningControlCenter center = m_site.Open())
+            {
+                center.Session.SelectTab("Multi-Site");
+                center.Session.SelectEditorTab("Membership");
+                center.Session.Tick<CurrentSiteMembershipPage>("m_multiSiteCheckBox", true);
+                center.Session.Type<CurrentSiteMembershipPage>("m_multiSiteServerTextBox", "127.0.0.1", "m_passkeyTextBox", "secret");
+                Assert.Null(center.Session.Apply());
+                center.Session.SelectNode<MultiSitesExplorerPanel>("m_multiSitesTreeView", "Sites Management", "Site Groups");
+                // A new site group changes the data after the site's last synchronization.
+                center.Session.Handle<SiteGroupsBrowserPanel>("m_barItemAdd_Click");
+                Assert.Null(center.Session.Apply());
+                center.Session.SelectNode<SiteGroupsBrowserPanel>("m_siteGroupsTreeView", "All Sites", "Stand-in Site (1)");
+                center.Session.SelectEditorTab("Synchronization");
+                Assert.Single(center.Session.Texts<SiteSynchroPage>(), t => t.Contains("Last synchronization"));
+            }
+        }
+    }
+}

@@ -1,0 +1,153 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Syravex.Tests.Shell;
+using Xunit;
+
+namespace Syravex.Tests.InvestigationManagement
+{
+    /// <summary>
+    /// The investigation module (026) in the running client, on the site stand-in's investigation
+    /// manager.
+    /// </summary>
+    public class InvestigationTests : IClassFixture<RunningShell<InvestigationSession>>
+    {
+        private readonly InvestigationSession m_Shell;
+
+        public InvestigationTests(RunningShell<InvestigationSession> shell)
+        {
+            m_Shell = shell.Session;
+        }
+
+        /// <summary>What <paramref name="read"/> gives once it gives <paramref name="expected"/> (or after 30 seconds).</summary>
+        private static T[] Eventually<T>(Func<T[]> read, params T[] expected)
+        {
+            T[] seen = read();
+            for (int i = 0; i < 300 && !seen.SequenceEqual(expected); i++)
+            {
+                Thread.Sleep(100);
+                seen = read();
+            }
+            return seen;
+        }
+
+        [Fact]
+        public void ThePaneListsTheSitesInvestigations()
+        {
+            Assert.True(m_Shell.ShowInvestigations());
+            Assert.Equal(new[] { "Stand-in Site" }, Eventually(m_Shell.Sites, "Stand-in Site"));
+
+            Assert.Contains("Loading dock break-in", Eventually(m_Shell.Investigations, "Loading dock break-in", "Parking lot damage"));
+            Assert.Contains("Parking lot damage", m_Shell.Investigations());
+        }
+    
+        [Fact]
+        public void TheBinderAndAttachmentButtonsLieInsideThePane()
+        {
+            Assert.True(m_Shell.ShowInvestigations());
+
+            Assert.Empty(m_Shell.ButtonsOutsideThePane());
+        }
+
+        [Fact]
+        public void AnInvestigationWithAnEmptyNameIsRefused()
+        {
+            Assert.True(m_Shell.ShowInvestigations());
+
+            Assert.Equal("Investigation name and site must be filled", m_Shell.NewInvestigation("", "no name"));
+            Assert.DoesNotContain(string.Empty, m_Shell.OnSite());
+        }
+
+        [Fact]
+        public void ANewInvestigationIsMadeFromTheOpenRecordedClipSavedAndReadBack()
+        {
+            m_Shell.RecordedMode();
+            m_Shell.DisplayRecorded("102");
+            m_Shell.QueryRange(new DateTime(2024, 3, 1, 8, 10, 0), null, 10);
+            m_Shell.Press("OK");
+            Assert.True(m_Shell.DialogClosed());
+            Assert.Equal(new[] { "0,0 Parking Recorded Play" }, Eventually(m_Shell.Tiles, "0,0 Parking Recorded Play"));
+            try
+            {
+                Assert.True(m_Shell.ShowInvestigations());
+                Assert.Null(m_Shell.NewInvestigation("Van at the gate", "From the parking clip"));
+                Assert.Equal("Van at the gate", Eventually(() => new[] { m_Shell.Current() }, "Van at the gate").Single());
+
+                string[] offered = m_Shell.AddOpenClips();
+                Assert.Equal(new[] { "Parking - 03/01/2024 08:10:00" }, offered);
+                Assert.Equal(offered, Eventually(m_Shell.Listed, offered));
+                m_Shell.Save("Clip added");
+
+                Assert.Equal(new[] { "Parking 2024-03-01 08:10 - 08:20" }, Eventually(() => m_Shell.ClipsOnSite("Van at the gate"), "Parking 2024-03-01 08:10 - 08:20"));
+                Assert.Equal(new[] { "saved: Investigation Created", "saved: Clip added" },
+                    Eventually(() => m_Shell.OnSite("Van at the gate").Where(t => t.StartsWith("saved: ")).ToArray(), "saved: Investigation Created", "saved: Clip added"));
+                m_Shell.Open("Van at the gate");
+                Assert.Equal(offered, Eventually(m_Shell.Listed, offered));
+                m_Shell.Delete();
+                Assert.Equal(new[] { "Loading dock break-in", "Parking lot damage" }, Eventually(m_Shell.OnSite, "Loading dock break-in", "Parking lot damage"));
+            }
+            finally
+            {
+                m_Shell.CloseAllTiles();
+            }
+        }
+
+        [Fact]
+        public void ANewInvestigationGetsANoteAndAnAttachmentIsSavedOpenedAgainAndDeleted()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "w17-gate-log-" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(file, "22:40 van at the gate");
+            try
+            {
+                Assert.True(m_Shell.ShowInvestigations());
+                Assert.Null(m_Shell.NewInvestigation("Night shift", "Van seen at the gate"));
+                Assert.Equal("Night shift", Eventually(() => new[] { m_Shell.Current() }, "Night shift").Single());
+
+                m_Shell.AddFileAttachment(file, "Gate log", "Written by the guard");
+                m_Shell.Save("Gate log added");
+
+                Assert.Equal(new[] { "Gate log: Written by the guard", "saved: Investigation Created", "saved: Gate log added" },
+                    Eventually(() => m_Shell.OnSite("Night shift"), "Gate log: Written by the guard", "saved: Investigation Created", "saved: Gate log added"));
+
+                m_Shell.Open("Night shift");
+                Assert.Equal(new[] { "Gate log" }, Eventually(m_Shell.Listed, "Gate log"));
+
+                m_Shell.Delete();
+                Assert.Equal(new[] { "Loading dock break-in", "Parking lot damage" }, Eventually(m_Shell.OnSite, "Loading dock break-in", "Parking lot damage"));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void AnImageAttachmentKeepsTheTitleTyped()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "w17-gate-" + Guid.NewGuid().ToString("N") + ".bmp");
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(8, 8))
+                bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Bmp);
+            try
+            {
+                Assert.True(m_Shell.ShowInvestigations());
+                Assert.Null(m_Shell.NewInvestigation("Gate snapshot", "Picture of the gate"));
+                Assert.Equal("Gate snapshot", Eventually(() => new[] { m_Shell.Current() }, "Gate snapshot").Single());
+
+                m_Shell.AddImageAttachment(file, "Van at the gate", "Taken by the guard");
+                Assert.Equal(new[] { "Van at the gate" }, Eventually(m_Shell.Listed, "Van at the gate"));
+                m_Shell.Save("Picture added");
+
+                Assert.Contains("Van at the gate: Taken by the guard",
+                    Eventually(() => m_Shell.OnSite("Gate snapshot").Take(1).ToArray(), "Van at the gate: Taken by the guard"));
+                m_Shell.Open("Gate snapshot");
+                m_Shell.Delete();
+                Assert.Equal(new[] { "Loading dock break-in", "Parking lot damage" }, Eventually(m_Shell.OnSite, "Loading dock break-in", "Parking lot damage"));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+}
+}
