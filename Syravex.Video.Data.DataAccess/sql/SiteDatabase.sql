@@ -80,7 +80,7 @@ CREATE TABLE audit (
     message         text
 );
 
--- == Server parts (issue 20): 048's managers, 074's business layer, the stand-in site server ==
+-- == Server parts: 048's managers, 074's business layer, the stand-in site server ==
 -- ACLManagerFactory, UsersDM, Bookmarks (the users and whether they administer the site);
 -- UsersDM's Windows users (042's directory synchronization): the directory account's SID (null
 -- for the site's own users) and whether the user may sign in.
