@@ -50,8 +50,7 @@ namespace Syravex.Vms.Security
             try
             {
                 GeneralLogger.Log(LogFileName, String.Format("AssemblyResolve Name: {0}", args.Name));
-                Assembly result = GetAssembly(args.Name);
-                return result;
+                return GetAssembly(args.Name);
             }
             catch (Exception exception)
             {

@@ -56,8 +56,7 @@ namespace Syravex.Vms.Security
         {
             byte[] data = Encoding.Unicode.GetBytes(strData);
             byte[] encryptedBytes = Encrypt(data, publicKey);
-            string base64 = Convert.ToBase64String(encryptedBytes);
-            return base64;
+            return Convert.ToBase64String(encryptedBytes);
         }
     }
 }

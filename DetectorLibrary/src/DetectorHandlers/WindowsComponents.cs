@@ -57,8 +57,7 @@ namespace DetectorLibrary.DetectorHandlers
                 // "On".
                 object reg = CommonUtils.GetRegValue(regBigKey, regKey, "");
                 string value = (reg.ToString() == "1") ? "On" : "Off";
-                ParamItem item = new ParamItem(section, param, value);
-                return item;
+                return new ParamItem(section, param, value);
             }
             catch (Exception e)
             {

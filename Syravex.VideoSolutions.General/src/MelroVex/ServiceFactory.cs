@@ -421,8 +421,7 @@ namespace Syravex.VideoSolutions
                     refreshStarted = true;
                 }
 
-                Profile refreshedProfile = GetServiceProfileFromLocalAgent(profile.UniqueId, site);
-                return refreshedProfile;
+                return GetServiceProfileFromLocalAgent(profile.UniqueId, site);
             }
             finally
             {

@@ -22,13 +22,11 @@ namespace Syravex.VideoSolutions.Business.Server
 
         public bool AddBookmark(int cameraIntelliStreamNumber, DateTime utcBookmarkTime, string bookmarkName)
         {
-            bool returnValue = false;
             var cm = new CameraManagerServer();
             CameraDC cameraDC = cm.GetCameraByIntelliStreamNumber(cameraIntelliStreamNumber);
             var bookmark = new BookmarkDC(null, bookmarkName, utcBookmarkTime, "", 0, 0,
                                           cameraDC.ObjectID.Value.ToString(), null);
-            returnValue = Save(bookmark) != null;
-            return returnValue;
+            return Save(bookmark) != null;
         }
 
         #region Additional members (public and internal)

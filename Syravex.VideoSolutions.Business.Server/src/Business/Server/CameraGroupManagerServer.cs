@@ -254,8 +254,7 @@ namespace Syravex.VideoSolutions.Business.Server
                                     );
 
             // Now look up the resource and return as DC.
-            CameraGroupDC retval = GetCameraGroup(workingNodeID);
-            return retval;
+            return GetCameraGroup(workingNodeID);
         }
 
         #endregion Public Members

@@ -65,8 +65,7 @@ namespace Syravex.VideoSolutions.Enterprise.Services
             {
                 // No settings are exposed, so an empty bag is returned and the setter ignores
                 // whatever it is given.
-                PropertyBag retVal = new PropertyBag(this);
-                return retVal;
+                return new PropertyBag(this);
             }
             set
             {

@@ -35,13 +35,11 @@ namespace Syravex.VideoSolutions.Business.Server.Managers.Extended
         /// <returns></returns>
         public PrivilegePermissionsDC GetPrivilegePermissions(int _securityObjectID, Guid _privilegeGuid)
         {
-            PrivilegePermissionsDC result = null;
             // The ACL flags are cast straight to Permissions, so both enums must keep matching
             // values.
             IACLManager aclManager = GetACLManager();
             ACLPermissionFlags flags = aclManager.GetPrivilegePermission(_securityObjectID, _privilegeGuid);
-            result = new PrivilegePermissionsDC(_privilegeGuid, (Permissions)flags);
-            return result;
+            return new PrivilegePermissionsDC(_privilegeGuid, (Permissions)flags);
         }
 
         /// <summary>
