@@ -397,7 +397,7 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common
         /// Static, so all pins share one work-item group. It lets at most 30 renewals run at the
         /// same time.
         /// </summary>
-        private static readonly STP.Threading.ISmartThreadPool s_renewLeaseThreadPool = ThreadPool.Instance.CreateWorkItemsGroup(30, "Pins Lease Renewal");
+        private static readonly STP.Threading.ISmartThreadPool s_renewLeaseThreadPool = ThreadPool.Instance.CreateWorkItemsGroup(THREAD_POOL_MAX_WORKER_THREADS, "Pins Lease Renewal");
 
 
         public void Shutdown(IMonitoringInformation monitoringInformation)
