@@ -199,7 +199,7 @@ namespace Syravex.VideoSolutions.Enterprise.Services.Common
                         {
                             if (m_logger.SystemLogger.IsDebugEnabled) m_logger.SystemLogger.Debug("E VideoControlStreamConsumer m_Provider.HavePin");
 
-                            pinToFeed = m_Provider.HavePin(connector.ConnectorInformation.CurrentStreamType, new DataTransport("vsip\\rtp\\udp\\multicast"), (int)Syravex.VideoSolutions.Property.StandardStreamingAttributes.StreamAttributes.Direction.Out);
+                            pinToFeed = m_Provider.HavePin(connector.ConnectorInformation.CurrentStreamType, new DataTransport("vsip\\rtp\\udp\\multicast"), Syravex.VideoSolutions.Property.StandardStreamingAttributes.StreamAttributes.Direction.Out);
 
                             if (m_logger.SystemLogger.IsDebugEnabled) m_logger.SystemLogger.Debug("X VideoControlStreamConsumer m_Provider.HavePin");
 

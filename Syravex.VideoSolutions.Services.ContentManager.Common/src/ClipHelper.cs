@@ -173,7 +173,7 @@ namespace Syravex.VideoSolutions.Services.ContentManager.Common
                         result = WindowsMMInterface.mmioDescend(handle, ref inf2, ref hdrlListInfo, WindowsMMInterface.MMIO_FINDCHUNK);
                         // The size check keeps a shorter or longer chunk from being copied into
                         // the structure.
-                        if ((result == 0) && ((int)inf2.ckSize == sz))
+                        if ((result == 0) && (inf2.ckSize == sz))
                         {
                             chunk = new byte[Marshal.SizeOf(typeof(T))];
                             WindowsMMInterface.mmioRead(handle, chunk, chunk.GetLength(0));

@@ -31,8 +31,8 @@ namespace DetectorLibrary.DetectorHandlers
         {
             // Throws a NullReferenceException if ProductName is missing, because the value is
             // dereferenced before any check.
-            string strProductName = ((object)CommonUtils.GetRegValue(
-                @"SOFTWARE\Microsoft\Windows NT\CurrentVersion", "ProductName")).ToString();
+            string strProductName = CommonUtils.GetRegValue(
+                @"SOFTWARE\Microsoft\Windows NT\CurrentVersion", "ProductName").ToString();
             int major = System.Environment.OSVersion.Version.Major;
             // Before version 6, components come from the OC Manager registry key. From version 6,
             // they come from Win32_OptionalFeature, split by whether the product name contains

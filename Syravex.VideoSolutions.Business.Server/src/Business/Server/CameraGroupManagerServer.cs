@@ -127,7 +127,7 @@ namespace Syravex.VideoSolutions.Business.Server
             {
                 ISecurityToken token = Syravex.VideoSolutions.Helpers.Security.GetAuthenticationToken();
                 CamerasDM _Cameras = new CamerasDM(token);
-                List<CameraDTO> cameraDTOList = _Cameras.GetCamerasByCameraGroupId((int)cameraGroupID.Value);
+                List<CameraDTO> cameraDTOList = _Cameras.GetCamerasByCameraGroupId(cameraGroupID.Value);
                 
 
                 cameraList = CameraManagerServer.CompleteCameraDCsFromDTOs(cameraDTOList);

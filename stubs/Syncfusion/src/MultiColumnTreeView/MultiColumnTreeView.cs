@@ -813,7 +813,7 @@ namespace Syncfusion.Windows.Forms.Tools.MultiColumnTreeView
             if (SelectionMode == TreeSelectionMode.MultiSimple && (modifiers & Keys.Shift) == 0) modifiers |= Keys.Control;
             if (IsMulti && (modifiers & Keys.Control) != 0)
             {
-                List<TreeNodeAdv> list = new List<TreeNodeAdv>((TreeNodeAdv[])m_Selected.ToArray());
+                List<TreeNodeAdv> list = new List<TreeNodeAdv>(m_Selected.ToArray());
                 if (list.Contains(node)) list.Remove(node);
                 else if (!SameLevelOnly || list.Count == 0 || list[0].Parent == node.Parent) list.Add(node);
                 TrySelect(list.ToArray());
