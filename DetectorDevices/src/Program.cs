@@ -183,8 +183,7 @@ namespace DetectorDevices
                 {
                     using (System.IO.TextReader fileReader = System.IO.File.OpenText(output))
                     {
-                        string output2 = fileReader.ReadToEnd();
-                        Logger.Debug(output2);
+                        Logger.Debug(fileReader.ReadToEnd());
                     }
                 }
                 catch (Exception)

@@ -37,8 +37,7 @@ namespace Syravex.VideoSolutions.Adaptors.Services.LVM.Common
         {
             // The array is assigned by reference, not copied, so later changes to the caller's
             // array show through SalvoItems.
-            ISalvoItemInfo[] salvoItems1 = salvoItems;
-            SalvoItems = salvoItems1;
+            SalvoItems = salvoItems;
             Id = id;
         }
         #endregion

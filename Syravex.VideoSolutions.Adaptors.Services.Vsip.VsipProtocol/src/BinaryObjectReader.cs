@@ -199,8 +199,7 @@ namespace Syravex.VideoSolutions.Adaptors.Services.Vsip.VsipProtocol
 		{
 			if (type.BaseType != null && type.BaseType.ToString() != "System.Object")
 			{
-				Type type2 = type.BaseType;
-				_Read(o, type2, ref keys);
+				_Read(o, type.BaseType, ref keys);
 			}
 
 			BofAttributes attr = new BofAttributes();
