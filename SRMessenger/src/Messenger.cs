@@ -9,12 +9,12 @@ namespace SRMessenger
 		{
 			var text = string.Empty;
 			var caption = "Server Readiness Message";
-			var text2 = string.Empty;
+			var sender = string.Empty;
 			for (int i = 0; i < args.Length; i++)
 			{
 				if (i == 0)
 				{
-					text2 = args[i];
+					sender = args[i];
 					continue;
 				}
 				text = text + args[i] + " ";
@@ -23,7 +23,7 @@ namespace SRMessenger
 			// words follow.
 			if (args.Length > 1)
 			{
-				text = $"Message From: {text2}\n{text}";
+				text = $"Message From: {sender}\n{text}";
 			}
 			// ServiceNotification shows the box on the active desktop even when the caller runs as
 			// a service; with no arguments the text is empty.

@@ -125,9 +125,9 @@ namespace SetupUpdater {
             if (!Directory.Exists (newString))
                         Directory.CreateDirectory (newString);
             String path = String.Format (@".\{0}\setup.exe", newString);
-            String path1 = String.Format (@".\{0}\setup_xp.exe", newString);
+            String pathXP = String.Format (@".\{0}\setup_xp.exe", newString);
             File.Copy (fileName, path, true);
-            File.Copy (fileNameXP, path1, true);         
+            File.Copy (fileNameXP, pathXP, true);         
         }
 
         /// <summary>
