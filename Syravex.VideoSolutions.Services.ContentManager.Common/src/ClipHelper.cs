@@ -32,9 +32,9 @@ namespace Syravex.VideoSolutions.Services.ContentManager.Common
                         {
                             // Each share value is a multi-string of "Name=Value" entries; only the
                             // PATH entry is used.
-                            foreach (String value2 in (String[]) sharesKey.GetValue(value))
+                            foreach (String entry in (String[]) sharesKey.GetValue(value))
                             {
-                                String[] item = value2.Split(new Char[] {'='});
+                                String[] item = entry.Split(new Char[] {'='});
 
                                 // An entry holding more than one '=' splits into more than two
                                 // parts and is skipped.
@@ -73,9 +73,9 @@ namespace Syravex.VideoSolutions.Services.ContentManager.Common
                         // name can match before a longer one.
                         if (shareName.Contains(value))
                         {
-                            foreach (String value2 in (String[]) sharesKey.GetValue(value))
+                            foreach (String entry in (String[]) sharesKey.GetValue(value))
                             {
-                                String[] item = value2.Split(new Char[] {'='});
+                                String[] item = entry.Split(new Char[] {'='});
 
                                 if (item.Length == 2 && item[0].ToUpper() == "PATH")
                                 {
