@@ -68,13 +68,13 @@ namespace DetectorLibrary.DetectorHandlers
 
         protected override void InitHandlers()
         {
-            otherHandler = new GetParametersHandlerDlg(ExtractStuff);
+            otherHandler = new GetParametersHandlerDlg(ExtractDiskAccessRights);
         }
 
         /// <summary>
         /// Extracts the access rights of all local disks
         /// </summary>
-        private List<ParamItem> ExtractStuff()
+        private List<ParamItem> ExtractDiskAccessRights()
         {
             return ItearteTable();
         }
