@@ -21,7 +21,7 @@ namespace Syravex.VideoSolutions.Adaptors.Services.Vsip.VsipProtocol
 		private int             m_length;
 		
 		private ByteArray       m_buffer = new ByteArray(4);
-		private ByteArray       m_header = new ByteArray(7);
+		private ByteArray       m_header = new ByteArray(VsipHeader.Size);
 
 		private bool			m_disposed;
 
@@ -114,7 +114,7 @@ namespace Syravex.VideoSolutions.Adaptors.Services.Vsip.VsipProtocol
 
 			try
 			{
-				m_reader.Read(m_header.Data, 0, 7);
+				m_reader.Read(m_header.Data, 0, VsipHeader.Size);
                 switch (msgId)
                 {
                     case VsipMessageIds.VulcanStreamerRequest:
@@ -124,8 +124,8 @@ namespace Syravex.VideoSolutions.Adaptors.Services.Vsip.VsipProtocol
                             ushort clientId = unchecked((ushort)IPAddress.HostToNetworkOrder(m_reader.ReadInt16()));
                             ushort unknown2 = unchecked((ushort)IPAddress.HostToNetworkOrder(m_reader.ReadInt16()));
 
-                            msg.m_unknown.SetAvailableLength(m_streamLength - 10 - 7);
-                            m_reader.Read(msg.m_unknown.Data, 0, m_streamLength - 10 - 7);
+                            msg.m_unknown.SetAvailableLength(m_streamLength - 10 - VsipHeader.Size);
+                            m_reader.Read(msg.m_unknown.Data, 0, m_streamLength - 10 - VsipHeader.Size);
 
                             msg.m_vulcanStreamerRequest = new VsipVulcanStreamerRequest(
                                 reserved,
@@ -160,8 +160,8 @@ namespace Syravex.VideoSolutions.Adaptors.Services.Vsip.VsipProtocol
                                 unknown4,
                                 unknown5);
 
-                            msg.m_unknown.SetAvailableLength(m_streamLength - 16 - 7);
-                            m_reader.Read(msg.m_unknown.Data, 0, m_streamLength - 16 - 7);
+                            msg.m_unknown.SetAvailableLength(m_streamLength - 16 - VsipHeader.Size);
+                            m_reader.Read(msg.m_unknown.Data, 0, m_streamLength - 16 - VsipHeader.Size);
 
                             retVal = true;
                         } break;
