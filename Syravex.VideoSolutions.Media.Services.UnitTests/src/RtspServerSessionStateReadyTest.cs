@@ -269,9 +269,7 @@ namespace Syravex.VideoSolutions.Media.Services.UnitTests.RtspServerTests
             RtspServerSessionContext context = RtspServerTestsCommon.CreateFakeSessionContext();
             fakeContext = context;
 
-            RtspServerSessionStateReady state = new RtspServerSessionStateReady(null, context);
-
-            return state;
+            return new RtspServerSessionStateReady(null, context);
         }
 
     }

@@ -47,9 +47,7 @@ namespace Syravex.Vms.Security
             // true selects OAEP padding. The plaintext limit is about the modulus size minus 42
             // bytes, e.g. 86 bytes (43 UTF-16 characters) for a 1024-bit key. Longer input throws
             // CryptographicException.
-            byte[] encrtypedData = rsaEncryptor.Encrypt(data, true);
-
-            return encrtypedData;
+            return rsaEncryptor.Encrypt(data, true);
         }
 
         public static string EncryptToBase64(string strData, string publicKey)

@@ -316,9 +316,7 @@ namespace Syravex.VideoSolutions.Business.Server
             DynamicSQLWhereBuilder _where = BookmarkFilterHelper.ConvertFilterToWhereClause(_filter);
 
             int maxNumberOfObjects = _filter != null ? _filter.MaximumNumberOfReturnedObjects : 0;
-            BookmarkDS bookmarkDS = bookmarkEsm.GetBookmarks(_where, maxNumberOfObjects);
-
-            return bookmarkDS;
+            return bookmarkEsm.GetBookmarks(_where, maxNumberOfObjects);
         }
 
         #endregion
