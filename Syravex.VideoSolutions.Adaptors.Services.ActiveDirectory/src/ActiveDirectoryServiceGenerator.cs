@@ -28,7 +28,6 @@ namespace Syravex.VideoSolutions.Adaptors.Services.ActiveDirectory {
 		}
 
 		public override bool Start(IAgentService agent) {
-			bool result;
 			string strError = String.Empty;
 			Profile profileFromTempate = null, profileFromRepository = null;
 
@@ -76,9 +75,7 @@ namespace Syravex.VideoSolutions.Adaptors.Services.ActiveDirectory {
 				}
 			}
 
-			result = m_agentService.RegisterService(m_serviceRepresentativeProfile);
-
-			return result;
+			return m_agentService.RegisterService(m_serviceRepresentativeProfile);
 		}
 
 		public override bool Stop() {

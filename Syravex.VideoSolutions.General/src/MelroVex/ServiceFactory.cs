@@ -438,7 +438,6 @@ namespace Syravex.VideoSolutions
         /// </summary>
         private static Profile RefreshServiceProfileFromAnAgent(Profile profile)
         {
-            Profile refreshedProfile;
             bool forceSynchronization = false;
             lock (s_lastForcedProfileRefreshTimeLock)
             {
@@ -456,9 +455,7 @@ namespace Syravex.VideoSolutions
                 }
             }
 
-            refreshedProfile = GetServiceProfileFromProfileManager(profile.UniqueId, forceSynchronization);
-
-            return refreshedProfile;
+            return GetServiceProfileFromProfileManager(profile.UniqueId, forceSynchronization);
         }
 
         public static Profile GetServiceProfile(Uri directoryService, String serviceId)

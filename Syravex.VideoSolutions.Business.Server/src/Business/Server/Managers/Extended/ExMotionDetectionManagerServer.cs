@@ -112,8 +112,6 @@ namespace Syravex.VideoSolutions.Business.Server.Managers.Extended
         /// </summary>
         public ExMotionDetectionDC SaveMotionDetection(ExMotionDetectionDC aMotionDetection)
         {
-            ExMotionDetectionDC newMotionDetection = null;
-
             // get authentication token
             ISecurityToken authenticationToken = Syravex.VideoSolutions.Helpers.Security.GetAuthenticationToken();
 
@@ -150,9 +148,7 @@ namespace Syravex.VideoSolutions.Business.Server.Managers.Extended
             }
             // The same instance passed in is returned. On the add path it now carries its new
             // ObjectID; otherwise it is unchanged.
-            newMotionDetection = aMotionDetection;
-
-            return newMotionDetection;
+            return aMotionDetection;
         }
 
         public void DeleteMotionDetection(ExMotionDetectionDC aMotionDetection)

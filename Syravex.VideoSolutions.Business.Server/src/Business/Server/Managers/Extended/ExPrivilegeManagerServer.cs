@@ -51,13 +51,10 @@ namespace Syravex.VideoSolutions.Business.Server.Managers.Extended
         /// <returns></returns>
         public ComponentPrivilegePermissionsDC GetComponentPrivilegePermissions(int _securityObjectID, Guid _privilegeGuid, string _resourceID)
         {
-            ComponentPrivilegePermissionsDC result = null;
             IACLManager aclManager = GetACLManager();
             ACLPermissionFlags flags = aclManager.GetComponentPrivilegePermission(_securityObjectID, _privilegeGuid, _resourceID);
 
-            result = new ComponentPrivilegePermissionsDC(_privilegeGuid, (Permissions)flags, _resourceID);
-
-            return result;
+            return new ComponentPrivilegePermissionsDC(_privilegeGuid, (Permissions)flags, _resourceID);
         }
         /// <summary>
         /// Gets the privilege permission list.
@@ -109,14 +106,10 @@ namespace Syravex.VideoSolutions.Business.Server.Managers.Extended
         /// <returns></returns>
         public PrivilegeParameterValueDC GetPrivilegeParameterValue(int _securityObjectID, Guid _privilegeParameterGuid)
         {
-            PrivilegeParameterValueDC result = null;
-
             IACLManager aclManager = GetACLManager();
             object parameterValue = aclManager.GetParameterValue(_securityObjectID, _privilegeParameterGuid);
             // The raw parameter value is handed to the DC factory unconverted.
-            result = PrivilegeParameterValueDC.Create(_privilegeParameterGuid, parameterValue);
-
-            return result;
+            return PrivilegeParameterValueDC.Create(_privilegeParameterGuid, parameterValue);
         }
 
         /// <summary>
