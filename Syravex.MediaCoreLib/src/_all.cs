@@ -67,7 +67,7 @@ namespace Syravex.MediaCoreLib
 			System.Runtime.InteropServices.ComTypes.IConnectionPoint pCP = null;
 			Guid g = new Guid(new byte[] {(byte)0x75, (byte)0x20, (byte)0x8D, (byte)0xF9, (byte)0xB8, (byte)0x00, (byte)0x7C, (byte)0x43, (byte)0x98, (byte)0x98, (byte)0x7F, (byte)0xC7, (byte)0x5F, (byte)0xB7, (byte)0x24, (byte)0xB9});
 			connectionPointContainer.FindConnectionPoint(ref g, out pCP);
-			m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)pCP;
+			m_ConnectionPoint = pCP;
 			m_aEventSinkHelpers = new System.Collections.ArrayList();
 		}
 

@@ -198,7 +198,7 @@ namespace Syravex.MediaPlayer
             get
             {
                 var service = this.PlayerAudioService;
-                return (uint)(service == null ? 0 : service.BreakCount);
+                return service == null ? 0 : service.BreakCount;
             }
         }
 
