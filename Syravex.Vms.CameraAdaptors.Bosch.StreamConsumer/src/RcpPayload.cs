@@ -324,10 +324,10 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer.Rcp
         public byte ReadByte(int pos)
         {
             if (m_type == PayloadType.TEXT)
-              return (byte)(HextrtoBin(m_bytes, 2, pos)[0]);
+              return HextrtoBin(m_bytes, 2, pos)[0];
 
             else 
-              return (byte)(m_bytes[pos]);
+              return m_bytes[pos];
         }
 
         /// <summary>

@@ -38,7 +38,7 @@ namespace Syravex.Vms.CameraAdaptors.S5000.StreamConsumer
                     {
                         // In multicast the RTCP port is the group's RTP port plus one, used for
                         // both ends; e.g. destination port 5004 gives RTCP port 5004 + 1 = 5005.
-                        rtcpServerPort = rtcpClientPort = (int) (NextivaMediaStreamConsumer.Destination.Port.Value + 1);
+                        rtcpServerPort = rtcpClientPort = NextivaMediaStreamConsumer.Destination.Port.Value + 1;
                     }
                     else
                     {

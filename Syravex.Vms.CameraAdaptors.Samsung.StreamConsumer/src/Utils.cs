@@ -267,14 +267,14 @@ namespace Syravex.Vms.CameraAdaptors.Samsung.StreamConsumer
 
 				// The start block uses truncation, so a rectangle starting part-way into a block
 				// still includes that block.
-				int tabX0 = (int)((float)(x0) / (float)(divX));
-                int tabY0 = (int)((float)(y0) / (float)(divY));
+				int tabX0 = (int)((float)(x0) / divX);
+                int tabY0 = (int)((float)(y0) / divY);
 
                 // The end block is rounded up: any part-covered block at the right or bottom edge
                 // counts as covered. Example: divX 40, x0 100, setWidth 50. Then tabX0 = 2, and
                 // 150 / 40 = 3 plus 1 for the remainder 30 gives tabX1 = 4. Columns 2 and 3 are
                 // set, so each row holds 0x3000.
-                int tabX1 = (int)((float)(x0 + setWidth) / (float)(divX));
+                int tabX1 = (int)((float)(x0 + setWidth) / divX);
                 tabX1 += (x0 + setWidth) % divX > 0 ? 1 : 0;
                 // The end is clamped to the grid, so a rectangle running off the image never
                 // indexes past the last block.
@@ -287,7 +287,7 @@ namespace Syravex.Vms.CameraAdaptors.Samsung.StreamConsumer
                     tabX1 = maxXBlocks;
                 }
 
-                int tabY1 = (int)((float)(y0 + setHeight) / (float)(divY));
+                int tabY1 = (int)((float)(y0 + setHeight) / divY);
                 tabY1 += (y0 + setHeight) % divY > 0 ? 1 : 0;
                 if (tabY1 < 0)
                 {

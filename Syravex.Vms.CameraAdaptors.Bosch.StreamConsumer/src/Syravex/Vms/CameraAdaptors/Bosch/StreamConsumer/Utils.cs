@@ -366,7 +366,7 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer
                     float scaledValue = (float)newLength / (float)oldLength;
                     int delta = inValue - oldMinValue;
                     result = (int)((float)delta * scaledValue);
-                    result = (int)result + newMinValue;
+                    result = result + newMinValue;
 
 
                     // validate
