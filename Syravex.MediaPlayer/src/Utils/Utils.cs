@@ -114,8 +114,7 @@ namespace Syravex.MediaPlayer.Utils
             ch2 = (char)((fourcc >> 16) & 0xFF);
             ch3 = (char)((fourcc >> 24) & 0xFF);
 
-            string str = string.Format("{0}{1}{2}{3}", ch0, ch1, ch2, ch3);
-            return str;
+            return string.Format("{0}{1}{2}{3}", ch0, ch1, ch2, ch3);
         }
 
         public static string Fourcc2Str(Guid codec)

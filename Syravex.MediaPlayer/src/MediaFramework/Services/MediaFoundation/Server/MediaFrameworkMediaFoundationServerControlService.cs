@@ -109,8 +109,7 @@ namespace Syravex.MediaPlayer.MediaFramework.Services.MediaFoundation.Server
             get
             {
                 // This is read live from the server every time and is not cached.
-                long result = m_mediaServer.CurrentPosition;
-                return result;
+                return m_mediaServer.CurrentPosition;
             }
             set
             {
