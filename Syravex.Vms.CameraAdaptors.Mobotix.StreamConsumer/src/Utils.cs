@@ -339,8 +339,7 @@ namespace Syravex.Vms.CameraAdaptors.Mobotix.StreamConsumer
             // 00000000-0000-0000-0000-001A2B3C4D5E. If anything other than exactly 12 hex digits
             // is left, the Guid constructor throws FormatException.
             string uId = "00000000-0000-0000-0000-" + macAddress.ToUpper();
-            Guid guid = new Guid(uId);
-            return guid;
+            return new Guid(uId);
         }
         #endregion
 

@@ -61,8 +61,7 @@ namespace Syravex.Vms.CameraAdaptors.ScallopImaging.StreamConsumer
             get
             {
                 var uriString = base.BaseRtspResourceUri.OriginalString + @":" + RtspUri;
-                var newUri = new Uri(uriString);
-                return newUri;
+                return new Uri(uriString);
             }
         }
         

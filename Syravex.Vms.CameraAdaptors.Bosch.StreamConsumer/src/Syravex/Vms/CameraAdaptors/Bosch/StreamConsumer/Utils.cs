@@ -679,8 +679,7 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer
             var arr = response.ToCharArray();
             // Builds the version from characters 5, 6, 7, 0 and 1; "12345678" gives "6.78.12". A
             // non-empty string shorter than 8 characters throws IndexOutOfRangeException.
-            var ver = string.Format("{0}.{1}{2}.{3}{4}", arr[5], arr[6], arr[7], arr[0], arr[1]);
-            return ver;
+            return string.Format("{0}.{1}{2}.{3}{4}", arr[5], arr[6], arr[7], arr[0], arr[1]);
         }
 
 
