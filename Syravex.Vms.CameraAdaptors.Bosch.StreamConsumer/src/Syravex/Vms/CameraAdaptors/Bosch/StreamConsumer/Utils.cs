@@ -860,15 +860,15 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer
                         newOpMode = ENCODER_OPMODE_H264_MP_FIXED_720P_30FPS;
                         // At 1280 on encoder 2, a second value of 3 or 4 is kept; anything else
                         // becomes 4.
-                        if (newFramerate != 4 && newFramerate != 3)
-                            newFramerate = 4;
+                        if (newFramerate != ENCODER_OPMODE_H264_MP_FIXED_720P_30FPS && newFramerate != ENCODER_OPMODE_H264_MP_SD)
+                            newFramerate = ENCODER_OPMODE_H264_MP_FIXED_720P_30FPS;
                     }
                     else
                     {
                         if (newOpMode == ENCODER_OPMODE_H264_MP_FIXED_720P_30FPS)
-                            newFramerate = 4;
+                            newFramerate = ENCODER_OPMODE_H264_MP_FIXED_720P_30FPS;
                         else if (newOpMode == ENCODER_OPMODE_H264_MP_FIXED_1080P_30FPS)
-                            newFramerate = 7;
+                            newFramerate = ENCODER_OPMODE_H264_MP_FIXED_720P_10FPS;
                     }
 
                     break;
@@ -878,13 +878,13 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer
                         newOpMode = ENCODER_OPMODE_H264_MP_FIXED_1080P_30FPS;
                         // At 1920 on encoder 2, a second value of 9, 7 or 3 is kept; anything else
                         // becomes 9.
-                        if (newFramerate != 9 && newFramerate != 7 && newFramerate != 3)
-                            newFramerate = 9;
+                        if (newFramerate != ENCODER_OPMODE_H264_MP_FIXED_1080P_5FPS && newFramerate != ENCODER_OPMODE_H264_MP_FIXED_720P_10FPS && newFramerate != ENCODER_OPMODE_H264_MP_SD)
+                            newFramerate = ENCODER_OPMODE_H264_MP_FIXED_1080P_5FPS;
                     }
                     else
                     {
                         if (newOpMode == ENCODER_OPMODE_H264_MP_FIXED_1080P_30FPS)
-                            newFramerate = 9;
+                            newFramerate = ENCODER_OPMODE_H264_MP_FIXED_1080P_5FPS;
                     }
                     break;
                 default:
@@ -893,11 +893,11 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer
                     if (boschEncoder == 2)
                     {
                         newOpMode = ENCODER_OPMODE_H264_MP_SD; //Set base to: Main_profile_cif_at_30_fps
-                        newFramerate = 3;
+                        newFramerate = ENCODER_OPMODE_H264_MP_SD;
                     }
                     else
                     {
-                        newFramerate = 3;
+                        newFramerate = ENCODER_OPMODE_H264_MP_SD;
                     }
                     break;
             }
@@ -922,7 +922,7 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer
                         // The second value is compared against and set to op mode constants, so it
                         // uses the same numbering as the base mode.
                         if (newFramerate == ENCODER_OPMODE_H264_MP_FIXED_1080P_30FPS)
-                            newFramerate = 3;
+                            newFramerate = ENCODER_OPMODE_H264_MP_SD;
                     }
                     else if (boschEncoder == 3)
                     {
@@ -945,7 +945,7 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer
                     if (boschEncoder == 3)
                     {
                         if (newOpMode == ENCODER_OPMODE_H264_MP_FIXED_720P_30FPS)
-                            newFramerate = 3;
+                            newFramerate = ENCODER_OPMODE_H264_MP_SD;
                     }
                     break;
             }
@@ -978,7 +978,7 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer
                 default:
                     if (boschEncoder == 3)
                     {
-                        newFramerate = 3;
+                        newFramerate = ENCODER_OPMODE_H264_MP_SD;
                     }
                     break;
             }
