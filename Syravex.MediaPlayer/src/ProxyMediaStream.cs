@@ -9,7 +9,7 @@ namespace Syravex.MediaPlayer
         private IMediaSource m_mediaSource;
         protected object m_syncObject = new object();
         public abstract void UpdateStream(IMediaStream msReal);
-        long m_Act;
+        long m_streamChangeCounter;
 
         public event StreamChangedDelegate StreamChanged;
 
@@ -18,7 +18,7 @@ namespace Syravex.MediaPlayer
             // The counter is incremented even with no subscribers, and subscriber exceptions are
             // swallowed so a setter never throws.
             if (StreamChanged != null)
-                try { StreamChanged(this, ++m_Act); }
+                try { StreamChanged(this, ++m_streamChangeCounter); }
                 catch { }
         }
 
@@ -26,11 +26,11 @@ namespace Syravex.MediaPlayer
         {
             // A null state is always accepted; otherwise only the counter value from the most
             // recent change is current, so older notifications return false.
-            if (asyncState == null || ((long)asyncState == m_Act))
+            if (asyncState == null || ((long)asyncState == m_streamChangeCounter))
                 return true;
 
             ExtendedLogWrapper.s_UtilsLogger.Warn("ProxyMediaStream.ProcessStreamChanged({0}) != {1}",
-                m_Act.ToString(), asyncState.ToString());
+                m_streamChangeCounter.ToString(), asyncState.ToString());
             
             return false;
         }
@@ -49,7 +49,7 @@ namespace Syravex.MediaPlayer
             m_mediaSource = mediaSource;
             // Seeding from the hash code makes counter values differ between proxy instances, so a
             // state from another proxy is unlikely to match.
-            m_Act = GetHashCode();
+            m_streamChangeCounter = GetHashCode();
         }
 
         #region IMediaStream Members
