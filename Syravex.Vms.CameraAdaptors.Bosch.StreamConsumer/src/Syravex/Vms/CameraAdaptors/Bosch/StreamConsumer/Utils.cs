@@ -812,7 +812,7 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer
             if (opModes != null && opModes.Size >= 8)
             {
                 uint newOpMode = opModes.ReadUInt();
-                uint newFramerate = opModes.ReadUInt(4);
+                uint newSecondOpMode = opModes.ReadUInt(4);
 
                 switch (modelId)
                 {
@@ -834,7 +834,7 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer
                     default:
                         newOpMode = ENCODER_OPMODE_H264_MP_SD;
                         opModes.WriteUInt(newOpMode);
-                        opModes.AppendUInt(newFramerate);
+                        opModes.AppendUInt(newSecondOpMode);
                         break;
                 }
                 // Reports a change for every payload of 8 bytes or more, even when the values are
@@ -847,7 +847,7 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer
         private static void SetOperationModeOnDinion1080p(ref RcpPayload opModes, int width, int boschEncoder)
         {
             uint newOpMode = opModes.ReadUInt();
-            uint newFramerate = opModes.ReadUInt(4);
+            uint newSecondOpMode = opModes.ReadUInt(4);
 
             // For encoder 2, the width sets the base mode, and the second value is kept only if it
             // is one of the values allowed for that mode; otherwise it is reset. For other
@@ -860,15 +860,15 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer
                         newOpMode = ENCODER_OPMODE_H264_MP_FIXED_720P_30FPS;
                         // At 1280 on encoder 2, a second value of 3 or 4 is kept; anything else
                         // becomes 4.
-                        if (newFramerate != ENCODER_OPMODE_H264_MP_FIXED_720P_30FPS && newFramerate != ENCODER_OPMODE_H264_MP_SD)
-                            newFramerate = ENCODER_OPMODE_H264_MP_FIXED_720P_30FPS;
+                        if (newSecondOpMode != ENCODER_OPMODE_H264_MP_FIXED_720P_30FPS && newSecondOpMode != ENCODER_OPMODE_H264_MP_SD)
+                            newSecondOpMode = ENCODER_OPMODE_H264_MP_FIXED_720P_30FPS;
                     }
                     else
                     {
                         if (newOpMode == ENCODER_OPMODE_H264_MP_FIXED_720P_30FPS)
-                            newFramerate = ENCODER_OPMODE_H264_MP_FIXED_720P_30FPS;
+                            newSecondOpMode = ENCODER_OPMODE_H264_MP_FIXED_720P_30FPS;
                         else if (newOpMode == ENCODER_OPMODE_H264_MP_FIXED_1080P_30FPS)
-                            newFramerate = ENCODER_OPMODE_H264_MP_FIXED_720P_10FPS;
+                            newSecondOpMode = ENCODER_OPMODE_H264_MP_FIXED_720P_10FPS;
                     }
 
                     break;
@@ -878,13 +878,13 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer
                         newOpMode = ENCODER_OPMODE_H264_MP_FIXED_1080P_30FPS;
                         // At 1920 on encoder 2, a second value of 9, 7 or 3 is kept; anything else
                         // becomes 9.
-                        if (newFramerate != ENCODER_OPMODE_H264_MP_FIXED_1080P_5FPS && newFramerate != ENCODER_OPMODE_H264_MP_FIXED_720P_10FPS && newFramerate != ENCODER_OPMODE_H264_MP_SD)
-                            newFramerate = ENCODER_OPMODE_H264_MP_FIXED_1080P_5FPS;
+                        if (newSecondOpMode != ENCODER_OPMODE_H264_MP_FIXED_1080P_5FPS && newSecondOpMode != ENCODER_OPMODE_H264_MP_FIXED_720P_10FPS && newSecondOpMode != ENCODER_OPMODE_H264_MP_SD)
+                            newSecondOpMode = ENCODER_OPMODE_H264_MP_FIXED_1080P_5FPS;
                     }
                     else
                     {
                         if (newOpMode == ENCODER_OPMODE_H264_MP_FIXED_1080P_30FPS)
-                            newFramerate = ENCODER_OPMODE_H264_MP_FIXED_1080P_5FPS;
+                            newSecondOpMode = ENCODER_OPMODE_H264_MP_FIXED_1080P_5FPS;
                     }
                     break;
                 default:
@@ -893,17 +893,17 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer
                     if (boschEncoder == 2)
                     {
                         newOpMode = ENCODER_OPMODE_H264_MP_SD; //Set base to: Main_profile_cif_at_30_fps
-                        newFramerate = ENCODER_OPMODE_H264_MP_SD;
+                        newSecondOpMode = ENCODER_OPMODE_H264_MP_SD;
                     }
                     else
                     {
-                        newFramerate = ENCODER_OPMODE_H264_MP_SD;
+                        newSecondOpMode = ENCODER_OPMODE_H264_MP_SD;
                     }
                     break;
             }
 
             opModes.WriteUInt(newOpMode);
-            opModes.AppendUInt(newFramerate);
+            opModes.AppendUInt(newSecondOpMode);
         }
 
         private static void SetOperationModeOnAutoDomeVG5andJR(ref RcpPayload opModes, int width, int boschEncoder)
@@ -911,7 +911,7 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer
             // Only encoders 2 and 3 are adjusted here. Other encoders get their payload written
             // back with the values read.
             var newOpMode = opModes.ReadUInt();
-            var newFramerate = opModes.ReadUInt(4);
+            var newSecondOpMode = opModes.ReadUInt(4);
 
             switch (width)
             {
@@ -921,15 +921,15 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer
                         newOpMode = ENCODER_OPMODE_H264_MP_FIXED_720P_30FPS;
                         // The second value is compared against and set to op mode constants, so it
                         // uses the same numbering as the base mode.
-                        if (newFramerate == ENCODER_OPMODE_H264_MP_FIXED_1080P_30FPS)
-                            newFramerate = ENCODER_OPMODE_H264_MP_SD;
+                        if (newSecondOpMode == ENCODER_OPMODE_H264_MP_FIXED_1080P_30FPS)
+                            newSecondOpMode = ENCODER_OPMODE_H264_MP_SD;
                     }
                     else if (boschEncoder == 3)
                     {
                         // At 1280, encoder 3 sets its second value to the 720p mode unless its
                         // base is already the 1080p mode.
                         if (newOpMode != ENCODER_OPMODE_H264_MP_FIXED_1080P_30FPS)
-                            newFramerate = ENCODER_OPMODE_H264_MP_FIXED_720P_30FPS;
+                            newSecondOpMode = ENCODER_OPMODE_H264_MP_FIXED_720P_30FPS;
                     }
                     break;
                 case 1920:
@@ -938,26 +938,26 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer
                         newOpMode = ENCODER_OPMODE_H264_MP_FIXED_1080P_30FPS;
                         // At 1920, encoder 2 takes the 1080p base, and its second value becomes
                         // ENCODER_OPMODE_COPY_OTHER_STREAM.
-                        newFramerate = ENCODER_OPMODE_COPY_OTHER_STREAM;
+                        newSecondOpMode = ENCODER_OPMODE_COPY_OTHER_STREAM;
                     }
                     break;
                 default:
                     if (boschEncoder == 3)
                     {
                         if (newOpMode == ENCODER_OPMODE_H264_MP_FIXED_720P_30FPS)
-                            newFramerate = ENCODER_OPMODE_H264_MP_SD;
+                            newSecondOpMode = ENCODER_OPMODE_H264_MP_SD;
                     }
                     break;
             }
 
             opModes.WriteUInt(newOpMode);
-            opModes.AppendUInt(newFramerate);
+            opModes.AppendUInt(newSecondOpMode);
         }
 
         private static void SetOperationModeOnDinion720p(ref RcpPayload opModes, int width, int boschEncoder)
         {
             uint newOpMode = opModes.ReadUInt();
-            uint newFramerate = opModes.ReadUInt(4);
+            uint newSecondOpMode = opModes.ReadUInt(4);
             
             switch (width)
             {
@@ -971,19 +971,19 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer
                     {
                         // At 1280, encoder 2 only changes its base, and encoder 3 only changes its
                         // second value. At every other width only encoder 3 is touched.
-                        newFramerate = ENCODER_OPMODE_COPY_OTHER_STREAM;
+                        newSecondOpMode = ENCODER_OPMODE_COPY_OTHER_STREAM;
                     }
                     break;
                 }
                 default:
                     if (boschEncoder == 3)
                     {
-                        newFramerate = ENCODER_OPMODE_H264_MP_SD;
+                        newSecondOpMode = ENCODER_OPMODE_H264_MP_SD;
                     }
                     break;
             }
             opModes.WriteUInt(newOpMode);
-            opModes.AppendUInt(newFramerate);
+            opModes.AppendUInt(newSecondOpMode);
         }
     }
 }
