@@ -2,8 +2,8 @@ namespace Syravex.Vms.CameraAdaptors.Samsung.StreamConsumer
 {
     /// <summary>
     /// The Samsung cameras' series and bit-rate tables. The firmware's tables (the bit rate of each
-    /// index per resolution index, and the bit-rate limits per picture size) are not part of the
-    /// first commit: they are empty, so no bit-rate index is found and bit rates pass unlimited.
+    /// index per resolution index, and the bit-rate limits per picture size) are not in the
+    /// code: they are empty, so no bit-rate index is found and bit rates pass unlimited.
     /// </summary>
     public static class SamsungConstants
     {
