@@ -26,9 +26,7 @@ namespace Syravex.MediaPlayer.MediaFramework
             {
                 try
                 {
-                    int res = Marshal.ReleaseComObject(obj);
-
-                    return res;
+                    return Marshal.ReleaseComObject(obj);
                 }
                 catch (Exception err)
                 {
