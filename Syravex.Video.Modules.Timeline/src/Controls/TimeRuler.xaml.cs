@@ -262,7 +262,7 @@ namespace Syravex.Video.Modules.Timeline.Controls
 			// The number of whole steps from the anchor to the left edge. Example: anchor x =
 			// -1450 and step 100 px gives 14 skipped steps.
 			int startstepposition = (int)Math.Floor(Math.Abs(xPosition) / stepInPixels);
-			startPosition = Step(stepType, startPosition, step * (int)startstepposition);
+			startPosition = Step(stepType, startPosition, step * startstepposition);
       int c = 0;
 			const int maxSteps = 100;
 			bool prevDateDraw = false;

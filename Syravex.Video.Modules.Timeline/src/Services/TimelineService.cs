@@ -103,7 +103,7 @@ namespace Syravex.Video.Modules.Timeline.Services
                 {
                     // Only the key code is kept; the modifiers are read from the live keyboard
                     // state, not from keyData.
-                    var key = ((Keys)(keyData & Keys.KeyCode));
+                    var key = keyData & Keys.KeyCode;
 
                     var keyB = KeyInterop.KeyFromVirtualKey((int)key);
                     var modifier = ToSystemWindowsInputModifierKeys(Control.ModifierKeys);
