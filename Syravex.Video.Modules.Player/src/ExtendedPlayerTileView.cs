@@ -747,7 +747,7 @@ namespace Syravex.Video.Modules.Player
         /// </summary>
         public void ClearTopBar()
         {
-                 ((ExtendedToolBarPanel)TopBar).ClearAll();
+                 TopBar.ClearAll();
         }
 
         /// <summary>

@@ -65,7 +65,7 @@ namespace Syravex.Video.Modules.Player
                 }
                 else
                 {
-                    player = GetSelectedPlayer() as IPlayerTile;
+                    player = GetSelectedPlayer();
                 }
 
                 if (player != null)

@@ -189,7 +189,7 @@ namespace Syravex.Video.Modules.Player
                         ExtendedToolStripMenuItem tsMenuWithinSubMenu in
                             ((ExtendedToolStripMenuItem)toolStripMenuitem.OwnerItem).DropDownItems)
                     {
-                        ((ToolStripMenuItem)tsMenuWithinSubMenu).Checked = false;
+                        tsMenuWithinSubMenu.Checked = false;
                     }
                     toolStripMenuitem.Checked = true;
                 }
@@ -429,7 +429,7 @@ namespace Syravex.Video.Modules.Player
                 if (player.PlayingItem != null)
                 {
                     IAuthorizationManagerService iService = WorkItem.RootWorkItem.Services.Get<IAuthorizationManagerService>();
-                    IReviewCamera iCameraDevice = ((IReviewContent)player.PlayingItem).ContentItem as IReviewCamera;
+                    IReviewCamera iCameraDevice = player.PlayingItem.ContentItem as IReviewCamera;
 
                     bool bPtzAllowed = false;
                     // PTZ permission is checked at the camera's site. Content that is not a camera

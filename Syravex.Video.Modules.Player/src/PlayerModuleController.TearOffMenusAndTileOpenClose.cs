@@ -303,7 +303,7 @@ namespace Syravex.Video.Modules.Player
         /// </summary>
         private void UpdateDigitalZoomButton(IPlayerTile player)
         {
-            Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.IReviewCamera cameraInfo = ((Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces.IReviewContent)player.PlayingItem).ContentItem as Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.IReviewCamera;
+            Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.IReviewCamera cameraInfo = player.PlayingItem.ContentItem as Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.IReviewCamera;
             IAuthorizationManagerService authorizationManagerService = WorkItem.RootWorkItem.Services.Get<IAuthorizationManagerService>();
             if (cameraInfo != null)
             {

@@ -287,7 +287,7 @@ namespace Syravex.Video.Modules.Player
             m_SynchronizationManagerService = WorkItem.RootWorkItem.Services.AddNew<PlayerSynchronizationManagerService, IPlayerSynchronizationManagerService>();
             // The explicit cast makes registration fail at startup if
             // PlayerSynchronizationManagerService stops implementing the contract interface.
-            WorkItem.RootWorkItem.Services.Add<IPlayerSynchronizationServiceContract>((IPlayerSynchronizationServiceContract)m_SynchronizationManagerService);
+            WorkItem.RootWorkItem.Services.Add<IPlayerSynchronizationServiceContract>(m_SynchronizationManagerService);
             WorkItem.RootWorkItem.Services.AddNew<VideoDisplayService, IVideoDisplayServiceContract>();
 
             PlayerService playerService = WorkItem.RootWorkItem.Services.AddNew<PlayerService, IPlayerService>();

@@ -243,7 +243,7 @@ namespace Syravex.Video.Modules.Player {
         // m_PlayerMode to choose between the live and playback quality settings; the same order
         // holds in every Play method.
         IMediaContent content = contentManager.GetLive(sdkcamera);
-        QualityProfileSelections newProfilePref = GetQualityProfilePrefernce(sdkcamera as IDataObject);
+        QualityProfileSelections newProfilePref = GetQualityProfilePrefernce(sdkcamera);
         // The player is closed only when the quality profile actually changes, so a new selection
         // never applies to a stream that is still open. An unchanged profile goes straight to
         // Open.
@@ -281,7 +281,7 @@ namespace Syravex.Video.Modules.Player {
         IMediaContent content = contentManager.GetRecorded(
           sdkcamera, mediaContnet.StartTime, mediaContnet.EndTime);
 
-        QualityProfileSelections newProfilePref = GetQualityProfilePrefernce(sdkcamera as IDataObject);
+        QualityProfileSelections newProfilePref = GetQualityProfilePrefernce(sdkcamera);
         if (newProfilePref != this.View.Player.QualityProfileSelection) {
           this.View.Player.Close();
           this.View.Player.QualityProfileSelection = newProfilePref;
@@ -375,7 +375,7 @@ namespace Syravex.Video.Modules.Player {
 
         IMediaContentManager contentManager = GetContentManager();
         IMediaContent content = contentManager.GetTour(tour);
-        QualityProfileSelections newProfilePref = GetQualityProfilePrefernce(tour as IDataObject);
+        QualityProfileSelections newProfilePref = GetQualityProfilePrefernce(tour);
 
         if (newProfilePref != this.View.Player.QualityProfileSelection) {
           this.View.Player.Close();

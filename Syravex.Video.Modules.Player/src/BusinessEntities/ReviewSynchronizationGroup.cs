@@ -192,7 +192,7 @@ namespace Syravex.Video.Modules.Player.BusinessEntities
             // players writes slots 2 to 4.
             for (int i = arrayIndex; i < arrayIndex + Players.Count; i++)
             {
-                array[i] = (IPlayer)playerTileArr[i];
+                array[i] = playerTileArr[i];
             }
         }
 
@@ -237,8 +237,7 @@ namespace Syravex.Video.Modules.Player.BusinessEntities
             // Yields the tiles held in Players.
             foreach (IExtendedPlayerTileView player in Players)
             {
-                IPlayer currPlayer = (IPlayer)player;
-                yield return currPlayer;
+                yield return player;
             }
         }
 

@@ -312,7 +312,7 @@ namespace Syravex.Video.Modules.Player.Services
         public bool RemovePlayerFromGroupOnly(IPlayer player)
         {
             bool retVal = false;
-            IPlayerTile tile = player as IExtendedPlayerTileView as IPlayerTile;
+            IPlayerTile tile = player as IExtendedPlayerTileView;
             if (tile != null)
             {
                 if (string.IsNullOrEmpty(tile.SyncGroupName))
@@ -320,7 +320,7 @@ namespace Syravex.Video.Modules.Player.Services
 
                 if (m_SynchronizationGroups.Contains(tile.SyncGroupName))
                 {
-                    ReviewSynchronizationGroup group = m_SynchronizationGroups[(tile as IPlayerTile).SyncGroupName];
+                    ReviewSynchronizationGroup group = m_SynchronizationGroups[tile.SyncGroupName];
                     retVal = group.Remove(player);
 
 
@@ -503,7 +503,7 @@ namespace Syravex.Video.Modules.Player.Services
                                     List<IPlayer> players = new List<IPlayer>();
                                     foreach (IExtendedPlayerTileView pTile in group.Players)
                                     {
-                                        players.Add(pTile as IPlayer);
+                                        players.Add(pTile);
                                     }
                                     CreateSynchronizationGroup(GetSyncGroupName(), players);
                                     groupsChanged = true;
@@ -600,7 +600,7 @@ namespace Syravex.Video.Modules.Player.Services
                     (pIt.StartTime < pTile.StartTime) ||
                     (pIt.EndTime > pTile.EndTime))
                 {
-                    IReviewCamera camera = (pIt.PlayingItem as IReviewContent).ContentItem as IReviewCamera;
+                    IReviewCamera camera = pIt.PlayingItem.ContentItem as IReviewCamera;
                     // The tile is switched to recorded video of its own camera over the master's
                     // start and end times, with the master's continuous-playback setting.
                     ReviewRecordedMediaContent newPlayingItem = new ReviewRecordedMediaContent(camera, pTile.StartTime, pTile.EndTime, pTile.ContinuousPlayback);
