@@ -2053,7 +2053,7 @@ namespace Syravex.Video.Modules.Monitors
                 {
                     // When the auto-dispose modal workspace is missing, the view is created but
                     // never shown.
-                    uiPopUpWorkSpace.ShowDialog(monitorView, (ISmartPartInfo)dialogInfo);
+                    uiPopUpWorkSpace.ShowDialog(monitorView, dialogInfo);
                 }
             }
             catch (Exception ex)

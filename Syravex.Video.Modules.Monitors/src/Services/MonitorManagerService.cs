@@ -882,7 +882,7 @@ namespace Syravex.Video.Modules.Monitors.Services
             IList<IReviewMonitor> monitors = null;
             if (m_MonitorsCache.ContainsKey(siteID))
             {
-                monitors = (IList<IReviewMonitor>)m_MonitorsCache[siteID];
+                monitors = m_MonitorsCache[siteID];
             }
 
             return monitors;

@@ -25,7 +25,7 @@ namespace Syravex.Video.Modules.Monitors.Translators
 
                 // This fills the wrapped Filter object itself, so repeated conversions add the
                 // same names and IDs to it again.
-                monitorFilter = monitorFilterConverted.Filter as IMonitorFilter;
+                monitorFilter = monitorFilterConverted.Filter;
 
                 // Zero means no limit was set, so the wrapped filter keeps its own value.
                 if (monitorFilterConverted.MaximumNumberOfReturnedObjects != 0)
