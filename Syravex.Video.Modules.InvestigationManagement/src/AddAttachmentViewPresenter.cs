@@ -53,8 +53,8 @@ namespace Syravex.Video.Modules.InvestigationManagement
             int newWidth = ((Control)WorkItem.SmartParts["VideoAttachmentView"]).MinimumSize.Width;
             int newheight = Math.Max(View.GroupBoxWorkspace.MinimumSize.Height, ((Control)WorkItem.SmartParts["VideoAttachmentView"]).MinimumSize.Height);
 
-            ((Control)View.DetailsWorskpace).Size = new Size(newWidth, newheight);
-            ((ExtendedWindowWorkSpace)workSpace).SetFormSize((Control)WorkItem.SmartParts["AddAttachmentView"], (Control)WorkItem.SmartParts["VideoAttachmentView"]);
+            View.DetailsWorskpace.Size = new Size(newWidth, newheight);
+            workSpace.SetFormSize((Control)WorkItem.SmartParts["AddAttachmentView"], (Control)WorkItem.SmartParts["VideoAttachmentView"]);
         }
 
         /// <summary>
@@ -69,8 +69,8 @@ namespace Syravex.Video.Modules.InvestigationManagement
             int newWidth = ((Control)WorkItem.SmartParts["AlarmAttachmentView"]).MinimumSize.Width;
             int newheight = Math.Max(View.GroupBoxWorkspace.MinimumSize.Height, ((Control)WorkItem.SmartParts["AlarmAttachmentView"]).MinimumSize.Height);
 
-            ((Control)View.DetailsWorskpace).Size = new Size(newWidth, newheight);
-            ((ExtendedWindowWorkSpace)workSpace).SetFormSize((Control)WorkItem.SmartParts["AddAttachmentView"], (Control)WorkItem.SmartParts["AlarmAttachmentView"]);
+            View.DetailsWorskpace.Size = new Size(newWidth, newheight);
+            workSpace.SetFormSize((Control)WorkItem.SmartParts["AddAttachmentView"], (Control)WorkItem.SmartParts["AlarmAttachmentView"]);
         }
 
         public void ShowFileAttachmentView()
@@ -80,9 +80,9 @@ namespace Syravex.Video.Modules.InvestigationManagement
             int newWidth = ((Control)WorkItem.SmartParts["FileAttachmentView"]).MinimumSize.Width;
             int newheight = Math.Max(View.GroupBoxWorkspace.MinimumSize.Height, ((Control)WorkItem.SmartParts["FileAttachmentView"]).MinimumSize.Height);
 
-            ((Control)View.DetailsWorskpace).Size = new Size(newWidth, newheight);
+            View.DetailsWorskpace.Size = new Size(newWidth, newheight);
 
-            ((ExtendedWindowWorkSpace)workSpace).SetFormSize((Control)WorkItem.SmartParts["AddAttachmentView"], (Control)WorkItem.SmartParts["FileAttachmentView"]);
+            workSpace.SetFormSize((Control)WorkItem.SmartParts["AddAttachmentView"], (Control)WorkItem.SmartParts["FileAttachmentView"]);
         }
 
         public void ShowImageAttachmentView()
@@ -92,9 +92,9 @@ namespace Syravex.Video.Modules.InvestigationManagement
             int newWidth = ((Control)WorkItem.SmartParts["ImageAttachmentView"]).MinimumSize.Width;
             int newheight = Math.Max(View.GroupBoxWorkspace.MinimumSize.Height, ((Control)WorkItem.SmartParts["ImageAttachmentView"]).MinimumSize.Height);
 
-            ((Control)View.DetailsWorskpace).Size = new Size(newWidth, newheight);
+            View.DetailsWorskpace.Size = new Size(newWidth, newheight);
 
-            ((ExtendedWindowWorkSpace)workSpace).SetFormSize((Control)WorkItem.SmartParts["AddAttachmentView"], (Control)WorkItem.SmartParts["ImageAttachmentView"]);
+            workSpace.SetFormSize((Control)WorkItem.SmartParts["AddAttachmentView"], (Control)WorkItem.SmartParts["ImageAttachmentView"]);
         }
 
         internal void HelpRequested()
@@ -111,9 +111,9 @@ namespace Syravex.Video.Modules.InvestigationManagement
             int newWidth = ((Control)WorkItem.SmartParts["ExistingInvestigationAttachmentView"]).MinimumSize.Width;
             int newheight = Math.Max(View.GroupBoxWorkspace.MinimumSize.Height, ((Control)WorkItem.SmartParts["ExistingInvestigationAttachmentView"]).MinimumSize.Height);
 
-            ((Control)View.DetailsWorskpace).Size = new Size(newWidth, newheight);
+            View.DetailsWorskpace.Size = new Size(newWidth, newheight);
 
-            ((ExtendedWindowWorkSpace)workSpace).SetFormSize((Control)WorkItem.SmartParts["AddAttachmentView"], (Control)WorkItem.SmartParts["ExistingInvestigationAttachmentView"]);
+            workSpace.SetFormSize((Control)WorkItem.SmartParts["AddAttachmentView"], (Control)WorkItem.SmartParts["ExistingInvestigationAttachmentView"]);
         }
 
         /// <summary>
@@ -126,9 +126,9 @@ namespace Syravex.Video.Modules.InvestigationManagement
 
             int newWidth = ((Control)WorkItem.SmartParts["AddCurrentlyOpenVideosView"]).MinimumSize.Width;
             int newheight = Math.Max(View.GroupBoxWorkspace.MinimumSize.Height, ((Control)WorkItem.SmartParts["AddCurrentlyOpenVideosView"]).MinimumSize.Height);
-            ((Control)View.DetailsWorskpace).Size = new Size(newWidth, newheight);
+            View.DetailsWorskpace.Size = new Size(newWidth, newheight);
 
-            ((ExtendedWindowWorkSpace)workSpace).SetFormSize((Control)WorkItem.SmartParts["AddAttachmentView"], (Control)WorkItem.SmartParts["AddCurrentlyOpenVideosView"]);
+            workSpace.SetFormSize((Control)WorkItem.SmartParts["AddAttachmentView"], (Control)WorkItem.SmartParts["AddCurrentlyOpenVideosView"]);
 
             IReviewInvestigation currentInvestigation = WorkItem.RootWorkItem.State["CurrentInvestigation"] as IReviewInvestigation;
             IWorkSpaceService workSpaceService = WorkItem.Services.Get<IWorkSpaceService>();
@@ -253,9 +253,9 @@ namespace Syravex.Video.Modules.InvestigationManagement
 
                 int newWidth = ((Control)WorkItem.SmartParts["ReceiptAttachmentView"]).MinimumSize.Width;
                 int newheight = Math.Max(View.GroupBoxWorkspace.MinimumSize.Height, ((Control)WorkItem.SmartParts["ReceiptAttachmentView"]).MinimumSize.Height);
-                ((Control)View.DetailsWorskpace).Size = new Size(newWidth, newheight);
+                View.DetailsWorskpace.Size = new Size(newWidth, newheight);
 
-                ((ExtendedWindowWorkSpace)workSpace).SetFormSize((Control)WorkItem.SmartParts["AddAttachmentView"], (Control)WorkItem.SmartParts["ReceiptAttachmentView"]);
+                workSpace.SetFormSize((Control)WorkItem.SmartParts["AddAttachmentView"], (Control)WorkItem.SmartParts["ReceiptAttachmentView"]);
             }
         }
     }

@@ -183,7 +183,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
         // This method is called after the search for the alarms for a site has finished and there is a result
         void SearchAlarmsResultAvailable(object sender, MultiSiteResultAvailableEventArgs e)
         {
-            IMultiSiteExecutionResult resultInterface = e.Result as IMultiSiteExecutionResult;
+            IMultiSiteExecutionResult resultInterface = e.Result;
             if (resultInterface != null)
             {
                 if (resultInterface.Exception != null)

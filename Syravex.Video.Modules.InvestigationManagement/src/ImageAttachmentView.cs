@@ -92,7 +92,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
             {
                 // The title defaults to the full path, or to empty text when the file cannot be
                 // read as an image.
-                txtTitle.Text = _presenter.LoadImage((string)openImgFileDialog.FileName);
+                txtTitle.Text = _presenter.LoadImage(openImgFileDialog.FileName);
                 // Enabled for any chosen file; FinishImage separately requires that an image
                 // actually loaded.
                 btnAddImage.Enabled = true;

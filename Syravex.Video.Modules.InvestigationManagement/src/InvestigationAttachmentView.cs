@@ -327,7 +327,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
 
             public InvestigationListItem(IReviewInvestigation inv)
             {
-                _investigation = inv as IReviewInvestigation;
+                _investigation = inv;
             }
         }
         #endregion

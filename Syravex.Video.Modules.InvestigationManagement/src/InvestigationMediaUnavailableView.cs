@@ -59,7 +59,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
         {
             foreach (CameraData data in cameras)
             {
-                Add(((IReviewObject)data.Camera).Name, data.LocalStart, data.LocalEnd);
+                Add(data.Camera.Name, data.LocalStart, data.LocalEnd);
             }
         }
 

@@ -181,7 +181,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
                         }
                         else
                         {
-                            ((IPlayer)tileExtention).PlayerWaitMessage = ReviewLocalizationManager.Instance.LocalizeString("Loading...");
+                            tileExtention.PlayerWaitMessage = ReviewLocalizationManager.Instance.LocalizeString("Loading...");
                             m_InvService.GetInvestigationFileAttachmentData(context);
                         }
                     }
@@ -222,7 +222,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
             ReviewInvestigationFaceCropAttachment investigationReceiptFaceCrop = args.Context.Content as ReviewInvestigationFaceCropAttachment;
             ReviewFile reviewFile = new ReviewFile(investigationReceiptFaceCrop.Name, args.FilePath);
 
-            IReviewFileMediaContent reviewFileMediaContent = new ReviewFileMediaContent((IReviewFile)reviewFile, new[] { "InvestigationTile.png" }, new[] { "InvestigationTileOverlay.png" }, investigationReceiptFaceCrop.SiteID);
+            IReviewFileMediaContent reviewFileMediaContent = new ReviewFileMediaContent(reviewFile, new[] { "InvestigationTile.png" }, new[] { "InvestigationTileOverlay.png" }, investigationReceiptFaceCrop.SiteID);
             IPlayer player = args.Context.Player as IPlayer;
             player.PlayFile(reviewFileMediaContent);
         }

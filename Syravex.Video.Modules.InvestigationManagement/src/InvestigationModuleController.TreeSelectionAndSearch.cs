@@ -379,7 +379,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
 
         private void SearchInvestigationResultAvailable(object sender, MultiSiteResultAvailableEventArgs e)
         {
-            IMultiSiteExecutionResult multiSiteExecutionResult = e.Result as IMultiSiteExecutionResult;
+            IMultiSiteExecutionResult multiSiteExecutionResult = e.Result;
             if (multiSiteExecutionResult != null)
             {
                 // A failed site is logged and reported but does not stop the other sites. If every

@@ -70,7 +70,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
             {   
                 try
                 {                    
-                    IActionCatalogService actionCatalogService = (IActionCatalogService)WorkItem.Services.Get<IActionCatalogService>();                    
+                    IActionCatalogService actionCatalogService = WorkItem.Services.Get<IActionCatalogService>();                    
                     // The mode switch goes through the action catalog, so any authorization or
                     // handlers registered for "ChangeApplicationMode" run before the mode changes.
                     actionCatalogService.Execute("ChangeApplicationMode", WorkItem, this, targetMode);                    

@@ -38,7 +38,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
                 {
                     foreach (IReviewInvestigationReceiptAttachment receipt in value.ReceiptAttachments)
                     {
-                        m_ReceiptsListBox.Items.Add(((IReviewObject)receipt).Name);
+                        m_ReceiptsListBox.Items.Add(receipt.Name);
                     }
                 }
             }

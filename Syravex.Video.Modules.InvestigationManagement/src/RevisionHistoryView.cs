@@ -50,7 +50,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
 
         private void RevisionsAvailable(object sender, MultiSiteResultAvailableEventArgs e)
         {
-            IMultiSiteExecutionResult result = e.Result as IMultiSiteExecutionResult;
+            IMultiSiteExecutionResult result = e.Result;
             IList<IReviewInvestigationRevision> revisions = result == null ? null : result.Result as IList<IReviewInvestigationRevision>;
             if (revisions == null || IsDisposed)
             {

@@ -163,7 +163,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
 
                 ICameraTreeBuilderService cameraTree = WorkItem.Services.Get<ICameraTreeBuilderService>();
 
-                NGTreeNode rootNode = ((List<object>)e.Context.Params)[0] as NGTreeNode;
+                NGTreeNode rootNode = e.Context.Params[0] as NGTreeNode;
 
                 NGTreeNode[] nodes = cameraTree.GetCameraGroupsTree(cameraGroups, CameraImageIndex.Empty, true);
                 // Only the first generated node replaces the placeholder. If no nodes come back,
@@ -217,7 +217,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
 
                 IDigitalPresetTreeBuilderService digitalPresetTree = WorkItem.Services.Get<IDigitalPresetTreeBuilderService>();
 
-                NGTreeNode rootNode = ((List<object>)e.Context.Params)[0] as NGTreeNode;
+                NGTreeNode rootNode = e.Context.Params[0] as NGTreeNode;
 
                 // A null result leaves the preset root node with no children. The tree is still
                 // marked as loaded either way.
@@ -281,7 +281,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
                 IReviewDigitalPreset DigitalPreset = GetCameraData<IReviewDigitalPreset>(treeNode);
                 if (DigitalPreset != null)
                 {
-                    camList.Add((IReviewObject)DigitalPreset);
+                    camList.Add(DigitalPreset);
                 }
 
             }

@@ -17,13 +17,13 @@ namespace Syravex.Video.Modules.InvestigationManagement.Entities
         /// constructor.
         /// </summary>
         public ReviewInvestigationImageAttachmentTreeNode(IReviewInvestigationImageAttachment att, InvestigationImageIndex index)
-            : base(((IReviewObject)att).Name, ((IReviewObject)att).Name, ((Interfaces.IReviewInvestigationAttachment)att).CreatedBy.Name)
+            : base(att.Name, att.Name, att.CreatedBy.Name)
         {
             m_Data = att;
-            Text = ((IReviewObject)att).Name;
+            Text = att.Name;
             // The key comes from UniquID, so it differs from the key a video attachment with the
             // same ResourceID would get.
-            Key = ((IReviewObject)att).UniquID.ToString();
+            Key = att.UniquID.ToString();
             LeftImageIndices = new int[] { index.ImageAttachmentIndex };
         }
         #endregion

@@ -14,11 +14,11 @@ namespace Syravex.Video.Modules.InvestigationManagement.Entities
     {
         #region Constructor
         public ReviewInvestigationVideoAttachmentTreeNode(IReviewInvestigationVideoAttachment att, InvestigationImageIndex index)
-            : base(((IReviewObject)att).Name,((IReviewObject)att).Name, ((Interfaces.IReviewInvestigationAttachment)att).CreatedBy.Name)
+            : base(att.Name,att.Name, att.CreatedBy.Name)
         {
             m_Data = att;
-            Text = ((IReviewObject)att).Name;
-            Key = ((IReviewObject)att).UniquID.ToString();
+            Text = att.Name;
+            Key = att.UniquID.ToString();
             // Only the NullReviewDigitalPtzPosition marker disables the node. A null position
             // leaves it enabled.
             Enabled = !(att.Position is NullReviewDigitalPtzPosition);

@@ -164,13 +164,13 @@ namespace Syravex.Video.Modules.InvestigationManagement.Translators
                         IReviewInvestigationVideoAttachment vidAtt = service.Translate<IReviewInvestigationVideoAttachment>(att as IInvestigationVideoAttachment);
                         if (vidAtt != null)
                         {
-                            businessInvestigation.InvestigationAttachments.Add((IReviewInvestigationAttachment)vidAtt);
+                            businessInvestigation.InvestigationAttachments.Add(vidAtt);
                         }
                     }
                     if (att is IInvestigationAlarmAttachment)
                     {
                         IReviewInvestigationAlarmAttachment AlarmAtt = service.Translate<IReviewInvestigationAlarmAttachment>(att as IInvestigationAlarmAttachment);
-                        businessInvestigation.InvestigationAttachments.Add((IReviewInvestigationAttachment)AlarmAtt);
+                        businessInvestigation.InvestigationAttachments.Add(AlarmAtt);
                     }
                     if (att is IInvestigationFileAttachment)
                     {
@@ -181,29 +181,29 @@ namespace Syravex.Video.Modules.InvestigationManagement.Translators
                         {
                             case "File":
                                 IReviewInvestigationFileAttachment attachment = service.Translate<IReviewInvestigationFileAttachment>(fileAttachment);
-                                businessInvestigation.InvestigationAttachments.Add((IReviewInvestigationAttachment)attachment);
+                                businessInvestigation.InvestigationAttachments.Add(attachment);
                                 break;
                             case "Image":
                                 IReviewInvestigationImageAttachment imgAtt = service.Translate<IReviewInvestigationImageAttachment>(fileAttachment);
-                                businessInvestigation.InvestigationAttachments.Add((IReviewInvestigationAttachment)imgAtt);
+                                businessInvestigation.InvestigationAttachments.Add(imgAtt);
                                 break;
                             case "Receipt":
                                 IReviewInvestigationReceiptAttachment receiptAtt = service.Translate<IReviewInvestigationReceiptAttachment>(fileAttachment);
                                 if (receiptAtt != null)
                                 {
-                                    businessInvestigation.InvestigationAttachments.Add((IReviewInvestigationAttachment)receiptAtt);
+                                    businessInvestigation.InvestigationAttachments.Add(receiptAtt);
                                 }
                                 break;
                             case "FaceCrop":
                                 IReviewInvestigationFaceCropAttachment faceCropAtt = service.Translate<IReviewInvestigationFaceCropAttachment>(fileAttachment);
                                 if (faceCropAtt != null)
                                 {
-                                    businessInvestigation.InvestigationAttachments.Add((IReviewInvestigationAttachment)faceCropAtt);
+                                    businessInvestigation.InvestigationAttachments.Add(faceCropAtt);
                                 }
                                 break;
                             default:
                                 IReviewInvestigationFileAttachment businessFileAttachment = service.Translate<IReviewInvestigationFileAttachment>(fileAttachment);
-                                businessInvestigation.InvestigationAttachments.Add((IReviewInvestigationAttachment)businessFileAttachment);
+                                businessInvestigation.InvestigationAttachments.Add(businessFileAttachment);
                                 break;
                         }
                     }

@@ -18,11 +18,11 @@ namespace Syravex.Video.Modules.InvestigationManagement.UIEntities
         /// CreatedBy must be non-null, because its Name is read before the body runs.
         /// </summary>
         public ReviewInvestigationFaceCropAttachmentTreeNode(IReviewInvestigationFaceCropAttachment att, InvestigationImageIndex index)
-            : base(((IReviewObject)att).Name, ((IReviewObject)att).Name, ((IReviewObject)((Interfaces.IReviewInvestigationAttachment)att).CreatedBy).Name)
+            : base(att.Name, att.Name, ((IReviewObject)att.CreatedBy).Name)
         {
             m_Data = att;
-            Text = ((IReviewObject)att).Name;
-            Key = ((IReviewObject)att).UniquID.ToString();
+            Text = att.Name;
+            Key = att.UniquID.ToString();
             LeftImageIndices = new int[] { index.FaceCropAttachmentIndex };
 
             // Children are added after Key and the icon are set. This node appears with its clips

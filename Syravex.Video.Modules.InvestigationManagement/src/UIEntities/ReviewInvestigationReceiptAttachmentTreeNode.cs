@@ -17,11 +17,11 @@ namespace Syravex.Video.Modules.InvestigationManagement.UIEntities
         /// CreatedBy must be non-null, because its Name is passed to the base constructor.
         /// </summary>
         public ReviewInvestigationReceiptAttachmentTreeNode(Interfaces.IReviewInvestigationReceiptAttachment att, InvestigationImageIndex index)
-            : base(((IReviewObject)att).Name, ((IReviewObject)att).Name, ((IReviewObject)((Interfaces.IReviewInvestigationAttachment)att).CreatedBy).Name)
+            : base(att.Name, att.Name, ((IReviewObject)att.CreatedBy).Name)
         {
             m_Data = att;
-            Text = ((IReviewObject)att).Name;
-            Key = ((IReviewObject)att).UniquID.ToString();
+            Text = att.Name;
+            Key = att.UniquID.ToString();
             LeftImageIndices = new int[] { index.ReceiptAttachmentIndex };
 
             AddReceiptResources(att, index);
@@ -33,7 +33,7 @@ namespace Syravex.Video.Modules.InvestigationManagement.UIEntities
         {
             foreach (IReviewReceiptVideoAttachment vAtt in att.ReceiptVideoAttachments)
             {
-                ReviewTreeNode receiptTreeNode = new ReviewTreeNode<IReviewReceiptVideoAttachment>(vAtt, ((IReviewObject)vAtt).Name);
+                ReviewTreeNode receiptTreeNode = new ReviewTreeNode<IReviewReceiptVideoAttachment>(vAtt, vAtt.Name);
                 // Unlike face crops, there is no null check on the camera here.
                 // GetImageIndexByCamera receives vAtt.Camera as it is.
                 receiptTreeNode.LeftImageIndices = new int[] { index.CameraIndex.GetImageIndexByCamera(vAtt.Camera) };
