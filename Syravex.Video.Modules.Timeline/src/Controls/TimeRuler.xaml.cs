@@ -186,14 +186,12 @@ namespace Syravex.Video.Modules.Timeline.Controls
 		{
 			// Example: width 600, a 5-minute window, and a time 150 s after Start gives x = 300. A
 			// zero Duration gives a non-finite x.
-			double x = ActualWidth * (time - Start).TotalMilliseconds / Duration.TotalMilliseconds;
-			return x;
+			return ActualWidth * (time - Start).TotalMilliseconds / Duration.TotalMilliseconds;
 		}
 
 		double GetDurationWidthInPixels(TimeSpan time)
 		{
-			double x = ActualWidth * time.TotalMilliseconds / Duration.TotalMilliseconds;
-			return x;
+			return ActualWidth * time.TotalMilliseconds / Duration.TotalMilliseconds;
 		}
 
 		Typeface m_font = new Typeface("Verdana");
