@@ -401,8 +401,7 @@ namespace Syravex.Video.Modules.Player
         private NGImageButton GetDigitalPTZButtonFromTearOff(IPlayerTile tearOff)
         {
             // The "as" cast yields null when the stored item is not an NGImageButton.
-            NGImageButton digitalPTZImageButton = WorkItem.Items["DigitalPTZTearOff" + tearOff.TileID] as NGImageButton;
-            return digitalPTZImageButton;
+            return WorkItem.Items["DigitalPTZTearOff" + tearOff.TileID] as NGImageButton;
         }
 
         // Remove the digitalPTZ button from the tearoff when it is returned

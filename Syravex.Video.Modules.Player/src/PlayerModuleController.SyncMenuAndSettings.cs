@@ -404,8 +404,7 @@ namespace Syravex.Video.Modules.Player
 
         private NGToolStripMenuItem GetTearOffSingleFrameAdvanceMenuItem(IExtendedPlayerTileView player)
         {
-            NGToolStripMenuItem tearOffFrameAdvanceMenuItem = WorkItem.Items["Single FrameTearOff" + player.TileID] as NGToolStripMenuItem;
-            return tearOffFrameAdvanceMenuItem;
+            return WorkItem.Items["Single FrameTearOff" + player.TileID] as NGToolStripMenuItem;
         }
 
         private NGToolStripMenuItem GetTearOffSetFrameAdvanceMenuItem(string frameAdvanceText, IExtendedPlayerTileView player)

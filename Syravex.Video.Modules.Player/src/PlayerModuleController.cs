@@ -92,8 +92,7 @@ namespace Syravex.Video.Modules.Player
         public bool IsLimitedClient(IReviewCamera camera)
         {
             ISitesManagerService sitesManagerService = WorkItem.Services.Get<ISitesManagerService>();
-            bool isLimited = sitesManagerService.IsLimitedClientAccordingToSiteID(camera.SiteID);
-            return isLimited;
+            return sitesManagerService.IsLimitedClientAccordingToSiteID(camera.SiteID);
         }
 
         private NGImageButton m_DigitalPTZButton;

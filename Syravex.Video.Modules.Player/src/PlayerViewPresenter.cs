@@ -950,8 +950,7 @@ namespace Syravex.Video.Modules.Player {
         var sdkDigitalPtzPosition = this.View.Player.DigitalPtzPosition;
         if (sdkDigitalPtzPosition != null) {
           var svc = WorkItem.Services.Get<IEntityTranslatorService>();
-          var media = svc.Translate<IReviewDigitalPtzPosition>(sdkDigitalPtzPosition);
-          return media;
+          return svc.Translate<IReviewDigitalPtzPosition>(sdkDigitalPtzPosition);
         }
         return null;
       }
