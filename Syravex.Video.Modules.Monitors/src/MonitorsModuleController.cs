@@ -334,8 +334,7 @@ namespace Syravex.Video.Modules.Monitors
 
         private SiteTreeNode GetSiteNode(string siteID, ITreeViewService treeViewService)
         {
-            SiteTreeNode siteNode = treeViewService.GetNodeByKey(siteID) as SiteTreeNode;
-            return siteNode;
+            return treeViewService.GetNodeByKey(siteID) as SiteTreeNode;
         }
 
         private void StartLoadingList(ITreeViewService treeViewService)
