@@ -249,8 +249,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
             ICameraTreeBuilderService cameraTree = WorkItem.Services.Get<ICameraTreeBuilderService>();
             IDigitalPresetTreeBuilderService digitalPresetTree = WorkItem.Services.Get<IDigitalPresetTreeBuilderService>();
 
-            NGTreeNode[] nodes = cameraTree.GetCameraGroupsTree(cameraGroups, CameraImageIndex.Empty, true);
-            return nodes;
+            return cameraTree.GetCameraGroupsTree(cameraGroups, CameraImageIndex.Empty, true);
         }
 
         public void OnCloseView()

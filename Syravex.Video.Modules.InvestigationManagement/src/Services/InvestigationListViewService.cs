@@ -379,8 +379,7 @@ namespace Syravex.Video.Modules.InvestigationManagement.Services
         /// </summary>
         public List<object> DeleteSelectedEntities()
         {
-            List<object> errorEntities = new List<object>();
-            return errorEntities;
+            return new List<object>();
         }
 
         /// <summary>

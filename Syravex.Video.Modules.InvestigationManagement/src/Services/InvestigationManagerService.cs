@@ -597,8 +597,7 @@ namespace Syravex.Video.Modules.InvestigationManagement.Services
 
         public IReviewInvestigationFilter NewInvestigationFilter()
         {
-            IReviewInvestigationFilter filter = new ReviewInvestigationFilter();
-            return filter;
+            return new ReviewInvestigationFilter();
         }
 
         public IReviewInvestigationFileAttachment NewInvestigationFileAttachment(string filename, string title, string annotation, string path, string siteID)

@@ -23,8 +23,7 @@ namespace Syravex.Video.Modules.InvestigationManagement.UIEntities
             {
                 // Joins the base accessible description with this node's JSON using the helper's
                 // JSON concatenation, so both parts must be JSON text.
-                string descriptionTemp = ReviewHelper.Instance.ConcatinateJSON(base.Description, BuildDescription());
-                return descriptionTemp;
+                return ReviewHelper.Instance.ConcatinateJSON(base.Description, BuildDescription());
             }
         }
 
