@@ -457,7 +457,7 @@ namespace Syravex.Video.Modules.Player
             /// Returns the separator's index when it is the first or last item, which leaves it
             /// dangling, or -1 otherwise. A separator between items is not reported.
             /// </summary>
-            private int IsRemoveSeperator(ExtendedToolStripMenuItem syncWithMenu)
+            private int GetDanglingSeparatorIndex(ExtendedToolStripMenuItem syncWithMenu)
             {
                 int seperatorIndex = -1;
                 int syncWithMenuItemsCount = syncWithMenu.DropDown.Items.Count;

@@ -167,8 +167,8 @@ namespace Syravex.Video.Modules.Player
             }
 
             // Once items have been removed, a separator can be left with nothing on one side;
-            // IsRemoveSeperator returns its position, or -1 when it should stay.
-            int seperatorIndex = this.IsRemoveSeperator(syncWithMenu);
+            // GetDanglingSeparatorIndex returns its position, or -1 when it should stay.
+            int seperatorIndex = this.GetDanglingSeparatorIndex(syncWithMenu);
             if (seperatorIndex != -1)
             {
                 syncWithMenu.DropDown.Items.RemoveAt(seperatorIndex);
