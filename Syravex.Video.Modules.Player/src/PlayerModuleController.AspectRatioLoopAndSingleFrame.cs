@@ -156,9 +156,9 @@ namespace Syravex.Video.Modules.Player
                                     // A tear-off tile has its own digital PTZ button, keyed by
                                     // tile ID, which follows the same rule except that it does not
                                     // require the tile to be opened.
-                                    NGImageButton tearOffDPTZe = WorkItem.Items.Get("DigitalPTZTearOff" + selectedPlayer.TileID) as NGImageButton;
-                                    if (tearOffDPTZe != null)
-                                        tearOffDPTZe.Enabled = !(reviewCam.IsPTZ 
+                                    NGImageButton tearOffDigitalPtzButton = WorkItem.Items.Get("DigitalPTZTearOff" + selectedPlayer.TileID) as NGImageButton;
+                                    if (tearOffDigitalPtzButton != null)
+                                        tearOffDigitalPtzButton.Enabled = !(reviewCam.IsPTZ 
                                                                     && hasPTZPrivilege
                                                                     && selectedPlayer.PlayMode == ContentType.Live)
                                                                 && !(selectedPlayer.PlayMode == ContentType.Snapshot);
