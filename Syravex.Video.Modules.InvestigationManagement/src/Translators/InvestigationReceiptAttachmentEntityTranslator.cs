@@ -26,9 +26,9 @@ namespace Syravex.Video.Modules.InvestigationManagement.Translators
                     serviceValue = value.ExtensionData["NextivaInvestigationFileAttachmentExtenstion"] as IInvestigationFileAttachment;
                 else
                 {
-                    Syravex.Video.Modules.Infrastructure.Interface.Services.IInvestigationManagerService inportingSvc =
+                    Syravex.Video.Modules.Infrastructure.Interface.Services.IInvestigationManagerService investigationSvc =
                     ReviewHelper.Instance.WorkItem.Services.Get<IInvestigationManagerService>();
-                    IInvestigationManager manager = inportingSvc.GetManager(value.SiteID);
+                    IInvestigationManager manager = investigationSvc.GetManager(value.SiteID);
                     FileInfo info = new FileInfo(value.FileName);
                     if (info.Exists)
                     {
