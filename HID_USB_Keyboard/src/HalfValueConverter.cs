@@ -21,10 +21,10 @@ namespace HID_USB_Keyboard
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // The bound value must be a double; any other type makes the cast throw.
-            double bob = (double)value;
+            double fullValue = (double)value;
             // For example, a canvas width of 200 gives 100, which places the guide line in the
             // middle.
-            return bob / 2.0;
+            return fullValue / 2.0;
         }
 
         /// <summary>
