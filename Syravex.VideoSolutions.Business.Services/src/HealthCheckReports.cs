@@ -578,9 +578,9 @@ namespace Syravex.VideoSolutions.Business.Services
 
                         if (siteInfo != null && m_logger.IsInfoEnabled)
                         {
-                            string msg_0 = "GetSiteVmResourcesThread: Updating Progress counters for site " + siteInfo.Name + ", VMID = " + siteInfo.VMSiteId;
-                            msg_0 += ", CurrentProgress = " + reportStatus.CurrentProgress + ", TotalProgress = " + reportStatus.TotalProgress + ", State = " + reportStatus.State;
-                            m_logger.SystemLogger.Info(msg_0);
+                            string progressMsg = "GetSiteVmResourcesThread: Updating Progress counters for site " + siteInfo.Name + ", VMID = " + siteInfo.VMSiteId;
+                            progressMsg += ", CurrentProgress = " + reportStatus.CurrentProgress + ", TotalProgress = " + reportStatus.TotalProgress + ", State = " + reportStatus.State;
+                            m_logger.SystemLogger.Info(progressMsg);
                         }
                     }
                     else
