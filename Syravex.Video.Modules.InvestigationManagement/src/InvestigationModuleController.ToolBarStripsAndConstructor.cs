@@ -37,7 +37,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
     public partial class InvestigationModuleController : Infrastructure.Interface.WorkItemController
     {
         // for Investigation Lists left side
-        Infrastructure.UI.Controls.ExtendedToolBarStrip m_ExtendedToolBarStrip1 = new Infrastructure.UI.Controls.ExtendedToolBarStrip();
+        Infrastructure.UI.Controls.ExtendedToolBarStrip m_InvestigationBinderToolBarStrip = new Infrastructure.UI.Controls.ExtendedToolBarStrip();
 
         // for Attachments
         Infrastructure.UI.Controls.ExtendedToolBarStrip m_ViewAttachmentToolBarStrip = new Infrastructure.UI.Controls.ExtendedToolBarStrip();

@@ -49,20 +49,20 @@ namespace Syravex.Video.Modules.InvestigationManagement
             this.m_SearchAttachmentToolBarStrip.Space = 5;
             this.m_SearchAttachmentToolBarStrip.YPosition = 0;
 
-            this.m_ExtendedToolBarStrip1 = WorkItem.SmartParts.AddNew<ExtendedToolBarStrip>();
-            this.m_ExtendedToolBarStrip1.BackColor = System.Drawing.Color.Transparent;
-            this.m_ExtendedToolBarStrip1.LeftMargin = 0;
-            this.m_ExtendedToolBarStrip1.Location = new System.Drawing.Point(203, 0);
-            this.m_ExtendedToolBarStrip1.Name = "extendedToolBarStrip1";
-            this.m_ExtendedToolBarStrip1.AccessibleName = "extendedToolBarStrip1";
-            this.m_ExtendedToolBarStrip1.Size = new System.Drawing.Size(217, 22);
-            this.m_ExtendedToolBarStrip1.Space = 0;
-            this.m_ExtendedToolBarStrip1.TabIndex = 4;
-            this.m_ExtendedToolBarStrip1.YPosition = 0;
+            this.m_InvestigationBinderToolBarStrip = WorkItem.SmartParts.AddNew<ExtendedToolBarStrip>();
+            this.m_InvestigationBinderToolBarStrip.BackColor = System.Drawing.Color.Transparent;
+            this.m_InvestigationBinderToolBarStrip.LeftMargin = 0;
+            this.m_InvestigationBinderToolBarStrip.Location = new System.Drawing.Point(203, 0);
+            this.m_InvestigationBinderToolBarStrip.Name = "extendedToolBarStrip1";
+            this.m_InvestigationBinderToolBarStrip.AccessibleName = "extendedToolBarStrip1";
+            this.m_InvestigationBinderToolBarStrip.Size = new System.Drawing.Size(217, 22);
+            this.m_InvestigationBinderToolBarStrip.Space = 0;
+            this.m_InvestigationBinderToolBarStrip.TabIndex = 4;
+            this.m_InvestigationBinderToolBarStrip.YPosition = 0;
 
             // The three strips are registered on the root work item, not this one, so other
             // modules can add items to them by these site names.
-            WorkItem.RootWorkItem.UIExtensionSites.RegisterSite("InvestigationBinderToolBar", this.m_ExtendedToolBarStrip1);
+            WorkItem.RootWorkItem.UIExtensionSites.RegisterSite("InvestigationBinderToolBar", this.m_InvestigationBinderToolBarStrip);
             // The view and search attachment strips share a Name but are separate sites with
             // separate buttons, so each attachment panel has its own pair of add/delete buttons.
             WorkItem.RootWorkItem.UIExtensionSites.RegisterSite("InvestigationBinderViewAttachmentToolBar", this.m_ViewAttachmentToolBarStrip);
@@ -232,7 +232,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
 
         public ExtendedToolBarStrip GetUIExtentionStripBar()
         {
-            return this.m_ExtendedToolBarStrip1;
+            return this.m_InvestigationBinderToolBarStrip;
         }
 
         public ExtendedToolBarStrip GetUIExtentionViewAttachmentStripBar()
