@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using Syncfusion.Windows.Forms.Tools.MultiColumnTreeView;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.UIEntities;
+using Syravex.Video.Modules.Infrastructure.UI;
 using Syravex.Video.Modules.Infrastructure.UI.Controls;
 
 namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
@@ -903,12 +904,12 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
         }
 
         protected override void WndProc(ref Message m) {
-            if(m.Msg == 0x200) {//WM_MOUSEMOVE)
+            if(m.Msg == Win32Messages.WM_MOUSEMOVE) {
                 // A client mouse move that falls outside the control's size is rewritten as
                 // WM_MOUSELEAVE and capture is released. This ends a resize drag that leaves the
                 // control.
                 if(LOWORD((int)m.LParam) > this.Width || HIWORD((int)m.LParam) > this.Height) {
-                    m.Msg = 675/* WM_MOUSELEAVE */;
+                    m.Msg = Win32Messages.WM_MOUSELEAVE;
                     m.LParam = m.WParam = IntPtr.Zero;
                     Capture = false;
                 }
@@ -924,13 +925,13 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
 
             // Capture changes are not passed to the base class, so the header state set here is
             // kept.
-            if(m.Msg == 533/*WM_CAPTURECHANGED*/)
+            if(m.Msg == Win32Messages.WM_CAPTURECHANGED)
                 downdraw = false;
 
             // The header lies in the non-client area (client Y <= 0). A left press within 4 pixels
             // of a non-fixed column's right edge starts a resize and captures the mouse. The
             // message is not passed to the base class.
-            if(m.Msg == 161 /*WM_NCLBUTTONDOWN*/) {
+            if(m.Msg == Win32Messages.WM_NCLBUTTONDOWN) {
                 Point pt = new System.Drawing.Point((int)LOWORD((int)m.LParam), (int)HIWORD((int)m.LParam));
                 if(PointToClient(pt).Y <= 0)
                 {
@@ -950,7 +951,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
 
             // A press anywhere else on the header marks that column as pressed and points the
             // comparer at its index. The sort itself happens on button-up.
-            if(m.Msg == 167/*WM_NCMBUTTONDOWN*/ || m.Msg == 161 || m.Msg == 164 /*WM_NCRBUTTONDOWN*/) {
+            if(m.Msg == Win32Messages.WM_NCMBUTTONDOWN || m.Msg == Win32Messages.WM_NCLBUTTONDOWN || m.Msg == Win32Messages.WM_NCRBUTTONDOWN) {
                 Point pt = new System.Drawing.Point((int)LOWORD((int)m.LParam), (int)HIWORD((int)m.LParam));
 
                 if(PointToClient(pt).Y <= 0) {
@@ -969,9 +970,9 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
                     InvalidateWindow();
                 }
             }
-            else if(m.Msg == 168 /*WM_NCMBUTTONUP*/
-                 || m.Msg == 162 /*WM_NCLBUTTONUP*/
-                 || m.Msg == 165 /*WM_NCRBUTTONUP*/) {
+            else if(m.Msg == Win32Messages.WM_NCMBUTTONUP
+                 || m.Msg == Win32Messages.WM_NCLBUTTONUP
+                 || m.Msg == Win32Messages.WM_NCRBUTTONUP) {
                 m_HeaderMouseDown = false;
                 m_ResizingColumn = null;
                 Capture = false;
@@ -992,14 +993,14 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
                 InvalidateWindow();
                 Cursor = Cursors.Default;
             }
-            else if(m.Msg == 169 /*WM_NCMBUTTONDBLCLK*/
-                 || m.Msg == 163 /*WM_NCLBUTTONDBLCLK*/
-                 || m.Msg == 166 /*WM_NCRBUTTONDBLCLK*/) {
+            else if(m.Msg == Win32Messages.WM_NCMBUTTONDBLCLK
+                 || m.Msg == Win32Messages.WM_NCLBUTTONDBLCLK
+                 || m.Msg == Win32Messages.WM_NCRBUTTONDBLCLK) {
                 Point pt = new System.Drawing.Point((int)LOWORD((int)m.LParam), (int)HIWORD((int)m.LParam));
                 pt = PointToClient(pt);
                 HandleHeaderDoubleClick(pt);
                 m_ResizingColumn = null;
-            }else if (m.Msg == 0x0A0 /*WM_NCMOUSEMOVE*/) {
+            }else if (m.Msg == Win32Messages.WM_NCMOUSEMOVE) {
                 Point pt = new System.Drawing.Point((int)LOWORD((int)m.LParam), (int)HIWORD((int)m.LParam));
                 pt = PointToClient(pt);
                 if(m_ResizingColumn != null) {
@@ -1026,7 +1027,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
                     downdraw = true;
                 }
             }
-            else if(m.Msg == 515)
+            else if(m.Msg == Win32Messages.WM_LBUTTONDBLCLK)
             {
                 Point pt = new System.Drawing.Point((int)LOWORD((int)m.LParam), (int)HIWORD((int)m.LParam));
                 TreeNodeAdv node = GetNodeAtPoint(pt.X, pt.Y);
@@ -1044,7 +1045,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
             Point pt1 = new System.Drawing.Point((int)LOWORD(unchecked((int)m.LParam.ToInt64())), (int)HIWORD(unchecked((int)m.LParam.ToInt64())));
             pt1 = PointToClient(pt1);
             if(downdraw) {
-                if(m.Msg == 0x0A0) {//WM_NCMOUSEMOVE
+                if(m.Msg == Win32Messages.WM_NCMOUSEMOVE) {
                     if(pt1.X <= this.ClientRectangle.Width) {
                         return;
                     }
