@@ -187,9 +187,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
         {
             if (m_LastSelectedItem != null && m_LastSelectedItem.Values.Count == 1)
             {
-                PropertyItem tempItem = (PropertyItem)m_LastSelectedItem;
-                bool validated = Validate(tempItem, null);
-                return validated;
+                return Validate(m_LastSelectedItem, null);
             }
             return true;
         }
@@ -198,9 +196,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
         {
             if (m_PrevSelectedItem.Values.Count == 1)
             {
-                PropertyItem tempItem = (PropertyItem)m_PrevSelectedItem;
-                bool validated = Validate(tempItem, e);
-                return validated;
+                return Validate(m_PrevSelectedItem, e);
             }
             return true;
         }
@@ -707,7 +703,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
                     if (item.Values.Count != 1)
                     {
                         m_TextBox.ReadOnly = true;
-                        m_TextBox.Size = new Size((int)(m_TextBox.Width - m_Button.Width), m_TextBox.Height);
+                        m_TextBox.Size = new Size(m_TextBox.Width - m_Button.Width, m_TextBox.Height);
                         if (item.Enabled)
                         {
                             m_Button.Location = new Point(m_Button.Location.X, indexNum * 16 + 1);

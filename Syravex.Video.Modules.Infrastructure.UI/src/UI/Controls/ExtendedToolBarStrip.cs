@@ -517,7 +517,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls
         {
             set
             {
-                m_UpdateHeaderControlText = (bool)value;
+                m_UpdateHeaderControlText = value;
             }
 
         }
