@@ -162,8 +162,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Helpers
         /// </summary>
         public string LocalizeCode(int code,string str)
         {
-            string result0 = IsInt(code.ToString()) ? LocalizeString(str) : LocalizeString(code.ToString());
-            return result0;
+            return IsInt(code.ToString()) ? LocalizeString(str) : LocalizeString(code.ToString());
         }
 
         /// <summary>
