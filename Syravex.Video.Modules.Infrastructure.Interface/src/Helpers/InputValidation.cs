@@ -9,7 +9,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Helpers
 	    public static bool ValidateSiteEndpoint( string siteName, out string fullUri)
 	    {
             if (!System.Text.RegularExpressions.Regex.IsMatch(siteName, @"(tcp://)|(https?://)"))
-                fullUri = DEFAULT_TRANSPORT_PROTOCOL.ToString() + @"://" + siteName;
+                fullUri = DEFAULT_TRANSPORT_PROTOCOL + @"://" + siteName;
             else
                 fullUri = siteName;
 
