@@ -1435,13 +1435,13 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
                 g.DrawString(node.Text, node.Font, new SolidBrush(SelectedNodeForeColor), trangle1);
             }
             g.DrawImage(node.TreeView.LeftImageList.Images[0], new System.Drawing.Point(backgroundBounds.Left + 15, backgroundBounds.Y + 2).X, new System.Drawing.Point(backgroundBounds.Left + 15, backgroundBounds.Y + 2).Y, node.TreeView.LeftImageList.Images[0].Width, node.TreeView.LeftImageList.Images[0].Height);
-            TEst(g, node);
+            DrawPlusMinus(g, node);
         }
 
         /// <summary>
         /// Draw plus minus image in node
         /// </summary>
-        private void TEst(Graphics g, TreeNodeAdv node) {
+        private void DrawPlusMinus(Graphics g, TreeNodeAdv node) {
             int index = 0;
 
             Point pt = this.PointToClient(new Point(Cursor.Position.X, Cursor.Position.Y));
