@@ -264,8 +264,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Helpers
             // codes that GetDriveType returns.
             try
             {
-                int retLong = (int)GetDriveType(szDrive);
-                return (DriveTypes)(retLong);
+                return (DriveTypes)(int)GetDriveType(szDrive);
             }
             catch (TypeLoadException)
             {

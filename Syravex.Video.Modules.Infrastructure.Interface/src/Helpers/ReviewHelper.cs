@@ -252,8 +252,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Helpers
 
                 // fully qualify and return
                 //
-                string sLogFilePath = m_LogDir + sRealLogName;
-                return sLogFilePath;
+                return m_LogDir + sRealLogName;
 
             }
             catch (UnauthorizedAccessException)

@@ -26,8 +26,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UIEntities
         public override int GetChildCount()
         {
             // Counts every child node, hidden ones included.
-            int count = m_node.Nodes.Count;
-            return count;
+            return m_node.Nodes.Count;
         }
 
         /// <summary>
@@ -104,8 +103,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UIEntities
         {
             // The braces are doubled to escape them in String.Format; for example, this gives
             // {"NodeType" : "NGTreeNode"}.
-            string json = String.Format("{{\"NodeType\" : \"{0}\" }}", m_node.GetType().Name);
-            return json;
+            return String.Format("{{\"NodeType\" : \"{0}\" }}", m_node.GetType().Name);
         }
 
 
