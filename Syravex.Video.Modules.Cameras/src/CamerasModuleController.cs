@@ -1302,8 +1302,7 @@ namespace Syravex.Video.Modules.Cameras
 
         private SiteTreeNode GetSiteNode(string siteID, ITreeViewService service)
         {
-            SiteTreeNode tmpSiteNode = service.GetNodeByKey(siteID) as SiteTreeNode;
-            return tmpSiteNode;
+            return service.GetNodeByKey(siteID) as SiteTreeNode;
         }
 
         /// <summary>

@@ -26,8 +26,7 @@ namespace Syravex.Video.Modules.Cameras.UIEntities
             get
             {
                 // Merges the base description's JSON with the PTZ object built below.
-                string description = ReviewHelper.Instance.ConcatinateJSON(base.Description, BuildDescription());
-                return description;
+                return ReviewHelper.Instance.ConcatinateJSON(base.Description, BuildDescription());
             }
         }
 
