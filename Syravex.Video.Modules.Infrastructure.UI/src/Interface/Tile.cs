@@ -431,8 +431,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface
                 IPropertyService ps = WorkItem.Services.Get<IPropertyService>();
                 // Only the exact text "On" turns the overlay on. Any other value, including null,
                 // means off.
-                bool retVal = ps["Use Overlay"] == "On";
-                return retVal;
+                return ps["Use Overlay"] == "On";
             }
         }
 

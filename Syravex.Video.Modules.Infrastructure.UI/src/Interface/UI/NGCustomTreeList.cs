@@ -887,13 +887,11 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
         /// multi-monitor setups keep their sign.
         /// </summary>
         private short LOWORD(int n) {
-            short result = (short)(n & 0xffff);
-            return result;
+            return (short)(n & 0xffff);
         }
 
         private short HIWORD(int n) {
-            short result = (short)(n >> 16 & 0xffff);
-            return result;
+            return (short)(n >> 16 & 0xffff);
         }
 
         protected override void OnMouseUp(MouseEventArgs e) {
