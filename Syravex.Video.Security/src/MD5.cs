@@ -30,21 +30,21 @@ namespace Syravex.Video.Security
         {
             MD5CryptoServiceProvider csp;
 
-            byte[] strarray;
+            byte[] hash;
             csp = new MD5CryptoServiceProvider();
             ASCIIEncoding ascii = new ASCIIEncoding();
             // Non-ASCII characters become '?' before hashing, so strings differing only in such
             // characters give the same digest. A null input throws ArgumentNullException here.
             byte[] arr = ascii.GetBytes(StringToEncrypt);
-            strarray = csp.ComputeHash(arr);
+            hash = csp.ComputeHash(arr);
 
             // "x2" pads each byte to two lowercase hex digits, so the 16-byte digest always gives
             // 32 characters; 0x0A becomes "0a".
-            string strtemp = "";
-            foreach (byte s in strarray)
-                strtemp += s.ToString("x2");
+            string hex = "";
+            foreach (byte s in hash)
+                hex += s.ToString("x2");
 
-            return strtemp;
+            return hex;
         }      
     }
 
