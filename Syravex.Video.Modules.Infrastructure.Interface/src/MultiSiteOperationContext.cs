@@ -183,7 +183,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface
         /// </summary>
         public System.Collections.Generic.IList<IMultiSiteExecutionResult> GetResults()
         {
-            return (m_Results as System.Collections.Generic.IList<IMultiSiteExecutionResult>);
+            return m_Results;
         }
 
         public bool Synchronous 

@@ -186,7 +186,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
                 // The content item is expected to be a camera. If the translator returns null, the
                 // Name read below throws.
                 CameraBasicInfo c = translateService.Translate<CameraBasicInfo>(this.ContentItem as IReviewCamera);
-                info.ContentItem = c as ObjectID;
+                info.ContentItem = c;
                 info.Camera = c;
                 info.Name = c.Name;
 

@@ -91,7 +91,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
                 t.SiteResourceID = ContentItem.SiteID;
                 t.Name = ContentItem.Name;
 
-                info.ContentItem = t as ObjectID;
+                info.ContentItem = t;
                 info.Tour = t;
                 info.Name = ContentItem.Name;
 
