@@ -313,7 +313,7 @@ namespace Syravex.Video.Modules.Cameras
 							// An Unknown group has never been loaded. If it is the site's root
 							// "Cameras" group, the whole site is reloaded. Any other group loads
 							// only its own sub-groups and cameras.
-							SiteTreeNode siteNode = GetSiteNode(((ReviewTreeNode)tmpCameraGroupNode).SiteID, LiveTreeService);
+							SiteTreeNode siteNode = GetSiteNode(tmpCameraGroupNode.SiteID, LiveTreeService);
 							string siteRootNodeKey = CameraBuilderService.GetRootCameraGroupNodeKey(siteNode.Data.SiteID);
 
 							CameraGroupTreeNode siteRootNode = LiveTreeService.GetNodeByKey(siteRootNodeKey) as CameraGroupTreeNode;
@@ -328,7 +328,7 @@ namespace Syravex.Video.Modules.Cameras
 									// Selection moves to the site node while the root is emptied
 									// and filled with a loading placeholder. When the load
 									// finishes, the site-selected path refreshes the list.
-									LiveTreeService.Select(siteNode as NGTreeNode);
+									LiveTreeService.Select(siteNode);
 								}
 
 								LiveTreeService.ClearChildren(siteRootNode);
@@ -442,7 +442,7 @@ namespace Syravex.Video.Modules.Cameras
 		private void OnLoadLiveCameraGroupCompleted(IAsyncResult res)
 		{
 			CameraLoadingContex context = res.AsyncState as CameraLoadingContex;
-			GenericEventHandler<CameraGroupTreeNode> getGroupsDelegate = (GenericEventHandler<CameraGroupTreeNode>)context.Handler;
+			GenericEventHandler<CameraGroupTreeNode> getGroupsDelegate = context.Handler;
 
 			try
 			{
@@ -844,7 +844,7 @@ namespace Syravex.Video.Modules.Cameras
 							break;
 						case NodeLoadingStatus.NA:
 
-							SiteTreeNode siteNode = GetSiteNode(((ReviewTreeNode)tmpCameraGroupNode).SiteID, RecordedTreeService);
+							SiteTreeNode siteNode = GetSiteNode(tmpCameraGroupNode.SiteID, RecordedTreeService);
 							string siteRootNodeKey = CameraBuilderService.GetRootCameraGroupNodeKey(siteNode.Data.SiteID);
 
 							CameraGroupTreeNode siteRootNode = RecordedTreeService.GetNodeByKey(siteRootNodeKey) as CameraGroupTreeNode;
@@ -853,7 +853,7 @@ namespace Syravex.Video.Modules.Cameras
 							{
 								if (RecordedTreeService.Nodes.Count > 0)
 								{
-									RecordedTreeService.Select(siteNode as NGTreeNode);
+									RecordedTreeService.Select(siteNode);
 								}
 
 								RecordedTreeService.ClearChildren(siteRootNode);
@@ -937,7 +937,7 @@ namespace Syravex.Video.Modules.Cameras
 		private void OnLoadRecordedCameraGroupCompleted(IAsyncResult res)
 		{
 			CameraLoadingContex context = res.AsyncState as CameraLoadingContex;
-			GenericEventHandler<CameraGroupTreeNode> getGroupsDelegate = (GenericEventHandler<CameraGroupTreeNode>)context.Handler;
+			GenericEventHandler<CameraGroupTreeNode> getGroupsDelegate = context.Handler;
 
 			try
 			{

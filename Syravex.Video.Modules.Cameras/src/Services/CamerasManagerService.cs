@@ -1183,7 +1183,7 @@ namespace Syravex.Video.Modules.Cameras.Services
                         {
                             // Each review camera must carry its service camera under this exact
                             // ExtensionData key. A missing key adds or removes null.
-                            ICamera s = ((IExtensibleObject)camera).ExtensionData["NextivaCameraExtenstion"] as ICamera;
+                            ICamera s = camera.ExtensionData["NextivaCameraExtenstion"] as ICamera;
                             sgroup.Cameras.Add(s);
                         }
                     }
@@ -1192,7 +1192,7 @@ namespace Syravex.Video.Modules.Cameras.Services
                     {
                         foreach (IReviewCamera camera in cameraCollection.DeletedItems)
                         {
-                            ICamera s = ((IExtensibleObject)camera).ExtensionData["NextivaCameraExtenstion"] as ICamera;
+                            ICamera s = camera.ExtensionData["NextivaCameraExtenstion"] as ICamera;
                             sgroup.Cameras.Remove(s);
                         }
                     }
@@ -1572,7 +1572,7 @@ namespace Syravex.Video.Modules.Cameras.Services
                 IReviewCamera x = GetCameraByResourceID(cameraId.SiteResourceID, cameraId.ResourceID);
                 if (x != null)
                 {
-                    ret = (NextivaWS.CameraBasicInfo)Translator.Translate<NextivaWS.CameraBasicInfo>(x);
+                    ret = Translator.Translate<NextivaWS.CameraBasicInfo>(x);
                 }
             }
             catch (Exception x)
@@ -1592,7 +1592,7 @@ namespace Syravex.Video.Modules.Cameras.Services
             {
                 if (x != null)
                 {
-                    ret = (NextivaWS.CameraBasicInfo)Translator.Translate<NextivaWS.CameraBasicInfo>(x);
+                    ret = Translator.Translate<NextivaWS.CameraBasicInfo>(x);
                 }
             }
             catch (Exception xx)

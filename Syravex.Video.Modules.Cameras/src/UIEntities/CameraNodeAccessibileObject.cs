@@ -16,7 +16,7 @@ namespace Syravex.Video.Modules.Cameras.UIEntities
     {
         CameraTreeNode m_node;
 
-        public CameraNodeAccessibileObject(CameraTreeNode node) : base(node as TreeNodeAdv)
+        public CameraNodeAccessibileObject(CameraTreeNode node) : base(node)
         {
             m_node = node;
         }
@@ -40,7 +40,7 @@ namespace Syravex.Video.Modules.Cameras.UIEntities
             bool ptzIsSupported = false;
             string ptzPosition = bool.FalseString;
 
-            ReviewTreeNode<IReviewCamera> node = m_node as ReviewTreeNode<IReviewCamera>;
+            ReviewTreeNode<IReviewCamera> node = m_node;
             if (node != null)
             {
                 IReviewCamera data = node.Data;
