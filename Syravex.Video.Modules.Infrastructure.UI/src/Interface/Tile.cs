@@ -901,7 +901,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface
                 this._presenter = value;
                 // The presenter gets the view through its ITile interface. This replaces the
                 // presenter created in the constructor.
-                this._presenter.View = (ITile)this;
+                this._presenter.View = this;
             }
         }
     }

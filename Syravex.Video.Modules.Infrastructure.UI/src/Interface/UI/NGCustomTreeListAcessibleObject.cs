@@ -28,7 +28,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI
         /// <returns>Accesible object</returns>
         public override AccessibleObject GetChild(int index)
         {
-            TreeNodeAdv node = m_tree.Nodes[index] as TreeNodeAdv;
+            TreeNodeAdv node = m_tree.Nodes[index];
 
             if (node != null)
             {

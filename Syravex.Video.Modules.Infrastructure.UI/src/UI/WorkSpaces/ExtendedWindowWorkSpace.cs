@@ -401,7 +401,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.WorkSpaces
         {
             if (windowDictionary.ContainsKey(control))
             {
-                return (Form)windowDictionary[control];
+                return windowDictionary[control];
             }
 
             WindowForm form = new WindowForm();
@@ -704,7 +704,7 @@ namespace Syravex.Video.Modules.Infrastructure.UI.WorkSpaces
             if (windowDictionary.ContainsKey(smartPart))
             {
 
-                Form form = (Form)windowDictionary[smartPart];
+                Form form = windowDictionary[smartPart];
 
                 // Unhook Disposed first so closing the window does not re-enter ControlDisposed.
                 // Removing the part from Controls before Close keeps it from being disposed with a

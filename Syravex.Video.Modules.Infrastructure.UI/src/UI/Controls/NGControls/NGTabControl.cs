@@ -199,13 +199,13 @@ namespace Syravex.Video.Modules.Infrastructure.UI.Controls.NGControls
                 for (int i = 0; i < TabPages.Count; i++)
                 {
                     Rectangle tabRect = GetTabRect(i);
-                    if (ShouldFlashTab(((Control)TabPages[i]).Text))
+                    if (ShouldFlashTab(TabPages[i].Text))
                     {
                         // The tab being drawn is matched to a page by its position along the tab strip.
                         if ((Alignment == TabAlignment.Left || Alignment == TabAlignment.Right) ? tabRect.Y == eventArgs.Bounds.Y : tabRect.X == eventArgs.Bounds.X)
                         {
                             foundFlash = true;
-                            flashColor = m_FlashedTabsColor.ContainsKey(((Control)TabPages[i]).Text) ? m_FlashedTabsColor[((Control)TabPages[i]).Text] : Color.Red;
+                            flashColor = m_FlashedTabsColor.ContainsKey(TabPages[i].Text) ? m_FlashedTabsColor[TabPages[i].Text] : Color.Red;
                         }
                     }
                 }
