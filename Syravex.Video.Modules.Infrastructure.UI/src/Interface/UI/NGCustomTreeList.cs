@@ -913,7 +913,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
                 }
             }
 
-            bool downdraw = true;
+            bool passToBase = true;
             if(m.Msg == WM_NCMOUSELEAVE)// Verify clearance of event id 674 on MouseLeave event which is undefined in Managed Spy.
             {
                 m_HeaderMouseDown = false;
@@ -924,7 +924,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
             // Capture changes are not passed to the base class, so the header state set here is
             // kept.
             if(m.Msg == Win32Messages.WM_CAPTURECHANGED)
-                downdraw = false;
+                passToBase = false;
 
             // The header lies in the non-client area (client Y <= 0). A left press within 4 pixels
             // of a non-fixed column's right edge starts a resize and captures the mouse. The
@@ -939,7 +939,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
                     {
                         Cursor = Cursors.VSplit;
                         m_ResizingColumn = column;
-                        downdraw = false;
+                        passToBase = false;
                         Capture = true;
                         m_HeaderMouseDown = true;
                         return;
@@ -954,7 +954,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
 
                 if(PointToClient(pt).Y <= 0) {
                     m_HeaderMouseDown = true;
-                    downdraw = false;
+                    passToBase = false;
                     m_Selected = GetColumnByScreenPoint(pt);
                     int i = 0;
                     foreach(TreeColumnAdv column in Columns) {
@@ -1022,7 +1022,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
                         InvalidateWindow();
                     }
                 } else {
-                    downdraw = true;
+                    passToBase = true;
                 }
             }
             else if(m.Msg == Win32Messages.WM_LBUTTONDBLCLK)
@@ -1042,7 +1042,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.UI {
 
             Point pt1 = new System.Drawing.Point((int)LOWORD(unchecked((int)m.LParam.ToInt64())), (int)HIWORD(unchecked((int)m.LParam.ToInt64())));
             pt1 = PointToClient(pt1);
-            if(downdraw) {
+            if(passToBase) {
                 if(m.Msg == Win32Messages.WM_NCMOUSEMOVE) {
                     if(pt1.X <= this.ClientRectangle.Width) {
                         return;
