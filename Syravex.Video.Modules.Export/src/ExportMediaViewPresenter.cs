@@ -604,7 +604,7 @@ namespace Syravex.Video.Modules.Export
                 {
                     found = ContentService.IsClipAvailable(info.Camera, info.StartDate, info.EndDate);
 
-                    //bug 3813 change video availability check
+                    //change video availability check
                     if ((!found) && info.Camera.HasAudioAssociated)
                     {
                         found = ContentService.IsAudioClipAvailable(info.Camera, info.StartDate, info.EndDate);
@@ -879,7 +879,7 @@ namespace Syravex.Video.Modules.Export
                     {
                         found = ContentService.IsClipAvailable(info.Camera, info.StartDate, info.EndDate);
 
-                        //bug 3813 change video availability check
+                        //change video availability check
                         if ((!found) && info.Camera.HasAudioAssociated)
                         {
                             found = ContentService.IsAudioClipAvailable(info.Camera, info.StartDate, info.EndDate);

@@ -1427,7 +1427,6 @@ namespace Syravex.Video.Modules.Export.Services
             {
                 XPathDocument docXPath = new XPathDocument(Application.StartupPath + "\\Investigation.xml");
                 XslCompiledTransform xsl = new XslCompiledTransform();
-                //bug 18835
                 string templateName = ReviewHelper.Instance.Settings.GetString("ResourceName");
                 string culture = System.Threading.Thread.CurrentThread.CurrentCulture.Name;
                 // The thread culture is mapped to one for which a template exists for this
