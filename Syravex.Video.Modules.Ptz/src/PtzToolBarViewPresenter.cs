@@ -895,15 +895,15 @@ namespace Syravex.Video.Modules.Ptz
             }
             else
             {
-                bool isLoggedinUserMostPrioritized = ((int)m_PriorityOfUserControllingPtz == (int)ReviewPtzPriorities.HIGH);
+                bool isLoggedinUserMostPrioritized = (m_PriorityOfUserControllingPtz == (int)ReviewPtzPriorities.HIGH);
 
                 // This user outranks or may take over when the user's priority is higher, or the
                 // priorities are equal and the holder is below HIGH, or both are HIGH and the
                 // camera is not locked. For example, user 3 vs holder 2 matches, user 2 vs holder
                 // 2 matches if 2 is not HIGH, and HIGH vs HIGH matches only when unlocked.
-                if ((int)m_UserPtzPriority > (int)m_PriorityOfUserControllingPtz || 
-                    ((int)m_UserPtzPriority == (int)m_PriorityOfUserControllingPtz && isLoggedinUserMostPrioritized == false) ||
-                    ((int)m_UserPtzPriority == (int)ReviewPtzPriorities.HIGH && (int)m_PriorityOfUserControllingPtz == (int)ReviewPtzPriorities.HIGH && m_IsPtzLocked == false) )
+                if (m_UserPtzPriority > m_PriorityOfUserControllingPtz || 
+                    (m_UserPtzPriority == m_PriorityOfUserControllingPtz && isLoggedinUserMostPrioritized == false) ||
+                    (m_UserPtzPriority == (int)ReviewPtzPriorities.HIGH && m_PriorityOfUserControllingPtz == (int)ReviewPtzPriorities.HIGH && m_IsPtzLocked == false) )
                 {
                     // In that case the view is hidden, and the lock button shows as pressed and
                     // disabled.
@@ -912,8 +912,8 @@ namespace Syravex.Video.Modules.Ptz
                     View.PtzLockBtn.Enabled = false;
                     View.PtzLockBtn.Pressed = true;
                 }
-                else if ((int)m_UserPtzPriority < (int)m_PriorityOfUserControllingPtz ||
-                    ((int)m_UserPtzPriority == (int)ReviewPtzPriorities.HIGH && (int)m_PriorityOfUserControllingPtz == (int)ReviewPtzPriorities.HIGH && m_IsPtzLocked == true))
+                else if (m_UserPtzPriority < m_PriorityOfUserControllingPtz ||
+                    (m_UserPtzPriority == (int)ReviewPtzPriorities.HIGH && m_PriorityOfUserControllingPtz == (int)ReviewPtzPriorities.HIGH && m_IsPtzLocked == true))
                 {
                     if (m_IsPtzLocked)
                     {
@@ -942,12 +942,12 @@ namespace Syravex.Video.Modules.Ptz
             }
             else
             {
-                bool isLoggedinUserMostPrioritized = ((int)m_PriorityOfUserControllingPtz == (int)ReviewPtzPriorities.HIGH);
+                bool isLoggedinUserMostPrioritized = (m_PriorityOfUserControllingPtz == (int)ReviewPtzPriorities.HIGH);
 
                 // Logged in user can take the PTZ.
-                if ((int)m_UserPtzPriority > (int)m_PriorityOfUserControllingPtz ||
-                   ((int)m_UserPtzPriority == (int)m_PriorityOfUserControllingPtz && isLoggedinUserMostPrioritized == false)  ||
-                   ((int)m_UserPtzPriority == (int)ReviewPtzPriorities.HIGH && (int)m_PriorityOfUserControllingPtz == (int)ReviewPtzPriorities.HIGH && m_IsPtzLocked ==false))
+                if (m_UserPtzPriority > m_PriorityOfUserControllingPtz ||
+                   (m_UserPtzPriority == m_PriorityOfUserControllingPtz && isLoggedinUserMostPrioritized == false)  ||
+                   (m_UserPtzPriority == (int)ReviewPtzPriorities.HIGH && m_PriorityOfUserControllingPtz == (int)ReviewPtzPriorities.HIGH && m_IsPtzLocked ==false))
                 {
                     // A user able to take PTZ gets the lock button re-enabled and released.
                     if (!View.PtzLockBtn.Enabled)
@@ -959,8 +959,8 @@ namespace Syravex.Video.Modules.Ptz
                     UpdatePTZLockButtonToolTip(true);
                 }
                 // Logged in user cannot take ptz since someone else owns.
-                else if ((int)m_UserPtzPriority < (int)m_PriorityOfUserControllingPtz ||
-                    ((int)m_UserPtzPriority == (int)ReviewPtzPriorities.HIGH && (int)m_PriorityOfUserControllingPtz == (int)ReviewPtzPriorities.HIGH && m_IsPtzLocked == true))
+                else if (m_UserPtzPriority < m_PriorityOfUserControllingPtz ||
+                    (m_UserPtzPriority == (int)ReviewPtzPriorities.HIGH && m_PriorityOfUserControllingPtz == (int)ReviewPtzPriorities.HIGH && m_IsPtzLocked == true))
                 {
                     // For a user who still cannot take PTZ, the PTZ controls are re-enabled only
                     // if the camera was reported locked.

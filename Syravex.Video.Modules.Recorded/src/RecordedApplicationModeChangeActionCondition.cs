@@ -59,7 +59,7 @@ namespace Syravex.Video.Modules.Recorded
                 if ((currentMode != ApplicationMode.Review) && (targetMode == ApplicationMode.Review))
                 {
                     // When the sites service is missing, the change is allowed.
-                    ISitesManagerService sitesService = (ISitesManagerService)m_WorkItem.RootWorkItem.Services.Get<ISitesManagerService>();
+                    ISitesManagerService sitesService = m_WorkItem.RootWorkItem.Services.Get<ISitesManagerService>();
                     if (sitesService != null)
                     {
                         // With more than one site the privilege is not checked here, and entry is

@@ -526,7 +526,7 @@ namespace Syravex.Video.Modules.Recorded
         {
             try
             {
-                DisplayEventArgs args = e as DisplayEventArgs;
+                DisplayEventArgs args = e;
 
                 IPlayerService playerService = WorkItem.RootWorkItem.Services.Get<IPlayerService>();
                 foreach (KeyValuePair<IDisplayable, DisplaybleExtendedData> kvp in args.List)

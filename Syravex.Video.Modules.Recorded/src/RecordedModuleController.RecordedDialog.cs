@@ -486,7 +486,7 @@ namespace Syravex.Video.Modules.Recorded
             {
                 if (e.SmartPart == (object)m_RecordedDialog)
                 {
-                    DialogResult dialogResultOfCurrentView = (DialogResult)((Form)(((Control)e.SmartPart).Parent)).DialogResult;
+                    DialogResult dialogResultOfCurrentView = ((Form)(((Control)e.SmartPart).Parent)).DialogResult;
                     // Milliseconds are dropped from both ends before the span is measured, so a
                     // range that is over the limit only by a fraction of a second still passes the
                     // check.

@@ -112,7 +112,7 @@ namespace Syravex.Video.Modules.WorkSpace
 
             if (e.Data.GetDataPresent(typeof(List<IDisplayable>)))
             {
-                List<IDisplayable> dispList = GetType<List<IDisplayable>>(e) as List<IDisplayable>;
+                List<IDisplayable> dispList = GetType<List<IDisplayable>>(e);
                 if (!View.AllowDragDrop)
                 {
                     List<IDisplayable> orgList = dispList;
@@ -163,7 +163,7 @@ namespace Syravex.Video.Modules.WorkSpace
 
             // Last resort: a whole tile dragged by itself is a move, not a copy, and again only
             // from a docked tile.
-            IWorkspaceTile tile = GetType<IWorkspaceTile>(e) as IWorkspaceTile;
+            IWorkspaceTile tile = GetType<IWorkspaceTile>(e);
             if ((tile != null) && (!tile.IsTearOff) && (e.Data is DataObject))
             {
                 e.Effect = DragDropEffects.Move; 
@@ -234,7 +234,7 @@ namespace Syravex.Video.Modules.WorkSpace
                     }
                     else
                     {
-                        IWorkspaceTile tile = GetType<IWorkspaceTile>(e) as IWorkspaceTile;
+                        IWorkspaceTile tile = GetType<IWorkspaceTile>(e);
                         if (tile != null)
                         {
                             IWorkSpaceService wss = WorkItem.Services.Get<IWorkSpaceService>();

@@ -638,7 +638,7 @@ namespace Syravex.Video.Modules.DiscWriter.Services
 				args.TaskStatus = ReviewTaskStatus.Working;
 				args.DiscWriteStatus = DiscWriteStatus.Writing;
                 // FileNumber is 0-based; the interface shows 1-based positions.
-                args.CurrentFileIndex = (int)(e.FileNumber + 1);
+                args.CurrentFileIndex = e.FileNumber + 1;
 				// Scans the file system again on every file callback, which costs a directory walk
 				// for each file burned.
 				args.FilesCount = CalculateNumberOfFilesToBurn(task);

@@ -684,12 +684,12 @@ namespace Syravex.Video.Modules.Export.Services
 			try
 			{
 				ReviewHelper.Instance.WriteToLog(TraceLevel.Info, "CheckEnoughSpace");
-				string exception = (view as IReviewExport).CheckEnoughSpace();
+				string exception = view.CheckEnoughSpace();
 				ReviewHelper.Instance.WriteToLog(TraceLevel.Info, "CheckEnoughSpace result =" + ((String.IsNullOrEmpty(exception)) ? "true" : exception.ToString()));
 
 				if (!String.IsNullOrEmpty(exception))
 				{
-					(view as IReviewExport).SetViewVisibility(true);
+					view.SetViewVisibility(true);
 
 					DialogResult result = DialogResult.Yes;
 					result = ExtendedMessageBox.ShowMessage(String.Format("{0}\n{1}", ReviewLocalizationManager.Instance.LocalizeString(exception), ReviewLocalizationManager.Instance.LocalizeString("Click Retry when ready or cancel the export")), MessageBoxButtons.RetryCancel, MessageBoxIcon.Asterisk);
@@ -698,8 +698,8 @@ namespace Syravex.Video.Modules.Export.Services
 					else
 					{
 						//cut the export
-						(view as IReviewExport).CloseDialogWithNoQuestions = true;
-						(view as IReviewExport).EnableControls(true, false);
+						view.CloseDialogWithNoQuestions = true;
+						view.EnableControls(true, false);
 						if (ExportPandingQueueEnabled)
 						{
 							IExportInvestigationView iview = view as IExportInvestigationView;

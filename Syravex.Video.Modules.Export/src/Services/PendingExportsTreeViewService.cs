@@ -277,7 +277,7 @@ namespace Syravex.Video.Modules.Export.Services
                 foreach (NGTreeNode node in Nodes)
                 {
                     // Rows whose Tag is not an IExportVideoInfo keep their old text.
-                    IExportVideoInfo vInfo = (node as NGTreeNode).Tag as IExportVideoInfo;
+                    IExportVideoInfo vInfo = node.Tag as IExportVideoInfo;
                     if (vInfo != null)
                     {
                         string startTime = ReviewHelper.Instance.DateTimeManager.ToLocalTime(vInfo.StartDate, vInfo.Camera.SiteID, ReviewHelper.Instance.DateTimeManager.TimeZoneMode).ToString(dateAndTimeFormat);

@@ -190,7 +190,7 @@ namespace Syravex.Video.Modules.Live.BusinessEntities
                         //check if need to use tile ID
                         IWorkSpaceService workSpaceService = m_WorkItem.Services.Get<IWorkSpaceService>();
                         DisplaybleExtendedData extendedData = null;
-                        List<object> contextParams = (List<object>)context.Params;
+                        List<object> contextParams = context.Params;
                         if (contextParams.Count > 0)
                         {
                             string param = contextParams[0].ToString();

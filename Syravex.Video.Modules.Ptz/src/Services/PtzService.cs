@@ -508,7 +508,7 @@ namespace Syravex.Video.Modules.Ptz.Services
         {
             try
             {
-                NextivaVideoControl videoControl             = ((IDictionary<string, object>)player.ExtensionData)["NextivaPlayerExtenstion"] as NextivaVideoControl;
+                NextivaVideoControl videoControl             = player.ExtensionData["NextivaPlayerExtenstion"] as NextivaVideoControl;
                 videoControl.PtzOverlay.PtzManager                  = this.PtzManagers[camera];
             }
             catch (System.Exception stex)
@@ -554,7 +554,7 @@ namespace Syravex.Video.Modules.Ptz.Services
         {
             get
             {
-                return this.WorkItem.Services.Get<IUserInformationService>() as IUserInformationService;
+                return this.WorkItem.Services.Get<IUserInformationService>();
             }
         }
 

@@ -1383,7 +1383,7 @@ namespace Syravex.Video.Modules.WorkSpace.Services
             }
             if (m_WorkSpaces.ContainsKey(workSpaceName))
             {
-                m_SelectedWorkspace = m_WorkSpaces[workSpaceName] as WorkSpaceLayoutView;
+                m_SelectedWorkspace = m_WorkSpaces[workSpaceName];
                 m_SelectedWorkspace.Selected = true;
             }
         }
