@@ -2308,9 +2308,9 @@ namespace Syravex.Video.Modules.Export
             bool isValid = true;
             // Names over 128 characters or starting with a space are rejected. Only the first
             // failing rule is reported.
-            if (View.TextBoxFileName.Text.Length > 128)
+            if (View.TextBoxFileName.Text.Length > ExportConstant.NUMBER_OF_CHARACTERS)
             {
-                errorMessage = ReviewLocalizationManager.Instance.LocalizeString("Maximum number of charcters allowed for file name is") + " " + 128;
+                errorMessage = ReviewLocalizationManager.Instance.LocalizeString("Maximum number of charcters allowed for file name is") + " " + ExportConstant.NUMBER_OF_CHARACTERS;
                 isValid = false;
             }
             else if (View.TextBoxFileName.Text.StartsWith(" "))

@@ -1143,9 +1143,9 @@ namespace Syravex.Video.Modules.Export
             errorMessage = string.Empty;
 
             // Up to 128 characters are accepted; 129 are rejected.
-            if (View.FileName.Length > 128)
+            if (View.FileName.Length > ExportConstant.NUMBER_OF_CHARACTERS)
             {
-                errorMessage = ReviewLocalizationManager.Instance.LocalizeString("Maximum number of charcters allowed for file name is") + " " + 128;
+                errorMessage = ReviewLocalizationManager.Instance.LocalizeString("Maximum number of charcters allowed for file name is") + " " + ExportConstant.NUMBER_OF_CHARACTERS;
                 return false;
             }
 

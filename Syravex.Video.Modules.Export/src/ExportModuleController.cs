@@ -1761,10 +1761,10 @@ namespace Syravex.Video.Modules.Export
             // This applies only to recorded mode; in live mode both dates are still default, so
             // the difference is zero. For example, markers from 08:00 to 08:30 the next day span
             // 24.5 hours and are refused.
-            if (info.EndDate - info.StartDate > TimeSpan.FromHours(24d))
+            if (info.EndDate - info.StartDate > TimeSpan.FromHours(ExportConstant.MAX_HOURS_TO_EXPORT))
             {
                 string cameraName = ((IReviewCamera)((IReviewContent)player.PlayingItem).ContentItem).Name;
-                string message = ReviewLocalizationManager.Instance.LocalizeString("time duration for exported video query can not exceed") + " " + 24.ToString() + " " + ReviewLocalizationManager.Instance.LocalizeString("Hours");
+                string message = ReviewLocalizationManager.Instance.LocalizeString("time duration for exported video query can not exceed") + " " + ExportConstant.MAX_HOURS_TO_EXPORT.ToString() + " " + ReviewLocalizationManager.Instance.LocalizeString("Hours");
                 ExtendedMessageBox.ShowMessage(cameraName + ": " + message, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return null;
             }

@@ -430,11 +430,11 @@ namespace Syravex.Video.Modules.Export.Services
                 editedPickerDateTimePicker.Value = (DateTime)editedPickerDateTimePicker.Tag;
                 return;
             }
-            if (stopTime.Subtract(startTime).TotalHours > 24)
+            if (stopTime.Subtract(startTime).TotalHours > ExportConstant.MAX_HOURS_TO_EXPORT)
             {
 
                 if (showMessage){
-                    string message = ReviewLocalizationManager.Instance.LocalizeString("time duration for exported video query can not exceed") + " " + 24.ToString() + " " + ReviewLocalizationManager.Instance.LocalizeString("Hours");
+                    string message = ReviewLocalizationManager.Instance.LocalizeString("time duration for exported video query can not exceed") + " " + ExportConstant.MAX_HOURS_TO_EXPORT.ToString() + " " + ReviewLocalizationManager.Instance.LocalizeString("Hours");
                     ExtendedMessageBox.ShowMessage(message, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
                 editedPickerDateTimePicker.Value = (DateTime)editedPickerDateTimePicker.Tag;
