@@ -1682,12 +1682,12 @@ namespace Syravex.Video.Modules.Live
 
         #region View Event Handers
         [EventSubscription("OnSitesRefreshed", ThreadOption.UserInterface)]
-        public void OnShowKeyboardShortcuts(object sender, Infrastructure.Interface.EventArgs<string> args)
+        public void OnSitesRefreshed(object sender, Infrastructure.Interface.EventArgs<string> args)
         {
             if (ReviewHelper.Instance.UISyncContextControl.InvokeRequired)
             {
-                GenericEventHandler<object, Infrastructure.Interface.EventArgs<string>> ShowKeyboardShortcutsDelegate = OnShowKeyboardShortcuts;
-                ReviewHelper.Instance.UISyncContextControl.BeginInvoke(ShowKeyboardShortcutsDelegate, new object[] { sender, args });
+                GenericEventHandler<object, Infrastructure.Interface.EventArgs<string>> sitesRefreshedDelegate = OnSitesRefreshed;
+                ReviewHelper.Instance.UISyncContextControl.BeginInvoke(sitesRefreshedDelegate, new object[] { sender, args });
                 return;
             }
 
@@ -1695,7 +1695,7 @@ namespace Syravex.Video.Modules.Live
             SiteTreeNode siteTreeNode = LiveTreeViewServiceProp.GetNodeByKey(siteID) as SiteTreeNode;
             if (siteTreeNode != null)
             {
-                // Despite its name, this handler serves OnSitesRefreshed. It marshals to the UI
+                // This handler serves OnSitesRefreshed. It marshals to the UI
                 // thread and then refreshes the tree node whose key matches the site ID.
                 OnRefreshSiteCommand(this, new Infrastructure.Interface.EventArgs<NGTreeNode>(siteTreeNode));
             }

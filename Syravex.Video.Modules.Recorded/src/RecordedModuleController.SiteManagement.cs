@@ -211,13 +211,13 @@ namespace Syravex.Video.Modules.Recorded
         /// <param name="sender"></param>
         /// <param name="args"></param>
         [EventSubscription("OnSitesRefreshed", ThreadOption.UserInterface)]
-        public void OnShowKeyboardShortcuts(object sender, EventArgs<string> args)
+        public void OnSitesRefreshed(object sender, EventArgs<string> args)
         {
             // This handler can be raised off the UI thread, so it posts itself back to the UI
             // thread and returns at once.
             if (ReviewHelper.Instance.UISyncContextControl.InvokeRequired)
             {
-                GenericEventHandler<object, EventArgs<string>> deleg = OnShowKeyboardShortcuts;
+                GenericEventHandler<object, EventArgs<string>> deleg = OnSitesRefreshed;
                 ReviewHelper.Instance.UISyncContextControl.BeginInvoke(deleg, new object[] { sender, args });
             }
             else
