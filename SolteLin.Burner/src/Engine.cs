@@ -186,8 +186,7 @@ namespace SolteLin.Burner {
             IntPtr nativeDevice = NativeAPI.Engine_createDeviceEnumerator(_nativeRef);
             // A null return means the native engine could not create an enumerator.
             if (IntPtr.Zero == nativeDevice) return null;
-            DeviceEnumerator device = DeviceEnumerator.FromNative(nativeDevice);
-            return device;
+            return DeviceEnumerator.FromNative(nativeDevice);
         }
 
         public Device CreateDeviceFromHandle(IntPtr handle) {
@@ -197,8 +196,7 @@ namespace SolteLin.Burner {
             if (IntPtr.Zero == nativeDevice)
                 return null;
 
-            Device device = Device.FromNative(nativeDevice);
-            return device;
+            return Device.FromNative(nativeDevice);
         }
 
         event EventHandler<EngineDeviceChangeEventArgs> _onDeviceChange;

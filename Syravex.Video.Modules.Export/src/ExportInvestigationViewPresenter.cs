@@ -2228,8 +2228,7 @@ namespace Syravex.Video.Modules.Export
         {
             get
             {
-                IReviewSite site = WorkItem.RootWorkItem.State["Site"] as IReviewSite;
-                return site;
+                return WorkItem.RootWorkItem.State["Site"] as IReviewSite;
             }
         }
 

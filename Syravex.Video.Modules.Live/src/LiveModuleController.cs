@@ -65,8 +65,7 @@ namespace Syravex.Video.Modules.Live
         {
             get
             {
-                IPlayerSynchronizationManagerService synchronizationManagerService = WorkItem.Services.Get<IPlayerSynchronizationManagerService>();
-                return synchronizationManagerService;
+                return WorkItem.Services.Get<IPlayerSynchronizationManagerService>();
             }
         }
 

@@ -587,14 +587,12 @@ namespace Syravex.Video.Modules.Ptz
         /// </summary>
         private PtzToolBarView GetPtzBarFromTearOff(IPlayerTile tearOff)
         {                    
-            PtzToolBarView bar = WorkItem.SmartParts["PtzToolBarView" + tearOff.TileID] as PtzToolBarView;
-            return bar;
+            return WorkItem.SmartParts["PtzToolBarView" + tearOff.TileID] as PtzToolBarView;
         }
  
         private NGImageButton GetPtzButtonFromTearOff(IPlayerTile tearOff)
         {
-            NGImageButton ptzButton = WorkItem.Items["PtzButtonTearOff" + tearOff.TileID] as NGImageButton;
-            return ptzButton;
+            return WorkItem.Items["PtzButtonTearOff" + tearOff.TileID] as NGImageButton;
         }
     }
 }

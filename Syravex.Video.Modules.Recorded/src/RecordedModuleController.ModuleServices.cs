@@ -87,8 +87,7 @@ namespace Syravex.Video.Modules.Recorded
             {
                 // Looked up from the WorkItem on every access and not cached, so each read returns
                 // whatever service is registered at that moment.
-                IPlayerSynchronizationManagerService synchronizationManagerService = WorkItem.Services.Get<IPlayerSynchronizationManagerService>();
-                return synchronizationManagerService;
+                return WorkItem.Services.Get<IPlayerSynchronizationManagerService>();
             }
         }
 

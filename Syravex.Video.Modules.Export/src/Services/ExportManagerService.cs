@@ -1835,8 +1835,7 @@ namespace Syravex.Video.Modules.Export.Services
         private ManagementObjectCollection GetDrives()
         {
             ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * From Win32_LogicalDisk ");
-            ManagementObjectCollection drives = searcher.Get();
-            return drives;
+            return searcher.Get();
         }
 
         /// <summary>

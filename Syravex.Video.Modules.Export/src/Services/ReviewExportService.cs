@@ -162,8 +162,7 @@ namespace Syravex.Video.Modules.Export.Services
                 return null;
             }
             doc.Load(XmlFileLocation);
-            ReviewFolder FoldersList = LoadFiles(doc.SelectNodes("/Folder"), rooDirectoryPath, destination);
-            return FoldersList;
+            return LoadFiles(doc.SelectNodes("/Folder"), rooDirectoryPath, destination);
 
         }
 

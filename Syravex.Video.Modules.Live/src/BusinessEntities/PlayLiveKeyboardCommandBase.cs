@@ -256,8 +256,7 @@ namespace Syravex.Video.Modules.Live.BusinessEntities
         protected override string[] GetSeparators()
         {
             // Backslashes are removed because the prefixes are stored in regex-escaped form.
-            string[] seperators = new string[] { m_KeyBoardService.SitePrefix.Replace(@"\", String.Empty), m_KeyBoardService.CameraPrefix.Replace(@"\", String.Empty) };
-            return seperators;
+            return new string[] { m_KeyBoardService.SitePrefix.Replace(@"\", String.Empty), m_KeyBoardService.CameraPrefix.Replace(@"\", String.Empty) };
         }
         protected override Regex GetRegExpression()
         {
@@ -279,8 +278,7 @@ namespace Syravex.Video.Modules.Live.BusinessEntities
         }
         protected override string[] GetSeparators()
         {
-            string[] seperators = new string[] { ReviewUsbKey.Site.ToString(), ReviewUsbKey.Camera.ToString(), ReviewUsbKey.Monitor.ToString() };
-            return seperators;
+            return new string[] { ReviewUsbKey.Site.ToString(), ReviewUsbKey.Camera.ToString(), ReviewUsbKey.Monitor.ToString() };
         }
         protected override Regex GetRegExpression()
         {

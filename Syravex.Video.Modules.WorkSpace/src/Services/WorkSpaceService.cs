@@ -341,8 +341,7 @@ namespace Syravex.Video.Modules.WorkSpace.Services
             // exists.
             List<WorkSpaceData> list = new List<WorkSpaceData>(this.Controller.WorkSpaces);
             WorkSpaceData newWorkSpace = list.Find(pred);
-            ReviewWorkspaceInfo info = Translator.Translate<ReviewWorkspaceInfo>(newWorkSpace);
-            return info;
+            return Translator.Translate<ReviewWorkspaceInfo>(newWorkSpace);
         }
 
         public void DeleteWorkspace(ReviewWorkspaceID workspace)
@@ -1544,8 +1543,7 @@ namespace Syravex.Video.Modules.WorkSpace.Services
         {
             get
             {
-                IWorkspaceTile selectedTile = this.SelectedWorkSpaceTile;
-                return selectedTile;
+                return this.SelectedWorkSpaceTile;
             }
         }
 
@@ -2387,8 +2385,7 @@ namespace Syravex.Video.Modules.WorkSpace.Services
             {
                 if (WorkItem.Workspaces["TearOffWindowWorkspace"] != null)
                 {
-                    IWorkspaceTile activeTile = WorkItem.Workspaces["TearOffWindowWorkspace"].ActiveSmartPart as IWorkspaceTile;
-                    return activeTile;
+                    return WorkItem.Workspaces["TearOffWindowWorkspace"].ActiveSmartPart as IWorkspaceTile;
                 }
 
                 return null;

@@ -323,8 +323,7 @@ namespace Syravex.Video.Modules.WorkSpace.Services
         /// </param>
         private Bitmap GetImage(Image source, int width, int heghit)
         {
-            Bitmap img = new Bitmap(source, width, heghit);
-            return img;
+            return new Bitmap(source, width, heghit);
         }
 
         /// <summary> 

@@ -21,8 +21,7 @@ namespace Syravex.Video.Modules.Player.Views
         {
             get
             {
-                string d = string.Format("{{\"IsMarked\" : \"{0}\"}}", this.m_Control.Marked);
-                return d;
+                return string.Format("{{\"IsMarked\" : \"{0}\"}}", this.m_Control.Marked);
             }
         }
 
@@ -64,8 +63,7 @@ namespace Syravex.Video.Modules.Player.Views
                 {
                     // Value is the panel's index among the workspace's layout panels, or -1 when
                     // it is not listed.
-                    string r = wc.GetLayoutPanels().IndexOf(this.m_Control).ToString();
-                    return r;
+                    return wc.GetLayoutPanels().IndexOf(this.m_Control).ToString();
                 }
                 return base.Value;
             }
