@@ -1534,7 +1534,7 @@ namespace Syravex.Video.Modules.Export
             set
             {
                 this._presenter = value;
-                this._presenter.View = (IExportMediaView)this;
+                this._presenter.View = this;
             }
         }
 

@@ -656,7 +656,7 @@ namespace Syravex.Video.Modules.Export
                 IPlayer player = e.NewTile as IPlayer;
                 if (player != null && (player.PlayingItem is IReviewLiveMediaContent || player.PlayingItem is IReviewRecordedMediaContent))
                 {
-                    IReviewCamera camera = ((IReviewContent)player.PlayingItem).ContentItem as IReviewCamera;
+                    IReviewCamera camera = player.PlayingItem.ContentItem as IReviewCamera;
                     m_ExportButton.Enabled = camera != null && HasExportPrivilege(camera.SiteID);
                 }
                 else
@@ -745,7 +745,7 @@ namespace Syravex.Video.Modules.Export
                     }
                     else
                     {
-                        IReviewCamera camera = ((IReviewContent)player.PlayingItem).ContentItem as IReviewCamera;
+                        IReviewCamera camera = player.PlayingItem.ContentItem as IReviewCamera;
                         if (camera != null && HasExportPrivilege(camera.SiteID))
                         {
                             exportButton.Enabled = true;
@@ -839,7 +839,7 @@ namespace Syravex.Video.Modules.Export
             {
                 if (player.PlayingItem is IReviewLiveMediaContent || player.PlayingItem is IReviewRecordedMediaContent)
                 {
-                    IReviewCamera camera = ((IReviewContent)player.PlayingItem).ContentItem as IReviewCamera;
+                    IReviewCamera camera = player.PlayingItem.ContentItem as IReviewCamera;
                     if (camera != null && HasExportPrivilege(camera.SiteID))
                     {
                         exportItem.Enabled = true;
@@ -860,7 +860,7 @@ namespace Syravex.Video.Modules.Export
             IWorkspaceTile tile = player;
             if (tile != null)
             {
-                WorkItem.RootWorkItem.LightItems.Remove("Export" + ((ITile)tile).TileID);
+                WorkItem.RootWorkItem.LightItems.Remove("Export" + tile.TileID);
             }
         }
 
@@ -1226,7 +1226,7 @@ namespace Syravex.Video.Modules.Export
                     }
                     else if (player.PlayingItem is IReviewLiveMediaContent || player.PlayingItem is IReviewRecordedMediaContent)
                     {
-                        IReviewCamera camera = ((IReviewContent)player.PlayingItem).ContentItem as IReviewCamera;
+                        IReviewCamera camera = player.PlayingItem.ContentItem as IReviewCamera;
                         // For a player tile with live or recorded content, an item that is not a
                         // camera is skipped.
                         if (camera != null && HasExportPrivilege(camera.SiteID))
@@ -1386,7 +1386,7 @@ namespace Syravex.Video.Modules.Export
                     }
                     else
                     {
-                        WorkItem.EventTopics["ExportTileRequested"].Fire(this, new EventArgs<ITile>((ITile)tile), WorkItem, PublicationScope.Global);
+                        WorkItem.EventTopics["ExportTileRequested"].Fire(this, new EventArgs<ITile>(tile), WorkItem, PublicationScope.Global);
                     }
                 }
             }
@@ -1412,9 +1412,9 @@ namespace Syravex.Video.Modules.Export
             }
             // A player with content goes through the privilege-checked action. Anything else is
             // handed to other modules through ExportTileRequested.
-            if (player != null && player.PlayingItem != null && ((IReviewContent)player.PlayingItem).ContentItem != null)
+            if (player != null && player.PlayingItem != null && player.PlayingItem.ContentItem != null)
             {
-                string siteID = ((IReviewContent)player.PlayingItem).ContentItem.SiteID;
+                string siteID = player.PlayingItem.ContentItem.SiteID;
                 ActionCatalogService.Execute("PriviligeExportVideo", WorkItem, siteID, player);
                 return;
             }
@@ -1763,12 +1763,12 @@ namespace Syravex.Video.Modules.Export
             // 24.5 hours and are refused.
             if (info.EndDate - info.StartDate > TimeSpan.FromHours(ExportConstant.MAX_HOURS_TO_EXPORT))
             {
-                string cameraName = ((IReviewCamera)((IReviewContent)player.PlayingItem).ContentItem).Name;
+                string cameraName = ((IReviewCamera)player.PlayingItem.ContentItem).Name;
                 string message = ReviewLocalizationManager.Instance.LocalizeString("time duration for exported video query can not exceed") + " " + ExportConstant.MAX_HOURS_TO_EXPORT.ToString() + " " + ReviewLocalizationManager.Instance.LocalizeString("Hours");
                 ExtendedMessageBox.ShowMessage(cameraName + ": " + message, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return null;
             }
-            IReviewCamera camera = ((IReviewContent)player.PlayingItem).ContentItem as IReviewCamera;
+            IReviewCamera camera = player.PlayingItem.ContentItem as IReviewCamera;
             info.Camera = camera;
             if (info.Camera != null && camera != null)
             {

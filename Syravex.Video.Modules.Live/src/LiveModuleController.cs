@@ -1116,7 +1116,7 @@ namespace Syravex.Video.Modules.Live
         }
         private void RemovePlayerContextMenuItems(IPlayerTile player)
         {
-            IWorkspaceTile tile = player as IWorkspaceTile;
+            IWorkspaceTile tile = player;
             if (tile != null)
             {
                 WorkItem.RootWorkItem.LightItems.Remove("Play LiveTools" + tile.TileID);
@@ -1523,7 +1523,7 @@ namespace Syravex.Video.Modules.Live
                                 // workspace layout stays consistent.
                                 if (player.IsMaximazed)
                                 {
-                                    workSpaceService.UnMaximizeTile(player as IWorkspaceTile);
+                                    workSpaceService.UnMaximizeTile(player);
                                 }
                             }
                             else
@@ -1540,7 +1540,7 @@ namespace Syravex.Video.Modules.Live
                                 tile.Close();
 
                                 // Show player tile at location of old tile
-                                workSpaceService.Show(player as IWorkspaceTile, cell, kp.Value["WorkSpaceModeNameExtenstion"].ToString());
+                                workSpaceService.Show(player, cell, kp.Value["WorkSpaceModeNameExtenstion"].ToString());
 
                             }
                         }
@@ -1558,7 +1558,7 @@ namespace Syravex.Video.Modules.Live
                             {
                                 currentWspaceMode = kp.Value["WorkSpaceModeNameExtenstion"] as string;
                             }
-                            workSpaceService.Show(player as IWorkspaceTile, cell, currentWspaceMode);
+                            workSpaceService.Show(player, cell, currentWspaceMode);
                         }
 
 

@@ -131,7 +131,7 @@ namespace Syravex.Video.Modules.Ptz
             {
                 // ShowDialog blocks until the modal window closes, so the removal below only runs
                 // after the user has dismissed the toolbar.
-                workSpace.ShowDialog(m_AuxToolbarView, (ISmartPartInfo)sm);
+                workSpace.ShowDialog(m_AuxToolbarView, sm);
                 if (WorkItem.SmartParts.Contains("AuxiliaryToolbarView"))
                 {
                     WorkItem.SmartParts.Remove(m_AuxToolbarView);
@@ -320,7 +320,7 @@ namespace Syravex.Video.Modules.Ptz
             }
             else
             {
-                workSpace.ShowDialog(m_EditPatternView, (ISmartPartInfo)sm);
+                workSpace.ShowDialog(m_EditPatternView, sm);
                     // This fires only after the modal edit dialog has closed, so pattern reloading
                     // follows the user's edits rather than running while the dialog is open.
                     base.WorkItem.EventTopics["LoadPatternsRequested"].Fire(this, new EventArgs<IReviewCamera>(camera), WorkItem, PublicationScope.Global);
@@ -381,12 +381,12 @@ namespace Syravex.Video.Modules.Ptz
             {
                 // The name is applied and the pattern is saved only when the dialog returns OK. On
                 // any other result the view is not removed here.
-                if (workSpace.ShowDialog(m_SavePatternView, (ISmartPartInfo)sm) == DialogResult.OK)
+                if (workSpace.ShowDialog(m_SavePatternView, sm) == DialogResult.OK)
                 {
                     // The entered name overwrites the pattern's name before the save is started,
                     // so the object passed to AddNewPattern already carries it.
                     string patternName = m_SavePatternView.Presenter.PatternName;
-                    ((IReviewObject)pattern).Name = patternName;
+                    pattern.Name = patternName;
 
                     GenericEventHandler<IReviewPattern> handler = new GenericEventHandler<IReviewPattern>(AddNewPattern);
                     // Delegate BeginInvoke runs AddNewPattern on a thread-pool thread, so the

@@ -474,7 +474,7 @@ namespace Syravex.Video.Modules.Ptz
                     player.RemoveOverlayStatusImage();
                     // The cast throws for a playing item that is not IReviewContent; the catch
                     // below only logs it and lets the close go ahead.
-                    IReviewCamera camera = ((IReviewContent)player.PlayingItem).ContentItem as IReviewCamera;
+                    IReviewCamera camera = player.PlayingItem.ContentItem as IReviewCamera;
                     if (camera != null && camera.IsPTZ)
                     {
                         if (WorkItem.SmartParts.Contains("PtzLockOverlay" + player.TileID))

@@ -104,7 +104,7 @@ namespace Syravex.Video.Modules.Ptz
                             bool hasPrivilege = HasPtzPrivilege(camera.SiteID, camera.ResourceID);
                             // The button needs all three of these: a PTZ camera, LiveOrPlayback
                             // mode and the PtzControl privilege.
-                            bool isPtzButtonEnabled = camera.IsPTZ && ((IPlayer)newPlayer).PlayMode == ContentType.LiveOrPlayback && hasPrivilege;
+                            bool isPtzButtonEnabled = camera.IsPTZ && newPlayer.PlayMode == ContentType.LiveOrPlayback && hasPrivilege;
 
                             EnablePtzButton(m_PTZButton, isPtzButtonEnabled);
                             // The main bar is left open only when the button ends up enabled.

@@ -505,7 +505,7 @@ namespace Syravex.Video.Modules.Ptz
 
         private void RemovePlayerContextMenuItems(IPlayerTile player)
         {
-            IWorkspaceTile tile = player as IWorkspaceTile;
+            IWorkspaceTile tile = player;
             if (tile != null)
             {
                 // Only the cached menu item entry is removed; the tile's context menu extension

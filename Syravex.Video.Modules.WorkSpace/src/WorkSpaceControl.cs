@@ -1110,7 +1110,7 @@ namespace Syravex.Video.Modules.WorkSpace
                     targetNewPanel = GetAvailablePanels(1, null)[0];
                 }
                 ((WorkSpaceLayoutView)sourceTile.WorkSpaceHost).UnSelectSelectedPanel();
-                sourceTile.WorkSpaceHost = (IReviewWorkSpace)(Parent as WorkSpaceLayoutView);
+                sourceTile.WorkSpaceHost = Parent as WorkSpaceLayoutView;
                 targetNewPanel.Select();
                 m_SelectedPanel = targetNewPanel;
                 if (targetNewPanel.Controls.Count > 0)

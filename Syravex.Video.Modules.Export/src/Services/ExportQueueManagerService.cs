@@ -475,7 +475,7 @@ namespace Syravex.Video.Modules.Export.Services
 						{
 							if (v.Task != null)
 							{
-								if ((v.Task as IReviewExportTask).IsCDorDVD && v != view)
+								if (v.Task.IsCDorDVD && v != view)
 									return true;
 							}
 							else if (v.ExportInfo != null && v.ExportInfo.IsCDorDVD && v != view)
@@ -799,10 +799,10 @@ namespace Syravex.Video.Modules.Export.Services
 				{
 					try
 					{
-						if (!String.IsNullOrEmpty((view.Task as IReviewExportTask).TempDestination))
+						if (!String.IsNullOrEmpty(view.Task.TempDestination))
 						{
-							if (Directory.Exists((view.Task as IReviewExportTask).TempDestination))
-								Directory.Delete((view.Task as IReviewExportTask).TempDestination, true);
+							if (Directory.Exists(view.Task.TempDestination))
+								Directory.Delete(view.Task.TempDestination, true);
 						}
 					}
 					catch (Exception err)

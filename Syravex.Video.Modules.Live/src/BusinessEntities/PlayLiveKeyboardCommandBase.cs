@@ -67,7 +67,7 @@ namespace Syravex.Video.Modules.Live.BusinessEntities
             {
                 // Maps keyboard site numbers to internal site IDs; Add throws if two sites share
                 // one VirtualMatrixSiteID.
-                m_SiteIdDictionairy.Add(info.VirtualMatrixSiteID, ((IReviewObject)info).SiteID);
+                m_SiteIdDictionairy.Add(info.VirtualMatrixSiteID, info.SiteID);
             }
         }
 

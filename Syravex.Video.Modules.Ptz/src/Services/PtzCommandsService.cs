@@ -1123,7 +1123,7 @@ namespace Syravex.Video.Modules.Ptz.Services
                 // camera does not count.
                 if (tile.PlayingItem is IReviewLiveMediaContent)
                 {
-                    IReviewCamera camera = (tile.PlayingItem as IReviewContent).ContentItem as IReviewCamera;
+                    IReviewCamera camera = tile.PlayingItem.ContentItem as IReviewCamera;
 
                     // If more than one open live tile shows the camera, the last one in the
                     // enumeration is selected.
