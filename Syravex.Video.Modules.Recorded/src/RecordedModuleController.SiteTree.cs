@@ -370,11 +370,11 @@ namespace Syravex.Video.Modules.Recorded
         }
 
         [EventSubscription("RecordedContentListItemDoubleClicked", ThreadOption.UserInterface)]
-        public void OnDisplayLiveListViewItem(object sender, EventArgs<NGTreeNode> args)
+        public void OnDisplayRecordedListViewItem(object sender, EventArgs<NGTreeNode> args)
         {
-            IReviewItem<IReviewSiteInformation> camera = args.Data as IReviewItem<IReviewSiteInformation>;
+            IReviewItem<IReviewSiteInformation> reviewItem = args.Data as IReviewItem<IReviewSiteInformation>;
 
-            if (camera != null)
+            if (reviewItem != null)
             {
                 var sitesTreeBuilderService = WorkItem.Services.Get<ISitesTreeBuilderService>();
 
