@@ -56,10 +56,10 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
         private void InitializeTimeoutCheckbox()
         {
 
-            bool isExpirationBroadfacesEnabled = this.m_appSessionManager.IsClientSDKSessionExpirationBackwardCompatibilityModeEnabled;
+            bool isExpirationBackwardCompatibilityEnabled = this.m_appSessionManager.IsClientSDKSessionExpirationBackwardCompatibilityModeEnabled;
             // The checkbox is checked when backward compatibility mode is off, for example a mode
             // of true leaves the box clear.
-            checkBox1.Checked = !isExpirationBroadfacesEnabled;
+            checkBox1.Checked = !isExpirationBackwardCompatibilityEnabled;
 
         }
 
