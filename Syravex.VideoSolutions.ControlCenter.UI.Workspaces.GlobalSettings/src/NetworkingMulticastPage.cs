@@ -301,11 +301,11 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 
                 int entereredPort;
                 bool isPortNumber = Int32.TryParse(textBoxMulticastPort.Text, out entereredPort);
-                // Despite its name, this is true when the port is not a number or lies outside
-                // PortMin..PortMax, and that case raises the range error.
-                bool isInRange = !isPortNumber || entereredPort < PortMin || entereredPort > PortMax;
+                // True when the port is not a number or lies outside PortMin..PortMax, and that
+                // case raises the range error.
+                bool isOutOfRange = !isPortNumber || entereredPort < PortMin || entereredPort > PortMax;
 
-                if (isInRange)
+                if (isOutOfRange)
                 {
                     errorMessage = string.Format((string)ResourceConnection.UserInterface.RangeOfValidMulticastPort, PortMin, PortMax);                    
                     throw new SyravexException(errorMessage);
