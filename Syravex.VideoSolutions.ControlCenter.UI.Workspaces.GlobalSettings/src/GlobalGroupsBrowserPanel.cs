@@ -793,32 +793,31 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
             // A null Label means the text was not changed, so the current text is used and the
             // edit is kept as it is.
             string newName = e.Label != null ? e.Label.Trim() : e.Node.Text.Trim();
-            // Here cancel set to true means "apply the rename". It ends as the inverse of
-            // CancelEdit. Empty names, names over 251 characters and names with invalid characters
-            // are reverted with a message.
-            bool cancel = true;
+            // applyRename ends as the inverse of CancelEdit. Empty names, names over 251
+            // characters and names with invalid characters are reverted with a message.
+            bool applyRename = true;
 
             if ((newName == e.Node.Text))
             {
-                cancel = false;
+                applyRename = false;
             }
             else if (newName == string.Empty)
             {
                 NonFocusMsgBox.Show(this, AssemblyStrings.Warning.YouNeedToEnterAValue, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                cancel = false;
+                applyRename = false;
             }
             else if (newName.Length > 251)
             {
                 NonFocusMsgBox.Show(this, AssemblyStrings.UserInterface.NameTooLong, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                cancel = false;
+                applyRename = false;
             }
             else if (!Identifier.IsValid(newName))
             {
                 NonFocusMsgBox.Show(this, AssemblyStrings.UserInterface.InvalidCharacters, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                cancel = false;
+                applyRename = false;
             }
 
-            if (cancel)
+            if (applyRename)
             {
                 if (e.Node.Tag is GlobalGroupEntity)
                 {
@@ -835,7 +834,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
                     {
                         NonFocusMsgBox.Show(this, AssemblyStrings.UserInterface.NameAlreadyUsed
                             , MessageBoxIcon.Warning, MessageBoxButtons.OK);
-                        cancel = false; // revert the value.
+                        applyRename = false; // revert the value.
                     }
                 }
                 else if (e.Node.Tag is GlobalUserEntity)
@@ -854,11 +853,11 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
                     {
                         NonFocusMsgBox.Show(this, AssemblyStrings.UserInterface.NameAlreadyUsed
                             , MessageBoxIcon.Warning, MessageBoxButtons.OK);
-                        cancel = false; // revert the value.
+                        applyRename = false; // revert the value.
                     }
                 }
             }
-            e.CancelEdit = !cancel;
+            e.CancelEdit = !applyRename;
             m_globalGroupsTreeView.LabelEdit = false;
         }
 
