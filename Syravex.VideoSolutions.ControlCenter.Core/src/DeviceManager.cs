@@ -1975,10 +1975,10 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                                     cameraToRecorderAssignmentPerDevice.Add(deviceGuid, new List<int>());
                                 }
 
-                                List<int> cameraIds = cameraToRecorderAssignmentPerDevice[deviceGuid];
-                                // Despite the list's name, the value added is the recorder id,
+                                List<int> recorderIds = cameraToRecorderAssignmentPerDevice[deviceGuid];
+                                // The value added is the recorder id,
                                 // once for each camera of that device.
-                                cameraIds.Add(recorderId);
+                                recorderIds.Add(recorderId);
                             }
                         }
                     }
