@@ -722,7 +722,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                 {
                     foreach (int rID in recorders)
                     {
-                        BusinessObjectRecorder recorder = m_boRecorders.ContainsKey(rID) ? (BusinessObjectRecorder)m_boRecorders[rID] : null;
+                        BusinessObjectRecorder recorder = m_boRecorders.ContainsKey(rID) ? m_boRecorders[rID] : null;
                         if (recorder != null && !string.IsNullOrEmpty(recorder.Name))
                         {
                             string recorderName = recorder.Name;
@@ -760,7 +760,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                         // GetAllRecorderAssignmentsForCamera.
                         if (rID != recorderID)
                         {
-                            BusinessObjectRecorder recorder = m_boRecorders.ContainsKey(rID) ? (BusinessObjectRecorder)m_boRecorders[rID] : null;
+                            BusinessObjectRecorder recorder = m_boRecorders.ContainsKey(rID) ? m_boRecorders[rID] : null;
                             if (recorder != null && !string.IsNullOrEmpty(recorder.Name))
                             {
                                 string recorderName = recorder.Name;

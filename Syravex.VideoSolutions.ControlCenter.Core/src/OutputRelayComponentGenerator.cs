@@ -32,7 +32,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                         root = new Node<ISecurityComponent>(new OutputRelayComponent(outputRelayFolder));
                         // Every relay is placed under one synthetic folder, so the structure of
                         // the physical tree is flattened.
-                        Node<ISecurityComponent> all = new Node<ISecurityComponent>(new OutputRelayComponent(new DataNode { IsGroup = true, Type = (int)DataNode.NodeType.OutputRelay, NodeName = AssemblyStrings.UserInterface.AllOutputRelaysNode }));
+                        Node<ISecurityComponent> all = new Node<ISecurityComponent>(new OutputRelayComponent(new DataNode { IsGroup = true, Type = DataNode.NodeType.OutputRelay, NodeName = AssemblyStrings.UserInterface.AllOutputRelaysNode }));
                         root.Children.Add(all);
                         AddNodes(all, outputRelayFolder.Childs, 0);
                     }
@@ -68,7 +68,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             {
                 if (dataNode.DataNodeState != DataNode.StateType.Deleted)                
                 {                    
-                    if (dataNode.Type == (int)DataNode.NodeType.OutputRelay)
+                    if (dataNode.Type == DataNode.NodeType.OutputRelay)
                     {
                         if (parentFolder == null)
                         {

@@ -150,7 +150,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 
 			if (m_permissions.Count > 0)
 			{
-				string priviledgeId = (m_permissions[0] as Permission).PrivilegeId;
+				string priviledgeId = m_permissions[0].PrivilegeId;
 				foreach (Permission permission in m_permissions)
 				{
 					if (permission.PrivilegeId == priviledgeId)

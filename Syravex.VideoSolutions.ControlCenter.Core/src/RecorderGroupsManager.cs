@@ -666,7 +666,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 
 										// The key is the MachineId reported by the service itself,
 										// stored as a string, and the value is its Online flag.
-										string mid = ((object)retrievedProps["MachineId"]).ToString();
+										string mid = retrievedProps["MachineId"].ToString();
 										bool online = srv.Online;
 
 										// SortedList.Add throws on a duplicate key; the

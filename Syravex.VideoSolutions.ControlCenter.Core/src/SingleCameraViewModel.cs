@@ -30,7 +30,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             m_data = data;
             // The backup is a clone, so edits made through Data do not reach Backup until
             // ResetBackup is called.
-            m_backup = (CameraVideoInfo)data.Clone();
+            m_backup = data.Clone();
             // Runs the stream search and raises change events so the first binding pass sees the
             // recorded values.
             Refresh();
@@ -71,7 +71,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
         {
             // Replaces the backup with a fresh clone of the current data, so later edits to Data
             // leave this copy untouched.
-            m_backup = (CameraVideoInfo)m_data.Clone();
+            m_backup = m_data.Clone();
         }
 
 

@@ -164,7 +164,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 
                     if (nodes.Length > 0)
                     {
-                        this.m_selectedNode = nodes[0] as DataNode;
+                        this.m_selectedNode = nodes[0];
                         this.SetPanelTitle(this.m_selectedNode.NodeName);
 
                         PropertyBag tmpBag = m_adaptorManager.GetPropertyBag(m_selectedNode.NodeGUID);

@@ -282,7 +282,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 			// If no earlier selection survives the reload, the root is selected.
 			if (m_siteGroupsTreeView.Nodes.Count > 0 && m_siteGroupsTreeView.SelectedNodes.Count == 0)
 			{
-				TreeNode treeNode = m_siteGroupsTreeView.Nodes[0] as TreeNode;
+				TreeNode treeNode = m_siteGroupsTreeView.Nodes[0];
 				m_siteGroupsTreeView.SelectedNode = treeNode;
 			}
 			m_skipValidation = false;

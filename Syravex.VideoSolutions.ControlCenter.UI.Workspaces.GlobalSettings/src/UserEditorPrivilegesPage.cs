@@ -104,7 +104,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
                 {
                     // The privileges tree is rebuilt on every update from the editor's
                     // UserManager, not from m_userManager.
-                    SecurityEditorHelper.FillPrivilegesTree((UserManager)(editorsPanelController.UserManager), m_treePrivileges, user.GetType());
+                    SecurityEditorHelper.FillPrivilegesTree(editorsPanelController.UserManager, m_treePrivileges, user.GetType());
                     FillPermissionsTree();
 
                 }

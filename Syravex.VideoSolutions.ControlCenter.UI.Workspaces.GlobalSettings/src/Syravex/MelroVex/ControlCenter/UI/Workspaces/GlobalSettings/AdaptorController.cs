@@ -66,7 +66,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
             {
                 // A subject of another type leaves this null, and the next line then throws.
                 m_adaptorManager = value as AdaptorManager;
-                ((AdaptorManager)m_adaptorManager).TreeSelectionChangedEvent += new Syravex.VideoSolutions.ControlCenter.Core.Subject.TreeSelectionChangedEventHandler(m_adaptorManager_TreeSelectionChangedEvent);
+                m_adaptorManager.TreeSelectionChangedEvent += new Syravex.VideoSolutions.ControlCenter.Core.Subject.TreeSelectionChangedEventHandler(m_adaptorManager_TreeSelectionChangedEvent);
                 ((AdaptorBrowserPanel)this.m_adaptorSplitter.Panel1.Controls[0]).Subject = m_adaptorManager;
                 ((AdaptorEditorPanel)this.m_adaptorSplitter.Panel2.Controls[0]).Subject = m_adaptorManager;
             }
