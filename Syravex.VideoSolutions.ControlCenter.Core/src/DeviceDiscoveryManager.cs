@@ -1368,7 +1368,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 				{
 					// Devices whose adaptor name is null or empty are not grouped under any
 					// adaptor.
-					var adaptorName = BusinessLogicDalManager.Instance.AdaptorName(metaData.Device.DeviceDiscoveryInfo.AdaptorGeneratorId) ?? (String)null;
+					var adaptorName = BusinessLogicDalManager.Instance.AdaptorName(metaData.Device.DeviceDiscoveryInfo.AdaptorGeneratorId);
 					if (string.IsNullOrEmpty(adaptorName) == false)
 					{
 						lock (m_adaptorsTable)
@@ -1412,7 +1412,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 
 				if (metaData != null && metaData.Device.DeviceDiscoveryInfo != null)
 				{
-					string adaptorName = BusinessLogicDalManager.Instance.AdaptorName(metaData.Device.DeviceDiscoveryInfo.AdaptorGeneratorId) ?? (String)null;
+					string adaptorName = BusinessLogicDalManager.Instance.AdaptorName(metaData.Device.DeviceDiscoveryInfo.AdaptorGeneratorId);
 					if (string.IsNullOrEmpty(adaptorName) == false)
 					{
 						lock (m_adaptorsTable)
@@ -1459,7 +1459,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 			if (node != null)
 			{
 				DeviceMetaDataSlim metaData = GetDeviceMetaData(node);
-				var provider = GetDeviceProvider(metaData) ?? (String)null;
+				var provider = GetDeviceProvider(metaData);
 				if (metaData != null)
 				{				
 					if (provider == null)
