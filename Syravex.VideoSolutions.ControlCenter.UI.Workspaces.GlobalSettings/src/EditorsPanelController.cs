@@ -141,8 +141,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
         /// </summary>
         public bool PrepareToEdit(List<HierarchicalEntity> newSelection)
         {
-            bool permitEdit = AllowEditOverride || CanExit;
-            return permitEdit;
+            return AllowEditOverride || CanExit;
         }
 
         public void ClearView()

@@ -26,8 +26,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 				// The editor page is expected to be the first control on the selected tab page.
 				if ((tabPage != null) && (tabPage.Controls.Count > 0))
 				{
-					ControlCenterEditorPage ctrl = tabPage.Controls[0] as ControlCenterEditorPage;
-					return ctrl;
+					return tabPage.Controls[0] as ControlCenterEditorPage;
 				}
 			}
 			return null;

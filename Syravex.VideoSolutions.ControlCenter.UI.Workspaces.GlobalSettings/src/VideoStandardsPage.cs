@@ -180,8 +180,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
         /// </summary>
         public bool Save()
         {
-            bool success = true;
-            return success;
+            return true;
         }
         #endregion
         #endregion
