@@ -3257,8 +3257,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
         {
             ModelInfo modelInfo = Models[cam.Model];
             FlavorInfo flavorInfo = modelInfo.Flavors[cam.Flavor];
-            CaptureModeInfo returned = flavorInfo.CaptureModes[cam.VideoInputValues.CaptureMode.Id];
-            return returned;
+            return flavorInfo.CaptureModes[cam.VideoInputValues.CaptureMode.Id];
         }
 
         public static void SetCaptureMode(this CameraVideoInfo cam, CaptureModeInfo newCaptureMode)
@@ -3280,8 +3279,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 
             // The range wraps the flavor's brightness, which is null for flavors without it,
             // together with the camera's input values.
-            RangeTypeExtender range = new RangeTypeExtender(flavorInfo.Brightness, cam.VideoInputValues, null, VideoSettingTypes.Brightness);
-            return range;
+            return new RangeTypeExtender(flavorInfo.Brightness, cam.VideoInputValues, null, VideoSettingTypes.Brightness);
         }
 
         #endregion Brightness
@@ -3293,8 +3291,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             ModelInfo modelInfo = Models[cam.Model];
             FlavorInfo flavorInfo = modelInfo.Flavors[cam.Flavor];
 
-            RangeTypeExtender range = new RangeTypeExtender(flavorInfo.Contrast, cam.VideoInputValues, null, VideoSettingTypes.Contrast);
-            return range;
+            return new RangeTypeExtender(flavorInfo.Contrast, cam.VideoInputValues, null, VideoSettingTypes.Contrast);
         }
 
         #endregion Contrast
@@ -3306,8 +3303,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             ModelInfo modelInfo = Models[cam.Model];
             FlavorInfo flavorInfo = modelInfo.Flavors[cam.Flavor];
 
-            RangeTypeExtender range = new RangeTypeExtender(flavorInfo.Hue, cam.VideoInputValues, null, VideoSettingTypes.Hue);
-            return range;
+            return new RangeTypeExtender(flavorInfo.Hue, cam.VideoInputValues, null, VideoSettingTypes.Hue);
         }
 
         #endregion Hue
@@ -3319,8 +3315,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             ModelInfo modelInfo = Models[cam.Model];
             FlavorInfo flavorInfo = modelInfo.Flavors[cam.Flavor];
 
-            RangeTypeExtender range = new RangeTypeExtender(flavorInfo.Saturation, cam.VideoInputValues, null, VideoSettingTypes.Saturation);
-            return range;
+            return new RangeTypeExtender(flavorInfo.Saturation, cam.VideoInputValues, null, VideoSettingTypes.Saturation);
         }
 
         #endregion Saturation

@@ -309,8 +309,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 		public static DeviceMetaDataSlim GetDeviceMetaData(DataNode node)
 		{
 			BusinessObjectMetaData businessObjectMD = node == null ? null : node.MetaData as BusinessObjectMetaData;
-			DeviceMetaDataSlim metaData = businessObjectMD == null ? null : businessObjectMD.MetaData;			
-			return metaData;
+			return businessObjectMD == null ? null : businessObjectMD.MetaData;
 		}
 
 		public static string GetDeviceProvider(DeviceMetaDataSlim metaData)

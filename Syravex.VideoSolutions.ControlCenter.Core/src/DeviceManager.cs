@@ -3383,8 +3383,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                 {
                     string numStr = nodeName.Substring(nPos, numLen);
                     // A run of digits too long for int throws OverflowException here.
-                    int viInput = int.Parse(numStr);
-                    return (viInput);
+                    return int.Parse(numStr);
                 }
             }
 

@@ -1268,8 +1268,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 
         public List<EventSourceTypeIDs> GetEventSourcesForCustomEvent()
         {
-            List<EventSourceTypeIDs> eventSourcesList = new List<EventSourceTypeIDs>(){ EventSourceTypeIDs.ApplicationSDK,EventSourceTypeIDs.Alarm};
-            return eventSourcesList;
+            return new List<EventSourceTypeIDs>(){ EventSourceTypeIDs.ApplicationSDK,EventSourceTypeIDs.Alarm};
         }
 	
         /// <summary>

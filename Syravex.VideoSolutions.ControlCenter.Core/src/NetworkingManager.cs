@@ -182,8 +182,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
         {
             if (m_globalSettingService != null)
             {
-                SMTPSettingsBO smtpSettingsBo = m_globalSettingService.GetSMTPSettings();
-                return smtpSettingsBo;
+                return m_globalSettingService.GetSMTPSettings();
             }
             return null;
         }
@@ -208,8 +207,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
         {
             if (m_globalSettingService != null)
             {
-                NTPSettingsBO ntpSettingsBo = m_globalSettingService.GetNTPSettings();
-                return ntpSettingsBo;
+                return m_globalSettingService.GetNTPSettings();
             }
             return null;
         }
@@ -229,8 +227,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
         {
             if (m_globalSettingService != null)
             {
-                MulticastSettingsBO multicastSettingsBo = m_globalSettingService.GetMulticastSettings();
-                return multicastSettingsBo;
+                return m_globalSettingService.GetMulticastSettings();
             }
             return null;
         }

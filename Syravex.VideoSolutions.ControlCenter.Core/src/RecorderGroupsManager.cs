@@ -485,9 +485,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 		/// </summary>
 		public DataSet GetArchiversDataSet()
 		{
-            DataSet ds = VulcanSdkDalManager.Instance.GetArchiverList();
-
-            return ds;
+            return VulcanSdkDalManager.Instance.GetArchiverList();
 		}
 
 		#endregion
@@ -584,8 +582,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 		public DataSet GetCamsForRecorder(int CompID)
 		{
 
-            DataSet camData = VulcanSdkDalManager.Instance.GetCamerasForRecorder(CompID);
-			return camData;
+			return VulcanSdkDalManager.Instance.GetCamerasForRecorder(CompID);
 		}
 
 		#endregion

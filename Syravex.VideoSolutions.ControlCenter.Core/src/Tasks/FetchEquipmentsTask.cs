@@ -62,8 +62,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core.Tasks
 
         private static EquipmentGroupsDS GetDataSetForEquipments()
         {
-            EquipmentGroupsDS equipmentGroups = VulcanSdkDalManager.Instance.GetEquipmentGroups();
-            return equipmentGroups;
+            return VulcanSdkDalManager.Instance.GetEquipmentGroups();
         }
     }
 }
