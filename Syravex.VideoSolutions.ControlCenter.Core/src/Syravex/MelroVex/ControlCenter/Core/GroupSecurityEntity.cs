@@ -151,7 +151,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
         
         if (!m_values.ContainsKey(PrivilegeParameterTypes.PtzControl.PriorityLevel.UniqueID))
         {
-          ParameterValue parameter = (Manager ?? UserManager.Instance).GenerateParameterValue(PrivilegeParameterTypes.PtzControl.PriorityLevel.UniqueID, 2);
+          ParameterValue parameter = (Manager ?? UserManager.Instance).GenerateParameterValue(PrivilegeParameterTypes.PtzControl.PriorityLevel.UniqueID, ParameterValueDefaults.PtzPriority);
           m_values.Add(parameter.PrivilegeParameterID, parameter);
 
           // The default is also added to the SDK collection, when there is one, so the cache and the
@@ -161,7 +161,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 
         if (!m_values.ContainsKey(PrivilegeParameterTypes.RemoteViewingAccess.MaximumBandwidth.UniqueID))
         {
-          int defaultValue = 1024;
+          int defaultValue = ParameterValueDefaults.RemoteViewingBandwidth;
           // Maximum bandwidth defaults to 1024 and falls back to the UserManager singleton when no
           // manager is set.
           ParameterValue parameter = (Manager ?? UserManager.Instance).GenerateParameterValue(PrivilegeParameterTypes.RemoteViewingAccess.MaximumBandwidth.UniqueID, defaultValue);
@@ -172,7 +172,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 
         if (!m_values.ContainsKey(PrivilegeParameterTypes.RemoteViewingAccess.Priority.UniqueID))
         {
-          ParameterValue parameter = (Manager ?? UserManager.Instance).GenerateParameterValue(PrivilegeParameterTypes.RemoteViewingAccess.Priority.UniqueID, 2);
+          ParameterValue parameter = (Manager ?? UserManager.Instance).GenerateParameterValue(PrivilegeParameterTypes.RemoteViewingAccess.Priority.UniqueID, ParameterValueDefaults.RemoteViewingPriority);
           m_values.Add(parameter.PrivilegeParameterID, parameter);
 
           if (parameters != null) parameters.Add(parameter.SDKValue);
