@@ -883,7 +883,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 
                     DataNodeChangedEventArgs args = new DataNodeChangedEventArgs();
                     args.DataNode = screenPhysicalNode;
-                    args.ChangeType = 2;
+                    args.ChangeType = DataNode.ChangingType.Rename;
                     // OldValue is captured before the rename so listeners see both names.
                     args.OldValue = screenPhysicalNode.NodeName;
                     screenPhysicalNode.NodeName = newName;
