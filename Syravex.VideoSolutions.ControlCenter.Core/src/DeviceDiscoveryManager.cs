@@ -1141,7 +1141,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 					node.NodeName = ipAddress;
 					node.NodeGUID = discoveryUniqueId;
 					node.NodeID = discoveryUniqueId;
-					node.Type = 4;
+					node.Type = (int)DeviceType.Equipment;
 					node.MetaData = boMetaData;
 					node.Status = 1;
 					node.ProductType = metaData.Device.Model;
@@ -1268,7 +1268,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 								videoInputDataNode.NodeName = videoInput.FriendlyName;
 								videoInputDataNode.NodeID = uniqueId;
 								videoInputDataNode.NodeGUID = uniqueId;
-								videoInputDataNode.Type = 5;
+								videoInputDataNode.Type = (int)DeviceType.VideoChannel;
 								videoInputDataNode.IsGroup = false;
 								videoInputDataNode.InitialNode = true;
 								videoInputDataNode.Parent = parentNode;
@@ -1312,7 +1312,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 								videoOutputDataNode.NodeName = videoOutput.FriendlyName;
 								videoOutputDataNode.NodeID = uniqueId;
 								videoOutputDataNode.NodeGUID = uniqueId;
-								videoOutputDataNode.Type = 6;
+								videoOutputDataNode.Type = (int)DeviceType.VideoOutput;
 								videoOutputDataNode.IsGroup = false;
 								videoOutputDataNode.InitialNode = true;
 								videoOutputDataNode.Parent = parentNode;
