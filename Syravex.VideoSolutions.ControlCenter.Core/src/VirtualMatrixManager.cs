@@ -1525,7 +1525,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
         }
 
         /// <summary>
-        /// Walks the physical tree recursively: type 3 nodes become groups, type 11 nodes become
+        /// Walks the physical tree recursively: UNIT nodes become groups, SERIALPORT nodes become
         /// serial ports, and group nodes are flattened into the current parent.
         /// </summary>
         private void GetSerialPortsList(DataNode node, DataNode physicalTree)
@@ -1535,7 +1535,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             {
                 if (!dnPhysicalTree.IsGroup)
                 {
-                    if (dnPhysicalTree.Type == 3)
+                    if (dnPhysicalTree.Type == (int)DeviceType.UNIT)
                     {
                         dn = new DataNode();
                         dn.NodeName = dnPhysicalTree.NodeName;
@@ -1544,7 +1544,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                         GetSerialPortsList(dn, dnPhysicalTree);
                         node.AddChild(dn);
                     }
-                    else if (dnPhysicalTree.Type == 11)
+                    else if (dnPhysicalTree.Type == (int)DeviceType.SERIALPORT)
                     {
                         DataNode dnChild = new DataNode();
                         dnChild.NodeName = dnPhysicalTree.NodeName;
