@@ -18,7 +18,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 
 		IExtendedLog m_logger = GlobalLogManager.GetLogger(typeof(RecordingScheduleAssignmentManager));
 		ScheduleHelper m_helper;
-		int	m_SelectedScheduleId=-999;
+		int	m_SelectedScheduleId=NO_SCHEDULE;
 		string m_SelectedProfileName="";
 		ServicesManager m_servicesManager;
 
