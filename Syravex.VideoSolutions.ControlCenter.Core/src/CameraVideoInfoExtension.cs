@@ -2201,7 +2201,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                     }
 
 
-                    // Ticket 31770: Set the encoder for live, recorded to be the device's preferred encoder first (like with the LIVE coded first.)
+                    // Set the encoder for live, recorded to be the device's preferred encoder first (like with the LIVE coded first.)
                     if (encoder.Number != defaultRecordedEncoder && (otherStream == null || (otherStream != null && defaultRecordedEncoder != otherStream.Encoder.Index)) && captureMode.Encoders[defaultRecordedEncoder].Compressions.ContainsKey(newCompMode.Id))
                     {
                         EncoderInfo preferredEncoder = captureMode.Encoders[defaultRecordedEncoder];

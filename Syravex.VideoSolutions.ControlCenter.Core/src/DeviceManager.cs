@@ -4619,7 +4619,7 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
                 newNode.DataNodeState = DataNode.StateType.NotInDatabase;
 
                 //Unlike monitors - def to 'online
-                //To fix VSM-6509, although the state is set to online, if we open DM before we set offline the camera still is set to in progress.
+                //Although the state is set to online, if we open DM before we set offline the camera still is set to in progress.
                 //Because this call is causing a race condition.
                 if (OfflineMode && newNode.NodeGUID != string.Empty)
                     m_servicesManager.SetNewOnlineServiceStatus(newNode.NodeGUID, General.EConnectionState.Online);

@@ -2666,7 +2666,6 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 			// The save runs without its own audit so that only the rename entry below is recorded.
 			bool saved = Save(entity, false);
 
-			// Solution : NM46036
 			// We need to audit the success rename as part of the concurrency work.
 			ExtendedMessageInfo auditMsg = null;
 
@@ -2708,7 +2707,6 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 		{
 			string groupNameFormat = AssemblyStrings.UserInterface.DefaultGroupName;
 
-			// Solution SV16909
 			if (Localization.IsLanguageRequireDoubleBytes())
 			{
 				// Double-byte languages use a fixed ASCII format. "{0:0000}" pads to four digits,
@@ -2758,7 +2756,6 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 		{
 			string userNameFormat = AssemblyStrings.UserInterface.DefaultUserName;
 
-			// Solution SV16909
 			if (Localization.IsLanguageRequireDoubleBytes())
 			{
 				userNameFormat = "User #{0:0000}";
@@ -2801,7 +2798,6 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 		{
 			string workstationNameFormat = AssemblyStrings.UserInterface.DefaultWorkstationName;
 
-			// Solution SV16909
 			if (Localization.IsLanguageRequireDoubleBytes())
 			{
 				workstationNameFormat = "Workstation #{0:0000}";
@@ -2844,7 +2840,6 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 		{
 			string recipientGroupNameFormat = AssemblyStrings.UserInterface.DefaultRecipientGroupName;
 
-			// Solution SV16909
 			if (Localization.IsLanguageRequireDoubleBytes())
 			{
 				recipientGroupNameFormat = "Recipient Group #{0:0000}";
@@ -2887,7 +2882,6 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
 		{
 			string filterNameFormat = AssemblyStrings.UserInterface.DefaultRecipientGroupFilterName;
 
-			// Solution SV16909
 			if (Localization.IsLanguageRequireDoubleBytes())
 			{
 				filterNameFormat = "Filter #{0:0000}";
