@@ -883,8 +883,7 @@ namespace Syravex.Video.Modules.Ptz
         
         /// <summary>
         /// Decides how the lock button looks while another user holds PTZ, comparing the user's
-        /// priority with the holder's. Despite its name, isLoggedinUserMostPrioritized is true when
-        /// the holder's priority is HIGH.
+        /// priority with the holder's.
         /// </summary>
         private void UpdatePtzDisplayInUse()
         {
@@ -895,14 +894,14 @@ namespace Syravex.Video.Modules.Ptz
             }
             else
             {
-                bool isLoggedinUserMostPrioritized = (m_PriorityOfUserControllingPtz == (int)ReviewPtzPriorities.HIGH);
+                bool isHolderPriorityHigh = (m_PriorityOfUserControllingPtz == (int)ReviewPtzPriorities.HIGH);
 
                 // This user outranks or may take over when the user's priority is higher, or the
                 // priorities are equal and the holder is below HIGH, or both are HIGH and the
                 // camera is not locked. For example, user 3 vs holder 2 matches, user 2 vs holder
                 // 2 matches if 2 is not HIGH, and HIGH vs HIGH matches only when unlocked.
                 if (m_UserPtzPriority > m_PriorityOfUserControllingPtz || 
-                    (m_UserPtzPriority == m_PriorityOfUserControllingPtz && isLoggedinUserMostPrioritized == false) ||
+                    (m_UserPtzPriority == m_PriorityOfUserControllingPtz && isHolderPriorityHigh == false) ||
                     (m_UserPtzPriority == (int)ReviewPtzPriorities.HIGH && m_PriorityOfUserControllingPtz == (int)ReviewPtzPriorities.HIGH && m_IsPtzLocked == false) )
                 {
                     // In that case the view is hidden, and the lock button shows as pressed and
@@ -942,11 +941,11 @@ namespace Syravex.Video.Modules.Ptz
             }
             else
             {
-                bool isLoggedinUserMostPrioritized = (m_PriorityOfUserControllingPtz == (int)ReviewPtzPriorities.HIGH);
+                bool isHolderPriorityHigh = (m_PriorityOfUserControllingPtz == (int)ReviewPtzPriorities.HIGH);
 
                 // Logged in user can take the PTZ.
                 if (m_UserPtzPriority > m_PriorityOfUserControllingPtz ||
-                   (m_UserPtzPriority == m_PriorityOfUserControllingPtz && isLoggedinUserMostPrioritized == false)  ||
+                   (m_UserPtzPriority == m_PriorityOfUserControllingPtz && isHolderPriorityHigh == false)  ||
                    (m_UserPtzPriority == (int)ReviewPtzPriorities.HIGH && m_PriorityOfUserControllingPtz == (int)ReviewPtzPriorities.HIGH && m_IsPtzLocked ==false))
                 {
                     // A user able to take PTZ gets the lock button re-enabled and released.
