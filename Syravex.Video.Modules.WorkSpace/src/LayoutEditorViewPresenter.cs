@@ -145,9 +145,8 @@ namespace Syravex.Video.Modules.WorkSpace
             if (m_CustomLayouts.ContainsKey(View.LayoutName))
             {
                 WorkSpaceConfig currentLayout = CreateWorkSpaceConfig();
-                // True here means unchanged; the name reads the other way round.
-                bool save = CompareMatrix(m_CustomLayouts[View.LayoutName], currentLayout);
-                if (!save)
+                bool unchanged = CompareMatrix(m_CustomLayouts[View.LayoutName], currentLayout);
+                if (!unchanged)
                 {
                     var sExitReslt = ExtendedMessageBox.ShowMessage(ReviewLocalizationManager.Instance.LocalizeString("Changes weren't saved.") + "\n" + ReviewLocalizationManager.Instance.LocalizeString("Are you sure you want to exit?")
                     , MessageBoxButtons.YesNo, MessageBoxIcon.Question);
