@@ -122,10 +122,9 @@ namespace Syravex.Video.Modules.Export
         private void GetExportDirectory()
         {
             IExportQueueService expQueueServ = WorkItem.RootWorkItem.Services.Get<IExportQueueService>();
-            // The name says the opposite of the value: it is true when the queue service is not in
-            // the burn phase. It is passed through to GetRecordableDriveName unchanged.
-            bool isFromThread = !expQueueServ.IsInBurnPhase();
-            string driveName = DiscWriterManagerService.GetRecordableDriveName(isFromThread);
+            // The drives are read again only when the queue service is not in the burn phase.
+            bool reload = !expQueueServ.IsInBurnPhase();
+            string driveName = DiscWriterManagerService.GetRecordableDriveName(reload);
             View.IsCDDefaultExpPath = ReviewHelper.Instance.Settings.GetBoolean("DefaultCDExportPath");
             // The drive letter is used only when the CD default is set and a recordable drive was
             // found. Otherwise it falls back to the last directory used, and then to ExportedMedia
