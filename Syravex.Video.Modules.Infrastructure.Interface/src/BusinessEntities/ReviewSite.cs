@@ -38,12 +38,12 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
             set { m_ConnectionSettings = value; }
         }
         /// <summary>
-        /// Converts the local clock to UTC with the site's master time zone; this throws when
-        /// SiteInformation or MasterTimeZone is unset.
+        /// The site's clock now, in UTC; the machine's local clock is not read as the site's
+        /// master time zone.
         /// </summary>
         public DateTime SystemTime
         {
-            get { return ReviewHelper.Instance.DateTimeManager.ToUTC(System.DateTime.Now, m_SiteInformation.MasterTimeZone); }
+            get { return System.DateTime.UtcNow; }
         }
 
         #endregion IReviewSite Members

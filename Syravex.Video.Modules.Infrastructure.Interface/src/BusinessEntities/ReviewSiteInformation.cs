@@ -46,10 +46,6 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities
         public string CustomInfo                                    { get { return m_CustomInfo; }          set { m_CustomInfo = value; } }
         public IReviewGpsPosition GpsPosition                       { get { return m_GpsPosition; }         set { m_GpsPosition = value; } }
         public IReviewSiteGroup SiteGroup                           { get { return m_SiteGroup; }           set { m_SiteGroup = value; } }
-        /// <summary>
-        /// ReviewSite.SystemTime dereferences this value, so it must be set before that property is
-        /// read.
-        /// </summary>
         public IReviewTimeZoneInformation MasterTimeZone            { get { return m_TimeZone; }            set { m_TimeZone = value; } }
         public Version Version                                     { get { return m_Version; }             set { m_Version = value; } }
         public bool IsVersionCompatible                             { get { return m_IsVersionCompatible; } set { m_IsVersionCompatible = value; } }
