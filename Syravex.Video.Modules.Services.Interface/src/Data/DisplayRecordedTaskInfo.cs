@@ -32,9 +32,9 @@ namespace Syravex.Video.Modules.Services.Interface.Data
 
 
         /// <summary>
-        /// Private, so callers can't read it in code, but DataMember still sends it.
+        /// The recorded content the task displays.
         /// </summary>
         [DataMember]
-        private DisplayRecordedInfo TaskInfo { get; set; }
+        public DisplayRecordedInfo TaskInfo { get; set; }
     }
 }
