@@ -22,9 +22,9 @@ namespace Syravex.Video.Modules.Services.Interface.Data
         IncludeSiteName = 2,
 
         /// <summary>
-        /// The value 3 has the same bits as AutoRun | IncludeSiteName (1 | 2).
+        /// A bit of its own, apart from AutoRun and IncludeSiteName.
         /// </summary>
         [EnumMember]
-        StandardAvi = 3,
+        StandardAvi = 4,
     }
 }

@@ -248,6 +248,14 @@ namespace Syravex.Tests.ClientModules
         }
 
         [Fact]
+        public void StandardAviExportOptionIsNeitherAutoRunNorSiteName()
+        {
+            ReviewExportOptionsInfo options = ReviewExportOptionsInfo.StandardAvi;
+
+            Assert.Equal(0, (int)(options & (ReviewExportOptionsInfo.AutoRun | ReviewExportOptionsInfo.IncludeSiteName)));
+        }
+
+        [Fact]
         public void ServicesHostsItsServicesAndTellsSubscribersTheApplicationStartedAndIsLoggingOut()
         {
             AppDomainSetup setup = new AppDomainSetup
