@@ -76,14 +76,14 @@ namespace Syravex.VideoSolutions
           message += "\n*************************************************************************************";
           s_logger.SystemLogger.Error(message);
 
-          // The directory service address must be a literal IP: an empty setting makes the Uri
-          // constructor throw, and a hostname makes IPAddress.Parse throw, both ending in the
-          // ArgumentException below.
+          // Without a directory service setting, or with one given by hostname, the endpoint's
+          // first IPv4 address is taken; else the one on the directory service's subnet.
           string upstreamEndpoint = ConfigurationSettings.DirectoryServiceEndpoint;
           bool hasUpstream = upstreamEndpoint.Length > 0;
-          Uri upstreamUri = new Uri(upstreamEndpoint);
+          IPAddress upstreamIp = null;
+          if (hasUpstream) IPAddress.TryParse(new Uri(upstreamEndpoint).Host, out upstreamIp);
           
-          this.m_endpoint = IPHelper.DnsResolve(this.m_endpoint, hasUpstream, IPAddress.Parse(upstreamUri.Host));
+          this.m_endpoint = IPHelper.DnsResolve(this.m_endpoint, hasUpstream, upstreamIp);
         }
 
       }

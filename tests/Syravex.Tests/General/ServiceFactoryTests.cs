@@ -197,5 +197,11 @@ namespace Syravex.Tests.General
             Assert.Equal(new[] { alive, dead }, EndpointValidator.GetOptimizedSearchingUriList(new[] { dead, alive }, null).ToArray());
             Assert.Null(EndpointValidator.GetValidator("ftp://127.0.0.1/"));
         }
+
+        [Fact]
+        public void HostnameEndpointIsResolvedWithoutADirectorySetting()
+        {
+            Assert.Equal("127.0.0.1", EndpointValidator.GetValidator("tcp://localhost:8000/").Endpoint.Host);
+        }
     }
 }
