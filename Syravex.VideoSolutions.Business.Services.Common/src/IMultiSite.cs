@@ -197,14 +197,14 @@ namespace Syravex.VideoSolutions.Business.Services.Common
            [Syravex.VideoSolutions.Services.Common.TopicParam(Name = "SiteGuid",
                                                          Description = "Unique identifier of the site.")]
                 Guid siteGuid,
-           [Syravex.VideoSolutions.Services.Common.TopicParam(Name = "SiteVmId",
-                                                         Description = "Unique identifier of the site for the Vitrual Matrix.")]
-                string siteName,
-           [Syravex.VideoSolutions.Services.Common.TopicParam(Name = "Operation",
-                                                         Description = "What happened to the site (updated/created or deleted).")]
-                int siteVmId,
            [Syravex.VideoSolutions.Services.Common.TopicParam(Name = "SiteName",
                                                          Description = "Name of the site.")]
+                string siteName,
+           [Syravex.VideoSolutions.Services.Common.TopicParam(Name = "SiteVmId",
+                                                         Description = "Unique identifier of the site for the Vitrual Matrix.")]
+                int siteVmId,
+           [Syravex.VideoSolutions.Services.Common.TopicParam(Name = "Operation",
+                                                         Description = "What happened to the site (updated/created or deleted).")]
                 MssDataOperation operation);
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using Syravex.Tests.ServicesCommon;
 using Syravex.VideoSolutions.Business.Services.Common;
 using Syravex.VideoSolutions.Services.Common;
@@ -35,6 +36,21 @@ namespace Syravex.Tests.BusinessServices
             events.OnMssSiteEndpointsChanged(site, MssDataOperation.CreatedOrUpdated);
 
             Assert.Equal("base:1000,True;site:" + site + ",HQ,12,Deleted;endpoints:" + site + ",CreatedOrUpdated;", listener.Received);
+        }
+
+        [Fact]
+        public void SiteChangeArgumentsTravelUnderTheirOwnNames()
+        {
+            InMemoryEventService service = new InMemoryEventService();
+            IDictionary received = null;
+            service.Subscriptions.Add(new Subscription("/Syravex/VideoSolutions/Business/Services/Common/IMssDataChangedEvents/OnMssSiteChanged", "raw",
+                (OnNotifyHandler)((endpoint, style, sender, timestamp, topic, args) => received = args), null, null, 0, SubscriptionStyle.Permanent,
+                NotificationStyle.Synchronous, SubscriptionParameters.Arguments, 0));
+            IMssDataChangedEvents events = (IMssDataChangedEvents)EventInterfaceHelper.ImplementEventInterface(typeof(IMssDataChangedEvents), service, "MultiSites");
+
+            events.OnMssSiteChanged(Guid.NewGuid(), "HQ", 12, MssDataOperation.Deleted);
+
+            Assert.Equal(new object[] { "HQ", 12, MssDataOperation.Deleted }, new[] { received["SiteName"], received["SiteVmId"], received["Operation"] });
         }
     }
 }
