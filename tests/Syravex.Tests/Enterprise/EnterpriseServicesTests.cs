@@ -1,10 +1,16 @@
 using System;
 using System.Collections;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using Syravex.Stubs.SiteServer;
 using Syravex.Video.Internal;
+using Syravex.VideoSolutions;
 using Syravex.VideoSolutions.Collections;
 using Syravex.VideoSolutions.Diagnostics.Auditing;
 using Syravex.VideoSolutions.Enterprise.Services;
 using Syravex.VideoSolutions.Enterprise.Services.Common;
+using Syravex.VideoSolutions.ServiceSDK.ExtensionPlugins.Common;
 using Syravex.Vms.ServiceSDK.Common;
 using Xunit;
 
@@ -89,6 +95,40 @@ namespace Syravex.Tests.Enterprise
             // No database is reachable here: the entry cannot be stored, which is only published.
             AuditManager.Audit("Camera 3 renamed");
             AuditManager.Audit("Camera 3 renamed", new Token("operator", "host", "app", 1, null, "SQL Server"));
+        }
+
+        /// <summary>A generic extension plug-in that tells the site it is ready from its Initialize.</summary>
+        public sealed class ReadyPlugin : GenericExtensionPlugin
+        {
+            public static bool Told;
+            public override NextivaPlugInAttribute PlugInAtt { get { return new NextivaPlugInAttribute { Id = "ReadyPlugin", Type = PlugInType, Name = "ready" }; } }
+            public override void Initialize() { OnPluginEvent("ready"); Told = true; }
+            public override string ProcessCommand(string message) { return message; }
+        }
+
+        [Fact]
+        public void GenericExtensionService_APluginMayRaiseAnEventFromItsInitialize()
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            object siteBefore = AppDomain.CurrentDomain.GetData("site.settings");
+            using (new SiteRemotingHost(port, SiteData.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SiteServerData.xml"))))
+            using (GenericExtensionService service = new GenericExtensionService { Profile = new Profile { UniqueId = "GenericExtensionService" } })
+            {
+                AppDomain.CurrentDomain.SetData("site.settings", Site.Create(new[] { new Uri("tcp://127.0.0.1:" + port + "/") }));
+                try
+                {
+                    service.Initialize(new Hashtable());
+                }
+                finally
+                {
+                    AppDomain.CurrentDomain.SetData("site.settings", siteBefore);
+                    Syravex.VideoSolutions.Services.ProfileManager.GetInstance().RemoveProfile(service.Profile.UniqueId);
+                }
+            }
+            Assert.True(ReadyPlugin.Told);
         }
     }
 }

@@ -55,6 +55,10 @@ namespace Syravex.VideoSolutions.Enterprise.Services
             // "GES" on agent 7 becomes "GES_7".
             profile.UniqueId = profile.UniqueId + "_" + cs.AgentId;
 
+            //Set the event publisher to set plugin broadcasted event; before the plugins load, as
+            //a plugin may raise an event from its own Initialize.
+            s_eventPublisher = EventInterfaceHelper.ImplementEventInterface<IGenericExtensionServiceEvents>(Syravex.Video.Data.SiteHelper.CreateMasterSite(), "GenericExtensionService");
+
             // Plugins must be loaded before categories are built, because the category array is
             // sized from m_extensions.Count.
             LoadPlugins();
@@ -73,9 +77,6 @@ namespace Syravex.VideoSolutions.Enterprise.Services
             }
 
             Syravex.VideoSolutions.Services.ProfileManager.GetInstance().SetProfile(profile);
-
-            //Set the event publisher to set plugin broadcasted event.
-            s_eventPublisher = EventInterfaceHelper.ImplementEventInterface<IGenericExtensionServiceEvents>(Syravex.Video.Data.SiteHelper.CreateMasterSite(), "GenericExtensionService");
         }
 
         /// <summary>
