@@ -3,11 +3,17 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.ServiceModel;
 using Syravex.Stubs.SiteServer;
 using Syravex.Video.Data.DataAccess;
 using Syravex.VideoSolutions.Business.Client;
 using Syravex.VideoSolutions.Business.Common;
 using Syravex.VideoSolutions.Business.Common.Exceptions;
+using Syravex.VideoSolutions.Business.Server;
+using Syravex.VideoSolutions.Business.Server.WCF;
+using Syravex.VideoSolutions.Business.Server.WCF.DataObjectDCs;
 using Xunit;
 
 namespace Syravex.Tests.BusinessServer
@@ -81,6 +87,40 @@ namespace Syravex.Tests.BusinessServer
                 Assert.Equal(ClientSDKErrors.CannotModifyDefaultCameraGroups, refused.HResult);
                 Assert.Equal(3, groups.GetCameraGroupByResourceID("1").Cameras.Count);
             }
+        }
+
+        /// <summary>The channel of a WCF call of a session of its own, as the managers see a call.</summary>
+        private sealed class SessionChannel : RealProxy
+        {
+            private readonly string m_Session = Guid.NewGuid().ToString();
+
+            public SessionChannel() : base(typeof(IContextChannel)) { }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                return new ReturnMessage(call.MethodName == "get_SessionId" ? m_Session : null, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        [Fact]
+        public void ABookmarkIsChangedOrDeletedOnlyByTheUserWhoMadeIt_WhateverOwnerTheCallerNames()
+        {
+            int bookmark = Convert.ToInt32(m_database.CallGetScalar("INSERT INTO bookmarks (camid, title, annotation, bookmarktime, querystarttime, queryendtime, userid, expirationtime) " +
+                "VALUES (101, 'Gate', 'theirs', now(), now(), now(), 2, now()) RETURNING bookmarkid", null));
+            m_database.CallWriter("INSERT INTO aclprivilegepermissions (securityobjectid, privilegeid, permissions) VALUES " +
+                "(1, 'fb6029ce-aa3b-464e-aae7-a7f33135df28', 1), (1, 'f7c7571c-94b3-4fa3-8c7f-8f3b473e4fc3', 1)", null);
+            Guid session = Guid.NewGuid();
+            ContextMapper.OpenSession(new SessionIdentity { SessionId = session, Name = "operator", UserId = 1 });
+            using (new OperationContextScope((IContextChannel)new SessionChannel().GetTransparentProxy()))
+            {
+                Assert.True(ContextMapper.JoinSession(session));
+                var request = new BookmarkDC(bookmark, "Gate", DateTime.UtcNow, "mine", 0, 0, "101", new UserDC(1, "operator"));
+                Assert.Throws<CannotModifyBookmarkCreatedByOtherUserException>(() => new BookmarkManagerServer().Save(request));
+                Assert.Throws<CannotDeleteBookmarkCreatedByOtherUserException>(() => new BookmarkManagerServer().DeleteBookmark(request));
+            }
+            ContextMapper.CloseSession(session);
+            Assert.Equal("theirs", m_database.CallGetScalar("SELECT annotation FROM bookmarks WHERE bookmarkid = " + bookmark, null));
         }
     }
 }

@@ -266,7 +266,17 @@ namespace Syravex.VideoSolutions.Business.Server
         {
             bool res = false;
 
-            if (bookmark != null && bookmark.Owner != null && HasBookmarkPermissions(bookmark.BookmarkedObjectResourceID))
+            // the owner and camera are those of the stored bookmark, not those the caller sent
+            BookmarkDS.BookmarkRow storedBookmark = null;
+            if (bookmark != null && bookmark.ObjectID != null)
+            {
+                DynamicSQLWhereBuilder where = new DynamicSQLWhereBuilder();
+                where.AddClause("b.bookmarkid", SqlOperators.Equal, bookmark.ObjectID.Value);
+                BookmarkDS bookmarkDS = new DAL.Bookmarks(SecurityToken).GetBookmarks(where, 0);
+                storedBookmark = bookmarkDS.Bookmark.Count > 0 ? bookmarkDS.Bookmark[0] : null;
+            }
+
+            if (storedBookmark != null && HasBookmarkPermissions(storedBookmark.CameraID))
             {
                 int userID = (int)GetCurrentIdentity().UserId;
 
@@ -278,15 +288,9 @@ namespace Syravex.VideoSolutions.Business.Server
                     res = true;
                 }
 
-                else if (bookmark.Owner != null)
+                else if (userID == storedBookmark.UserID)
                 {
-                    if (bookmark.Owner.ObjectID != null)
-                    {
-                        if (userID == bookmark.Owner.ObjectID.Value)
-                        {
-                            res = true;
-                        }
-                    }
+                    res = true;
                 }
             }
 
