@@ -7,6 +7,7 @@ using System.IO;
 using System.Diagnostics;
 using Detector.DataManagement;
 using Renci.SshNet;
+using Renci.SshNet.Common;
 using System.Threading;
 
 using MivoVik;
@@ -71,9 +72,12 @@ namespace DetectorDevices
                 {
                     string randFolder = @"/tmp/detection_zone";
 
+                    string knownHosts = Path.Combine(startupPath, "known_hosts");
                     client = new SshClient(toMachine, fromUser, pwdClient);
+                    client.HostKeyReceived += (sender, e) => e.CanTrust = IsKnownHostKey(knownHosts, toMachine, e);
                     client.Connect();
                     sftp = new SftpClient(toMachine, fromUser, pwdClient);
+                    sftp.HostKeyReceived += (sender, e) => e.CanTrust = IsKnownHostKey(knownHosts, toMachine, e);
                     sftp.Connect();
 
                     Logger.Debug(String.Format("Deleting folder '{0}' in {1}", randFolder, toMachine));
@@ -200,6 +204,22 @@ namespace DetectorDevices
                 Logger.Error("Error has occurred: " + ex.Message, ex);
                 return 9;
             }
+        }
+
+        /// <summary>
+        /// Whether the key <paramref name="host"/> offered is one that <paramref name="knownHosts"/>
+        /// (OpenSSH's "host key-type key" lines, e.g. from ssh-keyscan) holds for it. A host the
+        /// file does not name yet is trusted on this first connection and its key added, so a later
+        /// connection to a server with another key is refused.
+        /// </summary>
+        private static bool IsKnownHostKey(string knownHosts, string host, HostKeyEventArgs e)
+        {
+            string key = Convert.ToBase64String(e.HostKey);
+            string[][] entries = (File.Exists(knownHosts) ? File.ReadAllLines(knownHosts) : new string[0])
+                .Select(line => line.Split(' ')).Where(f => f.Length > 2 && f[0].Split(',').Contains(host)).ToArray();
+            if (entries.Length == 0)
+                File.AppendAllText(knownHosts, String.Format("{0} {1} {2}{3}", host, e.HostKeyName, key, Environment.NewLine));
+            return entries.Length == 0 || entries.Any(f => f[2] == key);
         }
 
         private static bool CheckIsLocalDetector(SshClient client, string detectorFile)

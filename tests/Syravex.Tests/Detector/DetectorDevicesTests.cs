@@ -141,6 +141,21 @@ namespace Syravex.Tests.Detector
         }
 
         [Fact]
+        public void A_host_whose_key_is_not_the_one_known_for_it_exits_9()
+        {
+            string knownHosts = Path.Combine(m_folder, "known_hosts");
+            File.WriteAllText(knownHosts, "127.0.0.1 ssh-ed25519 AAAAC3NzaC1lZDI1NTE5AAAAIOMqqnkVzrm0SdG6UOoqKLsabgH5C9okWi0dh2l9GKJl\n");
+            try
+            {
+                Assert.Equal(9, RunDetector("127.0.0.1", SshTarget.User, m_target.Password, "run-44"));
+            }
+            finally
+            {
+                File.Delete(knownHosts);
+            }
+        }
+
+        [Fact]
         public void Fewer_than_four_arguments_exit_9()
         {
             Assert.Equal(9, RunDetector("127.0.0.1", SshTarget.User, m_target.Password));
