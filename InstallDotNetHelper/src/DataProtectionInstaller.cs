@@ -18,6 +18,7 @@ namespace InstallDotNetHelper
         private static readonly String DranenorKey = "Dranenor";
         private static readonly String PasswordKey = "Password";
         private static readonly String OldPasswordKey = "OldPassword";
+        private static readonly byte[] Entropy = Encoding.Unicode.GetBytes("Syravex.Dranenor.DataProtection");
         public DataProtectionInstaller()
         {
 
@@ -90,9 +91,9 @@ namespace InstallDotNetHelper
         }
 
         /// <summary>
-        /// Encrypts UTF-16 bytes with machine scope, so any account on this machine can decrypt
-        /// them, but no other machine can. The result is Base64 so it can be stored as a registry
-        /// string.
+        /// Encrypts UTF-16 bytes with machine scope and this helper's entropy, so only a program
+        /// that holds that entropy can decrypt them on this machine, and none on another machine.
+        /// The result is Base64 so it can be stored as a registry string.
         /// </summary>
         public string LocalMachineEncryptData(string _strDataToProtect)
         {
@@ -103,7 +104,7 @@ namespace InstallDotNetHelper
 
             if (msg != null)
             {
-                byte[] encryptedavow = ProtectedData.Protect(msg, null, DataProtectionScope.LocalMachine);
+                byte[] encryptedavow = ProtectedData.Protect(msg, Entropy, DataProtectionScope.LocalMachine);
                 encryptedData = Convert.ToBase64String(encryptedavow);
             }
             return encryptedData;
@@ -117,8 +118,18 @@ namespace InstallDotNetHelper
             {
                 byte[] encryptedavow = Convert.FromBase64String(_protectedData);
 
-                unEncryptedData = ProtectedData.Unprotect(encryptedavow, 
-                    null, DataProtectionScope.LocalMachine);
+                try
+                {
+                    unEncryptedData = ProtectedData.Unprotect(encryptedavow,
+                        Entropy, DataProtectionScope.LocalMachine);
+                }
+                catch (CryptographicException)
+                {
+                    // A value stored before the entropy was used, e.g. the password of the
+                    // installed version.
+                    unEncryptedData = ProtectedData.Unprotect(encryptedavow,
+                        null, DataProtectionScope.LocalMachine);
+                }
             }
             // The Base64 is decoded and unprotected, and the bytes are read back as UTF-16 to
             // match the encryption. Bad Base64 or data protected on another machine throws.

@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Text;
 using InstallDotNetHelper;
 using Xunit;
 
@@ -61,6 +63,16 @@ namespace Syravex.Tests.InstallDotNetHelper
             string secret = protection.LocalMachineEncryptData("pass\0junk");
             Assert.NotEqual("pass", secret);
             Assert.Equal("pass", protection.LocalMachineDecryptData(secret));
+        }
+
+        [Fact]
+        public void ProtectedDataNeedsTheHelpersEntropy_AndAValueProtectedWithoutItStillReads()
+        {
+            var protection = new DataProtectionInstaller();
+            byte[] secret = Convert.FromBase64String(protection.LocalMachineEncryptData("pass"));
+            Assert.Throws<CryptographicException>(() => ProtectedData.Unprotect(secret, null, DataProtectionScope.LocalMachine));
+            string stored = Convert.ToBase64String(ProtectedData.Protect(Encoding.Unicode.GetBytes("old"), null, DataProtectionScope.LocalMachine));
+            Assert.Equal("old", protection.LocalMachineDecryptData(stored));
         }
 
         [Fact]
