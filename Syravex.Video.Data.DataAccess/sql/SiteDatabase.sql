@@ -214,6 +214,7 @@ CREATE TABLE mediagateways (
     maxtranscodingstreams integer,
     maxpassthroughstreams integer,
     maxsystemcpuusage     integer,
+    maxnetworkinterfaceusage integer,
     isactive              boolean NOT NULL DEFAULT true
 );
 

@@ -167,6 +167,10 @@ namespace Syravex.Video.Data.DataAccess
         [DTOField("maxsystemcpuusage")]
         public int? MaxSystemCpuUsage { get; set; }
 
+        /// <summary>The most network interface use the gateway may have (%).</summary>
+        [DTOField("maxnetworkinterfaceusage")]
+        public int? MaxNetworkInterfaceUsage { get; set; }
+
         /// <summary>Whether the gateway is in service.</summary>
         [DTOField("isactive")]
         public bool IsActive { get; set; }

@@ -8,19 +8,26 @@ using System.Runtime.Remoting.Proxies;
 using System.ServiceModel;
 using Syravex.Stubs.SiteServer;
 using Syravex.Video.Data.DataAccess;
+using Syravex.VideoSolutions;
 using Syravex.VideoSolutions.Business.Client;
 using Syravex.VideoSolutions.Business.Common;
 using Syravex.VideoSolutions.Business.Common.Exceptions;
 using Syravex.VideoSolutions.Business.Server;
+using Syravex.VideoSolutions.Business.Server.Managers.Extended;
 using Syravex.VideoSolutions.Business.Server.WCF;
+using Syravex.VideoSolutions.Business.Server.WCF.Constants;
 using Syravex.VideoSolutions.Business.Server.WCF.DataObjectDCs;
+using Syravex.VideoSolutions.Business.Server.WCF.DataObjectDCs.Extended;
+using Syravex.VideoSolutions.Media.Common;
+using Syravex.VideoSolutions.Services;
 using Xunit;
 
 namespace Syravex.Tests.BusinessServer
 {
     /// <summary>
     /// The client SDK, logged in through the site-server stand-in, gets its cameras and camera
-    /// groups from 048's managers over the site's database.
+    /// groups from 048's managers over the site's database; 048's bookmark and media gateway
+    /// managers work over the same database.
     /// </summary>
     public class ServerManagersTests : IDisposable
     {
@@ -121,6 +128,30 @@ namespace Syravex.Tests.BusinessServer
             }
             ContextMapper.CloseSession(session);
             Assert.Equal("theirs", m_database.CallGetScalar("SELECT annotation FROM bookmarks WHERE bookmarkid = " + bookmark, null));
+        }
+
+        [Fact]
+        public void MediaGatewaysListTheirStoredNetworkLimit_AndOnesSavedWithoutACpuLimit()
+        {
+            foreach (string id in new[] { "gw-a", "gw-b" })
+                ProfileManager.GetInstance().SetProfile(Profile.Parse("<Profile><UniqueId>" + id + "</UniqueId><Categories><Category name=\"" +
+                    MediaServicesProfileCategories.MediaGatewayServiceCategory + "\" /></Categories></Profile>"));
+            AppDomain.CurrentDomain.SetData("profile.manager", ProfileManager.GetInstance());
+            m_database.CallWriter("INSERT INTO mediagateways (serviceid, maxsystemcpuusage, maxnetworkinterfaceusage) VALUES ('gw-a', 80, 40)", null);
+            new MediaGatewayDM(Syravex.VideoSolutions.Helpers.Security.GetAuthenticationToken()).SetPublicMediaGateway("gw-b", 2, 4, true);
+            try
+            {
+                var gateways = new ExNextivaServiceManagerServer().GetNextivaServices(NextivaServiceTypes.MediaGateway).Cast<ExMediaGatewayServiceDC>().ToDictionary(g => g.ObjectID);
+                Assert.Equal(new[] { 80, 40 }, new[] { gateways["gw-a"].MaximumSystemCpuUsage, gateways["gw-a"].MaximumNetworkInterfaceUsage });
+                Assert.Equal(4, gateways["gw-b"].MaximumPassthroughtStreams);
+            }
+            finally
+            {
+                ProfileManager.GetInstance().RemoveProfile("gw-a");
+                ProfileManager.GetInstance().RemoveProfile("gw-b");
+                AppDomain.CurrentDomain.SetData("profile.manager", null);
+                m_database.CallWriter("DELETE FROM mediagateways WHERE serviceid IN ('gw-a', 'gw-b')", null);
+            }
         }
     }
 }

@@ -103,8 +103,8 @@ namespace Syravex.VideoSolutions.Business.Server.Managers.Extended
                             ((ExMediaGatewayServiceDC)service).StorageID = mgDTO.ID;
                             ((ExMediaGatewayServiceDC)service).MaximumTranscodedStreams= mgDTO.MaxTranscodingStreamCount;
                             ((ExMediaGatewayServiceDC)service).MaximumPassthroughtStreams = mgDTO.MaxPassThroughStreamCount;
-                            ((ExMediaGatewayServiceDC)service).MaximumSystemCpuUsage = mgDTO.MaxSystemCpuUsage.Value;
-                            ((ExMediaGatewayServiceDC)service).MaximumNetworkInterfaceUsage = mgDTO.MaxSystemCpuUsage.Value;
+                            ((ExMediaGatewayServiceDC)service).MaximumSystemCpuUsage = mgDTO.MaxSystemCpuUsage.GetValueOrDefault();
+                            ((ExMediaGatewayServiceDC)service).MaximumNetworkInterfaceUsage = mgDTO.MaxNetworkInterfaceUsage.GetValueOrDefault();
                             ((ExMediaGatewayServiceDC)service).IsActive = mgDTO.IsActive;
                             break;
                         }
