@@ -141,7 +141,8 @@ namespace Syravex.VideoSolutions.Business.Server
             CheckOperationPrivilegePermissionForCamera(ACLPrivilegeTypes.Operations.UserOperations.BookmarkManagement,
                                                             nResourceId);
 
-            DAL.Bookmarks dalBookmark = new DAL.Bookmarks(SecurityToken);
+            // the user's token: the bookmark is stored as made by that user
+            DAL.Bookmarks dalBookmark = new DAL.Bookmarks(Security.GetAuthenticationToken());
 
             DateTime bookmarkDateTime = bookmark.BookmarkDateTime;
             DAL.GlobalSettings dalGlobalSettings = new DAL.GlobalSettings(SecurityToken);
