@@ -479,6 +479,10 @@ namespace Syravex.Video.Modules.Keyboards.Services
                     return "/";
                 case Keys.Multiply:
                     return "*";
+                case Keys.Subtract:
+                    return "-";
+                case Keys.Add:
+                    return "+";
                 case Keys.Oemplus:
                     return "=";
                 case Keys.OemOpenBrackets:

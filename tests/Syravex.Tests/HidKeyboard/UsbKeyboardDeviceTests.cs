@@ -11,6 +11,9 @@ using HID_USB_Keyboard;
 using Syravex.Stubs.SiteServer;
 using Syravex.Tests.WorkSpaceAndPlayer;
 using Syravex.Tests.Shell;
+using Syravex.Video.Modules.Infrastructure.Interface;
+using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
+using Syravex.Video.Modules.Keyboards.Services;
 using Xunit;
 
 namespace Syravex.Tests.HidKeyboard
@@ -187,6 +190,36 @@ namespace Syravex.Tests.HidKeyboard
             // Back to the centre: the camera stops.
             m_Client.Write(Centred);
             Assert.Empty(PlayerTilesTests.Eventually(() => SiteSpeeds(102)));
+        }
+
+        /// <summary>A keyboard command that takes every sequence and keeps the last one.</summary>
+        private class LastSequence : IKeyboardCommand
+        {
+            public string Last;
+
+            public bool CanExecute(string parameter)
+            {
+                Last = parameter;
+                return true;
+            }
+
+            public bool Execute(string parameter)
+            {
+                return true;
+            }
+        }
+
+        [Fact]
+        public void SitePrefixTypedOnTheKeypadReachesTheCommands()
+        {
+            // The default prefixes: keypad minus for the site, keypad divide for the camera.
+            KeyboardManagerService manager = new KeyboardManagerService();
+            LastSequence command = new LastSequence();
+            manager.RegisterKeyboardCommand(command);
+            foreach (Keys key in new[] { Keys.Subtract, Keys.D1, Keys.Divide, Keys.NumPad2, Keys.Return })
+                manager.OnKeyRequested(this, new EventArgs<Keys>(key));
+
+            Assert.Equal("-1/2", command.Last);
         }
 
         [Fact]
