@@ -99,10 +99,10 @@ namespace Syravex.Video.Modules.Keyboards.Translators
                         resultList.Add(ReviewUsbKey.valZoomOut);
                         break;
                     case KeyTypes.valRotationLeft:
-                        resultList.Add(ReviewUsbKey.valAuxOn);
+                        resultList.Add(ReviewUsbKey.valRotationLeft);
                         break;
                     case KeyTypes.valAuxOn:
-                        resultList.Add(ReviewUsbKey.valRotationLeft);
+                        resultList.Add(ReviewUsbKey.valAuxOn);
                         break;
                     case KeyTypes.valAuxOff:
                         resultList.Add(ReviewUsbKey.valAuxOff);

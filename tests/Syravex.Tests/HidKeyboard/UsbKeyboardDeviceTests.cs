@@ -14,6 +14,7 @@ using Syravex.Tests.Shell;
 using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Keyboards.Services;
+using Syravex.Video.Modules.Keyboards.Translators;
 using Xunit;
 
 namespace Syravex.Tests.HidKeyboard
@@ -220,6 +221,13 @@ namespace Syravex.Tests.HidKeyboard
                 manager.OnKeyRequested(this, new EventArgs<Keys>(key));
 
             Assert.Equal("-1/2", command.Last);
+        }
+
+        [Fact]
+        public void RotationAndAuxKeysReachTheModulesAsThemselves()
+        {
+            Assert.Equal(new[] { "valRotationLeft", "valAuxOn", "valTiltDown" },
+                new UsbKeyboardTranslator().ConvertKeyTypesToReviewUsbKeyTypes(new[] { KeyTypes.valRotationLeft, KeyTypes.valAuxOn, KeyTypes.valTiltDown }).Select(k => k.ToString()));
         }
 
         [Fact]
