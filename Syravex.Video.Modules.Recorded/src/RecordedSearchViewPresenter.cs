@@ -46,8 +46,8 @@ namespace Syravex.Video.Modules.Recorded
         #region Private Methods
 
         /// <summary>
-        /// Exactly one connected site locks the site drop-down. Any other count, including zero,
-        /// unlocks it.
+        /// Exactly one connected site becomes the tree's only node, checked, and locks the site
+        /// drop-down. Any other count, including zero, unlocks it.
         /// </summary>
         private void SetAllowSiteSelection()
         {
@@ -58,6 +58,7 @@ namespace Syravex.Video.Modules.Recorded
             if (nodes.Length == 1)
             {
                 nodes[0].Checked = true;
+                View.FillSitesTree(nodes);
                 View.AllowSiteSelection(false);
             }
             else
@@ -68,10 +69,10 @@ namespace Syravex.Video.Modules.Recorded
         {
             ISitesTreeBuilderService treeService = WorkItem.Services.Get<ISitesTreeBuilderService>();
             NGTreeNode[] nodes = treeService.GetSiteNodes(new List<IReviewSiteInformation>() { site }, m_SitesImages, true);
-            // The selection lock is recomputed from the service's connected sites before the tree
-            // changes.
-            SetAllowSiteSelection();
+            // The selection lock is recomputed from the service's connected sites after the tree
+            // changes, so a sole connected site replaces the tree, checked.
             View.AddSitesToTree(nodes);
+            SetAllowSiteSelection();
         }
 
         public void RemoveSite(string siteId)

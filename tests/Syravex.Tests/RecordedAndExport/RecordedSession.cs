@@ -134,6 +134,33 @@ namespace Syravex.Tests.RecordedAndExport
             });
         }
 
+        /// <summary>
+        /// Opens the recorded search pane; the sites of its site drop-down: text and whether
+        /// checked, then whether the drop-down lets the user choose.
+        /// </summary>
+        public string[] SearchSites()
+        {
+            return OnUI(() =>
+            {
+                Root.WorkItems["RecordedWorkItem"].Commands["ShowSearchPane"].Execute();
+                Control view = Controls(Shell).Single(c => c.GetType().Name == "RecordedSearchView");
+                var tree = ((IRecordedSearchView)view).Tree;
+                return tree.Nodes.Cast<TreeNodeAdv>().Select(n => n.Text + " " + n.Checked).Concat(new[] { "choose " + view.Controls.Find("SitesDropDown", true).Single().Enabled }).ToArray();
+            });
+        }
+
+        /// <summary>The site is announced removed, then added again (its connection came back).</summary>
+        public void SiteRemovedAndAdded()
+        {
+            OnUI(() =>
+            {
+                var site = Root.Services.Get<ISitesManagerService>().GetSiteInformation();
+                Root.EventTopics["SiteRemoved"].Fire(this, new Syravex.Video.Modules.Infrastructure.Interface.EventArgs<string>(site.SiteID), Root, PublicationScope.Global);
+                Root.EventTopics["SiteAdded"].Fire(this, new Syravex.Video.Modules.Infrastructure.Interface.EventArgs<Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces.IReviewSiteInformation>(site), Root, PublicationScope.Global);
+                return true;
+            });
+        }
+
         /// <summary>The rows of the recent playbacks list: site and camera columns.</summary>
         public string[] RecentPlaybacks()
         {

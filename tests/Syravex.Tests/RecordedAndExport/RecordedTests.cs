@@ -47,6 +47,19 @@ namespace Syravex.Tests.RecordedAndExport
         }
 
         [Fact]
+        public void SoleSiteConnectedAgainStaysCheckedInTheSearchSites()
+        {
+            using (RunningShell<RecordedSession> shell = Start(null))
+            {
+                RecordedSession client = shell.Session;
+                Assert.Equal(new[] { "Stand-in Site True", "choose False" }, PlayerTilesTests.Eventually(client.SearchSites, "Stand-in Site True", "choose False"));
+
+                client.SiteRemovedAndAdded();
+                Assert.Equal(new[] { "Stand-in Site True", "choose False" }, PlayerTilesTests.Eventually(client.SearchSites, "Stand-in Site True", "choose False"));
+            }
+        }
+
+        [Fact]
         public void ReversedRangeIsRefused()
         {
             using (RunningShell<RecordedSession> shell = Start(null))
