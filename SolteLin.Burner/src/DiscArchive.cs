@@ -157,13 +157,14 @@ namespace SolteLin.Burner
             _nativeCallback.onRequestRename = new NativeAPI.DiscArchiveCallback_onRequestRename(OnNativeRequestRename);
             _nativeCallback.onSourceFileErrorWithPath = new NativeAPI.DiscArchiveCallback_onSourceFileErrorWithPath(OnNativeSourceFileErrorWithPath);
             
-            // The footer policy delegates are built and kept here, but only the callback struct is
-            // registered below.
+            // The footer policy delegates are built and kept here, and registered below with the
+            // callback struct.
             _nativeFooterPolicy = new NativeAPI.DiscArchiveFooterPolicy();
             _nativeFooterPolicy.add = new NativeAPI.DiscArchiveFooterPolicy_add(OnNativeAddFileToLayout);
             _nativeFooterPolicy.size = new NativeAPI.DiscArchiveFooterPolicy_size(OnNativeFooterSize);
 
             NativeAPI.DiscArchive_setCallback(_nativeRef, _nativeCallback);
+            NativeAPI.DiscArchive_setFooterPolicy(_nativeRef, _nativeFooterPolicy);
 
         }
 
@@ -184,8 +185,8 @@ namespace SolteLin.Burner
         }
 
         /// <summary>
-        /// The callback is cleared before release so native code cannot call into this object
-        /// during or after teardown.
+        /// The callback and the footer policy are cleared before release so native code cannot
+        /// call into this object during or after teardown.
         /// </summary>
         private void DisposeNative()
         {
@@ -194,6 +195,7 @@ namespace SolteLin.Burner
             
 
             NativeAPI.DiscArchive_setCallback(_nativeRef, null);
+            NativeAPI.DiscArchive_setFooterPolicy(_nativeRef, null);
             NativeAPI.DiscArchive_release(_nativeRef);
             _nativeRef = IntPtr.Zero;
         }
