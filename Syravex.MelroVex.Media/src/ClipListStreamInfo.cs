@@ -17,9 +17,8 @@ namespace Syravex.MelroVex.Media
 
         public string GetClipList(DateTime _StartTime, DateTime _EndTime)
         {
-            // The arguments are ignored; the list always covers this object's own StartTime and
-            // EndTime and is always typed as Video.
-            return GetClipList(true, Clips, StartTime, EndTime);
+            // The list covers the given range and is always typed as Video.
+            return GetClipList(true, Clips, _StartTime, _EndTime);
         }
 
         internal static string GetClipList(bool bVideo, List<MediaContentClipInfo> _Clips, DateTime _startTime, DateTime _endTime)

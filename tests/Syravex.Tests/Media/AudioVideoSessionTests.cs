@@ -75,6 +75,16 @@ namespace Syravex.Tests.Media
         }
 
         [Fact]
+        public void ClipListStreamInfoListsTheRequestedRange()
+        {
+            var start = new DateTime(2020, 1, 1, 10, 0, 0, DateTimeKind.Utc);
+            var clip = new MediaContentClipInfo(Touch("late.avi", 3)) { StartTime = start.AddHours(2), EndTime = start.AddHours(3) };
+            var info = new ClipListStreamInfo(new[] { clip }, start, start.AddHours(1));
+
+            Assert.Contains("late.avi", info.GetClipList(start.AddHours(2), start.AddHours(4)));
+        }
+
+        [Fact]
         public void ClipListKeepsFileNamesWithQuotesAndAmpersands()
         {
             var session = new AudioVideoSession { VideoClips = new List<MediaContentClipInfo> { new MediaContentClipInfo("Lobby & O'Neil.avi") } };
