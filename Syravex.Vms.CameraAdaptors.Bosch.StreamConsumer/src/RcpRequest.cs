@@ -77,6 +77,8 @@ namespace Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer.Rcp
                         ret.AppendFormat("&payload=0x{0}", m_payload.ReadString());
                         break;
                     case RcpType.P_UNICODE:
+                        ret.AppendFormat("&payload={0}", System.Uri.EscapeDataString(m_payload.ReadUnicode()));
+                        break;
                     case RcpType.P_STRING:
                         ret.AppendFormat("&payload={0}", System.Uri.EscapeDataString(m_payload.ReadString()));
                         break;

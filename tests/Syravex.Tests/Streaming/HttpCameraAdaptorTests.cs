@@ -16,6 +16,7 @@ using Syravex.Vms.Streaming.Common;
 using Xunit;
 using MobotixUtils = Syravex.Vms.CameraAdaptors.Mobotix.StreamConsumer.Utils;
 using S5000 = Syravex.Vms.CameraAdaptors.S5000.StreamConsumer;
+using Rcp = Syravex.Vms.CameraAdaptors.Bosch.StreamConsumer.Rcp;
 
 namespace Syravex.Tests.Streaming
 {
@@ -96,6 +97,17 @@ namespace Syravex.Tests.Streaming
                     new Dictionary<string, object> { { StreamConsumerInfoConstants.EncoderId, 1 } });
                 Assert.Throws<InvalidOperationException>(() => controller.Start());
             }
+        }
+
+        [Fact]
+        public void BoschRcpRequest_SendsAUnicodePayloadAsItsText()
+        {
+            var payload = new Rcp.RcpPayload();
+            payload.WriteUnicode("Lobby 1");
+
+            var request = new Rcp.RcpRequest(Rcp.RcpOpCodes.UnitId, Rcp.RcpDirection.WRITE, Rcp.RcpType.P_UNICODE, 0, payload);
+
+            Assert.EndsWith("&payload=Lobby%201", request.ToString());
         }
 
         [Fact]
