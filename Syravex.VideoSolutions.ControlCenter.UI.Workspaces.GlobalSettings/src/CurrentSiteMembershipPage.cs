@@ -517,11 +517,10 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
                 EnableControls(true);
 
                 // Set initial values to controls if we just clicked the check-box and it is still empty
-                m_serverPortTextBox.Text = string.Empty;
                 if (m_serverPortTextBox.Text == string.Empty)
                 {
                     // The default port is applied when membership is switched on from the check
-                    // box.
+                    // box with no port shown yet; a member site's stored port stays.
                     m_serverPortTextBox.Text = MultiSiteMembership.DefaultPort.ToString();
                 }
                 if (m_synchronizePeriodTextBox.Text == string.Empty)

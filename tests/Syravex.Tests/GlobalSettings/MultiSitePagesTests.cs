@@ -58,4 +58,41 @@ namespace Syravex.Tests.GlobalSettings
             }
         }
     }
+
+    /// <summary>A member site's membership page, from the control center's start.</summary>
+    public class MemberSitePagesTests : IClassFixture<ControlCenterSite>
+    {
+        private readonly ControlCenterSite m_site;
+
+        public MemberSitePagesTests(ControlCenterSite site)
+        {
+            m_site = site;
+        }
+
+        /// <summary>Shows the site's Membership page, joining the multi-site server first if the site is not a member.</summary>
+        private static void Membership(RunningControlCenter center)
+        {
+            center.Session.SelectTab("Multi-Site");
+            center.Session.SelectEditorTab("Membership");
+            if (center.Session.Ticked<CurrentSiteMembershipPage>("m_multiSiteCheckBox"))
+                return;
+            center.Session.Tick<CurrentSiteMembershipPage>("m_multiSiteCheckBox", true);
+            center.Session.Type<CurrentSiteMembershipPage>("m_multiSiteServerTextBox", "127.0.0.1", "m_passkeyTextBox", "secret");
+            Assert.Null(center.Session.Apply());
+        }
+
+        [Fact]
+        public void AMemberSitesSavedServerPortStaysWhenMembershipIsClearedAndTickedAgain()
+        {
+            using (RunningControlCenter center = m_site.Open())
+            {
+                Membership(center);
+                center.Session.Type<CurrentSiteMembershipPage>("m_serverPortTextBox", "8751");
+                Assert.Null(center.Session.Apply());
+                center.Session.Tick<CurrentSiteMembershipPage>("m_multiSiteCheckBox", false);
+                center.Session.Tick<CurrentSiteMembershipPage>("m_multiSiteCheckBox", true);
+                Assert.Equal("8751", center.Session.Read<CurrentSiteMembershipPage>("m_serverPortTextBox"));
+            }
+        }
+    }
 }
