@@ -110,7 +110,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
         /// </summary>
         void EditorsPanelController_EditCancelledEvent(object o, EventArgs e)
         {
-            if (!m_editingObject.Persisted)
+            if (m_editingObject != null && !m_editingObject.Persisted)
             {
                 if (NewEntityEditCancelled != null)
                 {
@@ -463,7 +463,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
         public override void SaveData(object sender, CancelEventArgs e)
         {
             m_logger.Info(string.Format("Saving {0} data for '{1}'",
-                m_editingObject.GetType(), m_editingObject.Name));
+                m_editingObject?.GetType(), m_editingObject?.Name));
 
             if (m_userManager != null && m_editingObject != null)
             {
@@ -480,7 +480,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
         public override void CancelData(object sender, EventArgs e)
         {
             m_logger.Info(string.Format("Canceling {0} data modifications for '{1}'",
-                m_editingObject.GetType(), m_editingObject.Name));
+                m_editingObject?.GetType(), m_editingObject?.Name));
 
 
             m_userManager.CancelChanges();

@@ -70,6 +70,12 @@ namespace Syravex.Tests.GlobalSettings
         }
 
         [Fact]
+        public void ApplyWithNothingEditedSavesNothing()
+        {
+            new EditorsPanelController().SaveData(null, new System.ComponentModel.CancelEventArgs());
+        }
+
+        [Fact]
         public void AGroupGetsAMember()
         {
             using (RunningControlCenter center = m_site.Open())
