@@ -625,12 +625,16 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
             }
             #endregion
 
-            // Selection falls back to the sibling before the first deleted node, or to that node
-            // itself when it has no earlier sibling.
+            // Selection falls back to the nearest earlier sibling of the first deleted node that
+            // is not deleted too, or to its parent when it has none.
             TreeNode prev = (m_globalGroupsTreeView.SelectedNodes[0] as TreeNode).PrevNode;
+            while (prev != null && m_globalGroupsTreeView.SelectedNodes.Contains(prev))
+            {
+                prev = prev.PrevNode;
+            }
             if (prev == null)
             {
-                prev = m_globalGroupsTreeView.SelectedNodes[0] as TreeNode;
+                prev = (m_globalGroupsTreeView.SelectedNodes[0] as TreeNode).Parent;
             }
 
             // The site editor is cleared before deletion so it does not keep showing an entity
@@ -653,12 +657,16 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
                         m_multiSitesManager.Delete(globalUserentity, parentGroupEntity);
                     }
                 }
-                // The node is removed from the tree's node collection.
-                m_globalGroupsTreeView.Nodes.Remove(node);
+                // The node is removed from its parent's node collection (the tree's for a group).
+                node.Remove();
             }
 
-            // prev can never be null here because of the fallback above. When prev was the first
-            // deleted node, it is no longer in the tree.
+            // A first group deleted with no earlier group left falls back to the first group
+            // remaining.
+            if (prev == null && m_globalGroupsTreeView.Nodes.Count > 0)
+            {
+                prev = m_globalGroupsTreeView.Nodes[0];
+            }
             if (prev != null)
             {
                 m_globalGroupsTreeView.SelectedNode = prev;

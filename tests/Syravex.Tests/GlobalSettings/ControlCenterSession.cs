@@ -476,10 +476,20 @@ namespace Syravex.Tests.GlobalSettings
             });
         }
 
-        /// <summary>Calls the handler <paramref name="handler"/> of the page <typeparamref name="TPage"/>, as the click it handles does.</summary>
-        public void Handle<TPage>(string handler) where TPage : Control
+        /// <summary>Calls the handler <paramref name="handler"/> of the page <typeparamref name="TPage"/>, as the click it handles does, answering a question with <paramref name="answer"/>.</summary>
+        public void Handle<TPage>(string handler, DialogResult answer = DialogResult.OK) where TPage : Control
         {
-            Do(() => { Raise(Find<TPage>(m_main).Single(), handler); return null; });
+            Do(() => { Raise(Find<TPage>(m_main).Single(), handler); return null; }, form => answer);
+        }
+
+        /// <summary>The path of the selected node of the named tree of <typeparamref name="TPage"/> (null for none, or one no longer in the tree).</summary>
+        public string Selected<TPage>(string name) where TPage : Control
+        {
+            return (string)Do(() =>
+            {
+                TreeNode node = ((TreeView)Find<TPage>(m_main).Single().Controls.Find(name, true).Single()).SelectedNode;
+                return node == null || node.TreeView == null ? null : node.FullPath;
+            }).Result;
         }
 
         /// <summary>Clicks the group bar's tab <paramref name="text"/> and then the node <paramref name="node"/> of its explorer, if any.</summary>

@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings;
 using Xunit;
 using Strings = Syravex.VideoSolutions.ControlCenter.Workspaces.AssemblyStrings;
@@ -59,7 +60,7 @@ namespace Syravex.Tests.GlobalSettings
         }
     }
 
-    /// <summary>A member site's membership page, from the control center's start.</summary>
+    /// <summary>A member site's membership page and user groups, from the control center's start.</summary>
     public class MemberSitePagesTests : IClassFixture<ControlCenterSite>
     {
         private readonly ControlCenterSite m_site;
@@ -92,6 +93,22 @@ namespace Syravex.Tests.GlobalSettings
                 center.Session.Tick<CurrentSiteMembershipPage>("m_multiSiteCheckBox", false);
                 center.Session.Tick<CurrentSiteMembershipPage>("m_multiSiteCheckBox", true);
                 Assert.Equal("8751", center.Session.Read<CurrentSiteMembershipPage>("m_serverPortTextBox"));
+            }
+        }
+
+        [Fact]
+        public void DeletingAGroupsFirstUserSelectsTheGroup()
+        {
+            using (RunningControlCenter center = m_site.Open())
+            {
+                Membership(center);
+                center.Session.SelectNode<MultiSitesExplorerPanel>("m_multiSitesTreeView", "Sites Management", "User Groups");
+                center.Session.Handle<GlobalGroupsBrowserPanel>("createANewGroupToolStripMenuItem_Click");
+                string group = center.Session.Selected<GlobalGroupsBrowserPanel>("m_globalGroupsTreeView");
+                center.Session.Handle<GlobalGroupsBrowserPanel>("createANewUserToolStripMenuItem_Click");
+                center.Session.Handle<GlobalGroupsBrowserPanel>("m_barItemRemove_Click", DialogResult.Yes);
+                Assert.Equal(group, center.Session.Selected<GlobalGroupsBrowserPanel>("m_globalGroupsTreeView"));
+                Assert.Throws<System.InvalidOperationException>(() => center.Session.SelectNode<GlobalGroupsBrowserPanel>("m_globalGroupsTreeView", group, "New global user 1"));
             }
         }
     }
