@@ -703,7 +703,7 @@ namespace Syravex.Video.Modules.Ptz.Services
                 IPtzCommandManager commandManager = GetCommandManager(camera);
 
                 PtzModes commandsMode = (PtzModes)Enum.Parse(typeof(PtzModes), mode.ToString());
-                commandManager.SetFocusMode(commandsMode);
+                commandManager.SetIrisMode(commandsMode);
             }
             catch (ClientSDKException exc)
             {

@@ -79,6 +79,7 @@ namespace Syravex.VideoSolutions.Business.Client.Managers
         public void StopIris() { Invoke(PtzCommands.StopIris); }
         public void StopAll() { Invoke(PtzCommands.StopAll); }
         public void SetFocusMode(PtzModes mode) { Invoke(PtzCommands.SetFocusMode, (int)mode); }
+        public void SetIrisMode(PtzModes mode) { Invoke(PtzCommands.SetIrisMode, (int)mode); }
 
         public IPtzPosition NewPosition(double pan, double tilt, double zoom)
         {

@@ -105,6 +105,7 @@ namespace Syravex.VideoSolutions.Business.Client
         public void StopFocus() { throw new NotSupportedException(); }
         public void StopIris() { throw new NotSupportedException(); }
         public void SetFocusMode(PtzModes mode) { throw new NotSupportedException(); }
+        public void SetIrisMode(PtzModes mode) { throw new NotSupportedException(); }
 
         /// <summary>A position: the centre of the part shown (fractions of the picture) and the magnification.</summary>
         public IPtzPosition NewPosition(double pan, double tilt, double zoom)

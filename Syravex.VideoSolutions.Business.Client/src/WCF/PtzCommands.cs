@@ -37,6 +37,8 @@ namespace Syravex.VideoSolutions.Business.Client.WCF
         [EnumMember] StopAll,
         /// <summary>(int PtzModes value).</summary>
         [EnumMember] SetFocusMode,
+        /// <summary>(int PtzModes value).</summary>
+        [EnumMember] SetIrisMode,
         /// <summary>Returns the position.</summary>
         [EnumMember] GetPosition,
         /// <summary>(double pan, double tilt, double zoom).</summary>

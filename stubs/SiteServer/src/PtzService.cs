@@ -50,6 +50,7 @@ namespace Syravex.Stubs.SiteServer
                         ptz.RunningPattern = null;
                         break;
                     case PtzCommands.SetFocusMode: ptz.FocusMode = (int)p[0]; break;
+                    case PtzCommands.SetIrisMode: ptz.IrisMode = (int)p[0]; break;
                     case PtzCommands.GetPosition: return new PtzResultDC { Position = ptz.Position };
                     case PtzCommands.SetPosition: ptz.Position = new PtzPositionDC { Pan = (double)p[0], Tilt = (double)p[1], Zoom = (double)p[2] }; break;
                     case PtzCommands.GetCommandCapabilities: return new PtzResultDC { Value = ptz.Commands };

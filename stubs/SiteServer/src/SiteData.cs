@@ -173,6 +173,7 @@ namespace Syravex.Stubs.SiteServer
         public readonly HashSet<int> AuxiliariesOn = new HashSet<int>();
         public bool AutoPan, MenuShown;
         public int FocusMode;
+        public int IrisMode;
         public string LastMenuKey;
         public int? RunningPattern, RecordingPattern;
         public string LockedBy;

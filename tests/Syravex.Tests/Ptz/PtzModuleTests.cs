@@ -151,6 +151,26 @@ namespace Syravex.Tests.Ptz
         }
 
         [Fact]
+        public void SetIrisModeSetsTheCamerasIrisModeNotItsFocusMode()
+        {
+            ReviewHelper.Instance.WorkItem = m_Root;
+            m_Root.Services.Add<ILoggerService>(new RootServiceDouble<ILoggerService>().Service);
+            RootServiceDouble<IPtzCommandManager> commands = new RootServiceDouble<IPtzCommandManager>();
+            RootServiceDouble<IPtzManager> manager = new RootServiceDouble<IPtzManager>();
+            manager.Answers["Commands"] = commands.Service;
+            ReviewCamera camera = new ReviewCamera("1", "PTZ", false, true, RecordingStatus.Recording, false, 0);
+            SynchronizedDictionary<IReviewCamera, IPtzManager> managers = new SynchronizedDictionary<IReviewCamera, IPtzManager>();
+            managers.Add(camera, manager.Service);
+            m_Root.State["PtzManagersDictionary"] = managers;
+            m_Root.Services.Add<IPtzStateService>(new RootServiceDouble<IPtzStateService>().Service);
+            IPtzCommandsService service = m_Root.Services.AddNew<PtzCommandsService, IPtzCommandsService>();
+
+            service.SetIrisMode(camera, ReviewPtzModes.SMART);
+
+            Assert.Equal(new[] { "SetIrisMode(SMART)" }, commands.Calls);
+        }
+
+        [Fact]
         public void LockOverlayHidesBeforeItsWindowExists()
         {
             SkinLoad.Ensure();

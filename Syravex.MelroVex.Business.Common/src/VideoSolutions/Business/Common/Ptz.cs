@@ -197,6 +197,8 @@ namespace Syravex.VideoSolutions.Business.Common
         void StopAll();
         /// <summary>Sets the focus mode.</summary>
         void SetFocusMode(PtzModes mode);
+        /// <summary>Sets the iris mode.</summary>
+        void SetIrisMode(PtzModes mode);
         /// <summary>A position to go to.</summary>
         IPtzPosition NewPosition(double pan, double tilt, double zoom);
         /// <summary>The current position.</summary>
