@@ -576,6 +576,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 
 			//select the previous in the panel
 			TreeNode prev = (m_siteGroupsTreeView.SelectedNodes[0] as TreeNode).PrevNode;
+			while (prev != null && m_siteGroupsTreeView.SelectedNodes.Contains(prev)) prev = prev.PrevNode;
 			if (prev == null) prev = (m_siteGroupsTreeView.SelectedNodes[0] as TreeNode).Parent; 
 			// erase form content
 			SiteEditor.EditData(string.Empty);
@@ -592,9 +593,8 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 					{
 						m_multiSitesManager.Delete(siteGroup);
 					}
-					// Removing from the Nodes collection of the tree view detaches the node
-					// wherever it sits.
-					m_siteGroupsTreeView.Nodes.Remove(node);
+					// The node is removed from its parent's node collection.
+					node.Remove();
 				}
 			}
 			else
@@ -607,7 +607,7 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
 				{
 					m_multiSitesManager.Delete(s);
 				}
-				m_siteGroupsTreeView.Nodes.Remove(node);
+				node.Remove();
 			}
 
 			if (prev != null)

@@ -111,5 +111,20 @@ namespace Syravex.Tests.GlobalSettings
                 Assert.Throws<System.InvalidOperationException>(() => center.Session.SelectNode<GlobalGroupsBrowserPanel>("m_globalGroupsTreeView", group, "New global user 1"));
             }
         }
+
+        [Fact]
+        public void ADeletedSiteGroupLeavesTheTree()
+        {
+            using (RunningControlCenter center = m_site.Open())
+            {
+                Membership(center);
+                center.Session.SelectNode<MultiSitesExplorerPanel>("m_multiSitesTreeView", "Sites Management", "Site Groups");
+                center.Session.Handle<SiteGroupsBrowserPanel>("m_barItemAdd_Click");
+                string group = center.Session.Selected<SiteGroupsBrowserPanel>("m_siteGroupsTreeView");
+                center.Session.Handle<SiteGroupsBrowserPanel>("m_barItemRemove_Click", DialogResult.Yes);
+                Assert.NotNull(center.Session.Selected<SiteGroupsBrowserPanel>("m_siteGroupsTreeView"));
+                Assert.Throws<System.InvalidOperationException>(() => center.Session.SelectNode<SiteGroupsBrowserPanel>("m_siteGroupsTreeView", group.Split('\\')));
+            }
+        }
     }
 }
