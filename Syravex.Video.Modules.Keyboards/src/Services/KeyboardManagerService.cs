@@ -55,11 +55,14 @@ namespace Syravex.Video.Modules.Keyboards.Services
 
             // A name in the last position makes i + 1 run past the end. A null list fails on
             // Count. Either way the catch replaces all four prefixes with defaults, including any
-            // already read. A name that never appears leaves its field null.
+            // already read. A name that never appears, or has an empty value, keeps its default.
+            LoadDefaultValues();
             try
             {
                 for (int i=0; i < prefixes.Count; i++)
                 {
+                    if (i + 1 < prefixes.Count && prefixes[i + 1].ToString().Length == 0)
+                        continue;
                     if (prefixes[i].ToString() == "SitePrefix")
                     {
                         m_SitePrefix = prefixes[i + 1].ToString();

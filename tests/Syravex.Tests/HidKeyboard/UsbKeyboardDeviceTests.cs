@@ -224,6 +224,29 @@ namespace Syravex.Tests.HidKeyboard
         }
 
         [Fact]
+        public void PrefixesMissingOrEmptyInTheConfigurationKeepTheirDefaults()
+        {
+            // The configuration names the site prefix alone and gives the camera prefix no value.
+            string config = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, saved = File.ReadAllText(config);
+            File.WriteAllText(config, saved.Replace("</configuration>", "<system.data><keyboard><add name=\"SitePrefix\" value=\"-\" /><add name=\"CameraPrefix\" value=\"\" /></keyboard></system.data></configuration>"));
+            try
+            {
+                KeyboardManagerService manager = new KeyboardManagerService();
+                LastSequence command = new LastSequence();
+                manager.RegisterKeyboardCommand(command);
+                foreach (Keys key in new[] { Keys.Subtract, Keys.D1, Keys.Divide, Keys.NumPad2, Keys.Return })
+                    manager.OnKeyRequested(this, new EventArgs<Keys>(key));
+
+                Assert.Equal("-1/2", command.Last);
+                Assert.Equal(@"\*", manager.MonitorPrefix);
+            }
+            finally
+            {
+                File.WriteAllText(config, saved);
+            }
+        }
+
+        [Fact]
         public void RotationAndAuxKeysReachTheModulesAsThemselves()
         {
             Assert.Equal(new[] { "valRotationLeft", "valAuxOn", "valTiltDown" },
