@@ -12,11 +12,16 @@ namespace Syravex.Tests.BusinessCommon
         public void ComErrorCatalogueGivesTheSameCodeAsTheStaticField()
         {
             IClientSDKErrors errors = new ClientSDKErrors();
+            // Each error has a code of its own, so a caller can tell them apart.
+            var named = new System.Collections.Generic.Dictionary<int, string>();
             foreach (PropertyInfo property in typeof(IClientSDKErrors).GetProperties())
             {
                 FieldInfo field = typeof(ClientSDKErrors).GetField(property.Name, BindingFlags.Public | BindingFlags.Static);
                 Assert.NotNull(field);
                 Assert.Equal((int)field.GetValue(null), (int)property.GetValue(errors));
+                string other;
+                Assert.False(named.TryGetValue((int)field.GetValue(null), out other), property.Name + " has the code of " + other);
+                named[(int)field.GetValue(null)] = property.Name;
             }
             Assert.Equal(-2081946780, errors.AccessDenied);
         }

@@ -396,7 +396,7 @@ namespace Syravex.VideoSolutions.Business.Common
 		public static readonly int TaskDoesNotExist = -2081946492;
 		public static readonly int CannotModifyBookmarkCreatedByOtherUserException = -2081946694;
 		public static readonly int FailedToModifyBookmarkException = -2081946693;
-		public static readonly int ExportDownloadError = -2081946492;
+		public static readonly int ExportDownloadError = -2081946491;
 		public static readonly int StreamDisconnected_MediaGatewayLostConnectionWithCameraException = -2081946490;
 		public static readonly int FailedToArchiveMedia = -2081946486;
 		public static readonly int CannotModifyReadOnlyObjectException = -2081946487;
@@ -406,7 +406,7 @@ namespace Syravex.VideoSolutions.Business.Common
 		public static readonly int ExecutionProxyAlreadyInUseException = -2081946483;
 		public static readonly int OperationDeniedException = -2081946482;
 		public static readonly int RecursivelyNestedInvestigationsNotSupported = -2081946481;
-		public static readonly int SaveModifiedChildInvestigationsFirst = -2081946721;
+		public static readonly int SaveModifiedChildInvestigationsFirst = -2081946489;
 		public static readonly int ExecutionSkippedException = -2081946479;
 		public static readonly int ObjectDoesNotExist = -2081946478;
 		public static readonly int CannotReferenceDirtyObject = -2081946477;
@@ -415,7 +415,7 @@ namespace Syravex.VideoSolutions.Business.Common
 		public static readonly int FailedToDeleteBookmarkException = -2081946474;
 		public static readonly int ScreenLayoutException = -2081946473;
 		public static readonly int InvestigationNameAlreadyExists = -2081946472;
-		public static readonly int MissingMandatoryAdvancedParameters = -2081946473;
+		public static readonly int MissingMandatoryAdvancedParameters = -2081946471;
 		public static readonly int InvalidAdvancedParameterType = -2081946470;
 		public static readonly int MaximumFileSizeReached = -2081946469;
 		public static readonly int InvalidCustomEventName = -2081946468;
