@@ -40,11 +40,14 @@ namespace Syravex.MediaPlayer.MediaFramework.Services.DirectShow
                 }
                 vvsMediaDecoder.DeblockingFilter = deblockingFilters;
                 vvsMediaDecoder.DeinterlacingMode = deinterlacingModes;
-                // Only switches to key-frame-only decoding; passing false never restores the
-                // previous decoding mode.
+                // Key frames only, or every sample again when that is no longer asked for.
                 if (decodeOnlyKeyframes)
                 {
                     vvsMediaDecoder.DecodingMode = DecodingModes.VVSKF_I_FRAMES;
+                }
+                else
+                {
+                    vvsMediaDecoder.DecodingMode = DecodingModes.DecodingModes_AllSamples;
                 }
             }
             catch (Exception ex)
