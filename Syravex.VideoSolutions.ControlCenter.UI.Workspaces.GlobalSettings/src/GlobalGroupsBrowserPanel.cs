@@ -544,14 +544,15 @@ namespace Syravex.VideoSolutions.ControlCenter.UI.Workspaces.GlobalSettings
             {
                 #region Find a global group
                 GlobalGroupEntity globalGroup = null;
-                // When a group is selected, the new user node goes under SelectedNode, which is
-                // assumed to be that group.
+                // When a group is selected first, the new user node goes under that group's node,
+                // whichever node has the focus.
                 TreeNode parent = m_globalGroupsTreeView.SelectedNode;
                 if (m_globalGroupsTreeView.SelectedNodes.Count > 0)
                 {
                     TreeNode selectedNode = m_globalGroupsTreeView.SelectedNodes[0] as TreeNode;
                     if (selectedNode.Tag is GlobalGroupEntity)
                     {
+                        parent = selectedNode;
                         globalGroup = selectedNode.Tag as GlobalGroupEntity;
                     }
                     else if (selectedNode.Tag is GlobalUserEntity)

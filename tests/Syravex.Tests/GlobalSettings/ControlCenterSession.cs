@@ -476,6 +476,24 @@ namespace Syravex.Tests.GlobalSettings
             });
         }
 
+        /// <summary>
+        /// Selects the nodes at the full paths together in the named tree of <typeparamref name="TPage"/>, the
+        /// last one focused, as a click on the first and Ctrl+clicks on the others leave the tree.
+        /// </summary>
+        public void SelectNodes<TPage>(string name, params string[] paths) where TPage : Control
+        {
+            Do(() =>
+            {
+                ControlCenterTreeView tree = (ControlCenterTreeView)Find<TPage>(m_main).Single().Controls.Find(name, true).Single();
+                Func<TreeNodeCollection, IEnumerable<TreeNode>> all = null;
+                all = nodes => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(all(n.Nodes)));
+                List<TreeNode> selection = paths.Select(p => all(tree.Nodes).Single(n => n.FullPath == p)).ToList();
+                tree.SelectedNode = selection.Last();
+                tree.SelectedNodes = new System.Collections.ArrayList(selection);
+                return null;
+            });
+        }
+
         /// <summary>Calls the handler <paramref name="handler"/> of the page <typeparamref name="TPage"/>, as the click it handles does, answering a question with <paramref name="answer"/>.</summary>
         public void Handle<TPage>(string handler, DialogResult answer = DialogResult.OK) where TPage : Control
         {

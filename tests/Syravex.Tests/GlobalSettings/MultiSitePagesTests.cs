@@ -113,6 +113,24 @@ namespace Syravex.Tests.GlobalSettings
         }
 
         [Fact]
+        public void ANewUserGoesUnderTheFirstSelectedGroupWhenAnotherNodeHasTheFocus()
+        {
+            using (RunningControlCenter center = m_site.Open())
+            {
+                Membership(center);
+                center.Session.SelectNode<MultiSitesExplorerPanel>("m_multiSitesTreeView", "Sites Management", "User Groups");
+                center.Session.Handle<GlobalGroupsBrowserPanel>("createANewGroupToolStripMenuItem_Click");
+                string first = center.Session.Selected<GlobalGroupsBrowserPanel>("m_globalGroupsTreeView");
+                center.Session.Handle<GlobalGroupsBrowserPanel>("createANewGroupToolStripMenuItem_Click");
+                string focused = center.Session.Selected<GlobalGroupsBrowserPanel>("m_globalGroupsTreeView");
+                center.Session.SelectNodes<GlobalGroupsBrowserPanel>("m_globalGroupsTreeView", first, focused);
+                center.Session.Handle<GlobalGroupsBrowserPanel>("createANewUserToolStripMenuItem_Click");
+                string user = center.Session.Selected<GlobalGroupsBrowserPanel>("m_globalGroupsTreeView");
+                Assert.Equal(first, user.Substring(0, user.LastIndexOf('\\')));
+            }
+        }
+
+        [Fact]
         public void ADeletedSiteGroupLeavesTheTree()
         {
             using (RunningControlCenter center = m_site.Open())
