@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Threading;
+using Syravex.MelroVex.Helpers;
 using Syravex.VideoSolutions.Diagnostics.Logging;
 using Syravex.VideoSolutions.Diagnostics.Logging.Helpers;
 using Syravex.VideoSolutions.Helpers;
@@ -93,6 +95,26 @@ namespace Syravex.Tests.General
             Assert.True(IPHelper.AreOnSameSubnetAsLocalHost(System.Net.IPAddress.Parse("127.0.0.1"), System.Net.IPAddress.Parse("127.0.0.2")));
             Assert.False(IPHelper.AreOnSameSubnetAsLocalHost(System.Net.IPAddress.Parse("127.0.0.1"), System.Net.IPAddress.Parse("203.0.113.5")));
             Assert.DoesNotContain(System.Net.IPAddress.Loopback, IPHelper.GetLocalIpAddresses());
+        }
+
+        [Fact]
+        public void ConfigurationWatcher_NewFileWithNoSubscriber_PollsWithoutAnError()
+        {
+            ConfigurationWatcher watcher = new ConfigurationWatcher(m_folder, null);
+            File.WriteAllText(Path.Combine(m_folder, "app.config"), "<configuration />");
+
+            Assert.Equal(0, ErrorsLoggedWhilePolling(watcher));
+        }
+
+        private int ErrorsLoggedWhilePolling(ConfigurationWatcher watcher)
+        {
+            Thread poll = new Thread(watcher.DetectConfigFileChange);
+            poll.Start();
+            Thread.Sleep(500);
+            poll.Abort();
+            Assert.True(poll.Join(5000));
+            string text = File.Exists(m_logFile) ? File.ReadAllText(m_logFile) : "";
+            return Regex.Matches(text, "^ERROR", RegexOptions.Multiline).Count;
         }
     }
 }

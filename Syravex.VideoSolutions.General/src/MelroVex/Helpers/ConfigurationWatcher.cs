@@ -86,10 +86,9 @@ namespace Syravex.MelroVex.Helpers
                             if (oldFileInfo.LastWriteTime != fileInfo.LastWriteTime)
                             {
                                 ConfigurationEventArgs e = new ConfigurationEventArgs(null, fileInfo.FullName);
-                                // Raising with no subscriber throws, which the inner catch
-                                // publishes, and the snapshot is not updated, so the same change
-                                // is retried every pass.
-                                ConfigurationChanged(this, e);
+                                // With no subscriber the change is not reported, but the
+                                // snapshot is still updated.
+                                ConfigurationChanged?.Invoke(this, e);
 
                                 m_files[fileName] = fileInfo;
                             }
@@ -108,7 +107,7 @@ namespace Syravex.MelroVex.Helpers
                                 if ((oldFileInfo == null) || (oldFileInfo.LastWriteTime != fileInfo.LastWriteTime))
                                 {
                                     ConfigurationEventArgs e = new ConfigurationEventArgs(null, fileInfo.FullName);
-                                    ConfigurationChanged(this, e);
+                                    ConfigurationChanged?.Invoke(this, e);
 
                                     m_files[fileInfo.FullName] = fileInfo;
                                 }
