@@ -106,6 +106,14 @@ namespace Syravex.Tests.General
             Assert.Equal(0, ErrorsLoggedWhilePolling(watcher));
         }
 
+        [Fact]
+        public void ConfigurationWatcher_FailingPoll_WaitsBeforeTheNextPass()
+        {
+            ConfigurationWatcher watcher = new ConfigurationWatcher(Path.Combine(m_folder, "missing"), null);
+
+            Assert.Equal(1, ErrorsLoggedWhilePolling(watcher));
+        }
+
         private int ErrorsLoggedWhilePolling(ConfigurationWatcher watcher)
         {
             Thread poll = new Thread(watcher.DetectConfigFileChange);

@@ -113,13 +113,13 @@ namespace Syravex.MelroVex.Helpers
                                 }
                             }
                         }
-
-                        // Sleep is skipped when an exception occurs, so a persistent failure
-                        // retries without the ten-second delay.
-                        Thread.Sleep(sleepTime);
                     }
                     catch (ThreadAbortException) { }
                     catch (Exception ex) { ExceptionManager.PublishNow(ex); }
+
+                    // Sleeps after a failed pass too, so a persistent failure retries only every
+                    // ten seconds.
+                    Thread.Sleep(sleepTime);
                 }
             }
             catch (ThreadAbortException)
