@@ -707,6 +707,10 @@ namespace Syravex.VideoSolutions.Business.Services
                 error = HealthCheckReportError.WebServiceError;
                 m_logger.SystemLogger.Error("Failed to ExecuteWebServiceCommand.", wsEx);
             }
+            catch (Exception ex)
+            {
+                error = ProcessWebServiceException(ex, webServiceCommand);
+            }
 
             // assemble a ReportStatusElement.
             return new ReportJobStatusElement(reportInfo, error, vmResources); 
