@@ -48,7 +48,12 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             /// <summary>
             /// Alert has been deleted.
             /// </summary>
-            Deleted
+            Deleted,
+
+            /// <summary>
+            /// Closed alert has been reopened.
+            /// </summary>
+            Reopen
         }
         #endregion
 
@@ -250,9 +255,10 @@ namespace Syravex.VideoSolutions.ControlCenter.Core
             foreach (SystemAlert alert in alerts)
             {
                 // The manual flag takes precedence. A manual close is always reported as
-                // ManualClose, whatever the close flag holds.
+                // ManualClose, whatever the close flag holds; otherwise the close flag tells a
+                // close from a reopen.
                 item = new SystemAlertTransactionItem (alert, (manual) ? 
-                    SystemAlertTransactionTypes.ManualClose : SystemAlertTransactionTypes.Close);
+                    SystemAlertTransactionTypes.ManualClose : (close) ? SystemAlertTransactionTypes.Close : SystemAlertTransactionTypes.Reopen);
                 alertTransactionList.Add(item);
             }
 
