@@ -332,7 +332,8 @@ namespace Syravex.MelroVex.Package.Internal
 							{
 								case RegistrationType.RegAsm :
 									Assembly pinAssembly = null;
-									pinAssembly = Assembly.LoadFrom(uninstallationPath);
+									// Loaded from its bytes, so the file is not locked and the delete below succeeds
+									pinAssembly = Assembly.Load(System.IO.File.ReadAllBytes(uninstallationPath));
 
 									RegistrationServices regsrv = new RegistrationServices();
 
