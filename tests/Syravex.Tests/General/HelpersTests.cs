@@ -114,6 +114,23 @@ namespace Syravex.Tests.General
             Assert.Equal(1, ErrorsLoggedWhilePolling(watcher));
         }
 
+        [Fact]
+        public void ConfigurationWatcher_RelativeFolder_ReportsNoUnchangedFile()
+        {
+            File.WriteAllText(Path.Combine(m_folder, "app.config"), "<configuration />");
+            string relative = m_folder.TrimStart('/');
+            for (string dir = Environment.CurrentDirectory; dir != "/"; dir = Path.GetDirectoryName(dir))
+            {
+                relative = "../" + relative;
+            }
+            ConfigurationWatcher watcher = new ConfigurationWatcher(relative, null);
+            int changes = 0;
+            watcher.ConfigurationChanged += (sender, e) => changes++;
+
+            Assert.Equal(0, ErrorsLoggedWhilePolling(watcher));
+            Assert.Equal(0, changes);
+        }
+
         private int ErrorsLoggedWhilePolling(ConfigurationWatcher watcher)
         {
             Thread poll = new Thread(watcher.DetectConfigFileChange);

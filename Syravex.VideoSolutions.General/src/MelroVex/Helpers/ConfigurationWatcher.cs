@@ -47,7 +47,7 @@ namespace Syravex.MelroVex.Helpers
                 foreach (string configFile in configFiles)
                 {
                     FileInfo fileInfo = new FileInfo(configFile);
-                    m_files[configFile] = fileInfo;
+                    m_files[fileInfo.FullName] = fileInfo;
                 }
             }
 
@@ -100,8 +100,7 @@ namespace Syravex.MelroVex.Helpers
                             foreach (string configFile in configFiles)
                             {
                                 FileInfo fileInfo = new FileInfo(configFile);
-                                // Keyed by full path, which matches the constructor's keys only
-                                // when the directory was given as a full path.
+                                // Keyed by full path, as the constructor keys them.
                                 FileInfo oldFileInfo = (FileInfo)m_files[fileInfo.FullName];
 
                                 if ((oldFileInfo == null) || (oldFileInfo.LastWriteTime != fileInfo.LastWriteTime))
