@@ -131,6 +131,20 @@ namespace Syravex.Tests.General
             Assert.Equal(0, changes);
         }
 
+        [Fact]
+        public void ConfigurationWatcher_FileChangedBeforeTheFirstPoll_IsReported()
+        {
+            string file = Path.Combine(m_folder, "app.config");
+            File.WriteAllText(file, "<configuration />");
+            ConfigurationWatcher watcher = new ConfigurationWatcher(m_folder, "app.config");
+            File.SetLastWriteTime(file, DateTime.Now.AddMinutes(1));
+            int changes = 0;
+            watcher.ConfigurationChanged += (sender, e) => changes++;
+
+            Assert.Equal(0, ErrorsLoggedWhilePolling(watcher));
+            Assert.Equal(1, changes);
+        }
+
         private int ErrorsLoggedWhilePolling(ConfigurationWatcher watcher)
         {
             Thread poll = new Thread(watcher.DetectConfigFileChange);

@@ -36,6 +36,7 @@ namespace Syravex.MelroVex.Helpers
             {
                 string fileName = Path.Combine(directory, filename);
                 FileInfo fileInfo = new FileInfo(fileName);
+                fileInfo.Refresh();
                 m_files[fileName] = fileInfo;
             }
             else
@@ -47,6 +48,7 @@ namespace Syravex.MelroVex.Helpers
                 foreach (string configFile in configFiles)
                 {
                     FileInfo fileInfo = new FileInfo(configFile);
+                    fileInfo.Refresh();
                     m_files[fileInfo.FullName] = fileInfo;
                 }
             }
