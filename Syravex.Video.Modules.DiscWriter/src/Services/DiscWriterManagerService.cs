@@ -388,6 +388,7 @@ namespace Syravex.Video.Modules.DiscWriter.Services
 					if (!dataImage.Merge(oDataDisk))
 					{
 						ReviewHelper.Instance.WriteToLog(TraceLevel.Error, "Could not merge with last session.");
+						throw new System.Exception(ReviewLocalizationManager.Instance.LocalizeString("Review could not write to the disk in the DVD drive. It may be damaged or corrupted."));
 					}
 				}
 				else
