@@ -118,6 +118,7 @@ namespace Syravex.Video.Modules.DiscWriter.Services
 						directorySize += unsuccessfullWrites;
 						if (directorySize >= freeSpace)
 						{
+							root.Children.Add(folder);
 							return directorySize;//not enough space
 						}
 						else

@@ -1,11 +1,17 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI.EventBroker;
+using SolteLin.Burner;
+using Syravex.Video.Modules.DiscWriter.Entities;
+using Syravex.Video.Modules.DiscWriter.Services;
 using Syravex.Tests.WorkSpaceAndPlayer;
 using Syravex.Tests.RecordedAndExport;
 using Syravex.Tests.Shell;
+using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Xunit;
 
@@ -52,6 +58,50 @@ namespace Syravex.Tests.DiscWriter
             {
                 File.WriteAllText(file, settings);
             }
+        }
+    }
+
+    /// <summary>
+    /// The disc writer's layout of a task's files, on folders of plain files (no recorder needed).
+    /// </summary>
+    public class DiscWriterLayoutTests : IDisposable
+    {
+        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "discwriter-" + Guid.NewGuid().ToString("N"));
+        private readonly DiscWriterManagerService m_writer = new DiscWriterManagerService();
+
+        public DiscWriterLayoutTests()
+        {
+            Directory.CreateDirectory(Path.Combine(m_dir, "sub"));
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(m_dir, true);
+        }
+
+        private string NewFile(string name, int length)
+        {
+            string path = Path.Combine(m_dir, name);
+            File.WriteAllBytes(path, new byte[length]);
+            return path;
+        }
+
+        [Fact]
+        public void ASubfolderThatPartlyFitsIsLaidOutWithTheFilesRecordedAsHandled()
+        {
+            NewFile(Path.Combine("sub", "a.mp4"), 1000);
+            NewFile(Path.Combine("sub", "b.mp4"), 1000);
+            DiscWriterTask task = new DiscWriterTask(new[] { new DiscWriterFile(m_dir, "\\", ExportFileType.CodecFile) }, "D:\\", DiscWriteOptions.BackupOnly);
+            DataFile root = new DataFile { IsDirectory = true, FilePath = "\\", LongFilename = "\\" };
+
+            typeof(DiscWriterManagerService).GetMethod("ConfigureFileLayout", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(m_writer, new object[] { task, root, task.FileLocations[0], new Dictionary<string, DataFile>(), 1500UL });
+
+            // One file fits; the handled one, deleted after the burn, is in the image.
+            string handled = Assert.Single(task.HandeledDataFiles);
+            DataFile folder = Assert.Single(root.Children);
+            Assert.Equal("sub", folder.LongFilename);
+            Assert.Equal(handled, Assert.Single(folder.Children).FilePath);
         }
     }
 
