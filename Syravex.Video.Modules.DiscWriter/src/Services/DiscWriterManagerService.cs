@@ -308,7 +308,7 @@ namespace Syravex.Video.Modules.DiscWriter.Services
             }
 			string directory = task.FileLocations[0].SourcePath;
 			if (!Directory.Exists(directory))
-				return 0;
+				return File.Exists(directory) ? 1 : 0;
 			string[] files = Directory.GetFiles(directory, "*.*", SearchOption.AllDirectories);
 			return files.Length;
 		}

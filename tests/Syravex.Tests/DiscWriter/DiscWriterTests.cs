@@ -62,7 +62,7 @@ namespace Syravex.Tests.DiscWriter
     }
 
     /// <summary>
-    /// The disc writer's layout of a task's files, on folders of plain files (no recorder needed).
+    /// The disc writer's layout and count of a task's files, on plain files (no recorder needed).
     /// </summary>
     public class DiscWriterLayoutTests : IDisposable
     {
@@ -102,6 +102,13 @@ namespace Syravex.Tests.DiscWriter
             DataFile folder = Assert.Single(root.Children);
             Assert.Equal("sub", folder.LongFilename);
             Assert.Equal(handled, Assert.Single(folder.Children).FilePath);
+        }
+
+        [Fact]
+        public void ATaskOfOneFileCountsThatFileToBurn()
+        {
+            string file = NewFile("a.mp4", 10);
+            Assert.Equal(1, m_writer.GetDataFilesCount(new DiscWriterTask(new[] { new DiscWriterFile(file, "\\a.mp4") }, "D:\\", DiscWriteOptions.BackupOnly)));
         }
     }
 
