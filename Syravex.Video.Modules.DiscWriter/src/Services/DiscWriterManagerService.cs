@@ -431,6 +431,12 @@ namespace Syravex.Video.Modules.DiscWriter.Services
 					}
                     if (GetDataFilesCount(discWriterTask) > 0)
                     {
+                        // The task is written again for the files left, which registers it anew.
+                        m_Tasks.Remove(dataImage.GetHashCode().ToString());
+                        dataImage.OnStatus -= new EventHandler<DataDiscStatusEventArgs>(dataImage_OnStatus);
+                        dataImage.OnProgress -= new EventHandler<DataDiscProgressEventArgs>(dataImage_OnProgress);
+                        dataImage.OnContinueBurn -= new EventHandler<DataDiscContinueEventArgs>(dataImage_OnContinueBurn);
+                        dataImage.OnFileStatus -= new EventHandler<DataDiscFileStatusEventArgs>(dataImage_OnFileStatus);
                         args.TaskStatus = ReviewTaskStatus.PartiallyCompleted;
                         args.Task = discWriterTask;
                         args.DiscWriteStatus = DiscWriteStatus.ClosingTrack;
