@@ -849,11 +849,11 @@ namespace Syravex.Video.Modules.DiscWriter.Services
 			SolteLin.Burner.BDFeatures bdFeature = device.BDFeatures;
 
 			bool isCDRW = cDFeatures.CanWriteCDRW;
-			// A drive that can only read DVD±RW still counts as usable here.
-			bool isDVD = dvdFeature.CanReadDVDMinusRW
-						   || dvdFeature.CanReadDVDPlusRW
+			// Only a drive that can write DVD±RW or DVD-RAM counts as usable here.
+			bool isDVD = dvdFeature.CanWriteDVDMinusRW
+						   || dvdFeature.CanWriteDVDPlusRW
 						   || dvdFeature.CanWriteDVDRam;
-			bool isBD = bdFeature.CanReadBDRE;
+			bool isBD = bdFeature.CanWriteBDRE;
 
 			return isCDRW || isDVD || isBD;
 		}
