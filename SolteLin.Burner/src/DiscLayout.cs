@@ -253,7 +253,7 @@ namespace SolteLin.Burner
                 this.CheckDisposed();
                 if (_layoutFooter == null)
                 {
-                    IntPtr nativeRef = NativeAPI.DiscLayout_contentOnDisc(_nativeRef);
+                    IntPtr nativeRef = NativeAPI.DiscLayout_footer(_nativeRef);
                     if (IntPtr.Zero != nativeRef)
                     {
                         _layoutFooter = DataFile.FromNative(nativeRef);
