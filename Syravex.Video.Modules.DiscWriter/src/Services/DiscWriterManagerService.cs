@@ -539,6 +539,9 @@ namespace Syravex.Video.Modules.DiscWriter.Services
                     continue;
                 }
             }
+            // Clears the list, so only the files placed below, data files first, count as
+            // handled and are deleted after the burn.
+            discWriterTask.HandeledDataFiles.Clear();
             foreach (DiscWriterFile file in notRemovableMedia)
             {
                 ulong unsuccessfullWrites = this.ConfigureFileLayout(discWriterTask, rootDataFile, file, folderList, freeSpace);
@@ -553,9 +556,6 @@ namespace Syravex.Video.Modules.DiscWriter.Services
                 freeSpace = freeSpace - unsuccessfullWrites;
             }
 
-            // Clears the list, so after this only the non-data files placed below count as
-            // handled and are deleted after the burn. Data files stay on disk.
-            discWriterTask.HandeledDataFiles.Clear();
             foreach (DiscWriterFile file in removableMedia)
             {
                 ulong unsuccessfullWrites = this.ConfigureFileLayout(discWriterTask, rootDataFile, file, folderList, freeSpace);

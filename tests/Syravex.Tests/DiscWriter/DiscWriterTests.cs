@@ -105,6 +105,22 @@ namespace Syravex.Tests.DiscWriter
         }
 
         [Fact]
+        public void DataFilesLaidOutWithOtherFilesAreRecordedAsHandled()
+        {
+            string data = NewFile(Path.Combine("sub", "a.mp4"), 10);
+            Directory.CreateDirectory(Path.Combine(m_dir, "codecs"));
+            string codec = NewFile(Path.Combine("codecs", "b.dll"), 10);
+            DiscWriterTask task = new DiscWriterTask(new[] { new DiscWriterFile(Path.Combine(m_dir, "sub"), "\\", ExportFileType.DataFile),
+                new DiscWriterFile(Path.Combine(m_dir, "codecs"), "\\", ExportFileType.CodecFile) }, "D:\\", DiscWriteOptions.BackupOnly);
+
+            typeof(DiscWriterManagerService).GetMethod("SetImageLayout", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(m_writer, new object[] { task, new DataDisc(), ExportFileType.DataFile, 1000000UL });
+
+            // Both are burned, so both are deleted after the burn and no data file is left to write again.
+            Assert.Equal(new[] { data, codec }, task.HandeledDataFiles);
+        }
+
+        [Fact]
         public void ATaskOfOneFileCountsThatFileToBurn()
         {
             string file = NewFile("a.mp4", 10);
