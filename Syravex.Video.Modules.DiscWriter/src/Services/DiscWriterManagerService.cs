@@ -372,7 +372,10 @@ namespace Syravex.Video.Modules.DiscWriter.Services
 				if (lastTrack > 0)
 				{
 					if (!dataImage.LoadFromDisc(lastTrack))
+					{
 						ReviewHelper.Instance.WriteToLog(TraceLevel.Error, "Could not load tracklast session.");
+						throw new System.Exception(ReviewLocalizationManager.Instance.LocalizeString("Review could not read the disk in the DVD drive, or the disk is full."));
+					}
 				}
 
 				dataImage.CachePolicy.CacheSmallFiles = true;
