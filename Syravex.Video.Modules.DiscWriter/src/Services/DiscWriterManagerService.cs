@@ -559,12 +559,13 @@ namespace Syravex.Video.Modules.DiscWriter.Services
                 freeSpace = freeSpace - unsuccessfullWrites;
             }
 
+            int dataFilesHandled = discWriterTask.HandeledDataFiles.Count;
             foreach (DiscWriterFile file in removableMedia)
             {
                 ulong unsuccessfullWrites = this.ConfigureFileLayout(discWriterTask, rootDataFile, file, folderList, freeSpace);
                 if (unsuccessfullWrites > freeSpace)
                 {
-                    if (discWriterTask.HandeledDataFiles.Count == 0)
+                    if (discWriterTask.HandeledDataFiles.Count == dataFilesHandled)
                     {
                         throw new System.Exception(ReviewLocalizationManager.Instance.LocalizeString("Not enough free space on media.") + "\r\n" + 
                             string.Format("You need at least {0} MB.", (unsuccessfullWrites + size) / (2048 * 512)));
