@@ -172,8 +172,8 @@ namespace Syravex.Video.Modules.InvestigationManagement
         }
 
         /// <summary>
-        /// The completion runs on a pool thread. A failure is logged and thrown again, and nothing
-        /// calls EndInvoke after that.
+        /// The completion runs on a pool thread. A failure is logged, not thrown again, so it
+        /// cannot end the application from that thread.
         /// </summary>
         private void OnGetInvestigationUsersCompleted(IAsyncResult res)
         {
@@ -188,7 +188,6 @@ namespace Syravex.Video.Modules.InvestigationManagement
             catch (Exception ex)
             {
                 ReviewHelper.Instance.WriteToLog(TraceLevel.Error, ex.ToString());
-                throw;
             }
 
         }

@@ -1,8 +1,15 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Practices.CompositeUI;
+using Syravex.Tests.Live;
 using Syravex.Tests.Shell;
+using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
+using Syravex.Video.Modules.Infrastructure.Interface.Services;
+using Syravex.Video.Modules.InvestigationManagement;
 using Xunit;
 
 namespace Syravex.Tests.InvestigationManagement
@@ -150,4 +157,41 @@ namespace Syravex.Tests.InvestigationManagement
             }
         }
 }
+
+    /// <summary>
+    /// The investigation search view's presenter (026) on its own, its users read on a pool
+    /// thread as the view's start reads them.
+    /// </summary>
+    public class InvestigationSearchViewPresenterTests
+    {
+        [Fact]
+        public void UsersThatCannotBeShownAreLoggedNotThrownOnThePoolThread()
+        {
+            WorkItem previousRoot = ReviewHelper.Instance.WorkItem;
+            Control previousControl = ReviewHelper.Instance.UISyncContextControl;
+            WorkItem root = new WorkItem();
+            root.Services.Add<ILoggerService>(new RootServiceDouble<ILoggerService>().Service);
+            ReviewHelper.Instance.WorkItem = root;
+            // The UI control has no window yet, so the users cannot be handed to it.
+            ReviewHelper.Instance.UISyncContextControl = new Control();
+            try
+            {
+                InvestigationSearchViewPresenter presenter = new InvestigationSearchViewPresenter { WorkItem = root };
+                Type type = typeof(InvestigationSearchViewPresenter);
+                Type handlerType = type.GetNestedType("GetUsersHandler", BindingFlags.NonPublic);
+                Delegate users = Delegate.CreateDelegate(handlerType, presenter, type.GetMethod("GetInvestigationUsers", BindingFlags.Instance | BindingFlags.NonPublic));
+                type.GetField("usersHandler", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(presenter, users);
+                IAsyncResult loaded = (IAsyncResult)handlerType.GetMethod("BeginInvoke").Invoke(users, new object[] { null, null });
+                loaded.AsyncWaitHandle.WaitOne();
+
+                // What the pool thread runs when the load completes.
+                type.GetMethod("OnGetInvestigationUsersCompleted", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(presenter, new object[] { loaded });
+            }
+            finally
+            {
+                ReviewHelper.Instance.UISyncContextControl = previousControl;
+                ReviewHelper.Instance.WorkItem = previousRoot;
+            }
+        }
+    }
 }
