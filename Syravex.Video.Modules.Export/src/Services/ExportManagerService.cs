@@ -50,6 +50,7 @@ namespace Syravex.Video.Modules.Export.Services
         Dictionary<string, ImageInformation> m_dictionaryImageExportTask = new Dictionary<string, ImageInformation>();
         Dictionary<string, ReceiptInformation> m_dictionaryReceiptExportTask = new Dictionary<string, ReceiptInformation>();
         Dictionary<string, FaceFinderInformation> m_dictionaryFaceFinderExportTask = new Dictionary<string, FaceFinderInformation>();
+        Dictionary<string, IInvestigationManager> m_dictionaryTaskManager = new Dictionary<string, IInvestigationManager>();
         IInvestigationManager investigationManager;
 
         private bool m_ExportIsInitiater;//for save investigation before export
@@ -160,13 +161,14 @@ namespace Syravex.Video.Modules.Export.Services
                     reviewImageAttachment = imageInfo.ImageAttachment;
                     ifa = Translator.Translate<IInvestigationFileAttachment>(reviewImageAttachment);
 
-                    // The field keeps only the manager of the last attachment's site.
-                    // StartExportingImagesAndFiles and the completion handler start every queued
-                    // task on that one manager.
+                    // Each task keeps the manager of its own attachment's site, so
+                    // StartExportingImagesAndFiles and the completion handler start it on that
+                    // site.
                     investigationManager = InvestigationManagerService.GetManager(ifa.Identifier.SiteID);
                     currentTask = investigationManager.CreateGetFileTask(ifa);
                     this.arrTask.Add(currentTask);
                     this.m_ExportImagesAndFilesJobs.Enqueue(currentTask);
+                    this.m_dictionaryTaskManager[currentTask.ResourceID] = investigationManager;
                     // ResourceID keys the downloaded chunks to their target file. A duplicate
                     // ResourceID throws, and the exception is logged and rethrown.
                     this.m_dictionaryImageExportTask.Add(currentTask.ResourceID, imageInfo);
@@ -198,6 +200,7 @@ namespace Syravex.Video.Modules.Export.Services
                     currentTask = investigationManager.CreateGetFileTask(ifa);
                     arrTask.Add(currentTask);
                     this.m_ExportImagesAndFilesJobs.Enqueue(currentTask);
+                    this.m_dictionaryTaskManager[currentTask.ResourceID] = investigationManager;
                     this.m_dictionaryFileExportTask.Add(currentTask.ResourceID, fileInfo);
                 }
             }
@@ -226,6 +229,7 @@ namespace Syravex.Video.Modules.Export.Services
                     currentTask = investigationManager.CreateGetFileTask(ifa);
                     this.arrTask.Add(currentTask);
                     this.m_ExportImagesAndFilesJobs.Enqueue(currentTask);
+                    this.m_dictionaryTaskManager[currentTask.ResourceID] = investigationManager;
                     this.m_dictionaryReceiptExportTask.Add(currentTask.ResourceID, receiptInfo);
                 }
             }
@@ -255,6 +259,7 @@ namespace Syravex.Video.Modules.Export.Services
 
                     this.arrTask.Add(currentTask);
                     this.m_ExportImagesAndFilesJobs.Enqueue(currentTask);
+                    this.m_dictionaryTaskManager[currentTask.ResourceID] = investigationManager;
                     this.m_dictionaryFaceFinderExportTask.Add(currentTask.ResourceID, FaceFinderInfo);
                 }
             }
@@ -282,7 +287,7 @@ namespace Syravex.Video.Modules.Export.Services
                     StartExportingImagesAndFiles();
                     return;
                 }
-                investigationManager.StartTask(nextJob);
+                m_dictionaryTaskManager[nextJob.ResourceID].StartTask(nextJob);
             }
         }
 
@@ -384,7 +389,8 @@ namespace Syravex.Video.Modules.Export.Services
                                 // only once the queue is empty, after all maps are cleared.
                                 if (this.m_ExportImagesAndFilesJobs != null && this.m_ExportImagesAndFilesJobs.Count > 0)
                                 {
-                                    this.investigationManager.StartTask(this.m_ExportImagesAndFilesJobs.Dequeue());
+                                    IInvestigationTask nextJob = this.m_ExportImagesAndFilesJobs.Dequeue();
+                                    this.m_dictionaryTaskManager[nextJob.ResourceID].StartTask(nextJob);
                                 }
                                 else
                                 {

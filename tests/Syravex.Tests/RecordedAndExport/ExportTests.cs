@@ -1,8 +1,17 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using Microsoft.Practices.CompositeUI;
 using Syravex.Tests.WorkSpaceAndPlayer;
 using Syravex.Tests.Shell;
+using Syravex.Video.Modules.Export.Services;
+using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
+using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
+using Syravex.Video.Modules.Infrastructure.Interface.Services;
+using Syravex.VideoSolutions.Business.Common;
 using Xunit;
 
 namespace Syravex.Tests.RecordedAndExport
@@ -49,6 +58,65 @@ namespace Syravex.Tests.RecordedAndExport
             {
                 Directory.Delete(folder, true);
             }
+        }
+    }
+
+    /// <summary>
+    /// 004's export manager service on its own, downloading an investigation's attachments from
+    /// the investigation managers of their sites.
+    /// </summary>
+    public class ExportManagerServiceTests
+    {
+        /// <summary>An interface double that answers each call by <c>answer(member name, arguments)</c>.</summary>
+        private class Answering<T> : RealProxy where T : class
+        {
+            private readonly Func<string, object[], object> m_Answer;
+
+            private Answering(Func<string, object[], object> answer) : base(typeof(T)) { m_Answer = answer; }
+
+            public static T With(Func<string, object[], object> answer) { return (T)new Answering<T>(answer).GetTransparentProxy(); }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                IMethodCallMessage call = (IMethodCallMessage)msg;
+                return new ReturnMessage(m_Answer(call.MethodName, call.Args), null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        /// <summary>A download that succeeded.</summary>
+        private class Downloaded : EventArgs, ITaskChangedEventArgs
+        {
+            public Downloaded(string resourceID) { ResourceID = resourceID; }
+            public string ResourceID { get; private set; }
+            public NextivaTaskStatus TaskStatus { get { return NextivaTaskStatus.Succeeded; } }
+        }
+
+        [Fact]
+        public void EachImageIsDownloadedByTheInvestigationManagerOfItsOwnSite()
+        {
+            List<string> started = new List<string>();
+            Func<string, IInvestigationManager> managerOf = site => Answering<IInvestigationManager>.With((name, args) =>
+            {
+                if (name == "StartTask")
+                    started.Add(site + " starts " + ((IInvestigationTask)args[0]).ResourceID);
+                return name == "CreateGetFileTask" ? Answering<IInvestigationTask>.With((n, a) => ((IInvestigationFileAttachment)args[0]).Identifier.SiteID + " file") : null;
+            });
+            Dictionary<string, IInvestigationManager> managers = new Dictionary<string, IInvestigationManager> { { "A", managerOf("A") }, { "B", managerOf("B") } };
+            WorkItem root = new WorkItem();
+            root.Services.Add<IInvestigationManagerService>(Answering<IInvestigationManagerService>.With((name, args) => managers[(string)args[0]]));
+            // Each image translates to a file attachment of the image's own site.
+            root.Services.Add<IEntityTranslatorService>(Answering<IEntityTranslatorService>.With((name, args) => name != "Translate" ? null
+                : Answering<IInvestigationFileAttachment>.With((n, a) => new DataObjectIdentifier(((IReviewInvestigationImageAttachment)args[0]).SiteID, "1"))));
+            ExportManagerService service = new ExportManagerService(root);
+            SynchronizedList<ImageInformation> images = new SynchronizedList<ImageInformation>();
+            images.Add(new ImageInformation(Answering<IReviewInvestigationImageAttachment>.With((n, a) => "A"), "", "gate.png", "1"));
+            images.Add(new ImageInformation(Answering<IReviewInvestigationImageAttachment>.With((n, a) => "B"), "", "van.png", "2"));
+
+            service.GetInvestigationImageAttachmentData(images);
+            service.StartExportingImagesAndFiles();
+            service.OnExportFileLoadCompleted(this, new Downloaded("A file"));
+
+            Assert.Equal(new[] { "A starts A file", "B starts B file" }, started);
         }
     }
 }
