@@ -74,8 +74,8 @@ namespace Syravex.Video.Modules.InvestigationManagement
         }
 
         /// <summary>
-        /// With exactly one connected site, that site is checked and the tree is locked, so a
-        /// search always has a site.
+        /// With exactly one connected site, that site becomes the tree's only node, checked, and
+        /// the tree is locked, so a search always has a site.
         /// </summary>
         private void SetAllowSiteSelection()
         {
@@ -87,6 +87,7 @@ namespace Syravex.Video.Modules.InvestigationManagement
             if (nodes.Length == 1)
             {
                 nodes[0].Checked = true;
+                View.FillSitesTree(nodes);
                 View.AllowSiteSelection(false);
             }
             else
@@ -97,11 +98,12 @@ namespace Syravex.Video.Modules.InvestigationManagement
             ISitesTreeBuilderService service = WorkItem.Services.Get<ISitesTreeBuilderService>();
             NGTreeNode [] nodes = service.GetSiteNodes (new List<IReviewSiteInformation> { site }, m_SitesImages, true );
 
-            // The count of connected sites is taken again after the change, so locking the tree
-            // follows the current site count.
-            SetAllowSiteSelection ();
-
+            // The count of connected sites is taken again after the site joins the tree, so
+            // locking the tree follows the current site count and a sole site replaces the tree,
+            // checked.
             View.AddSitesToTree(nodes);
+
+            SetAllowSiteSelection ();
         }
         public void RemoveSite(string siteId)
         {

@@ -68,6 +68,21 @@ namespace Syravex.Tests.InvestigationManagement
             return OnUI(() => Root.Services.Get<IInvestigationSitesTreeViewService>().Nodes.Select(n => n.Text).ToArray());
         }
 
+        /// <summary>
+        /// The investigation search's site drop-down: each site, whether checked; the sites a
+        /// search takes; whether the drop-down lets the user choose.
+        /// </summary>
+        public string[] SearchSites()
+        {
+            return OnUI(() =>
+            {
+                Control view = (Control)Controller.WorkItem.SmartParts["InvestigationSearchView"];
+                IInvestigationSearchView search = (IInvestigationSearchView)view;
+                return search.Tree.Nodes.Cast<TreeNodeAdv>().Select(n => n.Text + " " + n.Checked)
+                    .Concat(new[] { "search " + string.Join(",", search.GetCheckedSites().Select(n => n.Text)), "choose " + Controls(view).Single(c => c.AccessibleName == "m_SitesTreeDropDown").Enabled }).ToArray();
+            });
+        }
+
         /// <summary>The investigations the sites tree shows under the site.</summary>
         public string[] Investigations()
         {

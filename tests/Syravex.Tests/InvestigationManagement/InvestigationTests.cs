@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI;
 using Syravex.Tests.Live;
 using Syravex.Tests.Shell;
+using Syravex.Tests.WorkSpaceAndPlayer;
 using Syravex.Video.Modules.Infrastructure.Interface.Helpers;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Syravex.Video.Modules.InvestigationManagement;
@@ -159,11 +160,24 @@ namespace Syravex.Tests.InvestigationManagement
 }
 
     /// <summary>
-    /// The investigation search view's presenter (026) on its own, its users read on a pool
-    /// thread as the view's start reads them.
+    /// The investigation search view's presenter (026): on its own, its users read on a pool
+    /// thread as the view's start reads them; in a client of its own, its site drop-down.
     /// </summary>
     public class InvestigationSearchViewPresenterTests
     {
+        [Fact]
+        public void SoleSiteConnectedAgainStaysCheckedInTheSearchSites()
+        {
+            using (RunningShell<InvestigationSession> shell = new RunningShell<InvestigationSession>())
+            {
+                string[] sole = { "Stand-in Site True", "search Stand-in Site", "choose False" };
+                Assert.Equal(sole, PlayerTilesTests.Eventually(shell.Session.SearchSites, sole));
+
+                shell.Session.SiteRemovedAndAdded();
+                Assert.Equal(sole, PlayerTilesTests.Eventually(shell.Session.SearchSites, sole));
+            }
+        }
+
         [Fact]
         public void UsersThatCannotBeShownAreLoggedNotThrownOnThePoolThread()
         {
