@@ -273,7 +273,7 @@ namespace Syravex.Video.Modules.Infrastructure.Interface.Extensions
             // when we remove it, delete it also from the list
             if (m_ModifiedItems != null && m_ModifiedItems.Contains(item))
             {
-                m_ModifiedItems.Remove(item);
+                m_ModifiedItems.RemoveAll(modified => EqualityComparer<T>.Default.Equals(modified, item));
 
                 if (m_ModifiedItems.Count == 0)
                 {
