@@ -364,9 +364,11 @@ namespace Syravex.Video.Modules.Export.Services
                         switch (taskArgs.TaskStatus)
                         {
                             case NextivaTaskStatus.Failed:
-                                // Failed and Canceled clear the task list and the file and image
-                                // maps, and report the result once. Queued jobs are not started.
+                                // Failed and Canceled clear the task list, the queued jobs and the
+                                // file and image maps, and report the result once. Queued jobs are
+                                // not started, by this export or the next.
                                 this.arrTask.Clear();
+                                this.m_ExportImagesAndFilesJobs.Clear();
                                 this.m_dictionaryImageExportTask.Clear();
                                 this.m_dictionaryFileExportTask.Clear();
 
@@ -379,6 +381,7 @@ namespace Syravex.Video.Modules.Export.Services
                                 break;
                             case NextivaTaskStatus.Canceled:
                                 this.arrTask.Clear();
+                                this.m_ExportImagesAndFilesJobs.Clear();
                                 this.m_dictionaryImageExportTask.Clear();
                                 this.m_dictionaryFileExportTask.Clear();
                                 ReviewHelper.Instance.WriteToLog(TraceLevel.Error, "Canceled export");

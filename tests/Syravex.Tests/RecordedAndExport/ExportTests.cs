@@ -83,40 +83,69 @@ namespace Syravex.Tests.RecordedAndExport
             }
         }
 
-        /// <summary>A download that succeeded.</summary>
-        private class Downloaded : EventArgs, ITaskChangedEventArgs
+        /// <summary>A download that ended.</summary>
+        private class Finished : EventArgs, ITaskChangedEventArgs
         {
-            public Downloaded(string resourceID) { ResourceID = resourceID; }
+            public Finished(string resourceID, NextivaTaskStatus status) { ResourceID = resourceID; TaskStatus = status; }
             public string ResourceID { get; private set; }
-            public NextivaTaskStatus TaskStatus { get { return NextivaTaskStatus.Succeeded; } }
+            public NextivaTaskStatus TaskStatus { get; private set; }
+        }
+
+        private readonly List<string> m_Started = new List<string>();
+        private readonly ExportManagerService m_Service;
+
+        /// <summary>
+        /// The service on a root whose sites A and B have investigation managers that note each
+        /// download they start; the image "A 1" (site A, ID 1) is downloaded by the task "A 1".
+        /// </summary>
+        public ExportManagerServiceTests()
+        {
+            Func<string, IInvestigationManager> managerOf = site => Answering<IInvestigationManager>.With((name, args) =>
+            {
+                if (name == "StartTask")
+                    m_Started.Add(site + " starts " + ((IInvestigationTask)args[0]).ResourceID);
+                DataObjectIdentifier file = name == "CreateGetFileTask" ? ((IInvestigationFileAttachment)args[0]).Identifier : null;
+                return file == null ? null : Answering<IInvestigationTask>.With((n, a) => file.SiteID + " " + file.ResourceID);
+            });
+            Dictionary<string, IInvestigationManager> managers = new Dictionary<string, IInvestigationManager> { { "A", managerOf("A") }, { "B", managerOf("B") } };
+            WorkItem root = new WorkItem();
+            root.Services.Add<IInvestigationManagerService>(Answering<IInvestigationManagerService>.With((name, args) => managers[(string)args[0]]));
+            // Each image translates to a file attachment of the image's own site and ID.
+            root.Services.Add<IEntityTranslatorService>(Answering<IEntityTranslatorService>.With((name, args) => name != "Translate" ? null
+                : Answering<IInvestigationFileAttachment>.With((n, a) => new DataObjectIdentifier(((IReviewInvestigationImageAttachment)args[0]).SiteID, ((IReviewInvestigationImageAttachment)args[0]).ResourceID))));
+            m_Service = new ExportManagerService(root);
+        }
+
+        /// <summary>The images, each given as its site and ID ("A 1").</summary>
+        private static SynchronizedList<ImageInformation> Images(params string[] images)
+        {
+            SynchronizedList<ImageInformation> list = new SynchronizedList<ImageInformation>();
+            foreach (string image in images)
+                list.Add(new ImageInformation(Answering<IReviewInvestigationImageAttachment>.With((n, a) => n == "get_SiteID" ? image.Split(' ')[0] : image.Split(' ')[1]), "", image + ".png", image));
+            return list;
         }
 
         [Fact]
         public void EachImageIsDownloadedByTheInvestigationManagerOfItsOwnSite()
         {
-            List<string> started = new List<string>();
-            Func<string, IInvestigationManager> managerOf = site => Answering<IInvestigationManager>.With((name, args) =>
-            {
-                if (name == "StartTask")
-                    started.Add(site + " starts " + ((IInvestigationTask)args[0]).ResourceID);
-                return name == "CreateGetFileTask" ? Answering<IInvestigationTask>.With((n, a) => ((IInvestigationFileAttachment)args[0]).Identifier.SiteID + " file") : null;
-            });
-            Dictionary<string, IInvestigationManager> managers = new Dictionary<string, IInvestigationManager> { { "A", managerOf("A") }, { "B", managerOf("B") } };
-            WorkItem root = new WorkItem();
-            root.Services.Add<IInvestigationManagerService>(Answering<IInvestigationManagerService>.With((name, args) => managers[(string)args[0]]));
-            // Each image translates to a file attachment of the image's own site.
-            root.Services.Add<IEntityTranslatorService>(Answering<IEntityTranslatorService>.With((name, args) => name != "Translate" ? null
-                : Answering<IInvestigationFileAttachment>.With((n, a) => new DataObjectIdentifier(((IReviewInvestigationImageAttachment)args[0]).SiteID, "1"))));
-            ExportManagerService service = new ExportManagerService(root);
-            SynchronizedList<ImageInformation> images = new SynchronizedList<ImageInformation>();
-            images.Add(new ImageInformation(Answering<IReviewInvestigationImageAttachment>.With((n, a) => "A"), "", "gate.png", "1"));
-            images.Add(new ImageInformation(Answering<IReviewInvestigationImageAttachment>.With((n, a) => "B"), "", "van.png", "2"));
+            m_Service.GetInvestigationImageAttachmentData(Images("A 1", "B 2"));
+            m_Service.StartExportingImagesAndFiles();
+            m_Service.OnExportFileLoadCompleted(this, new Finished("A 1", NextivaTaskStatus.Succeeded));
 
-            service.GetInvestigationImageAttachmentData(images);
-            service.StartExportingImagesAndFiles();
-            service.OnExportFileLoadCompleted(this, new Downloaded("A file"));
+            Assert.Equal(new[] { "A starts A 1", "B starts B 2" }, m_Started);
+        }
 
-            Assert.Equal(new[] { "A starts A file", "B starts B file" }, started);
+        [Fact]
+        public void AfterAFailedDownloadTheNextExportStartsItsOwnImagesNotTheRestOfTheFailedOne()
+        {
+            m_Service.GetInvestigationImageAttachmentData(Images("A 1", "A 2"));
+            m_Service.StartExportingImagesAndFiles();
+            m_Service.OnExportFileLoadCompleted(this, new Finished("A 1", NextivaTaskStatus.Failed));
+
+            m_Service.GetInvestigationImageAttachmentData(Images("A 3"));
+            m_Service.StartExportingImagesAndFiles();
+
+            Assert.Equal(new[] { "A starts A 1", "A starts A 3" }, m_Started);
         }
     }
 }
