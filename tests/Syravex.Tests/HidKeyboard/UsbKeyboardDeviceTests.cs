@@ -231,14 +231,8 @@ namespace Syravex.Tests.HidKeyboard
             File.WriteAllText(config, saved.Replace("</configuration>", "<system.data><keyboard><add name=\"SitePrefix\" value=\"-\" /><add name=\"CameraPrefix\" value=\"\" /></keyboard></system.data></configuration>"));
             try
             {
-                KeyboardManagerService manager = new KeyboardManagerService();
-                LastSequence command = new LastSequence();
-                manager.RegisterKeyboardCommand(command);
-                foreach (Keys key in new[] { Keys.Subtract, Keys.D1, Keys.Divide, Keys.NumPad2, Keys.Return })
-                    manager.OnKeyRequested(this, new EventArgs<Keys>(key));
-
-                Assert.Equal("-1/2", command.Last);
-                Assert.Equal(@"\*", manager.MonitorPrefix);
+                SitePrefixTypedOnTheKeypadReachesTheCommands();
+                Assert.Equal(@"\*", new KeyboardManagerService().MonitorPrefix);
             }
             finally
             {
