@@ -67,8 +67,7 @@ namespace Syravex.Video.Modules.DiscWriter.Services
 		}
 
 		/// <summary>
-		/// A BackupOnly task gets no DataImage, so any later method that reads DataImage, such as
-		/// WriteDiscAsync, must not be called for it.
+		/// A BackupOnly task gets no DataImage, so writing it to disc fails.
 		/// </summary>
 		public IDiscWriterTask CreateDiscWriterTask(DiscWriterFile[] fileLocations, string destination, DiscWriteOptions options)
 		{
@@ -317,23 +316,22 @@ namespace Syravex.Video.Modules.DiscWriter.Services
 		{
 			GenericEventHandler<IDiscWriterTask> writeDiscHandler = new GenericEventHandler<IDiscWriterTask>(WriteDiscAsync);
 			// Runs the burn on a thread-pool thread and returns at once. The outcome is reported
-			// only through DiscWriteStatusChanged events, and exceptions thrown before the try
-			// block inside WriteDiscAsync are lost.
+			// only through DiscWriteStatusChanged events.
 			writeDiscHandler.BeginInvoke(discWriterTask, null, null);
 		}
 
         private void WriteDiscAsync(IDiscWriterTask discWriterTask)
 		{
-            SolteLin.Burner.Device device = GetDeviceByDeviceLetter(discWriterTask.Destination.Substring(0, 1));
-
             DataDisc dataImage = ((DiscWriterTask)discWriterTask).DataImage;
-            dataImage.Device = device;
-			// Both the device and DataImage must exist here, outside the try. A missing device or
-			// a BackupOnly task throws without raising any failure event.
-			dataImage.SessionStartAddress = device.NewSessionStartAddress;
 
 			try
 			{
+				SolteLin.Burner.Device device = GetDeviceByDeviceLetter(discWriterTask.Destination.Substring(0, 1));
+
+				dataImage.Device = device;
+				// A missing device or a BackupOnly task (no DataImage) fails the write below.
+				dataImage.SessionStartAddress = device.NewSessionStartAddress;
+
                 int fileCount = GetDataFilesCount(discWriterTask);
 				// When there is nothing left to burn, the task is reported as completed and its
 				// source folder is removed without touching the disc.
@@ -478,7 +476,7 @@ namespace Syravex.Video.Modules.DiscWriter.Services
 				RaiseDiscWriteChangedEvent(args);
                 // The task entry stays in m_Tasks on failure. Hash codes can repeat, so a later
                 // QueueNewTask with the same key would throw.
-                dataImage.Dispose();
+                dataImage?.Dispose();
 			}
 		}
         private void PrintFiles(DataFile dataFile)

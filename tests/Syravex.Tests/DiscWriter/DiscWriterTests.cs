@@ -11,7 +11,9 @@ using Syravex.Video.Modules.DiscWriter.Services;
 using Syravex.Tests.WorkSpaceAndPlayer;
 using Syravex.Tests.RecordedAndExport;
 using Syravex.Tests.Shell;
+using Syravex.Video.Modules.Infrastructure.Interface;
 using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities;
+using Syravex.Video.Modules.Infrastructure.Interface.BusinessEntities.Interfaces;
 using Syravex.Video.Modules.Infrastructure.Interface.Services;
 using Xunit;
 
@@ -52,6 +54,12 @@ namespace Syravex.Tests.DiscWriter
                     // A drive given anyway is no recorder and not ready (the checks behind "Device D:
                     // doesn't support burning" and "Please insert a new writable media into device D:").
                     Assert.Equal(new[] { false, false }, client.DriveChecks("D:\\"));
+
+                    // A write to that drive anyway is reported as failed, not left waiting.
+                    string burned = Path.Combine(Path.GetTempPath(), "syravex-burn-" + Guid.NewGuid().ToString("N") + ".txt");
+                    File.WriteAllText(burned, "to burn");
+                    Assert.Equal("Failed", PlayerTilesTests.Eventually(() => client.WriteDisc("D:\\", burned), "Failed").Single());
+                    File.Delete(burned);
                 }
             }
             finally
@@ -141,6 +149,31 @@ namespace Syravex.Tests.DiscWriter
             Dialog();
             return OnUI(() => Controls(Application.OpenForms.Cast<Form>().Last(f => f != Shell && f.Visible && f.Modal))
                 .Single(c => c.Name == "textBoxExportFolderPending").Text);
+        }
+
+        private readonly List<string> m_Written = new List<string>();
+
+        /// <summary>Writes the file to the drive once and gives the statuses the disc writer has reported for it.</summary>
+        public string[] WriteDisc(string drive, string file)
+        {
+            if (m_WriteTask == null)
+            {
+                Root.EventTopics["DiscWriteStatusChanged"].AddSubscription(this, "OnDiscWriteStatusChanged", Root, ThreadOption.Publisher);
+                IDiscWriterManagerService writer = Root.Services.Get<IDiscWriterManagerService>();
+                m_WriteTask = writer.CreateDiscWriterTask(new[] { new DiscWriterFile(file, "\\" + Path.GetFileName(file)) }, drive, DiscWriteOptions.None);
+                writer.WriteDisc(m_WriteTask);
+            }
+            lock (m_Written)
+                return m_Written.ToArray();
+        }
+
+        private IDiscWriterTask m_WriteTask;
+
+        public void OnDiscWriteStatusChanged(object sender, EventArgs<IReviewDiscWriteTaskChangedEventArgs> e)
+        {
+            if (e.Data.Task == m_WriteTask)
+                lock (m_Written)
+                    m_Written.Add(e.Data.TaskStatus.ToString());
         }
 
         /// <summary>The disc writer's answers for the drive: valid (a recorder), ready (writable media in it).</summary>
