@@ -1895,10 +1895,8 @@ namespace Syravex.Video.Modules.Export
                         }
 
                         imageAtt.Image.Save(destenationfile);
-                        // The key is the alarm's resource ID. A second image from the same alarm
-                        // gives a duplicate key, and how the dictionary handles it decides whether
-                        // this throws.
-                        CurrentExportInvestigation.AlarmImages.Add(alarmAtt.ResourceID, destenationfile);
+                        // Keyed by the image's own resource ID, so each image of an alarm keeps its file.
+                        CurrentExportInvestigation.AlarmImages.Add(imageAtt.ResourceID, destenationfile);
                         CurrentExportInvestigation.AlarmImagesInfo.Add(new ImageInformation(imageAtt, this.DestinationContext, fileName, alarmAtt.ResourceID));
                     }
                 }

@@ -1649,9 +1649,8 @@ namespace Syravex.Video.Modules.Export.Services
                     attach12.InnerText = aia.ResourceID;
 
                     XmlElement attach13 = doc.CreateElement("FileName");
-                    // The image file name is looked up by the alarm attachment's ResourceID, not
-                    // the image's. A missing key throws and aborts the whole report.
-                    attach13.InnerText = exportInvestigationInfo.AlarmImages[attach.ResourceID].ToString();
+                    // A missing key throws and aborts the whole report.
+                    attach13.InnerText = exportInvestigationInfo.AlarmImages[aia.ResourceID].ToString();
 
                     XmlElement attach14 = doc.CreateElement("Annotation");
                     attach14.InnerText = aia.Description;
